@@ -1,0 +1,6 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+
+public class CDiceSlot : CSlotBase
+{
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// A logistics building using the base timer.
+/// </summary>
+public class CLogistics : CBuildingBase
+{
+    public CLogistics()
+        : base()
+    {
+
+    }
+}

@@ -1,0 +1,38 @@
+/// <summary>
+/// String categories for StrMGR lookups; 30 is unused, so values are not contiguous.
+/// </summary>
+public enum Category : int
+{
+    UNKNOWN = -1,
+    COMMON = 0,
+    BLOCK = 1,
+    EVENTS = 2,
+    GOLDKEY = 3,
+    PVPCHAPTER = 4,
+    PVPSTAGE = 5,
+    STORYCHAPTER = 6,
+    STORYSTAGE = 7,
+    CHAR = 8,
+    OOPARTS = 9,
+    SKILLCONDITION = 10,
+    SKILLACTION = 11,
+    DICE = 12,
+    EVENTPOP = 13,
+    INGAMEUI = 14,
+    OUTGAMEUI = 15,
+    MISSION = 16,
+    ITEM = 17,
+    ADVENTURE = 18,
+    PRODUCT = 19,
+    STARTITEM = 20,
+    MISSION_WORK = 21,
+    CHALLANGE = 22,
+    TUTORIAL = 23,
+    STORYSCRIPT = 24,
+    BLUEMARBLETALK = 25,
+    TIP = 26,
+    TXMARBLEHOUSETALK = 27,
+    GUIDE = 28,
+    OUTGAMEUI2 = 29,
+    CHAT = 31,
+}

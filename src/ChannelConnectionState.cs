@@ -1,0 +1,10 @@
+/// <summary>
+/// Connection lifecycle states of a channel.
+/// </summary>
+public enum ChannelConnectionState
+{
+    Disconnected,
+    Connecting,
+    Connected,
+    Disconnecting
+}

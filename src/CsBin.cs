@@ -1,0 +1,913 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Filled by hand from the reply object, because JsonUtility skips properties and never fills these
+/// private-set members. Create and Set read different keys, so each instance carries only one
+/// reply's fields.
+/// </summary>
+public class WebResponseFriendInviteEvent {
+    public SocialInviteEventReward InviteRewardValue { get; private set; }  //초대 보상
+
+    [System.Serializable]
+    public class SocialInviteEventReward {
+        public List<Item> current;
+    }
+
+    public SocialEventReward Value { get; private set; }    //초대 기록
+
+    [System.Serializable]
+    public class SocialEventReward {
+        public List<SNSPopUp> current;
+    }
+
+    public SocialRewardedEvent InviteIdxList { get; private set; }
+
+    [System.Serializable]
+    public class SocialRewardedEvent {
+        public List<int> current;
+    }
+
+    public int InviteCount { get; private set; }
+
+    public int AddItemCount { get; private set; }
+
+    public int FriendTodayCount { get; private set; }
+
+    /// <summary>
+    /// Keys that are absent leave their member at default: counts 0, lists null.
+    /// </summary>
+    public static WebResponseFriendInviteEvent Create(WebResponse.ResponseData source) {
+        WebResponseFriendInviteEvent data = new WebResponseFriendInviteEvent();
+
+        // invite_count
+        if (source.Value.ContainsKey("invite_count")) {
+            data.InviteCount = (int)source.Value["invite_count"];
+        }
+        // rewarded_event
+        if (source.Value.ContainsKey("rewarded_event")) {
+            // The cast throws if rewarded_event is not a JSON object.
+            var tempData = (IDictionary<string, Newtonsoft.Json.Linq.JToken>)source.Value["rewarded_event"];
+            if (WebResponse.IsCurrent(tempData)) {
+                // The object is turned back into JSON text so JsonUtility can map its "current"
+                // array into the serializable wrapper. If WebResponse.IsCurrent rejects it,
+                // InviteIdxList stays null.
+                data.InviteIdxList = JsonUtility.FromJson<SocialRewardedEvent>(tempData.ToString());
+            }
+        }
+        // fb_invite_friends
+        else if (source.Value.ContainsKey("fb_invite_friends")) {
+            // Reached only when rewarded_event is absent, so a reply carrying both keys never
+            // fills Value.
+            var tempData = (IDictionary<string, Newtonsoft.Json.Linq.JToken>)source.Value["fb_invite_friends"];
+            if (WebResponse.IsCurrent(tempData)) {
+                data.Value = JsonUtility.FromJson<SocialEventReward>(tempData.ToString());
+            }
+        }
+        // fb_today_count
+        if (source.Value.ContainsKey("fb_today_count")) {
+            data.FriendTodayCount = (int)source.Value["fb_today_count"];
+        }
+
+        return data;
+    }
+
+    /// <summary>
+    /// Reward reply. Only AddItemCount and InviteRewardValue can be set here; InviteCount and
+    /// FriendTodayCount stay 0.
+    /// </summary>
+    public static WebResponseFriendInviteEvent Set(WebResponse.ResponseData source) {
+        WebResponseFriendInviteEvent data = new WebResponseFriendInviteEvent();
+
+        if (source.Value.ContainsKey("addItemCount")) {
+            data.AddItemCount = (int)source.Value["addItemCount"];
+        }
+        if (source.Value.ContainsKey("rewards")) {
+            var tempData = (IDictionary<string, Newtonsoft.Json.Linq.JToken>)source.Value["rewards"];
+            if (WebResponse.IsCurrent(tempData)) {
+                data.InviteRewardValue = JsonUtility.FromJson<SocialInviteEventReward>(tempData.ToString());
+            }
+        }
+
+        return data;
+
+    }
+}
+
+public class WebResponseFacebookInviteList {
+    public InviteUsers InviteUsersList { get; private set; }
+
+    [System.Serializable]
+    public class InviteUsers {
+        public List<string> current;
+    }
+
+    public int InviteCount { get; private set; }
+
+    /// <summary>
+    /// InviteUsersList stays null unless inviteUsers is present and accepted by
+    /// WebResponse.IsCurrent.
+    /// </summary>
+    public static WebResponseFacebookInviteList Create(WebResponse.ResponseData source) {
+        WebResponseFacebookInviteList data = new WebResponseFacebookInviteList();
+
+        if (source.Value.ContainsKey("inviteUsers")) {
+            var tempData = (IDictionary<string, Newtonsoft.Json.Linq.JToken>)source.Value["inviteUsers"];
+            if (WebResponse.IsCurrent(tempData))
+                data.InviteUsersList = JsonUtility.FromJson<WebResponseFacebookInviteList.InviteUsers>(tempData.ToString());
+        }
+        if (source.Value.ContainsKey("inviteCount"))
+            data.InviteCount = (int)source.Value["inviteCount"];
+
+        return data;
+    }
+}
+
+public class WebResponseCollaboList {
+    /// <summary>
+    /// Public fields rather than properties, since JsonUtility fills fields only and matches each
+    /// name to a JSON key exactly.
+    /// </summary>
+    public CUserAdventureInventoryData items;
+    [System.Serializable]
+    public class CUserAdventureInventoryData {
+        public List<CUserAdventureInventory> updated;
+    }
+    public UserCharCardData chars;
+    [System.Serializable]
+    public class UserCharCardData {
+        public List<UserCharCard> created;
+    }
+
+    public static WebResponseCollaboList Set(WebResponse.ResponseData source) {
+        // The whole reply is parsed at once: items.updated and chars.created must keep the
+        // server's spelling, and missing keys keep their defaults.
+        WebResponseCollaboList data = JsonUtility.FromJson<WebResponseCollaboList>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseResourceLast {
+    public int LastResVersion { get; private set; }
+    public List<ResourceInfo> Resources { get; private set; }
+
+    [System.Serializable]
+    public struct ResourceInfo {
+        public string ResName;
+        public int ResVer;
+        public string ResUrl;
+        public string ResDir;
+        public long ResSize;
+        public long OriginSize;
+        public int IsCompress;
+
+        /// <summary>
+        /// Multi-line dump of every field, meant for logs.
+        /// </summary>
+        public override string ToString() {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            sb.AppendLine(typeof(ResourceInfo).ToString());
+            sb.AppendLine("{");
+            sb.AppendLine("    [ResName] = " + ResName);
+            sb.AppendLine("    [ResVer] = " + ResVer);
+            sb.AppendLine("    [ResUrl] = " + ResUrl);
+            sb.AppendLine("    [ResDir] = " + ResDir);
+            sb.AppendLine("    [ResSize] = " + ResSize);
+            sb.AppendLine("    [OriginSize] = " + OriginSize);
+            sb.AppendLine("    [IsCompress] = " + IsCompress);
+            sb.AppendLine("}");
+
+            return sb.ToString();
+        }
+    }
+
+    [System.Serializable]
+    public class ResourceLast {
+        public List<ResourceInfo> resources;
+    }
+
+    public static WebResponseResourceLast Create(WebResponse.ResponseData source) {
+        WebResponseResourceLast data = new WebResponseResourceLast();
+
+        // lastResVer
+        if (source.ContainsKey("lastResVer")) {
+            // Pushed into NetworkMGR as soon as it is read, even when the reply has no resources
+            // array.
+            data.LastResVersion = source.GetValue<int>("lastResVer");
+            SingletonGO<NetworkMGR>.Instance.SetLastResVersion(data.LastResVersion);
+        }
+
+        // resources
+        if (source.Value.ContainsKey("resources")) {
+            // Parses the entire reply as ResourceLast and keeps only its resources array. Every
+            // other key is ignored, and each entry's fields must match the server keys by name.
+            var resourceLast = JsonUtility.FromJson<ResourceLast>(source.Value.ToString());
+            data.Resources = resourceLast.resources;
+        }
+
+        return data;
+    }
+}
+
+public class WebResponseIllustrateHaveList {
+    /// <summary>
+    /// Field and type names stay lowercase because JsonUtility binds only to keys spelled exactly
+    /// bookchars and bookoparts.
+    /// </summary>
+    public List<bookcharsinfo> bookchars;
+    public List<bookopartsinfo> bookoparts;
+    [System.Serializable]
+    public struct bookcharsinfo {
+        public int CharIdx;
+    }
+    [System.Serializable]
+    public struct bookopartsinfo {
+        public int OpartIdx;
+    }
+
+    public static WebResponseIllustrateHaveList Create(WebResponse.ResponseData source) {
+        WebResponseIllustrateHaveList data = new WebResponseIllustrateHaveList();
+
+        data = JsonUtility.FromJson<WebResponseIllustrateHaveList>(source.Value.ToString());
+
+
+        return data;
+    }
+}
+
+public class WebResponseLobbyEvent {
+    public List<LobbyEvent> eventList;
+    /// <summary>
+    /// Bound to the key Lobby_ver exactly as written, case included.
+    /// </summary>
+    public int Lobby_ver;
+
+    [System.Serializable]
+    public class LobbyEvent {
+        public int idx;
+        public string Banner;
+        public string bType;
+        public string bLink;
+    }
+
+    public static WebResponseLobbyEvent Create(WebResponse.ResponseData source) {
+        WebResponseLobbyEvent data = new WebResponseLobbyEvent();
+        data = JsonUtility.FromJson<WebResponseLobbyEvent>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseAIInfo {
+    public int BattleCnt;
+    public int BattleTime;
+    public int TotalRank;
+    public int AranaRank;
+
+    public static WebResponseAIInfo Create(WebResponse.ResponseData source) {
+        WebResponseAIInfo data = JsonUtility.FromJson<WebResponseAIInfo>(source.Value.ToString());
+
+        return data;
+    }
+
+
+}
+/// <summary>
+/// Shared by the AI rank list and the AI deck reply, so a field added here is read in both. UserId
+/// is long so ids beyond int range still fit.
+/// </summary>
+[System.Serializable]
+public class UserAIList {
+    public int Rank;
+    public int AILevel;
+    public int friend;
+    public int friendInvite;
+    public long UserId;
+    public string NickName;
+    public string ProfileImage;
+    public string Nation;
+    public int CharIdx;
+    public int CharLevel;
+    public int BattlePt;
+    public int LoginDate;
+    public int friendRequest;
+}
+
+public class WebResponseAIPvPList {
+    public List<UserAIList> RankPlayers;
+
+    public static WebResponseAIPvPList Create(WebResponse.ResponseData source) {
+        WebResponseAIPvPList data = JsonUtility.FromJson<WebResponseAIPvPList>(source.Value.ToString());
+
+        return data;
+    }
+}
+
+/// <summary>
+/// RankPlayer reuses UserAIList, and the friend fields also appear at top level. The two sets are
+/// filled independently from their own keys.
+/// </summary>
+public class WebResponseAIDeckInfo {
+    public int TotalRank;
+    public int AranaRank;
+    public int friend;
+    public int friendInvite;
+    public int friendRequest;
+    public UserAIList RankPlayer;
+    public CUserDeck AiDeck;
+    public CUserDice AiDice;
+    public List<UserPvpInfo> AiPVPinfo;
+
+    public static WebResponseAIDeckInfo Create(WebResponse.ResponseData source) {
+        WebResponseAIDeckInfo data = JsonUtility.FromJson<WebResponseAIDeckInfo>(source.Value.ToString());
+
+        return data;
+    }
+}
+
+public class WebResponseNickNameChange {
+    public string afternick;
+    public int zem;
+
+    public static WebResponseNickNameChange Create(WebResponse.ResponseData source) {
+        WebResponseNickNameChange data = JsonUtility.FromJson<WebResponseNickNameChange>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseChangeChar {
+    /// <summary>
+    /// Bound to the key "opart". Each of the four slots holds an int index, which keeps its default
+    /// when that key is missing.
+    /// </summary>
+    public RemoveOopart opart;
+
+    [System.Serializable]
+    public class RemoveOopart {
+        public int Opart1;
+        public int Opart2;
+        public int Opart3;
+        public int Opart4;
+    }
+
+    public static WebResponseChangeChar Create(WebResponse.ResponseData source) {
+        WebResponseChangeChar data = JsonUtility.FromJson<WebResponseChangeChar>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseBlackShopOpenPay {
+    public BlackShopData blackshop;
+    public BlackShopProductData blackshopproduct;
+
+    public static WebResponseBlackShopOpenPay Create(WebResponse.ResponseData source) {
+        WebResponseBlackShopOpenPay data = JsonUtility.FromJson<WebResponseBlackShopOpenPay>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseSearchNeedSynthItem {
+    public List<AdvNeedItemInfo> AdvNeedItem;
+
+    [System.Serializable]
+    public class AdvNeedItemInfo {
+        public int ItemType;
+        public int ItemIdx;
+        public int CurrentCount;
+        public int NeedCount;
+        public int UseItemType;
+        public int UseItemIdx;
+        public int UseItemCount;
+    }
+
+    public static WebResponseSearchNeedSynthItem Create(WebResponse.ResponseData source) {
+        WebResponseSearchNeedSynthItem data = JsonUtility.FromJson<WebResponseSearchNeedSynthItem>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseMessageList {
+    /// <summary>
+    /// Messages reads the nested current array and message reads a flat array; either keeps its
+    /// default when its key is missing.
+    /// </summary>
+    public MessageBox Messages;
+
+    [System.Serializable]
+    public class MessageBox {
+        public List<UserMessageInfo> current;
+    }
+
+    public List<UserMessageInfo> message;    //보상 항목
+    public int totalCnt;
+
+    public static WebResponseMessageList Create(WebResponse.ResponseData source) {
+        WebResponseMessageList data = JsonUtility.FromJson<WebResponseMessageList>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseChatNormalNotice {
+    public List<string> notices;
+    public static WebResponseChatNormalNotice Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseChatNormalNotice>(source.Value.ToString());
+    }
+}
+
+public class WebResponseChatEventNotice {
+    public int strIdx;
+    public int itemType;
+    public int itemIdx;
+    public int itemLevel;
+
+    public string nickname;
+    public string param1;
+    public string param2;
+    public string param3;
+    public string messageStr;
+
+    /// <summary>
+    /// Takes raw JSON text rather than a ResponseData, so callers pass the notice body directly.
+    /// </summary>
+    public static WebResponseChatEventNotice Create(string source) {
+        return JsonUtility.FromJson<WebResponseChatEventNotice>(source);
+    }
+}
+
+public class WebResponseChatSetting {
+    public ChatSetting Setting;
+
+    [System.Serializable]
+    public class ChatSetting {
+        public int MaxUserPerChannel;
+    }
+
+    public static WebResponseChatSetting Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseChatSetting>(source.Value.ToString());
+    }
+}
+
+public class WebResponseChatHistory {
+    public List<ChatHistory> messages;
+
+    [System.Serializable]
+    public class ChatHistory {
+        public int strIdx;
+        public int itemType;
+        public int itemIdx;
+        public int itemLevel;
+
+        public string nickname;
+        public string param1;
+        public string param2;
+        public string param3;
+        public string messageStr;
+    }
+
+    public static WebResponseChatHistory Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseChatHistory>(source.Value.ToString());
+    }
+}
+
+public class WebResponseChatMessages {
+    public ChatHistory ChatMessages;
+
+    [System.Serializable]
+    public class ChatHistory {
+        public List<ChatData> current;
+
+        [System.Serializable]
+        public class ChatData {
+            public int Idx;
+            public int Slot;
+            public string Message;
+        }
+    }
+
+    public static WebResponseChatMessages Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseChatMessages>(source.Value.ToString());
+    }
+}
+
+public class WebResponseBattleReplayInfo {
+    /// <summary>
+    /// A list of replays, each with its own user list.
+    /// </summary>
+    public List<UserBattleReplay> UserReplays;
+
+    [System.Serializable]
+    public class UserBattleReplay {
+        public int BattleIdx;
+        public string GameMode;
+        public int StageIdx;
+        public int MapIdx;
+        public int WinType;
+        public int IsWin;
+        public int LastTurn;
+        public int UserCnt;
+        public string Createdate;
+
+        public List<UserData> Users;
+
+        [System.Serializable]
+        public class UserData {
+            public int Capital;
+            public int CharIdx;
+            public int CharLevel;
+            public long UserId;
+            public int Connected;
+            public int Crown;
+            public int DiceIdx;
+            public int DiceLevel;
+            public int Team;
+            public int FriendBattleCnt;
+            public int GetCrown;
+            public int GetGold;
+            public int BasicGold;
+            public int WinGold;
+            public int WinsBonus;
+            public int GetDefCrown;
+            public int PtDefCnt;
+            public int StageLevel;
+            public int BeforeStageLevel;
+            public int DefType;
+            public int PlayerType;
+            public int Loan;
+            public int Rank;
+            public int Star;
+            /// <summary>
+            /// Named WinCount here, while WebResponseReplayList reads WinsCount; each class fills
+            /// only from the key that matches its own field name.
+            /// </summary>
+            public int WinCount;
+            public int BeWinCount;
+            public int BeRanking;
+            public string Nickname;
+            public int Winner;
+            public int CostumeIdx;
+            public List<HeroData> Heros;
+            public List<OpartsData> Oparts;
+            public List<RewardData> Reward;
+
+            [System.Serializable]
+            public class HeroData {
+                public int HeroIdx;
+                public int HeroLv;
+                public int Used;
+            }
+
+            [System.Serializable]
+            public class OpartsData {
+                public int OpartIdx;
+                public int OpartLevel;
+            }
+
+            [System.Serializable]
+            public class RewardData {
+                public int ItemType;
+                public int ItemIdx;
+                public int ItemCnt;
+            }
+        }
+    }
+    public static WebResponseBattleReplayInfo Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseBattleReplayInfo>(source.Value.ToString());
+    }
+}
+
+public class WebResponseBattleReplayData {
+    public string replayUrl;
+
+    public static WebResponseBattleReplayData Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseBattleReplayData>(source.Value.ToString());
+    }
+}
+
+public class WebResponseReplayList {
+    /// <summary>
+    /// A single replay object here, not a list as in WebResponseBattleReplayInfo.
+    /// </summary>
+    public ReplayList UserReplays;
+
+    [System.Serializable]
+    public class ReplayList {
+        public int BattleIdx;
+        public string GameMode;
+        public int StageIdx;
+        public int WinType; //승리 타입
+        public int LastTurn;
+        public int UserCnt; // 참여유저 수
+        public List<UserData> Users; //배틀에 참여하는 유저 데이터
+
+        [System.Serializable]
+        public class UserData {
+            public int Capital;
+            public int CharIdx;
+            public int CharLevel;
+            public long UserId;
+            public int Connected;
+            public int Crown;
+            public int DiceIdx;
+            public int DiceLevel;
+            public int Team;
+            public int FriendBattleCnt;
+            public int GetCrown;
+            public int GetGold;
+            public int BasicGold;
+            public int WinGold;
+            public int WinsBonus;
+            public int GetDefCrown;
+            public int PtDefCnt;
+            public int StageLevel;
+            public int BeforeStageLevel;
+            public int DefType;
+            public int PlayerType;
+            public int Loan;
+            public int Rank;
+            public int Star;
+            /// <summary>
+            /// Key WinsCount; see WinCount in WebResponseBattleReplayInfo.
+            /// </summary>
+            public int WinsCount;
+            public int BeWinCount;
+            public int BeRanking;
+            public string Nickname;
+
+            //영웅 데이터
+            public List<HeroData> Heros;
+            public List<OpartsData> Oparts;
+            // 상점에서 구매한 아이템
+            public List<RewardData> Reward;
+            //전투시작 시 사용된 아이템
+            public List<int> StartItems;
+        }
+    }
+
+    public static WebResponseReplayList Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseReplayList>(source.Value.ToString());
+    }
+}
+
+public class WebResponseGuideWebLink {
+    public List<GuideWebLinkData.GuideWebLinkInfo> links;
+
+    public static WebResponseGuideWebLink Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseGuideWebLink>(source.Value.ToString());
+    }
+}
+
+public class WebResponseCheckAccount
+{
+    /// <summary>
+    /// long, so the new id keeps its full range through JsonUtility.
+    /// </summary>
+    public long newUserId;
+    public string newNickname;
+    
+    public static WebResponseCheckAccount Create(WebResponse.ResponseData source)
+    {
+        return JsonUtility.FromJson<WebResponseCheckAccount>(source.Value.ToString());
+    }
+}
+
+[System.Serializable]
+public class ads {
+    public int AdIdx;
+    public int RewardCnt;
+    public int RemindTime;
+}
+
+public class WebResponseAdsList {
+    /// <summary>
+    /// The list reply reads ads.current, while the reward reply reads ads.updated from the same
+    /// "ads" key.
+    /// </summary>
+    public adsList ads;
+    [System.Serializable]
+    public class adsList {
+        public List<ads> current;
+    }
+
+    public static WebResponseAdsList Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseAdsList>(source.Value.ToString());
+    }
+}
+
+public class WebResponseAdsStart {
+    public int AdKey;
+
+    public static WebResponseAdsStart Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseAdsStart>(source.Value.ToString());
+    }
+}
+
+public class WebResponseAdsReward {
+    public adsList ads;
+    [System.Serializable]
+    public class adsList {
+        public List<ads> updated;
+    }
+    public List<Item> rewards;
+    /// <summary>
+    /// long, because JsonUtility would not load a value beyond int range into an int field.
+    /// </summary>
+    public long currentTime;
+
+    public static WebResponseAdsReward Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseAdsReward>(source.Value.ToString());
+    }
+}
+
+public class WebResponseInviteURL {
+    public string InviteMessage;
+    public string InviteUrl;
+
+    public static WebResponseInviteURL Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseInviteURL>(source.Value.ToString());
+    }
+}
+
+public class WebResponseWebEventList {
+    public List<WebEventListData> wEvents;
+
+    [System.Serializable]
+    public class WebEventListData {
+        public int EvtIdx;
+        public string EvtType;
+        public string BannerImg;
+        public string Url;
+        public string OpenDate;
+        public string CloseDate;
+        public int RewardAble;
+    }
+
+    public static WebResponseWebEventList Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseWebEventList>(source.Value.ToString());
+    }
+}
+public class WebResponseWebEventGetReward {
+    public int isReward;
+
+    /// <summary>
+    /// Returns nothing: the flag goes straight into UserAccount, and a reply without isReward
+    /// writes 0 over the previous value.
+    /// </summary>
+    public static void Set(WebResponse.ResponseData source) {
+        WebResponseWebEventGetReward data = JsonUtility.FromJson<WebResponseWebEventGetReward>(source.Value.ToString());
+
+        SingletonGO<UserAccount>.Instance.EventGetAlert = data.isReward;
+    }
+}
+
+public class WebResponseChestReady {    //상자 획득
+    public ChestReadyDataList chestready;
+    public List<IngameResultRewardItem> rewards;
+
+    [System.Serializable]
+    public class ChestReadyDataList {
+        /// <summary>
+        /// current and updated are separate arrays, each filled only from its own key.
+        /// </summary>
+        public List<ChestReadyData> current;
+        public List<ChestReadyData> updated;
+        [System.Serializable]
+        public class ChestReadyData {
+            public int UserChestIdx;
+            public int SlotIdx;
+            public int StageIdx;
+            public int ChestIdx;
+            public int State;
+            public int StartTime;
+            public int OpenTime;
+            public int LimitTime;
+            public int FreeOpen;
+        }
+    }
+
+    public int chestRewardCnt;
+
+    public static WebResponseChestReady Set(WebResponse.ResponseData source) {
+        WebResponseChestReady data = JsonUtility.FromJson<WebResponseChestReady>(source.Value.ToString());
+        return data;
+    }
+}
+public class WebResponsePlayList {
+    /// <summary>
+    /// Each battle's field names must match the server keys exactly, ServerIp and ServerPort
+    /// included.
+    /// </summary>
+    public List<BattlesData> Battles;
+
+    [System.Serializable]
+    public class BattlesData {
+        public string ChapterId;
+        public int MapSize;
+        public string Mode;
+
+        public int RoomIdx;
+        public string RoomKey;
+        public int ServerIdx;
+        public string ServerIp;
+        public int ServerPort;
+        public int StageLevel;
+        public int StartTime;
+        public int UserCnt;
+        public int StageIdx;
+        public int MapIdx;
+        public List<GameUserData> Users;
+    }
+
+    public static WebResponsePlayList Set(WebResponse.ResponseData source) {
+        WebResponsePlayList data = JsonUtility.FromJson<WebResponsePlayList>(source.Value.ToString());
+        return data;
+    }
+}
+
+public class WebResponseSeasonRewardInfo {
+    public List<CSeasonRewardDataInfo> seasonRewards;
+
+    public static WebResponseSeasonRewardInfo Set(WebResponse.ResponseData source) {
+        WebResponseSeasonRewardInfo data = JsonUtility.FromJson<WebResponseSeasonRewardInfo>(source.Value.ToString());
+
+        return data;
+    }
+}
+public class WebResponseGetSeasonRewardInfo {
+    public int rank;
+    public List<Item> rewards;
+
+    public static WebResponseGetSeasonRewardInfo Set(WebResponse.ResponseData source) {
+        WebResponseGetSeasonRewardInfo data = JsonUtility.FromJson<WebResponseGetSeasonRewardInfo>(source.Value.ToString());
+
+        return data;
+    }
+}
+
+public class WebResponseVivoxGetKey {
+    public string key;
+    public static WebResponseVivoxGetKey Set(WebResponse.ResponseData source) {
+        WebResponseVivoxGetKey data = JsonUtility.FromJson<WebResponseVivoxGetKey>(source.Value.ToString());
+
+        return data;
+    }
+}
+
+public class WebResponseCostumeProductList {
+    public List<Product> products;
+    public static WebResponseCostumeProductList Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseCostumeProductList>(source.Value.ToString());
+    }
+}
+
+[System.Serializable]
+public class CostumeListData {
+    public int UserCostumeIdx;
+    public int CostumeIdx;
+    public int ActLimitTime;
+    public int UseLimitTime;
+    public int Level;
+}
+
+[System.Serializable]
+public class CostumeInfo {
+    /// <summary>
+    /// Delta arrays keyed current, created, updated and deleted. Only current is consumed by
+    /// WebResponseCostumeMyList.
+    /// </summary>
+    public List<CostumeListData> current;
+    public List<CostumeListData> created;
+    public List<CostumeListData> updated;
+    public List<CostumeListData> deleted;
+}
+
+public class WebResponseCostumeList {
+    public CostumeInfo costumes;
+    public List<Product> products;
+
+    public static WebResponseCostumeList Create(WebResponse.ResponseData source) {
+        return JsonUtility.FromJson<WebResponseCostumeList>(source.Value.ToString());
+    }
+}
+public class WebResponseCostumeMyList {
+    public CostumeInfo costumes;
+
+    /// <summary>
+    /// Keeps only costumes whose table entry does not have EquipChar 3. Entries for which the table
+    /// lookup returns null are kept. The filtered list then replaces UserAccount.UserCostumeList
+    /// outright.
+    /// </summary>
+    public static void Create(WebResponse.ResponseData source) {
+        CostumeInfo costumeInfo = JsonUtility.FromJson<WebResponseCostumeMyList>(source.Value.ToString()).costumes;
+        for (int i = 0; i < costumeInfo.current.Count; i++) {
+            var costumeData = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(costumeInfo.current[i].CostumeIdx);
+            if (costumeData != null && costumeData.EquipChar == 3) {
+                // Removing in place shifts later entries down, so the decrement revisits index i
+                // and the next entry is not skipped. With EquipChar 3, 3, 1 at indices 0 to 2: i=0
+                // removes the first, i returns to 0 and removes the second, then the last is kept.
+                costumeInfo.current.RemoveAt(i);
+                i--;
+            }
+        }
+        // The filtered list object itself is stored, not a copy.
+        SingletonGO<UserAccount>.Instance.UserCostumeList = costumeInfo.current;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DicePlane : MonoBehaviour {
+
+	void OnTriggerEnter(Collider _col)
+	{
+	}
+
+
+};

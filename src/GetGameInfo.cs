@@ -1,0 +1,15 @@
+using System;
+using DG.Tweening;
+using DG.Tweening.Core;
+using DG.Tweening.Plugins.Options;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// Gets its single shared instance through the Singleton base class; declares no members itself.
+/// </summary>
+public class GetGameInfo : Singleton<GetGameInfo> {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Goods popup. Behaviour comes unchanged from MainUIPopUp.
+/// </summary>
+public class MainUIPopUp_Goods : MainUIPopUp {
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Collections;
+
+
+
+public class ObjectFader : MonoBehaviour
+{
+    public UILabel Title;
+    public UILabel Description;
+    public UISprite Icon;
+
+    private List<UIWidget>	Widgets;
+
+    private const float	ALPHA_ACC_IN = 0.05f;
+    private const float	ALPHA_ACC_OUT = -0.05f;
+    private float		m_fAcc;
+
+    private bool DoChangeAlpha()
+    {
+        if( m_fAcc == 0f )
+            return true;
+
+        if( Widgets == null )
+            return true;
+
+        bool bFinished = true;
+        
+        // Sign picks the target: positive fades to 1, negative to 0. At 0.05 per frame a full fade
+        // takes 20 frames.
+        float fDest = ( m_fAcc > 0f ) ? 1f : 0f;
+        foreach( UIWidget _Widget in Widgets )
+        {
+            // Clamp lands exactly on 0 or 1, so this exact comparison ends the loop.
+            if( _Widget.alpha != fDest )
+            {
+                _Widget.alpha = Mathf.Clamp( _Widget.alpha + m_fAcc, 0f, 1f );
+                bFinished = false;
+            }
+        }
+
+        if( bFinished )
+            m_fAcc = 0f;
+
+        return bFinished;
+    }
+
+
+    protected void FadeIn()
+    {
+        Widgets = new List<UIWidget>() { (UIWidget)Title, (UIWidget)Description, (UIWidget)Icon };
+        // Unassigned fields are dropped so the loop never touches a null widget.
+        Widgets.RemoveAll( (UIWidget _item) => _item == null );
+        foreach( UIWidget _Widget in Widgets )
+            _Widget.alpha = 0f;
+
+        StartCoroutine( ProcFade( ALPHA_ACC_IN, false ) );
+    }
+
+
+    protected void FadeOut()
+    {
+        StartCoroutine( ProcFade( ALPHA_ACC_OUT, true ) );
+    }
+
+
+    /// <summary>
+    /// Both fades write the shared m_fAcc, so starting one while the other runs reverses both
+    /// loops; the fade-out coroutine then ends at zero and destroys the object.
+    /// </summary>
+    private IEnumerator ProcFade( float _acc, bool _bDestroy )
+    {
+        m_fAcc = _acc;
+
+        while( !DoChangeAlpha() )
+            yield return null;
+
+        if( _bDestroy )
+            Destroy( this.gameObject );
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses the base stage setup unchanged.
+/// </summary>
+public class StoryStage : BaseStage
+{
+}

@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using dalmeTra.BlueMarbleM.Client;
+
+[Serializable]
+public class SkillDataClass
+{
+    public UILabel Title;
+    public UISprite BG;
+    public UISprite SkillLevelIconSprite;
+    public UILabel SkillInfoLabel;
+}
+
+/// <summary>
+/// Shows a hero's basic, dice and hero skills with their levels.
+/// </summary>
+public class UIPopupHeroSkillInfo : ViewController
+{
+    public UILabel Title;
+    public List<SkillDataClass> m_SkillInfoList;
+    public List<SkillDataClass> m_DiceSkillInfoList;
+
+    public GameObject ThObj;
+    public GameObject KrObj;
+
+    protected override void BackButton()
+    {
+        SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(this, true);
+    }
+	// Use this for initialization
+	void Start ()
+    {
+        m_SkillInfoList[0].Title.text = SingletonGO<StrMGR>.Instance.GetString(29, 206);
+        m_SkillInfoList[1].Title.text = SingletonGO<StrMGR>.Instance.GetString(29, 207);
+        m_SkillInfoList[2].Title.text = SingletonGO<StrMGR>.Instance.GetString(29, 208);
+
+        m_DiceSkillInfoList[0].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 196);
+        m_DiceSkillInfoList[1].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 174);
+        m_DiceSkillInfoList[2].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 175);
+	}
+
+    public void Init(string name, CharHero heroInfo, CCharHeroInfo charHeroInfo)
+    {
+        AllowBackKey = true;
+        UICamera.ignoreAllEvents = false;
+
+        Title.text = name;
+
+        SetInfo(heroInfo, charHeroInfo);
+    }
+
+    public void SetInfo(CharHero heroInfo, CCharHeroInfo charHero)
+    {
+        // The Thailand service shows ThObj; every other target shows KrObj.
+        var isTH = AppSettings.Instance.ServiceTarget == AppSettings.eServiceTarget.Thailand;
+        ThObj.SetActive(isTH);
+        KrObj.SetActive(!isTH);
+        CCharHeroSkillInfo[] array = new CCharHeroSkillInfo[3];
+        array[0] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.BasicSkill);
+        array[1] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.DiceSkill);
+        array[2] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.Skill[0]);
+        // The levels follow the same order as the skill array: basic, dice, hero.
+        var array2 = new int[3] { charHero.BasicSkillLv, charHero.DiceSkillLv, charHero.HeroSkillLv };
+        // A HeroIdx of -1 or below draws the unowned layout: all grey, minimum level, dice skills
+        // off.
+        if (heroInfo.HeroIdx > -1)
+        {
+            for (int i = 0; i < m_SkillInfoList.Count; i++)
+            {
+                m_SkillInfoList[i].BG.color = new Color32((Byte)236, 236, 236, 255);
+                m_SkillInfoList[i].SkillLevelIconSprite.spriteName = SingletonGO<TableMGR>.Instance.ResourceCharHeroSkillInfoData.FindFromLevel(array2[i]).SkillLvIcon;
+                // A level of -1 greys the row and shows the hero skill of the EPIC star-up form
+                // instead.
+                if (array2[i] == -1)
+                {
+                    m_SkillInfoList[i].BG.color = new Color32((Byte)101, 101, 101, 255);
+                    CCharHeroInfo temp = SingletonGO<TableMGR>.Instance.GetCharHeroNextStarUpInfoByIdx(heroInfo.ResIdx, (int)E_CharGrade.EPIC, true);
+                    array[i] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(temp.Skill[0]);
+                }
+                string text = string.Empty;
+                if (i == 0)
+                {
+                    // The first row shows a summon cost worked out from the hero's level; the
+                    // other rows fill in their action parameters.
+                    text = string.Format(" [FFC600FF]{0}[-]", string.Format(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(array[i], charHero.MaxLv, heroInfo.HeroLv)));
+                }
+                else
+                {
+                    text= string.Format(" [FFC600FF]{0}[-]", ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), array[i].Aparam));
+                }
+
+                m_SkillInfoList[i].SkillInfoLabel.text = string.Format("[474747FF]{0}[-]{1}", SingletonGO<StrMGR>.Instance.GetString(array[i].ConditionStrIdx), text);
+            }
+            String image = string.Empty;
+            for (int i = 0; i < m_DiceSkillInfoList.Count; i++)
+            {
+                switch (i)
+                {
+                    case 0:
+                        image = "img_diceskill_critical_";
+                        break;
+                    case 1:
+                        image = "img_diceskill_danger_";
+                        break;
+                    case 2:
+                        image = "img_diceskill_speed_";
+                        break;
+                }
+                // The dice skill level is the number of icons lit; a level of 2 lights the first
+                // two and dims the third.
+                if (i < array2[1])
+                {
+                    image = string.Format("{0}{1}",image,'n');
+                    m_DiceSkillInfoList[i].SkillInfoLabel.effectStyle = UILabel.Effect.Outline8;
+                    m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32((byte)146, (byte)242, (byte)255, (byte)255);
+                }
+                else
+                {
+                    image = string.Format("{0}{1}", image, 'f');
+                    m_DiceSkillInfoList[i].SkillInfoLabel.effectStyle = UILabel.Effect.None;
+                    m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32((byte)163, (byte)163, (byte)163, (byte)255);
+                }
+                m_DiceSkillInfoList[i].SkillLevelIconSprite.spriteName = image;
+            }
+        }
+        else
+        {
+
+            for (int i = 0; i < m_SkillInfoList.Count; i++)
+            {
+                m_SkillInfoList[i].BG.color = new Color32((Byte)101, 101, 101, 255);
+                m_SkillInfoList[i].SkillLevelIconSprite.spriteName = SingletonGO<TableMGR>.Instance.ResourceCharHeroSkillInfoData.FindFromLevel(-1).SkillLvIcon;
+                
+                if (array2[i] == -1)
+                {
+                    CCharHeroInfo temp = SingletonGO<TableMGR>.Instance.GetCharHeroNextStarUpInfoByIdx(heroInfo.ResIdx, (int)E_CharGrade.EPIC, true);
+                    array[i] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(temp.Skill[0]);
+                }
+                string text = string.Empty;
+                if(i == 0)
+                {
+                    // The unowned layout works out the cost from the minimum level, not the hero's
+                    // current level.
+                    text = string.Format(" {0}", string.Format(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(array[i], charHero.MaxLv, charHero.MInLv)));
+                }
+                else
+                {
+                    text = string.Format(" {0}", ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), array[i].Aparam));
+                }
+
+                m_SkillInfoList[i].SkillInfoLabel.text = string.Format("[474747FF]{0}{1}[-]", SingletonGO<StrMGR>.Instance.GetString(array[i].ConditionStrIdx), text);
+            }
+            String image = string.Empty;
+            for (int i = 0; i < m_DiceSkillInfoList.Count; i++)
+            {
+                switch (i)
+                {
+                    case 0:
+                        image = "img_diceskill_critical_f";
+                        break;
+                    case 1:
+                        image = "img_diceskill_danger_f";
+                        break;
+                    case 2:
+                        image = "img_diceskill_speed_f";
+                        break;
+                }
+                m_DiceSkillInfoList[i].SkillInfoLabel.effectStyle = UILabel.Effect.None;
+                m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32((byte)163, (byte)163, (byte)163, (byte)255);
+                m_DiceSkillInfoList[i].SkillLevelIconSprite.spriteName = image;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour.
+/// </summary>
+public class UI_StartEvent : MonoBehaviour {
+}

@@ -1,0 +1,8 @@
+public class VersusInfo
+{
+    public int ArenaNumber;
+
+    public int MatchCount;
+
+    public int PlayMode;
+}
