@@ -1,12 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityHelper;
-using dalmeTra.BlueMarbleM.Client.Base;
 using dalmeTra.BlueMarbleM.Client.UI;
-using dalmeTra.BlueMarbleM.Network;
-using dalmeTra.BlueMarbleM.Client.Net;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.AppCommon;
 
 /// <summary>
 ///  Analytics매니저

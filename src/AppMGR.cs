@@ -917,7 +917,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             {
                 if (this.moneyActionList[i] != null)
                 {
-                    this.moneyActionList[i].Reset();
+                    this.moneyActionList[i].Reset(true);
                 }
             }
             this.moneyActionList.Clear();

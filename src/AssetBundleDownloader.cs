@@ -510,7 +510,7 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
     
     void AdditionalVerificationForFullPackedBuild()
     {
-        if (AppSettings.Instance.BuildFormat != AppSettings.eBuildFormat.FULLPACK)
+        if (AppSettings.Instance.BuildFormat != AppSettings.eBuildFormat.Full)
         {
             return;
         }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UniRx;
-using ELNORIOApi;
 
 
 [UnityHelper.Persistent(true)]

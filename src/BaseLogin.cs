@@ -165,7 +165,7 @@ public abstract class BaseLogin : MonoBehaviour
         // Does nothing while Account is null.
         if (BaseLogin.Account != null)
         {
-            ComUtils.SavePlayerPrefs<SaveAccount>("Account", BaseLogin.Account, true);
+            ComUtils.SavePlayerPrefs("Account", BaseLogin.Account, true);
         }
     }
 

@@ -19,7 +19,7 @@ public class BlockObject3dNameController : MonoBehaviour {
 	/// </summary>
 	private void Start()
     {
-		if(dalmeTra.BlueMarbleM.Client.AppSettings.Instance.CurrentLanguage == dalmeTra.BlueMarbleM.Core.LanguageConstantData.LangType.LANG_KOR)
+		if(dalmeTra.BlueMarbleM.Client.AppSettings.Instance.CurrentLanguage == dalmeTra.BlueMarbleM.Client.AppSettings.eSupportLanguage.kr)
         {
 			StartCoroutine(coSpawn3dName());
 		}

@@ -231,7 +231,7 @@ public class CBlock : CTurnObject
         // A newCityIndex of -1 means the slot's own block index is used.
         newBlock.m_BlockInfoData.BlockId = (newCityIndex == -1) ? slotInfo.BlockIdx : newCityIndex;
         newBlock.m_BlockInfoData.BlockType = blockInfo.Type;
-        if (blockInfo.Type == eSPACE.TYPE_MULTI_TRANSPORT)
+        if (blockInfo.Type == H_BLOCK.TYPE_MULTITRANSPORT)
         {   
             newBlock.m_BlockInfoData.TransportCurrent = (newCityIndex == -1) ? slotInfo.BlockIdx : newCityIndex;
             newBlock.m_BlockInfoData.TransportOrder = new int[AppMGR.Instance.SettingInfo.MultiTransport_Order.Length];
@@ -261,7 +261,7 @@ public class CBlock : CTurnObject
             // A country block swaps TollLevel for a single-entry array holding 1. SetTagByBuffRate
             // later overwrites that entry with the current rate. Only the transport type numbers
             // every toll level.
-            if (blockInfo.Type == eSPACE.TYPE_COUNTRY)
+            if (blockInfo.Type == H_BLOCK.TYPE_CITY)
             {
                 if (i == 0)
                 {
@@ -269,7 +269,7 @@ public class CBlock : CTurnObject
                     newBlock.m_BlockInfoData.TollLevel[0] = 1;
                 }
             }
-            else if (blockInfo.Type == eSPACE.TYPE_MULTI_TRANSPORT)
+            else if (blockInfo.Type == H_BLOCK.TYPE_MULTITRANSPORT)
             {
                 newBlock.m_BlockInfoData.TollLevel[i] = i + 1;
             }
@@ -282,7 +282,7 @@ public class CBlock : CTurnObject
         newBlock.m_BlockInfoData.EventId = -1;
 
 
-        if (blockInfo.Type == eSPACE.TYPE_ISLAND)
+        if (blockInfo.Type == H_BLOCK.TYPE_ISLAND)
         {
             GameObject objEffect;
 
@@ -298,7 +298,7 @@ public class CBlock : CTurnObject
         }
 
 
-        if (blockInfo.Type == eSPACE.TYPE_COLUMNBIA)
+        if (blockInfo.Type == H_BLOCK.TYPE_SPACETRIP)
         {
             GameObject objEffect;
 
@@ -315,7 +315,7 @@ public class CBlock : CTurnObject
             newBlock.m_GoIsLand.Add(objInfo);
         }
 
-        if (blockInfo.Type == eSPACE.TYPE_BALLOONING)
+        if (blockInfo.Type == H_BLOCK.TYPE_HOTAIRBALLOON)
         {
             GameObject objEffect;
 
@@ -512,7 +512,7 @@ public class CBlock : CTurnObject
                 switch (newBlock.m_BlockInfoData.BlockType)
                 {
                     case 6:
-                    case eSPACE.TYPE_COLUMNBIA:
+                    case H_BLOCK.TYPE_SPACETRIP:
                         labelNameHelp.text = newBlock.Name;
                         break;
                 }
@@ -542,8 +542,8 @@ public class CBlock : CTurnObject
             return;
         }
 
-        // Components of type None are never stored.
-        if (component.ComponentType == LandBlockComponent.eType.None)
+        // Components of type Invalid are never stored.
+        if (component.ComponentType == LandBlockComponent.eType.Invalid)
         {
             return;
         }
@@ -930,7 +930,7 @@ public class CBlock : CTurnObject
             return false;
         }
 
-        if (BlockType(eSPACE.TYPE_COUNTRY) || BlockType(eSPACE.TYPE_TOURIST))
+        if (BlockType(H_BLOCK.TYPE_CITY) || BlockType(H_BLOCK.TYPE_TOUR))
         {
             int curConstLevel = (int)this.CurBuildLevel;
 
@@ -1078,7 +1078,7 @@ public class CBlock : CTurnObject
 
     public void SetBlockLevelUI(int constLevel)
     {
-        if (this.m_UiLandMarkRate == null || BlockType(eSPACE.TYPE_TOURIST)
+        if (this.m_UiLandMarkRate == null || BlockType(H_BLOCK.TYPE_TOUR)
             || BlockType(101) || BlockType(102) || BlockType(103))
         {
             return;
@@ -1191,7 +1191,7 @@ public class CBlock : CTurnObject
     {
         // Any earlier tag is destroyed before a new one, so the block shows at most one.
         if (m_GOOwnerTag != null) GameObject.Destroy(m_GOOwnerTag);
-        if (BlockType(eSPACE.TYPE_MULTI_TRANSPORT))
+        if (BlockType(H_BLOCK.TYPE_MULTITRANSPORT))
         {
             var assetBundleName = "tag_transport";
             var assetUiMoveTag = Utility.CombinePath("block", assetBundleName);
@@ -1228,7 +1228,7 @@ public class CBlock : CTurnObject
 
     public void CreateOwnerTag(int rate)
     {
-        if (BlockType(eSPACE.TYPE_MULTI_TRANSPORT))
+        if (BlockType(H_BLOCK.TYPE_MULTITRANSPORT))
         {
             return;
         }
@@ -1257,11 +1257,11 @@ public class CBlock : CTurnObject
 
     public void SetTagByBuffRate(int _rate)
     {
-        if (BlockType(eSPACE.TYPE_TOURIST))
+        if (BlockType(H_BLOCK.TYPE_TOUR))
         {
             SetTagBuffRateToTourBlock(_rate);
         }
-        else if (BlockType(eSPACE.TYPE_COUNTRY))
+        else if (BlockType(H_BLOCK.TYPE_CITY))
         {
             SetBuffRateToCityBlock(_rate);
         }
@@ -1358,7 +1358,7 @@ public class CBlock : CTurnObject
 
         // Only country blocks with a positive toll show the toll or rate panel. Any other block
         // keeps its current UI untouched.
-        if (!BlockType(eSPACE.TYPE_COUNTRY) || m_lCurToll <= 0)
+        if (!BlockType(H_BLOCK.TYPE_CITY) || m_lCurToll <= 0)
             return;
 
         if (OwnerPlayer == null)
@@ -1679,7 +1679,7 @@ public class CBlock : CTurnObject
         }
 
         // Island Block Animation
-        if (BlockType(eSPACE.TYPE_ISLAND))
+        if (BlockType(H_BLOCK.TYPE_ISLAND))
         {
             // The island effect is spawned only once, when the first player arrives. Later
             // arrivals reuse the last entry of m_GoIsLand.
@@ -1718,7 +1718,7 @@ public class CBlock : CTurnObject
             }
         }
         // Columbia Block Animation
-        if (BlockType(eSPACE.TYPE_COLUMNBIA))
+        if (BlockType(H_BLOCK.TYPE_SPACETRIP))
         {
             // 플레이어 있을때 동작
             if (m_GoIsLand.Count > 0 && m_playersOnThis.Count > 0)
@@ -1840,7 +1840,7 @@ public class CBlock : CTurnObject
         // the island check below sees the new count.
         RemoveOnPlayer(player);
 
-        if (m_GoIsLand.Count > 0 && BlockType(eSPACE.TYPE_ISLAND))
+        if (m_GoIsLand.Count > 0 && BlockType(H_BLOCK.TYPE_ISLAND))
         {
             if (m_playersOnThis.Count <= 0){
                 StartCoroutine(this.coIslandEnd());
@@ -2079,7 +2079,7 @@ public class CBlock : CTurnObject
 
     IEnumerator coChangeAnimation()
     {
-        if (BlockType(eSPACE.TYPE_COLUMNBIA))
+        if (BlockType(H_BLOCK.TYPE_SPACETRIP))
         {
             if (IsUnsteppedBySelf)
             {
@@ -2093,7 +2093,7 @@ public class CBlock : CTurnObject
                 }
             }
         }
-        else if (BlockType(eSPACE.TYPE_BALLOONING))
+        else if (BlockType(H_BLOCK.TYPE_HOTAIRBALLOON))
         {
             MonoSingleton<CoroutineManager>.Instance.StartCoroutine(this.coExitBalloon());
         }
@@ -2142,7 +2142,7 @@ public class CBlock : CTurnObject
 
         float _time = 0;
 
-        if (anim != null && BlockType(eSPACE.TYPE_ISLAND))
+        if (anim != null && BlockType(H_BLOCK.TYPE_ISLAND))
         {
             anim.Play("board_object_sign_end");
 
@@ -2256,7 +2256,7 @@ public class CBlock : CTurnObject
 
         // Multi-transport blocks keep players where they are instead of rearranging them onto
         // slots.
-        if (!BlockType(eSPACE.TYPE_MULTI_TRANSPORT))
+        if (!BlockType(H_BLOCK.TYPE_MULTITRANSPORT))
         {
             SetPlayersSlot();
         }
@@ -2472,7 +2472,7 @@ public class CBlock : CTurnObject
     public bool DoTurnStartAction()
     {
         CPlayer player = GameController.Instance.CurrentPlayer;
-        if (BlockType(eSPACE.TYPE_ISLAND))
+        if (BlockType(H_BLOCK.TYPE_ISLAND))
         {
             // A player still inside the island limit is asked what to do in prison and the turn
             // start counts as handled. Once the limit is passed, the island does nothing more.
@@ -2486,7 +2486,7 @@ public class CBlock : CTurnObject
         }
 
 
-        if (BlockType(eSPACE.TYPE_COLUMNBIA))
+        if (BlockType(H_BLOCK.TYPE_SPACETRIP))
         {
             player.MakeDecision(CPlayer.ePlayerDecision.WHAT_TO_DO_AT_SPACE_STATION, null);
             return true;
@@ -2884,7 +2884,7 @@ public class CBlock : CTurnObject
         }
 
         // 투어블록 최대 4레벨까지 업
-        if (BlockType(eSPACE.TYPE_TOURIST))
+        if (BlockType(H_BLOCK.TYPE_TOUR))
         {
             OwnerPlayer = p;
             BlockBuild.RequestToMoveConstruct((level == eBuildLevel.LEVEL0) ? eBuildLevel.LEVEL1 : level, p, GetConstructSlot(1), bForce);
@@ -2930,10 +2930,10 @@ public class CBlock : CTurnObject
         // Level choice when no level is given. Tourist blocks go up by one, LEVEL2 becomes LEVEL3,
         // and every other level jumps to LEVEL2. Multi-transport blocks keep their current level.
         CBlock.eBuildLevel level = this.CurBuildLevel;
-        if (this.BlockType(eSPACE.TYPE_MULTI_TRANSPORT))
+        if (this.BlockType(H_BLOCK.TYPE_MULTITRANSPORT))
         {
         }
-        else if (this.BlockType(eSPACE.TYPE_TOURIST))
+        else if (this.BlockType(H_BLOCK.TYPE_TOUR))
         {
             level += 1;
         }
@@ -2948,7 +2948,7 @@ public class CBlock : CTurnObject
 
         
         // 투어블록 최대 4레벨까지 업
-        if (this.BlockType(eSPACE.TYPE_TOURIST))
+        if (this.BlockType(H_BLOCK.TYPE_TOUR))
         {
             this.BlockBuild.RequestToMoveConstruct(level, player, GetConstructSlot(1), false);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Serialization;
-using dalmeTra.BlueMarbleM.Shared;
 
 using dalmeTra.BlueMarbleM.Client;
 

@@ -48,7 +48,7 @@ public sealed class CLandmarkBuilding : MonoBehaviour
             {
                 if (!Ani.IsPlaying("construction_zone_build"))
                 {
-                    subObj = goEffect.GetGameObjectInChildren("fx_under_construction");
+                    subObj = ComUtils.GetGameObjectInChildren(goEffect, "fx_under_construction");
                     if (subObj != null)
                     {
                         if (!subObj.activeSelf)

@@ -1,4 +1,3 @@
-using iBoardGame.Client;
 using dalmeTra.BlueMarbleM.Client;
 using System;
 using System.Collections;
@@ -6,8 +5,6 @@ using UnityEngine;
 using UnityEngine.Assertions;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.Uis;
-using CResCharHeroInfo = dalmeTra.BlueMarbleM.Client.CResCharHeroInfo;
 
 /// <summary>
 /// Town hero driven by a state machine: HeroSpawnCenter, then walk right and back to centre, idle,

@@ -7,7 +7,7 @@ using UnityHelper;
 using UnityHelper.AssetBundles;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public class CNetPlayer : CPlayer
 {
@@ -190,7 +190,7 @@ public class CNetPlayer : CPlayer
 			SingletonGO<DiceMGR>.Instance.diceBtnUI.StartAction(this);
 	}
 
-	public override void MakeDecision(ePlayerDecision type, object[] param)
+	public override void MakeDecision(ePlayerDecision type, params object[] param)
 	{
 		if (IsUserPlayer == true)
 			Debug.Log("CNetPlayer.MakeDecision() : \n[Type] = " + type.ToString() +
@@ -322,7 +322,7 @@ public class CNetPlayer : CPlayer
 		if (gameObject.activeSelf == false && completeCallBack != null)
 		{
 			Dictionary<string, int> dicEventParam = new Dictionary<string, int>();
-			dicEventParam.Add("eventType", (int)CBlockEventManager.eEventType.HERO_SKILL);
+			dicEventParam.Add("eventType", H_EVENT_TYPE.TYPE_SKILL_HERO);
 			dicEventParam.Add("eventId", skillIdx);
 			completeCallBack(dicEventParam, this, null);
 			return;
@@ -403,7 +403,7 @@ public class CNetPlayer : CPlayer
 		if (completeCallBack != null)
 		{
 			Dictionary<string, int> dicEventParam = new Dictionary<string, int>();
-			dicEventParam.Add("eventType", (int)CBlockEventManager.eEventType.HERO_SKILL);
+			dicEventParam.Add("eventType", H_EVENT_TYPE.TYPE_SKILL_HERO);
 			dicEventParam.Add("eventId", skillIdx);
 			completeCallBack(dicEventParam, this, null);
 		}
@@ -567,7 +567,7 @@ public class CNetPlayer : CPlayer
 		if (completeCallBack != null)
 		{
 			Dictionary<string, int> dicEventParam = new Dictionary<string, int>();
-			dicEventParam.Add("eventType", (int)CBlockEventManager.eEventType.OOPARTS_SKILL);
+			dicEventParam.Add("eventType", H_EVENT_TYPE.TYPE_SKILL_OOPART);
 			dicEventParam.Add("eventId", oopartsSkillIdx);
 			completeCallBack(dicEventParam, null, null);
 		}
@@ -576,7 +576,7 @@ public class CNetPlayer : CPlayer
 		// 통행료 스킬(뱅킹 : 주식투자(주식시장 상한가 배수 +20%))의 경우 targets이 필요...
 		if (oopartsSkillInfo != null)
 		{
-			if (oopartsSkillInfo.ActionIdx != (int)CAction.ActionType.DICE_GRAB_CARD)
+			if (oopartsSkillInfo.ActionIdx != H_SKILL_ACTION.ACT_ENEMY_DICE_ONE_USE_TURN)
 				PostEventIncreaseTollFromOopartsSkill(oopartsSkillInfo, targets);
 		}
 
@@ -698,14 +698,14 @@ public class CNetPlayer : CPlayer
 		if(completeCallBack != null)
 		{
 			Dictionary<string, int> dicEventParam = new Dictionary<string, int>();
-			dicEventParam.Add("eventType", (int)CBlockEventManager.eEventType.COSTUME_PR_SKILL);
+			dicEventParam.Add("eventType", H_EVENT_TYPE.TYPE_SKILL_COSTUME);
 			dicEventParam.Add("eventId", SkillIdx);
 			completeCallBack(dicEventParam, null, null);
 		}
 
 		if (costumeSkillInfo != null)
 		{
-			if (costumeSkillInfo.ActionIdx != (int)CAction.ActionType.DICE_GRAB_CARD)
+			if (costumeSkillInfo.ActionIdx != H_SKILL_ACTION.ACT_ENEMY_DICE_ONE_USE_TURN)
 			{
 				CResSkillActionInfo ActionInfo = SingletonGO<TableMGR>.Instance.GetResSkillActionInfoByIndex(costumeSkillInfo.ActionIdx);
 				if (targets != null && ActionInfo != null)

@@ -29,12 +29,12 @@ public class CSocialFaceBook : SingletonGO<CSocialFaceBook>
         get { return true; }
     }
 
-    public FB_UserInfo userInfo
+    public Facebook.UserInfo userInfo
     {
         get { return null; }
     }
 
-    public List<FB_UserInfo> friendsList
+    public List<Facebook.UserInfo> friendsList
     {
         get { return null; }
     }

@@ -35,7 +35,7 @@ public class CTask
     /// <summary>
     /// The only way to set Actor and Params, because SetParam is private.
     /// </summary>
-    public static T Create<T>(GameObject actor, object[] param) where T : CTask, new()
+    public static T Create<T>(GameObject actor, params object[] param) where T : CTask, new()
     {
         var task = new T();
         task.SetParam(actor, param);

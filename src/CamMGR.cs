@@ -255,6 +255,28 @@ public sealed partial class CamMGR : SingletonGO<CamMGR>
         StartCoroutine(ProcMove(_infos, _isZoomIn));
     }
 
+    /// <summary>
+    /// Runs the moves one after another: the camera tweens to each position over its time with its
+    /// ease (turning toward its look point over LookTime, when one is given) and the next move
+    /// starts when it is done. The zoom flag only says which way the camera goes.
+    /// </summary>
+    IEnumerator ProcMove(List<CameraMoveInfo> _infos, bool _isZoomIn)
+    {
+        if (_infos == null || m_cam == null)
+            yield break;
+
+        for (int i = 0; i < _infos.Count; ++i)
+        {
+            CameraMoveInfo info = _infos[i];
+            m_cam.transform.DOMove(info.Pos, info.Time, false).SetEase(info.EaseType);
+            if (info.LookTime > 0f)
+            {
+                m_cam.transform.DOLookAt(info.Look, info.LookTime, AxisConstraint.None);
+            }
+            yield return new WaitForSeconds(info.Time);
+        }
+    }
+
     public bool IsFollowing(GameObject _g)
     {
         if (_g == null) return false;
@@ -338,7 +360,7 @@ public sealed partial class CamMGR : SingletonGO<CamMGR>
         CameraScaleByNGUI cameraScale = m_cam.GetComponent<CameraScaleByNGUI>();
         if(cameraScale != null)
         {
-            cameraScale.UpdateScaleMode((AppMGR.UIScaleMode)(Config.ratio == Config.eRatio.WideScreen ? 1 : 0));
+            cameraScale.UpdateScaleMode((AppMGR.UIScaleMode)(Config.ratio == 0 ? 1 : 0));
         }
 
         Vector3 startPosition = StartPosition;
@@ -504,7 +526,7 @@ public sealed partial class CamMGR : SingletonGO<CamMGR>
         FollowEvent(target, 1.5f, isZoomOutAfterDone);
     }
 
-    public void FollowEvent(GameObject target, float followTime, bool isZoomOutAfterDone)
+    public void FollowEvent(GameObject target, float followTime, bool isZoomOutAfterDone = true)
     {
         if(UnityEngine.Application.isEditor)
         {

@@ -8,9 +8,8 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.UI;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 using System.Net;
 
@@ -1155,7 +1154,7 @@ public abstract class ComUtils
         int hour = (second % 86400) / 3600;
         int minute = (second % 3600) / 60;
 
-        if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.Korean)
+        if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
         {
             if (day > 0)
             {
@@ -1216,7 +1215,7 @@ public abstract class ComUtils
         int minute = (Second % 3600) / 60;
         int second = (Second % 3600) % 60;
         
-        if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.Korean)
+        if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
         {
             if (day > 0)
             {
@@ -1293,7 +1292,7 @@ public abstract class ComUtils
 
         if (day > 0)
         {
-            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.Korean)
+            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
             {
                 string strDay = string.Format(StrMGR.Instance.GetString(15, 39), string.Format("{0:d2}", day));
                 if (hour > 0)
@@ -1331,7 +1330,7 @@ public abstract class ComUtils
         }
         else if (1 <= hour)
         {
-            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.Korean)
+            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
             {
                 string strHour = string.Format(StrMGR.Instance.GetString(15, 40), string.Format("{0:d2}", hour));
 
@@ -1359,7 +1358,7 @@ public abstract class ComUtils
         }
         else
         {
-            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.Korean)
+            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
             {
                 return string.Format(StrMGR.Instance.GetString(15, 41), string.Format("{0:d2}", Minute));
             }
@@ -4876,7 +4875,7 @@ public abstract class ComUtils
                 string assetExt = string.Empty;
                 switch(AppSettings.Instance.CurrentLanguage)
                 {
-                    case AppSettings.eSupportLanguage.Korean: assetExt = string.Empty; break;
+                    case AppSettings.eSupportLanguage.kr: assetExt = string.Empty; break;
                     default: assetExt = "_en";  break;
                 }
 
@@ -5420,7 +5419,7 @@ public abstract class ComUtils
 
         public static ICSharpCode.SharpZipLib.Zip.ZipFile Open(string path)
         {
-            ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage = 0;
+            ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage = 0;
 
             ICSharpCode.SharpZipLib.Zip.ZipFile zipFile = null;
             if (FileUtil.Exists(path))

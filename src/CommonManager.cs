@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.Events;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Collections;
 using UnityHelper;
 

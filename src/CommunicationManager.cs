@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using VivoxUnity;
 
 public abstract class Communicate : ICommunication
 {

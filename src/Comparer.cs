@@ -57,11 +57,11 @@ public class sortLandValuableAscendingHelper : IComparer<CBlock>
         }
         else
         {
-            if (tempA.GetBaseInfo().GetCost() > tempB.GetBaseInfo().GetCost())
+            if (tempA.GetBaseInfo().GetCost(0) > tempB.GetBaseInfo().GetCost(0))
             {
                 return 1;
             }
-            else if (tempA.GetBaseInfo().GetCost() < tempB.GetBaseInfo().GetCost())
+            else if (tempA.GetBaseInfo().GetCost(0) < tempB.GetBaseInfo().GetCost(0))
             {
                 return -1;
             }
@@ -92,11 +92,11 @@ public class sortLandValuableDescendingHelper : IComparer<CBlock>
         }
         else
         {
-            if (tempA.GetBaseInfo().GetCost() < tempB.GetBaseInfo().GetCost())
+            if (tempA.GetBaseInfo().GetCost(0) < tempB.GetBaseInfo().GetCost(0))
             {
                 return 1;
             }
-            else if (tempA.GetBaseInfo().GetCost() > tempB.GetBaseInfo().GetCost())
+            else if (tempA.GetBaseInfo().GetCost(0) > tempB.GetBaseInfo().GetCost(0))
             {
                 return -1;
             }

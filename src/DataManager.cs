@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public class DataManager
 {
@@ -113,7 +113,7 @@ public class DataManager
                     // Banner textures are loaded here only for the Global service in Korean or for
                     // the Thailand service.
                     if ((AppSettings.Instance.ServiceTarget == AppSettings.eServiceTarget.Global &&
-                        AppSettings.Instance.CurrentLanguage == SystemLanguage.Korean) ||
+                        AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr) ||
                         AppSettings.Instance.ServiceTarget == AppSettings.eServiceTarget.Thailand)
                     {
                         LobbySceneController.Instance.m_LobbyUIBanner.initLoadTexture();

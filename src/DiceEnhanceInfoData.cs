@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using dalmeTra.Network.Data.Auth;
-using Constants;
+using static Constants;
 using dalmeTra.BlueMarbleM.Client;
 
 /// <summary>

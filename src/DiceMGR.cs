@@ -5,9 +5,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityHelper;
 using dalmeTra.BlueMarbleM.Client;
-using UnityHelper.Global;
 using UnityHelper.AssetBundles;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 
 public class CachingDice
@@ -367,7 +366,7 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
         int nDiceIdx = ((CNetPlayer)_p).IsNPCEvent ? GodDiceIndex : _diceIdx;
 
         // 위기
-        if(m_nState == (int)eDiceState.DANGER)
+        if(m_nState == H_SERVERPACKET.DICE_ACTION_STATE_DANGER)
         {
             nDiceIdx = DangerDiceIndex;
         }
@@ -725,7 +724,7 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
             UISprite stat = null;
             UILabel tripleText = null;
 
-            if (m_nState == (int)eDiceState.GOD)
+            if (m_nState == H_SERVERPACKET.DICE_ACTION_STATE_CRITICAL)
             {
                 if (diceCriticalNumber == null)
                 {
@@ -776,12 +775,12 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
 
                     switch (m_nState)
                     {
-                        case (int)eDiceState.NORMAL:
+                        case H_SERVERPACKET.DICE_ACTION_STATE_NONE:
                             luckySpt.gameObject.SetActive(false);
                             dangerSpt.gameObject.SetActive(false);
                             break;
 
-                        case (int)eDiceState.LUCKY:
+                        case H_SERVERPACKET.DICE_ACTION_STATE_LUCKY:
                             if (luckySpt != null)
                             {
                                 luckySpt.spriteName = "lucky";
@@ -795,7 +794,7 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
                             }                           
                             break;
 
-                        case (int)eDiceState.DANGER:
+                        case H_SERVERPACKET.DICE_ACTION_STATE_DANGER:
                             if (dangerSpt != null)
                                 dangerSpt.gameObject.SetActive(true);
                             break;
@@ -826,7 +825,7 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
                     stat.gameObject.SetActive((UseStat == 0) ? false : true);
                 }
 
-                currentPlayer.AddClearConditionProperty(eClearConditionType.TryDouble);
+                currentPlayer.AddClearConditionProperty(H_CLEARCONDITIONS.WHAT_COUNT_DOUBLE);
             }
             else
             {
@@ -1009,7 +1008,7 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
         int diceIdx = playerInfo.PlayerDice;
 
         // A player dice index of 0 falls back to the default dice.
-        diceIdx = (diceIdx == 0) ? (int)enDiceIndex.DEFAULT_DICE : diceIdx;
+        diceIdx = (diceIdx == 0) ? H_DICE_LIST.DICE_WHITE : diceIdx;
         SetNPCEventActive(false);
 
         // Both coroutines start in the same frame. ProcRollDice measures the animation time from

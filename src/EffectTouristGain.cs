@@ -29,7 +29,7 @@ public sealed class EffectTouristGain : MonoBehaviour
             var fxTrail = blockEff.GetComponent<FxTouristGainTrail>();
             if (fxTrail != null)
             {
-                var playerColorCode = owner.ToColorCode();
+                var playerColorCode = ComUtils.ToColorCode(owner);
                 fxTrail.SetupColor(playerColorCode);
             }
         }
@@ -62,9 +62,9 @@ public sealed class EffectTouristGain : MonoBehaviour
                 continue;
 
             // Special blocks carry no tourists, so they never take an effect entry.
-            if (land.BlockType(BTYPE.CHANCE) || land.BlockType(BTYPE.OLYMPIC) ||
-                land.BlockType(BTYPE.VOLCANO) || land.BlockType(BTYPE.FESTIVAL) ||
-                land.BlockType(BTYPE.START))
+            if (land.BlockType(H_BLOCK.TYPE_GOLDKEY) || land.BlockType(H_BLOCK.TYPE_HISTORICSITE) ||
+                land.BlockType(H_BLOCK.TYPE_ISLAND) || land.BlockType(H_BLOCK.TYPE_SPACETRIP) ||
+                land.BlockType(H_BLOCK.TYPE_STARTPOINT))
             {
                 continue;
             }

@@ -66,10 +66,10 @@ public class EventAttach : MonoBehaviour
                         temp.eventType = eventType;
                         temp.obj = go;
 
-                        // Only the salary effect gets a sound id, and that entry uses the Out
-                        // sound type. Every other effect gets an empty id and the IN type.
+                        // Only the salary effect gets a sound id, and that entry uses the FX
+                        // sound type. Every other effect gets an empty id and the VOICE type.
                         temp.soundId = effectName == "Fx_18_Support_money" ? "Salary_Get" : string.Empty;
-                        temp.soundType = temp.soundId == "Salary_Get" ? SoundInfoData.SoundType.Out : SoundInfoData.SoundType.IN;                        
+                        temp.soundType = temp.soundId == "Salary_Get" ? SoundInfoData.SoundType.FX : SoundInfoData.SoundType.VOICE;                        
                         curBlock.attachEffectList.Add(temp);
 
                         if(Application.isEditor)

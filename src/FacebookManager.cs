@@ -22,10 +22,10 @@ public sealed class FacebookManager : MonoSingleton<FacebookManager>
 
     public bool Initialized { get { return false; } }
     public bool IsLoggedIn { get { return false; } }
-    public UserInfo UserInfo { get; private set; }
+    public Facebook.UserInfo UserInfo { get; private set; }
     public ResultType LastResult { get; private set; }
-    public List<UserInfo> TaggableFriends { get; private set; }
-    public List<UserInfo> UserFriends { get; private set; }
+    public List<Facebook.UserInfo> TaggableFriends { get; private set; }
+    public List<Facebook.UserInfo> UserFriends { get; private set; }
     public string UserId { get { return string.Empty; } }
     public bool IsFriendListPermission = false;
 

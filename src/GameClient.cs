@@ -342,8 +342,8 @@ public sealed class GameClient : MonoSingleton<GameClient>
             return;
         }
 
-        string data = MiniJson.Serialize(param);
-        if (command == (int)PacketDefine.CtoP_999999)
+        string data = Facebook.MiniJSON.Json.Serialize(param);
+        if (command == (int)RequestPacketDefine.PING)
         {
             Debug.Log(string.Format("<color=red>GameClient.Send() : Ping SendData ==> Command: {0}, Raw: {1}</color>", command, data));
         }
@@ -363,7 +363,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         byte encType = 1;
         // These three commands go as plain UTF-8. Every other command goes through
         // PacketSend.GetEncryptedData.
-        if (command == (int)PacketDefine.CtoP_300010 || command == (int)PacketDefine.CtoP_320000 || command == (int)PacketDefine.CtoP_300020)
+        if (command == (int)RequestPacketDefine.JOIN_GAME || command == (int)RequestPacketDefine.UNSEND || command == (int)RequestPacketDefine.JOIN_OBSERVER)
         {
             //암호화 여부
             encType = 0;
@@ -452,6 +452,10 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
         try
         {
+            // 게임 시작패킷이면 로딩씬 시작 이벤트 (SocketMGR.OnEnterIngame 구독자)
+            if (packetEvent.Command == 300051)
+                SocketMGR.OnEnterIngame();
+
             PacketEvent.HandlePacketEvent handlePacketEvent;
             if (OnPacketEvent.TryGetValue(packetEvent.Command, out handlePacketEvent))
             {
@@ -534,7 +538,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         if (UnityEngine.Debug.unityLogger.logEnabled)
         {
             string message = string.Empty;
-            if (command != (int)PacketDefine.CtoP_999999)
+            if (command != (int)RequestPacketDefine.PING)
             {
                 string prettyData = AppSettings.Instance.IsLive ? data : UnityHelper.Utility.ConvertJsonPrettify(data);
                 message = string.Format("<color=#0000FF>GameClient.GetPacketData() : Receive Protocol ==> [Command] = {0}</color>" + Environment.NewLine +
@@ -1082,13 +1086,13 @@ public sealed class GameClient : MonoSingleton<GameClient>
         exiting = true;
         // Drops every packet handler, so only the room-out reply is handled while leaving.
         OnPacketEvent.Clear();
-        AddPacketEventListener((int)PacketDefine.PtoC_300031, ReceiveGameRoomOut);
+        AddPacketEventListener((int)ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
         PacketSend.GameRoomOut(GameMode.ToString().ToUpper());
     }
 
     private void ReceiveGameRoomOut(PacketEvent packetEvent)
     {
-        RemovePacketEventListener((int)PacketDefine.PtoC_300031, ReceiveGameRoomOut);
+        RemovePacketEventListener((int)ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
         OnCloseEvent.AddListener(ReceiveClose);
         Close();
     }
@@ -1134,7 +1138,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         ReadyToGo = true;
         elapsedTime = 0;
         OnErrorEvent.AddListener(OnGameError);
-        AddPacketEventListener((int)PacketDefine.PtoC_999999, OnReceivePing);
+        AddPacketEventListener((int)ResponsePacketDefine.PING, OnReceivePing);
     }
 
     /// <summary>
@@ -1167,7 +1171,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
         if (State == RequestState.ReConnect)
         {
-            RemovePacketEventListener((int)PacketDefine.PtoC_320001, ReceiveUnSend);
+            RemovePacketEventListener((int)ResponsePacketDefine.UNSEND, ReceiveUnSend);
             OnConnectEvent.RemoveListener(ReceiveReConnect);
             State = RequestState.Disconnect;
             RequestReconnect();
@@ -1180,7 +1184,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
                 {
                     if (State == RequestState.Disconnect)
                     {
-                        RemovePacketEventListener((int)PacketDefine.PtoC_320001, ReceiveUnSend);
+                        RemovePacketEventListener((int)ResponsePacketDefine.UNSEND, ReceiveUnSend);
                         OnConnectEvent.RemoveListener(ReceiveReConnect);
                         State = RequestState.Disconnect;
                         RequestReconnect();
@@ -1190,7 +1194,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
             if (exiting)
             {
-                RemovePacketEventListener((int)PacketDefine.PtoC_300031, ReceiveGameRoomOut);
+                RemovePacketEventListener((int)ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
                 OnErrorEvent.RemoveAllListeners();
                 OnCloseEvent.RemoveListener(ReceiveClose);
                 if (!IsResult)
@@ -1209,8 +1213,8 @@ public sealed class GameClient : MonoSingleton<GameClient>
     {
         ReceiveReconnectComplete();
         OnConnectEvent.RemoveListener(ReceiveReConnect);
-        AddPacketEventListener((int)PacketDefine.PtoC_320001, ReceiveUnSend);
-        AddPacketEventListener((int)PacketDefine.PtoC_999010, ReceiveReconnectError);
+        AddPacketEventListener((int)ResponsePacketDefine.UNSEND, ReceiveUnSend);
+        AddPacketEventListener((int)ResponsePacketDefine.ERROR_RECONNECT, ReceiveReconnectError);
         PacketSend.ReqUnSendPacket(RoomIndex, LastPacketIndex, SpectorMode ? 1 : 0);
         Debug.LogWarning("GameClient.ReceiveReConnect() : UnSendPacket ==> " + LastPacketIndex);
     }
@@ -1290,7 +1294,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
     private void RequestReconnect()
     {
         // In the lobby the client does not retry. It asks the user and then leaves through AppMGR.
-        if (SceneManager.GetActiveScene().name.Equals("Lobby"))
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("Lobby"))
         {
             UI_CommonPopup.DelOk delOk = () =>
             {
@@ -1365,7 +1369,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
         UICamera.ignoreAllEvents = false;
         IsEnterGame = false;
-        RemovePacketEventListener((int)PacketDefine.PtoC_999010, ReceiveReconnectError);
+        RemovePacketEventListener((int)ResponsePacketDefine.ERROR_RECONNECT, ReceiveReconnectError);
         int errorCode = packetEvent.ErrorCode;
         // A non-negative code marks the reconnect error as final, so later socket errors stop
         // starting retries.
@@ -1483,21 +1487,22 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
     private bool IsInGame
     {
-        // Compares the Scene struct with a string, so this is always false.
-        get { return SceneManager.GetActiveScene().Equals("InGame"); }
+        get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("InGame"); }
     }
+
+    private Coroutine sleepcheckCoroutine;
 
     public void SleepCoroutinecheck()
     {
         if (Config.GetSleepOn())
         {
-            CoroutineManager.Instance.StartCoroutine(Sleepcheck());
+            if (sleepcheckCoroutine == null)
+                sleepcheckCoroutine = CoroutineManager.Instance.StartCoroutine(Sleepcheck());
         }
-        else
+        else if (sleepcheckCoroutine != null)
         {
-            // Calls StopCoroutine with a new iterator, which does not match the running
-            // Sleepcheck, so the loop keeps going.
-            CoroutineManager.Instance.StopCoroutine(Sleepcheck());
+            CoroutineManager.Instance.StopCoroutine(sleepcheckCoroutine);
+            sleepcheckCoroutine = null;
         }         
     }
 

@@ -1157,7 +1157,7 @@ public sealed class GameController : ViewController
                 if (player.LastVisitLand != null)
                 {
                     // 우주역인지 확인합니다.
-                    if (player.LastVisitLand.BlockType(CBlock.eBLOCKTYPE.STATION) == true)
+                    if (player.LastVisitLand.BlockType(H_BLOCK.TYPE_SPACETRIP) == true)
                     {
                         UnityHelper.MonoSingleton<SoundManager>.Instance.PlaySound("Space_Arrive", SoundInfoData.SoundType.VOICE);
                         GameObject go = InGamePoolManager.SpawnUI(Global.AssetBundlePathes.Ui_Prefab_Game, "GameUI_CornerEventToast", "GameUI_CornerEventToast", true);
@@ -1166,7 +1166,7 @@ public sealed class GameController : ViewController
                     }
 
                     // 열기구 랜드인지 확인합니다.
-                    if (player.LastVisitLand.BlockType(CBlock.eBLOCKTYPE.QUARENTINE) == true)
+                    if (player.LastVisitLand.BlockType(H_BLOCK.TYPE_HOTAIRBALLOON) == true)
                     {
                         GameObject go = InGamePoolManager.SpawnUI(Global.AssetBundlePathes.Ui_Prefab_Game, "GameUI_CornerEventToast", "GameUI_CornerEventToast", true);
                         GameUI_CornerEventToast toast = go.GetComponent<GameUI_CornerEventToast>();
@@ -1174,7 +1174,7 @@ public sealed class GameController : ViewController
                     }
 
                     // 무인도(별장)인지 확인합니다.
-                    if (player.LastVisitLand.BlockType(CBlock.eBLOCKTYPE.ISLAND) == true)
+                    if (player.LastVisitLand.BlockType(H_BLOCK.TYPE_ISLAND) == true)
                     {
                         UnityHelper.MonoSingleton<SoundManager>.Instance.PlaySound("Island_Arrive", SoundInfoData.SoundType.VOICE);
                         UnityHelper.MonoSingleton<SoundManager>.Instance.PlaySound("IN_ARRIVE_ISLAND", SoundInfoData.SoundType.FX);
@@ -1304,7 +1304,7 @@ public sealed class GameController : ViewController
 
 		#region Not Change. ==> CSV : BLOCK_CAPACITY.
 		block.BlockBuild.RequestToConstruct((CBlock.eBuildLevel)landData.BuildLevel, owner, t_Construct);
-		if (block.BlockType(CBlock.eBLOCKTYPE.TOURCITY))
+		if (block.BlockType(H_BLOCK.TYPE_TOUR))
 		{
 			// Tour cities tag by build level + 1, so level 2 shows tag 3. Other blocks tag by
 			// CntTimes.
@@ -1329,7 +1329,7 @@ public sealed class GameController : ViewController
 
 		SingletonGO<LandMGR>.Instance.ShowTourBuffFx(block); // 도시 버프 이펙트 표시.
 
-        if (block.BlockType(CBlock.eBLOCKTYPE.CITY))
+        if (block.BlockType(H_BLOCK.TYPE_CITY))
         {
             SingletonGO<LandMGR>.Instance.ChangeLand(block, landData.BlockIdx); // 도시테마 보드 설정.
         }
@@ -1600,7 +1600,7 @@ public sealed class GameController : ViewController
 		block.m_BlockInfoData.BuildLevel = landData.BuildLevel;
 		block.BlockBuild.RequestToConstruct((CBlock.eBuildLevel)landData.BuildLevel, player, block.GetConstructSlot(1));
 
-		if (block.BlockType(CBlock.eBLOCKTYPE.TOURCITY))
+		if (block.BlockType(H_BLOCK.TYPE_TOUR))
 		{
 			block.SetTagByBuffRate(landData.BuildLevel + 1);
 		}
@@ -1612,7 +1612,7 @@ public sealed class GameController : ViewController
 	void SetOccupied(ResponseGameRoomInfo.LandData landData, CBlock block, CPlayer player)
 	{
 		// #. 관광도시의 경우 레벨에 따른 tag치가 오름. => CapacityTableInfo
-		if (!block.BlockType(CBlock.eBLOCKTYPE.TOURCITY))
+		if (!block.BlockType(H_BLOCK.TYPE_TOUR))
 		{
 			block.RequestToOccupiedByPlayer(player, true, landData.CntTimes);
 		}
@@ -2053,7 +2053,7 @@ public sealed class GameController : ViewController
             if (UnityHelper.MonoSingleton<GameClient>.Instance.ReplayMode == false)
             {
                 // 현재 플레이어의 진행단계를 갱신합니다.
-                SingletonGO<DiceMGR>.Instance.RequestToRollDiceForPhaseProgress(player, TurnCurCount, PhaseCurCount, diceState: diceState, diceType:diceType, deState: beforeDEState);
+                SingletonGO<DiceMGR>.Instance.RequestToRollDiceForPhaseProgress(player, TurnCurCount, PhaseCurCount, diceState: diceState, diceType:diceType, diceEventState: beforeDEState);
                 UnityHelper.MonoSingleton<GameClient>.Instance.DispatchGlobalPacketEvent(packetEvent.Command, packetEvent);
             }
             else
@@ -2792,7 +2792,7 @@ public sealed class GameController : ViewController
             {
                 WebResponseInGameReward response = WebResponseInGameReward.Create(source);
 
-                UnityHelper.MonoSingleton<CoroutineManager>.Instance.StartCoroutine(this.ShowResultUI(fx_Result, response));
+                UnityHelper.MonoSingleton<UnityHelper.CoroutineManager>.Instance.StartCoroutine(this.ShowResultUI(fx_Result, response));
             });
         }
     }
@@ -2866,7 +2866,7 @@ public sealed class GameController : ViewController
         if (!UnityHelper.MonoSingleton<GameClient>.Instance.ReplayMode)
         {
             // 미리 결과 스크립트를 실행시킨다.
-            var endType = IsWin ? StoryScriptReadHistory.TPYE.COMP : StoryScriptReadHistory.TPYE.FAIL;
+            var endType = IsWin ? StoryScriptReadHistory.TPYE.WIN : StoryScriptReadHistory.TPYE.LOSE;
             int stageIdx = SingletonGO<AppMGR>.Instance.ModeInfo.StageIDX;
 
             if (!SingletonGO<UserAccount>.Instance.IsReadScript(endType, stageIdx))
@@ -3183,7 +3183,7 @@ public sealed class GameController : ViewController
             }
         }
 
-        SingletonGO<AppMGR>.Instance.RequestToMakeBond(_from, _to, response.PayType);
+        SingletonGO<AppMGR>.Instance.RequestToMakeBond(_from, _to, response.PayType, true);
     }
 
     public void CreatePayRecord(CActionPvpTollFeeResult.ResponsePayTollFeeResult.PayRecordData payRecord)
@@ -3212,7 +3212,7 @@ public sealed class GameController : ViewController
                 _to.Add(receiver);
             }
         }
-        SingletonGO<AppMGR>.Instance.RequestToMakeBond(_from, _to, payRecord.PayType);
+        SingletonGO<AppMGR>.Instance.RequestToMakeBond(_from, _to, payRecord.PayType, true);
     }
 
     #endregion
@@ -3352,7 +3352,7 @@ public sealed class GameController : ViewController
             return;
         }
 
-        string messageFormat = SingletonGO<StrMGR>.Instance.GetString(StrMGR.Category.MessageHelp, 116);
+        string messageFormat = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 116);
         string message = string.Format(messageFormat, landBlock.Name);
         SingletonGO<ViewControllerMGR>.Instance.ShowToast(message);
     }
@@ -3436,7 +3436,7 @@ public sealed class GameController : ViewController
                 // Money : 현재 갱신된 금액 도착은 GameRoomInfo에서 옵니다.
                 if(UnityHelper.MonoSingleton<GameClient>.Instance.IsPlaying)
                 {
-                    UnityHelper.MonoSingleton<CoroutineManager>.Instance.StartCoroutine(player.WaitSetMoney(netPlayerInfo.StartMoneyIndex));
+                    UnityHelper.MonoSingleton<UnityHelper.CoroutineManager>.Instance.StartCoroutine(player.WaitSetMoney(netPlayerInfo.StartMoneyIndex));
                 }
                 
                 Debug.Log(string.Format("GameController.CreatePlayersByPacket() : Set Player - [Id] = {0}, [Position] = {1}", data.Id, data.Pos));

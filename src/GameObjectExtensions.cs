@@ -69,17 +69,17 @@ public static class GameObjectExtensions
     /// </summary>
     /// <param name="other"></param>
     /// <param name="layer"></param>
-    /// <param name="recursively"></param>
-    public static void SetLayer( this GameObject other, int layer, bool recursively )
+    /// <param name="setChilderen"></param>
+    public static void SetLayer( this GameObject other, int layer, bool setChilderen = false )
     {
         other.layer = layer;
-        if( recursively )
+        if( setChilderen )
         {
             Transform trans = other.transform;
             for( int i = 0; i < trans.childCount; ++i )
             {
                 // Recurses through every descendant, including inactive ones.
-                SetLayer( trans.GetChild( i ).gameObject, layer, recursively );
+                SetLayer( trans.GetChild( i ).gameObject, layer, setChilderen );
             }
         }
     }

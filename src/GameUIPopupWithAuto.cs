@@ -155,7 +155,7 @@ public class GameUIPopupWithAuto : ViewController
         }
         // The timer restarts only in versus-or-later modes and only while more than two seconds
         // remain.
-        if (GameController.Instance.Mode >= GameController.GameMode.Versus && fTempTime > 2)
+        if (GameController.Instance.Mode >= GameController.GameMode.Pvp && fTempTime > 2)
         {
             getAutoTime();
         }

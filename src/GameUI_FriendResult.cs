@@ -22,15 +22,15 @@ public sealed class GameUI_FriendResult : ViewController
         {
             // Team layout shows only when a team actually won and the match is team PVP. Otherwise
             // per-player rank slots show, one per player.
-            bool bTeamVeiw = winerTeam != (int)CommandEnums.Team.None && SingletonGO<TeamMGR>.Instance.isTeamPVP;
+            bool bTeamVeiw = winerTeam != H_TEAM.NONE && SingletonGO<TeamMGR>.Instance.isTeamPVP;
 
             rootSingle.SetActive(!bTeamVeiw);
             rootTeam.SetActive(bTeamVeiw);
 
             if (bTeamVeiw)
             {
-                m_WinTeam.spriteName   = winerTeam == (int)CommandEnums.Team.Blue   ? GameUI_FriendResult.ICON_TEAM_BLUE : GameUI_FriendResult.ICON_TEAM_MARBLE;
-                m_LoseTeam.spriteName  = winerTeam == (int)CommandEnums.Team.Blue   ? GameUI_FriendResult.ICON_TEAM_MARBLE : GameUI_FriendResult.ICON_TEAM_BLUE;
+                m_WinTeam.spriteName   = winerTeam == H_TEAM.BLUE   ? GameUI_FriendResult.ICON_TEAM_BLUE : GameUI_FriendResult.ICON_TEAM_MARBLE;
+                m_LoseTeam.spriteName  = winerTeam == H_TEAM.BLUE   ? GameUI_FriendResult.ICON_TEAM_MARBLE : GameUI_FriendResult.ICON_TEAM_BLUE;
             }
             else
             {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityHelper;
 using System.Collections;
 using DG.Tweening;
@@ -159,11 +159,11 @@ public sealed class GameUI_GoldKey : ViewController
         switch (evtType)
         {
             case 3:
-                string message = SingletonGO<StrMGR>.Instance.GetString(Category.SYSTEM, 108);
+                string message = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 108);
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(message);
                 break;
             case 4:
-                if (Player.IsUserPlayer)
+                if (GameController.Instance.IsUserPlayer(Player))
                 {
                     GameUI_SelectPassCard selectPassCard = (GameUI_SelectPassCard)InGamePoolManager.SpawnUI(AssetBundlePathes.Ui_Prefab_Game, "GameUI_SelectPassCard", true);
                     if (selectPassCard != null)

@@ -138,7 +138,7 @@ public sealed class GameUI_OwnerCard : GameUIPopupWithAuto
         nTotalSalePrice = 0;
         nTotalTollPrice = 0;
         nTotalDcPrice = 0;
-        if (m_Land.BlockType(CBlock.eBlockType.EN_BLOCK_TYPE_PROPERTIES))
+        if (m_Land.BlockType(H_BLOCK.TYPE_CITY))
         {
             m_BuyType = eBUYTYPE.NORMAL;
             BlockCity.SetActive(true);
@@ -148,7 +148,7 @@ public sealed class GameUI_OwnerCard : GameUIPopupWithAuto
                 m_LandMarkIcon.mainTexture = ComUtils.AssetBundles.GetLandmarkIcon<Texture>(m_Land.BlockBuild.LandmarkInfo.ResOwnerCard);
                 m_LandMarkIcon.MakePixelPerfect();
             }
-		}else if(m_Land.BlockType(CBlock.eBlockType.EN_BLOCK_TYPE_TOURISM))
+		}else if(m_Land.BlockType(H_BLOCK.TYPE_TOUR))
         {
             m_BuyType = eBUYTYPE.TOUR;
             BlockCity.SetActive(false);

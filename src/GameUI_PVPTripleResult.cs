@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.UI.MessageBox;
 
 /// <summary>
 /// Result screen for the team match: fills the rank rows, score labels and reward box from the

@@ -2,7 +2,6 @@ using dalmeTra.BlueMarbleM.Client.UI;
 using UnityEngine;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.UI.MessageBox;
 
 public class GameUI_ReplayResult : ViewController
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TileDefine;
 using UnityHelper;
 
 /// <summary>
@@ -59,8 +58,8 @@ public sealed class GameUI_SelectCancelPopup : GameUIPopupWithAuto {
             {
                 switch (BlockType)
                 {
-                    case (int)eBlockType.SPACE:	result = SingletonGO<StrMGR>.Instance.GetString(14, 56);		break;
-                    case (int)eBlockType.GAMBLE:	result = SingletonGO<StrMGR>.Instance.GetString(1, 77);		break;
+                    case H_BLOCK.TYPE_SPACETRIP:	result = SingletonGO<StrMGR>.Instance.GetString(14, 56);		break;
+                    case H_BLOCK.TYPE_HOTAIRBALLOON:	result = SingletonGO<StrMGR>.Instance.GetString(1, 77);		break;
                 }
             }
             else if (Type == 1)
@@ -109,8 +108,8 @@ public sealed class GameUI_SelectCancelPopup : GameUIPopupWithAuto {
             {
                 switch (BlockType)
                 {
-                    case (int)eBlockType.SPACE:	icon = ComUtils.AssetBundles.GetEventIcon<Texture2D>("icon_spacetravel");		break;
-                    case (int)eBlockType.GAMBLE:	icon = ComUtils.AssetBundles.GetEventIcon<Texture2D>("icon_balloontravel");		break;
+                    case H_BLOCK.TYPE_SPACETRIP:	icon = ComUtils.AssetBundles.GetEventIcon<Texture2D>("icon_spacetravel");		break;
+                    case H_BLOCK.TYPE_HOTAIRBALLOON:	icon = ComUtils.AssetBundles.GetEventIcon<Texture2D>("icon_balloontravel");		break;
                 }
             }
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityHelper;
-using UnityHelper.Detail;
 using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -69,7 +68,7 @@ public sealed class GameUI_SelectHero : ViewController
     
     private void OnDisable()
     {
-        GameClient.Instance.RemovePacketEventListener(PACKET.SC_SELECT_CHARACTER_SKILL_CONFIRM, RecvSelectCharSkillConfirm);
+        GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, RecvSelectCharSkillConfirm);
     }
 
     public bool Finished
@@ -106,7 +105,7 @@ public sealed class GameUI_SelectHero : ViewController
         sendHeroIdx = new List<int>();
         heroGroupList = new List<HeroGroup>();
 
-        GameClient.Instance.AddPacketEventListener(PACKET.SC_SELECT_CHARACTER_SKILL_CONFIRM, RecvSelectCharSkillConfirm);
+        GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, RecvSelectCharSkillConfirm);
         
         ParseParam(param);
 
@@ -183,8 +182,8 @@ public sealed class GameUI_SelectHero : ViewController
     {
         background.SetActive(true);
         common.SetActive(true);
-        Title.text = SingletonGO<StrMGR>.Instance.GetString ((eStringTable) TABLE_ID.CHARACTER_SKILL, 126);
-        whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString ((eStringTable) TABLE_ID.CHARACTER_SKILL, 128);
+        Title.text = SingletonGO<StrMGR>.Instance.GetString (Category.INGAMEUI, 126);
+        whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString (Category.INGAMEUI, 128);
         rootObj_TimeCountDown.SetActive(false);
 		rootObj_heroSelectList.SetActive(true);
 
@@ -385,7 +384,7 @@ public sealed class GameUI_SelectHero : ViewController
         if(skillHeroInfo != null)
             uiHeroSelect.infoCurrentLabel.text = SingletonGO<StrMGR>.Instance.GetString( skillHeroInfo.ConditionStrIdx ) + string.Format( SingletonGO<StrMGR>.Instance.GetString( skillHeroInfo.ActionStrIdx ), skillHeroInfo.Aparam[0], skillHeroInfo.Aparam[1], skillHeroInfo.Aparam[2]);
         else
-            uiHeroSelect.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString ((eStringTable) TABLE_ID.HEROIDX_SELF_DEMOLITION, 176));
+            uiHeroSelect.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString (Category.INGAMEUI, 176));
     }
 
     /// <summary>
@@ -464,7 +463,7 @@ public sealed class GameUI_SelectHero : ViewController
         else
         {
             strCondition = string.Empty;
-            strEffect = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString ((eStringTable) TABLE_ID.HEROIDX_SELF_DEMOLITION, 176));
+            strEffect = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString (Category.INGAMEUI, 176));
         }
 
         // The colour code opens before the effect and the "[-]" closes it, so the condition line
@@ -508,7 +507,7 @@ public sealed class GameUI_SelectHero : ViewController
             {
                 int[] sendData = new int[]{sendHeroIdx[groupCnt]};
                 PacketSend.ReqSelectCharSkill(2, -1,-1,-1,-1, null, sendData);
-                whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString ((eStringTable) TABLE_ID.CHARACTER_SKILL, 131);
+                whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString (Category.INGAMEUI, 131);
                 SingletonGO<UserAccount>.Instance.CurrentChallengeInfo.SelectHeroIndex = sendData[0];
             }
 
@@ -520,8 +519,8 @@ public sealed class GameUI_SelectHero : ViewController
     void RecvSelectCharSkillConfirm(PacketEvent packetEvent)
     {
         // Unsubscribes first so that only the first confirm is handled.
-        GameClient.Instance.RemovePacketEventListener(PACKET.SC_SELECT_CHARACTER_SKILL_CONFIRM, RecvSelectCharSkillConfirm);
-        whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString ((eStringTable) TABLE_ID.CHARACTER_SKILL, 132);
+        GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, RecvSelectCharSkillConfirm);
+        whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString (Category.INGAMEUI, 132);
         IDictionary<string, JToken> param = packetEvent.Param;
         
         var resultJsonList = (IList)param["Users"];
@@ -614,7 +613,7 @@ public sealed class GameUI_SelectHero : ViewController
         
         for(int i=0; i<15; i++)
         {
-            timeCountDown.text = string.Format(SingletonGO<StrMGR>.Instance.GetString ((eStringTable) TABLE_ID.CHARACTER_SKILL, 130), 15-i);
+            timeCountDown.text = string.Format(SingletonGO<StrMGR>.Instance.GetString (Category.INGAMEUI, 130), 15-i);
             yield return new WaitForSeconds(1f);
         }
 

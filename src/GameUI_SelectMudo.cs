@@ -4,6 +4,7 @@ using DG.Tweening;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using System.Collections;
+using UnityHelper;
 
 
 
@@ -34,7 +35,7 @@ public sealed class GameUI_SelectMudo : ViewController
 
     void OnDisable()
     {
-        GameClient.Instance.RemovePacketEventListener((int)PROTOCOL.BMM_BLUEMARBLE_SELECT_MUDO_CHAR_NOTICE_REQ, RecvSelectMudoCharConfirm);
+        GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR_CONFIRM, RecvSelectMudoCharConfirm);
     }
     #endregion
 
@@ -46,7 +47,7 @@ public sealed class GameUI_SelectMudo : ViewController
         Finished = false;
         // Subscribed in Init and removed in OnDisable or when every player has chosen, so each
         // Init must be matched by one of those to avoid a double subscription.
-        GameClient.Instance.AddPacketEventListener((int)PROTOCOL.BMM_BLUEMARBLE_SELECT_MUDO_CHAR_NOTICE_REQ, RecvSelectMudoCharConfirm);
+        GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR_CONFIRM, RecvSelectMudoCharConfirm);
 
         ParseParam(param);
         Init_UI();
@@ -306,7 +307,7 @@ public sealed class GameUI_SelectMudo : ViewController
         {
             // The listener is removed before the reveal starts, so a later notice cannot restart
             // coShowSelectedCards or refill the result cards.
-            GameClient.Instance.RemovePacketEventListener((int)PROTOCOL.BMM_BLUEMARBLE_SELECT_MUDO_CHAR_NOTICE_REQ, RecvSelectMudoCharConfirm);
+            GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR_CONFIRM, RecvSelectMudoCharConfirm);
             CoroutineManager.Instance.StartCoroutine(coShowSelectedCards());
         }
     }

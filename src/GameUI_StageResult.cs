@@ -1,5 +1,5 @@
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

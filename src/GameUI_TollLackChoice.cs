@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Text;
 using UnityEngine;
 

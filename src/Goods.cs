@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 
 public sealed class Goods : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.Events;
-using ComUtils;
+using static ComUtils;
 using UnityHelper;
 using dalmeTra.BlueMarbleM.Client;
 

@@ -1,4 +1,3 @@
-using agora_gaming_rtc;
 
 
 public interface ICommunication

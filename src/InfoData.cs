@@ -728,11 +728,11 @@ public class StageScriptInfoData : MultiResourceData<string,List<StageScriptInfo
 
 
 
-public class StageSettingInfoData : MultiResourceData<string, List<CStageSettingInfo>>
+public class StageSettingInfoData : MultiResourceData<string, List<CSettingInfo>>
 {
     public StageSettingInfoData(){}
 
-    public List<CStageSettingInfo> FindFromKey (string key)
+    public List<CSettingInfo> FindFromKey (string key)
     {
         StringBuilder stb = new StringBuilder ();
         // Same path as SettingInfoData: key "abc" becomes "SlotData/abc_setting".
@@ -741,33 +741,33 @@ public class StageSettingInfoData : MultiResourceData<string, List<CStageSetting
         return GetValue (stb.ToString ());
     }
 
-    public CStageSettingInfo FindFromKeyOne (string key)
+    public CSettingInfo FindFromKeyOne (string key)
     {
         // Throws when the file has no rows, because ElementAt(0) needs at least one element.
         return FindFromKey (key).ElementAt (0);
     }
 
-    public CStageSettingInfo FindFromInfo(CSettingInfo info)
+    public CSettingInfo FindFromInfo(CSettingInfo info)
     {
         // The file comes from MapFileName. The row must match both ChapterNum and StageNum, or
         // null is returned.
         return FindFromKey (info.MapFileName).Find (item => item.ChapterNum == info.ChapterNum && item.StageNum == info.StageNum);
     }
 
-    public CStageSettingInfo FindFromInfo(CGameModeInfoBase info, int chapterNum, int stageNum)
+    public CSettingInfo FindFromInfo(CGameModeInfoBase info, int chapterNum, int stageNum)
     {
         // The file comes from StageFileName, while chapter and stage are given separately. Null
         // when no row matches both.
         return FindFromKey (info.StageFileName).Find (item => item.ChapterNum == chapterNum && item.StageNum == stageNum);
     }
 
-    public CStageSettingInfo FindFromKey (string key, int chapterNum, int stageNum)
+    public CSettingInfo FindFromKey (string key, int chapterNum, int stageNum)
     {
         // Returns the first row matching both chapter and stage, or null.
         return FindFromKey (key).Find (item => item.ChapterNum == chapterNum && item.StageNum == stageNum);
     }
 
-    public List<CStageSettingInfo> FindFromFileName(string key)
+    public List<CSettingInfo> FindFromFileName(string key)
     {
         return FindFromKey(key);
     }

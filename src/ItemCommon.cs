@@ -1,5 +1,5 @@
 using UnityEngine;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Generic reward slot; itemType picks which table the icon and name come from.

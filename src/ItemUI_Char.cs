@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Character card slot. It rebuilds visuals only when the character index changes, so refreshing

@@ -73,7 +73,7 @@ public class ItemUI_HeroSkill : MonoBehaviour
                             icon_Lock.gameObject.SetActive(true);
 
                         // 캐릭터 Grade 구하기
-                        string grade = string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TABLE.DESC, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(data.m_SlotIdx + 2));
+                        string grade = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(data.m_SlotIdx + 2));
 
                         // 레벨 정보 구하기
                         int lv = 0;
@@ -85,7 +85,7 @@ public class ItemUI_HeroSkill : MonoBehaviour
                             case 2: lv = 15; break;
                             case 3: lv = 25; break;
                         }
-                        string level = string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TABLE.DESC, 50), lv);
+                        string level = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), lv);
 
                         // 두가지 정보 출력하게 됨.
                         if(icon_Lock != null)

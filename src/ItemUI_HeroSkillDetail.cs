@@ -57,7 +57,7 @@ public class ItemUI_HeroSkillDetail : ItemUI_HeroSkill
         else
         {
             // Shown when the hero's first skill index is -1 or lower.
-            infoTxt.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(STR_TABLE.SYSTEM, 176));
+            infoTxt.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
         }
     }
 

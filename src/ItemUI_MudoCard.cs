@@ -113,10 +113,10 @@ public class ItemUI_MudoCard : MonoBehaviour
     {
         if (nameBG == null) return;
 
-        string str_js = SingletonGO<StrMGR>.Instance.GetString(STR_TABLE.UI, 22);
-        string str_jh = SingletonGO<StrMGR>.Instance.GetString(STR_TABLE.UI, 26);
-        string str_hh = SingletonGO<StrMGR>.Instance.GetString(STR_TABLE.UI, 28);
-        string str_ms = SingletonGO<StrMGR>.Instance.GetString(STR_TABLE.UI, 24);
+        string str_js = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 22);
+        string str_jh = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 26);
+        string str_hh = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 28);
+        string str_ms = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 24);
 
         // Sprite is chosen by comparing the displayed name with localized strings; an unmatched
         // name leaves the previous sprite in place.

@@ -1,4 +1,3 @@
-using IceMilkTea.Core;
 using System.Collections.Generic;
 using UnityEngine;
 

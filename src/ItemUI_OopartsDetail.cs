@@ -1,5 +1,4 @@
 using dalmeTra.BlueMarbleM.Client.UI;
-using IceMilkTea.Core;
 using UnityEngine;
 
 /// <summary>
@@ -72,23 +71,23 @@ public class ItemUI_OopartsDetail : ItemUI_Ooparts
         {
             OopartsType.gameObject.SetActive(false);
 
-            if(opartsBasicInfo.Type == (int)CCharOopartsSkillInfo.EnOparts_Type.E_CHAR_SALE)
+            if(opartsBasicInfo.Type == H_OOPARTS_TYPE.TYPE_LIMIT)
             {
                 OopartsType.gameObject.SetActive(true);
             }
-            else if (opartsBasicInfo.Type == (int)CCharOopartsSkillInfo.EnOparts_Type.E_CHAR_LEND && RentalLabel != null)
+            else if (opartsBasicInfo.Type == H_OOPARTS_TYPE.TYPE_RENTAL && RentalLabel != null)
             {
                 RentalLabel.gameObject.SetActive(true);
                 // A rental with remaining time shows the in-use label; zero or less shows the
                 // expired label and the overlay.
                 if(data.m_UsageLimitTime > 0)
                 {
-                    RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(enStringTable.TBL_STR_RESOURCE, (int)EnStr_Res.OOPARTS_DETAIL_TRANING_OOPART);
+                    RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)EnStr_Res.OOPARTS_DETAIL_TRANING_OOPART);
                     OverObj.SetActive(false);
                 }
                 else
                 {
-                    RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(enStringTable.TBL_STR_RESOURCE, (int)EnStr_Res.OOPARTS_RENT_TIME_OVER);
+                    RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)EnStr_Res.OOPARTS_RENT_TIME_OVER);
                     OverObj.SetActive(true);
                 }
             }

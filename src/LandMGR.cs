@@ -1,6 +1,6 @@
 using DG.Tweening;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 using LitJson;
 using Newtonsoft.Json.Linq;

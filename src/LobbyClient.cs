@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 using UnityHelper;
 using UnityHelper.Network;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -116,7 +116,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     /// </summary>
     protected override void OnAwake()
     {
-        SceneManager.sceneLoaded += OnSceneLoaded;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
 
         SocketClient = new SocketClient();
         SocketClient.AddPersistentPacketEventListener(800021, OnEmergencyNotice);
@@ -133,7 +133,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
         SocketClient.AddPersistentPacketEventListener(999999, OnPing);
     }
 
-    public void AddPacketEventListener(int command, UnityAction<PacketEvent> callback)
+    public void AddPacketEventListener(int command, UnityAction<UnityHelper.Network.PacketEvent> callback)
     {
         if (SocketClient == null)
         {
@@ -143,7 +143,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
         SocketClient.AddPacketEventListener(command, callback);
     }
 
-    public void RemovePacketEventListener(int command, UnityAction<PacketEvent> callback)
+    public void RemovePacketEventListener(int command, UnityAction<UnityHelper.Network.PacketEvent> callback)
     {
         if (SocketClient == null)
         {
@@ -776,7 +776,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
 
             });
 
-            PacketSend.InitLobby(SocketClient);
+            UnityHelper.Network.PacketSend.InitLobby(SocketClient);
         }
         else
         {
@@ -799,7 +799,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     {
         get
         {
-            Scene scene = SceneManager.GetActiveScene();
+            Scene scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
             bool isLobbyScene = scene.name.Equals("Lobby");
             bool isInGameScene = scene.name.Equals("InGame");
 
@@ -858,7 +858,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     }
 
     #region 긴급 공지 메세지
-    void OnEmergencyNotice(PacketEvent packetEvent)
+    void OnEmergencyNotice(UnityHelper.Network.PacketEvent packetEvent)
     {
         var res = packetEvent.Create<ResponseEmergencyNotice>();
         string msg = string.Empty;
@@ -900,7 +900,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     #endregion
 
     #region 친구 요청
-    void OnFriendRequest(PacketEvent packetEvent)
+    void OnFriendRequest(UnityHelper.Network.PacketEvent packetEvent)
     {
         // 로비화면에 있을때
         if (ComUtils.IsActiveScene("Lobby"))
@@ -911,13 +911,13 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     #endregion
 
     #region 친선전 초대 보내기
-    void OnFriendShipBattle(PacketEvent packetEvent)
+    void OnFriendShipBattle(UnityHelper.Network.PacketEvent packetEvent)
     {
     }
     #endregion
 
     #region 친선전 초대 받는 결과
-    void OnFriendShipBattleMessage(PacketEvent packetEvent)
+    void OnFriendShipBattleMessage(UnityHelper.Network.PacketEvent packetEvent)
     {
         // 로비화면에 있을때
         if (ComUtils.IsActiveScene("Lobby"))
@@ -930,7 +930,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     #endregion
 
     #region 친선전 팀 초대 받는 결과
-    void OnInviteTeam(PacketEvent packetEvent)
+    void OnInviteTeam(UnityHelper.Network.PacketEvent packetEvent)
     {
         var res = packetEvent.Create<ResponsePvpTeamInviteMSG>();
 
@@ -941,7 +941,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     #endregion
 
     #region 재대결 요청받는 결과
-    void OnRematchMessage(PacketEvent packetEvent)
+    void OnRematchMessage(UnityHelper.Network.PacketEvent packetEvent)
     {
         var res = packetEvent.Create<ResponsePvpGameRematchMessage>();
         if (ComUtils.IsActiveScene("Lobby"))
@@ -969,35 +969,35 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     #endregion
 
     #region Request User Info
-    void OnRequestUserInfo(PacketEvent packetEvent)
+    void OnRequestUserInfo(UnityHelper.Network.PacketEvent packetEvent)
     {
-        PacketSend.UserInfo(SocketClient);
+        UnityHelper.Network.PacketSend.UserInfo(SocketClient);
     }
     #endregion
 
     #region OpenContent
-    void OnOpenContent(PacketEvent packetEvent)
+    void OnOpenContent(UnityHelper.Network.PacketEvent packetEvent)
     {
         var res = packetEvent.Create<ResponseOpenContent>();
     }
     #endregion
 
     #region OnMissionComplete
-    void OnMissionComplete(PacketEvent packetEvent)
+    void OnMissionComplete(UnityHelper.Network.PacketEvent packetEvent)
     {
         var res = packetEvent.Create<ResponseMissionComplete>();
     }
     #endregion
 
     #region OnAchievementComplete
-    void OnAchievementComplete(PacketEvent packetEvent)
+    void OnAchievementComplete(UnityHelper.Network.PacketEvent packetEvent)
     {
         var res = packetEvent.Create<ResponseAchievementComplete>();
     }
     #endregion
 
     #region OnBalloonGift
-    void OnBalloonGift(PacketEvent packetEvent)
+    void OnBalloonGift(UnityHelper.Network.PacketEvent packetEvent)
     {
         var res = packetEvent.Create<ResponseBalloonGift>();
     }
@@ -1006,9 +1006,9 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     /// <summary>
     /// Each server ping is answered with a heartbeat, and its arrival is recorded on SocketClient.
     /// </summary>
-    public void OnPing(PacketEvent packetEvent)
+    public void OnPing(UnityHelper.Network.PacketEvent packetEvent)
     {
-        PacketSend.HeartBeat(SocketClient);
+        UnityHelper.Network.PacketSend.HeartBeat(SocketClient);
         SocketClient.RecvHeartBeat();
     }
 
@@ -1019,7 +1019,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     protected override void OnDestroy()
     {
 
-        SceneManager.sceneLoaded -= OnSceneLoaded;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
 
         base.OnDestroy();
     }

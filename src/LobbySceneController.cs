@@ -9,27 +9,19 @@ using Facebook;
 using UnityEngine.Advertisements;
 #endif
 using UnityHelper;
-using UnityHelper.Assert;
-using UnityHelper.Audio;
 using UnityHelper.AssetBundles;
 using UnityHelper.Network;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;
-using dalmeTra.BlueMarbleM.Battle;
-using dalmeTra.BlueMarbleM.DataContainers.Tables;
-using dalmeTra.BlueMarbleM.SectionServices;
-using dalmeTra.BlueMarbleM.Services;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.Data;
-using dalmeTra.BlueMarbleM.Client.DataContainers;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.Sound;
 using dalmeTra.BlueMarbleM.Client.UI;
 using UnityEngine.SceneManagement;
-using dalmeTra.BlueMarbleM.Client.Data.InformationPrefs;
-using dalmeTra.BlueMarbleM.Client.Data.Events;
 using dalmeTra.BlueMarbleM.Client.Theme;
+using dalmeTra.MellaTia.Client.UI;
 #endregion
 
 public sealed class LobbySceneController : ViewController
@@ -507,7 +499,7 @@ public sealed class LobbySceneController : ViewController
 
     public void OnClickTest()
     {
-        SceneManager.LoadScene("Entry");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Entry");
     }
 
     public UILobbyManagementMenu UiManagementMenu
@@ -589,7 +581,7 @@ public sealed class LobbySceneController : ViewController
         changeString = string.Format(SingletonGO<StrMGR>.Instance.GetString(23, 131));
         AdventureOpenLabel.text = changeString;
 
-        if (AppSettings.Instance.CurrentLanguage != AppSettings.eLanguage.Korean)
+        if (AppSettings.Instance.CurrentLanguage != AppSettings.eSupportLanguage.kr)
         {
             m_LobbyBGMAudioClip = m_LobbyBGMAudioClip_en;
         }
@@ -786,9 +778,9 @@ public sealed class LobbySceneController : ViewController
 
         m_RecoverPeriod = SingletonGO<TableMGR>.Instance.SystemInfoData.FindFromId("ENERGY_RECOVERY_PERIOD_MINUTE") * 60;
 
-		Daily30Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 951), 30);
-        Daily15Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 951), 15);
-        Daily07Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 951), 7);
+		Daily30Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 951), 30);
+        Daily15Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 951), 15);
+        Daily07Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 951), 7);
         
         DeckInventory deckInven = SingletonGO<UserAccount>.Instance.m_DeckInventory;
         List<CUserDeck> deckList = deckInven.Slot.ConvertAll<CUserDeck>(item => (CUserDeck)item);
@@ -890,7 +882,7 @@ public sealed class LobbySceneController : ViewController
 
         if (false == SingletonGO<AppMGR>.Instance.IsReconnect)
         {
-            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 668));
+            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 668));
             UICamera.ignoreAllEvents = true;
             AllowBackKey = false;
 
@@ -930,7 +922,7 @@ public sealed class LobbySceneController : ViewController
             = string.Format("Lobby_Open_0_{0}"
             , (AppSettings.Instance.ServiceTarget == AppSettings.eServiceTarget.Thailand ? AppSettings.eServiceTarget.Thailand : AppSettings.eServiceTarget.Global));
 
-        MonoSingleton<CommunicationManager>.Instance.CommunicationClient.JoinIn(SingletonGO<UserAccount>.Instance.ChannelName);
+        MonoSingleton<CommunicationManager>.Instance.CommunicationClient.JoinIn(SingletonGO<UserAccount>.Instance.ChannelName, false, true);
         time = 0f;
 
         while (true)
@@ -1070,8 +1062,8 @@ public sealed class LobbySceneController : ViewController
                 {
                     UI_CommonPopup.DelOk delOk1 = () => { };
 
-                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 90)//알림
-                                    , SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 1002)
+                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 90)//알림
+                                    , SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 1002)
                                     , delOk1);
 
                     
@@ -1085,11 +1077,11 @@ public sealed class LobbySceneController : ViewController
                     };
                     UI_CommonPopup.DelCancel delCancel = () => { };
 
-                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 985)//장착 조각 초과
-                                    , string.Format(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 986), RemoveOopartsInfoArray[0], RemoveOopartsInfoArray[1])//'{0}' {1}의 장착이 초과되었습니다.
+                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 985)//장착 조각 초과
+                                    , string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 986), RemoveOopartsInfoArray[0], RemoveOopartsInfoArray[1])//'{0}' {1}의 장착이 초과되었습니다.
                                     , delOk
                                     , delCancel
-                                    , txtOK: SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 987));//조각 바로가기
+                                    , OkLabel: SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 987));//조각 바로가기
                 }
             }
         }
@@ -1208,7 +1200,7 @@ public sealed class LobbySceneController : ViewController
                         {
                             m_LobbyMenuState = LobbyMenuState.MainCenter;
                             SetMoveMainCamera(Vector3.zero);
-                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 808), 0, ToastType.toast_default, 1f);
+                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 808), 0, ToastType.toast_default, 1f);
                         }
                     }
                 }
@@ -1252,7 +1244,7 @@ public sealed class LobbySceneController : ViewController
                         {
                             m_LobbyMenuState = LobbyMenuState.MainCenter;
                             SetMoveMainCamera(Vector3.zero);                            
-                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 808), 0, ToastType.toast_default, 1f);
+                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 808), 0, ToastType.toast_default, 1f);
                         }
                     }
                 }
@@ -2712,7 +2704,7 @@ public sealed class LobbySceneController : ViewController
     private void FBLogOut()
     { 
         AllowBackKey = false;
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES,724));//facebook 로그아웃 중
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI,724));//facebook 로그아웃 중
         FacebookManager.Instance.LogOut(null);
         StartCoroutine(FaceBookLogOut());
     }
@@ -2799,7 +2791,7 @@ public sealed class LobbySceneController : ViewController
 
     public void OnClickRightArrow()
     {
-        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 328), 0, ToastType.toast_default, 1f);
+        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 328), 0, ToastType.toast_default, 1f);
     }
     
     public void OnClickShop()
@@ -3058,7 +3050,7 @@ public sealed class LobbySceneController : ViewController
         m_LobbyUITopMenu.UpdateToggleTopMenu(true, false);
         m_LobbyUITopMenu.OnMoveAlertPopup();
 
-        LobbyUI_CostumeShopMenu costumeShopMenu = viewControllerMgr.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, GameGlobal.LOBBY_UI_COSTUMESHOP_MENU, GameCommon.m_UiCenter) as LobbyUI_CostumeShopMenu;
+        LobbyUI_CostumeShopMenu costumeShopMenu = viewControllerMgr.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, Global.LOBBY_UI_COSTUMESHOP_MENU, GameCommon.m_UiCenter) as LobbyUI_CostumeShopMenu;
         costumeShopMenu.init(CostumeProductLIst);
     }
 
@@ -3506,7 +3498,7 @@ public sealed class LobbySceneController : ViewController
     public void resetScene()
     {
         UnityHelper.MonoSingleton<RootManager>.Destroy();
-        SceneManager.LoadSceneAsync("Entry");
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Entry");
     }
 
     private void SetSortType()
@@ -3740,7 +3732,7 @@ public sealed class LobbySceneController : ViewController
         if (tempReward.Count > 0)
         {
             MainUI_Reward_Item obj = viewControllerMgr.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(main_ui_reward_item)") as MainUI_Reward_Item;
-            string buystr = SingletonGO<StrMGR>.Instance.GetString((int)CommonString.TextTable.RES, 399);
+            string buystr = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 399);
             MainUI_Reward_Item.DelButton delButton = () =>
             {
                 UICamera.ignoreAllEvents = true;
@@ -3869,7 +3861,7 @@ public sealed class LobbySceneController : ViewController
         RematchResponseDisplay.Init(MatchState.Friendly, InviteFromFirend[1].UserId, InviteFromFirend[0].UserId, InviteFromFirend[0].NickName);
     }
 
-    public void ResponseFriendBattleInviteResult(PacketEvent packetEvent)
+    public void ResponseFriendBattleInviteResult(UnityHelper.Network.PacketEvent packetEvent)
     {
         MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30201, ResponseFriendBattleInviteResult);
         UnityHelper.Network.ResponseFriendBattleInviteResult response = packetEvent.Create<UnityHelper.Network.ResponseFriendBattleInviteResult>();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using dalmeTra.Script.Control;
 
 /// <summary>
 /// Popup that returns either one chosen die or a party of up to three characters, depending on

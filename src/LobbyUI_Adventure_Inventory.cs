@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// script for adventure inventory UX

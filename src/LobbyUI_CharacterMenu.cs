@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 
 using UnityHelper;
@@ -3777,10 +3777,10 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 			switch(m_CharacterMenuType)
 			{
 				case CharacterMenuType.character:
-				intent.Add("Category", (int)IllustratedCategory.character);
+				intent.Add("Category", (int)Constants.IllustratedBook.Character);
 				break;
 				case CharacterMenuType.ooparts:
-				intent.Add("Category", (int)IllustratedCategory.oopart);
+				intent.Add("Category", (int)Constants.IllustratedBook.Oopart);
 				break;
 			}
 			

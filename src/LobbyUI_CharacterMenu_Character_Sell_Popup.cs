@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine;
 
 public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
@@ -143,7 +143,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 
 	private void SetUI_Text_OnStart()
 	{
-		m_SellCharacterInfoText.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 287);
+		m_SellCharacterInfoText.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 287);
 		// Grade labels are filled in order: label i shows grade i + 1.
 		if (m_CharBatchSelect.gradeLabelList.Count <= 0)
 		{
@@ -162,7 +162,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		m_GoldIcon.gameObject.SetActive(true);
 		m_CashIcon.gameObject.SetActive(false);
 		m_SellButton.isEnabled = false;
-		m_SellCharacterInfoText.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 287);
+		m_SellCharacterInfoText.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 287);
 		m_SellCharacterPrice.text = ComUtils.GetComma(0);
 		InitDataCharList();
 		InitBatchSelect();
@@ -174,7 +174,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		m_SellCharacterLeftEmptyLabel.gameObject.SetActive(true);
 		m_GoldIcon.gameObject.SetActive(true);
 		m_CashIcon.gameObject.SetActive(false);
-		m_SellCharacterInfoText.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 287);
+		m_SellCharacterInfoText.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 287);
 		m_SellCharacterPrice.text = ComUtils.GetComma(0);
 	}
 
@@ -207,7 +207,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		m_IsCreatContent = false;
 		// The confirmation shows how many characters will be sold; the server request is sent only
 		// on OK.
-		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 129), string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 136), m_Data_CharSellList.Count), pOk, pCancel);
+		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 129), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 136), m_Data_CharSellList.Count), pOk, pCancel);
 		// The confirmation popup may shift the top menu depth, so it is put back under this popup.
 		LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 	}
@@ -221,7 +221,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 			refresh = true;
 			// Cleared before the rebuild so the new summary starts empty.
 			m_Data_CharSellList.Clear();
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 134));
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 134));
 			LobbySceneController.Instance.performanceAddGold(m_SellCoin.transform);
 			CreateContents();
 		}
@@ -251,7 +251,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 					{
 						go.gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx2.Grade).ToLower();
 						go.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx2.Grade).ToLower();
-						go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 50), level4.ToString());
+						go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level4.ToString());
 						go.gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx2.Grade).ToLower();
 						CCharInfo charInfoByResIdx3 = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfoByIdx2.ResIdx);
 						if (charInfoByResIdx3 != null)
@@ -306,7 +306,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 					}
 				}
 			}
-			m_SellCharacterInfoText.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 136), m_Data_CharSellList.Count);
+			m_SellCharacterInfoText.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 136), m_Data_CharSellList.Count);
 			m_SellCharacterPrice.text = ComUtils.GetComma(num);
 			m_SellButton.isEnabled = true;
 		}
@@ -412,7 +412,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 				{
 					go.gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 					go.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
-					go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 50), level.ToString());
+					go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level.ToString());
 					go.gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 					CCharInfo charInfoByResIdx = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfoByIdx.ResIdx);
 					if (charInfoByResIdx != null)
@@ -530,7 +530,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 			UI_CommonPopup.DelCancel pCancel = delegate
 			{
 			};
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 129), string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 126), "높은"), pOk, pCancel);
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 129), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 126), "높은"), pOk, pCancel);
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 			return true;
 		}
@@ -547,7 +547,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 			UI_CommonPopup.DelCancel pCancel2 = delegate
 			{
 			};
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 129), SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 128), pOk2, pCancel2);
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 129), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 128), pOk2, pCancel2);
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 			return true;
 		}
@@ -761,7 +761,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 			{
 				m_IsCreatContent = false;
 			};
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 129), SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 126), pOk, pCancel);
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 129), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 126), pOk, pCancel);
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 			return true;
 		}
@@ -826,31 +826,31 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		if (characterSortType == LobbySceneController.CharacterSortType.GradeUp)
 		{
 			m_CharListUp.gradeUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 60);
+			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
 			m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.gradeUp.transform.localPosition.y);
 		}
 		else if (characterSortType == LobbySceneController.CharacterSortType.GradeDown)
 		{
 			m_CharListUp.gradeDown.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 61);
+			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);
 			m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.gradeDown.transform.localPosition.y);
 		}
 		else if (characterSortType == LobbySceneController.CharacterSortType.LevelUp)
 		{
 			m_CharListUp.levelUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 64);
+			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 64);
 			m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.levelUp.transform.localPosition.y);
 		}
 		else if (characterSortType == LobbySceneController.CharacterSortType.LevelDown)
 		{
 			m_CharListUp.levelDown.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 65);
+			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 65);
 			m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.levelDown.transform.localPosition.y);
 		}
 		else
 		{
 			m_CharListUp.gradeUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_TABLE.LOBBY_UI, 60);
+			m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
 			m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.gradeUp.transform.localPosition.y);
 		}
 	}

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -80,9 +80,9 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 		// over it. The same call is repeated wherever another popup or a resume may have changed
 		// the depths.
 		LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(base.RootView.GetComponent<UIPanel>().depth - 2);
-		m_CurrentSkillLabelArray[0].text = SingletonGO<StrMGR>.Instance.GetString(StrType.Hero, 167);
-		m_CurrentSkillLabelArray[1].text = SingletonGO<StrMGR>.Instance.GetString(StrType.Hero, 165);
-		m_CurrentSkillLabelArray[2].text = SingletonGO<StrMGR>.Instance.GetString(StrType.Hero, 166);
+		m_CurrentSkillLabelArray[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 167);
+		m_CurrentSkillLabelArray[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 165);
+		m_CurrentSkillLabelArray[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 166);
 		// The next column reuses the current column's skill titles, so the two sides always carry
 		// the same labels in the same slot order.
 		m_NextSkillLabelArray[0].text = m_CurrentSkillLabelArray[0].text;
@@ -146,7 +146,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 					// a toast and closes without filling any content.
 					if (charHeroInfoByIdx.Stars >= SingletonGO<TableMGR>.Instance.SystemInfoData.GetHeroGradeLimit.val)
 					{
-						SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 252));
+						SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 252));
 						OnHeroSkillStarUpPopupCloseClick();
 					}
 					else
@@ -164,7 +164,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 			CCharHeroInfo charHeroInfoByIdx2 = SingletonGO<TableMGR>.Instance.GetCharHeroInfoByIdx(m_DataUI_HeroSkill.m_HeroIdx);
 			if (charHeroInfoByIdx2.Stars >= SingletonGO<TableMGR>.Instance.SystemInfoData.GetHeroGradeLimit.val)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 252));
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 252));
 				OnHeroSkillStarUpPopupCloseClick();
 			}
 		}
@@ -266,7 +266,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 				// Hero table, and the condition text is dropped.
 				if (array3[i] == -1)
 				{
-					skilldescarray[i] = SingletonGO<StrMGR>.Instance.GetString(StrType.Hero, 176);
+					skilldescarray[i] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176);
 					continue;
 				}
 				skilldescarray[i] = $"{SingletonGO<StrMGR>.Instance.GetString(array[i].ConditionStrIdx)}\n{skillActionStr}";
@@ -288,7 +288,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 			}
 			if (array3[j] == -1)
 			{
-				skilldescarray[j] = SingletonGO<StrMGR>.Instance.GetString(StrType.Hero, 176);
+				skilldescarray[j] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176);
 				continue;
 			}
 			skilldescarray[j] = $"{SingletonGO<StrMGR>.Instance.GetString(array[j].ConditionStrIdx)}\n{skillActionStr2}";
@@ -425,7 +425,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 				{
 				};
 				string strMsg3 = string.Empty;
-				strMsg3 = SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 56);
+				strMsg3 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
 				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, strMsg3, ok, cancel);
 				LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(base.RootView.GetComponent<UIPanel>().depth - 2);
 			}
@@ -443,10 +443,10 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 				};
 				CCharHeroInfo charHeroInfoByIdx = SingletonGO<TableMGR>.Instance.GetCharHeroInfoByIdx(m_DataUI_HeroSkill.m_HeroIdx);
 				CCharInfo charInfoByResIdx = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charHeroInfoByIdx.charResIdx);
-				string strTitle = SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 261);
+				string strTitle = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 261);
 				// The message joins the hero's name with the grade text for Stars + 1, so it names
 				// the grade being reached.
-				string strMsg2 = "\n" + string.Format(SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 265), SingletonGO<StrMGR>.Instance.GetString(charInfoByResIdx.CharNameStrIdx) + " " + string.Format(SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 249), (charHeroInfoByIdx.Stars + 1).ToString()));
+				string strMsg2 = "\n" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 265), SingletonGO<StrMGR>.Instance.GetString(charInfoByResIdx.CharNameStrIdx) + " " + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), (charHeroInfoByIdx.Stars + 1).ToString()));
 				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(strTitle, strMsg2, ok2, cancel2);
 				LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(base.RootView.GetComponent<UIPanel>().depth - 2);
 			}
@@ -456,7 +456,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 			UI_CommonPopup.DelOk ok3 = delegate
 			{
 			};
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 261), SingletonGO<StrMGR>.Instance.GetString(StrType.Character, 263), ok3);
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 261), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 263), ok3);
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(base.RootView.GetComponent<UIPanel>().depth - 2);
 		}
 	}

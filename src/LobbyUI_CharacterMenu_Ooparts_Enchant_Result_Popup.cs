@@ -1,5 +1,4 @@
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BLL.Main;
 using UnityEngine;
 using System.Collections;
 

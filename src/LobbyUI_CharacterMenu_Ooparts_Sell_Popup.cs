@@ -1,10 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 using DG.Tweening;
 using UnUse;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine.Events;
 
 public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Promotion screen: lists same-character, same-level copies as material, fills three slots, and

@@ -1,11 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using ComUtils;
+using static ComUtils;
 
 using DG.Tweening;
 
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 using UnityEngine;
 
@@ -151,13 +151,13 @@ public sealed class LobbyUI_Collabo_Get_Popup : ViewController
         List<string>    ListTitles  = new List<string>();
         List<int>       ListMaxValue= new List<int>();
 
-        string strControlDice   = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_CONTROLDICE);
-        string strLuckyDice     = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_LUCKYDICE);
+        string strControlDice   = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_CONTROLDICE);
+        string strLuckyDice     = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_LUCKYDICE);
 
-        string strCashCoinPerGo = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_CASH_COIN_PER_GO);
-        string strCostForBuilding = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_BUILDING);
-        string strTollCost      = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_TOLL_COST);
-        string strCostForGettingProperty    = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_GETTING_PROPERTY);
+        string strCashCoinPerGo = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_CASH_COIN_PER_GO);
+        string strCostForBuilding = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_BUILDING);
+        string strTollCost      = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_TOLL_COST);
+        string strCostForGettingProperty    = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_GETTING_PROPERTY);
 
         ListTitles.Add(strControlDice);
         ListTitles.Add(strLuckyDice);

@@ -2,11 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using ComUtils;
+using static ComUtils;
 
 using DG.Tweening;
 
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 using UnityEngine;
 
@@ -99,15 +99,15 @@ public sealed class LobbyUI_Collabo_Upgrade_Popup : ViewController
             MaterialList[i].CharIcon.mainTexture= AssetBundles.GetCharacterIcon(costumeResIcon);
 
             switch (m_Data_Character.m_CollaboIdx) {
-                case (int)CollaboType.MUDO:
+                case (int)H_SHOP_COLLABO.COLLABO_MUDO:
                         MaterialList[i].CollaboIcon.spriteName   = "icon_collabo_character_mudo";
                     break;
 
-                case (int)CollaboType.YULGANG:
+                case (int)H_SHOP_COLLABO.COLLABO_YULGANG:
                         MaterialList[i].CollaboIcon.spriteName   = "icon_collabo_yulgang_s";
                     break;
 
-                case (int)CollaboType.RAPPER:
+                case (int)H_SHOP_COLLABO.COLLABO_RAPPER:
                         MaterialList[i].CollaboIcon.spriteName   = "icon_collabo_character_rapper";
                     break;
             }
@@ -189,12 +189,12 @@ public sealed class LobbyUI_Collabo_Upgrade_Popup : ViewController
         List<string>    ListTitles  = new List<string>();
         List<int>       ListMaxValue= new List<int>();
 
-        string strControlDice       = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_CONTROLDICE);
-        string strLuckyDice         = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_LUCKYDICE);
-        string strCashCoinPerGo     = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_CASH_COIN_PER_GO);
-        string strCostForBuilding   = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_BUILDING);
-        string strTollCost          = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_TOLL_COST);
-        string strCostForGettingProperty    = SingletonGO<StrMGR>.Instance.GetString((int)STRTBL.CHARACTER_CHAR, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_GETTING_PROPERTY);
+        string strControlDice       = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_CONTROLDICE);
+        string strLuckyDice         = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_LUCKYDICE);
+        string strCashCoinPerGo     = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_CASH_COIN_PER_GO);
+        string strCostForBuilding   = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_BUILDING);
+        string strTollCost          = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_TOLL_COST);
+        string strCostForGettingProperty    = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_GETTING_PROPERTY);
 
         ListTitles.Add(strControlDice);
         ListTitles.Add(strLuckyDice);

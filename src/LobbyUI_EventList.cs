@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityHelper;
 using UnityHelper.Network;
+using dalmeTra.BlueMarbleM.Client;
 
 /// <summary>
 /// Event list screen. Opening it clears the event alert flags and hides the ads badge.

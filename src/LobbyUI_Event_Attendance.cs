@@ -1,4 +1,4 @@
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 // 친구요청, 초대 리스트
 
@@ -28,7 +28,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
     private void Awake()
     {
-        m_MaxFriendCount = ManagerObject.Table.SystemInfoData.FindFromId("SOCIAL_MARBLE_FRIEND_LIMIT");
+        m_MaxFriendCount = SingletonGO<TableMGR>.Instance.SystemInfoData.FindFromId("SOCIAL_MARBLE_FRIEND_LIMIT");
     }
     void Start()
     { 
@@ -51,7 +51,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
             m_FriendListCount = (int) Intent["FriendListCount"];
 
             UILabelList[0].text = string.Format("{0}/{1}", m_RequestList.Count, m_MaxFriendCount);
-            UILabelList[2].text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 853);
+            UILabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 853);
             SetNewCount();
 
             this.m_ToggleList[0].Set(true, true); // 프렌드 리스트를 보여준다.
@@ -70,7 +70,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
     {
         if (this.AllowBackKey == true)
         {
-            ManagerObject.UI.RemoveViewController(this);
+            SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(this);
         }
     }
     
@@ -90,12 +90,12 @@ public sealed class LobbyUI_FriendRequestList : ViewController
                     m_ButtonList[0].gameObject.SetActive(true);
                     m_ButtonList[1].gameObject.SetActive(true);
                     m_ButtonList[2].gameObject.SetActive(false);
-                    UILabelList[2].text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 853);
+                    UILabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 853);
 
                     if (m_RequestList.Count == 0)
                     {
                         UILabelList[3].gameObject.SetActive(true);   
-                        UILabelList[3].text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 860);
+                        UILabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 860);
                     }
 
                     Temp = string.Format("{0}/{1}", m_RequestList.Count, m_MaxFriendCount);
@@ -107,12 +107,12 @@ public sealed class LobbyUI_FriendRequestList : ViewController
                     m_ButtonList[0].gameObject.SetActive(false);
                     m_ButtonList[1].gameObject.SetActive(false);
                     m_ButtonList[2].gameObject.SetActive(true);
-                    UILabelList[2].text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 857);
+                    UILabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 857);
 
                     if (m_InviteList.Count == 0)
                     {
                         UILabelList[3].gameObject.SetActive(true);
-                        UILabelList[3].text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 861);
+                        UILabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 861);
                     }
 
                     Temp = string.Format("{0}/{1}", m_InviteList.Count, m_MaxFriendCount);
@@ -133,17 +133,17 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
             displayInfo.nameLabel.text = FriendList[seq].nickname;
 
-            CPvpChaperInfo pvpChaperInfo = ManagerObject.Table.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
-            CPvpStageInfo pvpStageInfo = ManagerObject.Table.GetPvpStageInfoByChapterId(pvpChaperInfo.ChapterID, FriendList[seq].battlePoint);
+            CPvpChaperInfo pvpChaperInfo = SingletonGO<TableMGR>.Instance.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
+            CPvpStageInfo pvpStageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(pvpChaperInfo.ChapterID, FriendList[seq].battlePoint);
 
-            displayInfo.ArenaGradeLabel.text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 144) + pvpStageInfo.StageLV.ToString();
+            displayInfo.ArenaGradeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144) + pvpStageInfo.StageLV.ToString();
             displayInfo.PvpPointLabel.text = FriendList[seq].battlePoint.ToString();
             displayInfo.wearSprite.gameObject.SetActive(false);
             displayInfo.LastAccessLabel.gameObject.SetActive(true);
 
             if (displayInfo.NationSprite != null)
             {
-                CountryCodeData.CountryCodeInfo countryCodeInfo = ManagerObject.Table.CountryCodeData.FindFromNation( FriendList[seq].Nation);
+                CountryCodeData.CountryCodeInfo countryCodeInfo = SingletonGO<TableMGR>.Instance.CountryCodeData.FindFromNation( FriendList[seq].Nation);
 
                 if(countryCodeInfo != null)
                     displayInfo.NationSprite.spriteName = countryCodeInfo.IconName;
@@ -151,7 +151,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
             if (FriendList[seq].sType == 1)
             {
-                CCharCardInfo charCardInfo = ManagerObject.Table.GetCharCardInfoByIdx(FriendList[seq].charIdx, true);
+                CCharCardInfo charCardInfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(FriendList[seq].charIdx, true);
 
                 displayInfo.FaceBookProFileImage.gameObject.SetActive(false);
                 displayInfo.RootPanel.depth = RecycleFriendList.m_Panel.depth + 1;
@@ -159,16 +159,16 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
                 if (charCardInfo != null)
                 {
-                    displayInfo.gradeSprite.spriteName = "grade_" + ManagerObject.Table.CharacterGradeConverter(charCardInfo.Grade).ToLower();
-                    displayInfo.gradeSpriteBg.spriteName = "img_character_bg_grade_" + ManagerObject.Table.CharacterGradeConverter(charCardInfo.Grade).ToLower();
-                    displayInfo.gradeSpriteLine.spriteName = "img_character_frame_grade_" + ManagerObject.Table.CharacterGradeConverter(charCardInfo.Grade).ToLower();
-                    displayInfo.frontGradeSpriteLine.spriteName = "img_character_frame_grade_" + ManagerObject.Table.CharacterGradeConverter(charCardInfo.Grade).ToLower() + 2;
+                    displayInfo.gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
+                    displayInfo.gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
+                    displayInfo.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
+                    displayInfo.frontGradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower() + 2;
 
-                    CostumeDataInfo costumeInfo = ManagerObject.Table.CostumeData.FindFromCostumeIdx(charCardInfo.CostumeIdx);
+                    CostumeDataInfo costumeInfo = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(charCardInfo.CostumeIdx);
 
                     if (costumeInfo != null)
                     {
-                        string iconName = ManagerObject.Table.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeInfo.CostumeResIdx, (GradeIdx) costumeInfo.EquipGrade, costumeInfo.EquipType, (GradeIdx) charCardInfo.Grade);
+                        string iconName = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeInfo.CostumeResIdx, (GradeIdx) costumeInfo.EquipGrade, costumeInfo.EquipType, (GradeIdx) charCardInfo.Grade);
                         displayInfo.iconTexture.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(iconName);
                     }
 
@@ -188,19 +188,19 @@ public sealed class LobbyUI_FriendRequestList : ViewController
                 displayInfo.iconTexture.gameObject.SetActive(false);
                 displayInfo.gradeSpriteLine.spriteName = "img_item_frame";
 
-                ManagerObject.Network.DownloadTexture(url, savePath, displayInfo.FaceBookProFileImage); 
+                SingletonGO<NetworkMGR>.Instance.DownloadTexture(url, savePath, displayInfo.FaceBookProFileImage); 
                 displayInfo.FaceBookProFileImage.gameObject.SetActive(true);
             }
 
             if (FriendList[seq].on == 0)
             {
                 // 오프라인
-                displayInfo.LastAccessLabel.text = string.Format(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 601), ComUtils.GetFormatTimeFriend(FriendList[seq].logindate));
+                displayInfo.LastAccessLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 601), ComUtils.GetFormatTimeFriend(FriendList[seq].logindate));
             }
             else
             {
                 // 온라인
-                displayInfo.LastAccessLabel.text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 465);
+                displayInfo.LastAccessLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 465);
             }
 
             displayInfo.EventButton1.onClick.Clear();
@@ -237,7 +237,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
             }
             else
             {
-                displayInfo.LimitLabel.text = ManagerObject.Str.GetString(eStringTable.eSTR_UI, 898);
+                displayInfo.LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
 
                 EventDelegate RefusedDelegate = new EventDelegate(this, "OnClickInviteDeny");
                 EventDelegate.Parameter RefusedParamater = new EventDelegate.Parameter();
@@ -276,7 +276,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
             }
             else
             {
-                ManagerObject.UI.ShowToast(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 496));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 496));
             }
         }
     }
@@ -290,7 +290,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
             WebResponseFriendRequestList responseFriendRequestList = WebResponseFriendRequestList.Create(response);
             m_RequestList = responseFriendRequestList.RequestList.current;
 
-            ManagerObject.UI.ShowToast(string.Format(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 499), m_NickName));
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 499), m_NickName));
             m_ToggleList[m_Tag].Set(false);
             m_ToggleList[m_Tag].Set(true);
 
@@ -311,7 +311,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
             }
             else
             {
-                ManagerObject.UI.ShowToast(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 496));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 496));
             }
         }
     }
@@ -339,15 +339,15 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
             if (AddList.Count == 0)
             {
-                ManagerObject.UI.ShowToast(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 936));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 936));
             }
             else if (AddList.Count > 1)
             {
-                ManagerObject.UI.ShowToast(string.Format(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 892), AddList[0].nickname, AddList.Count - 1));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 892), AddList[0].nickname, AddList.Count - 1));
             }
             else
             {
-                ManagerObject.UI.ShowToast(string.Format(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 499), AddList[0].nickname));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 499), AddList[0].nickname));
             }
 
             m_ToggleList[m_Tag].Set(false);
@@ -381,8 +381,8 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
             };
 
-            ManagerObject.UI.CreateCommonPopupOut(string.Empty,
-                                                  ManagerObject.Str.GetString(eStringTable.eSTR_UI,891),
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty,
+                                                  SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,891),
                                                   DelOk,
                                                   DelCancel,
                                                   null, null, null, 
@@ -406,7 +406,7 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
             if (m_TargetUserID == 0)
             {
-                ManagerObject.UI.ShowToast(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 893));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 893));
             }
         }
 
@@ -430,8 +430,8 @@ public sealed class LobbyUI_FriendRequestList : ViewController
                 m_TargetUserID = 0;
             };
 
-            ManagerObject.UI.CreateCommonPopupOut(string.Empty,
-                                                  string.Format(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 894), nickname),
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty,
+                                                  string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 894), nickname),
                                                   DelOK,
                                                   DelCancel,
                                                   null, null, null, 
@@ -457,8 +457,8 @@ public sealed class LobbyUI_FriendRequestList : ViewController
 
             };
 
-            ManagerObject.UI.CreateCommonPopupOut(string.Empty, 
-                                                  ManagerObject.Str.GetString(eStringTable.eSTR_UI, 895),
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, 
+                                                  SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 895),
                                                   DelOK,
                                                   DelCancel,
                                                   null, null, null, 

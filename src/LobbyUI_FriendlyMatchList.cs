@@ -234,7 +234,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
         UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(UnityHelper.Network.Signal.RespFriendBattleInviteResult, ResponseBattleInviteResult);
         UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(UnityHelper.Network.Signal.RespFriendBattleInviteResult, ResponseBattleInviteResult);
 
-        PacketSend.Send(UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient, request);
+        UnityHelper.Network.PacketSend.Send(UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient, request);
     }
 
     private void UpdateCoolTime(long targetUserID)
@@ -281,7 +281,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
 
         switch (response.Result)
         {
-            case ResponseFriendBattleInviteResult.State.POSSIBLE:
+            case ResponseFriendBattleInviteResult.State.REJECT:
                 // Only the toast is shown here; the row state stays the same.
                 for (int i = 0; i < m_List.Count; i++)
                 {
@@ -493,7 +493,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                             displayInfo.MailInfo.gameObject.SetActive(false);
                             // Korean shows the state text in SenderName. Other languages show it
                             // in ArenaNameLabel, and the unused label is hidden.
-                            if (AppSettings.Instance.CurrentLanguage == Global.ClientLanguageType.kor)
+                            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                             {
                                 displayInfo.SenderName.text = SingletonGO<StrMGR>.Instance.GetString(15, 899);
                                 displayInfo.SenderName.gameObject.SetActive(true);
@@ -511,7 +511,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                         {
                             collider.enabled = false;
                             displayInfo.MailInfo.gameObject.SetActive(false);
-                            if (AppSettings.Instance.CurrentLanguage == Global.ClientLanguageType.kor)
+                            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                             {
                                 displayInfo.SenderName.text = SingletonGO<StrMGR>.Instance.GetString(15, 896);
                                 displayInfo.SenderName.gameObject.SetActive(true);

@@ -1,5 +1,5 @@
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -86,7 +86,7 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
     private bool m_IsHave = false;
     private void Start()
     {
-        m_BatchGradeViewLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 413);
+        m_BatchGradeViewLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 413);
         // The top menu sits two depth steps under this panel. OnResume and both popup openers
         // reapply the same offset.
         LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -435,7 +435,7 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
                     Display.nameLabel.color = Color.white;
                     Display.levelLabel.color = new Color(254f / 255f, 192f / 255f, 68f / 255f);
                     Display.wearSprite.gameObject.SetActive(true);
-                    Display.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 417);
+                    Display.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 417);
                     break;
             }
 
@@ -528,7 +528,7 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
                     Display.MailInfo.color = ComUtils.OopartsGradeColorConverter(Grade);
                     Display.spriteSelect.gameObject.SetActive(false);
                     Display.wearSprite.gameObject.SetActive(true);
-                    Display.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 417);
+                    Display.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 417);
                     break;
             }
 
@@ -660,7 +660,7 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
                 SetList(m_CharInfolist);
             }
 
-            m_BatchHaveLabel.text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 438);
+            m_BatchHaveLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 438);
             m_CountLabel.text = string.Format("{0}/{1}", m_CharInfoHavelist.Count, m_CharInfolist.Count);
             UnityHelper.MonoSingleton<AnalyticsManager>.Instance.EnterGuideBookCharacter();
         }
@@ -686,7 +686,7 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
                 SetList(m_OopartInfolist);
             }
 
-            m_BatchHaveLabel.text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 439);
+            m_BatchHaveLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 439);
             m_CountLabel.text = string.Format("{0}/{1}", m_OopartInfoHavelist.Count, m_OopartInfolist.Count);
             UnityHelper.MonoSingleton<AnalyticsManager>.Instance.EnterGuideBookOparts();
         }
@@ -715,40 +715,40 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
                 // Each row is 40 units tall. Characters have no Kind sort, so one row less is
                 // used. For example, 7 labels give 200 for characters and 240 for artifacts.
                 m_SortBG.height = (m_BatchGradeLabelList.Count - 2) * 40;
-                m_BatchGradeLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 60);
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.GradeUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 60);      //등급순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.GradeDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 61);    //등급순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.NameUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 414);     //이름순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.NameDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 415);   //이름순
+                m_BatchGradeLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.GradeUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);      //등급순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.GradeDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);    //등급순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.NameUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 414);     //이름순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.NameDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 415);   //이름순
                 // Clears the highlight on the row that was selected before the tab switch.
                 m_BatchGradeLabelList[m_SortIndex + 1].gradientBottom = Color.white;
                 m_BatchGradeLabelList[(int)Constants.IllustratedBookSortChar.GradeUp + 1].gradientBottom = ComUtils.SelectedSortType_LabelColor();
 
                 m_SortIndex = (int)Constants.IllustratedBookSortChar.GradeUp;
                 #region Char Grade Type
-                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.Total].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 418);  //전체 등급
+                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.Total].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 418);  //전체 등급
 
-                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.SSSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), "SS");
-                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.SSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), "S");
-                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.SGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), "A");
-                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.AGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), "B");
-                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.BGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), "C");
+                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.SSSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), "SS");
+                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.SSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), "S");
+                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.SGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), "A");
+                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.AGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), "B");
+                m_BatchGradeViewLabelList[(int)Constants.SortTypeChar.BGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), "C");
                 #endregion
 
-                m_BatchCharLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 421);
-                m_BatchCharLabelList[(int)Constants.SortTypechar.Normal].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 424);
-                m_BatchCharLabelList[(int)Constants.SortTypechar.Raid].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 423);
-                m_BatchCharLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 422);
+                m_BatchCharLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 421);
+                m_BatchCharLabelList[(int)Constants.SortTypechar.Normal].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 424);
+                m_BatchCharLabelList[(int)Constants.SortTypechar.Raid].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 423);
+                m_BatchCharLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 422);
 
                 //Stat
-                m_BatchStatLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 433);
-                m_BatchStatLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 434);
-                m_BatchStatLabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 6);
-                m_BatchStatLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 5);
-                m_BatchStatLabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 1);
-                m_BatchStatLabelList[5].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 3);
-                m_BatchStatLabelList[6].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 2);
-                m_BatchStatLabelList[7].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 4);
+                m_BatchStatLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 433);
+                m_BatchStatLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 434);
+                m_BatchStatLabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+                m_BatchStatLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+                m_BatchStatLabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+                m_BatchStatLabelList[5].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+                m_BatchStatLabelList[6].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+                m_BatchStatLabelList[7].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
 
 
                 m_BatchStatLabelList[m_StatIndex + 1].gradientBottom = Color.white;
@@ -765,30 +765,30 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
                 }
 
                 m_SortBG.height = (m_BatchGradeLabelList.Count - 1) * 40;
-                m_BatchGradeLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 60);     //등급순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.GradeUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 60);     //등급순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.GradeDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 61);    //등급순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.NameUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 414);      //이름순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.NameDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 415);    //이름순
-                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.Kind + 1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 416);         //종류순 (코스튬만)
+                m_BatchGradeLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);     //등급순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.GradeUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);     //등급순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.GradeDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);    //등급순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.NameUp + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 414);      //이름순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.NameDown + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 415);    //이름순
+                m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.Kind + 1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 416);         //종류순 (코스튬만)
                 m_BatchGradeLabelList[m_SortIndex + 1].gradientBottom = Color.white;
                 m_BatchGradeLabelList[(int)Constants.IllustratedBookSortOopart.GradeUp + 1].gradientBottom = ComUtils.SelectedSortType_LabelColor();
 
                 m_SortIndex = (int)Constants.IllustratedBookSortOopart.GradeUp;
                 #region Oopart Grade Type
-                m_BatchGradeViewLabelList[(int)Constants.SortType.Total].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 418);  //전체 등급
+                m_BatchGradeViewLabelList[(int)Constants.SortType.Total].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 418);  //전체 등급
 
-                m_BatchGradeViewLabelList[(int)Constants.SortType.SSSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 46));
-                m_BatchGradeViewLabelList[(int)Constants.SortType.SSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 45));
-                m_BatchGradeViewLabelList[(int)Constants.SortType.SGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 44));
-                m_BatchGradeViewLabelList[(int)Constants.SortType.AGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 43));
-                m_BatchGradeViewLabelList[(int)Constants.SortType.BGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 420), SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 42));
+                m_BatchGradeViewLabelList[(int)Constants.SortType.SSSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 46));
+                m_BatchGradeViewLabelList[(int)Constants.SortType.SSGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 45));
+                m_BatchGradeViewLabelList[(int)Constants.SortType.SGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 44));
+                m_BatchGradeViewLabelList[(int)Constants.SortType.AGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 43));
+                m_BatchGradeViewLabelList[(int)Constants.SortType.BGrade + 1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 42));
                 #endregion
 
-                m_BatchCharLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 427);
-                m_BatchCharLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 427);
-                m_BatchCharLabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 429);
-                m_BatchCharLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 428);
+                m_BatchCharLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 427);
+                m_BatchCharLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 427);
+                m_BatchCharLabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 429);
+                m_BatchCharLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 428);
 
                 break;
         }
@@ -881,9 +881,9 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
             FillterList();
             // In Korean a suffix string is appended to the header. The row text itself stays
             // unchanged.
-            if (AppSettings.Instance.CurrentLanguage == LANGUAGE.KOREAN)
+            if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
             {
-                m_BatchGradeViewLabelList[0].text = m_BatchGradeViewLabelList[Index + 1].text + SingletonGO<StrMGR>.Instance.GetString(GlobalCategoryUIMento.Common, 581);
+                m_BatchGradeViewLabelList[0].text = m_BatchGradeViewLabelList[Index + 1].text + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 581);
             }
             else
             {

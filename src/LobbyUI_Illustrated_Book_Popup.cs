@@ -1,8 +1,5 @@
 using DG.Tweening;
-using GameDataConfig;
-using dalmeTra.BlueMarbleM.Client.Global;
-using dalmeTra.BlueMarbleM.Client.ScriptData;
-using PacketDefine_Common;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -300,7 +297,7 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
             {
                 if (DetailInfoList[i].AdventureIdx == AdventureInfo.Idx)
                 {
-                    if (DetailInfoList[i].State == (int)CGameProtocol.EidAdventureStateType.CLEAR)
+                    if (DetailInfoList[i].State == 1)
                     {
                         m_Synth1GetPossible = true;
                         m_ComposeSynth1.FXCollaboObj.SetActive(true);
@@ -320,7 +317,7 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
             {
                 if (DetailInfoList[i].AdventureIdx == AdventureInfo.Idx)
                 {
-                    if (DetailInfoList[i].State == (int)CGameProtocol.EidAdventureStateType.CLEAR)
+                    if (DetailInfoList[i].State == 1)
                     {
                         m_Synth2GetPossible = true;
                         m_ComposeSynth2.FXCollaboObj.SetActive(true);
@@ -362,7 +359,7 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
             m_ComposeSynth1.levelLabel.text = string.Format("{0} / {1}", Synth1Num, CharInfo.SynthItemOne_cnt);
             m_ComposeSynth2.levelLabel.text = string.Format("{0} / {1}", Synth2Num, CharInfo.SynthItemTwo_cnt);
 
-            m_ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(CResStringInfo.UI_CHARACTER_DETAIL_NAME_LABEL, 592);
+            m_ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 592);
             // The title is raised 55 units to make room for the item slots and is centred again
             // when the slots are hidden.
             m_ComposeSynthTitle.transform.localPosition = Vector3.up * 55.0f;
@@ -383,11 +380,11 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
             // Grade 1 and grades at or above the limit show different titles.
             if (Grade == 1)
             {
-                m_ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(CResStringInfo.UI_CHARACTER_DETAIL_NAME_LABEL, 594);
+                m_ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 594);
             }
             else
             {
-                m_ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(CResStringInfo.UI_CHARACTER_DETAIL_NAME_LABEL, 593);
+                m_ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 593);
             }
 
             m_ComposeSynthTitle.transform.localPosition = Vector3.zero;
@@ -435,7 +432,7 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
 
     void SettingStat(int ListNum, int StrIndex, int Max, int Min, int MaxLevel, int MaxInnerValue)
     {
-        m_StatBar[ListNum].StatNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(CResStringInfo.UI_CHARACTER_DETAIL_NAME_LABEL, StrIndex);
+        m_StatBar[ListNum].StatNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, StrIndex);
         // MaxLevel - 1 cancels out of this expression, so the bar is set to Max; when MaxLevel is
         // 1 the integer division throws DivideByZeroException before the coroutine starts.
         m_StatBar[ListNum].StatProgressBar.value = Mathf.FloorToInt(Min + ((MaxLevel - 1) * (Max - Min) / (MaxLevel - 1)));

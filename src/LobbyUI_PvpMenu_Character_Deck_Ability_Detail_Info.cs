@@ -235,28 +235,28 @@ public sealed class LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info : ViewCon
 			{
 				int stat = GetStat( oopartsSkillInfo, levelGab );
 				
-				if ( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_USAGE_FEE_UP == oopartsSkillInfo.ActionIdx )
+				if ( H_SKILL_ACTION.ACT_INCREASE_LUCKY_STAT_RATE == oopartsSkillInfo.ActionIdx )
 				{
 					minDataListByOparts[ 1 ] = stat; //통행료 감소
 				}
-				else if( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_BUILDING_COST_UP == oopartsSkillInfo.ActionIdx )
+				else if( H_SKILL_ACTION.ACT_INCREASE_CONTROL_STAT_RATE == oopartsSkillInfo.ActionIdx )
 				{
 					minDataListByOparts[ 0 ] = stat; //건물비용 감소
 				}
-				else if( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_DICE_CONTROL_UP == oopartsSkillInfo.ActionIdx )
+				else if( H_SKILL_ACTION.ACT_DISCOUNT_ERECTION_STAT == oopartsSkillInfo.ActionIdx )
 				{
 					minDataListByOparts[ 3 ] = stat; //주사위조절.
 				}
-				else if( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_TAKE_OVER_COST_UP == oopartsSkillInfo.ActionIdx 
-						|| ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_TAKE_OVER_COST_UP2 == oopartsSkillInfo.ActionIdx )
+				else if( H_SKILL_ACTION.ACT_INCREASE_DOUBLE_STAT_RATE == oopartsSkillInfo.ActionIdx 
+						|| H_SKILL_ACTION.ACT_INCREASE_DOUBLE_STAT_RATE_ADD_GOLD_BONUS == oopartsSkillInfo.ActionIdx )
 				{
 					minDataListByOparts[ 11 ] = stat; //매수비용.
 				}
-				else if( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_LUCKY_KEY_UP == oopartsSkillInfo.ActionIdx )
+				else if( H_SKILL_ACTION.ACT_INCREASE_START_MONEY == oopartsSkillInfo.ActionIdx )
 				{
 					minDataListByOparts[ 2 ] = stat; //무인도탈출할인.
 				}
-				else if( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_BANKRUPSY_KEY_DOWN == oopartsSkillInfo.ActionIdx )
+				else if( H_SKILL_ACTION.ACT_DISCOUNT_TOLL == oopartsSkillInfo.ActionIdx )
 				{
 					minDataListByOparts[ 4 ] = stat; //파산확률 감소.
 				}
@@ -266,12 +266,12 @@ public sealed class LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info : ViewCon
 					// order, so both params must be set for statList[1] to exist.
 					List< int > statList = GetStats( oopartsSkillInfo, levelGab );
 
-					if ( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_TOLL_OR_BUILDINGCOST == oopartsSkillInfo.ActionIdx )
+					if ( H_SKILL_ACTION.ACT_INCREASE_LUCKY_CONTROL_STAT_RATE == oopartsSkillInfo.ActionIdx )
 					{
 						minDataListByOparts[ 1 ] = statList[ 0 ];
 						minDataListByOparts[ 0 ] = statList[ 1 ];
 					}
-					else if( ( int )eCHAR_OOPARTS_ACTION_TYPE.STAT_BUILDING_OR_TOLLCOST == oopartsSkillInfo.ActionIdx )
+					else if( H_SKILL_ACTION.ACT_INCREASE_CONTROL_LUCKY_STAT_RATE == oopartsSkillInfo.ActionIdx )
 					{
 						minDataListByOparts[ 0 ] = statList[ 0 ];
 						minDataListByOparts[ 1 ] = statList[ 1 ];

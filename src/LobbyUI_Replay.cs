@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using dalmeTra.BlueMarbleM.Client.UI;
-using NetHelper;
 
 /// <summary>
 /// Battle replay list for one target user, filled from the Intent passed by the opener.
@@ -37,7 +36,7 @@ public class LobbyUI_Replay : ViewController
                 m_MatchHistoryList = Intent["MatchHistoryList"] as List<WebResponseBattleReplayInfo.UserBattleReplay>;
                 m_TargetId = (long)Intent["TargetId"];
 
-                m_Empty.text = SingletonGO<StrMGR>.Instance.GetString(StrCategory.uiresult, 98);
+                m_Empty.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 98);
                 SetDisplay();
             }
 

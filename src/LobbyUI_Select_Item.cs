@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NetHelper;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 using UnityEngine;
 using UnityEngine.Events;
@@ -514,7 +514,7 @@ public class LobbyUI_Setting : ViewController
 			string tempLanChange = string.Empty;
 			switch(changeLanguage)
 			{
-			case AppSettings.eSupportLanguage.ko:
+			case AppSettings.eSupportLanguage.kr:
 				tempLanChange = "한국어";
 				break;
 			case AppSettings.eSupportLanguage.en:

@@ -2,7 +2,7 @@ using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
 using UnityEngine;
 using UnityHelper.AssetBundles;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Shop screen: each purchase response handler refreshes the top bar on success, then opens the

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
-using Global = dalmeTra.MellaTia.Client.Global;
 
 /// <summary>
 /// Spectator list of live matches, filtered by arena tab or by nickname; picking a match hands it

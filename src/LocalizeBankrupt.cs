@@ -51,7 +51,7 @@ public sealed class LocalizeBankrupt : MonoBehaviour
 
 		 // Only Korean plays the first clip; every other language, the English fallback included,
 		 // plays the second.
-		 string aniName = languageCode == AppSettings.eSupportLanguage.ko ? "ui_bankrupt2_ani" : "ui_notice_lose_ani";
+		 string aniName = languageCode == AppSettings.eSupportLanguage.kr ? "ui_bankrupt2_ani" : "ui_notice_lose_ani";
 		 bankruptAni.PlayForward(aniName);
 	}
 

@@ -190,7 +190,7 @@ public sealed class LocalizeMaterialManager : UnityHelper.MonoSingleton<Localize
 
                     // The default language reuses the layout saved during Initialize, so only
                     // other languages load a separate atlas bundle.
-                    if(AppSettings.Instance.CurrentLanguage == AppSettings.DefaultLocalLanguage)
+                    if(AppSettings.Instance.CurrentLanguage == AppSettings.Instance.DefaultLanguage)
                         localizationData.defaultAtlas.spriteList = localizationData.SpriteList;
                     else
                     {

@@ -662,7 +662,7 @@ public sealed class LocalizeSign : MonoBehaviour
     {
         // Korean keeps the font size set in the scene; zero or a negative changesize leaves the
         // size unchanged for every language.
-        if(AppSettings.Instance.CurrentLanguage != AppSettings.eSupportLanguage.ko && changesize > 0)
+        if(AppSettings.Instance.CurrentLanguage != AppSettings.eSupportLanguage.kr && changesize > 0)
         {
             labelsizeTarget.fontSize = changesize;
         }

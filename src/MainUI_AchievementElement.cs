@@ -1,11 +1,5 @@
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 
 /// <summary>
 /// Holds the inspector references for one achievement row. This component has no logic.

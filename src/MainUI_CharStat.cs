@@ -1,12 +1,5 @@
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 
 // skill배열에서, 0번이 1, 1번이 2번 능력
 // skillRate배열에서, 0번이 1, 1번이 2번 능력의 수치가 지정되어있음

@@ -1,13 +1,5 @@
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
-using Global;
 
 /// <summary>
 /// Skill tooltip for a hero or an ooparts item. Child controls are found by name.

@@ -1,14 +1,5 @@
-using Constants;
-using SendMessages;
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 
 	// MainUI_DragDropSurface 위에 놓였을 때는 기본 드롭 처리를 하지 않음
 

@@ -1,15 +1,8 @@
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 
 // Unity用 참조
 using UnityEngine.UI;
 
-using Global;
 
 // 종료 기능 처리 스크립트
 public class MainUI_Exit : MainUIPopUp

@@ -6,7 +6,7 @@ using dalmeTra.BlueMarbleM.Client;
 /// Overlay for the reveal step. It shows the grade and name of each drawn character in the order
 /// given to SetChar.
 /// </summary>
-public sealed class MainUI_Gacha_Open : dalmeTra.BlueMarbleM.Client.UI.ViewController
+public sealed class MainUI_Gacha_Open : ViewController
 {
 	public UIEventTrigger	m_btn;
     public UILabel m_lbl;
@@ -23,9 +23,9 @@ public sealed class MainUI_Gacha_Open : dalmeTra.BlueMarbleM.Client.UI.ViewContr
 
 	public override void CreateContents()
 	{
-        dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.gameObject.SetActive(false);
-        m_lbl.text = dalmeTra.BlueMarbleM.Client.SingletonGO<StrMGR>.Instance.GetString(15, 364);
-        m_OpenLabel.text = dalmeTra.BlueMarbleM.Client.SingletonGO<StrMGR>.Instance.GetString(15, 253);
+        SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.gameObject.SetActive(false);
+        m_lbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 364);
+        m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 253);
         m_Bg.SetActive(false);
 
         LobbySceneController.Instance.m_LobbyUITopMenu.m_AlertPopUpMission.gameObject.SetActive(false);
@@ -49,11 +49,11 @@ public sealed class MainUI_Gacha_Open : dalmeTra.BlueMarbleM.Client.UI.ViewContr
         // Reveals beyond the list length do nothing. Each call advances one entry.
         if (m_Count < m_CharIdx.Count)
         {
-            CCharCardInfo charCardInfo = dalmeTra.BlueMarbleM.Client.SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(m_CharIdx[m_Count]);
-            CCharInfo basicInfo = dalmeTra.BlueMarbleM.Client.SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfo.ResIdx);
+            CCharCardInfo charCardInfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(m_CharIdx[m_Count]);
+            CCharInfo basicInfo = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfo.ResIdx);
             m_Bg.SetActive(true);
-            m_Grade.spriteName = "grade_" + dalmeTra.BlueMarbleM.Client.SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
-            m_name.text = dalmeTra.BlueMarbleM.Client.SingletonGO<StrMGR>.Instance.GetString(basicInfo.CharNameStrIdx);
+            m_Grade.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
+            m_name.text = SingletonGO<StrMGR>.Instance.GetString(basicInfo.CharNameStrIdx);
             
             ++m_Count;
 

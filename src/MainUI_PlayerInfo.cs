@@ -1,5 +1,5 @@
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine;
 using UnityEngine.Events;
 using System.Collections.Generic;
@@ -276,19 +276,19 @@ public sealed class MainUI_PlayerInfo : ViewController
 	{
 		// 전적
 		uiRecord.totalRecord.text = string.Format("[2665ACFF]{0}[-] [B00D10FF]{1}[-]",
-							string.Format(StrMGR.Instance.GetString(Category.UIDATA, 125), netPlayerInfo.WinS.ToString()),
-							string.Format(StrMGR.Instance.GetString(Category.UIDATA, 126), netPlayerInfo.LoseS));
+							string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI2, 125), netPlayerInfo.WinS.ToString()),
+							string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI2, 126), netPlayerInfo.LoseS));
 		
 		// 파산승리
-		uiRecord.win_bankrupt.text = string.Format("{0} :\n{1}", StrMGR.Instance.GetString(Category.SELECTDECK, 476), 
+		uiRecord.win_bankrupt.text = string.Format("{0} :\n{1}", StrMGR.Instance.GetString(Category.OUTGAMEUI, 476), 
 			string.Format(StrMGR.Instance.GetString(Category.COMMON, 115), netPlayerInfo.WinBankS.ToString()));
 		
 		// 독점승리
-		uiRecord.win_mono.text = string.Format("{0} :\n{1}", StrMGR.Instance.GetString(Category.SELECTDECK, 477), 
+		uiRecord.win_mono.text = string.Format("{0} :\n{1}", StrMGR.Instance.GetString(Category.OUTGAMEUI, 477), 
 			string.Format(StrMGR.Instance.GetString(Category.COMMON, 115), netPlayerInfo.WinMonoS.ToString()));
 		
 		// 판정승리
-		uiRecord.win_decision.text = string.Format("{0} :\n{1}", StrMGR.Instance.GetString(Category.SELECTDECK, 478), 
+		uiRecord.win_decision.text = string.Format("{0} :\n{1}", StrMGR.Instance.GetString(Category.OUTGAMEUI, 478), 
 			string.Format(StrMGR.Instance.GetString(Category.COMMON, 115), netPlayerInfo.WinDecisionS.ToString()));
 
 
@@ -361,7 +361,7 @@ public sealed class MainUI_PlayerInfo : ViewController
 										int needLevel = data.m_SlotIdx * 5;
 										if(data.m_SlotIdx == 0) needLevel = 1;
 										//[ %s 등급 또는 복귀ID는 레벨 %d 달성시 개방됩니다 ]
-										var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(StrMGR.Instance.GetString(Category.SELECTDECK, 1006), TableMGR.Instance.CharacterGradeConverter(i), needLevel), type : ToastType.toast_default, interval : 1.0f);
+										var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 1006), TableMGR.Instance.CharacterGradeConverter(i), needLevel), type : ToastType.toast_default, interval : 1.0f);
 										toast.transform.localPosition =  Vector3.back * 50.0f;
 									}
 									// Stops at the first grade whose slot is open, so only one
@@ -426,7 +426,7 @@ public sealed class MainUI_PlayerInfo : ViewController
 											case 2: needLevel = 25; break;
 										}
 	
-										var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(StrMGR.Instance.GetString(Category.SELECTDECK, 1006), TableMGR.Instance.CharacterGradeConverter(i), needLevel), type : ToastType.toast_default, interval : 1.0f);
+										var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 1006), TableMGR.Instance.CharacterGradeConverter(i), needLevel), type : ToastType.toast_default, interval : 1.0f);
 										toast.transform.localPosition =  Vector3.back * 50.0f;
 									}
 									break;
@@ -512,7 +512,7 @@ public sealed class MainUI_PlayerInfo : ViewController
 		if (response.Success)
 		{
 			//%s님에게 친구 신청하였습니다.
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.SELECTDECK, 498), userInfo.Nickname), type : ToastType.toast_default, interval : 1.0f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 498), userInfo.Nickname), type : ToastType.toast_default, interval : 1.0f);
 		}
 		else {
 			SingletonGO<ViewControllerMGR>.Instance.ShowToast(response.ResponseMessage, type : ToastType.toast_default, interval : 1.0f);
@@ -547,9 +547,9 @@ public sealed class MainUI_PlayerInfo : ViewController
 			m_CostumeTexture.mainTexture = ComUtils.AssetBundles.GetCostumeIcon<Texture>(res.IconFileName);
 			m_CostumeNameLabel.text = StrMGR.Instance.GetString(info.NameStrIdx);
 
-			string[] statStrArray = { StrMGR.Instance.GetString(Category.SELECTDECK, 6), StrMGR.Instance.GetString(Category.SELECTDECK, 5),
-							  StrMGR.Instance.GetString(Category.SELECTDECK, 1), StrMGR.Instance.GetString(Category.SELECTDECK, 2),
-							  StrMGR.Instance.GetString(Category.SELECTDECK, 3), StrMGR.Instance.GetString(Category.SELECTDECK, 4) };
+			string[] statStrArray = { StrMGR.Instance.GetString(Category.OUTGAMEUI, 6), StrMGR.Instance.GetString(Category.OUTGAMEUI, 5),
+							  StrMGR.Instance.GetString(Category.OUTGAMEUI, 1), StrMGR.Instance.GetString(Category.OUTGAMEUI, 2),
+							  StrMGR.Instance.GetString(Category.OUTGAMEUI, 3), StrMGR.Instance.GetString(Category.OUTGAMEUI, 4) };
 
 			int[] statArray = {info.AddStatDiceControlUP_Max,
 							   info.AddStatDiceLucky_Max,
@@ -583,7 +583,7 @@ public sealed class MainUI_PlayerInfo : ViewController
 				if (info.PRSkill != -1 && activetime > 0)
 				{
 					var skillInfo = TableMGR.Instance.CostumePRSkillData.FindFromPRSkillIdx(info.PRSkill);
-					m_CostumePRSkillLabel.text = StrMGR.Instance.GetString(skillInfo.ConditionStrIdx) + " " + ComUtils.GetCostumeSkillText(skillInfo);
+					m_CostumePRSkillLabel.text = StrMGR.Instance.GetString(skillInfo.ConditionStrIdx) + " " + ComUtils.GetCostumeSkillText(skillInfo, 0);
 					m_CostumePRSkillLabel.gameObject.SetActive(true);
 				}
 				else

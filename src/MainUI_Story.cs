@@ -96,7 +96,7 @@ public sealed class MainUI_Story : ViewController
     {
         waitAnimationCount = 0;
         animationStart = false;
-        SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.UpdateToggleTopMenu(fade: true);
+        SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.UpdateToggleTopMenu(on: true);
         m_DisableWhileAniPlaying.gameObject.SetActive(value: true);
         m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 71);
         // Builds the list only when no book is open; reopening with a book open just shows the

@@ -1,14 +1,7 @@
-using dalmeTra.BlueMarbleM.Client.Global;
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine;
 using UnityEngine.UI;
 using UnUse;
-using Utilities;
 
 // UI 이벤트 토스트
 public sealed class MainUI_Toast : ViewController

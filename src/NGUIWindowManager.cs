@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using UnityHelper;
 using UnityHelper.AssetBundles;
 using dalmeTra.BlueMarbleM.Client;

@@ -8,6 +8,15 @@ public class NativeBinding
 	{
 	}
 
+	/// <summary>
+	/// The kind of exit popup MJExit asks the native side for: the title and terms screens pass 1,
+	/// the lobby 2. Character select comes after the login and data load, as the lobby does.
+	/// </summary>
+	public enum ExitPopup
+	{
+		CHARSELECT = 2,
+	}
+
 	public static void init()
 	{
         // Every init clears the native-login flag, even when the activity is already cached and

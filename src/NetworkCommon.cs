@@ -922,6 +922,57 @@ public class NetworkCommon
     }
 
     /// <summary>
+    /// WebRequest가 NetworkMGR.Request에 넘기는 Web 패킷 Command (WebPacketCommand 값)
+    /// </summary>
+    public enum NetEvent
+    {
+        DiceBuildUp = WebPacketCommand.DICE_BUILD_UP,
+        UserOpartsEnchant = WebPacketCommand.OPARTS_BUILD_UP,
+        ChallengeJoin = WebPacketCommand.CHALLENGE_JOIN,
+        Notice = WebPacketCommand.NOTICE,
+        TutorialStart = WebPacketCommand.TUTORIAL_START,
+        TutorialEnd = WebPacketCommand.TUTORIAL_END,
+        Login = WebPacketCommand.LOGIN,
+        Register = WebPacketCommand.REGISTER,
+        StageStart = WebPacketCommand.STORYSTART,
+        AllMailReceive = WebPacketCommand.MAILRECEIVEALL,
+        NaverCafeJoined = WebPacketCommand.NAVER_CAFE_JOINED,
+        ServerList = WebPacketCommand.SERVER_LIST,
+        UserInfo = WebPacketCommand.USER_INFO,
+        SetFirebaseToken = WebPacketCommand.FIREBASE_TOKEN_SET,
+        FriendInvite = WebPacketCommand.FRIEND_INVITE,
+        NickNameChange = WebPacketCommand.NICKNAMECHANGE,
+        IngameResultOpenBox = WebPacketCommand.INGAMERESULTOPENBOX,
+        PlayList = WebPacketCommand.WATCHINGLIST,
+        Resource = WebPacketCommand.RESOURCE_LAST,
+        NaverPostedArticle = WebPacketCommand.NAVERP_POSTED_ARTICLE,
+        PaymentStart = WebPacketCommand.PAYMENT_START,
+        PaymentComplete = WebPacketCommand.PAYMENT_COMPLETE,
+        LobbyEvent = WebPacketCommand.LOBBY_EVENT,
+        BattleReplayInfo = WebPacketCommand.BATTLE_REPLAY_INFO,
+        BattleReplayData = WebPacketCommand.BATTLE_REPLAY_DATA,
+        GuideWebLink = WebPacketCommand.GUIDE_WEB_LINK,
+        ResourceJson = WebPacketCommand.RESOURCE_JSON,
+    }
+
+    /// <summary>
+    /// 접속 서버 그룹 (서버 리스트의 Group)
+    /// </summary>
+    public enum LOCATION
+    {
+        LOBBY_KOR = 1,
+    }
+
+    /// <summary>
+    /// 접속 채널 (AppMGR의 serverType: Pvp 로비 1, 친선전 4)
+    /// </summary>
+    public enum LOBBY_CHANNEL
+    {
+        LOBBY = 1,
+        FRIENDLY = 4,
+    }
+
+    /// <summary>
     /// 계정 구분
     /// </summary>
     public enum AccountType

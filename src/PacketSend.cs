@@ -306,7 +306,7 @@ public class PacketSend
         userData.Add("MaxUserCnt", LobbyClient.Instance.MaxUserCnt);
 		userData.Add("MatchedUserIds", LobbyClient.Instance.MatchedUserIds);
 
-		GameClient.Instance.Send((int)Protocol.GameJoin, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.JOIN_GAME, userData);
 	}
 
 	/// <summary>
@@ -320,7 +320,7 @@ public class PacketSend
 		userData.Add("RoomIdx", RoomIdx);
 		userData.Add("RoomKey", RoomKey);
 
-		GameClient.Instance.Send((int)Protocol.GameJoinObserver, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.JOIN_OBSERVER, userData);
 	}
 
 	/// <summary>
@@ -331,7 +331,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("GameMode", gameMode);
-		GameClient.Instance.Send((int)Protocol.GameRoomOut, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.GAME_ROOM_OUT, userData);
 	}
 
 	#endregion GameOption Packets
@@ -347,7 +347,7 @@ public class PacketSend
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("RoomIdx", roomId);
 
-		GameClient.Instance.Send((int)Protocol.GameInfo, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.GAME_INFO, userData);
 	}
 
 	/// <summary>
@@ -361,7 +361,7 @@ public class PacketSend
 		userData.Add("RoomIdx", roomId);
 		userData.Add("CharIdx", charIdx);
 
-		GameClient.Instance.Send((int)Protocol.GameStart, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.GAME_START, userData);
 	}
 
     /// <summary>
@@ -371,7 +371,7 @@ public class PacketSend
     {
         Dictionary<string, object> userData = CreateDefaultUserData();
 
-        GameClient.Instance.Send((int)Protocol.End_DecideFirstTurn, userData);
+        GameClient.Instance.Send((int)RequestPacketDefine.DECIDE_FIRST_TURN_END, userData);
     }
 
 	/// <summary>
@@ -381,7 +381,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)Protocol.WhoPlay, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.WHO_PLAY, userData);
 	}
 
 	/// <summary>
@@ -391,7 +391,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)Protocol.ReqStartTurn, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.START_TURN, userData);
 	}
 
 	/// <summary>
@@ -402,7 +402,7 @@ public class PacketSend
 
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)Protocol.PassTurnAction, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.TC_PASSTURNACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -414,7 +414,7 @@ public class PacketSend
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("PowerGage", powerGage);
 
-		GameClient.Instance.Send((int)Protocol.DiceAction, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.TSA_DICEACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -428,7 +428,7 @@ public class PacketSend
 		userData.Add("LandId", landId);
 		userData.Add("DoTakeOver", isTakeOver ? 1 : 0);
 
-		GameClient.Instance.Send((int)Protocol.TakeOverAction, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.VA_TAKEOVERACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -442,7 +442,7 @@ public class PacketSend
 		userData.Add("LandId", landId);
 		userData.Add("BuyLevel", level);
 
-		GameClient.Instance.Send((int)Protocol.LandBuyAction, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.VA_LANDBUYACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -457,7 +457,7 @@ public class PacketSend
 		if (param != null)
 			userData.Add("SellList", param);
 
-		GameClient.Instance.Send((int)Protocol.LandSell, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.VA_LANDSELL_C2S, userData);
 	}
 
     /// <summary>
@@ -471,7 +471,7 @@ public class PacketSend
         userData.Add("SelectType", type);
         userData.Add("SelectValue", id);  // 캐릭터 RoomIdx
         
-        GameClient.Instance.Send((int)Protocol.SelectTarget, userData);
+        GameClient.Instance.Send((int)H_SERVERPACKET.GA_SELECT_TARGET_C2S, userData);
     }
 
 	/// <summary>
@@ -485,7 +485,7 @@ public class PacketSend
 		if (action > 0)
 			userData.Add("Action", action);
 
-        GameClient.Instance.Send((int)Protocol.PayTollFeeAction, userData);
+        GameClient.Instance.Send((int)H_SERVERPACKET.VA_PAYTOLLFEEACTION_C2S, userData);
 	}
 
     /// <summary>
@@ -504,7 +504,7 @@ public class PacketSend
         tripUserData.Add("DestLandId", destLandId);
         userData.Add("Param", tripUserData);
 
-		GameClient.Instance.Send((int)Protocol.SpaceTripAction, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.TSA_SPACETRIP_ACTION_C2S, userData);
     }
 
     /// <summary>
@@ -516,7 +516,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("Action", actionType);
 
-		GameClient.Instance.Send((int)Protocol.PrisionAction, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.TSA_PRISON_ACTION_C2S, userData);
     }
 
 	/// <summary>
@@ -530,7 +530,7 @@ public class PacketSend
         userData.Add("Type", type);
 		userData.Add("HeroIdx", heroIdx);
 
-        GameClient.Instance.Send((int)Protocol.UseCharacterSkill, userData);
+        GameClient.Instance.Send((int)H_SERVERPACKET.CA_USE_C2S, userData);
     }
 
     /// <summary>
@@ -540,7 +540,7 @@ public class PacketSend
 	public static void AutoPlay()
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
-		GameClient.Instance.Send((int)Protocol.AutoPlay, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.AUTO_PLAY, userData);
 	}
 
 	/// <summary>
@@ -556,7 +556,7 @@ public class PacketSend
 		userData.Add(AppVersion, 	AppSettings.Instance.ApplicationVersion);
 		userData.Add(Marekt, 		AppSettings.Instance.currentBuildSettings.MarketCodeName);
 
-		GameClient.Instance.Send((int)Protocol.AutoPlay, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.AUTO_PLAY, userData);
     }
 
     /// <summary>
@@ -568,7 +568,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("LandId", landId);
 
-		GameClient.Instance.Send((int)Protocol.SelectLandInfo, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.GA_SELECT_LANDINFO_C2S, userData);
     }
 
     /// <summary>
@@ -580,7 +580,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("SelectCardId", goldkeyId);
 
-		GameClient.Instance.Send((int)Protocol.SelectGoldkeyInfo, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.VA_EVENTACTION_C2S, userData);
     }
 
     public static void Emoticon(int emoticonIdx, string chatmessage, int teamIdx)
@@ -590,7 +590,7 @@ public class PacketSend
 		userData.Add("EmoticonIdx", emoticonIdx);
 		userData.Add("Message", chatmessage);
 
-        GameClient.Instance.Send((int)Protocol.Emoticon, userData);
+        GameClient.Instance.Send((int)H_SERVERPACKET.GA_EMOTICON_C2S, userData);
     }
 
 	//채팅창 -> 모든 패킷
@@ -599,7 +599,7 @@ public class PacketSend
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("CheatName", command);
 
-		GameClient.Instance.Send((int)Protocol.Cheat, userData);
+		GameClient.Instance.Send((int)H_SERVERPACKET.GM_CHEAT_C2S, userData);
 	}
 
 	/// <summary>
@@ -614,7 +614,7 @@ public class PacketSend
 		userData.Add("LastPacketIdx", lastPacketIdx);
         userData.Add("IsObserver", IsObserver); //0:플레이어 , 1:관전자
 
-		GameClient.Instance.Send((int)Protocol.UnSendPacket, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.UNSEND, userData);
 	}
 
 	/// <summary>
@@ -638,7 +638,7 @@ public class PacketSend
 		if (EvtHistorics != null)
 			userData.Add("EvtHistorics", EvtHistorics);
 
-		GameClient.Instance.Send((int)Protocol.ReqSelectCharSkill, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_CHAR_SKILL, userData);
 	}
 
 	/// <summary>
@@ -654,7 +654,7 @@ public class PacketSend
         userData.Add("Auto", 1);
         userData.Add("SelectType", selectType);
 
-        GameClient.Instance.Send((int)Protocol.ReqSelectCharSkill, userData);
+        GameClient.Instance.Send((int)RequestPacketDefine.SELECT_CHAR_SKILL, userData);
     }
 
 	/// <summary>
@@ -664,7 +664,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)Protocol.ReqSelectCharSkillFinish, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_CHAR_SKILL_FINISH_END, userData);
 	}
 
     /// <summary>
@@ -675,7 +675,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("DeckIdx", deckIdx);
 
-		GameClient.Instance.Send((int)Protocol.ReqSelectMudoChar, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_MUDOCHAR, userData);
     }
 
     /// <summary>
@@ -691,7 +691,7 @@ public class PacketSend
         userData.Add("Auto", 1);
         userData.Add("SelectType", selectType);
 
-		GameClient.Instance.Send((int)Protocol.ReqSelectMudoChar, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_MUDOCHAR, userData);
     }
 
 	/// <summary>
@@ -700,7 +700,7 @@ public class PacketSend
 	public static void ReqSelectMudoCharFinish()
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
-		GameClient.Instance.Send((int)Protocol.ReqSelectMudoCharFinish, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_MUDO_CHAR_FINISH_END, userData);
 	}
 
     #endregion Game Packets
@@ -728,7 +728,7 @@ public class PacketSend
         userData.Add("MapSize", MapSize);
         userData.Add("UserCnt", UserCnt);
 
-		GameClient.Instance.Send((int)Protocol.ReqChangeFriendlyRoom, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.FRIENDLYROOMINFO, userData);
     }
 
     /// <summary>
@@ -741,7 +741,7 @@ public class PacketSend
 
         userData.Add("OutUserId", OutUserId);
 
-		GameClient.Instance.Send((int)Protocol.ReqKickFriendlyUser, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.FRIEND_KICK, userData);
     }
 
     /// <summary>
@@ -762,7 +762,7 @@ public class PacketSend
         userData.Add("MapSize", MapSize);
         userData.Add("UserCnt", UserCnt);
 
-		GameClient.Instance.Send((int)Protocol.ReqGameStart, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.FRIENDLYMATCHSTART, userData);
     }
 
     /// <summary>
@@ -772,7 +772,7 @@ public class PacketSend
     {
         Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)Protocol.ReqFriendlyRoomReady, userData);
+		GameClient.Instance.Send((int)RequestPacketDefine.GL_RES_AREYOUREADY_C2S, userData);
     }
 
     #endregion Friendly Packet
@@ -787,7 +787,7 @@ public class PacketSend
 
         userData.Add("UserId", UserAccount.Instance.UserInfo.UserId);
 
-        GameClient.Instance.Send((int)Protocol.ReadyToObserverMessageRecieve, userData);
+        GameClient.Instance.Send((int)RequestPacketDefine.STARTOBSERVER, userData);
     }
     #endregion ObserverPacket
 }

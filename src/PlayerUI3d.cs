@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine;
 using UnityHelper;
 using DG.Tweening;

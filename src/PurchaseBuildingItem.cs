@@ -1,5 +1,5 @@
 using UnityEngine;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Row for one building option in a purchase list; the setters only write to their widgets.

@@ -49,6 +49,6 @@ public sealed class SceneEntry : MonoBehaviour {
 		}
 
 		// The title scene loads whether or not the asset bundle step ran.
-		SceneManager.LoadScene ("Title");
+		UnityEngine.SceneManagement.SceneManager.LoadScene ("Title");
 	}
 }

@@ -102,7 +102,7 @@ public class ScriptMGR : SingletonGO<ScriptMGR>
     //////////////////////////////////////////////////////////////////////////
     /// EVENT
     //////////////////////////////////////////////////////////////////////////
-    public void Notify(eScriptType _type, eScriptEvent _evt, object[] _params)
+    public void Notify(eScriptType _type, eScriptEvent _evt, params object[] _params)
     {
         if (_type == eScriptType.INGAME)
         {

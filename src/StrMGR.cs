@@ -9,6 +9,29 @@ using LitJson;
 
 public sealed class StrMGR : SingletonGO<StrMGR> {
 
+    /// <summary>
+    /// Other names some screens give the string categories (string tables).
+    /// </summary>
+    public static class eKind
+    {
+        public const Category System_String = Category.OUTGAMEUI;
+        public const Category UI_String = Category.OUTGAMEUI2;
+    }
+
+    public static class MessageBagType
+    {
+        public const Category TITLE = Category.OUTGAMEUI;
+        public const Category UI_TEXT = Category.OUTGAMEUI2;
+        public const Category MESSAGE_TEXT = Category.INGAMEUI;
+    }
+
+    public static class Local
+    {
+        public const Category COMMON = Category.OUTGAMEUI;
+        public const Category GAMEUI = Category.INGAMEUI;
+        public const Category PVP = Category.INGAMEUI;
+    }
+
     Dictionary<int, JsonData> languageData = new Dictionary<int, JsonData>();
     
     public bool Dirty {get; set;}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.Data;
-using dalmeTra.BlueMarbleM.Client.IO;
 using UnityEngine;
 
 using dalmeTra.BlueMarbleM.Client.InAppPurchase;
@@ -694,7 +693,7 @@ public sealed class TableMGR : SingletonGO<TableMGR>
 			return string.Empty;
     }
 
-	public List<Product> GetShopProducts()
+	public List<dalmeTra.BlueMarbleM.Client.InAppPurchase.Product> GetShopProducts()
 	{
 		// Returns null when IAP data is missing, but an empty list when there are simply no usable
 		// codes.
@@ -705,7 +704,7 @@ public sealed class TableMGR : SingletonGO<TableMGR>
 		}
 
 		Dictionary<string, string> productDic = new Dictionary<string, string>();
-		List<Product> productList = new List<Product>();
+		List<dalmeTra.BlueMarbleM.Client.InAppPurchase.Product> productList = new List<dalmeTra.BlueMarbleM.Client.InAppPurchase.Product>();
 		for (int i = 0; i < this.InAppData.Value.Count; ++i)
 		{
 			InAppData.InAppItem inAppItem = this.InAppData.Value[i];
@@ -723,7 +722,7 @@ public sealed class TableMGR : SingletonGO<TableMGR>
 			// consumable.
 			if (productDic.ContainsKey(productCode) == false)
 			{
-				Product product = Product.Create(productCode, ProductType.Consumable);
+				dalmeTra.BlueMarbleM.Client.InAppPurchase.Product product = dalmeTra.BlueMarbleM.Client.InAppPurchase.Product.Create(productCode, ProductType.Consumable);
 				if (product != null)
 				{
 					productList.Add(product);

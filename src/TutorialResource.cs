@@ -298,7 +298,7 @@ public sealed class TutorialResource : MonoSingleton<TutorialResource>
         StartCoroutine(MoneyTarget(start, onComplete));
     }
 
-    public void SetToll(Vector3 start, long money, UnityAction onComplete)
+    public void SetToll(Vector3 start, long money, UnityAction onComplete = null)
     {
         var count = TableMGR.Instance.MoneyMoveCountInfoData.GetCount(money);
         // Toll coins fly off upward to a point 20 units above the origin.
@@ -429,7 +429,7 @@ public sealed class TutorialResource : MonoSingleton<TutorialResource>
         }
     }
 
-    public void ShowSalary(float time, UnityAction callback)
+    public void ShowSalary(float time, UnityAction callback = null)
     {
         salaryObject.SetActive(true);
 

@@ -1,7 +1,6 @@
 using DG.Tweening;
-using INT_NW_Project_20130124;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,8 +8,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.Scene;
-using UnityHelper.UI;
 
 /// <summary>
 /// Drives a scripted tutorial match. Each step in actions is a coroutine that sets the callbacks on
@@ -212,7 +209,7 @@ public sealed class TutorialStage : MonoBehaviour
 		{
 			// Config.ratio equal to 1 selects the normal UI scale. Any other value selects the 95
 			// percent ratio mode.
-			uiRoots[i].UpdateScaleMode((ratio == 1) ? AppMGR.UIScaleMode.NORMAL : AppMGR.UIScaleMode.RATIO95);
+			uiRoots[i].UpdateScaleMode((ratio == 1) ? AppMGR.UIScaleMode.Fill : AppMGR.UIScaleMode.FitAspectRatio);
 		}
 		Config.AdjustAllCameraRenderSpaceToSafeArea();
 		// The order here is the play order. Step N of this list pairs with tutorials[N-1] and with
@@ -428,7 +425,7 @@ public sealed class TutorialStage : MonoBehaviour
 		Vector2 vector = Camera.main.WorldToScreenPoint(activePlayer.transform.position + Vector3.up * 8f);
 		Vector3 position = uiCamera.ScreenToWorldPoint(vector);
 		MonoSingleton<TutorialResource>.Instance.MoneyBalloon.transform.position = position;
-		MonoSingleton<TutorialResource>.Instance.MoneyBalloon.Set(money, stringId);
+		MonoSingleton<TutorialResource>.Instance.MoneyBalloon.Set(money, stringId, null);
 		StartCoroutine(Deactive(MonoSingleton<TutorialResource>.Instance.MoneyBalloon.gameObject, 2f));
 	}
 

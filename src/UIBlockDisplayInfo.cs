@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using GameDB;
-using ManagedCommon;
 
 /// <summary>
 /// Detail panel for one board tile. Each tile kind has its own root in m_RootObjList, and each Show

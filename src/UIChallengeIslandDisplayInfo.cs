@@ -3,8 +3,6 @@ using UnityEngine;
 using System.Runtime;
 using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
-using GameDB;
-using ManagedCommon;
 
 /// <summary>
 /// Widget references for the challenge stage panel, assigned in the inspector. This class has no

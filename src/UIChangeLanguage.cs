@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using dalmeTra.MellaTia.Client;
+using dalmeTra.BlueMarbleM.Client;
 using Newtonsoft.Json;
 using UnityEngine;
 

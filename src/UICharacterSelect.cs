@@ -2,11 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using WebResponse;
+using static WebResponse;
 using UnityHelper;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityHelper.AssetBundles;
 
 /// <summary>
@@ -66,7 +66,7 @@ public sealed class UICharacterSelect : MonoBehaviour
 		foreach (UIRoot root in rootArray)
 		{
 			// Ratio 0 fits to height; any other value fits to width.
-			root.UpdateScaleMode((Ratio == 0) ? AppMGR.UIScaleMode.FIT_HEIGHT : AppMGR.UIScaleMode.FIT_WIDTH);
+			root.UpdateScaleMode((Ratio == 0) ? AppMGR.UIScaleMode.FitAspectRatio : AppMGR.UIScaleMode.Fill);
 		}
 		Config.AdjustAllCameraRenderSpaceToSafeArea();
 

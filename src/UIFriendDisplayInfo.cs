@@ -77,7 +77,7 @@ public sealed class UIFriendDisplayInfo : UIItemDisplayInfo
         // image in whatever state the previous use of this cell set.
         switch (friend.sType)
         {
-            case (int)FriendType.CreateHero:
+            case (int)Global.FriendType.FRIEND:
                 {
                     // The grade background panel sits one depth above the root panel, so both are
                     // offset from the caller's depth to draw over it.
@@ -116,7 +116,7 @@ public sealed class UIFriendDisplayInfo : UIItemDisplayInfo
                 }
             // Facebook friends hide the hero card entirely and show the downloaded profile picture
             // instead.
-            case (int)FriendType.FaceBook:
+            case (int)Global.FriendType.SNS:
                 {
                     this.RootPanel.gameObject.SetActive(false);
                     SetSNSProfile(friend.pfImg);
@@ -130,7 +130,7 @@ public sealed class UIFriendDisplayInfo : UIItemDisplayInfo
 
         // Korean shows the match-request text in its own label; other languages reuse ExpLabel for
         // the same string.
-        if (dalmeTra.BlueMarbleM.Client.AppSettings.Instance.CurrentLanguage == dalmeTra.BlueMarbleM.Client.Global.GameLanguage.KOR)
+        if (dalmeTra.BlueMarbleM.Client.AppSettings.Instance.CurrentLanguage == dalmeTra.BlueMarbleM.Client.AppSettings.eSupportLanguage.kr)
         {
             RequestFriendMatchLabel.text = StrMGR.Instance.GetString(29, 139);
             RequestFriendMatchLabel.gameObject.SetActive(true);

@@ -1,6 +1,5 @@
-using AssetBundles;
 using DG.Tweening;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Collections;
 using UnityEngine;
 using UnityHelper;
@@ -64,9 +63,9 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
     /// </summary>
     void Start()
     {
-        SkillDataArray[0].SkillName.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_SKILL_NAME_1);
-        SkillDataArray[1].SkillName.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_SKILL_NAME_2);
-        SkillDataArray[2].SkillName.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_SKILL_NAME_3);
+        SkillDataArray[0].SkillName.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_SKILL_NAME_1);
+        SkillDataArray[1].SkillName.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_SKILL_NAME_2);
+        SkillDataArray[2].SkillName.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_SKILL_NAME_3);
     }
 
     /// <summary>
@@ -98,7 +97,7 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
         CItemNewInfo itemInfo = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(CharHeroInfo.UpgradeReqIdx);
         PieceIconTexture.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItemInfo);
         PieceTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(itemInfo.NameStrIdx);
-        PieceCountLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRINGINDEX.SIC, (int)SIC.MY_HERO_HAVE_STONE_TEXT), charHero.PieceCnt);
+        PieceCountLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, (int)SIC.MY_HERO_HAVE_STONE_TEXT), charHero.PieceCnt);
 
         // 영웅 카드의 그레이드는 스킬 레벨로 출력함
         if (charHero.HeroIdx > -1)
@@ -135,7 +134,7 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
 
         if (charHero.HeroIdx > -1)
         {
-            StateLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_STATE_HOLDON);
+            StateLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_STATE_HOLDON);
             StateLabel.color = new Color32(30, 66, 89, 255);
             FrameBG.color = Color.white;
 
@@ -146,14 +145,14 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
                 equipState = 1;
                 StateLabel.color = new Color32(220, 114, 0, 255);
                 Frame.spriteName = "box_pinkline_lite";
-                StateLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.COMMON, (int)COMMON.TEAM_TEXT), charHero.Decks[0]);
+                StateLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)COMMON.TEAM_TEXT), charHero.Decks[0]);
 
                 for (int i = 0; i < charHero.Decks.Length; ++i)
                 {
                     if (equipDeckIdx == charHero.Decks[i])
                     {
                         equipState = 2;
-                        StateLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.COMMON, (int)COMMON.CURRENT_TEAM_TEXT));
+                        StateLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)COMMON.CURRENT_TEAM_TEXT));
                         break;
                     }
                 }
@@ -161,7 +160,7 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
         }
         else
         {
-            StateLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_STATE_YET);
+            StateLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_STATE_YET);
             StateLabel.color = new Color32(124, 126, 129, 255);
             FrameBG.color = new Color32(197, 197, 197, 255);
         }
@@ -177,7 +176,7 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
             ProgressbarLabel.gameObject.SetActive(false);
             MaxDescLabel.gameObject.SetActive(true);
 
-            MaxDescLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_ALREADY_MAX);
+            MaxDescLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_ALREADY_MAX);
             MaxDescBG.color = new Color32(245, 224, 191, 255);
         }
         else
@@ -254,8 +253,8 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
                     else
                     {
                         StateSprite.spriteName = "icon_point";
-                        levelText = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.COMMON, (int)COMMON.MY_HERO_HOLD);
-                        StateLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_STATE_HOLDON);
+                        levelText = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)COMMON.MY_HERO_HOLD);
+                        StateLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_STATE_HOLDON);
                         StateLabel.color = new Color32(30, 66, 89, 255);
                         // Marks the card as obtainable, which also shrinks the icon to 30x30
                         // below.
@@ -284,8 +283,8 @@ public class UIHeroManageCardInfo : UIItemDisplayInfo
                 ProgressbarLabel.gameObject.SetActive(false);
                 MaxDescLabel.gameObject.SetActive(true);
 
-                levelText = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.COMMON, (int)COMMON.HERO_UPGRADE_BTN_TEXT);
-                MaxDescLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)STRINGINDEX.SIC, (int)SIC.MY_HERO_FULL_LV);
+                levelText = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)COMMON.HERO_UPGRADE_BTN_TEXT);
+                MaxDescLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI2, (int)SIC.MY_HERO_FULL_LV);
                 MaxDescBG.color = new Color32(245, 224, 215, 255);
             }
 

@@ -34,8 +34,8 @@ public sealed class UIIllustratorViewer : MonoBehaviour
 
     private void Start()
     {
-        rotateLabel.text = SingletonGO<StrMGR>.Instance.GetString(StrMGR.Category.OUTGAMEUI, 446);
-        touchLabel.text = SingletonGO<StrMGR>.Instance.GetString(StrMGR.Category.OUTGAMEUI, 364);
+        rotateLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 446);
+        touchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 364);
     }
 
     public void Set(CharHero charHero)

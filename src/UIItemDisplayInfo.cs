@@ -1,4 +1,3 @@
-using AssetBundles;
 using dalmeTra.BlueMarbleM.Client.UI;
 
 using UnityEngine;

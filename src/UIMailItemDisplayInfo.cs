@@ -1,5 +1,4 @@
-using AssetBundles;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 using System;
 
@@ -68,7 +67,7 @@ public sealed class UIMailItemDisplayInfo : UIItemDisplayInfo
         ExpLabel.gameObject.SetActive(true);
 
         AdventureLabel.text = friend.battlePoint.ToString(); 
-        ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRINGINDEX.COMMON, (int)COMMON.TEAM_INVITE_EX01) + cPvpStage.StageLV.ToString();
+        ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)COMMON.TEAM_INVITE_EX01) + cPvpStage.StageLV.ToString();
 
         if (NationSprite != null)
         {
@@ -128,7 +127,7 @@ public sealed class UIMailItemDisplayInfo : UIItemDisplayInfo
                 break;
         }
 
-        MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(STRINGINDEX.SIC, (int)SIC.TEAM_INFO_INTEVIEW_ME);
+        MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, (int)SIC.TEAM_INFO_INTEVIEW_ME);
 
         LimitLabel.gameObject.SetActive(false);
 

@@ -1,5 +1,4 @@
-using AssetBundles;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 using UnityEngine;
 

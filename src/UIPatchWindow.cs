@@ -20,7 +20,7 @@ using dalmeTra.BlueMarbleM.Client.UI;
 
 
 
-using WebResponseResourceJson;
+using static WebResponseResourceJson;
 
 public sealed class UIPatchWindow : ViewController
 {

@@ -95,7 +95,7 @@ public sealed class UIPolicy : ViewController
 				var serviceLabel = ComUtils.GetComponentInChildren<UILabel>(panelCn, "Service_Label");
 				if(serviceLabel != null)
 				{
-					serviceLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 970) + " & " + SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 972);
+					serviceLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 970) + " & " + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 972);
 				}
 				panelCn.SetActive(true);
 			}
@@ -130,7 +130,7 @@ public sealed class UIPolicy : ViewController
             }
             else
             {
-                string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 665));
+                string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 665));
                 UI_CommonPopup messageBox = MainUI_Title.Instance.NotifyMessageBox(message, () =>
                 {
                     RequestServerList();
@@ -167,7 +167,7 @@ public sealed class UIPolicy : ViewController
 			}
 			else
 			{
-				string mmessage = SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 915);
+				string mmessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 915);
 				if (string.IsNullOrEmpty(mmessage))
 				{
 					mmessage = "부루마불M {0} Push 수신 동의가 처리되었습니다";
@@ -239,7 +239,7 @@ public sealed class UIPolicy : ViewController
             if (!Application.isEditor)
                 Application.Quit();
         };
-        var messageBox = MainUI_Title.Instance.NotifyMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 664)), okCallback);
+        var messageBox = MainUI_Title.Instance.NotifyMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 664)), okCallback);
         messageBox.EnableRemoveViewController = true;
         messageBox.AllowBackKey = false;
         UICamera.ignoreAllEvents = false;

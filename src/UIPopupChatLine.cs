@@ -1,5 +1,5 @@
 using UnityEngine;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// One chat line that scrolls sideways and opens a profile when the sender is tapped.
@@ -79,7 +79,7 @@ public sealed class UIPopupChatLine : UIItemDisplayInfo
             if (typeof(UI_FriendSimpleInfoPopup) != SingletonGO<ViewControllerMGR>.Instance.GetTopViewController().GetType())
             {
                 (SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate( 
-                    AssetBundlePathes.Ui_Prefab_Popup, AppConstants.UI_FRIENDSIMPLEINFO_POPUP,
+                    AssetBundlePathes.Ui_Prefab_Popup, UI_FRIENDSIMPLEINFO_POPUP,
                     LobbySceneController.Instance.LayerDepth10) as UI_FriendSimpleInfoPopup).init(
                     WebResponseFriendDeckInfo.Create(response));
             }

@@ -1,4 +1,4 @@
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Shows a run of guide texts, one more on each tap, then closes itself.

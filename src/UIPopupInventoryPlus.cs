@@ -222,17 +222,17 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
         // be sent while one is pending.
         UICamera.ignoreAllEvents = true;
         AllowBackKey = false;
-        WebRequest.CharInventoryPlus(new UnityEngine.Events.UnityAction<dalmeTra.BlueMarbleM.Client.WebResponse.ResponseData>(SlotPlusCallBack));
+        WebRequest.CharInventoryPlus(new UnityEngine.Events.UnityAction<WebResponse.ResponseData>(SlotPlusCallBack));
     }
 
     void OopartsInventoryPlus()
     {
         UICamera.ignoreAllEvents = true;
         AllowBackKey = false;
-        WebRequest.OopartInventoryPlus(new UnityEngine.Events.UnityAction<dalmeTra.BlueMarbleM.Client.WebResponse.ResponseData>(SlotPlusCallBack));
+        WebRequest.OopartInventoryPlus(new UnityEngine.Events.UnityAction<WebResponse.ResponseData>(SlotPlusCallBack));
     }
 
-    void SlotPlusCallBack(dalmeTra.BlueMarbleM.Client.WebResponse.ResponseData response)
+    void SlotPlusCallBack(WebResponse.ResponseData response)
     {
         // Unblocked on every reply; on failure the popup stays open and Success stays false.
         UICamera.ignoreAllEvents = false;

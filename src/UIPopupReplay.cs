@@ -5,10 +5,8 @@ using UnityEngine;
 using UnityEngine.Events;
 
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Social;
-using dalmeTra.BlueMarbleM.Client.Tables;
 using dalmeTra.BlueMarbleM.Client.UI;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public sealed class UIPopupReplay : UIItemDisplayInfo
 {

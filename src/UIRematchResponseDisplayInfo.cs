@@ -69,7 +69,7 @@ public sealed class UIRematchResponseDisplayInfo : UIItemDisplayInfo
                     request.rUserID = SingletonGO<UserAccount>.Instance.FriendBattleInviteMessage.rUserID;
                     request.Result = RequestFriendBattleInviteResult.State.ACCEPT;
                     
-                    PacketSend.Send(MonoSingleton<LobbyClient>.Instance.SocketClient, request);
+                    UnityHelper.Network.PacketSend.Send(MonoSingleton<LobbyClient>.Instance.SocketClient, request);
                 }
                 break;
         }
@@ -109,7 +109,7 @@ public sealed class UIRematchResponseDisplayInfo : UIItemDisplayInfo
                 request.rUserID = SingletonGO<UserAccount>.Instance.FriendBattleInviteMessage.rUserID;
                 request.Result = RequestFriendBattleInviteResult.State.REJECT;
                 
-                PacketSend.Send(MonoSingleton<LobbyClient>.Instance.SocketClient, request);
+                UnityHelper.Network.PacketSend.Send(MonoSingleton<LobbyClient>.Instance.SocketClient, request);
                 break;
          }
     }
@@ -121,7 +121,7 @@ public sealed class UIRematchResponseDisplayInfo : UIItemDisplayInfo
 
     public void Init(MatchState state, long ruserid, long suserid, string snickname)
     {
-        SetData(state, ruserid, suserid, string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_GROUP.STR_GROUP_29, 281), snickname));
+        SetData(state, ruserid, suserid, string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 281), snickname));
 
         // The countdown starts only from Init; calling SetData alone shows the popup without a
         // timeout.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using dalmeTra.Plugin;
 
 using UnityHelper;
 

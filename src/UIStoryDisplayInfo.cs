@@ -92,7 +92,7 @@ public sealed class UIStoryDisplayInfo : UIItemDisplayInfo
 
         // For every language except Korean, each deco line is forced to width 44, while Korean
         // keeps the prefab width. This runs on every call, whether or not a material matched.
-        if (AppSettings.Instance.CurrentLanguage != Language.ko)
+        if (AppSettings.Instance.CurrentLanguage != AppSettings.eSupportLanguage.kr)
         {
             for (int i = 0; i < decoLine.Length; i++)
             {

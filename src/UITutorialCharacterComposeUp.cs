@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using System.Collections.Generic;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.AssetBundles.CBM;
 using dalmeTra.BlueMarbleM.Client.UI;
 using dalmeTra.BlueMarbleM.Client;
 

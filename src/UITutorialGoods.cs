@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.AssetBundles.CBM;
 
 /// <summary>
 /// Shows the pages named in images one per click, then closes and calls CloseCallback once.

@@ -1,4 +1,4 @@
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine;
 
 public class UI_2DBalloon : MonoBehaviour

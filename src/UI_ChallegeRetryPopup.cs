@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
-using dalmeTra.BlueMarbleM.Client.Global;
-using dalmeTra.BlueMarbleM.Client.Global.UI.ViewModel;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Popup that charges gold or seed to retry a challenge after a loss.
@@ -62,7 +61,7 @@ public sealed class UI_ChallegeRetryPopup : ViewController
 
         if (retrydata != null)
         {
-            ComUtils.GetItemDisplay<UISprite>(retrydata.ItemType, retrydata.ItemIdx, PriceSprite, null);
+            ComUtils.GetItemDisplay<UISprite>(retrydata.ItemType, retrydata.ItemIdx, PriceSprite, null, null);
             PriceLabel.text = retrydata.ItemCount.ToString();
         }
     }

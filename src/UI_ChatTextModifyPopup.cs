@@ -3,8 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using dalmeTra.BlueMarbleM.Client.Global;
-using dalmeTra.BlueMarbleM.Client.Global.UI.ViewModel;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Edits the player's preset chat lines; each slot can be reset to its default or typed anew.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using dalmeTra.BlueMarble;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityHelper;

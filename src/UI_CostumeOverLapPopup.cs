@@ -1,4 +1,3 @@
-using dalmeTra.BlueMarble;
 using UnityEngine;
 
 /// <summary>

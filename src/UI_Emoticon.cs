@@ -1,6 +1,6 @@
 using DG.Tweening;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -352,7 +352,7 @@ public sealed class UI_Emoticon : MonoBehaviour
 				if (keyboard.text.Length > 24)
 				{
 					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 2), 24),
-						block: ToastType.toast_default);
+						type: ToastType.toast_default);
 				}
 				else
 				{
@@ -362,7 +362,7 @@ public sealed class UI_Emoticon : MonoBehaviour
 			else
 			{
 				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(31, 39),
-					block: ToastType.toast_default);
+					type: ToastType.toast_default);
 			}
 		}
 		CommunicationManager.Instance.CanLoad = true;

@@ -1,5 +1,5 @@
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -126,7 +126,7 @@ public sealed class UI_EventWarning : MonoBehaviour
                             continue;
 
                         string Fxname = "fx_line_color_finish";
-                        string FXpath = Utility.CombinePath(AssetBundlePathes.effect, Fxname);
+                        string FXpath = Utility.CombinePath(AssetBundlePathes.Effect, Fxname);
                         GameObject FXobj = AssetBundleManagerExtensions.LoadAndInstantiate(FXpath, Fxname, land.transform, true);
 
                         if (FXobj != null)
@@ -302,7 +302,7 @@ public sealed class UI_EventWarning : MonoBehaviour
                 continue;
 
             string Fxname = "fx_siren_l";
-            string FXpath = Utility.CombinePath(AssetBundlePathes.effect, Fxname);
+            string FXpath = Utility.CombinePath(AssetBundlePathes.Effect, Fxname);
             GameObject itemFXobj = PoolManager.Spawn(FXpath, Fxname, item.transform, true, 1, PoolManager.PoolMode.Once);
 
             if (itemFXobj != null)
@@ -388,7 +388,7 @@ public sealed class UI_EventWarning : MonoBehaviour
 				var warningLand = m_WarningLands[i];
 				// Corner tiles get the large siren. ShowSirenObj always uses the large one.
 				string Fxname = warningLand.m_IsAtCorner ? "fx_siren_l" : "fx_siren";
-				string FXpath = Utility.CombinePath(AssetBundlePathes.effect, Fxname);
+				string FXpath = Utility.CombinePath(AssetBundlePathes.Effect, Fxname);
 				GameObject itemFXobj = PoolManager.Spawn(FXpath, Fxname, warningLand.transform, true, 1, PoolManager.PoolMode.Once);
 				if (itemFXobj != null)
 				{

@@ -1,6 +1,6 @@
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine.Events;
 
 public sealed class UI_ExitButton : MonoBehaviour

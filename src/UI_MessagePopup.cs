@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Message popup with two modes, read and write, shown by toggling their root objects.

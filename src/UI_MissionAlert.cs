@@ -60,7 +60,7 @@ public class UI_MissionAlert : ViewController
                 bool isComplete = (info.State == (int)MissionState.Complete);
                 rootObj.SetActive(true);
                 bg.spriteName = GetBG(isComplete, info.MissionType);
-                missionType.text = SingletonGO<StrMGR>.Instance.GetString(StringType.REQUEST, 189);
+                missionType.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 189);
                 // Line breaks in the quest text are flattened to spaces so the description stays
                 // on one line.
                 var strMissionInfo = SingletonGO<StrMGR>.Instance.GetString(stringId).Replace("\n", " ");
@@ -83,10 +83,10 @@ public class UI_MissionAlert : ViewController
             switch ((MissionType)missionType)
             {
                 case MissionType.Day:
-                    _bg = isComplete ? BG_EVENT_COMPLETE : BG_EVENT_ING;
+                    _bg = isComplete ? BG_DAILY_COMPLETE : BG_DAILY_ING;
                     break;
                 case MissionType.Event:
-                    _bg = isComplete ? BG_DAILY_COMPLETE : BG_DAILY_ING;
+                    _bg = isComplete ? BG_EVENT_COMPLETE : BG_EVENT_ING;
                     break;
             }
 

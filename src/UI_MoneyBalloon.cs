@@ -58,7 +58,7 @@ public class UI_MoneyBalloon : MonoBehaviour
     {
         m_Target = target;
 
-        payType.text = (stringId != 0) ? SingletonGO<StrMGR>.Instance.GetString(StringType.PAYMENT, stringId) : string.Empty;
+        payType.text = (stringId != 0) ? SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, stringId) : string.Empty;
 
         // Shows the magnitude, and the sign is added below. Zero counts as a payment and is shown
         // as "-0".

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MarbleInterface;
 
 /// <summary>
 /// Toggles toll fee display on every land, starting from the saved account setting.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MarbleInterface;
 using UnityObject = UnityEngine.Object;
 
 /// <summary>

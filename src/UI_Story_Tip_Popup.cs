@@ -31,7 +31,7 @@ public sealed class UI_Story_Tip_Popup : ViewController
 
     void Start()
     {
-        CStageSettingInfo stageSettingInfo = SingletonGO<TableMGR>.Instance.StageSettingInfoData.FindFromInfo(SingletonGO<AppMGR>.Instance.SettingInfo);
+        CSettingInfo stageSettingInfo = SingletonGO<TableMGR>.Instance.StageSettingInfoData.FindFromInfo(SingletonGO<AppMGR>.Instance.SettingInfo);
         CStoryModeInfo sInfo = SingletonGO<TableMGR>.Instance.GetStoryModeInfoByStageId(SingletonGO<AppMGR>.Instance.ModeInfo.StageIDX);
 
         m_ChapterTitle.text  = sInfo.StageOrder.ToString() + "." + SingletonGO<StrMGR>.Instance.GetString(sInfo.StageNameStrIdx);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityHelper.Network;
-using Anbinder;
 using dalmeTra.BlueMarbleM.Client;
 
 /// <summary>

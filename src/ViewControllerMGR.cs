@@ -7,7 +7,7 @@ using UnityHelper;
 using AssetBundles = UnityHelper.AssetBundles;
 
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary>
 /// Singleton owner of the screen stack. m_ActiveList is ordered bottom to top, so the last element
@@ -674,7 +674,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
     /// parked instance keyed by assetName, then a fresh load. OnCreate runs with assetName before
     /// the push, and so before CreateContents.
     /// </summary>
-    public ViewController LoadAndInstantiate(string assetBundlePath, string assetName, Transform parent, Dictionary<string, object> intent = null, ViewController.OnIntentCallBack intentCallBack = null, System.Type type = null, bool ispop = false)
+    public ViewController LoadAndInstantiate(string assetBundlePath, string assetName, Transform parent = null, Dictionary<string, object> intent = null, ViewController.OnIntentCallBack intentCallBack = null, System.Type type = null, bool ispop = false)
     {
         if (parent == null)
         {
@@ -744,7 +744,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
     /// Message box pushed onto the stack as a child of the current top. A depth of -1 keeps the
     /// prefab's panel depth, and any other value overrides it.
     /// </summary>
-    public UI_CommonPopup ShowMessageBox(string title, string text, bool popup, int depth, UI_CommonPopup.DelOk callbackOk, UI_CommonPopup.DelCancel callbackCancel = null)
+    public UI_CommonPopup ShowMessageBox(string title, string text, bool popup, int depth, UI_CommonPopup.DelOk ok, UI_CommonPopup.DelCancel callbackCancel = null)
     {
         var path = "UI_CommonPopup";
         var fullPath = Utility.CombinePath(AssetBundlePathes.Ui_Prefab_Popup, path);
@@ -763,7 +763,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
             }
 
             viewController.Init( title, text);
-            viewController.InitDelegate(callbackOk, callbackCancel, null, string.Empty, string.Empty, string.Empty);
+            viewController.InitDelegate(ok, callbackCancel, null, string.Empty, string.Empty, string.Empty);
             viewController.Intent = null;
             viewController.OnIntentResultCallBack = null;
             viewController.IsPop = true;
@@ -816,7 +816,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
         return null;
     }
 
-    public UI_CommonPopup CreateCommonPopup(string title, string text, UI_CommonPopup.DelOk delOk, UI_CommonPopup.DelCancel delCancel = null, UI_CommonPopup.DelCenter delCenter = null, Dictionary<string, object> intent = null, ViewController.OnIntentCallBack intentCallBack = null)
+    public UI_CommonPopup CreateCommonPopup(string title, string text, UI_CommonPopup.DelOk ok, UI_CommonPopup.DelCancel delCancel = null, UI_CommonPopup.DelCenter delCenter = null, Dictionary<string, object> intent = null, ViewController.OnIntentCallBack intentCallBack = null)
     {
         var path = "UI_CommonPopup";
         var fullPath = Utility.CombinePath(AssetBundlePathes.Ui_Prefab_Popup, path);
@@ -825,7 +825,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
         if (viewController != null)
         {
             viewController.Init(title, text);
-            viewController.InitDelegate(delOk, delCancel, delCenter, string.Empty, string.Empty, string.Empty);
+            viewController.InitDelegate(ok, delCancel, delCenter, string.Empty, string.Empty, string.Empty);
             viewController.IsPop = true;
             
             if (intent != null)
@@ -1170,7 +1170,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
     /// Only one toast at a time. A pending one is stopped and destroyed before the new toast is
     /// shown.
     /// </summary>
-    public MainUI_Toast ShowToast(string message, int heroIdx = 0, ToastType toastType = ToastType.toast_default, float delaySeconds = 1.0f)
+    public MainUI_Toast ShowToast(string message, int heroIdx = 0, ToastType type = ToastType.toast_default, float interval = 1.0f)
     {
         if (currentUiToastCoroutine != null)
         {
@@ -1192,9 +1192,9 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
 
         var toast = content.GetComponent<MainUI_Toast>();
         m_MainUIToast = toast;
-        toast.SetToast(message, toastType, heroIdx);
+        toast.SetToast(message, type, heroIdx);
         ToastViewController = toast;
-        currentUiToastCoroutine = DestroyToastUi(delaySeconds);
+        currentUiToastCoroutine = DestroyToastUi(interval);
 
         StartCoroutine(currentUiToastCoroutine);
         return toast;

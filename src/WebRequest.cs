@@ -630,7 +630,7 @@ public abstract class WebRequest
 
 				// Only the created entries matter for tracking. Updated or deleted entries in the
 				// same reply are ignored here.
-				if(chars.IsCreate())
+				if(WebResponse.IsCreate(chars))
 				{
 					JsonData jsonData = JsonMapper.ToObject(chars[WebResponse.EventCreate].ToString());
 
@@ -984,7 +984,7 @@ public abstract class WebRequest
                     // Reads "heros" without a ContainsKey check, so on a heroGet success the
                     // server reply must include it.
                     IDictionary<string, JToken> heros = (IDictionary<string, JToken>)response.Value["heros"];
-                    if(heros.IsUpdate())
+                    if(WebResponse.IsUpdate(heros))
                     {
                         JsonData jsonData = JsonMapper.ToObject(heros[WebResponse.EventUpdate].ToString());
 
@@ -1154,7 +1154,7 @@ public abstract class WebRequest
     /// <param name="challengeIdx"></param>
     /// <param name="startItems"></param>
     /// <param name="callback"></param>
-    public static void BattleStart(string mode, string chapterId, int stageId, int challengeIdx, List<int> startItems, bool isReconnect, int PlayAi, UnityAction<WebResponse.ResponseData> callback)
+    public static void BattleStart(string mode, string chapterId, int stageId, int challengeIdx, List<int> startItems, bool isReconnect, int PlayAi, UnityAction<WebResponse.ResponseData> callback = null)
     {
         var form = new Dictionary<string, object>();
         // Serialized before the form is filled. A null startItems throws here, before any request

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 /// <summary> 월드맵 완료 보상(한바퀴 다 돌았을때.) </summary>
 public class WebResponseAdventureGoldBarReward

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using LitJson;
-using dalmeTra.BlueMarbleM.Client.Global;
-using PubSubMessaging;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Net;
-using WebBridge;
 using Newtonsoft.Json.Linq;
 
 [Serializable]

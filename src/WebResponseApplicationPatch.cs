@@ -1,7 +1,6 @@
 using LitJson;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityEngine.SceneManagement;
-using PubSubMessaging;
 
 public class WebResponseApplicationPatch
 {

@@ -1,5 +1,5 @@
 using LitJson;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public class WebResponseEmergency
 {

@@ -1,7 +1,7 @@
 using System;
 using LitJson;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public class WebResponseHourlyAlert
 {

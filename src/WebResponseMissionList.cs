@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public class WebResponseMissionList
 {
@@ -9,6 +9,16 @@ public class WebResponseMissionList
     [Serializable]
     public class CurrentList
     {
+        /// <summary>
+        /// State 값: 진행중 1, 달성 2, 보상 받음 3
+        /// </summary>
+        public enum MissionState
+        {
+            Activate = 1,
+            Satisfied = 2,
+            Rewarded = 3,
+        }
+
         public int UserMissionIdx;
         public int MissionIdx;
         public int MissionType;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
-using dalmeTra.BlueMarbleM.Client.Global;
-using PubSubMessaging;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public class WebResponseNotice
 {

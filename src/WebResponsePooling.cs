@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 public class WebResponsePooling
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
-using dalmeTra.BlueMarbleM.Client.UI.Scene;
 
 [Serializable]
 public class DailyQuestData

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using dalmeTra.BlueMarbleM.Client;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.UI;
 using MonsterLove.StateMachine;
 using UnityEngine;
@@ -516,7 +516,7 @@ public class CPlayer : CTurnObject
     {
         int diceNum = SingletonGO<AppMGR>.Instance.GetNetPlayerInfoById(UID).DiceNum;
 
-        int playerDiceIdx = IsNPCEvent ? (int)CUserItemInvenInfo.eType.DICE_OOPAPTS : SingletonGO<AppMGR>.Instance.GetNetPlayerInfoById(UID).PlayerDice;
+        int playerDiceIdx = IsNPCEvent ? DiceMGR.GodDiceIndex : SingletonGO<AppMGR>.Instance.GetNetPlayerInfoById(UID).PlayerDice;
         int idx = Order - 1;
 
         CDiceInfo playerDiceInfo = SingletonGO<TableMGR>.Instance.GetDiceInfoByIndex(playerDiceIdx);
@@ -1329,7 +1329,7 @@ public class CPlayer : CTurnObject
         }
     }
 
-    public virtual void MakeDecision(ePlayerDecision _type, object[] _params)
+    public virtual void MakeDecision(ePlayerDecision _type, params object[] _params)
     {
     }
 
@@ -1454,7 +1454,7 @@ public class CPlayer : CTurnObject
             if (null != m_Balloon)
             {
                 UI_CharacterHeadBalloon balloon = m_Balloon.GetComponent<UI_CharacterHeadBalloon>();
-                if (balloon.m_BaloonType != eBaloonType.SEVER_MESSAGE && !force)
+                if (balloon.m_BaloonType != eBaloonType.SEVER_MESSAGE || force)
                 {
                     InGamePoolManager.Recycle(m_Balloon);
                     m_Balloon = null;
@@ -1726,11 +1726,11 @@ public class CPlayer : CTurnObject
             {
                 // This condition casts to CNetPlayer, so it relies on the player being a
                 // CNetPlayer whenever the block is of the military type.
-                if(landBlock.m_BlockInfoData.BlockType == (int)CBlockInfoData.eBlockType.MILTARY && (this as CNetPlayer).IsUserPlayer)
+                if(landBlock.m_BlockInfoData.BlockType == H_BLOCK.TYPE_TRAP_LOSSARMS && (this as CNetPlayer).IsUserPlayer)
                 {
                     landBlock.ShowNoticeFx("fx_troops_down", true);
                 }
-                else if (landBlock.m_BlockInfoData.BlockType == (int)CBlockInfoData.eBlockType.SPECIAL_3)
+                else if (landBlock.m_BlockInfoData.BlockType == H_BLOCK.TYPE_SPECIAL_ARMS)
                 {
                     landBlock.ShowNoticeFx("fx_troops_up", true);
                 }   

@@ -10,7 +10,7 @@ namespace UnityHelper
 	/// Caches loaded assets by path (case-insensitive) and maps each asset back to its cache entry
 	/// so instancing can be counted per asset.
 	/// </summary>
-	public static class ResourceManager
+	public static partial class ResourceManager
 	{
 		#region Member Variables
 		private static Dictionary<string, ResourceInfo> ResourceInfoDict = new Dictionary<string, ResourceInfo>(System.StringComparer.OrdinalIgnoreCase);
@@ -21,7 +21,7 @@ namespace UnityHelper
 
 		public static void UnloadUnusedAssets()
 		{
-			CoroutineManager.StartCoroutine(Resources.UnloadUnusedAssets());
+			CoroutineManager.StartCoroutine(Resources.UnloadUnusedAssets(), null);
 		}
 
 		public static T Instantiate<T>(Object original) where T : Object

@@ -128,7 +128,7 @@ namespace UnityHelper
         /// </summary>
         /// <param name="color"></param>
         /// <returns></returns>
-        public static string ToNguiLabelColorCode(Color32 color)
+        public static string ToNguiLabelColorCode(this Color32 color)
         {
             // Each channel becomes two hex digits in RGBA order, e.g. (255, 0, 0, 255) becomes
             // "[FF0000FF]".

@@ -97,7 +97,7 @@ namespace UnityHelper.AssetBundles
 			{
 				// The bundle load is only a gate. The scene is looked up by name by SceneManager,
 				// which works only once the bundle holding it is loaded.
-				operation = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Single);
+				operation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Single);
 			}
 
 			if (operation != null)
@@ -133,7 +133,7 @@ namespace UnityHelper.AssetBundles
 				return false;
 			}
 
-			SceneManager.LoadScene(sceneName, LoadSceneMode.Single);
+			UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName, LoadSceneMode.Single);
 
 			return true;
 		}

@@ -30,7 +30,7 @@ namespace UnityHelper.AssetBundles
 		public long CRC;
 
 		public AssetBundleVersion(){}
-		public AssetBundleVersion(int version, string name, string url, string subDirectoryPath, long size, long originSize, bool isCompress, long crc)
+		public AssetBundleVersion(int version, string name, string url, string subDirectoryPath, long size, long originSize, bool isCompress, long crc = 0)
 		{
 			this.Version = version;
 			this.Name = name;

@@ -33,7 +33,7 @@ namespace UnityHelper.Network
             byte[] body = null;
             if (!String.IsNullOrEmpty(json))
             {
-                body = Encoding.UTF8.GetBytes(json);
+                body = packet.Encryption == 1 ? AES256.AESEncrypt256(Encoding.UTF8.GetBytes(json)) : Encoding.UTF8.GetBytes(json);
             }
 
             //바디사이즈

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Packets;
 using UnityEngine.Events;
 
 namespace dalmeTra.BlueMarbleM.Client
@@ -244,10 +243,10 @@ namespace dalmeTra.BlueMarbleM.Client
         /// <param name="parameters">active object parameters</param>
         /// <param name="owner">actor</param>
         /// <param name="target">target which actor is interaction</param>
-        /// <param name="actionQueueType">action queue type</param>
-        /// <param name="externalCoroutine">this coroutine will be excute after action "Enter" function completion</param>
+        /// <param name="queueType">action queue type</param>
+        /// <param name="routine">this coroutine will be excute after action "Enter" function completion</param>
         /// <returns></returns>
-        public CActionBase RequestAction(Type classType, object[] parameters = null, CTurnObject owner = null, CTurnObject target = null, ActionQueueType actionQueueType = ActionQueueType.ByOrder, IEnumerator externalCoroutine = null)
+        public CActionBase RequestAction(Type classType, object[] parameters = null, CTurnObject owner = null, CTurnObject target = null, ActionQueueType queueType = ActionQueueType.ByOrder, IEnumerator routine = null)
         {
             // The type must derive from CActionBase and have a public parameterless constructor,
             // or the cast or CreateInstance throws.
@@ -257,7 +256,7 @@ namespace dalmeTra.BlueMarbleM.Client
                 item.Params = parameters;
 
                 // It will be executed after action "Enter()" has finished.
-                item.ExternalCoroutine = externalCoroutine;
+                item.ExternalCoroutine = routine;
             }
 
             // A missing owner or target is resolved from the action's own actor types, so callers
@@ -280,7 +279,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
             // Immediate actions enter at once and run in parallel with the current waypoint. Every
             // other queue type waits in the reserved queue for the next UpdateQueues pass.
-            if (actionQueueType == ActionQueueType.Immediate)
+            if (queueType == ActionQueueType.Immediate)
             {
                 item.Enter();
                 ImmediateActions.Add(item);

@@ -68,7 +68,7 @@ namespace dalmeTra.BlueMarbleM.Client
         /// <summary>
         /// Subclasses call this from their constructor to fix the queue type and the actor roles.
         /// </summary>
-        public void Init(ActionQueueType queueType, ActorType owner, ActorType target, object[] parameters)
+        public void Init(ActionQueueType queueType, ActorType owner, ActorType target, params object[] parameters)
         {
             m_ActionQueueType = queueType;
             m_OwnerActorType = owner;

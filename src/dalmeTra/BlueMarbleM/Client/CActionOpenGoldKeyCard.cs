@@ -2,8 +2,6 @@ using UnityEngine;
 
 using UnityHelper;
 
-using BM_View_MessageBox			= dalmeTra.BlueMarbleM.Client.View_MessageBox;
-using GenerateProtocolCsType		= Generate.Protocol.Csharp.Type;
 
 
 namespace dalmeTra.BlueMarbleM.Client

@@ -49,7 +49,7 @@ namespace dalmeTra.BlueMarbleM.Client
                 if (block != null)
                 {
                     // 3. 카메라 포커스(연출)
-                    block.m_BlockInfoData.EventType = (int)CBlock.EventType.NPC;
+                    block.m_BlockInfoData.EventType = H_EVENT_TYPE.TYPE_NPCHERO;
                     block.m_BlockInfoData.EventId = response.HeroIdx;
                     SingletonGO<CamMGR>.Instance.FollowEvent(block.gameObject, true);
                 }

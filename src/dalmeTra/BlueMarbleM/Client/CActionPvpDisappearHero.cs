@@ -32,10 +32,10 @@ namespace dalmeTra.BlueMarbleM.Client
 				CBlock block = SingletonGO<LandMGR>.Instance.GetLandByCityIndex(BlockIdx);
 				if (block != null)
 				{
-					block.m_BlockInfoData.EventType = (int)CBlock.EventType.NONE;
+					block.m_BlockInfoData.EventType = -1;
 					// EventId is reset with the NONE enum value, the same value used for
 					// EventType.
-					block.m_BlockInfoData.EventId = (int)CBlock.EventType.NONE;
+					block.m_BlockInfoData.EventId = -1;
 				}
 			}
 

@@ -36,7 +36,7 @@ namespace dalmeTra.BlueMarbleM.Client
             bool bLackTimeOut = false;
             // Only when the SELL_COUNT bit is set in State does the local player get the sell/loan
             // choice; otherwise this client answers at once.
-            if ((State & (int)eGameState.SELL_COUNT) != 0)
+            if ((State & H_SERVERPACKET.SELL_STATE_BIT_SELL) != 0)
             {
                 bLackTimeOut = true;
             }

@@ -50,7 +50,7 @@ namespace dalmeTra.BlueMarbleM.Client
             // IsBankrupted count.
             targetPlayer.HudInstance.SetBankruptcy(); // HUD UI로 말풍선 처리
             targetPlayer.ShowBalloon(CPlayer.eBaloonType.NONE, true);
-            targetPlayer.Bankrupt();
+            targetPlayer.Bankrupt(null);
             MarbleShock(targetPlayer);
         }
 

@@ -164,7 +164,7 @@ namespace dalmeTra.BlueMarbleM.Client
                 {
                     targetPlayer.DoVisitActionReserved(startBlock);
                     targetPlayer.Move(startBlock);
-                    targetPlayer.ShowBalloon(CPlayer.eBaloonType.NONE, immediately: true);
+                    targetPlayer.ShowBalloon(CPlayer.eBaloonType.NONE, force: true);
                 }
                 else
                 {
@@ -172,8 +172,8 @@ namespace dalmeTra.BlueMarbleM.Client
                     // that block has its animation removed first.
                     if (moveData.WithVehicle > 0)
                     {
-                        if (startBlock.BlockType(CBlock.eBlockType.GOLDEN_KEY) ||
-                            startBlock.BlockType(CBlock.eBlockType.SILVER_KEY))
+                        if (startBlock.BlockType(H_BLOCK.TYPE_GOLDKEY) ||
+                            startBlock.BlockType(H_BLOCK.TYPE_GOLDKEY))
                         {
                             SingletonGO<EventMGR>.Instance.RemoveObjectAni(startBlock.GetBaseInfo().Type, startBlock);
                         }
@@ -209,7 +209,7 @@ namespace dalmeTra.BlueMarbleM.Client
                 if (moveAction != null)
                 {
                     targetPlayer.Move(null);
-                    targetPlayer.ShowBalloon(CPlayer.eBaloonType.NONE, immediately: true);
+                    targetPlayer.ShowBalloon(CPlayer.eBaloonType.NONE, force: true);
 
                     // user player의 경우 cam 위치 변경.
                     if (targetPlayer.IsUserPlayer)
@@ -243,7 +243,7 @@ namespace dalmeTra.BlueMarbleM.Client
             BlockInfo destBaseInfo = destBlock.GetBaseInfo();
             var eventObj = destBlock.GetComponent<BlockEventObject>();
 
-            if (destBaseInfo.Type == (int)CBlock.eBlockType.EVENT &&
+            if (destBaseInfo.Type == H_BLOCK.TYPE_STARTPOINT &&
                 eventObj != null && eventObj.EventIdx != -1)
             {
                 if (eventObj.EventIdx != 5001 && eventObj.EventIdx != 1000)

@@ -37,7 +37,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
             if( ObjectType == (Int64)Global.eObstacle.Wall )
             {
-                GameObject effectGo = targetBlock.gameObject.GetGameObjectInChildren("fx_obstacle_wall");
+                GameObject effectGo = ComUtils.GetGameObjectInChildren(targetBlock.gameObject, "fx_obstacle_wall");
 
                 if( effectGo != null )
                 {

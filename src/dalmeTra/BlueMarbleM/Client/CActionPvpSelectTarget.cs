@@ -35,7 +35,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
             if (targetPlayer != null)
             {
-                if (response.SelectType == (int)ResponseSelectTarget.eSelectType.Holders)
+                if (response.SelectType == H_SERVERPACKET.SELECT_TYPE_USER)
                 {
                     //타켓 이모티콘 출력
                     targetPlayer.ShowBalloon(CPlayer.eBaloonType.SELECT_ATTACK);
@@ -49,7 +49,7 @@ namespace dalmeTra.BlueMarbleM.Client
             switch (response.SelectType)
             {
                 // SelectList = LandId
-                case (int)ResponseSelectTarget.eSelectType.Lands:
+                case H_SERVERPACKET.SELECT_TYPE_LAND:
                     {
                         // Lands mode marks the listed land ids as selectable, then opens the land
                         // selection action with fixed arguments.
@@ -61,7 +61,7 @@ namespace dalmeTra.BlueMarbleM.Client
                     break;
 
                 // SelectList = UserId
-                case (int)ResponseSelectTarget.eSelectType.Holders:
+                case H_SERVERPACKET.SELECT_TYPE_USER:
                     {
                         // In Holders mode, an empty list passes null parameters to the
                         // switch-position action. The result is stamped with the selecting user's
@@ -90,7 +90,7 @@ namespace dalmeTra.BlueMarbleM.Client
                     break;
 
                 // SelectList = HeroIdx
-                case (int)ResponseSelectTarget.eSelectType.SkillFrontHeroes:
+                case H_SERVERPACKET.SELECT_TYPE_HERO:
                     {
                         int[] _params = null;
 

@@ -63,7 +63,7 @@ namespace dalmeTra.BlueMarbleM.Client
             if (player != null)
             {
                 // An unknown UserId gives null here, so the balloon step is skipped.
-                player.ShowBalloon(CPlayer.eBaloonType.NONE, immediately: true);
+                player.ShowBalloon(CPlayer.eBaloonType.NONE, force: true);
             }
 
             if (response.PayRecord != null)

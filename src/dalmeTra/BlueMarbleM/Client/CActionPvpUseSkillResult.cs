@@ -1,7 +1,6 @@
 namespace dalmeTra.BlueMarbleM.Client {
     using System.Collections;
     using UnityEngine;
-    using RPG;
     using UnityHelper;
 
     /// <summary>
@@ -14,7 +13,7 @@ namespace dalmeTra.BlueMarbleM.Client {
 
         public CActionPvpUseSkillResult()
             :base() {
-            this.Command = CommandType.PvpUseSkillResult;
+            this.Command = H_SERVERPACKET.CA_USE_S2AC;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using UnityHelper;
 
-using Block_Buy_Status = Generate.Protocol.Csharp.ResponseBuyLand.Status;
 
 namespace dalmeTra.BlueMarbleM.Client
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using Newtonsoft.Json.Linq;
 using System.Collections;
 using UnityEngine;

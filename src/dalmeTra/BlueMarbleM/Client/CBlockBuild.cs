@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityHelper;
-using UnityHelper.Actors;
 using UnityHelper.AssetBundles;
-using UnityHelper.GameObjects;
-using UnityHelper.Sounds;
-using UnityHelper.Utils;
 
 namespace dalmeTra.BlueMarbleM.Client
 {
@@ -164,7 +160,7 @@ namespace dalmeTra.BlueMarbleM.Client
 					string landmarkBundleName = string.Format("{0}_{1}", building_imageName, player.TeamColorKey);
 					string loadBundlePath = Utility.CombinePath("blocklandmark", landmarkBundleName);
 					GOPrefab = AssetBundleManagerExtensions.LoadAndInstantiate(
-						bundlePath: loadBundlePath,
+						assetBundleName: loadBundlePath,
 						assetName: landmarkBundleName);
 
 					GOPrefab.SetName("Landmark");
@@ -197,7 +193,7 @@ namespace dalmeTra.BlueMarbleM.Client
 						string landmarkBundleName = string.Format("{0}_{1}", building_imageName, player.TeamColorKey);
 						string loadBundlePath = Utility.CombinePath("blocklandmark", landmarkBundleName);
 						GOPrefab = AssetBundleManagerExtensions.LoadAndInstantiate(
-							bundlePath: loadBundlePath,
+							assetBundleName: loadBundlePath,
 							assetName: landmarkBundleName);
 
 						GOPrefab.SetName("Landmark");
@@ -205,13 +201,13 @@ namespace dalmeTra.BlueMarbleM.Client
                         SpawnLandmark();
 					}
 
-					player.AddClearConditionProperty(MissionProperty.PropertyKey.OFFICE);
+					player.AddClearConditionProperty(H_CLEARCONDITIONS.WHAT_HAVE_LANDMARK);
 
 					SoundManager.Instance.PlaySound("Landmark_complete", SoundInfoData.SoundType.VOICE);
 
 					string finishingFXBundlePath = Utility.CombinePath("effect", "fx_landmark_finish");
 					GameObject finishingFX = AssetBundleManagerExtensions.LoadAndInstantiate(
-						bundlePath: finishingFXBundlePath,
+						assetBundleName: finishingFXBundlePath,
 						assetName: "fx_landmark_finish", 
 						parent: OwnerBlock.transform);
 
@@ -236,7 +232,7 @@ namespace dalmeTra.BlueMarbleM.Client
 				string fileName = string.Format("{0}{1}", basement_fileName, building_imageName);
 				string loadBundlePath = Utility.CombinePath("blockbuilding", fileName);
 				GOPrefab = AssetBundleManagerExtensions.LoadAndInstantiate(
-					bundlePath: loadBundlePath,
+					assetBundleName: loadBundlePath,
 					assetName: fileName);
 
 				if (GOPrefab != null)
@@ -379,7 +375,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         private void ConstructBuilding(CBlock.eBuildLevel level, CPlayer p)
         {
-            if (OwnerBlock.GetBaseInfo().Type == eBlockType.GOLDEN_HAND)
+            if (OwnerBlock.GetBaseInfo().Type == H_BLOCK.TYPE_GOLDMONKEY)
             {
                 return;
             }
@@ -423,10 +419,10 @@ namespace dalmeTra.BlueMarbleM.Client
         private void LandLevelControl(CBlock.eBuildLevel currentLevel, CBlock.eBuildLevel prevLevel, CPlayer player, Transform tr = null)
         {
             Debug.LogWarningFormat("CBlockBuild.LandLevelControl() : Land ==> Block: {0}, Owner: {1}, Type: {2}, ChangeLevel: {3}, CurrentLevel: {4}", new object[] { OwnerBlock, player, OwnerBlock.GetBaseInfo().Type, currentLevel, prevLevel });
-            if (OwnerBlock.GetBaseInfo().Type == eBlockType.GOLD_KEY)
+            if (OwnerBlock.GetBaseInfo().Type == H_BLOCK.TYPE_GOLDKEY)
             {
             }
-            else if (OwnerBlock.GetBaseInfo().Type == eBlockType.GOLDEN_HAND)
+            else if (OwnerBlock.GetBaseInfo().Type == H_BLOCK.TYPE_GOLDMONKEY)
             {
                 RequestToMoveConstruct(currentLevel, player, tr);
             }
@@ -631,11 +627,11 @@ namespace dalmeTra.BlueMarbleM.Client
 
             switch (blockType)
             {
-                case eBlockType.GOLD_KEY:
+                case H_BLOCK.TYPE_GOLDMONKEY:
                     GenerateGoldMonkeyStatue(owner, level, tollUp);
                     break;
 
-                case eBlockType.HERO:
+                case H_BLOCK.TYPE_HERO_CHANGE:
                     GenerateHeroStatue();
                     break;
             }
@@ -658,7 +654,7 @@ namespace dalmeTra.BlueMarbleM.Client
                 string bundlePath = Utility.CombinePath("blockobject", assetName);
                 
                 GOPrefab = AssetBundleManagerExtensions.LoadAndInstantiate(
-                            bundlePath: bundlePath,
+                            assetBundleName: bundlePath,
                             assetName: assetName);
             }
 
@@ -705,7 +701,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
 					string loadBundlePath = Utility.CombinePath("blockbuilding", fileName);
 					GOPrefab = AssetBundleManagerExtensions.LoadAndInstantiate(
-						bundlePath: loadBundlePath,
+						assetBundleName: loadBundlePath,
 						assetName: fileName);
 
 					building.Init(GOPrefab, tr);
@@ -739,7 +735,7 @@ namespace dalmeTra.BlueMarbleM.Client
 			if(player == null)
 			{}
 
-			if(OwnerBlock.GetBaseInfo().Type == eBlockType.GOLDEN_HAND)
+			if(OwnerBlock.GetBaseInfo().Type == H_BLOCK.TYPE_GOLDMONKEY)
 			{
 				return;
 			}
@@ -801,7 +797,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
                                 string loadBundlePath = Utility.CombinePath("blocklandmark", landmarkBundleName);
                                 landmarkPrefab = AssetBundleManagerExtensions.LoadAndInstantiate(
-                                    bundlePath: loadBundlePath,
+                                    assetBundleName: loadBundlePath,
                                     assetName: landmarkBundleName);
 
 								landmarkPrefab.SetName("Landmark");
@@ -829,7 +825,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
 							string finishingFXBundlePath = Utility.CombinePath("effect", "fx_landmark_finish");
 							GameObject finishingFX = AssetBundleManagerExtensions.LoadAndInstantiate(
-								bundlePath: finishingFXBundlePath,
+								assetBundleName: finishingFXBundlePath,
 								assetName: "fx_landmark_finish", 
 								parent: OwnerBlock.transform);
 
@@ -860,7 +856,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
 					string loadBundlePath = Utility.CombinePath("blockbuilding", fileName);
 					landmarkPrefab = AssetBundleManagerExtensions.LoadAndInstantiate(
-						bundlePath: loadBundlePath,
+						assetBundleName: loadBundlePath,
 						assetName: fileName);
 
 					building.Init(landmarkPrefab, null);

@@ -291,9 +291,9 @@ namespace dalmeTra.BlueMarbleM.Client
 
 							effect_info.obj = effect_object;
 							// Only the salary effect gets a sound, as an effect sound; all others
-							// get an empty id typed as background.
+							// get an empty id typed as voice.
 							effect_info.soundId = (effect_asset_name == "Fx_18_Support_money") ? "Salary_Get" : String.Empty;
-							effect_info.soundType = (effect_info.soundId == "Salary_Get") ? SoundInfoData.SoundType.EFFECT : SoundInfoData.SoundType.BACKGROUND;
+							effect_info.soundType = (effect_info.soundId == "Salary_Get") ? SoundInfoData.SoundType.FX : SoundInfoData.SoundType.VOICE;
 							affectBlock.attachEffectList.Add(effect_info);
 						}
 					}

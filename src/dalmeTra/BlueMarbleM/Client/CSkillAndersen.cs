@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
-using Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using UnityHelper;
 using DG.Tweening;
 

@@ -7,9 +7,7 @@ using UnityHelper;
 
 using ArrayList		= System.Collections.Generic.List<object>;
 using Hashtable		= System.Collections.Generic.Dictionary<string, object>;
-using ResType		= dalmeTra.BlueMarbleM.Client.GameButtonResource.eResType;
 
-using Generate.Protocol.Csharp;
 
 namespace dalmeTra.BlueMarbleM.Client
 {

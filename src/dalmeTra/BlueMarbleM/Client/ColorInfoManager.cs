@@ -7,7 +7,7 @@ namespace dalmeTra.BlueMarbleM.Client
     /// <summary>
     /// 색상 정보 관리자 Class
     /// </summary>
-    [UnityHelper.Persistent]
+    [UnityHelper.Persistent(true)]
     public sealed class ColorInfoManager : UnityHelper.MonoSingleton<ColorInfoManager>
     {
         /// <summary>

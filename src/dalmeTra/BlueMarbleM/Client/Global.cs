@@ -756,12 +756,240 @@ namespace dalmeTra.BlueMarbleM.Client
 		/// </summary>
 		public enum GradeIdx
 		{
+			NONE = -1,
 			C = 1,
 			B = 2,
 			A = 3,
 			S = 4,
 			SS = 5,
 			SSS = 6
+		}
+
+		/// <summary>
+		/// Costume kinds. As a costume's Type, MARBLE (1) is the card's own costume, which shows no
+		/// costume icon; as its EquipType, ITEM (1) is a costume for its grade and above.
+		/// </summary>
+		public enum CostumeType
+		{
+			MARBLE = 1,
+			ITEM = 1
+		}
+
+		/// <summary>
+		/// A character card's Type: HERO (3) cards are kept out of the book and of adventure parties.
+		/// </summary>
+		public enum CharType
+		{
+			HERO = 3
+		}
+
+		/// <summary>
+		/// The highest card grade, SSSS (eCharacterGrade.Grade7).
+		/// </summary>
+		public enum CharGradeIdx
+		{
+			MYTHIC = 7
+		}
+
+		/// <summary>
+		/// A card's or dice's Adventure: 0 when free, IN_PROGRESS while away on an adventure.
+		/// </summary>
+		public enum AdventureStatus
+		{
+			IN_PROGRESS = 1
+		}
+
+		/// <summary>
+		/// What an adventure yields, by its kind (H_ADVENTURE): space gives character material,
+		/// historic sites oopart material, time travel hero material.
+		/// </summary>
+		public enum AdventureType
+		{
+			AdultMaterial = H_ADVENTURE.ADV_SPACE,
+			OopartMaterial = H_ADVENTURE.ADV_HISTORIC,
+			HeroMaterial = H_ADVENTURE.ADV_TIME
+		}
+
+		/// <summary>
+		/// Days as the tables give them (an adventure's OpenDay, a mission's UseWeekDay, where 0 is
+		/// every day): Monday 1 to Sunday 7.
+		/// </summary>
+		public enum Day
+		{
+			Monday = 1,
+			Tuesday = 2,
+			Wednesday = 3,
+			Thursday = 4,
+			Friday = 5,
+			Saturday = 6,
+			Sunday = 7
+		}
+
+		public enum WeekdayType
+		{
+			Mon = Day.Monday,
+			Tue = Day.Tuesday,
+			Wed = Day.Wednesday,
+			Thu = Day.Thursday,
+			Fri = Day.Friday,
+			Sat = Day.Saturday,
+			Sun = Day.Sunday
+		}
+
+		/// <summary>
+		/// The buttons of the space adventure start popup (m_SettingUI): the dice, then the character
+		/// slots in the order they fill.
+		/// </summary>
+		public enum SpaceAdventureSetting
+		{
+			Dice = 0,
+			RCharacter = 1,
+			CCharacter = 2,
+			LCharacter = 3
+		}
+
+		/// <summary>
+		/// Item types (H_ITEM_TYPE) as the adventure screens name them.
+		/// </summary>
+		public enum ItemType
+		{
+			CHARACTER_CARD = H_ITEM_TYPE.ITEM_CHAR_SYNTHESIS,
+			OOPARTS_CARD = H_ITEM_TYPE.ITEM_OOPARTS_SYNTHESIS,
+			HERO = H_ITEM_TYPE.ITEM_HERO_UPGRADE
+		}
+
+		public enum ITEMTYPE
+		{
+			ADV_SUMMON_CHAR = H_ITEM_TYPE.ITEM_CHAR_SYNTHESIS,
+			ADV_SUMMON_OOPARTS = H_ITEM_TYPE.ITEM_OOPARTS_SYNTHESIS,
+			ADV_SUMMON_HERO = H_ITEM_TYPE.ITEM_HERO_UPGRADE,
+			COSTUME_PIECE = H_ITEM_TYPE.CHAR,
+			OOPARTS_PIECE = H_ITEM_TYPE.OOPARTS
+		}
+
+		/// <summary>
+		/// Item types (H_ITEM_TYPE) as the item detail popup names them. The kinds below
+		/// ITEM_TYPE_IDX_GOLD are not given by this game's tables, so their negative values match
+		/// no item.
+		/// </summary>
+		public enum ItemTypeIdx
+		{
+			ITEM_TYPE_IDX_ADVENTURE_CHARACTER_SOLO = H_ITEM_TYPE.ITEM_CHAR_SYNTHESIS,
+			ITEM_TYPE_IDX_ADVENTURE_OOPARTS = H_ITEM_TYPE.ITEM_OOPARTS_SYNTHESIS,
+			ITEM_TYPE_IDX_ADVENTURE_OTHER_HERO = H_ITEM_TYPE.ITEM_HERO_UPGRADE,
+			ITEM_TYPE_IDX_CHARACTER_CARD_SOLO = H_ITEM_TYPE.CHAR,
+			ITEM_TYPE_IDX_OPARTS_HISTORY = H_ITEM_TYPE.OOPARTS,
+			ITEM_TYPE_IDX_SKILL_HERO = H_ITEM_TYPE.HERO,
+			ITEM_TYPE_IDX_HERO_ITEM = H_ITEM_TYPE.HERO_PIECE,
+			ITEM_TYPE_IDX_GOLD = H_ITEM_TYPE.GOODS,
+			ITEM_TYPE_IDX_GEM = -1,
+			ITEM_TYPE_IDX_ENERGY = -2,
+			ITEM_TYPE_IDX_SOUL_STONE = -3,
+			ITEM_TYPE_IDX_LOPO = -4,
+			ITEM_TYPE_IDX_LOPO_ITEM = -5,
+			ITEM_TYPE_IDX_PET = -6
+		}
+
+		/// <summary>
+		/// Item types (H_ITEM_TYPE) as the reward and select box items name them.
+		/// </summary>
+		public enum eINVENTORY
+		{
+			SKILLITEM = H_ITEM_TYPE.ITEM_CHAR_SYNTHESIS,
+			WEAPONITEM = H_ITEM_TYPE.ITEM_OOPARTS_SYNTHESIS,
+			ARMORITEM = H_ITEM_TYPE.ITEM_HERO_UPGRADE,
+			COSTUMEITEM = H_ITEM_TYPE.CHAR,
+			OOPARTSITEM = H_ITEM_TYPE.OOPARTS,
+			DECO = H_ITEM_TYPE.COSTUME
+		}
+
+		/// <summary>
+		/// A shop product's Rarity: the 30-day (Rare), 15-day (Epic) and 7-day (NoGrade) daily packs.
+		/// </summary>
+		public enum ItemGrade
+		{
+			Rare = 1,
+			Epic = 2,
+			NoGrade = 3
+		}
+
+		/// <summary>
+		/// The reward kind MainUI_Reward_Item shows (1 is the basic reward).
+		/// </summary>
+		public enum RewardType
+		{
+			adventure = 1,
+			goldbar = 2
+		}
+
+		/// <summary>
+		/// A friend entry's sType: a game friend or an SNS (Facebook) friend.
+		/// </summary>
+		public enum FriendType
+		{
+			FRIEND = 1,
+			SNS = 2
+		}
+
+		/// <summary>
+		/// A recommended user's friendInvate: FRIEND_INVITE_APPLICATION (1) when a request can be sent.
+		/// </summary>
+		public enum FriendInviteState
+		{
+			FRIEND_INVITE_APPLICATION = 1
+		}
+
+		public enum GameKind
+		{
+			FRIENDLY_CHAPTER_WORLDHERO = H_PVPCHAPTER.CHAPTER_WORLDHERO
+		}
+
+		/// <summary>
+		/// An index field with nothing set, such as a costume's PRSkill.
+		/// </summary>
+		public enum INDEX
+		{
+			NONE = -1
+		}
+
+		/// <summary>
+		/// Input.GetMouseButton's button numbers.
+		/// </summary>
+		public enum MouseButton
+		{
+			LEFT = 0
+		}
+
+		/// <summary>
+		/// The ObjectType of a block object the server removes.
+		/// </summary>
+		public enum eObstacle
+		{
+			Wall = 1
+		}
+
+		/// <summary>
+		/// Clear-condition counters of a player (CPlayer.AddClearConditionProperty).
+		/// </summary>
+		public static class CLEAR_MISSION_TYPE
+		{
+			public const int BASE_OCCUPATION = H_CLEARGRADE.TYPE_MONOPOLY_COLOR;
+		}
+
+		/// <summary>
+		/// Block types (H_BLOCK, H_AI) as LandMGR names them.
+		/// </summary>
+		public static class BLOCK_TYPE
+		{
+			public const int START = H_BLOCK.TYPE_STARTPOINT;
+			public const int TOUR = H_BLOCK.TYPE_TOUR;
+			public const int TUR = H_BLOCK.TYPE_TOUR;
+			public const int ISLAND = H_BLOCK.TYPE_ISLAND;
+			public const int OLYMPICS = H_BLOCK.TYPE_HISTORICSITE;
+			public const int CONQUER = H_BLOCK.TYPE_SPECIAL_ARMS;
+			public const int CON = H_BLOCK.TYPE_SPECIAL_ARMS;
+			public const int TRAP = H_BLOCK.TYPE_TRAP_MAGNET;
+			public const int DICECHAOS = H_AI.TYPE_DICE_CHAOS;
 		}
 
 		/// <summary>

@@ -140,7 +140,7 @@ namespace dalmeTra.BlueMarbleM.Client {
 			//In Editor
 			if (Application.isEditor && Application.platform == RuntimePlatform.Android)
 			{
-				if(AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.ko)
+				if(AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
 					return SingletonGO<StrMGR>.Instance.GetString(15, 748) + ComUtils.GetComma(source.FinalItemCnt);
 				else
 					return SingletonGO<StrMGR>.Instance.GetString(15, 749) + ComUtils.GetComma(source.FinalItemCnt);
@@ -162,7 +162,7 @@ namespace dalmeTra.BlueMarbleM.Client {
 					cash = source.UseItemCnt2;
 				else if(period == 30)
 					cash = source.UseItemCnt3;
-				if(AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.ko)
+				if(AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
 					return SingletonGO<StrMGR>.Instance.GetString(15, 748) + ComUtils.GetComma(cash);
 				else
 					return SingletonGO<StrMGR>.Instance.GetString(15, 749) + ComUtils.GetComma(cash);
@@ -176,7 +176,7 @@ namespace dalmeTra.BlueMarbleM.Client {
 			//In Editor
 			if (Application.isEditor)
 			{
-				if(AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.ko)
+				if(AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
 					return string.Format("{0}{1}", SingletonGO<StrMGR>.Instance.GetString(15, 748),ComUtils.GetComma(sale ? source.UseItemCnt : source.FinalUsetemCnt));
 				else
 					return string.Format("{0}{1}", SingletonGO<StrMGR>.Instance.GetString(15, 749),ComUtils.GetComma(sale ? source.UseItemCnt : source.FinalUsetemCnt));
@@ -185,7 +185,7 @@ namespace dalmeTra.BlueMarbleM.Client {
 			return GetPriceString(SingletonGO<TableMGR>.Instance.GetShopProductCode(source.ProductIdx));
 		}
 
-		public string GetPriceString(Product source, bool sale = false)
+		public string GetPriceString(global::Product source, bool sale = false)
 		{
 			if (source == null)
 			{

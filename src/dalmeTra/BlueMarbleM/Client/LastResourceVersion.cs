@@ -95,7 +95,7 @@ namespace dalmeTra.BlueMarbleM.Client
         /// </summary>
         private ServiceTargetInfo GetVersionInfo(AppSettings.eServiceTarget serviceTarget)
         {
-            if (serviceTarget == AppSettings.eServiceTarget.None)
+            if (serviceTarget == AppSettings.eServiceTarget.Invalid)
                 return null;
 
             return this.versionInfos.FirstOrDefault((target) => { return target.serviceTarget == serviceTarget; });
@@ -187,7 +187,7 @@ namespace dalmeTra.BlueMarbleM.Client
             /// </summary>
             public ServiceModeInfo Get(AppSettings.eServiceMode serviceMode)
             {
-                if (serviceMode == AppSettings.eServiceMode.Unknown)
+                if (serviceMode == AppSettings.eServiceMode.Invalid)
                     return null;
 
                 return this.versionInfos.FirstOrDefault((target) => { return target.serviceMode == serviceMode; });

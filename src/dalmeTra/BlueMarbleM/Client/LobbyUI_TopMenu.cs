@@ -8,10 +8,10 @@ using System.Text;
 using DG.Tweening;
 using UnityEngine;
 using static dalmeTra.BlueMarbleM.Client.Global;
-using dalmeTra.BlueMarbleM.Client.I2;
 using dalmeTra.BlueMarbleM.Client.Theme;
 using dalmeTra.BlueMarbleM.Client.UI;
-using NetworkCommon;
+using dalmeTra.MellaTia.Client.UI;
+using static NetworkCommon;
 using Newtonsoft.Json.Linq;
 
 namespace dalmeTra.BlueMarbleM.Client

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.Exceptions;
 using dalmeTra.BlueMarbleM.Client.Sound;
 
 namespace dalmeTra.BlueMarbleM.Client
@@ -125,7 +124,7 @@ namespace dalmeTra.BlueMarbleM.Client
 			Reload();
 
 			// The singleton instance is handed to RootManager so it can be reached from there.
-			MonoSingleton<Client.RootManager>.Instance.SoundManagerInstance = MonoSingleton<Client.SoundManager>.Instance;
+			MonoSingleton<global::RootManager>.Instance.SoundManagerInstance = MonoSingleton<Client.SoundManager>.Instance;
 
 			Initialized = true;
 		}

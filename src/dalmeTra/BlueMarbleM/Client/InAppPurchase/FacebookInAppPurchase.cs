@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using dalmeTra.BlueMarbleM.Client.CommonSystem;
 
 namespace dalmeTra.BlueMarbleM.Client.InAppPurchase
 {

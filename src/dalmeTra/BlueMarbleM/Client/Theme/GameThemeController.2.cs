@@ -70,7 +70,7 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
             this.Release();
 
             string assetBundleName = "lobbytheme-default";
-            string assetBundlePathName = Utility.CombinePath(global::Global.AssetBundlePathes.Lobby_Theme, assetBundleName);
+            string assetBundlePathName = Utility.CombinePath(global::dalmeTra.BlueMarbleM.Client.Global.AssetBundlePathes.Lobby_Theme, assetBundleName);
             GameObject lobbyThemeObject = UnityHelper.AssetBundles.AssetBundleManagerExtensions.LoadAndInstantiate(assetBundlePathName, assetBundleName, this.themeObjectsParent, true);
             // A failed load leaves lobbyThemeObject null, and GetComponent then throws.
             this.lobbyTheme = lobbyThemeObject.GetComponent<LobbyTheme>();
@@ -241,7 +241,7 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
 
             this.Release();
 
-            this.uiManagementMenu = this.LoadUi(global::Global.AssetBundlePathes.Ui_Prefab_Lobby, "uilobbymanagementmenu-default");
+            this.uiManagementMenu = this.LoadUi(global::dalmeTra.BlueMarbleM.Client.Global.AssetBundlePathes.Ui_Prefab_Lobby, "uilobbymanagementmenu-default");
         }
         public override bool Apply(GameTheme theme, out GameThemeAction.Argument[] outArguments)
         {

@@ -3,7 +3,6 @@ using UnityHelper.Network;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using UnityHelper;
-using UI;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
 {
@@ -229,7 +228,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 // 0~110
                 var diceValue = Random.Range(0, 110);
-                SingletonGO<ActionMGR>.Instance.RequestAction(typeof(CActionGetDiceValue), diceValue);
+                SingletonGO<ActionMGR>.Instance.RequestAction(typeof(CActionGetDiceValue), new object[] { diceValue });
             }
             else
             {
@@ -264,7 +263,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 GameController.Instance.ClearCriticalGuide();                
 
-                PacketSend.PrisionAction((int)ResultRequestConstant.MONEY_HIT);
+                PacketSend.PrisionAction(H_SERVERPACKET.START_ACTION_TYPE_PAY);
                 InGamePoolManager.Recycle(this.gameObject, 0);
 
                 commonPopUp = null;
@@ -292,7 +291,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 if (m_bHaveFreeCard)
                 {
                     GameController.Instance.ShowCriticalGuide();
-                    PacketSend.PrisionAction((int)ResultRequestConstant.FREEPASS_MAIN_CARD);
+                    PacketSend.PrisionAction(H_SERVERPACKET.START_ACTION_TYPE_COUNT_OF_FREEPASS);
                 }
                 else
                 {

@@ -938,7 +938,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
 			Debug.LogWarningFormat("<color=green>GameUI_DiceButton.RecvProgress() : ResponseTurnStartAction</color>");
 			GameClient.Instance.RemoveGlobalPacketEventListener(304011, RecvProgress);
 
-			ResponseTurnStartAction response = ResponseTurnStartAction.Create<ResponseTurnStartAction>(packetEvent);
+			ResponseTurnStartAction response = ResponseGame.Create<ResponseTurnStartAction>(packetEvent);
 
 			var isDiceCriticalMode = ComUtils.GetABit(response.ActionParam.DiceState, 0) == 1;
 			if(isDiceCriticalMode == false)

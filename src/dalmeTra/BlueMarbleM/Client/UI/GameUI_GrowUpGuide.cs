@@ -65,7 +65,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 ViewControllerMGR.SetTopViewController(this);
             };
 
-            string content = SingletonGO<StrMGR>.Instance.GetString(Category.WARNING, 1004);
+            string content = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_NOVELGUIDE_POP_CLOSE);
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup2(string.Empty, content, okDelegate, cancelDelegate);
         }
 

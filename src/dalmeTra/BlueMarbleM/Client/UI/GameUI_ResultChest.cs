@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PacketDefine;
 
 namespace dalmeTra.BlueMarbleM.Client.UI {
     /// <summary>
@@ -289,7 +288,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
                 // sprites and changes only the name and count.
                 switch(rewardItem.ItemType)
                 {
-                    case (int)ePacketItemType.Char:
+                    case H_ITEM_TYPE.CHAR:
                         {
                             charTexture.mainTexture = ComUtils.GetItemIcon(rewardItem.ItemType, rewardItem.ItemIndex);
                             charTexture.gameObject.SetActive(true);
@@ -303,7 +302,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
                             itemFrameSprite.spriteName = $"{"img_character_frame_grade_"}{SingletonGO<TableMGR>.Instance.CharacterGradeConverter(info.Grade).ToLower()}";
                             }
                         break;
-                    case (int)ePacketItemType.Ooparts:
+                    case H_ITEM_TYPE.OOPARTS:
                         {
                             opTexture.mainTexture = ComUtils.GetItemIcon(rewardItem.ItemType, rewardItem.ItemIndex);
                             charTexture.gameObject.SetActive(false);
@@ -340,9 +339,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
                             itemFrameSprite.spriteName = $"{"img_item_frame"}";
                         }
                         break;
-                    case (int)ePacketItemType.AdventureBag:
-                    case (int)ePacketItemType.AdventureSub:
-                    case (int)ePacketItemType.AdventureCase:
+                    case H_ITEM_TYPE.ITEM_CHAR_SYNTHESIS:
+                    case H_ITEM_TYPE.ITEM_OOPARTS_SYNTHESIS:
+                    case H_ITEM_TYPE.ITEM_HERO_UPGRADE:
                         {
                             opTexture.mainTexture = ComUtils.GetItemIcon(rewardItem.ItemType, rewardItem.ItemIndex);
                             charTexture.gameObject.SetActive(false);

@@ -195,7 +195,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             var pvpStageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(chapterId, playerInfo.BattlePt);
 
             if (pvpStageInfo != null)
-                arenaName = SingletonGO<StrMGR>.Instance.GetString(enStringTable.TBL_STR_RESOURCE, (int)EnStr_Res.PVPRESULT_ARENANAME) + pvpStageInfo.StageLV.ToString();
+                arenaName = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)EnStr_Res.PVPRESULT_ARENANAME) + pvpStageInfo.StageLV.ToString();
 
             return arenaName;
         }
@@ -382,7 +382,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         void RequestFriendCallBack(WebResponse.ResponseData response)
         {
             if (response.Success)
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(enStringTable.TBL_STR_RESOURCE, (int)EnStr_Res.SocialFriendlist_TipToast1),this.nickName.text));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)EnStr_Res.SocialFriendlist_TipToast1),this.nickName.text));
             else
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(response.ResponseMessage);
         }

@@ -518,7 +518,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // The list is refreshed only after the reward popup returns, through
                 // CheckReturnCallBack.
                 MainUI_Reward_Item RewardPop = (MainUI_Reward_Item)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(main_ui_reward_item)", null, null, CheckReturnCallBack);
-                string title =  SingletonGO<StrMGR>.Instance.GetString(i_GROUPNAME.LOBBY_UI, 399);
+                string title =  SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
                 RewardPop.InitItemReward(res.rewards, 2, title);
             }
             // The completion sprite stays on only when the claim succeeded.
@@ -607,7 +607,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // Defaults for a mission the user has no entry for: shortcut button and a progress
                 // of 0.
                 missionDisplay.wearSprite.spriteName = "btn_quick";
-                missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(i_GROUPNAME.LOBBY_UI, 30);
+                missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 30);
                 missionDisplay.wearLabel.effectColor = new Color32(56, 113, 0, 255);
                 // A negative Aparam hides the progress counter.
                 if (MissionList[seq].Aparam < 0)
@@ -639,7 +639,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         if (m_CurrentMissionList[i].State == (int) WebResponseMissionList.CurrentList.MissionState.Satisfied)//2
                         {
                             missionDisplay.wearSprite.spriteName = "btn_reward";
-                            missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(i_GROUPNAME.LOBBY_UI, 274);
+                            missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 274);
                             missionDisplay.wearLabel.effectColor = new Color32(132, 60, 17, 255);
                             missionDisplay.UIData.m_Tag = m_CurrentMissionList[i].UserMissionIdx;
                             EventDelegate.Parameter ShorCutParm1 = new EventDelegate.Parameter();
@@ -665,14 +665,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         {
                             missionDisplay.wearSprite.spriteName = "btn_reward";
                             missionDisplay.GetCompleteSprite.gameObject.SetActive(true);
-                            missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(i_GROUPNAME.LOBBY_UI, 275);
+                            missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 275);
                             missionDisplay.wearLabel.effectColor = new Color32(132, 60, 17, 255);
                             missionDisplay.onEventTrigger.onClick.Clear();
                         }
                         else
                         {
                             missionDisplay.wearSprite.spriteName = "btn_quick";
-                            missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(i_GROUPNAME.LOBBY_UI, 30);
+                            missionDisplay.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 30);
                             missionDisplay.wearLabel.effectColor = new Color32(56, 113, 0, 255);
                             EventDelegate.Parameter ShorCutParm1 = new EventDelegate.Parameter();
                             ShorCutParm1.value = MissionList[seq].ShortCut;

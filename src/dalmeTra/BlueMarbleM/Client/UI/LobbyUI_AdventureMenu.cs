@@ -1,9 +1,8 @@
 using Assets.SimpleAndroidNotifications;
-using Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using FluffyUnderware.DevTools.Extensions;
 using UnityHelper;
 using System;
 using Newtonsoft.Json.Linq;

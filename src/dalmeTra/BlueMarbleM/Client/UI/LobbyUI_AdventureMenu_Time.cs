@@ -90,7 +90,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         public void OnClickInventory()
         {
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)StrCategory.LobbyUI, (int)StrLobbyUi.InventoryCloseMessage), 0);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)StrLobbyUi.InventoryCloseMessage), 0);
         }
 
         //スペースアドベンチャー情報
@@ -149,7 +149,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                 // The weekday comes from server time plus NextOpenTime seconds.
                                 // For example, a server time of Monday 23:00 plus 7200 seconds
                                 // gives Tuesday.
-                                NextOpenTime.text = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(NextOpenSec)) + SingletonGO<StrMGR>.Instance.GetString((int)StrCategory.LobbyUI, (int)StrLobbyUi.AdventureTimeOpenMessage);
+                                NextOpenTime.text = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(NextOpenSec)) + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)StrLobbyUi.AdventureTimeOpenMessage);
                                 TravelTime.text = ComUtils.GetCreateDate(TravelTimeSec);
 
                                 // Only State 1 counts as open. Every other value dims the entry

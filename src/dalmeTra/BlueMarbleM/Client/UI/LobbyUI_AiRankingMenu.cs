@@ -8,8 +8,8 @@ using System.Text;
 
 using UnityHelper;
 
-using ComUtils;
-using Global;
+using static ComUtils;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using Quaternion = UnityEngine.Quaternion;
 
 

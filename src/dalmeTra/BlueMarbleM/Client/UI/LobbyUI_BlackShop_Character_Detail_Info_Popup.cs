@@ -1,6 +1,4 @@
 using DG.Tweening;
-using dalmeTra.App;
-using dalmeTra.BlueMarbleM.Client.Audio;
 using System;
 using System.Collections;
 using System.Collections.Generic;

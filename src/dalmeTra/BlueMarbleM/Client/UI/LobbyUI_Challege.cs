@@ -50,15 +50,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			// In Korean, a further text is added to the challenge name before it fills the
 			// closing-label format. Other languages use the name alone.
-			string CharStrNum = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 90);
-			string OopartsStrNum = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 91);
+			string CharStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 90);
+			string OopartsStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 91);
 			if (AppSettings.Instance.CurrentLanguage == AppInfo.Language.Korean)
 			{
-				CharStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 282);
-				OopartsStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 282);
+				CharStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
+				OopartsStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
 			}
-			m_CharChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 406), CharStrNum);
-			m_OopartsChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 406), OopartsStrNum);
+			m_CharChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 406), CharStrNum);
+			m_OopartsChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 406), OopartsStrNum);
 
 			// Guide buttons are shown only while this app setting is on. The cloned hero and
 			// collaboration cards read the same flag when they are filled.
@@ -86,7 +86,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// Clears any callback waiting for the window change, so an old close action does not
 			// run when this screen is built.
 			LobbySceneController.Instance.m_VoidMethod = null;
-			m_Title.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 73);
+			m_Title.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 73);
 			SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.UpdateToggleTopMenu(true, false);
 			if (Intent != null)
 			{
@@ -257,7 +257,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				if (!m_HeroChallenge.m_OpenObj.gameObject.activeSelf)
 				{
 					m_HeroChallenge.m_OpenObj.gameObject.SetActive(true);
-					m_HeroChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 589);
+					m_HeroChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 589);
 				}
 			}
 			else
@@ -296,7 +296,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				}
 				else
 				{
-					m_HeroChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_LimitOpenLimitTime) + "[-]");
+					m_HeroChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_LimitOpenLimitTime) + "[-]");
 					
 				}
 			}
@@ -316,7 +316,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						if (!m_CollaboChallenge.m_OpenObj.gameObject.activeSelf)
 						{
 							m_CollaboChallenge.m_OpenObj.gameObject.SetActive(true);
-							m_CollaboChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 589);
+							m_CollaboChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 589);
 						}
 					}
 					else
@@ -351,7 +351,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						}
 						else
 						{
-							m_CollaboChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_CollaboOpenLimitTime) + "[-]");
+							m_CollaboChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_CollaboOpenLimitTime) + "[-]");
 						}
 					}
 				}
@@ -362,7 +362,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						if (!m_CharChallenge.m_OpenObj.gameObject.activeSelf)
 						{
 							m_CharChallenge.m_OpenObj.gameObject.SetActive(true);
-							m_CharChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 589);
+							m_CharChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 589);
 						}
 					}
 					else
@@ -397,7 +397,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						}
 						else
 						{
-							m_CharChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_CharOpenLimitTime) + "[-]");
+							m_CharChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_CharOpenLimitTime) + "[-]");
 						}
 					}
 				}
@@ -408,7 +408,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						if (!m_OopartsChallenge.m_OpenObj.gameObject.activeSelf)
 						{
 							m_OopartsChallenge.m_OpenObj.gameObject.SetActive(true);
-							m_OopartsChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 589);
+							m_OopartsChallenge.m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 589);
 						}
 					}
 					else
@@ -443,7 +443,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						}
 						else
 						{
-							m_OopartsChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_OopartsOpenLimitTime) + "[-]");
+							m_OopartsChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407), "[FFFF00FF]" + ComUtils.GetFormatTimeLeft(m_OopartsOpenLimitTime) + "[-]");
 						}
 					}
 				}
@@ -510,7 +510,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 						var limitTimeSecond = (int)(OpenDate - serverTime).TotalSeconds;
 
-						m_OopartsChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407),
+						m_OopartsChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407),
 						"[FFFF00FF]" + ComUtils.GetFormatTimeLeft(limitTimeSecond)+ "[-]");
 
 						m_OopartsOpenLimitTime = limitTimeSecond;
@@ -553,7 +553,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_CharChallenge.m_OpenObj.color = Color.gray; //오픈 라벨 색상 회색 처리
 						m_CharChallenge.m_CloseObj.SetActive(false);
 						var limitTimeSecond = (int)(OpenDate - serverTime).TotalSeconds;
-						m_CharChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407),
+						m_CharChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407),
 						"[FFFF00FF]" + ComUtils.GetFormatTimeLeft(limitTimeSecond) + "[-]");
 
 						m_CharOpenLimitTime = limitTimeSecond;
@@ -576,12 +576,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_CollaboChallenge = Instantiate(m_CollaboChallengeObj, transform); //콜라보
 					m_CollaboChallenge.m_RenderTextureObj.SetActive(false);
 					m_CollaboChallenge.m_GuideEventTrigger.gameObject.SetActive(AppSettings.Instance.ActivateNaverCafePlug);
-					string collaboStrNum = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 556);
+					string collaboStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 556);
 					if (AppSettings.Instance.CurrentLanguage == AppInfo.Language.Korean)
 					{
-						collaboStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 282);
+						collaboStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
 					}
-					m_CollaboChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 406), collaboStrNum);
+					m_CollaboChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 406), collaboStrNum);
 
 					m_CollaboChallenge.gameObject.SetActive(true);
 					m_CollaboChallenge.m_Active.SetActive(true);
@@ -609,7 +609,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 						var limitTimeSecond = (int)(OpenDate - serverTime).TotalSeconds;
 
-						m_CollaboChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407),
+						m_CollaboChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407),
 						"[FFFF00FF]" + ComUtils.GetFormatTimeLeft(limitTimeSecond) + "[-]");
 
 						m_CollaboOpenLimitTime = limitTimeSecond;
@@ -628,12 +628,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_HeroChallenge = Instantiate(m_SpecialChallengeObj, transform); //히어로
 					m_HeroChallenge.m_RenderTextureObj.SetActive(false);
 					m_HeroChallenge.m_GuideEventTrigger.gameObject.SetActive(AppSettings.Instance.ActivateNaverCafePlug);
-					string heroStrNum = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 248);
+					string heroStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 248);
 					if (AppSettings.Instance.CurrentLanguage == AppInfo.Language.Korean)
 					{
-						heroStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 282);
+						heroStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
 					}
-					m_HeroChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 406), heroStrNum);
+					m_HeroChallenge.m_CloseLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 406), heroStrNum);
 
 					m_HeroChallenge.gameObject.SetActive(true);
 					m_HeroChallenge.m_Active.SetActive(true);
@@ -661,7 +661,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 						var limitTimeSecond = (int)(OpenDate - serverTime).TotalSeconds;
 
-						m_HeroChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 407),
+						m_HeroChallenge.m_OpenLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 407),
 						"[FFFF00FF]" + ComUtils.GetFormatTimeLeft(limitTimeSecond) + "[-]");
 
 						m_LimitOpenLimitTime = limitTimeSecond;
@@ -732,7 +732,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					}
 					if (m_ResultInfo.IsEnterFromGame == false)
 					{
-						SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 359));
+						SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 359));
 					}
 				}
 				// When the player goes straight back in, the card setup below is skipped.
@@ -788,7 +788,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_HeroChallenge.m_RenderTextureObj.SetActive(true);
 						m_HeroChallenge.m_ChallengeName.text = SingletonGO<StrMGR>.Instance.GetString(kindInfo.ChallengeNameStr);
 
-						m_HeroChallenge.m_SpecialChallengeDefaultReward.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 343); //최초 보상
+						m_HeroChallenge.m_SpecialChallengeDefaultReward.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 343); //최초 보상
 
 						//hero_challenge_reward 테이블을 읽어서 최초보상 항목 읽어와서 넣어줌
 						CChallengeStageInfo _stageReward = SingletonGO<TableMGR>.Instance.GetChallengeStageInfoByChallengeKindIdx(m_recHeroList.ChallengeKindIdx, m_recHeroList.MaxWinCount);
@@ -834,14 +834,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							}
 							m_HeroChallenge.m_StateIng[1].SetActive(false); //반짝거림
 							m_HeroChallenge.m_StateIng[2].SetActive(false); //아이콘
-							m_HeroChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 339);
+							m_HeroChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 339);
 							CResItemInfo itemInfo = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(m_recHeroList.UseItem.ItemIdx);
 							if (itemInfo != null)
 							{
 								m_HeroChallenge.m_EnterPriceIcon.spriteName = itemInfo.IconSpriteName;
 								if (m_recHeroList.FreeCount > 0)
 								{
-									m_HeroChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 590);
+									m_HeroChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 590);
 								}
 								else
 								{
@@ -886,7 +886,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_CollaboChallenge.m_CollaboLogo.gameObject.SetActive(true);
 						m_CollaboChallenge.m_CollaboExchangeTrigger.gameObject.SetActive(true);
 
-						m_CollaboChallenge.m_SpecialChallengeDefaultReward.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 343); //최초 보상
+						m_CollaboChallenge.m_SpecialChallengeDefaultReward.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 343); //최초 보상
 						// Picks the sprites by challenge kind. Kind 70002 is hidden outside the
 						// country code that contains KOR.
 						switch (m_recCollaboList.ChallengeKindIdx)
@@ -958,14 +958,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							}
 							m_CollaboChallenge.m_StateIng[1].SetActive(false); //반짝거림
 							m_CollaboChallenge.m_StateIng[2].SetActive(false); //아이콘
-							m_CollaboChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 339);
+							m_CollaboChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 339);
 							CResItemInfo itemInfo = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(m_recCollaboList.UseItem.ItemIdx);
 							if (itemInfo != null)
 							{
 								m_CollaboChallenge.m_EnterPriceIcon.spriteName = itemInfo.IconSpriteName;
 								if (m_recCollaboList.FreeCount > 0)
 								{
-									m_CollaboChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 590);
+									m_CollaboChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 590);
 								}
 								else
 								{
@@ -1079,14 +1079,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 								}
 								m_CharChallenge.m_StateIng[1].SetActive(false); //반짝거림
 								m_CharChallenge.m_StateIng[2].SetActive(false); //아이콘
-								m_CharChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 339);
+								m_CharChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 339);
 								CChallengeKindInfo kindInfo = SingletonGO<TableMGR>.Instance.ChallengeKindInfoData.FindFromChallengeKindIndex(m_recCharList.ChallengeKindIdx);
 								m_CharChallenge.m_ChallengeName.text = SingletonGO<StrMGR>.Instance.GetString(kindInfo.ChallengeNameStr);
 								CResItemInfo itemInfo = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(m_recCharList.UseItem.ItemIdx);
 								m_CharChallenge.m_EnterPriceIcon.spriteName = itemInfo.IconSpriteName;
 								if (m_recCharList.FreeCount > 0)
 								{
-									m_CharChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 590);
+									m_CharChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 590);
 								}
 								else
 								{
@@ -1114,14 +1114,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 								}
 								m_OopartsChallenge.m_StateIng[1].SetActive(false); //반짝거림
 								m_OopartsChallenge.m_StateIng[2].SetActive(false); //아이콘
-								m_OopartsChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 339);
+								m_OopartsChallenge.m_EnterTitle.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 339);
 								CChallengeKindInfo kindInfo = SingletonGO<TableMGR>.Instance.ChallengeKindInfoData.FindFromChallengeKindIndex(m_recOopartsList.ChallengeKindIdx);
 								m_OopartsChallenge.m_ChallengeName.text = SingletonGO<StrMGR>.Instance.GetString(kindInfo.ChallengeNameStr);
 								CResItemInfo itemInfo = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(m_recOopartsList.UseItem.ItemIdx);
 								m_OopartsChallenge.m_EnterPriceIcon.spriteName = itemInfo.IconSpriteName;
 								if (m_recOopartsList.FreeCount > 0)
 								{
-									m_OopartsChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 590);
+									m_OopartsChallenge.m_EnterPrice.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 590);
 								}
 								else
 								{
@@ -1193,8 +1193,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			UIRoot[0].SetActive(false); //초록색상 Off
 			UIRoot[1].SetActive(true); //반짝임 on
 			UIRoot[2].SetActive(true); //아이콘 on
-			UILabel[0].text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.Lobby_Popup, 350);
-			UILabel[1].text = SingletonGO<StrMGR>.Instance.GetString((int)eTextTable.GameData, 219);
+			UILabel[0].text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 350);
+			UILabel[1].text = SingletonGO<StrMGR>.Instance.GetString((int)Category.INGAMEUI, 219);
 			UILabel[2].text = ChallengeKinds.CurWinCount.ToString();
 			switch (ChallengeKinds.MaxLoseCount)
 			{

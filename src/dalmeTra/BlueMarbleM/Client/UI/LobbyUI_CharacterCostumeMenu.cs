@@ -375,7 +375,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             this.EffectShowLabel.text = SingletonGO<StrMGR>.Instance.GetString(
                 // 스킬이펙트는
-                (int)StrKind.UI_UILOBBY,
+                (int)Category.OUTGAMEUI,
                 330
             );
         }
@@ -488,7 +488,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (charInfo != null)
             {
                 string name = SingletonGO<StrMGR>.Instance.GetString(charInfo.CharNameStrIdx);
-                string str = SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_UILOBBY, 326);
+                string str = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 326);
                 this.uiLabelCostumeName.text = string.Format("{0} {1}", name, str);
             }
 
@@ -1330,7 +1330,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             // Skill title.
             this.CurrentSkillInfo.displayInfoPromotionSkill.textTitle =
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_UILOBBY, 331);
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 331);
 
             // Activate condition information.
             bool enabled = costumeDataInfo.PRSkill != (int)Global.INDEX.NONE && actLimitTime > 0 ? true : false;
@@ -1382,7 +1382,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             // Title of skill.
             this.CurrentSkillInfo.displayInfoPassiveSkill.textTitle =
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_UILOBBY, 354);
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 354);
 
             // Setting of activation condition information.
             // Detect assigned passive skill.
@@ -1438,16 +1438,16 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             // Title of skill.
             this.CurrentSkillInfo.displayInfoStatus.textTitle =
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_UILOBBY, 355);
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 355);
 
             // Display text of skill.
             string[] statusNames = new string[] {
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_COMMON_POPUP, 6),
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_COMMON_POPUP, 5),
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_COMMON_POPUP, 1),
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_COMMON_POPUP, 2),
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_COMMON_POPUP, 3),
-                SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_COMMON_POPUP, 4),
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 6),
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 5),
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 1),
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 2),
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 3),
+                SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 4),
             };
 
             int[] abilityNumbers = new int[] { 
@@ -1508,7 +1508,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 this.EffectShowLabel.text = SingletonGO<StrMGR>.Instance.GetString(
                     // 스킬이펙트는
-                    (int)StrKind.UI_UILOBBY,
+                    (int)Category.OUTGAMEUI,
                     330
                 );
 
@@ -1521,7 +1521,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             else
             {
                 this.EffectShowLabel.text = SingletonGO<StrMGR>.Instance.GetString(
-                    (int)StrKind.UI_UILOBBY,
+                    (int)Category.OUTGAMEUI,
                     344
                 );
 
@@ -1595,7 +1595,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     return;
                 };
 
-                string text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_UILOBBY, 342), name);
+                string text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 342), name);
                 SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, text, DelOkMethod, DelcancleMethod);
             }
             else
@@ -1619,7 +1619,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     return;
                 };
 
-                string text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)StrKind.UI_UILOBBY, 338), uICostumePackDisplayInfo.nameLabel.text);
+                string text = string.Format(SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 338), uICostumePackDisplayInfo.nameLabel.text);
                 SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, text, DelOkMethod, DelcancleMethod);
             }
         }

@@ -262,9 +262,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             spriteBg.spriteName = "img_item_bg";
             spriteLine.spriteName = "img_item_frame";
             DirectButton.SetActive(false);
-            area.text = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 648);
-            title.text = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 262);
-            type.text = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 248) + " " + SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 262);
+            area.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 648);
+            title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 262);
+            type.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 248) + " " + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 262);
             MaterialName.text = SingletonGO<StrMGR>.Instance.GetString(infoItem.NameStrIdx);
             // Passing a single argument to String.Format still parses the string, so a literal
             // brace in the description would throw.
@@ -273,8 +273,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             // The postfix is itself a format string; string index 135 is expected to contain a {0}
             // placeholder for the count.
-            string postfix = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 135),
-               SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 417));
+            string postfix = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 135),
+               SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 417));
 
             if(HeroItemCnt < 0)
             {
@@ -382,25 +382,25 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             switch ((Global.WeekdayType)Day)
                             {
                                 case Global.WeekdayType.Sun:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 222);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
                                     break;
                                 case Global.WeekdayType.Mon:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 223);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 223);
                                     break;
                                 case Global.WeekdayType.Tue:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 224);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 224);
                                     break;
                                 case Global.WeekdayType.Wed:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 225);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 225);
                                     break;
                                 case Global.WeekdayType.Thu:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 226);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 226);
                                     break;
                                 case Global.WeekdayType.Fri:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 227);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 227);
                                     break;
                                 case Global.WeekdayType.Sat:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 228);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 228);
                                     break;
                             }
                             DaysObjList[day].Day.text = SunDay;
@@ -423,8 +423,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
             }
 
-            string postfix = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 135),
-                SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 417));
+            string postfix = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 135),
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 417));
 
             if (infoResItem != null)
             {
@@ -493,22 +493,22 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     DetailGetItemInfo.SetActive(true);
                     if ((Global.ItemTypeIdx)ProductInfo.ItemType == Global.ItemTypeIdx.ITEM_TYPE_IDX_ADVENTURE_CHARACTER_SOLO)
                     {
-                        RelationLabel.text = String.Format(SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 1011), SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 90));
+                        RelationLabel.text = String.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1011), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 90));
                     }
                     else if ((Global.ItemTypeIdx)ProductInfo.ItemType == Global.ItemTypeIdx.ITEM_TYPE_IDX_ADVENTURE_OOPARTS)
                     {
-                        RelationLabel.text = String.Format(SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 1011), SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 91));
+                        RelationLabel.text = String.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1011), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 91));
                     }
                     else
                     {
-                        RelationLabel.text = String.Format(SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 1011), SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 248));
+                        RelationLabel.text = String.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1011), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 248));
                     }
                     break;
             }
             if (PieceCnt != -1)
             {
-                string postfix = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 135),
-                    SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 417));
+                string postfix = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 135),
+                    SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 417));
                 // A caller-supplied piece count replaces the count text built from
                 // ProductInfo.ItemCnt.
                 Count.text = string.Format(postfix, PieceCnt.ToString());
@@ -525,7 +525,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             // String index 135 formatted with the product quantity, followed by string index 24,
             // becomes the purchase caption.
-            string prefix = string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 135), itemCnt);
+            string prefix = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 135), itemCnt);
             PurChaseLabel.text = string.Format("{0} {1}", prefix, SingletonGO<StrMGR>.Instance.GetString(15, 24));
             if(ProductInfo.UseItemIdx == 100002) //골드
             {
@@ -627,25 +627,25 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 switch ((Global.WeekdayType)Day)
                 {
                     case Global.WeekdayType.Sun:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 222);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
                         break;
                     case Global.WeekdayType.Mon:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 223);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 223);
                         break;
                     case Global.WeekdayType.Tue:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 224);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 224);
                         break;
                     case Global.WeekdayType.Wed:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 225);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 225);
                         break;
                     case Global.WeekdayType.Thu:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 226);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 226);
                         break;
                     case Global.WeekdayType.Fri:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 227);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 227);
                         break;
                     case Global.WeekdayType.Sat:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(STR_IDX.STR_IDX_15, 228);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 228);
                         break;
                 }
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(

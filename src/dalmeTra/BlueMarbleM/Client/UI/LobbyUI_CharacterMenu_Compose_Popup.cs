@@ -230,7 +230,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					this.m_SelectChar.grade.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 					this.m_SelectChar.spriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 					this.m_SelectChar.spriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
-					this.m_SelectChar.txt_level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringType.BASE, 50), level.ToString());
+					this.m_SelectChar.txt_level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level.ToString());
 					CCharInfo charInfoByResIdx = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfoByIdx.ResIdx);
 					if (charInfoByResIdx != null)
 					{
@@ -667,7 +667,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 				};
 				string text = string.Empty;
-				text = SingletonGO<StrMGR>.Instance.GetString(StringType.BASE, 56);
+				text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
 				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, text, delOk, delCancel, null, null, null, string.Empty, string.Empty);
 				// The lobby top menu is pushed below this popup again so the gold prompt and this
 				// popup keep their stacking.
@@ -742,7 +742,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				if (charCardInfoByIdx != null)
 				{
 					this.m_SelectCompose.grade.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
-					this.m_SelectCompose.txt_level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringType.BASE, 50), level.ToString());
+					this.m_SelectCompose.txt_level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level.ToString());
 					this.m_SelectCompose.spriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 					this.m_SelectCompose.spriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 					CCharInfo charInfoByResIdx = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfoByIdx.ResIdx);
@@ -842,7 +842,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					{
 						go.gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 						go.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
-						go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringType.BASE, 50), level.ToString());
+						go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level.ToString());
 						go.gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfoByIdx.Grade).ToLower();
 						CCharInfo charInfoByResIdx = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfoByIdx.ResIdx);
 						if (charInfoByResIdx != null)

@@ -4,7 +4,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
     using System.Collections.Generic;
     using dalmeTra.BlueMarbleM.Common;
     using dalmeTra.BlueMarbleM.Common.Web;
-    using Global;
+    using static Global;
     using UnityEngine;
     using UnityEngine.Events;
 
@@ -877,7 +877,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             return;
                         };
 
-                        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.STR_TYPE_OOPARTS, 56),
+                        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56),
                               ok, cancel);
 
                         // Restores the top menu depth after the common popup opens.
@@ -899,7 +899,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.STR_TYPE_OOPARTS, 162), 0, Global.ToastType.toast_default);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 162), 0, Global.ToastType.toast_default);
             }
         }
 

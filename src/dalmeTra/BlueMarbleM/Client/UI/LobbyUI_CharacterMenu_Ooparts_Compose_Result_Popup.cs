@@ -1,5 +1,5 @@
 using System.Collections;
-using ComUtils;
+using static ComUtils;
 using UnityEngine;
 
 namespace dalmeTra.BlueMarbleM.Client.UI

@@ -2,7 +2,7 @@ using dalmeTra.BlueMarbleM.Client.UI;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 // 콜라보레이션
 // 인피니티 캐릭터 추가
 namespace dalmeTra.BlueMarbleM.Client.UI

@@ -3,7 +3,7 @@ using UnityHelper.AssetBundles;
 using UnityHelper;
 using System.Collections;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using System;
 using DG.Tweening;
 

@@ -136,8 +136,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         void Start()
         {
-            m_UseDiceButtonLevelMaxLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 50), SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 27));
-            m_OwnDiceButtonLevelMaxLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 50), SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 27));
+            m_UseDiceButtonLevelMaxLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 27));
+            m_OwnDiceButtonLevelMaxLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 27));
             SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth);
         }
 
@@ -389,7 +389,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 if (diceInfo != null)
                 {
                     m_PopupDiceModelName.text = SingletonGO<StrMGR>.Instance.GetString(diceInfo.DiceNameStrIdx);
-                    m_PopupDiceModelLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 50), t_Level) + " / " + diceInfo.MaxEnhancing.ToString();
+                    m_PopupDiceModelLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), t_Level) + " / " + diceInfo.MaxEnhancing.ToString();
 
                     SetDiceStat(t_DiceIndex, t_Level);
 
@@ -508,7 +508,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             if (diceInfo != null)
             {
-                m_PopupDiceModelLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 50), t_Level) + " / " + diceInfo.MaxEnhancing.ToString();
+                m_PopupDiceModelLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), t_Level) + " / " + diceInfo.MaxEnhancing.ToString();
 
                 SetDiceStatCal(diceInfo.StatGoldKeyLuck_Max, diceInfo.StatGoldKeyLuck_Min, t_Level, diceInfo.MaxEnhancing, m_PopupDiceStatMaxValue01, m_PopupDiceStatValue01, m_PopupDiceStat01, SingletonGO<TableMGR>.Instance.DiceStatPtData.GetStatGoldKeyLuckValue().MaxPT, 0);
                 SetDiceStatCal(diceInfo.StatSalaryUP_Max, diceInfo.StatSalaryUP_Min, t_Level, diceInfo.MaxEnhancing, m_PopupDiceStatMaxValue02, m_PopupDiceStatValue02, m_PopupDiceStat02, SingletonGO<TableMGR>.Instance.DiceStatPtData.GetStatSalaryUPValue().MaxPT, 1);
@@ -765,7 +765,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
                         if (!LobbySceneController.Instance.m_IsToast)
                         {
-                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 140));
+                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 140));
                             // 주사위의 능력이 이미 최고치에 달해 더이상 올릴 수 있는 것이 없습니다
                         }                        
                     }
@@ -830,8 +830,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             // The confirm text is resolved in two steps: a format string is looked up, then used
             // as a key into the UNKNOWN category.
-            string t_contentText = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 141));
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 17), t_contentText, ok, cancel, null, null, null);
+            string t_contentText = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 141));
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 17), t_contentText, ok, cancel, null, null, null);
             
             // Lowers the top menu below this popup's panel so the confirm popup is not covered by
             // it.
@@ -864,7 +864,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             if (!LobbySceneController.Instance.m_IsToast)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 140));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 140));
                 // 주사위의 능력이 이미 최고치에 달해 더이상 올릴 수 있는 것이 없습니다
             }
         }
@@ -958,12 +958,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         private void SetInfoDisplay(UIItemDisplayInfo ItemInfo, CDiceInfo diceInfo, int Type)
         {
             UIShopPopUpDisplayInfo PopUpItemInfo = ItemInfo as UIShopPopUpDisplayInfo;
-            PopUpItemInfo.levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 80) + " " + SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 24);
+            PopUpItemInfo.levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 80) + " " + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 24);
             PopUpItemInfo.RootPanel.depth = RootView.GetComponent<UIPanel>().depth + 1;
             PopUpItemInfo.iconTexture.gameObject.SetActive(false);
             PopUpItemInfo.spriteSelect.gameObject.SetActive(true);
 
-            string implant = SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 142);
+            string implant = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 142);
             string currentDiceName = SingletonGO<StrMGR>.Instance.GetString(diceInfo.DiceNameStrIdx);
 
             PopUpItemInfo.nameLabel.text = string.Format(implant, string.Format("[FFD200FF]{0}[-]", currentDiceName));
@@ -1007,7 +1007,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             ed.parameters[2] = param3;
 
             PopUpItemInfo.BuyTrigger.onClick.Add(ed);
-            PopUpItemInfo.BuyLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 25);
+            PopUpItemInfo.BuyLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 25);
         }
 
         private string SetDiscountLabel(float m_buySalePriceGoods, float m_buyPriceGoods)
@@ -1122,14 +1122,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 case Global.CurrencyType.gold:
                     {
                         currentCurrency = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
-                        Messages = SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 56);
+                        Messages = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
                         Intent.Add("category", "gold");
                     }
                     break;
                 case Global.CurrencyType.cash:
                     {
                         currentCurrency = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
-                        Messages = SingletonGO<StrMGR>.Instance.GetString(Category.SYS_UIFORMAT, 57);
+                        Messages = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
                         Intent.Add("category", "gem");
                     }
                     break;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityHelper.Network;
-using NetworkCommon;
+using static NetworkCommon;
 using DG.Tweening;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
@@ -132,13 +132,13 @@ public sealed class LobbyUI_FriendList : ViewController
 		{
 			currentServerFirst = currentServerFirst.AddMinutes(60 - currentServerFirst.Minute);
 		}
-		m_ResetTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.CHARACTER, 145), currentServerFirst.Hour);
+		m_ResetTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 145), currentServerFirst.Hour);
 
 		int rewardSubType = SingletonGO<TableMGR>.Instance.FBAcceptUARewardInfoData.GetRewardCntFromRewardIdx(100001).RewardCnt;
 		m_MarbleGemCntLabel.text = rewardSubType.ToString ();
 
 		m_BatchLabelList[1].gradientBottom = ComUtils.SelectedSortType_LabelColor ();
-		m_BatchLabelList [0].text = SingletonGO<StrMGR>.Instance.GetString (STRING.COMMON, 454);
+		m_BatchLabelList [0].text = SingletonGO<StrMGR>.Instance.GetString (Category.OUTGAMEUI, 454);
 		// top 메뉴 업데이트
 		LobbyUI_TopMenu TopMenu = LobbySceneController.Instance.m_LobbyUITopMenu;
 		if(TopMenu.m_WaitFriend.gameObject.activeSelf)
@@ -391,9 +391,9 @@ public sealed class LobbyUI_FriendList : ViewController
 			{
 				Debug.LogError("LobbyUI_FriendList.FriendListCallBack() : m_UILabelList count less than 2!");
 			}
-			m_UILabelList[0].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 470),
+			m_UILabelList[0].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 470),
 					m_MarbleFriendList.Count, SingletonGO<TableMGR>.Instance.SystemInfoData.FindFromId("SOCIAL_MARBLE_FRIEND_LIMIT"));
-			m_UILabelList[1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 470),
+			m_UILabelList[1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 470),
 				m_MarbleFriendList.Count, SingletonGO<TableMGR>.Instance.SystemInfoData.FindFromId("SOCIAL_MARBLE_FRIEND_LIMIT"));
 			// Refreshes the tab that is currently selected.
 			if(m_ToggleIdx == 0)
@@ -466,7 +466,7 @@ public sealed class LobbyUI_FriendList : ViewController
 
 				CPvpStageInfo stageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId( info.ChapterID , FriendList[seq].battlePoint);
 
-				snsFriend.ArenaGradeLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 144 ) + stageInfo.StageLV.ToString();
+				snsFriend.ArenaGradeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144 ) + stageInfo.StageLV.ToString();
 
 				snsFriend.RootPanel.gameObject.SetActive(true);
 				snsFriend.wearSprite.gameObject.SetActive(false);
@@ -500,11 +500,11 @@ public sealed class LobbyUI_FriendList : ViewController
 						if (FriendList [seq].friendRequest != 1) {
 							snsFriend.RequestCancel.gameObject.SetActive (false);
 							snsFriend.SendBalloonLeftTimeLabel.transform.localPosition = Vector3.up * 11;
-							snsFriend.SendBalloonLeftTimeLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 495);
+							snsFriend.SendBalloonLeftTimeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
 						} else {
 							snsFriend.SendBalloonBGSprite.spriteName = "btn_friend_rejection";
 							snsFriend.SendBalloonLeftTimeLabel.transform.localPosition = Vector3.down * 12;
-							snsFriend.SendBalloonLeftTimeLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 898);
+							snsFriend.SendBalloonLeftTimeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
 							snsFriend.RequestCancel.gameObject.SetActive (true);
 						}
 					} else {
@@ -513,7 +513,7 @@ public sealed class LobbyUI_FriendList : ViewController
 						snsFriend.Adventure.gameObject.SetActive (true);
 						snsFriend.RequestCancel.gameObject.SetActive (false);
 						snsFriend.SendBalloonLeftTimeLabel.transform.localPosition = Vector3.zero;
-						snsFriend.SendBalloonLeftTimeLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 897);
+						snsFriend.SendBalloonLeftTimeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 897);
 					}
 				}
 
@@ -523,13 +523,13 @@ public sealed class LobbyUI_FriendList : ViewController
 				{
 					// 오프라인
 					snsFriend.LogOnOffSprite.spriteName = "img_friend_contact_off";
-					snsFriend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 600);
+					snsFriend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 600);
 				}
 				else
 				{
 					// 온라인
 					snsFriend.LogOnOffSprite.spriteName = "img_friend_contact_on";
-					snsFriend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 599);
+					snsFriend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 599);
 				}
 
 				// NGUI EventDelegate finds the target method by name through reflection. Renaming
@@ -575,8 +575,8 @@ public sealed class LobbyUI_FriendList : ViewController
 			if(FriendList.Count == 0 && FacebookManager.Instance.IsLoggedIn)
 			{
 				m_ZeroFriendList.gameObject.SetActive (true);
-				m_ZeroFriendButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 515);
-				m_ZeroFriendList.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 912);
+				m_ZeroFriendButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 515);
+				m_ZeroFriendList.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 912);
 			}
 		}
 		else
@@ -585,8 +585,8 @@ public sealed class LobbyUI_FriendList : ViewController
 			if(FacebookManager.Instance.IsLoggedIn)
 			{
 				m_ZeroFriendList.gameObject.SetActive (true);
-				m_ZeroFriendButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 515);
-				m_ZeroFriendList.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 912);
+				m_ZeroFriendButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 515);
+				m_ZeroFriendList.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 912);
 			}
 		}
 	}
@@ -609,7 +609,7 @@ public sealed class LobbyUI_FriendList : ViewController
 
 			CPvpStageInfo stageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId( info.ChapterID , FriendList[seq].battlePoint );
 
-			Friend.ArenaGradeLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 144 ) + stageInfo.StageLV.ToString();
+			Friend.ArenaGradeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144 ) + stageInfo.StageLV.ToString();
 
 			Friend.wearSprite.gameObject.SetActive(false);
 			Friend.RequestCancel.gameObject.SetActive (false);
@@ -711,31 +711,31 @@ public sealed class LobbyUI_FriendList : ViewController
 			if (FriendList [seq].on == 0) {
 				Friend.EventButton1.onClick.Clear ();
 				Friend.LogOnOffSprite.spriteName = "img_friend_contact_off";
-				Friend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 600);
+				Friend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 600);
 				Friend.RequestFriendMatchSprite.gameObject.SetActive (false);
 				Friend.LastAccessLabel.gameObject.SetActive (true);
-				Friend.LastAccessLabel.text = string.Format (SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 601), ComUtils.GetFormatTimeFriend(FriendList[seq].logindate));
+				Friend.LastAccessLabel.text = string.Format (SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 601), ComUtils.GetFormatTimeFriend(FriendList[seq].logindate));
 			} else {
 				// A battle value above 0 shows the friend as in a match. The Korean build shows
 				// the text in RequestFriendMatchLabel, and other languages show it in ExpLabel.
 				if (FriendList [seq].battle > 0) {
 					Friend.LogOnOffSprite.spriteName = "img_friend_pvp_on";
-					Friend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.CHARACTER, 26);
+					Friend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 26);
 					Friend.FXCollaboObj.SetActive (false);
 					Friend.CollaboSprite.gameObject.SetActive (true);
 					Friend.RequestFriendMatchSprite.gameObject.SetActive (true);
 					if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
-						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 899);
+						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (true);
 						Friend.ExpLabel.gameObject.SetActive (false);
 					} else {
-						Friend.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 899);
+						Friend.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (false);
 						Friend.ExpLabel.gameObject.SetActive (true);
 					}
 				} else {
 					Friend.LogOnOffSprite.spriteName = "img_friend_contact_on";
-					Friend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 599);
+					Friend.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 599);
 					Friend.RequestFriendMatchSprite.gameObject.SetActive (true);
 					// friendPvp 1 shows the match button as available. Any other value shows the
 					// collabo sprite, and RequestMatch refuses while that sprite is active.
@@ -743,11 +743,11 @@ public sealed class LobbyUI_FriendList : ViewController
 						Friend.CollaboSprite.gameObject.SetActive (false);
 						Friend.FXCollaboObj.gameObject.SetActive (false);
 						if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
-						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 457);
+						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 457);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (true);
 						Friend.ExpLabel.gameObject.SetActive (false);
 					    } else {
-						Friend.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 457);
+						Friend.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 457);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (false);
 						Friend.ExpLabel.gameObject.SetActive (true);
 					    }
@@ -755,11 +755,11 @@ public sealed class LobbyUI_FriendList : ViewController
 						Friend.CollaboSprite.gameObject.SetActive (true);
 						Friend.FXCollaboObj.gameObject.SetActive (true);
 					    if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
-						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 896);
+						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 896);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (true);
 						Friend.ExpLabel.gameObject.SetActive (false);
 					    } else {
-						Friend.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 896);
+						Friend.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 896);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (false);
 						Friend.ExpLabel.gameObject.SetActive (true);
 					    }
@@ -903,11 +903,11 @@ public sealed class LobbyUI_FriendList : ViewController
 					WebRequest.FriendInviteDeny (TargetUserId, FriendRejectCallBack);
 				}
 			} else {
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 496), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 496), 0, Global.ToastType.toast_default, 1f);
 			}
 		} else {
 			SingletonGO<ViewControllerMGR>.Instance.ShowToast( 
-				string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 500), NickName), 0, Global.ToastType.toast_default, 1f);
+				string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 500), NickName), 0, Global.ToastType.toast_default, 1f);
 		}
 	}
 	/// <summary>
@@ -954,7 +954,7 @@ public sealed class LobbyUI_FriendList : ViewController
 				}
 			}
 			SetSNSFriendList (m_SNSFriendList);
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 498), m_TargetNickName), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 498), m_TargetNickName), 0, Global.ToastType.toast_default, 1f);
 		}
 		else
 		{
@@ -1012,7 +1012,7 @@ public sealed class LobbyUI_FriendList : ViewController
 			{
 				m_IsClickRequestMatchBtn = false;
 			};
-			string desc = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 483), m_NickName);
+			string desc = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 483), m_NickName);
 			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, desc, YesCallBack, NoCallBack,
 				null, null, null, string.Empty, string.Empty);
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -1020,38 +1020,38 @@ public sealed class LobbyUI_FriendList : ViewController
 		// The friend has gone offline. The row is redrawn as offline and its match button removed,
 		// with a last access time formatted from 0.
 		case UnityHelper.Network.ResponseFriendBattlePossible.State.DISCONNECTED:
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 1013), m_NickName), 0, Global.ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1013), m_NickName), 0, Global.ToastType.toast_default, 2f);
 			m_IsClickRequestMatchBtn = false;
 			m_MatchSettingDic.Clear();
 			targetFriendInfo.EventButton1.onClick.Clear();
 			targetFriendInfo.EventButton1.gameObject.SetActive(false);
 			targetFriendInfo.LogOnOffSprite.spriteName = "img_friend_contact_off";
-			targetFriendInfo.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 600);
+			targetFriendInfo.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 600);
 			targetFriendInfo.RequestFriendMatchSprite.gameObject.SetActive (false);
 			targetFriendInfo.LastAccessLabel.gameObject.SetActive (true);
-			targetFriendInfo.LastAccessLabel.text = string.Format (SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 601), ComUtils.GetFormatTimeFriend(0));
+			targetFriendInfo.LastAccessLabel.text = string.Format (SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 601), ComUtils.GetFormatTimeFriend(0));
 			break;
 		case UnityHelper.Network.ResponseFriendBattlePossible.State.PLAYING:
 		case UnityHelper.Network.ResponseFriendBattlePossible.State.MATCHING:
 			m_IsClickRequestMatchBtn = false;
 			m_MatchSettingDic.Clear();
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 482), m_NickName), 0, Global.ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 482), m_NickName), 0, Global.ToastType.toast_default, 2f);
 			m_TargetMatchReject.SetActive(false);
 			m_TargetMatchDisable.SetActive(true);
-			m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 899);
+			m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 			if(targetFriendInfo != null)
 			{
 				targetFriendInfo.LogOnOffSprite.spriteName = "img_friend_pvp_on";
-				targetFriendInfo.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.CHARACTER, 26);
+				targetFriendInfo.LogOnOffLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 26);
 				targetFriendInfo.FXCollaboObj.SetActive(false);
 				targetFriendInfo.CollaboSprite.gameObject.SetActive(true);
 				targetFriendInfo.RequestFriendMatchSprite.gameObject.SetActive(true);
 				if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
-					targetFriendInfo.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 899);
+					targetFriendInfo.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 					targetFriendInfo.RequestFriendMatchLabel.gameObject.SetActive(true);
 					targetFriendInfo.ExpLabel.gameObject.SetActive(false);
 				} else {
-					targetFriendInfo.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 899);
+					targetFriendInfo.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 					targetFriendInfo.RequestFriendMatchLabel.gameObject.SetActive(false);
 					targetFriendInfo.ExpLabel.gameObject.SetActive(true);
 				}
@@ -1060,10 +1060,10 @@ public sealed class LobbyUI_FriendList : ViewController
 		case UnityHelper.Network.ResponseFriendBattlePossible.State.DENIED:
 			m_IsClickRequestMatchBtn = false;
 			m_MatchSettingDic.Clear();
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 481), m_NickName), 0, Global.ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 481), m_NickName), 0, Global.ToastType.toast_default, 2f);
 			m_TargetMatchReject.SetActive(true);
 			m_TargetMatchDisable.SetActive(true);
-			m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 896);
+			m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 896);
 			break;
 		}
 		// Row references are only valid for this one reply. Recycled rows may already show other
@@ -1092,7 +1092,7 @@ public sealed class LobbyUI_FriendList : ViewController
 					{
 						m_IsClickRequestMatchBtn = false;
 					};
-					string desc = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 483), m_NickName);
+					string desc = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 483), m_NickName);
 					SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, desc, YesCallBack, NoCallBack,
 						null, null, null, string.Empty, string.Empty);
 					LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -1101,20 +1101,20 @@ public sealed class LobbyUI_FriendList : ViewController
 				case 1:
 					m_IsClickRequestMatchBtn = false;
 					m_MatchSettingDic.Clear();
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 482),m_NickName),0,Global.ToastType.toast_default,1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 482),m_NickName),0,Global.ToastType.toast_default,1f);
 					m_TargetMatchReject.SetActive(false);
 					m_TargetMatchDisable.SetActive(true);
-					m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 899);
+					m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 					break;
 				// 매칭 실패(수락한 친구가 수락 불가): 거절해서.
 				case 2:
 
 					m_IsClickRequestMatchBtn = false;
 					m_MatchSettingDic.Clear();
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 481), m_NickName), 0, Global.ToastType.toast_default, 1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 481), m_NickName), 0, Global.ToastType.toast_default, 1f);
 					m_TargetMatchReject.SetActive(true);
 					m_TargetMatchDisable.SetActive(true);
-					m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 896);
+					m_TargetMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 896);
 					break;
 			}
 		}
@@ -1139,9 +1139,9 @@ public sealed class LobbyUI_FriendList : ViewController
 			m_IsCreatContents = true;
 			CreateContents ();
 			if (list.Count > 0) {
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 900), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 900), 0, Global.ToastType.toast_default, 1f);
 			} else {
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 901), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 901), 0, Global.ToastType.toast_default, 1f);
 			}
 		}
 	}
@@ -1203,7 +1203,7 @@ public sealed class LobbyUI_FriendList : ViewController
 					}
 				}
 			}
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 486), list[0].nickname), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 486), list[0].nickname), 0, Global.ToastType.toast_default, 1f);
 		}
 	}
 
@@ -1429,8 +1429,8 @@ public sealed class LobbyUI_FriendList : ViewController
 		} else {
 			m_RecycleFriendListCol.enabled = false;
 			m_ZeroFriendList.gameObject.SetActive (true);
-			m_ZeroFriendButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 492);
-			m_ZeroFriendList.text = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 491);
+			m_ZeroFriendButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 492);
+			m_ZeroFriendList.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 491);
 			m_RecycleFriendList.m_ScrollView.contentPivot = UIWidget.Pivot.Center;
 		}
 		// 풍선 모두 보내기 체크
@@ -1727,12 +1727,12 @@ public sealed class LobbyUI_FriendList : ViewController
 			//다음친구 요청 가능일자는 %1월%2일부터입니다.
 			if(m_FriendTodayCount > 19)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.CHARACTER, 262), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 262), 0, Global.ToastType.toast_default, 1f);
 			}
 			else
 			{
 				FacebookManager.Instance.OnAppRequestCallback = AppRequestCallBack;
-				FacebookManager.Instance.AppInvite(SingletonGO<StrMGR>.Instance.GetString(STRING.CHARACTER, 263));
+				FacebookManager.Instance.AppInvite(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 263));
 			}
 		}
 		else
@@ -1752,7 +1752,7 @@ public sealed class LobbyUI_FriendList : ViewController
 				WebRequest.FriendFBInvite (SendFriendIDList, FBInviteCallBack);
 			}
 		} else {
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 520), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 520), 0, Global.ToastType.toast_default, 1f);
 		}
 	}
 
@@ -1763,7 +1763,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		// After invites are sent, the list is fetched again. Input is relocked until
 		// FriendListCallBack.
 		if (response.Success == true) {
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 519), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 519), 0, Global.ToastType.toast_default, 1f);
 			UICamera.ignoreAllEvents = true;
 			AllowBackKey = false;
 			m_RecycleFriendList.m_ScrollView.contentPivot = UIWidget.Pivot.TopLeft;
@@ -1810,7 +1810,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		AllowBackKey = false;
 		NetworkMGR.ServerInfo lobbyInfo = SingletonGO<NetworkMGR>.Instance.GetServerbyGroup((int)NetworkCommon.LOCATION.LOBBY_KOR);
 		LobbyClient.Instance.Reset ();
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 636));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 636));
 		// The first connect result stops the connect-wait coroutine and hides the indicator,
 		// whether it succeeded or failed.
 		LobbyClient.Instance.SocketClient.OnConnectCallback.AddListener((bool success)=>{
@@ -1882,7 +1882,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		// flags is enough.
 		if(LobbyClient.Instance.IsEnterJoin == true)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 635));
+			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 635));
 			LobbyClient.Instance.AddPacketEventListener((int)LobbyPacketCode.OUT_LOBBY, OnReceiveOutLobby);
 			UnityHelper.Network.PacketSend.OutLobby(LobbyClient.Instance.SocketClient, RequestOutLobby.Create ());
 		}
@@ -1907,7 +1907,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		if(res.Result != 1)
 		{
 			SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 634),
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 634),
 				() =>
 			{
 			});
@@ -1969,11 +1969,11 @@ public sealed class LobbyUI_FriendList : ViewController
 		LobbyClient.Instance.RemovePacketEventListener((int)LobbyPacketCode.JOIN_LOBBY, OnReceiveJoinLobby);
 		LobbyClient.Instance.AddPacketEventListener((int)LobbyPacketCode.FROM_LOBBY, OnReceiveFromLobby);
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 630));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 630));
 		// Result 1 marks the lobby join as done. The FROM_LOBBY listener is added either way.
 		if(res.Result != 1)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 629),
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 629),
 				() =>
 			{
 			});
@@ -1992,7 +1992,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		ResponseFromLobby res = packetEvent.Create<ResponseFromLobby>();
 		// 게임 서버 접속 진행률 갱신
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 628));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 628));
 		LobbyClient.Instance.RemovePacketEventListener((int)LobbyPacketCode.FROM_LOBBY, OnReceiveFromLobby);
 		// Game client listeners are set before Connect, so a fast connect or error event is not
 		// missed.
@@ -2020,7 +2020,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		if(GameClient.Instance.IsEnterGame == true)
 		{
 
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 632),
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 632),
 		        () =>
 					{
 						OnGameServerDissconnectFromLobby();
@@ -2028,7 +2028,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		}
 		else
 		{
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), exception.Message,
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), exception.Message,
 				() =>
 					{
 						OnGameServerDissconnectFromLobby();
@@ -2044,7 +2044,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		GameClient.Instance.OnConnectEvent.RemoveListener (ReceiveConnectGame);
 		GameClient.Instance.OnErrorEvent.RemoveListener (OnGameServerError);
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 677));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 677));
 		GameClient.Instance.AddPacketEventListener((int)CommonPacketCode.SERVER_ERROR, OnCommonServerError);
 		GameClient.Instance.AddPacketEventListener((int)CommonPacketCode.SERVER_CONNECT_ERROR, OnConnectServerError);
 		GameClient.Instance.AddPacketEventListener((int)CommonPacketCode.NOT_RECONNECT_ERROR, OnReconnectServerError);
@@ -2136,7 +2136,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		
 		string errorMsg = ErrorCodeMessage.GetMessage(errorCode);
 
-		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), errorMsg,
+		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), errorMsg,
 			() =>
 		{
 			OnGameServerDissconnectFromLobby();
@@ -2156,7 +2156,7 @@ public sealed class LobbyUI_FriendList : ViewController
 
 		string errorMsg = ErrorCodeMessage.GetMessage(res.ErrCode);
 
-		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), errorMsg,
+		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), errorMsg,
 			() =>
 		{
 			OnGameServerDissconnectFromLobby();
@@ -2189,7 +2189,7 @@ public sealed class LobbyUI_FriendList : ViewController
 
 		string errorMsg = ErrorCodeMessage.GetMessage(packetEvent.ErrorCode);
 
-		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), errorMsg,
+		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), errorMsg,
 			() =>
 		{
 			OnGameServerDissconnectFromLobby();
@@ -2210,7 +2210,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		
 		string errorMsg = ErrorCodeMessage.GetMessage(errorCode);
 
-		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), errorMsg,
+		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), errorMsg,
 			() =>
 		{
 			OnGameServerDissconnectFromLobby();
@@ -2233,7 +2233,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		if(packetEvent.Success == false)
 		{
 			// 실패 팝업 이벤트
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 626), SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 631), 
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 631), 
 				() =>
 			{
 				OnGameServerDissconnectFromLobby();
@@ -2376,7 +2376,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		else if (FacebookManager.Instance.IsLoggedIn)
 		{
 
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 525), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 525), 0, Global.ToastType.toast_default, 1f);
 		}
 		else if (FacebookManager.Instance.Initialized == false)
 		{
@@ -2396,7 +2396,7 @@ public sealed class LobbyUI_FriendList : ViewController
 			{
 
 			};
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 467), YesCallBack, NoCallBack,
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 467), YesCallBack, NoCallBack,
 				null, null, null, string.Empty, string.Empty);
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 		}
@@ -2445,7 +2445,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		}
 		else
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 522), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 522), 0, Global.ToastType.toast_default, 1f);
 		}
 	}
 
@@ -2502,7 +2502,7 @@ public sealed class LobbyUI_FriendList : ViewController
 			{
 				FacebookManager.Instance.LogOut();
 			}
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.CHARACTER, 258), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 258), 0, Global.ToastType.toast_default, 1f);
 		}
 	}
 
@@ -2521,7 +2521,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		}
 		else
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 523), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 523), 0, Global.ToastType.toast_default, 1f);
 		}
 	}
 
@@ -2550,7 +2550,7 @@ public sealed class LobbyUI_FriendList : ViewController
 				if(m_IsFirst)
 				{
 					m_IsFirst = false;
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 521), 0, Global.ToastType.toast_default, 1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 521), 0, Global.ToastType.toast_default, 1f);
 				}
 			}
 
@@ -2562,7 +2562,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		}
 		else
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 524), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 524), 0, Global.ToastType.toast_default, 1f);
 		}
 
 	}
@@ -2577,13 +2577,13 @@ public sealed class LobbyUI_FriendList : ViewController
 		UI_CommonPopup.DelCancel NoCallBack = () =>
 		{
 		};
-		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 509), CallBack, NoCallBack,
+		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 509), CallBack, NoCallBack,
 			null, null, null, string.Empty, string.Empty);
 	}
 	private void FBLogOut()
 	{
 		AllowBackKey = false;
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON, 724));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 724));
 		FacebookManager.Instance.LogOut();
 		StartCoroutine (FaceBookLogOut());
 	}

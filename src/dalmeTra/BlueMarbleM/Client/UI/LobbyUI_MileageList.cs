@@ -72,7 +72,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 timeFormat     = ComUtils.GetFormatTimeLeft( m_MileageUntilReset );
             }
 
-            m_UntilResetLabel.text = string.Format( SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 535 ), timeFormat );
+            m_UntilResetLabel.text = string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 535 ), timeFormat );
         }
 
         public override void DestroyContents()
@@ -103,18 +103,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 case (int)eMILEAGE.CHEARGE:
                     m_MileageStepString    = "img_chargebonus_step_{0}";
                     m_MileageInfoList      = SingletonGO<TableMGR>.Instance.ChargeMileage.GetMileageInfoList();
-                    m_TitleLabel.text      = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 531 );
-                    m_Explain.text         = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 534 );
-                    m_MileageTypeStepString = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 532 );
-                    m_MileageTypeNameString = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 533 );
+                    m_TitleLabel.text      = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 531 );
+                    m_Explain.text         = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 534 );
+                    m_MileageTypeStepString = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 532 );
+                    m_MileageTypeNameString = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 533 );
                     break;
                 case (int)eMILEAGE.CASH:
                     m_MileageStepString    = "img_marble_step_{0}";
                     m_MileageInfoList      = SingletonGO<TableMGR>.Instance.CashUseMileage.GetMileageInfoList();
-                    m_TitleLabel.text      = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 539 );
-                    m_Explain.text         = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 543 );
-                    m_MileageTypeStepString = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 540 );
-                    m_MileageTypeNameString = SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 541 );
+                    m_TitleLabel.text      = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 539 );
+                    m_Explain.text         = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 543 );
+                    m_MileageTypeStepString = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 540 );
+                    m_MileageTypeNameString = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 541 );
                     break;
 
             }
@@ -242,13 +242,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
 
                 string adventureItemInfo    = string.Empty;
-                string oneItemStr           = SingletonGO<StrMGR>.Instance.GetString( info.NameStrIdx ) + " " + string.Format( SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 135 ), ComUtils.GetComma( m_MileageInfoList[ seq ].RewardItemOneCnt ) );
+                string oneItemStr           = SingletonGO<StrMGR>.Instance.GetString( info.NameStrIdx ) + " " + string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 135 ), ComUtils.GetComma( m_MileageInfoList[ seq ].RewardItemOneCnt ) );
                 // A RewardItemTwoIdx of -1 marks a step with one reward. In that case the second
                 // slot's background is hidden and the description lists only the first item.
                 if ( m_MileageInfoList[ seq ].RewardItemTwoIdx == -1 )
                 {
                     sc.SpriteList[ 4 ].gameObject.SetActive( false );
-                    adventureItemInfo = string.Format( SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 542 ), oneItemStr );
+                    adventureItemInfo = string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 542 ), oneItemStr );
                 }
                 else
                 {
@@ -256,10 +256,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     sc.LabelList[ 1 ].text                  = m_MileageInfoList[ seq ].RewardItemTwoCnt.ToString();
                     int itemTwoIdx                          = m_MileageInfoList[ seq ].RewardItemTwoIdx;
                     CItemNewInfo itemTwoInfo                = SingletonGO<TableMGR>.Instance.ItemNewInfoData.FindFromItemIndex( itemTwoIdx );
-                    string twoItemStr                       = SingletonGO<StrMGR>.Instance.GetString( itemTwoInfo.NameStrIdx ) + " " + string.Format( SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 135 ), ComUtils.GetComma( m_MileageInfoList[ seq ].RewardItemTwoCnt ) );
+                    string twoItemStr                       = SingletonGO<StrMGR>.Instance.GetString( itemTwoInfo.NameStrIdx ) + " " + string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 135 ), ComUtils.GetComma( m_MileageInfoList[ seq ].RewardItemTwoCnt ) );
                     // With two rewards, both entries go into the same description template,
                     // separated by a newline.
-                    adventureItemInfo                       = string.Format( SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 542 ), oneItemStr + "\n" + twoItemStr );
+                    adventureItemInfo                       = string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 542 ), oneItemStr + "\n" + twoItemStr );
 
                     switch ( m_MileageInfoList[ seq ].RewardItemTwoType )
                     {
@@ -511,7 +511,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         timeFormat = ComUtils.GetFormatTimeLeft( m_MileageUntilReset );
                     }
 
-                    m_UntilResetLabel.text = string.Format( SingletonGO<StrMGR>.Instance.GetString( eSTR_ID.STR_15, 535 ), timeFormat );
+                    m_UntilResetLabel.text = string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 535 ), timeFormat );
 
                 }
               

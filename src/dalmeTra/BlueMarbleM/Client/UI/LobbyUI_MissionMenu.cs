@@ -73,7 +73,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			topMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 			topMenu.m_AlertPopUpMissionCol.enabled = false;
 			// The reset-time label is formatted with the current local hour.
-			m_ResetTime = string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MAIN, 143), ComUtils.GetLocalTime().Hour);
+			m_ResetTime = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 143), ComUtils.GetLocalTime().Hour);
 
 		}
 
@@ -238,14 +238,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		public override void CreateContents()
 		{
-			m_LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 270);
-			m_LabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 271);
-			m_LabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 271);
-			m_LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 272);
-			m_LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 272);
-			m_LabelList[5].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 273);
-			m_LabelList[6].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 273);
-			m_LabelList[9].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 278);
+			m_LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 270);
+			m_LabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 271);
+			m_LabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 271);
+			m_LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 272);
+			m_LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 272);
+			m_LabelList[5].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 273);
+			m_LabelList[6].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 273);
+			m_LabelList[9].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 278);
 			SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.m_CategoryInfoList[1].New.SetActive(false);
 
 			if(this.Intent != null)
@@ -341,7 +341,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					}
 					else
 					{
-						m_LabelList[8].text = ComUtils.GetFormatTimeLeftSecond(m_LimitWeek) + SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 566);
+						m_LabelList[8].text = ComUtils.GetFormatTimeLeftSecond(m_LimitWeek) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 566);
 					}
 					break;
 				case MissionType.Event:
@@ -384,22 +384,22 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			if(Days > 0)
 			{
 				temp = string.Format("{0:d2}", Days);
-				return string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 408),
-					string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 39), string.Format("{0:d2}", Days)));
+				return string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 408),
+					string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 39), string.Format("{0:d2}", Days)));
 			}
 			else
 			{
 				if(Hours >= 1)
 				{
 					temp = string.Format("{0:d2}", Hours);
-					return string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 408),
-						string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 40), string.Format("{0:d2}", Hours)));
+					return string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 408),
+						string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 40), string.Format("{0:d2}", Hours)));
 				}
 				else
 				{
 					temp = string.Format("{0:d2}", Mintutes);
-					return string.Format("[FF0000FF]{0}[-]", string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 408),
-						string.Format(SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 41), string.Format("{0:d2}", Mintutes))));
+					return string.Format("[FF0000FF]{0}[-]", string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 408),
+						string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 41), string.Format("{0:d2}", Mintutes))));
 				}
 			}
 		}
@@ -427,8 +427,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			case MissionType.Weekly:
 				m_Rewared = m_WeeklyRewared;
 				m_CurrentMissionList = m_WeeklyMissionList;
-				m_LabelList[10].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MAIN, 144);
-				m_LabelList[8].text = ComUtils.GetFormatTimeLeftSecond(m_LimitWeek) + SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 566);
+				m_LabelList[10].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144);
+				m_LabelList[8].text = ComUtils.GetFormatTimeLeftSecond(m_LimitWeek) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 566);
 				m_LeftTimeSprite.SetActive(true);
 				m_MissionTypeAll = SingletonGO<TableMGR>.Instance.GetMissionWeeklyByDay();
 				AddRewardObj.gameObject.SetActive(true);
@@ -438,7 +438,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			case MissionType.Event:
 				m_Rewared = m_EventRewared;
 				m_CurrentMissionList = m_EventMissionList;
-				m_LabelList[10].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 358);
+				m_LabelList[10].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 358);
 				m_MissionTypeAll = SingletonGO<TableMGR>.Instance.GetMissionEventByDay(m_Day);
 				m_LeftTimeSprite.SetActive(false);
 
@@ -500,7 +500,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				m_ClearMissionSlider.enabled = true;
 			}
 			m_ClearMissionSlider.width = (Complete * (int)ProgressbarPosX) + Complete;
-			m_LabelList[7].text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 390) + " " + Complete.ToString() + " / " + m_MissionTypeAll.Count.ToString();
+			m_LabelList[7].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 390) + " " + Complete.ToString() + " / " + m_MissionTypeAll.Count.ToString();
 			// The bonus reward is claimable only when the gauge is full and the server's Rewarded
 			// flag is 1. A full gauge with any other flag shows the received mark instead.
 			if(m_ClearMissionSlider.width >= 138)
@@ -746,7 +746,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// The reward popup is created after SetType, so the list has already been redrawn
 				// with the claimed state.
 				MainUI_Reward_Item reward = (MainUI_Reward_Item)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(main_ui_reward_item)");
-				string rewardTitle = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 399);
+				string rewardTitle = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
 				reward.InitItemReward(result.rewards, 2, rewardTitle);
 			}
 		}
@@ -858,7 +858,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							}
 
 							info.wearSprite.spriteName = "btn_reward";
-							info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 274);
+							info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 274);
 							info.wearLabel.effectColor = new Color(0.5176471f, 0.23529412f, 0.06666667f);
 
 							// For a claimable mission the tag holds the UserMissionIdx instead of
@@ -901,13 +901,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 							info.wearSprite.spriteName = "btn_reward";
 							info.GetCompleteSprite.gameObject.SetActive(true);
-							info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 275);
+							info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 275);
 							info.MissionSlider.value = 1;
 						}
 						else
 						{
 							info.wearSprite.spriteName = "btn_quick";
-							info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 30);
+							info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 30);
 							info.wearLabel.effectColor = new Color32(56, 113, 0, 255);
 
 							EventDelegate.Parameter param0 = new EventDelegate.Parameter();
@@ -972,7 +972,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				info.MissionSlider.value = 0;
 				info.MissionAttainment.text = "0 / " + MissionList[seq].Aparam.ToString();
 
-				info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(STR_TYPE.MISSION, 30);
+				info.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 30);
 				info.wearLabel.effectColor = new Color32(56, 113, 0, 255);
 
 				EventDelegate.Parameter Mission_Param0 = new EventDelegate.Parameter();

@@ -454,7 +454,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             m_CharacterInfo.GradeBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
             m_CharacterInfo.GradeFrame.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
 
-            m_CharacterInfo.Level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 50), userCharCardInfo.Level.ToString());
+            m_CharacterInfo.Level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), userCharCardInfo.Level.ToString());
             
             CCharInfo charInfo = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfo.ResIdx);
             m_CharacterInfo.Name.text = SingletonGO<StrMGR>.Instance.GetString(charInfo.CharNameStrIdx);
@@ -499,7 +499,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             m_CharacterInfo.GradeBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
             m_CharacterInfo.GradeFrame.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
 
-            m_CharacterInfo.Level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 50), userCharCardInfo.Level.ToString());
+            m_CharacterInfo.Level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), userCharCardInfo.Level.ToString());
 
             CCharInfo charInfo = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(charCardInfo.ResIdx);
             m_CharacterInfo.Name.text = SingletonGO<StrMGR>.Instance.GetString(charInfo.CharNameStrIdx);
@@ -555,12 +555,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 if (!nationSprite.gameObject.activeSelf)
                 {
-                    nationLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 358);
+                    nationLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 358);
                 }
             }
             else
             {
-                nationLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 358);
+                nationLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 358);
             }
 
 
@@ -600,13 +600,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (m_TotalRank != -1)
             {
                 m_ArenaInfo.SeasonRank.text = m_TotalRank.ToString();
-                m_ArenaInfo.SeasonRanktxt.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 112);
+                m_ArenaInfo.SeasonRanktxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 112);
                 m_ArenaInfo.SeasonRank.gameObject.SetActive(true);
             }
             else
             {
                 m_ArenaInfo.SeasonRanktxt.transform.localPosition = new Vector3(0.0f, m_ArenaInfo.SeasonRanktxt.transform.localPosition.y, 0.0f);
-                m_ArenaInfo.SeasonRanktxt.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 28);
+                m_ArenaInfo.SeasonRanktxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 28);
                 m_ArenaInfo.SeasonRank.gameObject.SetActive(false);
             }
             m_ArenaInfo.SeasonTable.Reposition();
@@ -615,11 +615,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // followed by the rank suffix string.
             if (m_ArenaRank != -1)
             {
-                m_ArenaInfo.ArenaRank.text = string.Format("{0}{1}", m_ArenaRank, SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 112));
+                m_ArenaInfo.ArenaRank.text = string.Format("{0}{1}", m_ArenaRank, SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 112));
             }
             else
             {
-                m_ArenaInfo.ArenaRank.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 28);
+                m_ArenaInfo.ArenaRank.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 28);
             }
 
             int Dice_idx = m_UserDice.DiceIdx;
@@ -645,10 +645,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// </summary>
         private void SetMineInfo()
         {
-            m_MyMatchInfo.MatchRecordTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 39);
+            m_MyMatchInfo.MatchRecordTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 39);
 
-            m_MyMatchInfo.WinRateTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 479);
-            m_MyMatchInfo.WinStreakTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 612);
+            m_MyMatchInfo.WinRateTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 479);
+            m_MyMatchInfo.WinStreakTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 612);
 
 
             int PvpCnt = 0;
@@ -678,30 +678,30 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             // Losses are derived as pvpCnt minus winCnt, so 12 wins in 20 games shows 8 losses.
             // The bracketed hex codes are NGUI colour tags, and each one is closed by [-].
-            m_MyMatchInfo.MatchRecordCount.text = string.Format("[2665ACFF]{0}[-] [B00D10FF]{1}[-]", string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 125), WinCnt), string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 126), PvpCnt - WinCnt));
+            m_MyMatchInfo.MatchRecordCount.text = string.Format("[2665ACFF]{0}[-] [B00D10FF]{1}[-]", string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 125), WinCnt), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 126), PvpCnt - WinCnt));
             // This rounds to one decimal place, so 2 wins in 3 games shows as "66.7%".
             m_MyMatchInfo.WinRateCount.text = string.Format("{0}%", System.Math.Round(WinRate, 1));
 
             m_CharacterInfo.StreakLabel.gameObject.SetActive(false);
-            m_MyMatchInfo.WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), Streak.ToString());
+            m_MyMatchInfo.WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Streak.ToString());
 
             
 
             // These counts read m_UserPvpInfo directly, outside the null guard above.
-            m_MyMatchInfo.BankruptcyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 476), string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), m_UserPvpInfo.ruptcy.ToString()));
-            m_MyMatchInfo.MonopolyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 477), string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), m_UserPvpInfo.monopoly.ToString()));
-            m_MyMatchInfo.ByDecisionCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 478), string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), m_UserPvpInfo.decision.ToString()));
+            m_MyMatchInfo.BankruptcyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 476), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.ruptcy.ToString()));
+            m_MyMatchInfo.MonopolyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 477), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.monopoly.ToString()));
+            m_MyMatchInfo.ByDecisionCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 478), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.decision.ToString()));
 
         }
 
         private void SetFriendInfo()
         {
-            m_FriendMatchInfo.MatchRecordTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 473);
-            m_FriendMatchInfo.BankruptcyTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 476);
-            m_FriendMatchInfo.MonopolyTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 477);
-            m_FriendMatchInfo.ByDecisionTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 478);
-            m_FriendMatchInfo.WinRateTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 479);
-            m_FriendMatchInfo.WinStreakTitle.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 480);
+            m_FriendMatchInfo.MatchRecordTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 473);
+            m_FriendMatchInfo.BankruptcyTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 476);
+            m_FriendMatchInfo.MonopolyTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 477);
+            m_FriendMatchInfo.ByDecisionTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 478);
+            m_FriendMatchInfo.WinRateTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 479);
+            m_FriendMatchInfo.WinStreakTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 480);
 
 
             int WinCnt = 0;
@@ -723,13 +723,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 Streak = m_UserPvpInfo.streak;
             }
 
-            m_FriendMatchInfo.MatchRecordCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 474), WinCnt) + string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 475), m_UserPvpInfo.failCnt);
+            m_FriendMatchInfo.MatchRecordCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 474), WinCnt) + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 475), m_UserPvpInfo.failCnt);
 
-            m_FriendMatchInfo.BankruptcyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), m_UserPvpInfo.ruptcy.ToString());
-            m_FriendMatchInfo.MonopolyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), m_UserPvpInfo.monopoly.ToString());
-            m_FriendMatchInfo.ByDecisionCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), m_UserPvpInfo.decision.ToString());
+            m_FriendMatchInfo.BankruptcyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.ruptcy.ToString());
+            m_FriendMatchInfo.MonopolyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.monopoly.ToString());
+            m_FriendMatchInfo.ByDecisionCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.decision.ToString());
             m_FriendMatchInfo.WinRateCount.text = string.Format("{0}%", System.Math.Round(WinRate, 1));
-            m_FriendMatchInfo.WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_14, 115), Streak.ToString());
+            m_FriendMatchInfo.WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Streak.ToString());
         }
 
 
@@ -757,7 +757,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_FriendBG.spriteName = "btn_friend_ask";
                         m_FriendLabel.effectColor = new Color32((byte)156, (byte)66, (byte)17, (byte)255);
                         m_FriendLabel.transform.localPosition = Vector3.zero;
-                        m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 495);
+                        m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
                         m_FriendLabel.fontSize = 24;
                     }
                     else
@@ -765,7 +765,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_FriendBG.spriteName = "btn_friend_rejection";
                         m_FriendLabel.effectColor = new Color32((byte)122, (byte)28, (byte)34, (byte)255);
                         m_FriendLabel.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
-                        m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 898);
+                        m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
                         m_FriendLabel.fontSize = 24;
 
                         m_FriendICON.transform.localPosition = new Vector3(0.0f, 14.0f, 0.0f);
@@ -782,7 +782,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     
                     m_FriendLabel.effectColor = new Color32((byte)163, (byte)10, (byte)58, (byte)255);
                     m_FriendLabel.transform.localPosition = Vector3.zero;
-                    m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 897);
+                    m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 897);
                 }
             }
             else if (m_Friend == 1)
@@ -790,7 +790,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_FriendBG.spriteName = "btn_replay";
                 m_FriendLabel.effectColor = new Color32((byte)0, (byte)0, (byte)0, (byte)255);
                 m_FriendLabel.transform.localPosition = Vector3.down * 30.0f;
-                m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 91);
+                m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 91);
                 m_FriendLabel.fontSize = 19;
 
                 m_FriendICON.spriteName = "img_replay_icon";
@@ -842,7 +842,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
                 else
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 496), 0, Global.ToastType.toast_default, 1.0f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 496), 0, Global.ToastType.toast_default, 1.0f);
                 }
             }
             else if (m_Friend == 1)
@@ -932,7 +932,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_FriendBG.spriteName = "btn_friend_rejection";
                 m_FriendLabel.effectColor = new Color32((byte)122, (byte)28, (byte)34, (byte)255);
                 m_FriendLabel.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
-                m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 898);
+                m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
 
                 m_FriendICON.spriteName = "img_x";
                 m_FriendICON.gameObject.SetActive(true);
@@ -946,7 +946,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 {
                     StringMsg = m_UserInfo.NickName;
                 }
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 498), StringMsg), 0, Global.ToastType.toast_default, 1.0f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 498), StringMsg), 0, Global.ToastType.toast_default, 1.0f);
             }
             else
             {
@@ -979,7 +979,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_FriendBG.spriteName = "btn_friend_ask";
                 m_FriendLabel.effectColor = new Color32((byte)156, (byte)66, (byte)17, (byte)255);
                 m_FriendLabel.transform.localPosition = Vector3.zero;
-                m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 495);
+                m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
 
                 m_FriendICON.gameObject.SetActive(false);
 
@@ -1027,8 +1027,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         // 5, 10, 15.
                         if (string.IsNullOrEmpty(m_OopartsInfo[oopartsIdx].LockLabel.text))
                         {
-                            string tempStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsIdx + 2));
-                            string tempStr2 = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 50), (oopartsIdx == 0) ? 1 : oopartsIdx * 5);
+                            string tempStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsIdx + 2));
+                            string tempStr2 = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), (oopartsIdx == 0) ? 1 : oopartsIdx * 5);
                             m_OopartsInfo[oopartsIdx].LockLabel.text = string.Format("{0}\n{1}", tempStr, tempStr2);
                         }
 
@@ -1089,13 +1089,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                         m_OopartsInfo[oopartsIdx].RentalLabel.gameObject.SetActive(true);
                                         if (charOopartList[equipOopartsIdx].UsageLimitTime > 0)
                                         {
-                                            m_OopartsInfo[oopartsIdx].RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 191);
+                                            m_OopartsInfo[oopartsIdx].RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
                                             m_OopartsInfo[oopartsIdx].OverObj.SetActive(false);
 
                                         }
                                         else
                                         {
-                                            m_OopartsInfo[oopartsIdx].RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_29, 195);
+                                            m_OopartsInfo[oopartsIdx].RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 195);
                                             m_OopartsInfo[oopartsIdx].OverObj.SetActive(true);
                                         }
                                     }
@@ -1187,7 +1187,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             // The grade shown is slot index + 3, and the levels per slot are fixed
                             // at 1, 15 and 25. The same values are repeated in the press-hint
                             // toast.
-                            string tempStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(heroIdx + 3));
+                            string tempStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(heroIdx + 3));
 
                             int lv = 0;
                             switch (heroIdx)
@@ -1203,7 +1203,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                     break;
                             }
 
-                            string tempStr2 = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 50), lv);
+                            string tempStr2 = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), lv);
                             m_HeroInfo[heroIdx].LockLabel.text = string.Format("{0}\n{1}", tempStr, tempStr2);
                         }
 
@@ -1286,12 +1286,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_CostumeNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(info.NameStrIdx);
 
                 string[] strStat = {
-                        SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 6),
-                        SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 5),
-                        SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 01),
-                        SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 02),
-                        SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 03),
-                        SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 04)
+                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6),
+                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5),
+                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 01),
+                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 02),
+                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 03),
+                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 04)
                     };
 
                 int[] arrStat = {
@@ -1479,7 +1479,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                             level = 1;
                                         }
 
-                                        MainUI_Toast toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(currentGrade), level), 0, Global.ToastType.toast_default, 1.0f);
+                                        MainUI_Toast toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(currentGrade), level), 0, Global.ToastType.toast_default, 1.0f);
                                         // The toast is pushed back on z, presumably to keep it
                                         // drawing in front of this view's widgets.
                                         toast.transform.localPosition = Vector3.back * 50;
@@ -1558,7 +1558,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                                 break;
                                         }
 
-                                        MainUI_Toast toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(StringTableIdx.ID_15, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(currentGrade), level), 0, Global.ToastType.toast_default, 1.0f);
+                                        MainUI_Toast toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(currentGrade), level), 0, Global.ToastType.toast_default, 1.0f);
                                         toast.transform.localPosition = Vector3.back * 50;
                                     }
                                     break;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using Crosstales.FB;
 using DG.Tweening;
-using dalmeTra.DataCode;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.Serialization;
@@ -194,14 +193,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			    // The labels come in pairs with the same number: indexes 0 and 1 show 1, and
 			    // indexes 2 and 3 show 2.
 			    if (i % 2 == 0) { n = (i / 2) + 1; }
-			    MatchAIToggleLabelList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,459), n);
+			    MatchAIToggleLabelList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,459), n);
 		    }
 	    }
 
 	    private void Start()
 	    {
 		    // The AI reward limit from the system table is written into the description text.
-		    m_AIDescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP,21)
+		    m_AIDescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2,21)
 			    , SingletonGO<TableMGR>.Instance.SystemInfoData.GetAIpvpPlayerRewardLimit.val
 		    );
 		    
@@ -398,7 +397,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					    , null
 					    , false
 				    ) as MainUI_Reward_Item;
-				    string title = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 399);
+				    string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
 				    popup.InitItemReward(rewardList, 1, title);
 			    }
 			    else
@@ -564,23 +563,23 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				    string rankInfo = string.Empty;
 				    if (arenaRanking == -1)
 				    {
-					    rankInfo = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP,28);
+					    rankInfo = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2,28);
 				    }
 				    else
 				    {
 					    rankInfo = string.Format("{0}{1}", arenaRanking
-						    , SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON,112));
+						    , SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI,112));
 				    }
 
 				    if (totalRanking == -1)
 				    {
 					    m_TotalRankInfo.gameObject.SetActive(false);
-					    m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 28);
+					    m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 28);
 				    }
 				    else
 				    {
 					    m_TotalRankInfo.gameObject.SetActive(true);
-					    m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON, 112);
+					    m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 112);
 				    }
 				    m_TotalRankInfo.text = totalRanking.ToString();
 			    }
@@ -743,7 +742,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			var pvpMapInfo = SingletonGO<TableMGR>.Instance.PvpMapInfoData.FindFromMapIdx(m_NextMapIdx);
 
-			var textFormat = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP,350);
+			var textFormat = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2,350);
 			var textContent = SingletonGO<StrMGR>.Instance.GetString(pvpMapInfo.MapNameStrIdx);
 
 		    NextMapName.text = string.Format(textFormat, textContent);
@@ -752,7 +751,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    // map. The response restarts this coroutine.
 		    while (m_RemainTime > 0)
 		    {
-			    NextMapLeftTime.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 205), ComUtils.GetFormatTimeLeft(m_RemainTime));
+			    NextMapLeftTime.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 205), ComUtils.GetFormatTimeLeft(m_RemainTime));
 			    yield return new WaitForSeconds(1f);
 			    m_RemainTime--;
 		    }
@@ -900,18 +899,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    UserPvpInfo lastWeek = SingletonGO<UserAccount>.Instance.UserPvpInfo[0];
 
             m_TotalWinCount.text = string.Format("[43BDE4FF]{0}[-]    [B71520FF]{1}[-]"
-			    , string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 125), m_PvPInfo[0].winCnt.ToString())
-			    , string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 126), m_PvPInfo[0].failCnt.ToString()));
+			    , string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 125), m_PvPInfo[0].winCnt.ToString())
+			    , string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 126), m_PvPInfo[0].failCnt.ToString()));
 
             // The season strings are kept in fields so SetPvPInfo can put them back when leaving
             // AI mode.
-            m_BankruptcyCountString10 = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON, 115), m_PvPInfo[0].ruptcy.ToString());
-            m_MonopolyCountString10 = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON, 115), m_PvPInfo[0].monopoly.ToString());
-            m_ByDecisionCountString10 = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON, 115), m_PvPInfo[0].decision.ToString());
+            m_BankruptcyCountString10 = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_PvPInfo[0].ruptcy.ToString());
+            m_MonopolyCountString10 = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_PvPInfo[0].monopoly.ToString());
+            m_ByDecisionCountString10 = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_PvPInfo[0].decision.ToString());
 
-            m_BankruptcyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON, 115), lastWeek.ruptcy.ToString());
-            m_MonopolyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON, 115), lastWeek.monopoly.ToString());
-            m_ByDecisionCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMON, 115), lastWeek.decision.ToString());
+            m_BankruptcyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), lastWeek.ruptcy.ToString());
+            m_MonopolyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), lastWeek.monopoly.ToString());
+            m_ByDecisionCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), lastWeek.decision.ToString());
 
             // 이번시즌
             m_BankruptcyCount.text = m_BankruptcyCountString10;
@@ -919,7 +918,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             m_ByDecisionCount.text = m_ByDecisionCountString10;
 
             // 지난시즌
-            string _previousSeason_win = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 649), lastWeek.pvpCnt, lastWeek.winCnt);
+            string _previousSeason_win = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 649), lastWeek.pvpCnt, lastWeek.winCnt);
 		    // Same zero guard as above. For example, 3 wins in 8 battles shows 37.5%.
 		    float _previousTotalWin100Percent = (float)((float)lastWeek.winCnt / (float)lastWeek.pvpCnt) * 100f;
 
@@ -931,14 +930,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    m_PreviousTotalCount.text = string.Format("{0} ({1}%)", _previousSeason_win, Math.Round(_previousTotalWin100Percent, 1));
 
 		    m_WinRateCount.text   = string.Format("{0}%", Math.Round(totalWinPercent, 1));
-	        m_WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 42), m_PvPInfo[0].arcStreak.ToString());
+	        m_WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 42), m_PvPInfo[0].arcStreak.ToString());
 	    }
 
 	    private void SetCharacterInfo()
 	    {
 		    UserCharCard rCurCard = SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar;
 
-		    m_DeckUsedLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 211), SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx);
+		    m_DeckUsedLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 211), SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx);
 
 		    var rCharCardInfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(rCurCard.CharIdx);
 		    var rCharSlotInfo = SingletonGO<TableMGR>.Instance.GetCharSlotInfoByGrade(rCharCardInfo.Grade);
@@ -946,7 +945,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    {
 			    m_CharacterGrade.spriteName =
 				    "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(rCharCardInfo.Grade).ToLower();
-			    m_CharacterLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 50),
+			    m_CharacterLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50),
 				    rCurCard.Level);
 
 			    CostumeDataInfo costumeInfo = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(rCurCard.CostumeIdx);
@@ -1141,7 +1140,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // 배틀포인트, 아레나
             if (stageArenaNum > 0)
             {
-	            string _ptBattleStr = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,144);
+	            string _ptBattleStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,144);
 	            m_ArenaLabel.text = string.Format("{0}[FFA400FE]{1}[-]", _ptBattleStr, stageArenaNum.ToString());
             }
             else
@@ -1310,7 +1309,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 	    public void OnAddListenerFail()
 	    {
-			m_MatchingFailToastMessage = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 676);
+			m_MatchingFailToastMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 676);
 			SingletonGO<AppMGR>.Instance.OnMatchingFailedCallback = OnMatchingFailedCallback;
 			SingletonGO<AppMGR>.Instance.OnResponseFailCallback = OnResponseFailCallback;
 		}
@@ -1424,8 +1423,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			        };
 			        UI_CommonPopup.DelCancel onCancel = () => { StartGame(); };
 
-			        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("", SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 928), onReady,
-				        onCancel, null, null, null, SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 932), SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 151));
+			        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 928), onReady,
+				        onCancel, null, null, null, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 932), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 151));
 			        break;
 		        case 2: // 스페셜 라운드 부족
 			        m_IsCreatContent = false;
@@ -1436,8 +1435,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			        };
 			        UI_CommonPopup.DelCancel onCancel2 = () => { StartGame(); };
 
-			        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("", SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 929), onReady2,
-				        onCancel2, null, null, null, SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 933), SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 151));
+			        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 929), onReady2,
+				        onCancel2, null, null, null, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 933), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 151));
 			        break;
 		    }
         }
@@ -1537,7 +1536,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			    };
 			    UI_CommonPopup.DelCancel onCancel = () => { };
 			    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("",
-				    SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 58), onOk, onCancel, null,
+				    SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 58), onOk, onCancel, null,
 				    null,
 				    null, "", "");
 
@@ -1549,7 +1548,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// In AI mode a player cannot pick themselves as the opponent.
 				if (MatchAIObjList[1].activeSelf == true && SingletonGO<UserAccount>.Instance.UserInfo.UserId == SelectedID) // 나한테 AI전 할 경우
 				{
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,962), 0, Global.ToastType.toast_default, 1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,962), 0, Global.ToastType.toast_default, 1f);
 					return;
 				}
 
@@ -1617,7 +1616,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			    if (SingletonGO<UserAccount>.Instance.UserInfo.Seed < gem)
 			    {
 				    IsPossiblePlay = false;
-					string str = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,57);
+					string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,57);
 					UI_CommonPopup.DelOk onOk = () => { ComUtils.ShortCut.MoveShortCut(9); };
 					UI_CommonPopup.DelCancel onCancel = () => { };
 				    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("", str, onOk, onCancel, null, null,
@@ -1627,7 +1626,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			    else if (SingletonGO<UserAccount>.Instance.UserInfo.Gold < gold)
 			    {
 				    IsPossiblePlay = false;
-					string str = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,56);
+					string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,56);
 					UI_CommonPopup.DelOk onOk = () => { ComUtils.ShortCut.MoveShortCut(10); };
 					UI_CommonPopup.DelCancel onCancel = () => { };
 				    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("", str, onOk, onCancel, null, null,
@@ -1702,7 +1701,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 	    {
 		    if (LobbySceneController.Instance.m_IsToast == false)
 		    {
-			    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 813), 0, Global.ToastType.toast_default, 1f);
+			    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 813), 0, Global.ToastType.toast_default, 1f);
 		    }
 	    }
 
@@ -1722,7 +1721,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					    UICamera.ignoreAllEvents = false;
 					    AllowBackKey = true;
 					    SingletonGO<ViewControllerMGR>.Instance.ShowToast(
-						    SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 264),
+						    SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 264),
 						    0, Global.ToastType.toast_default, 1f);
 				    }
 				    else
@@ -1900,7 +1899,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			m_TotalWinCount.gameObject.SetActive(true);
 			m_AboutAiObj.SetActive(false);
-			m_Title.text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,66);
+			m_Title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,66);
             m_BankruptcyCount.text = m_BankruptcyCountString10;
             m_MonopolyCount.text = m_MonopolyCountString10;
             m_ByDecisionCount.text = m_ByDecisionCountString10;
@@ -1940,7 +1939,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// An empty result is not cached, so selecting the tab again asks the server again.
 				if (rankList.Count == 0)
 				{
-					this.m_EmptyLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 16), SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 144) + this.m_Tag);
+					this.m_EmptyLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 16), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144) + this.m_Tag);
 					
 				}
 				else
@@ -1975,7 +1974,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 					CPvpChaperInfo chapterInfo = SingletonGO<TableMGR>.Instance.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
 					CPvpStageInfo stageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(chapterInfo.ChapterID, _pt);
-				    item.LabelList[2].text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,144),
+				    item.LabelList[2].text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,144),
 					    stageInfo.StageLV.ToString());
 
 				    item.levelLabel.text = UserAIList[seq].CharLevel.ToString(); // 레벨
@@ -2056,14 +2055,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							    item.SpriteList[1].spriteName = "btn_friend_ask";
 							    item.LabelList[3].effectColor = new Color32(156, 66, 17, 255); // 갈색
 							    item.LabelList[3].transform.localPosition = Vector3.zero;
-							    item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 495);
+							    item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
 						    }
 						    else // 초대된 상태
 						    {
 								item.SpriteList[1].spriteName = "btn_friend_rejection";
 								item.LabelList[3].effectColor = new Color32(122, 28, 34, 255); // 빨간색계열
 							    item.LabelList[3].transform.localPosition = Vector3.down * 12f;
-							    item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 898);
+							    item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
 							    
 							    item.SpriteList[2].gameObject.SetActive(true);
 						    }
@@ -2093,7 +2092,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						    item.SpriteList[1].spriteName = "icon_request_reject";
 							item.LabelList[3].effectColor = new Color32(163, 10, 58, 255); // 핑크색계열
 							item.LabelList[3].transform.localPosition = Vector3.zero;
-							item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 897);
+							item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 897);
 					    }
 				    }
 				    else if (UserAIList[seq].friend == 1) // 마블 친구!
@@ -2103,7 +2102,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					    item.SpriteList[1].height = 62;
 						item.LabelList[3].effectColor = new Color32(0, 120, 219, 255); // 파란색
 						item.LabelList[3].transform.localPosition = Vector3.down * 37f;
-						item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 596);
+						item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 596);
 					}
 
 				    EventDelegate infoRequest = new EventDelegate(this, "OnClickUserInfo");
@@ -2176,7 +2175,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 496), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 496), 0, Global.ToastType.toast_default, 1f);
             }
         }
 
@@ -2200,7 +2199,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			    }
 			    SetRankingList(this.UserAIList[m_Tag]);
 
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(String.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 498), m_TargetNickName), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(String.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 498), m_TargetNickName), 0, Global.ToastType.toast_default, 1f);
 			}
 		    else
 		    {
@@ -2244,7 +2243,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			    UI_CommonPopup.DelCancel onCancel = () => { };
 
 			    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("",
-				    string.Format(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 968), rewardLimit), onOk,
+				    string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 968), rewardLimit), onOk,
 				    onCancel);
 		    }
 		    else
@@ -2369,7 +2368,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    {
 			    m_RefreshCol.enabled = true;
 			    m_RefreshSprite.color = Color.white;
-			    m_RefreshLabel.text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 494);
+			    m_RefreshLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 494);
 		    }
 	    }
 
@@ -2469,7 +2468,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    }
 		    // The failure toast is set per entry point. Spectating sets a different string in
 		    // StartWatching.
-		    m_MatchingFailToastMessage = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 676);
+		    m_MatchingFailToastMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 676);
 
 			SingletonGO<AppMGR>.Instance.OnMatchingFailedCallback = OnMatchingFailedCallback;
 		    SingletonGO<AppMGR>.Instance.OnResponseFailCallback = OnResponseFailCallback;
@@ -2608,7 +2607,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				    {
 					    if (gold < info.PayItemCnt)
 					    {
-						    NotEnoughText = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,56);
+						    NotEnoughText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,56);
 					    	Intent.Add("category", "gold");
 						    isNotEnoughMoney = true;
 					    }
@@ -2617,7 +2616,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
 					    if (seed < info.PayItemCnt)
 					    {
-						    NotEnoughText = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 57);
+						    NotEnoughText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
 						    Intent.Add("category", "gem");
 						    isNotEnoughMoney = true;
 					    }
@@ -2762,8 +2761,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 	    
 	    public void OnClickRepeatTutorial()
 	    {
-		    string title = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,626);
-		    string text = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND,627);
+		    string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,626);
+		    string text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,627);
 
 		    UI_CommonPopup.DelOk onOk = () =>
 		    {
@@ -2813,7 +2812,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		    UISceneLoadingTodaysMap.Instance.Progress = 0f;
 		    UISceneLoadingTodaysMap.Instance.Open();
-		    UISceneLoadingTodaysMap.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 684));
+		    UISceneLoadingTodaysMap.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684));
 
 		    UISceneLoadingTodaysMap.Instance.Progress = 0f;
 		    // With scene activation held back, progress stops at 0.9, so the loop has to break
@@ -2847,7 +2846,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		    UISceneLoading.Instance.Progress = 0f;
 		    UISceneLoading.Instance.Open();
-		    UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 684));
+		    UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684));
 
 		    UISceneLoading.Instance.Progress = 0f;
 		    while (operation.isDone == false)
@@ -2895,7 +2894,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		public void OnClickReplay()
 		{
             string initialPath = PlayerPrefs.GetString("ReplayDirectory", Application.dataPath);
-            string title = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 261);
+            string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 261);
 			ExtensionFilter[] extensions = new ExtensionFilter[]
 			{
 				new ExtensionFilter("Replay files", "enc", "replay")
@@ -2938,8 +2937,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 	            UI_CommonPopup.DelCancel onClose = () => { };
 
 	            
-	            string strTitle = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 95);
-	            string strMessage = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_PVP, 96);
+	            string strTitle = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 95);
+	            string strMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 96);
 
 	            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(strTitle, strMessage, onPlay, onClose, null, null, null);
             }
@@ -3229,7 +3228,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
 		    SetActiveWaitPopup(true);
 
-		    m_MatchingFailToastMessage = SingletonGO<StrMGR>.Instance.GetString(STRING_CATEGORY.SC_COMMAND, 631);
+		    m_MatchingFailToastMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 631);
 		    SingletonGO<AppMGR>.Instance.OnMatchingFailedCallback = OnMatchingFailedCallback;
 		    SingletonGO<AppMGR>.Instance.OnResponseFailCallback = OnResponseFailCallback;
             SingletonGO<AppMGR>.Instance.StartJoinGameAsSpector(gameMode, battlesData, -1);

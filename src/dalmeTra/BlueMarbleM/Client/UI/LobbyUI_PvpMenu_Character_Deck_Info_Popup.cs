@@ -1,4 +1,4 @@
-using Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 using System.Collections.Generic;
 

@@ -6,9 +6,9 @@ using System.Text;
 
 using UnityEngine;
 
-using BlueMarbleM.Client.ComUtils;
+using static ComUtils;
 using DG.Tweening;
-using Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
 {

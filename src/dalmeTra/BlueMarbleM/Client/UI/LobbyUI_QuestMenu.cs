@@ -48,10 +48,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// progress.
 			ForeSprite.width = 0;
 
-			TitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(NetHelper.StrCategory.uiresult, 189);
-			TopTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(NetHelper.StrCategory.uiresult, 185);
-			QTicketDescLabel.text = SingletonGO<StrMGR>.Instance.GetString(NetHelper.StrCategory.uiresult, 184);
-			TipLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(NetHelper.StrCategory.uiresult, 186), ComUtils.GetLocalTime().Hour);
+			TitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 189);
+			TopTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 185);
+			QTicketDescLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 184);
+			TipLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 186), ComUtils.GetLocalTime().Hour);
 			// A caller that already fetched the quest list passes it as "response", which skips a
 			// second request; Intent is cleared so it is read only once.
 			if (null != Intent)
@@ -65,7 +65,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			}
 			else
 			{
-				NetHelper.WebRequest.QuestCurrentList(QuestCurrentListCallBack);
+				WebRequest.QuestCurrentList(QuestCurrentListCallBack);
 			}
 		}
 
@@ -75,7 +75,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// still restored below, so a failed reload cannot lock the UI.
 			if (response.Success)
 			{
-				var data = NetHelper.WebResponseQuestList.Create(response);
+				var data = WebResponseQuestList.Create(response);
 
 				SetQTicketDisplay(data.quest);
 				DailyQuestDataList = data.questdaily.current;
@@ -93,22 +93,22 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			while (leftTime > 0)
 			{
-				ResetTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(NetHelper.StrCategory.stringtable, 535), ComUtils.GetFormatTimeLeft(leftTime));
+				ResetTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 535), ComUtils.GetFormatTimeLeft(leftTime));
 				yield return new WaitForSeconds(1f);
 				leftTime--;
 			}
 			UICamera.ignoreAllEvents = true;
 			AllowBackKey = false;
-			NetHelper.WebRequest.QuestCurrentList(QuestCurrentListCallBack);
+			WebRequest.QuestCurrentList(QuestCurrentListCallBack);
 		}
 
-		private void SetQTicketDisplay(NetHelper.WebResponseQuestList.QuestData questData)
+		private void SetQTicketDisplay(WebResponseQuestList.QuestData questData)
 		{
 			// Remaining refreshes are the table limit minus ChangeCnt, so the result can be zero
 			// or below. For example, with a limit of 3 and 1 change, 2 are left.
 			RefreashLeftCount = SingletonGO<TableMGR>.Instance.SystemInfoData.GetQuestRefreashLimit.val - questData.ChangeCnt;
 	
-			TopTotalRefreashLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(NetHelper.StrCategory.uiresult, 187), RefreashLeftCount);
+			TopTotalRefreashLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 187), RefreashLeftCount);
 
 			// Stop the running countdown first so two timers never write ResetTimeLabel at once or
 			// trigger two reloads.
@@ -119,7 +119,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			this.StgeLevel = questData.StageLevel;
 			this.ChestBoxIdx = questData.RewardIdx;
 
-			ArenaLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(NetHelper.StrCategory.stringtable, 459), StgeLevel);
+			ArenaLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 459), StgeLevel);
 
 			var rewardInfo = SingletonGO<TableMGR>.Instance.SpecialRewardInfoData.FindFromRewardIndex(ChestBoxIdx);
 			// Steps outside 1 to 4 leave whatever chest sprites were set before.
@@ -231,7 +231,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				UnityHelper.MonoSingleton<UnityHelper.CoroutineManager>.Instance.StopCoroutine(SliderCor);
 		}
 
-		private List<NetHelper.DailyQuestData> DailyQuestDataList;
+		private List<DailyQuestData> DailyQuestDataList;
 		private void SetList()
 		{
 			// canRefreash is captured once per SetList, so after a refresh changes the count
@@ -266,7 +266,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// Replaces the entry with the same SlotIdx as updated and rebuilds the list. With no
 		/// updated entry, only the chest and bar are refreshed.
 		/// </summary>
-		private void UpdateInfo(NetHelper.WebResponseQuestList.QuestData questData, NetHelper.DailyQuestData updated = null)
+		private void UpdateInfo(WebResponseQuestList.QuestData questData, DailyQuestData updated = null)
 		{
 			SetQTicketDisplay(questData);
 			if (updated != null)
@@ -290,7 +290,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			UICamera.ignoreAllEvents = true;
 			AllowBackKey = false;
-			NetHelper.WebRequest.QuestQrewardList(QuestQrewardListCallBack);
+			WebRequest.QuestQrewardList(QuestQrewardListCallBack);
 		}
 
 		private void QuestQrewardListCallBack(WebResponse.ResponseData response)
@@ -301,7 +301,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// the popup shows the chest that was just opened.
 				var prev_stage_lv = StgeLevel;
 				var prev_booxIdx = ChestBoxIdx;
-				var data = NetHelper.WebResponseQuestList.Create(response);
+				var data = WebResponseQuestList.Create(response);
 				UpdateInfo(data.quest);
 				UnityHelper.MonoSingleton<SoundManager>.Instance.PlaySound("IN_CHEST_GET", SoundInfoData.SoundType.FX);
 				var obj = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiateGroup(Global.AssetBundlePathes.Ui_Prefab_Game, "gameui_result_chest", GameCommon.m_UiCenter) as GameUI_ResultChest;

@@ -13,7 +13,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// Fills the fixed item slots in order and hides any slot without a matching item. Items
 		/// beyond the slot count are not shown.
 		/// </summary>
-		public void InitSet(List<NetHelper.Item> items, int rank)
+		public void InitSet(List<Item> items, int rank)
 		{
 			AllowBackKey = true;
 			RankLabel.text = rank.ToString();

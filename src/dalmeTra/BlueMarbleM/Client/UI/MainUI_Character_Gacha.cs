@@ -33,15 +33,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// </summary>
         public void Initialize(WebResponse.ResponseData response, int OpenType, int Goods = 0)
         {
-            if (!dalmeTra.BlueMarbleM.Client.LobbySceneController.Instance.IsUseEarth3D())
+            if (!LobbySceneController.Instance.IsUseEarth3D())
             {
-                dalmeTra.BlueMarbleM.Client.LobbySceneController.Instance.PlainBGSetActive(false);
+                LobbySceneController.Instance.PlainBGSetActive(false);
             }
 
             m_Goods = Goods;
             // Without the open panel no button can drive the sequence, so the screen destroys
             // itself at once.
-            m_GachaOpen = (MainUI_Gacha_Open)dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "Panel(gacha_open)");
+            m_GachaOpen = (MainUI_Gacha_Open)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "Panel(gacha_open)");
             if (m_GachaOpen == null)
             {
                 GameObject.Destroy(this.gameObject);
@@ -245,19 +245,19 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         public void OnClickOpenAll()
         {
             UICamera.ignoreAllEvents = true;
-            LobbySceneController lobby = (LobbySceneController)dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.GetBackRootViewController();
-            if (lobby != null && dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.FindViewController(typeof(LobbyUI_ChallengeStart)))
+            LobbySceneController lobby = (LobbySceneController)SingletonGO<ViewControllerMGR>.Instance.GetBackRootViewController();
+            if (lobby != null && SingletonGO<ViewControllerMGR>.Instance.FindViewController(typeof(LobbyUI_ChallengeStart)))
                 lobby.m_ChallengeBG.SetActive(true);
 
-			dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(m_GachaOpen);
+			SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(m_GachaOpen);
             GameObject.Destroy(this.gameObject);
             LobbySceneController.Instance.m_LobbyUITopMenu.gameObject.SetActive(false);
-            MainUI_Gacha_Result rewardItem = (MainUI_Gacha_Result)dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_gacha)");
-            rewardItem.InitShop(data, dalmeTra.BlueMarbleM.Client.SingletonGO<StrMGR>.Instance.GetString(15, 93), m_Goods);
+            MainUI_Gacha_Result rewardItem = (MainUI_Gacha_Result)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_gacha)");
+            rewardItem.InitShop(data, SingletonGO<StrMGR>.Instance.GetString(15, 93), m_Goods);
 
-            if (!dalmeTra.BlueMarbleM.Client.LobbySceneController.Instance.IsUseEarth3D())
+            if (!LobbySceneController.Instance.IsUseEarth3D())
             {
-                dalmeTra.BlueMarbleM.Client.LobbySceneController.Instance.PlainBGSetActive(true);
+                LobbySceneController.Instance.PlainBGSetActive(true);
             }
         }
 
@@ -309,20 +309,20 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				UICamera.ignoreAllEvents = true;
                 yield return new WaitForSeconds(1.0f);
 
-                LobbySceneController lobby = (LobbySceneController)dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.GetBackRootViewController();
+                LobbySceneController lobby = (LobbySceneController)SingletonGO<ViewControllerMGR>.Instance.GetBackRootViewController();
                 if (lobby != null)
                 {
-                    if (dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.FindViewController(typeof(LobbyUI_ChallengeStart)))
+                    if (SingletonGO<ViewControllerMGR>.Instance.FindViewController(typeof(LobbyUI_ChallengeStart)))
                         lobby.m_ChallengeBG.SetActive(true);
-                    else if (!dalmeTra.BlueMarbleM.Client.LobbySceneController.Instance.IsUseEarth3D())
+                    else if (!LobbySceneController.Instance.IsUseEarth3D())
                     {
-                        dalmeTra.BlueMarbleM.Client.LobbySceneController.Instance.PlainBGSetActive(true);
+                        LobbySceneController.Instance.PlainBGSetActive(true);
                     }
                 }
 
-				dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(m_GachaOpen);
-				MainUI_Gacha_Result rewardItem = (MainUI_Gacha_Result)dalmeTra.BlueMarbleM.Client.SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_gacha)");
-				rewardItem.InitShop(data, dalmeTra.BlueMarbleM.Client.SingletonGO<StrMGR>.Instance.GetString(15, 93), m_Goods);
+				SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(m_GachaOpen);
+				MainUI_Gacha_Result rewardItem = (MainUI_Gacha_Result)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_gacha)");
+				rewardItem.InitShop(data, SingletonGO<StrMGR>.Instance.GetString(15, 93), m_Goods);
 				// Destroying the object stops this coroutine at the yield, so the Open button
 				// below is not shown again after the final reveal.
 				GameObject.Destroy(gameObject);

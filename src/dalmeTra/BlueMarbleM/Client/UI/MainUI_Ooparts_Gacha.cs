@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using dalmeTra.BlueMarbleM.Client.Constants;
-using dalmeTra.BlueMarbleM.Client.Util.Resource;
-using dalmeTra.BlueMarbleM.Client.UI.Effect;
 using UnityEngine;
 using UnityHelper;
 using UnityHelper.AssetBundles;
@@ -57,7 +54,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// OpenType 0 to 2 picks which capsule model is shown; other values show none. Nothing is
 		/// shown unless the response succeeded.
 		/// </summary>
-		public void Initialize( dalmeTra.BlueMarbleM.Client.UI.WebResponse.ResponseData response, int OpenType, bool mailReceive = false, int Goods = 0 )
+		public void Initialize( WebResponse.ResponseData response, int OpenType, bool mailReceive = false, int Goods = 0 )
 		{
 			m_Goods = Goods;
 
@@ -95,7 +92,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					// Shop data and mail data are exclusive: whichever is set decides how the
 					// result panel is filled.
-					shopData = dalmeTra.BlueMarbleM.Client.UI.WebResponseShopBuy.Create( response );
+					shopData = WebResponseShopBuy.Create( response );
 
 					if( shopData.oparts.created != null && shopData.oparts.created.Count > 0 )
 					{
@@ -112,7 +109,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				}
 				else
 				{
-					mailData = dalmeTra.BlueMarbleM.Client.UI.WebResponseMailReceive.Create( response );
+					mailData = WebResponseMailReceive.Create( response );
 
 					// Unlike the shop branch, mail data is not checked for a null created list.
 					for( int i = 0; i < mailData.oparts.created.Count; ++i )

@@ -923,7 +923,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                         if (rcostumeDataInfo.PRSkill != COSTUME_PR_SKILL_NONE && m_RewardCommonItemList[i].Count > 0)
                                         {
                                             CostumePRSkillDataInfo rprskilldatainfo = SingletonGO<TableMGR>.Instance.CostumePRSkillData.FindFromPRSkillIdx(rcostumeDataInfo.PRSkill);
-                                            m_CostumePRSkillLabel.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(rprskilldatainfo.ConditionStrIdx), ComUtils.GetCostumeSkillText(rprskilldatainfo));
+                                            m_CostumePRSkillLabel.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(rprskilldatainfo.ConditionStrIdx), ComUtils.GetCostumeSkillText(rprskilldatainfo, 0));
                                             m_CostumePRSkillLabel.gameObject.SetActive(true);
                                         }
                                         else

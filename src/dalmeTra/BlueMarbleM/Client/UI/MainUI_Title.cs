@@ -454,7 +454,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			else if(Application.platform == RuntimePlatform.IPhonePlayer)
 			{
 				// Platforms that match neither branch do nothing after the touch object is hidden.
-				if(Config.GuestAllow == false && BaseLogin.Account.AccountType == NetworkCommon.AccountType.GUEST)
+				if(Config.GuestAllow == false && BaseLogin.Account.AccountType == NetworkCommon.AccountType.DEVICE)
 				{
 					AllowBackKey = false;
 					UI_CommonPopup.DelOk doOk = () =>
@@ -934,7 +934,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				BaseLogin.Account.UserId = SingletonGO<UserAccount>.Instance.UserLogin.LoginId;
 				Debug.Log("LoginType:" + SingletonGO<UserAccount>.Instance.UserLogin.LoginType + ", LoginId:" + SingletonGO<UserAccount>.Instance.UserLogin.LoginId);
 
-				if (BaseLogin.Account.AccountType == NetworkCommon.AccountType.GUEST)
+				if (BaseLogin.Account.AccountType == NetworkCommon.AccountType.DEVICE)
 				{
 					BaseLogin.Account.PassWord = string.Empty;
 				}
@@ -1106,7 +1106,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// GUEST registers with the device id and an empty password. GOOGLE outside the editor
 			// uses the Play Games user id and the device unique identifier. Other types keep
 			// whatever Account already holds.
-			if (BaseLogin.Account.AccountType == NetworkCommon.AccountType.GUEST)
+			if (BaseLogin.Account.AccountType == NetworkCommon.AccountType.DEVICE)
 			{
 				BaseLogin.Account.UserId = Native.GetDeviceId();
 				BaseLogin.Account.PassWord = string.Empty;
@@ -1481,13 +1481,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				if(UnityHelper.MonoSingleton<InAppPurchaseManager>.Instance.IsInitialized == false)
 				{
-					List<Product> products = SingletonGO<TableMGR>.Instance.GetShopProducts();
+					List<InAppPurchase.Product> products = SingletonGO<TableMGR>.Instance.GetShopProducts();
 
 					StringBuilder builder = new StringBuilder();
 					builder.AppendLine("MainUI_Title.ResponseLobbyEvent() : Received products = ");
 					if(products != null)
 					{
-						foreach (Product product in products)
+						foreach (InAppPurchase.Product product in products)
 						{
 							builder.AppendLine("[Id] = " + product.Id);
 							builder.AppendLine("[Title] = " + product.Title);
@@ -1681,7 +1681,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			// In the editor, only GUEST and China_MJ logins can run. Any other provider gets a
 			// notice and nothing else happens.
-			if (Application.isEditor && login.AccountType != NetworkCommon.AccountType.GUEST && login.AccountType != NetworkCommon.AccountType.China_MJ)
+			if (Application.isEditor && login.AccountType != NetworkCommon.AccountType.DEVICE && login.AccountType != NetworkCommon.AccountType.China_MJ)
 			{
 				NotifyMessageBox("에디터 모드에서는 지원하지 않습니다.", () =>
 				{

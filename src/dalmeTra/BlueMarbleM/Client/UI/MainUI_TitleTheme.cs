@@ -1,13 +1,5 @@
-using Constants;
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
 {

@@ -1,13 +1,5 @@
-using Constants;
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
 {
@@ -216,7 +208,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		MainUI_Title.DisplayInfoByServiceTarget GetDisplayInfoByServiceTarget(AppSettings.eServiceTarget serviceTarget)
 		{
 			// Unknown never matches a group, even if one is configured with it.
-			if (serviceTarget == AppSettings.eServiceTarget.Unknown)
+			if (serviceTarget == AppSettings.eServiceTarget.Invalid)
 				return null;
 
 			// The first non-null group with a matching serviceTarget wins, so a later duplicate is

@@ -1,13 +1,5 @@
-using Constants;
-using UI;
-using UI.Control;
-using UI.Item;
-using UI.Pool;
-using UI.Tweening;
-using UI.Update;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
 {
@@ -250,7 +242,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		MainUI_Title.DisplayInfoByServiceTarget GetDisplayInfoByServiceTarget(AppSettings.eServiceTarget serviceTarget)
 		{
 			// Unknown never resolves to a group.
-			if (serviceTarget == AppSettings.eServiceTarget.Unknown)
+			if (serviceTarget == AppSettings.eServiceTarget.Invalid)
 				return null;
 
 			// The first matching non-null group is returned; later duplicates are never used.

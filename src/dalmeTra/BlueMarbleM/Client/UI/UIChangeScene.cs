@@ -111,7 +111,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			panel.alpha = 1f;
 
             if (tipLabel != null)
-                tipLabel.text = SingletonGO<StrMGR>.Instance.GetRandomText(dalmeTra.BlueMarbleM.Client.Category.TIP);
+                tipLabel.text = SingletonGO<StrMGR>.Instance.GetRandomText(Category.TIP);
         }
 
 		/// <summary>

@@ -4,8 +4,6 @@ using UnityEngine;
 using System.Runtime;
 using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
-using GameDB;
-using ManagedCommon;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
 {
@@ -29,7 +27,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// A charlevel of -1 hides the level label, though its text is still set. A costumeIdx of 0
         /// or below sets no icon, so the texture from an earlier call stays.
         /// </summary>
-        public void SetDisplay(int charidx, int charlevel, int costumeIdx)
+        public void SetDisplay(int charidx, int charlevel = -1, int costumeIdx = 0)
         {
             Level = charlevel;
             CharCardInfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(charidx, true);

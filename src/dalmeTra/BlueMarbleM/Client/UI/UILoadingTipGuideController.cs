@@ -103,7 +103,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			if (!string.IsNullOrEmpty(this.assetBundleName))
 			{
 				// The unload passes true, which also unloads objects loaded from that bundle.
-				MonoSingleton<AssetBundleManager>.Instance.UnloadAssetBundleInternal(assetBundleName, true);
+				UnityHelper.MonoSingleton<AssetBundleManager>.Instance.UnloadAssetBundleInternal(assetBundleName, true);
 			}
 		}
 

@@ -95,11 +95,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                     BtnDataArray[1].GoodSprite.gameObject.SetActive(false);
                     BtnDataArray[1].DescLabel.transform.localPosition = Vector3.zero;
-                    BtnDataArray[1].DescLabel.text = StrMGR.Instance.GetString(StringType.BASIC, 151);
+                    BtnDataArray[1].DescLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 151);
                     break;
                 case ChestState.Releasing:
                     TweenAnimation.DOPlay();
-                    DescLabel.text = string.Format("{0} : {1}", StrMGR.Instance.GetString(StringType.BASIC, 152), ComUtils.GetFormatTimeLeft(limittime));
+                    DescLabel.text = string.Format("{0} : {1}", StrMGR.Instance.GetString(Category.OUTGAMEUI2, 152), ComUtils.GetFormatTimeLeft(limittime));
                     goodinfolist = TableMGR.Instance.RewardChestFastCompleteInfoData.Value;
                     // Prices round up per started time unit, with TimeUnit in minutes. Example:
                     // 610 s left with a 10-minute unit costing 2 gives ceil(610/600) = 2 units, so
@@ -109,18 +109,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                     BtnDataArray[0].GoodLabel.text = NeedKey.ToString();
                     BtnDataArray[1].GoodLabel.text = NeedGem.ToString();
-                    BtnDataArray[0].DescLabel.text = StrMGR.Instance.GetString(StringType.BASIC, 153);
+                    BtnDataArray[0].DescLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 153);
                     BtnDataArray[1].DescLabel.text = BtnDataArray[0].DescLabel.text;
                     FXObj.SetActive(true);
                     break;
                 case ChestState.Locked:
-                    DescLabel.text = StrMGR.Instance.GetString(StringType.BASIC, 154);
+                    DescLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 154);
                     goodinfolist = TableMGR.Instance.RewardChestFastCompleteInfoData.Value;
                     NeedKey = freeopen == 0 ? Mathf.CeilToInt((float)limittime / (goodinfolist[1].TimeUnit * 60)) * goodinfolist[1].GoodsCntByTimeUnit : 0;
                     NeedGem = Mathf.CeilToInt((float)limittime / (goodinfolist[0].TimeUnit * 60)) * goodinfolist[0].GoodsCntByTimeUnit;
                     BtnDataArray[0].GoodLabel.text = NeedKey.ToString();
                     BtnDataArray[1].GoodLabel.text = NeedGem.ToString();
-                    BtnDataArray[0].DescLabel.text = StrMGR.Instance.GetString(StringType.BASIC, 153);
+                    BtnDataArray[0].DescLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 153);
                     BtnDataArray[1].DescLabel.text = BtnDataArray[0].DescLabel.text;
                     break;
             }
@@ -142,7 +142,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             if (goodinfolist != null)
             {
-                DescLabel.text = string.Format("{0} : {1}", StrMGR.Instance.GetString(StringType.BASIC, 152), lefttime);
+                DescLabel.text = string.Format("{0} : {1}", StrMGR.Instance.GetString(Category.OUTGAMEUI2, 152), lefttime);
 
                 NeedKey = FreeOpen == 0 ? Mathf.CeilToInt((float)time / (goodinfolist[1].TimeUnit * 60)) * goodinfolist[1].GoodsCntByTimeUnit : 0;
                 NeedGem = Mathf.CeilToInt((float)time / (goodinfolist[0].TimeUnit * 60)) * goodinfolist[0].GoodsCntByTimeUnit;
@@ -215,7 +215,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         };
 
                         SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty,
-                            SingletonGO<StrMGR>.Instance.GetString(StringType.MESSAGE_BOX, 57), delOk, delCancel);
+                            SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57), delOk, delCancel);
 
                         // Keeps the lobby top menu under the confirm popup.
                         LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -253,8 +253,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 LobbySceneController.Instance.m_LobbyUITopMenu.PerformanceKey();
                 LobbySceneController.Instance.m_LobbyUITopMenu.PerformanceSeed();
 
-                var stridx = string.Format(SingletonGO<StrMGR>.Instance.GetString(StringType.BASIC, 216), TitleLabel.text);
-                var title = SingletonGO<StrMGR>.Instance.GetString(StringType.BASIC, 215);
+                var stridx = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 216), TitleLabel.text);
+                var title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 215);
 
                 {
                     if (Application.platform == RuntimePlatform.Android)

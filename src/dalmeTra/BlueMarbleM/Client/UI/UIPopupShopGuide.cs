@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PostSystem;
 using UnityEngine;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
@@ -73,7 +72,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 Product.UseItemCnt = data.UseItemCnt;
                 Product.FinalItemCnt = data.FinalUsetemCnt;
                 // Filled by SetItemInfo, so Product must be complete before a purchase is started.
-                Product.Items = new List<PostSystem.Item>();
+                Product.Items = new List<Item>();
 
                 SetItemInfo(data);
                 return;
@@ -109,7 +108,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 {
                     ItemInfoArray[i].gameObject.SetActive(true);
 
-                    PostSystem.Item item = new PostSystem.Item();
+                    Item item = new Item();
                     item.ItemIdx = infolist[i].ItemIdx;
                     item.ItemType = infolist[i].ItemType;
                     item.ItemCount = infolist[i].ItemCnt;
@@ -160,7 +159,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
             };
 
-            var stridx = SingletonGO<StrMGR>.Instance.GetString(StringType.MESSAGE_BOX, 1005);
+            var stridx = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1005);
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, stridx, delOk, delCancel);
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootPanel.depth - 3);
         }
@@ -178,7 +177,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // turns it back on.
             BtnEffectObj.SetActive(false);
 
-            MonoSingleton<AnalyticsManager>.Instance.ShopBuyProductTry(Product);
+            UnityHelper.MonoSingleton<AnalyticsManager>.Instance.ShopBuyProductTry(Product);
             Popup.SettingDepth(RootView.GetComponent<UIPanel>().depth - 3);
         }
 

@@ -15,7 +15,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         public void Init(Friend friend)
         {
             // 초대하기 {0}님을 팀원으로 초대합니다.
-            DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.MULTI_MENU, 280), friend.nickname);
+            DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 280), friend.nickname);
 
             CCharCardInfo charCardInfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(friend.charIdx); //친구에게 설정된 캐릭터로 바꾸기위해.
             CharacterDisplayInfo.SetDisplay(friend.charIdx);
@@ -38,7 +38,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             } //end while
 
             //내비두면, 시간 지나서 서버랑 통신오류 날 수 있으니 리무브.
-            UnityHelper.MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener((ushort)Command.ResponsePvpTeamInvite, SingletonGO<AppMGR>.Instance.ResponsePvpTeamInviteSEL);
+            UnityHelper.MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener((ushort)ResponsePacketDefine.PVPTEAMINVITESEL, SingletonGO<AppMGR>.Instance.ResponsePvpTeamInviteSEL);
 
             // The fail callback runs at most once and is then cleared, so a later path cannot fire
             // it again.

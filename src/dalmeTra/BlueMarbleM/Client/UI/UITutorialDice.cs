@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.AssetBundles.CBM;
 
 using dalmeTra.BlueMarbleM.Client;
 

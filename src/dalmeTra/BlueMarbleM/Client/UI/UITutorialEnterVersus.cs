@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using UnityHelper;
 using UnityHelper.AssetBundles;
-using UnityHelper.AssetBundles.CBM;
 
 namespace dalmeTra.BlueMarbleM.Client.UI
 {
@@ -133,7 +132,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             UISceneLoadingTodaysMap.Instance.Progress = 0f;
 
-            UISceneLoadingTodaysMap.Instance.Play(StrMGR.Instance.GetString(Category.VERSUS, (int)Versus.Enter_Versus));
+            UISceneLoadingTodaysMap.Instance.Play(StrMGR.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_LOADING_MESSAGE_STAGE));
 
             while (!operation.isDone)
             {
@@ -168,7 +167,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             UISceneLoading.Instance.Progress = 0f;
 
-            UISceneLoading.Instance.Play(StrMGR.Instance.GetString(Category.VERSUS, (int)Versus.Enter_Versus));
+            UISceneLoading.Instance.Play(StrMGR.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_LOADING_MESSAGE_STAGE));
 
             while (!operation.isDone)
             {

@@ -1,4 +1,3 @@
-using dalmeTra.BlueMarbleM.Client.Scripts.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;

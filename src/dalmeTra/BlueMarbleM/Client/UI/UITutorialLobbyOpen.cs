@@ -92,13 +92,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     IconSpriteList[i].gameObject.SetActive(false);
                 }
                 TypeESpriteLabel.spriteName = "img_tutorial_open_challenge";
-                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 803);
-                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 804);
+                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 803);
+                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 804);
                 // Index 1 is used as the single visible icon slot, so both icon lists need at
                 // least two entries.
                 IconLabelList[1].gameObject.SetActive(true);
                 IconSpriteList[1].gameObject.SetActive(true);
-                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 346);
+                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 346);
                 IconSpriteList[1].spriteName = "img_tutorial_out_challenge";
                 // Assigning null before subscribing leaves exactly one handler, so an earlier
                 // card's destination cannot also fire.
@@ -117,8 +117,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
                 
                 TypeESpriteLabel.spriteName = "img_tutorial_open_adventure";
-                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 800);
-                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 801);
+                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 800);
+                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 801);
                 IconSpriteList[0].spriteName = "img_tutorial_out_adventure1";
                 IconSpriteList[1].spriteName = "img_tutorial_out_adventure2";
                 IconSpriteList[2].spriteName = "img_tutorial_out_adventure3";
@@ -136,11 +136,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     IconSpriteList[i].gameObject.SetActive(false);
                 }
                 TypeESpriteLabel.spriteName = "img_tutorial_open_social";
-                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 797);
-                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 798);
+                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 797);
+                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 798);
                 IconLabelList[1].gameObject.SetActive(true);
                 IconSpriteList[1].gameObject.SetActive(true);
-                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 77);
+                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 77);
                 IconSpriteList[1].spriteName = "img_tutorial_out_social";
                 UnityHelper.MonoSingleton<TutorialManager>.Instance.ButtonEvent = null;
                 UnityHelper.MonoSingleton<TutorialManager>.Instance.ButtonEvent += GoSocialOpen;
@@ -154,11 +154,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     IconSpriteList[i].gameObject.SetActive(false);
                 }
                 TypeESpriteLabel.spriteName = "img_tutorial_open_story";
-                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 788);
-                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 789);
+                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 788);
+                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 789);
                 IconLabelList[1].gameObject.SetActive(true);
                 IconSpriteList[1].gameObject.SetActive(true);
-                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_UI, 152);
+                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 152);
                 IconSpriteList[1].spriteName = "img_tutorial_out_story";
                 UnityHelper.MonoSingleton<TutorialManager>.Instance.ButtonEvent = null;
                 UnityHelper.MonoSingleton<TutorialManager>.Instance.ButtonEvent += GoStory;

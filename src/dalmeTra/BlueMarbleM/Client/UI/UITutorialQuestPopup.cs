@@ -1,9 +1,8 @@
 namespace dalmeTra.BlueMarbleM.Client.UI
 {
-    using ComUtils;
+    using static ComUtils;
     using System.Collections.Generic;
     using UnityEngine;
-    using DataStruct;
 
     public class UITutorialQuestPopup : ViewController
     {
@@ -16,7 +15,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         public new void init(List<QuestTutorialData> achievedQuests)
         {
             AllowBackKey = true;
-            DescLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)StrParam.eGroup.STR_GROUP_TUTURIAL, 240);
+            DescLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.TUTORIAL, 240);
             CTutorialQuestDataInfo questInfo = SingletonGO<TableMGR>.Instance.TutorialQuestData.FindFromTutorialIdx(achievedQuests[0].TutorialIdx);
             RewardItemDisplayInfo.SetItemDisplay(questInfo.RewardIdx, questInfo.RewardIdxType, questInfo.RewardCnt);
         }
@@ -27,7 +26,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// </summary>
         public void OnClickShorcut()
         {
-            ShortCut.MoveShortCut(Define.eShortCut.HEROMANAGEMENT);
+            ShortCut.MoveShortCut(H_MISSIONWORK_SHORTCUT.MISSION_SHORTCUT_HERO);
             BackButton();
 
             // Dequeuing inside the loop lets it finish even if a removal does not change the

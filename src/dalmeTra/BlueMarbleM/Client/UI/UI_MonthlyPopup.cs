@@ -76,12 +76,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Total is the one-off amount plus the daily amount times the number of days, e.g. 300
             // + 30 × 100 = 3300.
             var bonus = m_FixedItem.ItemCnt + (shopInfo.GiveDay * m_DailyFixedItem.ItemCnt);
-            m_MenuLabel[1].text = String.Format(SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 578), shopInfo.GiveDay);
-            m_MenuLabel[2].text = string.Format("{0} {1}", ComUtils.GetComma(m_FixedItem.ItemCnt), SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 179));
+            m_MenuLabel[1].text = String.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 578), shopInfo.GiveDay);
+            m_MenuLabel[2].text = string.Format("{0} {1}", ComUtils.GetComma(m_FixedItem.ItemCnt), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 179));
             m_MenuLabel[3].text = string.Format("+{0}", ComUtils.GetComma(m_FixedItem.ItemCnt));
-            m_MenuLabel[4].text = string.Format("{0} {1}", ComUtils.GetComma(m_DailyFixedItem.ItemCnt), SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 179));
+            m_MenuLabel[4].text = string.Format("{0} {1}", ComUtils.GetComma(m_DailyFixedItem.ItemCnt), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 179));
             m_MenuLabel[5].text = string.Format("x{0}", ComUtils.GetComma(m_DailyFixedItem.ItemCnt));
-            m_MenuLabel[6].text = string.Format("{0} {1} {2}", SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 950), ComUtils.GetComma(bonus), SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 179));
+            m_MenuLabel[6].text = string.Format("{0} {1} {2}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 950), ComUtils.GetComma(bonus), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 179));
             m_MenuLabel[7].text = string.Format("x{0}", ComUtils.GetComma(bonus));
 
 
@@ -94,19 +94,19 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // text. Other grades leave all three backgrounds in their prefab state.
             switch(m_Monthly.Rarity)
             {
-                case (int)dalmeTra.BlueMarbleM.Client.InAppPurchase.Global.ItemGrade.Rare:
+                case (int)Global.ItemGrade.Rare:
                     m_TotalDailyPackage.GrageBGList[0].gameObject.SetActive(true);
                     m_TotalDailyPackage.Title.spriteName = "txt_shop_30daily_pack";
                     m_DailyIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>("shop_ruby_03");
                     m_Bonus.text = "300";
                     break;
-                case (int)dalmeTra.BlueMarbleM.Client.InAppPurchase.Global.ItemGrade.Epic:
+                case (int)Global.ItemGrade.Epic:
                     m_TotalDailyPackage.GrageBGList[1].gameObject.SetActive(true);
                     m_TotalDailyPackage.Title.spriteName = "txt_shop_15daily_pack";
                     m_DailyIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>("shop_ruby_02");
                     m_Bonus.text = "250";
                     break;
-                case (int)dalmeTra.BlueMarbleM.Client.InAppPurchase.Global.ItemGrade.NoGrade:
+                case (int)Global.ItemGrade.NoGrade:
                     m_TotalDailyPackage.GrageBGList[2].gameObject.SetActive(true);
                     m_TotalDailyPackage.Title.spriteName = "txt_shop_7daily_pack";
                     m_DailyIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>("shop_ruby_01");
@@ -152,7 +152,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         int paymentIdx = response.GetValue<int>("paymentIdx");
                         AllowBackKey = false;
                         UICamera.ignoreAllEvents = true;
-                        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(StringType.REQUEST, 79));
+                        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 79));
                         // On this market, outside the editor, the order is placed with the server
                         // payment index, and success is taken as final with no receipt check on
                         // the client.
@@ -171,7 +171,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                     {
                                         ResponseBuyMonthly(null);
                                     };
-                                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 186), delOk);
+                                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 186), delOk);
                                     LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth((RootView.GetComponent<UIPanel>().depth - 2));
                                 }
                                 else
@@ -230,13 +230,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 m_MonthlyPurchase = true;
                 BackButton();
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 580), 0, Global.ToastType.toast_default);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 580), 0, Global.ToastType.toast_default);
             }
             else if (response.Success)
             {
                 m_MonthlyPurchase = true;
                 BackButton();
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(StringType.INGAME, 580), 0, Global.ToastType.toast_default);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 580), 0, Global.ToastType.toast_default);
             }
         }
 

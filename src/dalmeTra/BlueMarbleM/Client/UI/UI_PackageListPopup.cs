@@ -1,4 +1,4 @@
-using dalmeTra.BlueMarbleM.Client.Global;
+using static dalmeTra.BlueMarbleM.Client.Global;
 using dalmeTra.BlueMarbleM.Client.InAppPurchase;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using dalmeTra.MellaTia.Client;
+using dalmeTra.BlueMarbleM.Client;
 
 namespace dalmeTra.MellaTia.Client.UI
 {

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using dalmeTra.BlueMarbleM.Client;
 
 namespace dalmeTra.MellaTia.Client.UI
 {

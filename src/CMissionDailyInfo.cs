@@ -1,0 +1,16 @@
+/// <summary>
+/// One row of the MissionWork_Daily table. UseWeekDay 0 means every day.
+/// </summary>
+public class CMissionDailyInfo : CInfoBase
+{
+    public int Idx { get; set; }
+    public int UseWeekDay { get; set; }
+    public int MissionWorkKind { get; set; }
+    public int MissionWorkName { get; set; }
+    public int MissionWorkDetail { get; set; }
+    public int Aparam { get; set; }
+    public int ShortCut { get; set; }
+    public int RewardType { get; set; }
+    public int RewardIdx { get; set; }
+    public int RewardCnt { get; set; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One row of the ProductGachaProbBuff table.
+/// </summary>
+public class CProductGachaProbBuffInfo : CInfoBase
+{
+    public int ProductIdx { get; set; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One row of the Quest_kinds table.
+/// </summary>
+public class CQuestkindsInfo : CInfoBase
+{
+    public int Idx { get; set; }
+}

@@ -1,0 +1,30 @@
+// Stands in for the Unity engine (UnityEngine.Bounds): a plain axis-aligned box.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Bounds : IEquatable<Bounds>
+	{
+		Vector3 m_Center;
+		Vector3 m_Extents;
+
+		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
+
+		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
+		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
+		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+
+		void SetMinMax(Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
+		public bool Intersects(Bounds bounds) { Vector3 a = min, b = max, c = bounds.min, d = bounds.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
+
+		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
+		public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
+		public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }
+		public bool Equals(Bounds other) { return m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents); }
+		public override int GetHashCode() { return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2); }
+		public override string ToString() { return string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents); }
+	}
+}
