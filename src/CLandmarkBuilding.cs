@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityHelper;
+using UnityHelper.AssetBundles;
 
 /// <summary>
 /// 랜드마크 건축법.

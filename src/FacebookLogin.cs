@@ -57,12 +57,12 @@ public sealed class FacebookLogin : BaseLogin
             {
                 if (UnityHelper.MonoSingleton<FacebookManager>.Instance.LastResult == FacebookManager.ResultType.Cancel)
                 {
-                    message = SingletonGO<StrMGR>.Instance.GetString(Category.ERROR, 257);
+                    message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 257);
                     UnityHelper.MonoSingleton<AnalyticsManager>.Instance.FacebookLoginCancel();
                 }
                 else
                 {
-                    message = SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 468);
+                    message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 468);
                     UnityHelper.MonoSingleton<AnalyticsManager>.Instance.FacebookLoginFail();
                 }
                 callback(success, message);
@@ -127,10 +127,10 @@ public sealed class FacebookLogin : BaseLogin
                 else
                 {
                     if (UnityHelper.MonoSingleton<FacebookManager>.Instance.LastResult == FacebookManager.ResultType.Cancel)
-                        message = SingletonGO<StrMGR>.Instance.GetString(Category.ERROR, 257);
+                        message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 257);
                     else
                     {
-                        message = SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 468);
+                        message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 468);
                         UnityHelper.MonoSingleton<AnalyticsManager>.Instance.FacebookLoginFail();
                     }
                     OnLoginResponseCallback = null;
@@ -160,7 +160,7 @@ public sealed class FacebookLogin : BaseLogin
             }
             else
             {
-                message = SingletonGO<StrMGR>.Instance.GetString(Category.INFO, 822);
+                message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 822);
                 UnityHelper.MonoSingleton<FacebookManager>.Instance.Clear();
                 OnLoginResponseCallback = null;
             }

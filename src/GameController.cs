@@ -20,6 +20,7 @@ public sealed class GameController : ViewController
 		Story,
 		Challenge,
 		Friendly,
+		FriendlyObserver,
 	}
 
     public enum States
@@ -3896,6 +3897,9 @@ public sealed class GameController : ViewController
         UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(601011, this.SelectTargetRecv);
         UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(601021, this.SelectTargetResultRecv);
         UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(309011, this.EventActionRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(806101, this.AddBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(806111, this.ActBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(806121, this.RemoveBlockObjectRecv);
         UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(310011, this.AutoPlayRecv);
         UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(500061, this.EmoticonRecv);
         UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(401013, this.NotificationStringRecv);

@@ -189,12 +189,12 @@ public sealed class LobbyUI_Collabo_Upgrade_Popup : ViewController
         List<string>    ListTitles  = new List<string>();
         List<int>       ListMaxValue= new List<int>();
 
-        string strControlDice       = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_CONTROLDICE);
-        string strLuckyDice         = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_LUCKYDICE);
-        string strCashCoinPerGo     = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_CASH_COIN_PER_GO);
-        string strCostForBuilding   = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_BUILDING);
-        string strTollCost          = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_TOLL_COST);
-        string strCostForGettingProperty    = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, (int)CHARSTRCODE_CHAR.STATINFO_COST_FOR_GETTING_PROPERTY);
+        string strControlDice       = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, TXOUTGAMEUI.OUT_STAT_DICECONTORLUP);
+        string strLuckyDice         = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, TXOUTGAMEUI.OUT_STAT_LUCKY);
+        string strCashCoinPerGo     = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, TXOUTGAMEUI.OUT_STAT_STARTMONEYUP);
+        string strCostForBuilding   = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, TXOUTGAMEUI.OUT_STAT_BUILDCOSTDC);
+        string strTollCost          = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, TXOUTGAMEUI.OUT_STAT_TOLLCOSTDC);
+        string strCostForGettingProperty    = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, TXOUTGAMEUI.OUT_STAT_TAKEOVERDC);
 
         ListTitles.Add(strControlDice);
         ListTitles.Add(strLuckyDice);

@@ -46,7 +46,7 @@ public sealed class LobbyUI_FriendManage : ViewController
         m_SearchSprite.color = new Color32(100, 100, 100, 255);
         m_BatchLabelList[1].gradientBottom = ComUtils.SelectedSortType_LabelColor();
        
-        m_BatchLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.BATCH_ONOFF);
+        m_BatchLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_LIST_SORT1);
     }
 
     static UI_CommonPopup.DelCancel s_DelCancel;
@@ -96,7 +96,7 @@ public sealed class LobbyUI_FriendManage : ViewController
         }
 
         //現在のマーブルフレンド
-        m_FriendListToggleLabel[0].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_MANAGE) + " : " + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_VERIFICATION_COUNT), m_MarbleFriendList.Count, SingletonGO<TableMGR>.Instance.SystemInfoData.FindFromId("SOCIAL_MARBLE_FRIEND_LIMIT"));
+        m_FriendListToggleLabel[0].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MANAGE_TAB1) + " : " + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MANAGE_MB_FRIEND_COUNT), m_MarbleFriendList.Count, SingletonGO<TableMGR>.Instance.SystemInfoData.FindFromId("SOCIAL_MARBLE_FRIEND_LIMIT"));
 
         //友達管理画面流入アナリティクス
         AnalyticsManager.Instance.EnterSocialFriendManage();
@@ -174,7 +174,7 @@ public sealed class LobbyUI_FriendManage : ViewController
 
                 if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.jp)
                 {
-                    friendObject.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_ASK);
+                    friendObject.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MANAGE_RC_FRIEND_INVIT_BUTTON);
                     
                     friendObject.RequestFriendMatchLabel.gameObject.SetActive(true);
                     friendObject.ExpLabel.gameObject.SetActive(false);
@@ -183,7 +183,7 @@ public sealed class LobbyUI_FriendManage : ViewController
                 }
                 else
                 {
-                    friendObject.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_ASK);
+                    friendObject.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MANAGE_RC_FRIEND_INVIT_BUTTON);
                     
                     friendObject.RequestFriendMatchLabel.gameObject.SetActive(false);
                     friendObject.ExpLabel.gameObject.SetActive(true);
@@ -199,7 +199,7 @@ public sealed class LobbyUI_FriendManage : ViewController
 
                 if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.jp)
                 {
-                    friendObject.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_MATCH);                  
+                    friendObject.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MAIN_LIST_PVP_INVIT_BUTTON1);                  
                     friendObject.RequestFriendMatchLabel.gameObject.SetActive(true);
                     friendObject.ExpLabel.gameObject.SetActive(false);
 
@@ -207,7 +207,7 @@ public sealed class LobbyUI_FriendManage : ViewController
                 }
                 else
                 {
-                    friendObject.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_MATCH);
+                    friendObject.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MAIN_LIST_PVP_INVIT_BUTTON1);
 
                     friendObject.RequestFriendMatchLabel.gameObject.SetActive(false);
                     friendObject.ExpLabel.gameObject.SetActive(true);
@@ -324,7 +324,7 @@ public sealed class LobbyUI_FriendManage : ViewController
         // battlePoint to pick the stage.
         CPvpChaperInfo pvpInfo = SingletonGO<TableMGR>.Instance.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
         CPvpStageInfo stageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(pvpInfo.ChapterID, FriendInfo.battlePoint);
-        FriendObject.ArenaGradeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)LobbyText.ARENA_STAGE) + stageInfo.StageLV.ToString();
+        FriendObject.ArenaGradeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_ARENA) + stageInfo.StageLV.ToString();
 
         switch (FriendInfo.sType)
         {
@@ -386,11 +386,11 @@ public sealed class LobbyUI_FriendManage : ViewController
         if (FriendInfo.on == 0)
         {
             FriendObject.LastAccessLabel.gameObject.SetActive(true);
-            FriendObject.LastAccessLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.LAST_LOGIN), ComUtils.GetFormatTimeFriend(FriendInfo.logindate));
+            FriendObject.LastAccessLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_FRIEND_LIST_FINAL_CONNECTION), ComUtils.GetFormatTimeFriend(FriendInfo.logindate));
         }
         else
         {
-            FriendObject.LastAccessLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.LAST_LOGIN), ComUtils.GetFormatTimeFriend(60));
+            FriendObject.LastAccessLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_FRIEND_LIST_FINAL_CONNECTION), ComUtils.GetFormatTimeFriend(60));
         }
     }
 
@@ -410,7 +410,7 @@ public sealed class LobbyUI_FriendManage : ViewController
             return;
         };
 
-        string _mes = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.DELETE_ASK), m_DeleteNickName);
+        string _mes = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MANAGE_MB_FRIEND_DELETE_POP), m_DeleteNickName);
         SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, _mes, _delOk, _delCancel,
                                                               null, null, null,
                                                               string.Empty, string.Empty);
@@ -464,7 +464,7 @@ public sealed class LobbyUI_FriendManage : ViewController
                     break;
             }            
 
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.MANAGE_DELETE_FRIEND), m_DeleteNickName), 0, Global.ToastType.toast_default, 1f);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_MANAGE_MB_FRIEND_DELETE_SUCCESSS), m_DeleteNickName), 0, Global.ToastType.toast_default, 1f);
         }
     }
 
@@ -507,13 +507,13 @@ public sealed class LobbyUI_FriendManage : ViewController
                     }
                     else
                     {
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_FULL_ERROR), 0, Global.ToastType.toast_default, 1f);
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCAIL_FRAND_REQUEST_FAIL1), 0, Global.ToastType.toast_default, 1f);
                     }
                 }
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.ALREADY_FRIEND_ERROR), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCAIL_FRAND_OVERLAP), 0, Global.ToastType.toast_default, 1f);
             }
         }
     }
@@ -541,7 +541,7 @@ public sealed class LobbyUI_FriendManage : ViewController
                 }
             }
 
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.FRIEND_INVITE_MESSAGE), targetName), 0, Global.ToastType.toast_default, 1f);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCAIL_FRAND_REQUEST_SUCCESSS), targetName), 0, Global.ToastType.toast_default, 1f);
 
             SetRecommendList(m_RecommendList);
             
@@ -573,7 +573,7 @@ public sealed class LobbyUI_FriendManage : ViewController
         m_Input.value = string.Empty;
         m_SearchSprite.color = new Color32(100, 100, 100, 255);
         m_SearchCol.enabled = false;
-        m_InputLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.INPUT_NAME);
+        m_InputLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_USER_SEARCH_NICKNAME);
         SetRecommendList(m_RecommendList);
     }
 
@@ -613,7 +613,7 @@ public sealed class LobbyUI_FriendManage : ViewController
         {
             m_SearchSprite.color = new Color32(100, 100, 100, 255);
             m_SearchCol.enabled = false;
-            m_InputLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)FriendText.INPUT_NAME);
+            m_InputLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_USER_SEARCH_NICKNAME);
 
             SetRecommendList(m_RecommendList);
         }

@@ -1398,7 +1398,7 @@ public abstract class WebRequest
         SingletonGO<NetworkMGR>.Instance.Request("/user/isplay", form, callback);
     }
 
-    public static void FriendList(UnityAction<WebResponse.ResponseData> callback, string snsId = "", string profileImg = "", List<UserInfo> facebookIds = null)
+    public static void FriendList(UnityAction<WebResponse.ResponseData> callback, string snsId = "", string profileImg = "", List<Facebook.UserInfo> facebookIds = null)
     {
         var form = new Dictionary<string, object>();
         // Each optional field is added only when it has a value, so the server sees absent keys,

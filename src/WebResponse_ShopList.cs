@@ -11,6 +11,12 @@ public class Item
     public int ItemType;
     public int ItemIdx;
     public int ItemCount;
+
+    // Values from UI_PackageListPopup's switch over the same rows (same groups, same case order); callers need only each group's membership.
+    public const int ITEM_TYPE_GEM = 81, ITEM_TYPE_GEM_3X = 82, ITEM_TYPE_GEM_5X = 83, ITEM_TYPE_GOLD = 1, ITEM_TYPE_DICE = 31, ITEM_TYPE_LIGHTDICE = 41,
+        ITEM_TYPE_HEART = 71, ITEM_TYPE_MILEAGE = 91, ITEM_TYPE_LUCKY = 801, ITEM_TYPE_STAT_INIT = 1031, ITEM_TYPE_STAT_INIT_HALF = 1041;
+    public const int ITEM_TYPE_AD_BUFF = 101, ITEM_TYPE_AD_BUFF_3X = 201, ITEM_TYPE_AD = 301;
+    public const int ITEM_TYPE_CHAR_CARD = H_ITEM_TYPE.CHAR, ITEM_TYPE_OOPARTS_CARD = H_ITEM_TYPE.OOPARTS, ITEM_TYPE_COSTUME = H_ITEM_TYPE.COSTUME;
 }
 
 [Serializable]

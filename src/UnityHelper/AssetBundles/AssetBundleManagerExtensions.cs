@@ -76,7 +76,7 @@ namespace UnityHelper.AssetBundles
 		/// <param name="assetBundleName">Asset bundle name.</param>
 		/// <param name="sceneName">Scene name. Case-sensitive.</param>
 
-		public static AsyncOperation LoadSceneAsyncFromFile( string assetBundleName, string sceneName, bool allowSceneActivation = true)
+		public static AsyncOperation LoadSceneAsyncFromFile( this string assetBundleName, string sceneName, bool allowSceneActivation = true)
 		{
 			AsyncOperation operation = null;
 
@@ -292,7 +292,7 @@ namespace UnityHelper.AssetBundles
 			return loadedAssetBundle;
 		}
 
-		public static Texture2D LoadTexture2D(string assetBundleName, string assetName)
+		public static Texture2D LoadTexture2D(this string assetBundleName, string assetName)
 		{
 			return LoadAsset<Texture2D>(assetBundleName, assetName);
 		}
@@ -308,7 +308,7 @@ namespace UnityHelper.AssetBundles
 				});
 		}
 
-		public static Texture LoadTexture(string assetBundleName, string assetName)
+		public static Texture LoadTexture(this string assetBundleName, string assetName)
 		{
 			return LoadAsset<Texture>(assetBundleName, assetName);
 		}
@@ -662,7 +662,7 @@ namespace UnityHelper.AssetBundles
 			MonoSingleton<AssetBundleManager>.Instance.loadedAssetBundles.Clear();
 			MonoSingleton<AssetBundleManager>.Instance.dependencyInfos.Clear();
 		}
-		public static void UnloadAssetBundle(string assetBundleName, bool unloadAllLoadedObjects = false)
+		public static void UnloadAssetBundle(this string assetBundleName, bool unloadAllLoadedObjects = false)
 		{
 		    MonoSingleton<AssetBundleManager>.Instance.UnloadAssetBundleInternal(assetBundleName, unloadAllLoadedObjects);
 		    MonoSingleton<AssetBundleManager>.Instance.UnloadDependencies(assetBundleName, unloadAllLoadedObjects);
@@ -680,7 +680,7 @@ namespace UnityHelper.AssetBundles
 		}
 
 
-		public static GameObject LoadAndInstantiate(string assetBundleName, string assetName, Transform parent = null, bool active = true)
+		public static GameObject LoadAndInstantiate(this string assetBundleName, string assetName, Transform parent = null, bool active = true)
 		{
 			var prefab = LoadGameObject(assetBundleName, assetName); // 이미 로드된 LoadedAssetBundle 이 있으면 재사용한다.
 

@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityHelper;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
+using dalmeTra.MellaTia.Client.UI;
 
 
 namespace dalmeTra.BlueMarbleM.Client.Theme

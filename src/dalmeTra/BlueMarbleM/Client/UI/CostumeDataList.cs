@@ -7,9 +7,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         public int UseLimitTime;
         public CostumeDataInfo costumeListData;
         /// <summary>
-        /// Stays null until a Unity IAP product is set.
+        /// Stays null until a shop product is set.
         /// </summary>
-        public UnityEngine.Purchasing.Product ProductData;
+        public Product ProductData;
         /// <summary>
         /// Starts at -1, not 0, until a wear grade is assigned.
         /// </summary>

@@ -50,7 +50,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             /// READY is pinned to 99 so new states can be added before it without changing its
             /// value.
             /// </summary>
-            USED, USABLE, ACTIVE, TEMPDISABLE, HERO_STATE_LIMITED_AT_THIS_TURN, READY = 99
+            USED, USABLE, ACTIVE, TEMPDISABLE, HERO_STATE_LIMITED_AT_THIS_TURN, EMPTY, READY = 99
         }
         private SKILLSTATE state = SKILLSTATE.USABLE;
 

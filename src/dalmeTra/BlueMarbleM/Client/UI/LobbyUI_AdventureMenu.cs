@@ -807,7 +807,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         }
 
 
-        List<Global.Item> rewardItemList = new List<Global.Item>();
+        List<Item> rewardItemList = new List<Item>();
 
         private void ResponseUserAdventureReward(WebResponse.ResponseData response)
         {
@@ -819,7 +819,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 {
                     // The pending completion notification is cancelled once the reward is taken.
                     // Android keys it by adventure index.
-                    NotificationManager.Cancel(m_AdventureCompleteIdx);
+                    Assets.SimpleAndroidNotifications.NotificationManager.Cancel(m_AdventureCompleteIdx);
                 }
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
@@ -827,7 +827,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
 
                 rewardItemList = adventureReward.rewards;
-                Global.Item bonusReward = adventureReward.bonusRewards;
+                Item bonusReward = adventureReward.bonusRewards;
                 // The count taken before the bonus is appended tells the reward popup how many
                 // items are base rewards. For example, 10 base rewards plus 1 bonus gives a list
                 // of 11 and postUpdate 10.
@@ -971,9 +971,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             string notenoughstring = string.Empty;
             int userhavemoney = 0;
 
-            if (currencyType == CurrencyType.cost)
+            if (currencyType == CurrencyType.gold)
             {
-                // The cost type is checked against Gold and the cash type against Seed. Any other
+                // The gold type is checked against Gold and the cash type against Seed. Any other
                 // type leaves the balance at 0, so every positive price fails.
                 userhavemoney = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
                 notenoughstring = SingletonGO<StrMGR>.Instance.GetString(STRING.GOLD_NOT_ENOUGH);

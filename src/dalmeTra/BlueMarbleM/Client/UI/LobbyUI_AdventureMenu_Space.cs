@@ -49,7 +49,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
                         if (!IsDontCreateContents)
                         {
-                            WebRequest.UserAdventureDetail(AdventureType.Friendship, ResponseUserAdventureDetail);
+                            WebRequest.UserAdventureDetail(H_ADVENTURE.ADV_SPACE, ResponseUserAdventureDetail);
                         }
                     }
 

@@ -378,7 +378,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     // gives 90000 % 86400 = 3600, then 3600 / 3600 = 1.
                     m_AdventureTimeName.text = ((int)(m_DataUI_Adventure_Space.m_TravelTime % 86400 / 3600)).ToString();
 
-                    if (AppSettings.Instance.CurrentLanguage == Global.Language.KOREAN)
+                    if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                     {
                         m_AdventureAreaTime.text = ComUtils.GetFormatTimeLeft(m_DataUI_Adventure_Space.m_TravelTime);
                     }
@@ -1293,7 +1293,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                     // Candidates must not be on an adventure, not COMMON grade, and not of hero
                     // type.
-                    if (Adventure == 0 && cardInfo.Grade != (int)Global.GradeIdx.COMMON && cardInfo.Type != (int)Global.CharType.HERO)
+                    if (Adventure == 0 && cardInfo.Grade != (int)Global.GradeIdx.C && cardInfo.Type != (int)Global.CharType.HERO)
                         EnableChar.Add(UserCharCardList[i]);
                 }
 
@@ -1500,7 +1500,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_DiceEmptyText.gameObject.SetActive(true);
                 m_DiceBonusLabel.gameObject.SetActive(false);
 
-                if (AppSettings.Instance.CurrentLanguage == Global.Language.KOREAN)
+                if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                 {
                     m_AdventureAreaTime.text = ComUtils.GetFormatTimeLeft(m_DataUI_Adventure_Space.m_TravelTime);
                 }
@@ -1783,7 +1783,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     // before a start; OnSpaceAdventureStartClick requires one.
                     m_TravelTime -= Bonustime;
 
-                    if (AppSettings.Instance.CurrentLanguage == Global.Language.KOREAN)
+                    if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                     {
                         m_AdventureAreaTime.text = ComUtils.GetFormatTimeLeft(m_DataUI_Adventure_Space.m_TravelTime);
                     }

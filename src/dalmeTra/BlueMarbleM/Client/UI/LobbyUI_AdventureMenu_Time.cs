@@ -351,7 +351,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         // If the popup was cancelled, the adventure details are fetched again so
                         // states and times stay current.
                         if (!IsDontCreateContents)
-                            WebRequest.UserAdventureDetail((int)EnumUserAdventureDetailMode.Travel, ResponseUserAdventureDetail);
+                            WebRequest.UserAdventureDetail(H_ADVENTURE.ADV_TIME, ResponseUserAdventureDetail);
                     }
                 }
             }

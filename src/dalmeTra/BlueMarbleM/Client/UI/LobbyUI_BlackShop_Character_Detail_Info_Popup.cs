@@ -324,7 +324,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         {
                             if (tempAdvDetailList[i].AdventureIdx == tempAdv.Idx)
                             {
-                                if (tempAdvDetailList[i].State == AdventureDetail.AdventureState.AVAIL)
+                                if (tempAdvDetailList[i].State == (int)AdventureState.State.Ready)
                                 {
                                     // The GetPossible flags are only ever set to true and never
                                     // cleared, so after a refresh they stay true even if the
@@ -347,7 +347,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         {
                             if (tempAdvDetailList[i].AdventureIdx == tempAdv.Idx)
                             {
-                                if (tempAdvDetailList[i].State == AdventureDetail.AdventureState.AVAIL)
+                                if (tempAdvDetailList[i].State == (int)AdventureState.State.Ready)
                                 {
                                     m_Synth2GetPossible = true;
                                     m_SelectChar.ComposeSynth2.FXCollaboObj.SetActive(true);

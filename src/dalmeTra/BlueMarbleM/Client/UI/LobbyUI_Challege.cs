@@ -52,7 +52,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// closing-label format. Other languages use the name alone.
 			string CharStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 90);
 			string OopartsStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 91);
-			if (AppSettings.Instance.CurrentLanguage == AppInfo.Language.Korean)
+			if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
 			{
 				CharStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
 				OopartsStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
@@ -577,7 +577,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					m_CollaboChallenge.m_RenderTextureObj.SetActive(false);
 					m_CollaboChallenge.m_GuideEventTrigger.gameObject.SetActive(AppSettings.Instance.ActivateNaverCafePlug);
 					string collaboStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 556);
-					if (AppSettings.Instance.CurrentLanguage == AppInfo.Language.Korean)
+					if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
 					{
 						collaboStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
 					}
@@ -629,7 +629,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					m_HeroChallenge.m_RenderTextureObj.SetActive(false);
 					m_HeroChallenge.m_GuideEventTrigger.gameObject.SetActive(AppSettings.Instance.ActivateNaverCafePlug);
 					string heroStrNum = SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 248);
-					if (AppSettings.Instance.CurrentLanguage == AppInfo.Language.Korean)
+					if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
 					{
 						heroStrNum += " " + SingletonGO<StrMGR>.Instance.GetString((int)Category.OUTGAMEUI, 282);
 					}

@@ -210,7 +210,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				enhanceLabel.depth			= 10;
 				unUseSprite.depth			= 11;
 				openLevelLabel.depth		= 13;
-                tutorialLabel.text          = SingletonGO<StrMGR>.Instance.GetString((uint)eUI_STR.UISTR_TUTORIAL_POS);
+                tutorialLabel.text          = SingletonGO<StrMGR>.Instance.GetString((int)eUI_STR.UISTR_TUTORIAL_POS);
 
 				// Server slot numbers are 1-based. List index 0 is slot 1.
 				int tag = deckOopart + 1;
@@ -235,8 +235,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// converter(4) and level 2 * 5 = 10.
 				if( string.IsNullOrEmpty( openLevelLabel.text ) == true )
 				{
-					string shortFormText		= string.Format( SingletonGO<StrMGR>.Instance.GetString( (uint)eUI_STR.UISTR_OPEN_GRADE ), SingletonGO<TableMGR>.Instance.CharacterGradeConverter( deckOopart + 2 ) );
-					string shortLevelFormText	= string.Format( SingletonGO<StrMGR>.Instance.GetString( (uint)eUI_STR.UISTR_OPEN_LEVEL ), deckOopart == 0 ? 1 : deckOopart * 5 );
+					string shortFormText		= string.Format( SingletonGO<StrMGR>.Instance.GetString( (int)eUI_STR.UISTR_OPEN_GRADE ), SingletonGO<TableMGR>.Instance.CharacterGradeConverter( deckOopart + 2 ) );
+					string shortLevelFormText	= string.Format( SingletonGO<StrMGR>.Instance.GetString( (int)eUI_STR.UISTR_OPEN_LEVEL ), deckOopart == 0 ? 1 : deckOopart * 5 );
 					openLevelLabel.text			= string.Format( "{0}\n{1}", shortFormText, shortLevelFormText );
 				}
 
@@ -272,7 +272,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							backGroundSprite.spriteName				= "img_ooparts_back_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter( cCharOopartsInfo.grade ).ToLower();
 							plusSprite.spriteName					= "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter( cCharOopartsInfo.grade ).ToLower();
 
-							if( cCharOopartsInfo.Type == (int)eOOPARTS_TYPE.CHALLENGE )	//! 도전
+							if( cCharOopartsInfo.Type == H_OOPARTS_TYPE.TYPE_LIMIT )	//! 도전
 							{
 								challengPageSprite.gameObject.SetActive( true );
 							}
@@ -375,7 +375,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				UILabel openLabel			= m_DeckHeroSkillList[deckHeroSkill].LabelList[1];
 
 				UILabel tutorialLabel		= m_DeckHeroSkillList[deckHeroSkill].LabelList[0];
-				tutorialLabel.text			= SingletonGO<StrMGR>.Instance.GetString( (uint)eUI_STR.UISTR_TUTORIAL_HERO );
+				tutorialLabel.text			= SingletonGO<StrMGR>.Instance.GetString( (int)eUI_STR.UISTR_TUTORIAL_HERO );
 
 				backGroundSprite.depth		= 6;
 				texture.depth				= 7;
@@ -400,7 +400,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					// Hero slot grades start one step higher than artifact slots. Index 0 uses
 					// grade converter(3).
-					string shortFormText		= string.Format( SingletonGO<StrMGR>.Instance.GetString( (uint)eUI_STR.UISTR_OPEN_GRADE ), SingletonGO<TableMGR>.Instance.CharacterGradeConverter( deckHeroSkill + 3 ) );
+					string shortFormText		= string.Format( SingletonGO<StrMGR>.Instance.GetString( (int)eUI_STR.UISTR_OPEN_GRADE ), SingletonGO<TableMGR>.Instance.CharacterGradeConverter( deckHeroSkill + 3 ) );
 					int openLabelLevel			= 0;
 					// Unlock levels shown for hero slots: 1, 15, 25. Any index above 2 shows level
 					// 0.
@@ -411,7 +411,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						case 2:	openLabelLevel = 25; 	break;
 					}
 
-					string shortLevelFormText	= string.Format( SingletonGO<StrMGR>.Instance.GetString( (uint)eUI_STR.UISTR_OPEN_LEVEL ), openLabelLevel );
+					string shortLevelFormText	= string.Format( SingletonGO<StrMGR>.Instance.GetString( (int)eUI_STR.UISTR_OPEN_LEVEL ), openLabelLevel );
 					openLabel.text				= string.Format( "{0}\n{1}", shortFormText, shortLevelFormText );
 				}
 
@@ -601,13 +601,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     };
 
                     SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty,
-                                                                           string.Format(SingletonGO<StrMGR>.Instance.GetString((uint)eUI_STR.UISTR_OOPARTS_SAME_DEC), SingletonGO<StrMGR>.Instance.GetString(LocalizationIdx)),
+                                                                           string.Format(SingletonGO<StrMGR>.Instance.GetString((int)eUI_STR.UISTR_OOPARTS_SAME_DEC), SingletonGO<StrMGR>.Instance.GetString(LocalizationIdx)),
                                                                            OkCallback,
                                                                            CancelCallback,
                                                                            null,
                                                                            null,
                                                                            null,
-                                                                           SingletonGO<StrMGR>.Instance.GetString((uint)eUI_STR.UISTR_AGREEMENT),
+                                                                           SingletonGO<StrMGR>.Instance.GetString((int)eUI_STR.UISTR_AGREEMENT),
                                                                            string.Empty
                                                                            );
                 }

@@ -2,8 +2,6 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 {
     using System.Collections;
     using System.Collections.Generic;
-    using dalmeTra.BlueMarbleM.Common;
-    using dalmeTra.BlueMarbleM.Common.Web;
     using static Global;
     using UnityEngine;
     using UnityEngine.Events;
@@ -291,7 +289,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 if (oopartsInfo != null)
                 {
-                    if (oopartsInfo.Type == (int)EnumOopartsKind.Collabo)
+                    if (oopartsInfo.Type == H_OOPARTS_TYPE.TYPE_LIMIT)
                         m_SelectOopartsType.gameObject.SetActive(true);
                     else
                         m_SelectOopartsType.gameObject.SetActive(false);
@@ -539,7 +537,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
                         if (detailList[i].AdventureIdx == info.Idx)
                         {
-                            if (detailList[i].State == (int)GameCommon.EAdventureState.ClearNormal)
+                            if (detailList[i].State == (int)AdventureState.State.Ready)
                             {
                                 itemFX.SetActive(true);
 
@@ -790,7 +788,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 {
                     int grade = oopartsInfo.grade;
 
-                    if (oopartsInfo.Type == (int)EnumOopartsKind.Collabo)
+                    if (oopartsInfo.Type == H_OOPARTS_TYPE.TYPE_LIMIT)
                         m_SelectComposeOopartsType.gameObject.SetActive(true);
                     else
                         m_SelectComposeOopartsType.gameObject.SetActive(false);
@@ -1116,7 +1114,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                     if (ooInfo != null)
                     {
-                        if (ooInfo.Type == (int)EnumOopartsKind.Collabo)
+                        if (ooInfo.Type == H_OOPARTS_TYPE.TYPE_LIMIT)
                             go.CollaboSprite.gameObject.SetActive(true);
                         else
                             go.CollaboSprite.gameObject.SetActive(false);

@@ -140,7 +140,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				var create_prepab = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(main_ui_reward_item)", null, null, GuideRewardReturnCallBack) as MainUI_Reward_Item;
 				string t_title = SingletonGO<StrMGR>.Instance.GetString(15, 399);
-				create_prepab.InitItemReward(t_itemList, Toast_Item_Reward.RewardType.Normal, t_title);
+				create_prepab.InitItemReward(t_itemList, 1, t_title);
 			}
 		}
 		void GuideRewardReturnCallBack(Dictionary<string, object> dic)

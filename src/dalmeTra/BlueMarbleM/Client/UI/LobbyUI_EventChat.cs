@@ -80,8 +80,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Integer division: 1920 / 1280 = 1, 2560 / 1280 = 2.
             LimitInterpol = Screen.width / 1280;
             MeUserId = SingletonGO<UserAccount>.Instance.UserInfo.UserId.ToString();
-            UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener((int)UnityHelper.Network.PacketId.RESPONSE_EMERGENCY_NOTICE, OnEmergencyNotice);
-            UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPersistentPacketEventListener((int)UnityHelper.Network.PacketId.RESPONSE_EMERGENCY_NOTICE, OnEmergencyNotice);
+            UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.Lobby.EMERGENCY_NOTICE, OnEmergencyNotice);
+            UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.EMERGENCY_NOTICE, OnEmergencyNotice);
             if (UnityHelper.MonoSingleton<CommunicationManager>.Instance.IsEnabled == true)
             {
                 if (UnityHelper.MonoSingleton<CommunicationManager>.Instance.CommunicationClient != null)

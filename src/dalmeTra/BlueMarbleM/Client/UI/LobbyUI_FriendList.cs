@@ -185,14 +185,14 @@ public sealed class LobbyUI_FriendList : ViewController
 		// reach a destroyed object.
 		if(GameClient.Instance != null)
 		{
-			GameClient.Instance.RemovePacketEventListener(((int)CommonPacketCode.SERVER_ERROR),OnCommonServerError);
-			GameClient.Instance.RemovePacketEventListener(((int)CommonPacketCode.SERVER_CONNECT_ERROR),OnConnectServerError);
-			GameClient.Instance.RemovePacketEventListener(((int)CommonPacketCode.NOT_RECONNECT_ERROR),OnReconnectServerError);
-			GameClient.Instance.RemovePacketEventListener(((int)GamePacketCode.USER_JOIN),ReceiveJoinGameResult);
-			GameClient.Instance.RemovePacketEventListener(((int)GamePacketCode.SYNC_TIMER_USER_JOIN),ReceiveJoinGame);
-			GameClient.Instance.RemovePacketEventListener(((int)CommonPacketCode.PING),ReceivePing);
-			GameClient.Instance.RemovePacketEventListener(((int)GamePacketCode.SYNC_TIMER_ROOM_INFO),ReceiveRoomInfo);
-			LobbyClient.Instance.RemovePacketEventListener(((int)LobbyPacketCode.REQUEST_FRIEND_BATTLE_POSSIBLE),ResponseFriendBattlePossible);
+			GameClient.Instance.RemovePacketEventListener((ResponsePacketDefine.ERROR_COMMON),OnCommonServerError);
+			GameClient.Instance.RemovePacketEventListener((ResponsePacketDefine.ERROR_CONNECT),OnConnectServerError);
+			GameClient.Instance.RemovePacketEventListener((ResponsePacketDefine.ERROR_RECONNECT),OnReconnectServerError);
+			GameClient.Instance.RemovePacketEventListener((ResponsePacketDefine.JOIN_GAME_RESULT),ReceiveJoinGameResult);
+			GameClient.Instance.RemovePacketEventListener((ResponsePacketDefine.JOIN_GAME),ReceiveJoinGame);
+			GameClient.Instance.RemovePacketEventListener((ResponsePacketDefine.PING),ReceivePing);
+			GameClient.Instance.RemovePacketEventListener((ResponsePacketDefine.GAME_ROOM_INFO),ReceiveRoomInfo);
+			LobbyClient.Instance.RemovePacketEventListener((ResponsePacketDefine.FRIEND_BATTLE_POSSIBLE),ResponseFriendBattlePossible);
 		}
 	}
 
@@ -724,7 +724,7 @@ public sealed class LobbyUI_FriendList : ViewController
 					Friend.FXCollaboObj.SetActive (false);
 					Friend.CollaboSprite.gameObject.SetActive (true);
 					Friend.RequestFriendMatchSprite.gameObject.SetActive (true);
-					if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
+					if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr) {
 						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (true);
 						Friend.ExpLabel.gameObject.SetActive (false);
@@ -742,7 +742,7 @@ public sealed class LobbyUI_FriendList : ViewController
 					if (FriendList [seq].friendPvp == 1) {
 						Friend.CollaboSprite.gameObject.SetActive (false);
 						Friend.FXCollaboObj.gameObject.SetActive (false);
-						if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
+						if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr) {
 						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 457);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (true);
 						Friend.ExpLabel.gameObject.SetActive (false);
@@ -754,7 +754,7 @@ public sealed class LobbyUI_FriendList : ViewController
 					} else {
 						Friend.CollaboSprite.gameObject.SetActive (true);
 						Friend.FXCollaboObj.gameObject.SetActive (true);
-					    if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
+					    if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr) {
 						Friend.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 896);
 						Friend.RequestFriendMatchLabel.gameObject.SetActive (true);
 						Friend.ExpLabel.gameObject.SetActive (false);
@@ -984,8 +984,8 @@ public sealed class LobbyUI_FriendList : ViewController
 			targetFriend = FriendInfo;
 			// The listener is removed before it is added, so repeated taps never register the
 			// handler twice on the shared LobbyClient.
-			LobbyClient.Instance.RemovePacketEventListener ((int)LobbyPacketCode.REQUEST_FRIEND_BATTLE_POSSIBLE, ResponseFriendBattlePossible);
-			LobbyClient.Instance.AddPacketEventListener ((int)LobbyPacketCode.REQUEST_FRIEND_BATTLE_POSSIBLE, ResponseFriendBattlePossible);
+			LobbyClient.Instance.RemovePacketEventListener (ResponsePacketDefine.FRIEND_BATTLE_POSSIBLE, ResponseFriendBattlePossible);
+			LobbyClient.Instance.AddPacketEventListener (ResponsePacketDefine.FRIEND_BATTLE_POSSIBLE, ResponseFriendBattlePossible);
 			RequestFriendBattlePossible p = RequestFriendBattlePossible.Create(SingletonGO<UserAccount>.Instance.UserInfo.UserId,FriendInfo.uId);
 			UnityHelper.Network.PacketSend.Send(LobbyClient.Instance.SocketClient,  p);
 		}
@@ -994,7 +994,7 @@ public sealed class LobbyUI_FriendList : ViewController
 	private void ResponseFriendBattlePossible(UnityHelper.Network.PacketEvent packetEvent)
 	{
 		// The listener is dropped on the first reply, so each request is answered only once.
-		LobbyClient.Instance.RemovePacketEventListener ((int)LobbyPacketCode.REQUEST_FRIEND_BATTLE_POSSIBLE, ResponseFriendBattlePossible);
+		LobbyClient.Instance.RemovePacketEventListener (ResponsePacketDefine.FRIEND_BATTLE_POSSIBLE, ResponseFriendBattlePossible);
 		UnityHelper.Network.ResponseFriendBattlePossible res = packetEvent.Create<UnityHelper.Network.ResponseFriendBattlePossible> ();
 		switch (res.Result)
 		{
@@ -1046,7 +1046,7 @@ public sealed class LobbyUI_FriendList : ViewController
 				targetFriendInfo.FXCollaboObj.SetActive(false);
 				targetFriendInfo.CollaboSprite.gameObject.SetActive(true);
 				targetFriendInfo.RequestFriendMatchSprite.gameObject.SetActive(true);
-				if (AppSettings.Instance.CurrentLanguage == eLanguage.KOREAN) {
+				if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr) {
 					targetFriendInfo.RequestFriendMatchLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
 					targetFriendInfo.RequestFriendMatchLabel.gameObject.SetActive(true);
 					targetFriendInfo.ExpLabel.gameObject.SetActive(false);
@@ -1883,7 +1883,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		if(LobbyClient.Instance.IsEnterJoin == true)
 		{
 			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 635));
-			LobbyClient.Instance.AddPacketEventListener((int)LobbyPacketCode.OUT_LOBBY, OnReceiveOutLobby);
+			LobbyClient.Instance.AddPacketEventListener(ResponsePacketDefine.OUT_LOBBY, OnReceiveOutLobby);
 			UnityHelper.Network.PacketSend.OutLobby(LobbyClient.Instance.SocketClient, RequestOutLobby.Create ());
 		}
 		else
@@ -1899,7 +1899,7 @@ public sealed class LobbyUI_FriendList : ViewController
 	private void OnReceiveOutLobby(UnityHelper.Network.PacketEvent packetEvent)
 	{
 		m_IsClickRequestMatchBtn = false;
-		LobbyClient.Instance.RemovePacketEventListener((int)LobbyPacketCode.OUT_LOBBY, OnReceiveOutLobby);
+		LobbyClient.Instance.RemovePacketEventListener(ResponsePacketDefine.OUT_LOBBY, OnReceiveOutLobby);
 		ResponseOutLobby res = packetEvent.Create<ResponseOutLobby>();
 
 		// Result 1 means the lobby accepted the leave. Any other value shows an error popup and
@@ -1939,8 +1939,8 @@ public sealed class LobbyUI_FriendList : ViewController
 	/// </summary>
 	private void OnReceiveConnectLobby()
 	{
-		LobbyClient.Instance.AddPacketEventListener ((int)LobbyPacketCode.JOIN_LOBBY, OnReceiveJoinLobby);
-		LobbyClient.Instance.AddPacketEventListener ((int)CommonPacketCode.SERVER_CONNECT_ERROR, OnConnectServerError);
+		LobbyClient.Instance.AddPacketEventListener (ResponsePacketDefine.JOIN_LOBBY, OnReceiveJoinLobby);
+		LobbyClient.Instance.AddPacketEventListener (ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
 		// inviteAlert joins the invited server and room. Otherwise -1 for both asks the lobby to
 		// pick a room.
 		if(inviteAlert)
@@ -1966,8 +1966,8 @@ public sealed class LobbyUI_FriendList : ViewController
 	private void OnReceiveJoinLobby(UnityHelper.Network.PacketEvent packetEvent)
 	{
 		ResponseJoinLobby res = packetEvent.Create<ResponseJoinLobby>();
-		LobbyClient.Instance.RemovePacketEventListener((int)LobbyPacketCode.JOIN_LOBBY, OnReceiveJoinLobby);
-		LobbyClient.Instance.AddPacketEventListener((int)LobbyPacketCode.FROM_LOBBY, OnReceiveFromLobby);
+		LobbyClient.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_LOBBY, OnReceiveJoinLobby);
+		LobbyClient.Instance.AddPacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 630));
 		// Result 1 marks the lobby join as done. The FROM_LOBBY listener is added either way.
@@ -1993,7 +1993,7 @@ public sealed class LobbyUI_FriendList : ViewController
 		// 게임 서버 접속 진행률 갱신
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 628));
-		LobbyClient.Instance.RemovePacketEventListener((int)LobbyPacketCode.FROM_LOBBY, OnReceiveFromLobby);
+		LobbyClient.Instance.RemovePacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
 		// Game client listeners are set before Connect, so a fast connect or error event is not
 		// missed.
 		GameClient.Instance.Reset ();
@@ -2045,13 +2045,13 @@ public sealed class LobbyUI_FriendList : ViewController
 		GameClient.Instance.OnErrorEvent.RemoveListener (OnGameServerError);
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 677));
-		GameClient.Instance.AddPacketEventListener((int)CommonPacketCode.SERVER_ERROR, OnCommonServerError);
-		GameClient.Instance.AddPacketEventListener((int)CommonPacketCode.SERVER_CONNECT_ERROR, OnConnectServerError);
-		GameClient.Instance.AddPacketEventListener((int)CommonPacketCode.NOT_RECONNECT_ERROR, OnReconnectServerError);
-		GameClient.Instance.AddPacketEventListener((int)GamePacketCode.USER_JOIN, ReceiveJoinGameResult);
-		GameClient.Instance.AddPacketEventListener((int)GamePacketCode.SYNC_TIMER_USER_JOIN, ReceiveJoinGame);
-		GameClient.Instance.AddPacketEventListener((int)CommonPacketCode.PING, ReceivePing);
-		GameClient.Instance.AddPacketEventListener((int)GamePacketCode.SYNC_TIMER_ROOM_INFO, ReceiveRoomInfo);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_COMMON, OnCommonServerError);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.PING, ReceivePing);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_INFO, ReceiveRoomInfo);
 
 		// Join settings are kept only when a friend invite started the match. Otherwise, stale
 		// entries from an earlier attempt are dropped.
@@ -2227,7 +2227,7 @@ public sealed class LobbyUI_FriendList : ViewController
 
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 		AllowBackKey = true;
-		GameClient.Instance.RemovePacketEventListener((int)GamePacketCode.USER_JOIN, ReceiveJoinGameResult);
+		GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
 		SingletonGO<UserAccount>.Instance.FriendAlert = false;
 
 		if(packetEvent.Success == false)
@@ -2247,8 +2247,8 @@ public sealed class LobbyUI_FriendList : ViewController
 	/// <param name="packetEvent">Packet event.</param>
 	private void ReceiveJoinGame(PacketEvent packetEvent)
 	{
-		GameClient.Instance.RemovePacketEventListener((int)GamePacketCode.SYNC_TIMER_USER_JOIN, ReceiveJoinGame);
-		GameClient.Instance.RemovePacketEventListener((int)GamePacketCode.USER_JOIN, ReceiveJoinGameResult);
+		GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
+		GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
 		// Dictionary.Add throws on an existing key, so any values from an earlier join are removed
 		// before the new ones are added.
 		if (m_MatchSettingDic.ContainsKey("RoomIdx"))
@@ -2291,8 +2291,8 @@ public sealed class LobbyUI_FriendList : ViewController
 			"panel(lobby_ui_friendlymatch_menu)", GameCommon.m_UiCenter, dic,CheckCallBack) as LobbyUI_FriendlyMatch;
 		// Room info and error events go to the friendly match view from here on. This screen's
 		// handlers are removed so each packet has one consumer.
-		GameClient.Instance.AddPacketEventListener((int)GamePacketCode.SYNC_TIMER_ROOM_INFO, m_FriendlyMatch.ReceiveRoomInfo);
-		GameClient.Instance.RemovePacketEventListener((int)GamePacketCode.SYNC_TIMER_ROOM_INFO, ReceiveRoomInfo);
+		GameClient.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_INFO, m_FriendlyMatch.ReceiveRoomInfo);
+		GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_INFO, ReceiveRoomInfo);
 		GameClient.Instance.OnErrorEvent.AddListener (m_FriendlyMatch.OnGameServerError);
 		GameClient.Instance.OnErrorEvent.RemoveListener (OnGameServerError);
 		m_IsClickRequestMatchBtn = false;
@@ -2307,10 +2307,10 @@ public sealed class LobbyUI_FriendList : ViewController
 	{
 		AllowBackKey = true;
 		m_MatchSettingDic.Clear();
-		GameClient.Instance.RemovePacketEventListener((int)CommonPacketCode.SERVER_ERROR, OnCommonServerError);
-		GameClient.Instance.RemovePacketEventListener((int)CommonPacketCode.SERVER_CONNECT_ERROR, OnConnectServerError);
-		GameClient.Instance.RemovePacketEventListener((int)CommonPacketCode.NOT_RECONNECT_ERROR, OnReconnectServerError);
-		LobbyClient.Instance.RemovePacketEventListener((int)CommonPacketCode.SERVER_CONNECT_ERROR, OnConnectServerError);
+		GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_COMMON, OnCommonServerError);
+		GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+		GameClient.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
+		LobbyClient.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
 	}
 
 	/// <summary>

@@ -46,13 +46,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             if (this.AllowBackKey == true)
             {
-                ManagerObject.UI.RemoveViewController(this);
+                SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(this);
             }
         }
 
         private void SetRewardList()
         {
-            List<CGoldBarBonusInfo> GoldBarInfo = ManagerObject.Table.GoldBarBonusInfoData.Value;
+            List<CGoldBarBonusInfo> GoldBarInfo = SingletonGO<TableMGR>.Instance.GoldBarBonusInfoData.Value;
 
             UIRecycleListScroll.OnInitializeItem onGoldBarReward = delegate (UIItemDisplayInfo go, int seq)
             {
@@ -62,10 +62,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 displayInfo.Index = seq;
 
                 displayInfo.iconTexture.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(string.Format("icon_goldbar_{0}", seq + 1));
-                displayInfo.nameLabel.text = string.Format(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 238), ComUtils.GetFormatTimeGoldBar(GoldBarInfo[seq].AccTravelTime));
+                displayInfo.nameLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 238), ComUtils.GetFormatTimeGoldBar(GoldBarInfo[seq].AccTravelTime));
 
-                CItemNewInfo tempItemInfo = ManagerObject.Table.ItemNewInfoData.FindFromItemIndex(GoldBarInfo[seq].RewardItemIdx);
-                displayInfo.ExpLabel.text = string.Format("({0}" + ManagerObject.Str.GetString(eStringTable.eSTR_UI, 180) + ")", ComUtils.GetComma(tempItemInfo.ItemVal));
+                CItemNewInfo tempItemInfo = SingletonGO<TableMGR>.Instance.ItemNewInfoData.FindFromItemIndex(GoldBarInfo[seq].RewardItemIdx);
+                displayInfo.ExpLabel.text = string.Format("({0}" + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 180) + ")", ComUtils.GetComma(tempItemInfo.ItemVal));
 
                 UISlider slider = displayInfo.SliderList[0];
 
@@ -140,7 +140,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             UI_CommonPopup.DelOk DelOk = () =>
             {
                 WebRequest.ResetAdventureGoldBar(ResponseResetAdventureGoldBar);
-                ManagerObject.UI.RemoveViewController(this);
+                SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(this);
             };
 
             UI_CommonPopup.DelCancel DelCancel = () =>
@@ -148,8 +148,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             };
 
-            UI_CommonPopup CommonPopoup = ManagerObject.UI.CreateCommonPopupOut(ManagerObject.Str.GetString(eStringTable.eSTR_UI, 236),
-                                                ManagerObject.Str.GetString(eStringTable.eSTR_UI, 240),
+            UI_CommonPopup CommonPopoup = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 236),
+                                                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 240),
                                                 DelOk,
                                                 DelCancel,
                                                 null, null, null,

@@ -473,7 +473,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             if (response.Success)
             {
-                var response_common = dalmeTra.BlueMarbleM.Client.UI.WebResponseUserHeroBuildUp.Create(response);
+                var response_common = WebResponseUserHeroBuildUp.Create(response);
 
                 var getHeroList = response_common.heros.updated;
 

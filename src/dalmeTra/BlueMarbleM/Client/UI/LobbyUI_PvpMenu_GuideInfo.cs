@@ -609,7 +609,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				CPvpMapInfo pvpMapInfo			= SingletonGO<TableMGR>.Instance.PvpMapInfoData.FindFromOrderIdx( Idx );
 
 				string StageFileName			= pvpMapInfo.StageFileName;
-				CStageSettingInfo arenaSettingInfo		= SingletonGO<TableMGR>.Instance.StageSettingInfoData.FindFromKeyOne( StageFileName );
+				CSettingInfo arenaSettingInfo		= SingletonGO<TableMGR>.Instance.StageSettingInfoData.FindFromKeyOne( StageFileName );
 
 				SetMapInfo( pvpMapInfo.MapIdx );
 				StartCoroutine( SetArenaInfo( arenaSettingInfo ) );
@@ -622,7 +622,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					CPvpStageMapInfo pvpStageMapInfo = PvpStageMapInfoList[Idx];
 					string StageFileName				= AppSettings.Instance.ServiceTarget == AppSettings.eServiceTarget.Thailand ? pvpStageMapInfo.StageFileName_TH : pvpStageMapInfo.StageFileName;
-					CStageSettingInfo arenaSettingInfo			= SingletonGO<TableMGR>.Instance.StageSettingInfoData.FindFromKey(StageFileName, 1, pvpStageMapInfo.StageLV);
+					CSettingInfo arenaSettingInfo			= SingletonGO<TableMGR>.Instance.StageSettingInfoData.FindFromKey(StageFileName, 1, pvpStageMapInfo.StageLV);
 
 					SetMapInfo(pvpStageMapInfo.StageMapIdx);
 					StartCoroutine( SetArenaInfo( arenaSettingInfo ) );
@@ -1008,7 +1008,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_adventureItem_detail_info_popup)", this.transform, dicdata);
 		}
 
-		IEnumerator SetArenaInfo(CStageSettingInfo arenaSettingInfo)
+		IEnumerator SetArenaInfo(CSettingInfo arenaSettingInfo)
 		{
 			if( arenaSettingInfo == null )
 			{

@@ -168,7 +168,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     Initialize();
                 };
 
-                List<Product> shopProducts = SingletonGO<TableMGR>.Instance.GetShopProducts();
+                List<InAppPurchase.Product> shopProducts = SingletonGO<TableMGR>.Instance.GetShopProducts();
                 UnityHelper.MonoSingleton<InAppPurchaseManager>.Instance.Initialize(shopProducts);
             }
             

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
 
 namespace dalmeTra.MellaTia.Client.UI
 {
