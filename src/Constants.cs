@@ -22,10 +22,11 @@ public static class Constants
     public enum CardType { Normal = 1, Guest = 2 }
 
     /// <summary>
-    /// An oopart's Type: Normal is H_OOPARTS_TYPE.TYPE_NORMAL; the collaboration and product kinds
-    /// follow the kinds there.
+    /// An oopart's Type: Normal is H_OOPARTS_TYPE.TYPE_NORMAL; Collabo is TYPE_LIMIT (2), the type the
+    /// enchant popup and UIOopartsDisplayInfo check as collabo. No file fixes the product kinds: they
+    /// only need to differ from the kinds of H_OOPARTS_TYPE.
     /// </summary>
-    public enum OopartsType { Normal = H_OOPARTS_TYPE.TYPE_NORMAL, Collabo = 6, ProductA = 7, ProductB = 8, ProductC = 9 }
+    public enum OopartsType { Normal = H_OOPARTS_TYPE.TYPE_NORMAL, Collabo = H_OOPARTS_TYPE.TYPE_LIMIT, ProductA = 7, ProductB = 8, ProductC = 9 }
 
     /// <summary>
     /// Indexes of a card's StatType flags; 0 stands for all stats.

@@ -154,4 +154,16 @@ public class DataManager
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// Personas of the character select (CharChoice table Idx, 1-based; 0 = none). SULLY is taken as
+	/// Idx 1, the persona character select selects first: the project names no other.
+	/// </summary>
+	public static class PersonaSelectEnums
+	{
+		public enum PERSONAL
+		{
+			SULLY = 1,
+		}
+	}
 }

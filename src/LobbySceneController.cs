@@ -732,9 +732,9 @@ public sealed class LobbySceneController : ViewController
 
         m_BalloonMax = SingletonGO<TableMGR>.Instance.SystemInfoData.FindFromId("ENERGY_RECOVERY_LIMIT");
 
-        if (!PlayerPrefs.HasKey("OptionVibration"))
+        if (!PlayerPrefs.HasKey(Config.Key.Vibrate))
         {
-            PlayerPrefs.SetInt("OptionVibration", 1);
+            PlayerPrefs.SetInt(Config.Key.Vibrate, 1);
         }
 
         this.resetManagers();

@@ -427,6 +427,13 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
                 }
             }
         }
+
+        // A tutorial step waiting on this reply goes on (TutorialManager.ResponseCallback).
+        if (UnityHelper.MonoSingleton<TutorialManager>.Instance.ResponseCallback != null)
+        {
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.ResponseCallback(response, this);
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.ResponseCallback = null;
+        }
     }
 
     private void CheckReturnCharacterCallBack(Dictionary<string, object> dic)

@@ -507,7 +507,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
             {
                 UI_CommonPopup.DelOk delOk = () =>
                 {
-                    if (SingletonGO<ViewControllerMGR>.Instance.GetTopViewController().GetType() != typeof(LobbyUI_ShopMenu))
+                    if (SingletonGO<ViewControllerMGR>.Instance.GetTopViewController().GetType() != typeof(dalmeTra.BlueMarbleM.Client.UI.LobbyUI_ShopMenu_GoldItem))
                     { // 코인 탭으로 이동
                         var reservInfo = new Dictionary<string, object>();
                         reservInfo.Add("category", "gold");

@@ -33,6 +33,7 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
     private bool m_IsCreatContent = true;
 
     private bool refresh = true;
+    private bool m_IsSold = false;                           // 한 번이라도 판매했는지 (메뉴의 "ooparts_sell")
 
     [System.Serializable]
     public struct OopartsListUp
@@ -88,6 +89,8 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
         m_Data_OopartsSellList.Clear();
         var intentData = new Dictionary<string, object>();
         intentData.Add("ooparts_sell_popup", true);
+        if (m_IsSold)
+            intentData.Add("ooparts_sell", true);
         this.IntentReturn = intentData;
     }
     public override void OnResume()
@@ -232,6 +235,7 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
             // Setting refresh before CreateContents forces a full rebuild from the updated
             // inventory. The sell list is cleared first, so the rebuild starts empty.
             refresh = true;
+            m_IsSold = true;
             m_Data_OopartsSellList.Clear();
             SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 134), 0, ToastType.toast_default, 1f);
             LobbySceneController.Instance.performanceAddGold(m_SellCoin.transform);

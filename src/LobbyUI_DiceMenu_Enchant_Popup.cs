@@ -447,6 +447,13 @@ public class LobbyUI_DiceMenu_Enchant_Popup : ViewController
             ResetDiceEnchantPopup();
             WebRequest.UserDiceList(ResponseUserDiceList);
         }
+
+        // A tutorial step waiting on this reply goes on (TutorialManager.ResponseCallback).
+        if (UnityHelper.MonoSingleton<TutorialManager>.Instance.ResponseCallback != null)
+        {
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.ResponseCallback(response, this);
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.ResponseCallback = null;
+        }
     }
 
     private void ResponseUserDiceList(WebResponse.ResponseData response)

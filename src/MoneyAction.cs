@@ -139,7 +139,7 @@ public class MoneyAction
 	public void StartMoneyMove(List<MoveData> sendMoves, List<MoveData> receiveMoves)
 	{
 		// 캐피탈 모드인지 검사
-		this.IsCapatalMoney = SingletonGO<AppMGR>.Instance.SettingInfo.CapitalType == (int)GameGlobal.eCapitalType.CAPITAL ? true : false;
+		this.IsCapatalMoney = SingletonGO<AppMGR>.Instance.SettingInfo.CapitalType == H_CAPITALTYPE.MONEY ? true : false;
 		this.PrefabName = IsCapatalMoney ? "ingame_money3d" : "money_soldiers";		// Shard가 아닌 Soldiers 프리팹 로드
 
 		// 지불하는 사람들 Multi[1/2] - begin

@@ -66,7 +66,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         public override void CreateContents()
         {
             //上部メニューの表示
-            SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.UpdateToggleTopMenu(false, changeOrder: false);
+            SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.UpdateToggleTopMenu(false, isProfile: false);
             SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.gameObject.SetActive(false);
             //インテント初期化
             Intent = null;
@@ -312,9 +312,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(
                     Global.AssetBundlePathes.Ui_Prefab_Lobby,
                     "panel(lobby_ui_adventure_start_popup)",
-                    _parent: GameCommon.m_UiCenter,
-                    _intent: dic,
-                    _callback: LobbyUIAdventureMenuSpaceStartPopupCallBack
+                    parent: GameCommon.m_UiCenter,
+                    intent: dic,
+                    intentCallBack: LobbyUIAdventureMenuSpaceStartPopupCallBack
                     );
 
                 //呼び出し元を非表示にする。

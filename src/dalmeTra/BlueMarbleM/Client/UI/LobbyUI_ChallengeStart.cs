@@ -691,10 +691,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             var result = (MainUI_Reward_Item)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(
               Global.AssetBundlePathes.Ui_Prefab_Lobby,
               "panel(main_ui_reward_item)",
-              GameCommon.m_UiCenter, isAnchors: false);
+              GameCommon.m_UiCenter);
 
             var titleText = SingletonGO<StrMGR>.Instance.GetString(15, 399);
-            result.InitChallengeReward(lisRewards, type: 2, titleText: titleText);
+            result.InitChallengeReward(lisRewards, Type: 2, Title: titleText);
             // Reset to a value that is neither -1 nor a list index, so a stale index is never
             // reused.
             WinCountIdx = -10;
@@ -726,11 +726,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             var result = (MainUI_Reward_Item)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(
               Global.AssetBundlePathes.Ui_Prefab_Lobby,
               "panel(main_ui_reward_item)",
-              GameCommon.m_UiCenter, isAnchors: false);
+              GameCommon.m_UiCenter);
 
             var titleText = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 397), SingletonGO<StrMGR>.Instance.GetString(challengeData.ChallengeNameStr));
             result.SetDel(delButton);
-            result.InitChallengeReward(lisRewards, type: 2, titleText: titleText);
+            result.InitChallengeReward(lisRewards, Type: 2, Title: titleText);
          }
          UICamera.ignoreAllEvents = false;
          AllowBackKey = true;
@@ -1074,7 +1074,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                List<int> heroIdx = new List<int>();
 
                UnityHelper.MonoSingleton<SoundManager>.Instance.PlaySound("PVP_START", SoundInfoData.SoundType.FX);
-               SingletonGO<AppMGR>.Instance.OnGameStart(GameController.GameMode.Challenge, null, heroIdx, true, 9, 2, m_recInfo.ChallengeIdx, cakeType: m_recInfo.ChallengeKindIdx);
+               SingletonGO<AppMGR>.Instance.OnGameStart(GameController.GameMode.Challenge, null, heroIdx, true, 9, 2, m_recInfo.ChallengeIdx, challengekindidx: m_recInfo.ChallengeKindIdx);
                m_StartBtn.SetActive(false);
                m_CurReward.gameObject.SetActive(false);
                m_NextReward.gameObject.SetActive(false);

@@ -382,25 +382,25 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             switch ((Global.WeekdayType)Day)
                             {
                                 case Global.WeekdayType.Sun:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 228);
                                     break;
                                 case Global.WeekdayType.Mon:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 223);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
                                     break;
                                 case Global.WeekdayType.Tue:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 224);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 223);
                                     break;
                                 case Global.WeekdayType.Wed:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 225);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 224);
                                     break;
                                 case Global.WeekdayType.Thu:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 226);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 225);
                                     break;
                                 case Global.WeekdayType.Fri:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 227);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 226);
                                     break;
                                 case Global.WeekdayType.Sat:
-                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 228);
+                                    SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 227);
                                     break;
                             }
                             DaysObjList[day].Day.text = SunDay;
@@ -627,25 +627,25 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 switch ((Global.WeekdayType)Day)
                 {
                     case Global.WeekdayType.Sun:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 228);
                         break;
                     case Global.WeekdayType.Mon:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 223);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
                         break;
                     case Global.WeekdayType.Tue:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 224);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 223);
                         break;
                     case Global.WeekdayType.Wed:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 225);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 224);
                         break;
                     case Global.WeekdayType.Thu:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 226);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 225);
                         break;
                     case Global.WeekdayType.Fri:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 227);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 226);
                         break;
                     case Global.WeekdayType.Sat:
-                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 228);
+                        SunDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 227);
                         break;
                 }
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(

@@ -853,7 +853,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         {
                             // The gold shop opens only when it is not already the top view, so it
                             // cannot stack on itself.
-                            if (SingletonGO<ViewControllerMGR>.Instance.GetTopViewController().GetType() != typeof(LobbyUI_ShopMenu))
+                            if (SingletonGO<ViewControllerMGR>.Instance.GetTopViewController().GetType() != typeof(LobbyUI_ShopMenu_GoldItem))
                             {
                                 Dictionary<string, object> dic = new Dictionary<string, object>();
 

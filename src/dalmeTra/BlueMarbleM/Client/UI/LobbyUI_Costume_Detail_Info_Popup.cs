@@ -45,7 +45,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// state 0, 1 or 2 picks the confirm button text. Any other value leaves the label empty. A
         /// null costume returns before anything is set, including AllowBackKey.
         /// </summary>
-        public void Init(CostumeDataInfo costumeDataInfo, int lengthtime, int state, OnButtonMethod buttonMethod)
+        public void Init(CostumeDataInfo costumeDataInfo, int lengthtime, int state, OnButtonMethod buttonMethod = null)
         {
             if (costumeDataInfo == null)
             {

@@ -1010,7 +1010,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     UICamera.ignoreAllEvents = true;
                     AllowBackKey = false;
 
-                    WebResponseCostumeMyList o1 = WebResponseCostumeMyList.Create(response);
+                    WebResponseCostumeMyList.Create(response);
                     WebRequest.GetSelectItems(mailinfo.UserMailIdx, ResponseMailReceiveSelectBoxList);
                 }
             });

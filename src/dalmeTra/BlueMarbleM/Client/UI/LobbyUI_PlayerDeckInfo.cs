@@ -626,7 +626,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             CDiceInfo dicetable = SingletonGO<TableMGR>.Instance.GetDiceInfoByIndex(Dice_idx);
 
-            m_DiceInfo.Init(dicetable, m_UserDice.Level, dicetable.ResIdx);
+            m_DiceInfo.Init(dicetable, m_UserDice.Level, dicetable.ResIdx, m_UserDice.Type);
 
             if (BlockBG.activeSelf)
             {
@@ -1329,7 +1329,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     if (info.PRSkill != -1 && activetime > 0)
                     {
                         CostumePRSkillDataInfo pskillInfo = SingletonGO<TableMGR>.Instance.CostumePRSkillData.FindFromPRSkillIdx(info.PRSkill);
-                        m_CostumePRSkillLabel.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(pskillInfo.ConditionStrIdx), ComUtils.GetCostumeSkillText(pskillInfo));
+                        m_CostumePRSkillLabel.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(pskillInfo.ConditionStrIdx), ComUtils.GetCostumeSkillText(pskillInfo, 0));
                         m_CostumePRSkillLabel.gameObject.SetActive(true);
                     }
                     else

@@ -294,7 +294,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					// without the removal models would pile up under the root.
 					ComUtils.DestroyChildAll(m_3DModelRoot.transform);
 
-					GameObject newCostumeModel = UnityHelper.AssetBundles.AssetBundleManagerExtensions.LoadAndInstantiate(UnityHelper.Utility.CombinePath("character", resResourceStr), resResourceStr, m_3DModelRoot.transform, worldPositionStays: true);
+					GameObject newCostumeModel = UnityHelper.AssetBundles.AssetBundleManagerExtensions.LoadAndInstantiate(UnityHelper.Utility.CombinePath("character", resResourceStr), resResourceStr, m_3DModelRoot.transform);
 
 					// The character camera renders into this popup's texture. The camera root is
 					// turned off again in DestroyContents.
