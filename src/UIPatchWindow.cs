@@ -1095,7 +1095,7 @@ public sealed class UIPatchWindow : ViewController
 		}
 		else
 		{
-			string externalURL = "http://203.0.113.10:7012/Bluemarble/Test/AssetBundles";
+			string externalURL = AppSettings.Instance.ConnectionAddress.TrimEnd('/') + "/Bluemarble/Test/AssetBundles";
 			AssetBundleDownloader.Instance.Initialize(externalURL, InitializeAssetBundleDownloader);
 			yield return null;
 		}

@@ -1,6 +1,7 @@
 // Stands in for the Unity engine (UnityEngine.JsonUtility): JSON to and from the fields Unity serializes
 // (public or [SerializeField], not [NonSerialized]; nested classes and structs only when [Serializable];
-// arrays and List<T>; enums as numbers; properties, dictionaries and interfaces are left alone).
+// arrays and List<T>; enums as numbers; properties, dictionaries and interfaces are left alone; a
+// reference to another asset, given as its Resources path, is loaded from there).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -101,7 +102,13 @@ namespace UnityEngine
 				if (t.IsEnum) value = Enum.ToObject(t, value);
 				return true;
 			}
-			if (typeof(Object).IsAssignableFrom(t)) return false;
+			if (typeof(Object).IsAssignableFrom(t))
+			{
+				// In the settings files the project ships, a reference to another asset is its Resources path.
+				if (v.ValueKind != JsonValueKind.String) return false;
+				value = Resources.Load(v.GetString(), t);
+				return true;
+			}
 			if (t.IsArray || IsList(t))
 			{
 				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];

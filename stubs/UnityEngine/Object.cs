@@ -49,7 +49,14 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { Object[] all = Player.FindObjects(type, true); return all.Length > 0 ? all[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(Player.FindObjects(typeof(T), false), o => (T)o); }
-		public static Object[] FindObjectsOfType(Type type) { return Player.FindObjects(type, false); }
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			// As in Unity, the array is of the type asked for, so a caller may cast it to that type's array.
+			Object[] found = Player.FindObjects(type, false);
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
+		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Player.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Player.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity); }

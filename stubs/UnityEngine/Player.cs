@@ -60,8 +60,14 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationFocus(focus) to every live MonoBehaviour.</summary>
 		public static void SendApplicationFocus(bool focus) { Broadcast(m => m.OnApplicationFocus, new object[] { focus }); }
 
+		/// <summary>Says which components a prefab loaded by that asset name carries (the wiring of the project's prefabs,
+		/// which are not here): a Resources or AssetBundle load of a GameObject whose last path part is
+		/// <paramref name="assetName"/> (case ignored) gives a blank GameObject carrying these components, instead of
+		/// the class its name names. Registering a name again replaces it; register before the first load of that path.</summary>
+		public static void RegisterPrefab(string assetName, params Type[] components) { Assets.RegisterPrefab(assetName, components); }
+
 		/// <summary>Destroys every object (OnDisable/OnDestroy go out), drops coroutines, invokes, pending work,
-		/// scenes and their registrations, the cached resources and PlayerPrefs held in memory, and sets time back to 0.</summary>
+		/// scenes and prefab registrations, the cached resources and PlayerPrefs held in memory, and sets time back to 0.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in GetRootObjects())

@@ -1,6 +1,7 @@
 // Stands in for the Unity engine (UnityEngine.Resources, ResourceRequest, TextAsset). The project's art
 // is not here: a prefab loaded by name is a blank GameObject (an asset, outside every scene) carrying the
-// component the caller asks for, or else the one whose class the asset's last path part names; other
+// component the caller asks for, or else the components the host registered for the asset's last path part
+// (Player.RegisterPrefab: the prefab wiring that is not here), or else the one whose class that part names; other
 // assets are blank objects of the type asked for. Text assets are the files the project ships under
 // Player.ResourcesFolder (path + .json, .txt, .bytes, ...); none there means null, as for a missing asset.
 using System;
@@ -104,13 +105,17 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void ResetAll() { s_Cache.Clear(); }
+		internal static void ResetAll() { s_Cache.Clear(); Assets.ResetAll(); }
 	}
 
 	// The placeholders shared by Resources and AssetBundle.
 	internal static class Assets
 	{
 		static readonly Dictionary<string, Type> s_Classes = new Dictionary<string, Type>();
+		static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>(StringComparer.OrdinalIgnoreCase);
+
+		internal static void RegisterPrefab(string assetName, Type[] components) { s_Prefabs[LastPart(assetName)] = components ?? new Type[0]; }
+		internal static void ResetAll() { s_Prefabs.Clear(); }
 
 		internal static string LastPart(string path)
 		{
@@ -141,7 +146,12 @@ namespace UnityEngine
 		internal static GameObject Prefab(string name, Type component)
 		{
 			GameObject go = new GameObject(name, true);
-			if (component != null) go.AddComponent(component);
+			Type[] registered;
+			if (s_Prefabs.TryGetValue(name, out registered))
+			{
+				foreach (Type t in registered) if (t != null && !go.GetComponent(t)) go.AddComponent(t);
+			}
+			else if (component != null) go.AddComponent(component);
 			return go;
 		}
 

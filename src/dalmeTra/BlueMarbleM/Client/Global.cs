@@ -969,11 +969,11 @@ namespace dalmeTra.BlueMarbleM.Client
 		}
 
 		/// <summary>
-		/// Clear-condition counters of a player (CPlayer.AddClearConditionProperty).
+		/// Clear-condition counters of a player (CPlayer.AddClearConditionProperty), keyed as H_CLEARCONDITIONS.
 		/// </summary>
 		public static class CLEAR_MISSION_TYPE
 		{
-			public const int BASE_OCCUPATION = H_CLEARGRADE.TYPE_MONOPOLY_COLOR;
+			public const int BASE_OCCUPATION = H_CLEARCONDITIONS.WHAT_COUNT_OCCUPY_BASE;
 		}
 
 		/// <summary>

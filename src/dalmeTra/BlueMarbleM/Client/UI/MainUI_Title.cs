@@ -444,16 +444,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			touchObject.SetActive(false);
 
-			// The editor, Android, FacebookGameRoom and ReplayClient always proceed. On iOS, a
-			// guest must first confirm the guest warning unless Config.GuestAllow is already set,
-			// and confirming sets it so the warning is not shown again.
-			if(Application.isEditor || Application.platform == RuntimePlatform.Android || AppSettings.Instance.MarketKind == AppSettings.eMarketKind.FacebookGameRoom || AppSettings.Instance.MarketKind == AppSettings.eMarketKind.ReplayClient)
+			// The editor, every player but iOS, FacebookGameRoom and ReplayClient always proceed. On
+			// iOS, a guest must first confirm the guest warning unless Config.GuestAllow is already
+			// set, and confirming sets it so the warning is not shown again.
+			if(Application.isEditor || Application.platform != RuntimePlatform.IPhonePlayer || AppSettings.Instance.MarketKind == AppSettings.eMarketKind.FacebookGameRoom || AppSettings.Instance.MarketKind == AppSettings.eMarketKind.ReplayClient)
 			{
 				LoginProcess();
 			}
 			else if(Application.platform == RuntimePlatform.IPhonePlayer)
 			{
-				// Platforms that match neither branch do nothing after the touch object is hidden.
 				if(Config.GuestAllow == false && BaseLogin.Account.AccountType == NetworkCommon.AccountType.DEVICE)
 				{
 					AllowBackKey = false;

@@ -1,0 +1,119 @@
+// The start: plays the engine's part for the game and no more. It points the settings at this machine,
+// registers each scene's roots (Scenes.cs), loads the first scene and runs frames; typed commands are the
+// player's input (see README.md, "Start").
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using dalmeTra.BlueMarbleM.Client;
+
+static class Program
+{
+	const string Usage = "usage: BlueMarble.Host [--server URL] [--frames N] [--data DIR]\n" +
+		"commands: frames N | send OBJECT METHOD [ARG] | screen | quit";
+
+	static int Main(string[] args)
+	{
+		string server = null, data = null;
+		int frames = -1;
+		for (int i = 0; i < args.Length; i++)
+		{
+			string a = args[i];
+			string value = i + 1 < args.Length ? args[i + 1] : null;
+			if (a == "--server" && value != null) { server = value; i++; }
+			else if (a == "--frames" && value != null && int.TryParse(value, out frames)) { i++; }
+			else if (a == "--data" && value != null) { data = value; i++; }
+			else { Console.Error.WriteLine(Usage); return 2; }
+		}
+
+		if (data != null) Player.DataFolder = Path.GetFullPath(data);
+		// The game server's address: the settings asset's, or the one given here.
+		if (server != null) AppSettings.Instance.ConnectionAddress = server;
+		Console.WriteLine("server: " + AppSettings.Instance.ConnectionAddress);
+
+		Scenes.Register();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+
+		if (Console.IsInputRedirected && Console.In.Peek() < 0 || frames >= 0 && !Console.IsInputRedirected)
+		{
+			// No typed input: run to the frame count given, or until the code quits.
+			RunFrames(frames >= 0 ? frames : int.MaxValue);
+			return 0;
+		}
+		if (frames > 0) RunFrames(frames);
+
+		string line;
+		while (!Player.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split((char[])null, 4, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
+			switch (words[0])
+			{
+				case "frames":
+					int n;
+					if (words.Length > 1 && int.TryParse(words[1], out n)) RunFrames(n); else Console.WriteLine(Usage);
+					break;
+				case "send":
+					if (words.Length < 3) { Console.WriteLine(Usage); break; }
+					GameObject target = GameObject.Find(words[1]);
+					if (target == null) { Console.WriteLine("no active object named " + words[1]); break; }
+					if (words.Length > 3) target.SendMessage(words[2], Argument(words[3]));
+					else target.SendMessage(words[2]);
+					break;
+				case "screen":
+					Console.Write(Screen());
+					break;
+				case "quit":
+					return 0;
+				default:
+					Console.WriteLine(Usage);
+					break;
+			}
+		}
+		return 0;
+	}
+
+	// Frames at the player's pace, so that what the game waits for on the network arrives as it would.
+	static void RunFrames(int count)
+	{
+		for (int i = 0; i < count && !Player.QuitRequested; i++)
+		{
+			Player.RunFrames(1);
+			Thread.Sleep(TimeSpan.FromSeconds(Player.FrameTime));
+		}
+	}
+
+	static object Argument(string word)
+	{
+		int i;
+		float f;
+		bool b;
+		if (int.TryParse(word, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
+		if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
+		if (bool.TryParse(word, out b)) return b;
+		return word;
+	}
+
+	// The active objects under the UI roots, with the text of their labels and the names of their sprites.
+	internal static string Screen()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())
+			Print(sb, root.transform, 0);
+		return sb.ToString();
+	}
+
+	static void Print(StringBuilder sb, Transform t, int depth)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		sb.Append(' ', 2 * depth).Append(t.name);
+		UILabel label = t.GetComponent<UILabel>();
+		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append("  \"").Append(label.text).Append('"');
+		UISprite sprite = t.GetComponent<UISprite>();
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append("  [").Append(sprite.spriteName).Append(']');
+		sb.Append('\n');
+		for (int i = 0; i < t.childCount; i++) Print(sb, t.GetChild(i), depth + 1);
+	}
+}
