@@ -96,7 +96,8 @@ static class Program
 		return word;
 	}
 
-	// The active objects under the UI roots, with the text of their labels and the names of their sprites.
+	// The active objects under the UI roots, with the text of their labels, the names of their sprites and
+	// the alpha of a panel faded below 1.
 	internal static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -113,6 +114,8 @@ static class Program
 		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append("  \"").Append(label.text).Append('"');
 		UISprite sprite = t.GetComponent<UISprite>();
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append("  [").Append(sprite.spriteName).Append(']');
+		UIPanel panel = t.GetComponent<UIPanel>();
+		if (panel != null && panel.alpha < 1f) sb.Append("  (alpha ").Append(panel.alpha.ToString("0.##", CultureInfo.InvariantCulture)).Append(')');
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) Print(sb, t.GetChild(i), depth + 1);
 	}

@@ -2433,10 +2433,10 @@ public class CBlock : CTurnObject
         if (CurBuildLevel >= eBuildLevel.LEVEL2)
             fee += GetToll(1);
 
-        if (CurBuildLevel == eBuildLevel.LEVEL3)
+        if (CurBuildLevel >= eBuildLevel.LEVEL3)
             fee += GetToll(2);
 
-        if (CurBuildLevel == eBuildLevel.LEVEL4)
+        if (CurBuildLevel >= eBuildLevel.LEVEL4)
             fee += GetToll(3);
 
         if (fee < 0)

@@ -70,7 +70,7 @@ public class NetworkMGR : SingletonGO<NetworkMGR>
     }
 
     /// <summary>
-    /// NetworkCommon.NetEvent(WebPacketCommand) 요청. IsMessageSkip이 아닌 Command는 실패 메세지를 보여준다.
+    /// NetworkCommon.NetEvent(WebPacketCommand) 요청. IsMessageSkip이 아닌 Command는 로비에서 실패 메세지를 토스트로 보여준다.
     /// </summary>
     public void Request(int netEvent, Dictionary<string, object> form, UnityAction<WebResponse.ResponseData> callback)
     {
@@ -160,7 +160,7 @@ public class NetworkMGR : SingletonGO<NetworkMGR>
                 WebResponseInventory.Set(response);
         }
 
-        if (!response.Success && showMessage && !string.IsNullOrEmpty(response.ResponseMessage))
+        if (!response.Success && showMessage && !string.IsNullOrEmpty(response.ResponseMessage) && LobbySceneController.Instance != null)
             SingletonGO<ViewControllerMGR>.Instance.ShowToast(response.ResponseMessage);
 
         if (callback != null)

@@ -66,6 +66,9 @@ namespace UnityEngine
 		/// the class its name names. Registering a name again replaces it; register before the first load of that path.</summary>
 		public static void RegisterPrefab(string assetName, params Type[] components) { Assets.RegisterPrefab(assetName, components); }
 
+		/// <summary>The player lets go of a key (Escape is the phone's back key): Input.GetKeyUp(key) is true during the next frame.</summary>
+		public static void ReleaseKey(KeyCode key) { Input.Release(key); }
+
 		/// <summary>Destroys every object (OnDisable/OnDestroy go out), drops coroutines, invokes, pending work,
 		/// scenes and prefab registrations, the cached resources and PlayerPrefs held in memory, and sets time back to 0.</summary>
 		public static void Reset()
@@ -82,6 +85,7 @@ namespace UnityEngine
 			AssetBundle.ResetAll();
 			PlayerPrefs.ResetAll();
 			Time.ResetAll();
+			Input.ResetAll();
 			QuitRequested = false;
 		}
 

@@ -1,7 +1,8 @@
 // Stands in for the Unity engine: input (Input, Touch, KeyCode, TouchScreenKeyboard). The player
 // runs without a keyboard, mouse or touch screen attached: nothing is pressed or touched, the
 // pointer rests at the corner (0, 0), and no on-screen keyboard exists, so one opened closes at
-// once, cancelled, with no text.
+// once, cancelled, with no text. Only a key the host or a test lets go of (Player.ReleaseKey, such as
+// the back key Escape) is reported, by GetKeyUp in the next frame.
 using System;
 
 namespace UnityEngine
@@ -36,11 +37,17 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyDown(string name) { KeyName(name); return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return key == s_Released && Time.frameCount == s_ReleasedFrame; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
         public static void ResetInputAxes() { }
+
+        // The one key the host or a test lets go of (Player.ReleaseKey): GetKeyUp answers true for it during the next frame.
+        private static KeyCode s_Released;
+        private static int s_ReleasedFrame = -1;
+        internal static void Release(KeyCode key) { s_Released = key; s_ReleasedFrame = Time.frameCount + 1; }
+        internal static void ResetAll() { s_ReleasedFrame = -1; }
 
         // Unity names keys as "a", "1", "space", "backspace"...; an empty name is an error.
         private static void KeyName(string name)

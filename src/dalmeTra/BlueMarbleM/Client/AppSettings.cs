@@ -346,11 +346,11 @@ namespace dalmeTra.BlueMarbleM.Client {
 						return fix;
 					}
 					else {
-						if (vmajor < 1) {
+						if (vservice == 3 && vmajor < 1) {
 							return fix;
 						}
 
-						if (vminor < 1) {
+						if (vservice == 3 && vmajor == 1 && vminor < 1) {
 							return fix;
 						}
 						

@@ -1,0 +1,278 @@
+// Part lobby: the lobby scene (LobbySceneController) entered as the program enters it after the title, and its
+// menus opened through the lobby's own calls. The lobby needs a logged-in user, the tables the patch loads and
+// the scene's wiring; here the user is the least a login leaves (a deck, a dice, a PvP record), the tables are
+// loaded through their own SetData with the few rows the lobby reads and no others, the scene is built as its
+// file would hold it (UI_Layer and its anchors, the camera, the top menu's panel and lists), the bundles are
+// blank files and the game server is a listener on 127.0.0.1 answering in NetworkMGR's form.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LobbyTests : EngineTest
+{
+
+	[Fact]
+	public void EnteringTheLobby_MakesItTheStackRoot_AndAsksTheServerForAGameToRejoin()
+	{
+		using (var server = new LobbyServer())
+		{
+			LobbySceneController lobby = LobbyScene.Enter(server);
+
+			ViewControllerMGR screens = SingletonGO<ViewControllerMGR>.Instance;
+			Assert.Same(lobby, screens.GetBackRootViewController());
+			Assert.Same(lobby, screens.GetTopViewController());
+			Assert.Same(lobby, ViewControllerMGR.TopViewController);
+			Assert.Same(lobby.m_LobbyUITopMenu, screens.LobbyUITopMenu);
+			Assert.Equal(LobbySceneController.LobbySceneStates.MainMenu, lobby.GetState());
+			Assert.True(LobbyScene.Pump(() => server.Has("/battle/currentMap")), "the lobby never asked for the map after the rejoin check");
+			Assert.Contains("/user/isplay", server.Paths);
+		}
+	}
+
+	[Fact]
+	public void MissionMenu_OpensOverTheLobby_AndAsksForTheDailyWeeklyAndEventMissionsInTurn()
+	{
+		using (var server = new LobbyServer())
+		{
+			LobbySceneController lobby = LobbyScene.Enter(server);
+			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)", typeof(LobbyUI_MissionMenu), typeof(UIPanel));
+			LobbyUI_MissionMenu prefab = LobbyScene.PrefabAsset<LobbyUI_MissionMenu>(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)");
+			for (int i = 0; i < 10; i++) prefab.m_LabelList.Add(LobbyScene.Child<UILabel>(prefab, "Label" + i));
+			for (int i = 0; i < 3; i++) prefab.m_ToggleList.Add(LobbyScene.Child<UIToggle>(prefab, "Tab" + i));
+			server.Answer("/mission/list", "{'result':'Y','missions':{'current':[]},'week':'1','LimitDay':3600,'LimitWeek':86400}");
+			int before = server.Paths.Length;
+
+			lobby.m_LobbyUITopMenu.OnClickMissionButtonClick(1);
+
+			LobbyUI_MissionMenu menu = Assert.IsType<LobbyUI_MissionMenu>(SingletonGO<ViewControllerMGR>.Instance.GetTopViewController());
+			Assert.Equal(2, SingletonGO<ViewControllerMGR>.Instance.Count);
+			Assert.True(LobbyScene.Pump(() => menu.m_ToggleList[1].value), "the mission lists never all arrived, or the tab asked for was not selected");
+			Assert.False(UICamera.ignoreAllEvents); // input is let through once the three lists are in
+			LobbyServer.Request[] asked = server.Requests.Skip(before).Where(r => r.Path == "/mission/list").ToArray();
+			Assert.Equal(new[] { 101, 102, 103 }, asked.Select(r => (int)r.Body["data"]["MissionType"]).ToArray());
+		}
+	}
+
+	[Fact]
+	public void PvpMenu_OpensThroughTheLobbysOwnCall_WithTheRankAndMapTheServerGave()
+	{
+		// The PvP menu's own contents read tables and prefab parts that are not here; this follows the lobby's call,
+		// its two requests and the menu it opens with what they returned, and the menu's first request.
+		using (var server = new LobbyServer())
+		{
+			LobbySceneController lobby = LobbyScene.Enter(server);
+			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_pvp_menu)", typeof(LobbyUI_PvpMenu), typeof(UIPanel));
+			server.Answer("/battle/pvpstartinfo", "{'result':'Y','TotalRank':7,'AranaRank':3}");
+			server.Answer("/battle/currentMap", "{'result':'Y','CurrentMapIdx':2,'NextMapIdx':3,'RemainTime':60}");
+			int before = server.Paths.Length;
+
+			lobby.OnPvpMenuClick();
+
+			Assert.True(LobbyScene.Pump(() => SingletonGO<ViewControllerMGR>.Instance.GetTopViewController() is LobbyUI_PvpMenu), "the PvP menu never opened");
+			LobbyUI_PvpMenu menu = (LobbyUI_PvpMenu)SingletonGO<ViewControllerMGR>.Instance.GetTopViewController();
+			Assert.Equal(new[] { "/battle/pvpstartinfo", "/battle/currentMap" }, server.Paths.Skip(before).Take(2).ToArray());
+			Assert.Equal(2, SingletonGO<AppMGR>.Instance.CurrentMapIdx);
+			Assert.Equal("7", menu.m_TotalRankInfo.text);
+			Assert.True(LobbyScene.Pump(() => server.Paths.Skip(before + 2).Contains("/battle/chestready")), "the PvP menu never asked for its chests");
+		}
+	}
+
+	[Fact]
+	public void PvpMenu_ClickedAgainWhileWaiting_AsksOnce_AndAFailedAnswerUnlocksTheLobbyToAskAgain()
+	{
+		using (var server = new LobbyServer())
+		{
+			LobbySceneController lobby = LobbyScene.Enter(server);
+			server.Answer("/battle/pvpstartinfo", "{'result':'N','resCode':500,'resMessage':'busy'}");
+			server.Hold();
+
+			lobby.OnPvpMenuClick();
+			lobby.OnPvpMenuClick(); // the button is blocked while the first request waits
+			Assert.False(lobby.AllowBackKey);
+			server.Release();
+			Assert.True(LobbyScene.Pump(() => lobby.AllowBackKey), "the failed answer never unlocked the lobby");
+
+			Assert.Single(server.Paths, "/battle/pvpstartinfo");
+			Assert.Same(lobby, SingletonGO<ViewControllerMGR>.Instance.GetTopViewController());
+			Assert.False(UICamera.ignoreAllEvents);
+			lobby.OnPvpMenuClick();
+			Assert.True(LobbyScene.Pump(() => server.Paths.Count(p => p == "/battle/pvpstartinfo") == 2), "the lobby did not let the PvP menu be asked for again");
+		}
+	}
+}
+
+/// <summary>The game server's web side for the lobby: answers every POST with the data given for its path
+/// (a plain success when none is), in NetworkMGR's envelope, and keeps what came.</summary>
+sealed class LobbyServer : IDisposable
+{
+	public sealed class Request { public string Path; public JObject Body; }
+
+	readonly HttpListener listener = new HttpListener();
+	readonly ConcurrentQueue<Request> requests = new ConcurrentQueue<Request>();
+	readonly ConcurrentDictionary<string, string> answers = new ConcurrentDictionary<string, string>();
+	readonly ManualResetEventSlim open = new ManualResetEventSlim(true);
+
+	public LobbyServer()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		Url = "http://127.0.0.1:" + port + "/";
+		listener.Prefixes.Add(Url);
+		listener.Start();
+		AppSettings.Instance.ConnectionAddress = Url;
+		Task.Run(Serve);
+	}
+
+	public readonly string Url;
+	public Request[] Requests { get { return requests.ToArray(); } }
+	public string[] Paths { get { return Requests.Select(r => r.Path).ToArray(); } }
+	public bool Has(string path) { return Paths.Contains(path); }
+
+	/// <summary>The data object (JSON) the server answers on that path from now on.</summary>
+	public void Answer(string path, string data) { answers[path] = data.Replace('\'', '"'); }
+
+	/// <summary>Holds the answers back (the requests stay in flight) until Release.</summary>
+	public void Hold() { open.Reset(); }
+	public void Release() { open.Set(); }
+
+	async Task Serve()
+	{
+		while (listener.IsListening)
+		{
+			HttpListenerContext c;
+			try { c = await listener.GetContextAsync(); } catch (Exception) { return; }
+			string text;
+			using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) text = r.ReadToEnd();
+			JObject body = null;
+			try { body = JObject.Parse(text); } catch (Exception) { }
+			requests.Enqueue(new Request { Path = c.Request.Url.AbsolutePath, Body = body });
+			await Task.Run(() => open.Wait());
+			string data;
+			if (!answers.TryGetValue(c.Request.Url.AbsolutePath, out data)) data = "{\"result\":\"Y\"}";
+			byte[] bytes = Encoding.UTF8.GetBytes("{\"success\":\"Y\",\"sequence\":1,\"resCode\":0,\"resMessage\":\"\",\"currentDate\":\"2030-01-02 03:04:05\",\"data\":" + data + "}");
+			c.Response.ContentType = "application/json";
+			c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			c.Response.Close();
+		}
+	}
+
+	public void Dispose() { open.Set(); try { listener.Stop(); listener.Close(); } catch (Exception) { } }
+}
+
+/// <summary>The lobby scene as the program reaches it after the title's login and patch.</summary>
+static class LobbyScene
+{
+	/// <summary>Runs frames at the player's pace until the condition holds (the server answers on its own thread).</summary>
+	public static bool Pump(Func<bool> condition, int maxFrames = 300)
+	{
+		for (int i = 0; i < maxFrames; i++)
+		{
+			if (condition()) return true;
+			Player.RunFrames(1);
+			Thread.Sleep(10);
+		}
+		return condition();
+	}
+
+	// The rows the lobby reads on entering: the default theme, the user's card and costume, the PvP arena levels.
+	static readonly Dictionary<string, string> Rows = new Dictionary<string, string>
+	{
+		{ "Theme", "[{'ThemeIdx':0,'IsDefaultTheme':true,'BGM':'bgm_lobby','TitleImg':'title','Lobby':'Default','LoadingImg':'loading'}]" },
+		{ "CharCard", "[{'CardIdx':0,'Grade':1}]" },
+		{ "Costume", "[{'CostumeIdx':0,'CostumeResIdx':1,'EquipGrade':1,'EquipType':1}]" },
+		{ "RES_Costume", "[{'CostumeResIdx':1,'Model_C':'char_lobby','Model_B':'char_lobby','Model_A':'char_lobby','Model_S':'char_lobby','Model_SS':'char_lobby'," +
+			"'CharProfile_C':'icon_lobby','CharProfile_B':'icon_lobby','CharProfile_A':'icon_lobby','CharProfile_S':'icon_lobby','CharProfile_SS':'icon_lobby'}]" },
+		{ "PvpChapter", "[{'ChapterID':'CHAPTER_WORLDHERO','ChapterOrder':1}]" },
+		{ "PvpStage", "[" + string.Join(",", Enumerable.Range(1, 10).Select(i =>
+			"{'ChapterID':'CHAPTER_WORLDHERO','StageIDX':" + i + ",'StageLV':" + i + ",'TrophyMin':" + (i - 1) * 100 + ",'TrophyMax':" + (i == 10 ? 100000 : i * 100 - 1) + "}")) + "]" },
+	};
+
+	/// <summary>Destroying the persistent singletons (Player.Reset) marks the application as terminating; a new
+	/// player starts a new application.</summary>
+
+	/// <summary>Loads the tables (the lobby's rows or the ones given for a table, the rest empty), makes the logged-in user, registers the Lobby
+	/// scene with its wiring, loads it and runs frames until the lobby has initialized.</summary>
+	public static LobbySceneController Enter(LobbyServer server, IDictionary<string, string> otherRows = null)
+	{
+		TableMGR tables = SingletonGO<TableMGR>.Instance;
+		foreach (IResourceData table in (List<IResourceData>)typeof(TableMGR).GetField("Container", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tables))
+		{
+			string name = table.GetName(), rows, file = name.Substring(name.LastIndexOf('/') + 1);
+			if (otherRows != null && otherRows.TryGetValue(file, out rows) || Rows.TryGetValue(file, out rows)) table.SetData(name, rows.Replace('\'', '"'));
+			try { table.SetData(name, "[]"); } catch (Exception) { }
+			if (!table.IsLoaded()) table.SetData(name, "{}");
+		}
+
+		server.Answer("/ads/lists", "{'result':'Y','ads':{'current':[]}}");
+		server.Answer("/chat/history", "{'result':'Y','messages':[]}");
+
+		UserAccount account = SingletonGO<UserAccount>.Instance;
+		account.UserInfo.CurDeck = new CUserDeck { UserChar = new UserCharCard(), UserHeros = new CharHero[0], UserOparts = new Oopart[0] };
+		account.UserInfo.CurDice = new CUserDice();
+		account.UserPvpInfo.Add(new UserPvpInfo { chapterId = "CHAPTER_WORLDHERO" });
+
+		Prefab("lobby/theme", "lobbytheme-default", typeof(LobbyTheme));
+		Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "uilobbymanagementmenu-default", typeof(dalmeTra.MellaTia.Client.UI.UILobbyManagementMenu));
+		Prefab("character", "char_lobby", typeof(Animation));
+		Prefab("effect", "fx_character_shadow");
+
+		LobbySceneController.isEnterLobbyFirst = false; // a new application
+		UnityEngine.SceneManagement.SceneManager.RegisterScene(UnityHelper.SceneManager.SceneNames.Lobby, () =>
+		{
+			LobbySceneController controller = new GameObject("LobbySceneController").AddComponent<LobbySceneController>();
+			controller.m_MainCameraSet.AddComponent<Camera>();
+			controller.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
+			controller.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
+			controller.m_LobbyUITopMenu.SnapSpriteArray = new UISprite[0];
+			controller.m_LobbyUITopMenu.m_PvpEventList = new List<EventInfo>();
+			Transform layer = new GameObject("UI_Layer").AddComponent<UIRoot>().transform;
+			foreach (string anchor in new[] { "Center_Panel", "Left", "Right", "Top_Center_Panel", "Top_Left_Panel", "Top_Right_Panel", "Bottom_Right_Panel", "Bottom_Left_Panel", "Bottom_Center_Panel", "Center" })
+			{
+				GameObject go = new GameObject(anchor);
+				go.transform.SetParent(layer, false);
+				if (anchor.EndsWith("Panel")) go.AddComponent<UIPanel>();
+			}
+		});
+		UnityEngine.SceneManagement.SceneManager.LoadScene(UnityHelper.SceneManager.SceneNames.Lobby);
+		Assert.True(LobbyScene.Pump(() => LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized), "the lobby never initialized");
+		Assert.True(LobbyScene.Pump(() => SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the lobby's first requests were never answered");
+		return LobbySceneController.Instance;
+	}
+
+	/// <summary>A prefab of the downloaded bundles: the bundle file (blank) and the components its prefab carries.</summary>
+	public static void Prefab(string bundleDirectory, string assetName, params Type[] components)
+	{
+		string file = Path.Combine(Application.persistentDataPath, "AssetBundles", (bundleDirectory + "/" + assetName).ToLowerInvariant());
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.WriteAllBytes(file, new byte[] { 1 });
+		if (components.Length > 0) Player.RegisterPrefab(assetName, components);
+	}
+
+	/// <summary>The prefab asset itself (as the bundle gives it to the game), to wire what its file would hold.</summary>
+	public static T PrefabAsset<T>(string bundleDirectory, string assetName) where T : Component
+	{
+		return UnityHelper.AssetBundles.AssetBundleManagerExtensions.LoadGameObject(bundleDirectory + "/" + assetName, assetName).GetComponent<T>();
+	}
+
+	public static T Child<T>(Component parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go.AddComponent<T>();
+	}
+}

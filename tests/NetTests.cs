@@ -1,0 +1,532 @@
+// Part net: the web API (WebRequest -> NetworkMGR -> HTTP -> WebResponse -> callback), the account that
+// BaseLogin keeps, and the sockets' packets (AES256, the 24-byte header, SocketClient/LobbyClient/GameClient).
+// The game server is a listener on 127.0.0.1 that the test starts on a free port.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using dalmeTra.BlueMarbleM.Client;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+public class NetTests : EngineTest
+{
+	const string SecretKey = "test-secret-0123"; // the user's secret key a login would give; the test makes it
+
+
+	// ---------------------------------------------------------------- the web API
+
+	[Fact]
+	public void GuestLogin_PostsTheDeviceAccount_AndAppliesUserLoginBeforeTheCallback()
+	{
+		using (var server = new WebServer((path, body) => Reply(200, Envelope(
+			"{\"result\":\"Y\",\"userLogin\":{\"current\":{\"UserId\":77,\"UserSecretKey\":\"s-77\",\"LoginType\":0,\"LoginId\":\"dev-77\"}}}"))))
+		{
+			BaseLogin.CreateAccount();
+			DeviceLogin login = new GameObject("DeviceLogin").AddComponent<DeviceLogin>();
+			WebResponse.ResponseData got = null;
+			long userIdAtCallback = 0;
+			BaseLogin.OnLoginResponseCallback = r => { got = r; userIdAtCallback = SingletonGO<UserAccount>.Instance.UserLogin.UserId; };
+
+			login.RequestLogin();
+
+			Assert.True(Pump(() => got != null), "the login reply never reached the callback");
+			WebServer.Request request = server.Requests.Single();
+			Assert.Equal("POST", request.Method);
+			Assert.Equal("/user/login", request.Path);
+			Assert.Equal((int)NetworkCommon.AccountType.DEVICE, (int)request.Body["data"]["loginType"]);
+			Assert.Equal(SystemInfo.deviceUniqueIdentifier, (string)request.Body["data"]["loginId"]);
+			Assert.Equal(AppSettings.Instance.ApplicationVersion, (string)request.Body["header"]["AppVer"]);
+			Assert.True(got.Success);
+			Assert.Equal(77, userIdAtCallback); // userLogin applied before the callback ran
+			Assert.Equal("s-77", SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey);
+			Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5), SingletonGO<UserAccount>.Instance.m_ServerTime);
+			Assert.Null(BaseLogin.OnLoginResponseCallback); // one-shot
+
+			// the next request (the title asks for the servers) goes as that user
+			bool listed = false;
+			WebRequest.ServerList(r => listed = true);
+			Assert.True(Pump(() => listed));
+			JToken header = server.Requests.Last().Body["header"];
+			Assert.Equal(77, (long)header["UserId"]);
+			Assert.Equal("s-77", (string)header["UserSecretKey"]);
+			Assert.True((long)header["Sequence"] > (long)request.Body["header"]["Sequence"]);
+		}
+	}
+
+	[Fact]
+	public void ServerList_AsTheTitleAsksIt_GivesTheLobbyAddressByGroup()
+	{
+		using (var server = new WebServer((path, body) => Reply(200, Envelope(
+			"{\"result\":\"Y\",\"servers\":[{\"Group\":1,\"Address\":\"127.0.0.1\",\"Port\":9101},{\"Group\":6,\"Address\":\"http://127.0.0.1/terms\"}],\"ThemeIdx\":3}"))))
+		{
+			bool done = false;
+			// MainUI_Title.RequestServerList
+			WebRequest.ServerList(response =>
+			{
+				Assert.True(response.Success);
+				SingletonGO<NetworkMGR>.Instance.ResponseServerList(WebResponseServerList.Create(response));
+				done = true;
+			});
+
+			Assert.True(Pump(() => done));
+			Assert.Equal("/user/getServers", server.Requests.Single().Path);
+			NetworkMGR.ServerInfo lobby = SingletonGO<NetworkMGR>.Instance.GetServerbyGroup((int)NetworkCommon.LOCATION.LOBBY_KOR);
+			Assert.Equal("127.0.0.1", lobby.Address);
+			Assert.Equal(9101, lobby.Port);
+			Assert.Equal("http://127.0.0.1/terms", SingletonGO<NetworkMGR>.Instance.GetServerbyGroup(6).Address);
+			Assert.Null(SingletonGO<NetworkMGR>.Instance.GetServerbyGroup(7));
+			Assert.Equal(3, Config.GameTheme);
+		}
+	}
+
+	public enum Failure { NoServer, HttpError, NotJson, ResultN }
+
+	[Theory]
+	[InlineData(Failure.NoServer)]
+	[InlineData(Failure.HttpError)]
+	[InlineData(Failure.NotJson)]
+	[InlineData(Failure.ResultN)]
+	public void FailedRequest_StillReachesTheCallback_AsAFailedReply(Failure failure)
+	{
+		WebServer server = failure == Failure.NoServer ? null : new WebServer((path, body) =>
+			failure == Failure.HttpError ? Reply(503, "busy") :
+			failure == Failure.NotJson ? Reply(200, "<html>maintenance</html>") :
+			Reply(200, Envelope("{\"result\":\"N\",\"resCode\":1207,\"resMessage\":\"banned\"}")));
+		if (server == null) AppSettings.Instance.ConnectionAddress = "http://127.0.0.1:" + FreePort();
+		try
+		{
+			WebResponse.ResponseData got = null;
+			WebRequest.ServerList(r => got = r);
+
+			Assert.True(Pump(() => got != null), "a failed request never reached its callback");
+			Assert.False(got.Success);
+			switch (failure)
+			{
+				case Failure.NoServer: Assert.Equal(0, got.ResponseCode); Assert.False(string.IsNullOrEmpty(got.ResponseMessage)); break;
+				case Failure.HttpError: Assert.Equal(503, got.ResponseCode); break;
+				case Failure.NotJson: Assert.False(string.IsNullOrEmpty(got.ResponseMessage)); break;
+				case Failure.ResultN:
+					Assert.Equal(1207, got.ResponseCode);
+					Assert.Equal("banned", got.ResponseMessage);
+					break;
+			}
+			Assert.True(SingletonGO<NetworkMGR>.Instance.IsStateIdle);
+		}
+		finally { if (server != null) server.Dispose(); }
+	}
+
+	[Fact]
+	public void Reply_CommonSections_AreAppliedBeforeTheCallback()
+	{
+		using (var server = new WebServer((path, body) => Reply(200, Envelope(
+			"{\"result\":\"Y\",\"userInfo\":{\"updated\":{\"UserId\":8,\"NickName\":\"kim\",\"Level\":12}},\"userGameSet\":{\"current\":{\"BGM\":1,\"push\":1}}}"))))
+		{
+			string nickAtCallback = null;
+			int bgmAtCallback = -1;
+			WebRequest.UserInfo(r =>
+			{
+				nickAtCallback = SingletonGO<UserAccount>.Instance.UserInfo.NickName;
+				bgmAtCallback = SingletonGO<UserAccount>.Instance.UserGameSetting.BGM;
+			});
+
+			Assert.True(Pump(() => nickAtCallback != null));
+			Assert.Equal("/user/userinfo", server.Requests.Single().Path);
+			Assert.Equal("kim", nickAtCallback);
+			Assert.Equal(12, SingletonGO<UserAccount>.Instance.UserInfo.Level);
+			Assert.Equal(1, bgmAtCallback);
+		}
+	}
+
+	[Fact]
+	public void LobbyPolling_AsksEveryTenSeconds_UntilDisconnected()
+	{
+		using (var server = new WebServer((path, body) => Reply(200, Envelope("{\"result\":\"Y\",\"messages\":[]}"))))
+		{
+			NetworkMGR network = SingletonGO<NetworkMGR>.Instance;
+			network.ConnectPolling();
+			network.ConnectPolling(); // the lobby may ask twice: one poll goes on
+
+			Player.RunFrames(270); // 9 s
+			Assert.Empty(server.Requests);
+			Assert.True(Pump(() => server.Requests.Length == 1));
+			Assert.True(Pump(() => network.IsStateIdle));
+			Player.RunFrames(290);
+			Assert.True(Pump(() => server.Requests.Length == 2));
+			Assert.True(Pump(() => network.IsStateIdle));
+			Assert.All(server.Requests, r => Assert.Equal("/pooling", r.Path));
+
+			network.DisconnectPolling();
+			Player.RunFrames(700);
+			Thread.Sleep(100);
+			Assert.Equal(2, server.Requests.Length);
+		}
+	}
+
+	[Fact]
+	public void DownloadTexture_FetchesThePictureOnce_ThenReadsItFromItsFile()
+	{
+		Texture2D picture = new Texture2D(3, 2);
+		picture.SetPixel(0, 0, Color.red);
+		byte[] png = picture.EncodeToPNG();
+		string path = Path.Combine(Application.temporaryCachePath, "profile", "42.png");
+		using (var server = new WebServer((p, b) => Tuple.Create(200, png)))
+		{
+			UITexture first = new GameObject("first").AddComponent<UITexture>();
+			UITexture second = new GameObject("second").AddComponent<UITexture>();
+
+			SingletonGO<NetworkMGR>.Instance.DownloadTexture(server.Url + "img/42.png", path, first);
+			Assert.True(Pump(() => first.mainTexture != null));
+			Assert.True(File.Exists(path));
+			SingletonGO<NetworkMGR>.Instance.DownloadTexture(server.Url + "img/42.png", path, second);
+			Assert.True(Pump(() => second.mainTexture != null));
+
+			Assert.Equal("/img/42.png", server.Requests.Single().Path);
+			Assert.Equal(3, second.mainTexture.width);
+			Assert.Equal((Color32)Color.red, (Color32)((Texture2D)second.mainTexture).GetPixel(0, 0));
+		}
+	}
+
+	// ---------------------------------------------------------------- the account
+
+	[Fact]
+	public void Account_IsSavedHidden_LoadedAfterARestart_AndDroppedOnLogOut()
+	{
+		BaseLogin.CreateAccount();
+		BaseLogin.Account.AccountType = NetworkCommon.AccountType.DALMETRA;
+		BaseLogin.Account.UserId = "player-42";
+		BaseLogin.Account.PassWord = "pw-42";
+		BaseLogin.SaveAccount();
+		Assert.DoesNotContain("player-42", PlayerPrefs.GetString("Account"));
+
+		// a restart: the same data folder, nothing in memory
+		Player.Reset();
+		AllowSingletons();
+		BaseLogin.CreateAccount();
+		BaseLogin.LoadAccount();
+		Assert.Equal(NetworkCommon.AccountType.DALMETRA, BaseLogin.Account.AccountType);
+		Assert.Equal("player-42", BaseLogin.Account.UserId);
+		Assert.Equal("pw-42", BaseLogin.Account.PassWord);
+		Assert.False(BaseLogin.Account.IsEmpty);
+
+		PlayerPrefs.SetInt(Config.Key.BackgroundVolume, 0);
+		DeviceLogin login = new GameObject("DeviceLogin").AddComponent<DeviceLogin>();
+		login.IsLogined = true;
+		BaseLogin.ActiveLogin = login;
+		int loggedOut = 0;
+		BaseLogin.OnLogOutCallback = () => loggedOut++;
+
+		BaseLogin.LogOut();
+
+		Assert.True(BaseLogin.Account.IsEmpty);
+		Assert.False(login.IsLogined);
+		Assert.False(PlayerPrefs.HasKey("Account"));
+		Assert.Equal(0, PlayerPrefs.GetInt(Config.Key.BackgroundVolume, 1)); // settings survive a log-out
+		Assert.Equal(1, loggedOut);
+		Assert.Null(BaseLogin.OnLogOutCallback);
+		BaseLogin.LoadAccount();
+		Assert.True(BaseLogin.Account.IsEmpty);
+	}
+
+	// ---------------------------------------------------------------- packets and sockets
+
+	[Fact]
+	public void AES256_RoundTripsWithTheUsersSecretKey_AsPlainAesOfThatKey()
+	{
+		SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey = SecretKey;
+		const string text = "{\"UserID\":7,\"msg\":\"안녕\"}";
+
+		byte[] sealedBytes = AES256.AESEncrypt256(Encoding.UTF8.GetBytes(text));
+
+		Assert.NotEqual(Encoding.UTF8.GetBytes(text), sealedBytes);
+		Assert.Equal(text, Decrypt(sealedBytes, SecretKey)); // what the server does with the same key
+		Assert.Equal(text, AES256.AESDecrypt256(Convert.ToBase64String(sealedBytes)));
+		SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey = "another-user-key";
+		string opened = null;
+		try { opened = AES256.AESDecrypt256(Convert.ToBase64String(sealedBytes)); } catch (CryptographicException) { }
+		Assert.NotEqual(text, opened);
+	}
+
+	[Fact]
+	public void LobbySocket_ConnectsWhenTheLobbyLoads_UntilTheServerAnswers_AnswersPingsEncrypted_AndReconnectsWhenDropped()
+	{
+		int port = FreePort();
+		TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+		try
+		{
+			SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey = SecretKey;
+			SingletonGO<UserAccount>.Instance.UserInfo.UserId = 901;
+			SingletonGO<NetworkMGR>.Instance.ResponseServerList(new Dictionary<int, NetworkMGR.ServerInfo>
+			{
+				{ 1, new NetworkMGR.ServerInfo { Group = 1, Address = "127.0.0.1", Port = port } },
+			});
+			LobbyClient lobby = LobbyClient.Instance;
+			UnityEngine.SceneManagement.SceneManager.RegisterScene("Lobby", () => { });
+			UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+
+			// the lobby server does not answer yet: the client keeps trying
+			Player.RunFrames(90);
+			Assert.False(lobby.Connected);
+			listener.Start();
+			Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+			Assert.True(Pump(() => accept.IsCompleted), "the lobby socket never connected");
+			using (TcpClient peer = accept.Result)
+			{
+				NetworkStream stream = peer.GetStream();
+				Frame init = Frame.Read(stream);
+				Assert.Equal(200000, init.Command);
+				Assert.Equal(0, init.Encrypt);
+				JObject initBody = JObject.Parse(Encoding.UTF8.GetString(init.Body));
+				Assert.Equal(901, (long)initBody["UserID"]);
+				Assert.Equal(AppSettings.Instance.ApplicationVersion, (string)initBody["AppVer"]);
+
+				Frame.Write(stream, 999999, 0, Encoding.UTF8.GetBytes("{}"));
+				Assert.True(Pump(() => peer.Available >= 24), "the ping was not answered");
+				Frame heartBeat = Frame.Read(stream);
+				Assert.Equal(999999, heartBeat.Command);
+				Assert.Equal(1, heartBeat.Encrypt);
+				Assert.Equal(heartBeat.Body.Length, heartBeat.Length);
+				Assert.Equal(901, (long)JObject.Parse(Decrypt(heartBeat.Body, SecretKey))["UserID"]);
+				Assert.True(lobby.Connected);
+			}
+
+			// the server drops the connection: the lobby connects again and starts over
+			accept = listener.AcceptTcpClientAsync();
+			Assert.True(Pump(() => accept.IsCompleted), "the lobby socket did not reconnect");
+			using (TcpClient peer = accept.Result)
+				Assert.Equal(200000, Frame.Read(peer.GetStream()).Command);
+		}
+		finally { listener.Stop(); }
+	}
+
+	[Fact]
+	public void SocketClient_SplitsAndJoinsFramesFromTheStream_AndDecryptsFlaggedBodies()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		try
+		{
+			SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey = SecretKey;
+			var client = new UnityHelper.Network.SocketClient();
+			var got = new List<string>();
+			client.AddPacketEventListener(200101, e => got.Add("a:" + e.RawPacket));
+			client.AddPacketEventListener(200102, e => got.Add("b:" + e.RawPacket));
+			client.AddPersistentPacketEventListener(200103, e => got.Add("c:" + e.RawPacket));
+			Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+			client.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+			Assert.True(client.Connected);
+			using (TcpClient peer = accept.Result)
+			{
+				NetworkStream stream = peer.GetStream();
+				// two frames in one write, then one frame cut in two writes, its body encrypted
+				byte[] two = Frame.Bytes(200101, 0, Encoding.UTF8.GetBytes("{\"n\":1}")).Concat(Frame.Bytes(200102, 0, Encoding.UTF8.GetBytes("{\"n\":2}"))).ToArray();
+				stream.Write(two, 0, two.Length);
+				byte[] third = Frame.Bytes(200103, 1, Encrypt("{\"n\":3}", SecretKey));
+				stream.Write(third, 0, 30);
+				stream.Flush();
+				Thread.Sleep(50);
+				stream.Write(third, 30, third.Length - 30);
+
+				Assert.True(Pump(() => { client.Update(); client.Dispatch(); return got.Count == 3; }), "got: " + string.Join(" ", got));
+				Assert.Equal(new[] { "a:{\"n\":1}", "b:{\"n\":2}", "c:{\"n\":3}" }, got);
+			}
+		}
+		finally { listener.Stop(); }
+	}
+
+	[Fact]
+	public void GameSocket_SendsJoinPlainAndOtherCommandsEncrypted_AndDispatchesTheServersReply()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		try
+		{
+			SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey = SecretKey;
+			GameClient game = GameClient.Instance;
+			PacketEvent received = null;
+			game.AddPacketEventListener(300105, e => received = e);
+			Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+			Assert.True(game.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
+			using (TcpClient peer = accept.Result)
+			{
+				NetworkStream stream = peer.GetStream();
+				game.Send((int)RequestPacketDefine.JOIN_GAME, new Dictionary<string, object> { { "RoomIdx", 12 } });
+				game.Send(300104, new Dictionary<string, object> { { "Dice", 6 } });
+
+				Frame join = Frame.Read(stream);
+				Assert.Equal((int)RequestPacketDefine.JOIN_GAME, join.Command);
+				Assert.Equal(0, join.Encrypt);
+				Assert.Equal(12, (int)JObject.Parse(Encoding.UTF8.GetString(join.Body))["RoomIdx"]);
+				Frame move = Frame.Read(stream);
+				Assert.Equal(300104, move.Command);
+				Assert.Equal(1, move.Encrypt);
+				Assert.Equal(6, (int)JObject.Parse(Decrypt(move.Body, SecretKey))["Dice"]);
+
+				Frame.Write(stream, 300105, 1, Encrypt("{\"Turn\":4}", SecretKey), index: 9);
+				Assert.True(Pump(() => received != null), "the server's packet was not dispatched");
+				Assert.Equal(4, received.GetIntegerValue("Turn"));
+				Assert.Equal(9, game.LastPacketIndex);
+			}
+		}
+		finally { listener.Stop(); }
+	}
+
+	// ---------------------------------------------------------------- helpers
+
+	/// <summary>Runs frames until the condition holds (at most a few seconds of real time).</summary>
+	static bool Pump(Func<bool> condition, int milliseconds = 8000)
+	{
+		DateTime end = DateTime.UtcNow.AddMilliseconds(milliseconds);
+		while (DateTime.UtcNow < end)
+		{
+			if (condition()) return true;
+			Player.RunFrames(1);
+			Thread.Sleep(2);
+		}
+		return condition();
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	static string Envelope(string data)
+	{
+		return "{\"success\":\"Y\",\"sequence\":1,\"resCode\":0,\"resMessage\":\"\",\"currentDate\":\"2030-01-02 03:04:05\",\"data\":" + data + "}";
+	}
+
+	static Tuple<int, byte[]> Reply(int status, string body) { return Tuple.Create(status, Encoding.UTF8.GetBytes(body)); }
+
+	static Aes Cipher(string key)
+	{
+		Aes aes = Aes.Create();
+		byte[] k = new byte[32];
+		byte[] given = Encoding.UTF8.GetBytes(key);
+		Buffer.BlockCopy(given, 0, k, 0, given.Length);
+		aes.Key = k;
+		aes.IV = new byte[16];
+		return aes;
+	}
+
+	static byte[] Encrypt(string text, string key)
+	{
+		using (Aes aes = Cipher(key)) return aes.EncryptCbc(Encoding.UTF8.GetBytes(text), aes.IV);
+	}
+
+	static string Decrypt(byte[] data, string key)
+	{
+		using (Aes aes = Cipher(key)) return Encoding.UTF8.GetString(aes.DecryptCbc(data, aes.IV));
+	}
+
+	/// <summary>A socket frame: body length, command, encrypt flag, compress flag, index (4 bytes each but the flags), 10 reserved, body.</summary>
+	sealed class Frame
+	{
+		public int Length, Command, Encrypt, Compress, Index;
+		public byte[] Body;
+
+		public static byte[] Bytes(int command, int encrypt, byte[] body, int index = 0)
+		{
+			byte[] b = new byte[24 + body.Length];
+			BitConverter.GetBytes(body.Length).CopyTo(b, 0);
+			BitConverter.GetBytes(command).CopyTo(b, 4);
+			b[8] = (byte)encrypt;
+			BitConverter.GetBytes(index).CopyTo(b, 10);
+			body.CopyTo(b, 24);
+			return b;
+		}
+
+		public static void Write(Stream s, int command, int encrypt, byte[] body, int index = 0)
+		{
+			byte[] b = Bytes(command, encrypt, body, index);
+			s.Write(b, 0, b.Length);
+			s.Flush();
+		}
+
+		public static Frame Read(NetworkStream s)
+		{
+			s.ReadTimeout = 8000;
+			byte[] h = Exactly(s, 24);
+			Frame f = new Frame
+			{
+				Length = BitConverter.ToInt32(h, 0),
+				Command = BitConverter.ToInt32(h, 4),
+				Encrypt = h[8],
+				Compress = h[9],
+				Index = BitConverter.ToInt32(h, 10),
+			};
+			f.Body = Exactly(s, f.Length);
+			return f;
+		}
+
+		static byte[] Exactly(Stream s, int n)
+		{
+			byte[] b = new byte[n];
+			int got = 0;
+			while (got < n)
+			{
+				int r = s.Read(b, got, n - got);
+				if (r <= 0) throw new EndOfStreamException();
+				got += r;
+			}
+			return b;
+		}
+	}
+
+	/// <summary>The game server's web side: answers each POST with what the test says, and keeps what came.</summary>
+	sealed class WebServer : IDisposable
+	{
+		public sealed class Request { public string Method, Path; public JObject Body; }
+
+		readonly HttpListener listener = new HttpListener();
+		readonly ConcurrentQueue<Request> requests = new ConcurrentQueue<Request>();
+		readonly Func<string, JObject, Tuple<int, byte[]>> answer;
+
+		public WebServer(Func<string, JObject, Tuple<int, byte[]>> answer)
+		{
+			this.answer = answer;
+			Url = "http://127.0.0.1:" + FreePort() + "/";
+			listener.Prefixes.Add(Url);
+			listener.Start();
+			AppSettings.Instance.ConnectionAddress = Url;
+			Task.Run(Serve);
+		}
+
+		public readonly string Url;
+		public Request[] Requests { get { return requests.ToArray(); } }
+
+		async Task Serve()
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext c;
+				try { c = await listener.GetContextAsync(); } catch (Exception) { return; }
+				string text;
+				using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) text = r.ReadToEnd();
+				JObject body = null;
+				try { body = JObject.Parse(text); } catch (Exception) { }
+				requests.Enqueue(new Request { Method = c.Request.HttpMethod, Path = c.Request.Url.AbsolutePath, Body = body });
+				Tuple<int, byte[]> reply = answer(c.Request.Url.AbsolutePath, body);
+				byte[] bytes = reply.Item2;
+				c.Response.StatusCode = reply.Item1;
+				c.Response.ContentType = "application/json";
+				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				c.Response.Close();
+			}
+		}
+
+		public void Dispose() { try { listener.Stop(); listener.Close(); } catch (Exception) { } }
+	}
+}
