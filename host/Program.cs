@@ -9,7 +9,7 @@ using System.Threading;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
 
-static class Program
+public static class Program
 {
 	const string Usage = "usage: BlueMarble.Host [--server URL] [--frames N] [--data DIR]\n" +
 		"commands: frames N | send OBJECT METHOD [ARG] | screen | quit";
@@ -98,7 +98,7 @@ static class Program
 
 	// The active objects under the UI roots, with the text of their labels, the names of their sprites and
 	// the alpha of a panel faded below 1.
-	internal static string Screen()
+	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
 		foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())

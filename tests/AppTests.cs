@@ -28,7 +28,7 @@ public class AppTests : EngineTest
 		Assert.Equal("http://127.0.0.1:8080", shipped.ConnectionAddress);
 
 		// the host (or a test) points the game at its server; the web requests go there
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			Assert.Equal(server.Url, AppSettings.Instance.ConnectionAddress);
 			bool answered = false;
@@ -205,7 +205,7 @@ public class AppTests : EngineTest
 	[InlineData(false, "lobbytheme-default(Clone)")] // its bundle is not there: the default lobby instead
 	public void LobbyTheme_ChosenInTheSettings_LoadsItsOwnLobbyBundle_ElseTheDefault(bool bundleThere, string lobbyObject)
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			Config.GameTheme = 2;
 			if (bundleThere) LobbyScene.Prefab("lobby/theme", "LobbyTheme-Winter", typeof(LobbyTheme));

@@ -27,7 +27,7 @@ public class LobbyTests : EngineTest
 	[Fact]
 	public void EnteringTheLobby_MakesItTheStackRoot_AndAsksTheServerForAGameToRejoin()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = LobbyScene.Enter(server);
 
@@ -45,7 +45,7 @@ public class LobbyTests : EngineTest
 	[Fact]
 	public void MissionMenu_OpensOverTheLobby_AndAsksForTheDailyWeeklyAndEventMissionsInTurn()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = LobbyScene.Enter(server);
 			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)", typeof(LobbyUI_MissionMenu), typeof(UIPanel));
@@ -61,7 +61,7 @@ public class LobbyTests : EngineTest
 			Assert.Equal(2, SingletonGO<ViewControllerMGR>.Instance.Count);
 			Assert.True(LobbyScene.Pump(() => menu.m_ToggleList[1].value), "the mission lists never all arrived, or the tab asked for was not selected");
 			Assert.False(UICamera.ignoreAllEvents); // input is let through once the three lists are in
-			LobbyServer.Request[] asked = server.Requests.Skip(before).Where(r => r.Path == "/mission/list").ToArray();
+			TestServer.Request[] asked = server.Requests.Skip(before).Where(r => r.Path == "/mission/list").ToArray();
 			Assert.Equal(new[] { 101, 102, 103 }, asked.Select(r => (int)r.Body["data"]["MissionType"]).ToArray());
 		}
 	}
@@ -71,7 +71,7 @@ public class LobbyTests : EngineTest
 	{
 		// The PvP menu's own contents read tables and prefab parts that are not here; this follows the lobby's call,
 		// its two requests and the menu it opens with what they returned, and the menu's first request.
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = LobbyScene.Enter(server);
 			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_pvp_menu)", typeof(LobbyUI_PvpMenu), typeof(UIPanel));
@@ -93,7 +93,7 @@ public class LobbyTests : EngineTest
 	[Fact]
 	public void PvpMenu_ClickedAgainWhileWaiting_AsksOnce_AndAFailedAnswerUnlocksTheLobbyToAskAgain()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = LobbyScene.Enter(server);
 			server.Answer("/battle/pvpstartinfo", "{'result':'N','resCode':500,'resMessage':'busy'}");
@@ -112,66 +112,6 @@ public class LobbyTests : EngineTest
 			Assert.True(LobbyScene.Pump(() => server.Paths.Count(p => p == "/battle/pvpstartinfo") == 2), "the lobby did not let the PvP menu be asked for again");
 		}
 	}
-}
-
-/// <summary>The game server's web side for the lobby: answers every POST with the data given for its path
-/// (a plain success when none is), in NetworkMGR's envelope, and keeps what came.</summary>
-sealed class LobbyServer : IDisposable
-{
-	public sealed class Request { public string Path; public JObject Body; }
-
-	readonly HttpListener listener = new HttpListener();
-	readonly ConcurrentQueue<Request> requests = new ConcurrentQueue<Request>();
-	readonly ConcurrentDictionary<string, string> answers = new ConcurrentDictionary<string, string>();
-	readonly ManualResetEventSlim open = new ManualResetEventSlim(true);
-
-	public LobbyServer()
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		Url = "http://127.0.0.1:" + port + "/";
-		listener.Prefixes.Add(Url);
-		listener.Start();
-		AppSettings.Instance.ConnectionAddress = Url;
-		Task.Run(Serve);
-	}
-
-	public readonly string Url;
-	public Request[] Requests { get { return requests.ToArray(); } }
-	public string[] Paths { get { return Requests.Select(r => r.Path).ToArray(); } }
-	public bool Has(string path) { return Paths.Contains(path); }
-
-	/// <summary>The data object (JSON) the server answers on that path from now on.</summary>
-	public void Answer(string path, string data) { answers[path] = data.Replace('\'', '"'); }
-
-	/// <summary>Holds the answers back (the requests stay in flight) until Release.</summary>
-	public void Hold() { open.Reset(); }
-	public void Release() { open.Set(); }
-
-	async Task Serve()
-	{
-		while (listener.IsListening)
-		{
-			HttpListenerContext c;
-			try { c = await listener.GetContextAsync(); } catch (Exception) { return; }
-			string text;
-			using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) text = r.ReadToEnd();
-			JObject body = null;
-			try { body = JObject.Parse(text); } catch (Exception) { }
-			requests.Enqueue(new Request { Path = c.Request.Url.AbsolutePath, Body = body });
-			await Task.Run(() => open.Wait());
-			string data;
-			if (!answers.TryGetValue(c.Request.Url.AbsolutePath, out data)) data = "{\"result\":\"Y\"}";
-			byte[] bytes = Encoding.UTF8.GetBytes("{\"success\":\"Y\",\"sequence\":1,\"resCode\":0,\"resMessage\":\"\",\"currentDate\":\"2030-01-02 03:04:05\",\"data\":" + data + "}");
-			c.Response.ContentType = "application/json";
-			c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-			c.Response.Close();
-		}
-	}
-
-	public void Dispose() { open.Set(); try { listener.Stop(); listener.Close(); } catch (Exception) { } }
 }
 
 /// <summary>The lobby scene as the program reaches it after the title's login and patch.</summary>
@@ -207,7 +147,7 @@ static class LobbyScene
 
 	/// <summary>Loads the tables (the lobby's rows or the ones given for a table, the rest empty), makes the logged-in user, registers the Lobby
 	/// scene with its wiring, loads it and runs frames until the lobby has initialized.</summary>
-	public static LobbySceneController Enter(LobbyServer server, IDictionary<string, string> otherRows = null)
+	public static LobbySceneController Enter(TestServer server, IDictionary<string, string> otherRows = null)
 	{
 		TableMGR tables = SingletonGO<TableMGR>.Instance;
 		foreach (IResourceData table in (List<IResourceData>)typeof(TableMGR).GetField("Container", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tables))

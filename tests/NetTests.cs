@@ -27,7 +27,7 @@ public class NetTests : EngineTest
 	[Fact]
 	public void GuestLogin_PostsTheDeviceAccount_AndAppliesUserLoginBeforeTheCallback()
 	{
-		using (var server = new WebServer((path, body) => Reply(200, Envelope(
+		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope(
 			"{\"result\":\"Y\",\"userLogin\":{\"current\":{\"UserId\":77,\"UserSecretKey\":\"s-77\",\"LoginType\":0,\"LoginId\":\"dev-77\"}}}"))))
 		{
 			BaseLogin.CreateAccount();
@@ -39,7 +39,7 @@ public class NetTests : EngineTest
 			login.RequestLogin();
 
 			Assert.True(Pump(() => got != null), "the login reply never reached the callback");
-			WebServer.Request request = server.Requests.Single();
+			TestServer.Request request = server.Requests.Single();
 			Assert.Equal("POST", request.Method);
 			Assert.Equal("/user/login", request.Path);
 			Assert.Equal((int)NetworkCommon.AccountType.DEVICE, (int)request.Body["data"]["loginType"]);
@@ -65,7 +65,7 @@ public class NetTests : EngineTest
 	[Fact]
 	public void ServerList_AsTheTitleAsksIt_GivesTheLobbyAddressByGroup()
 	{
-		using (var server = new WebServer((path, body) => Reply(200, Envelope(
+		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope(
 			"{\"result\":\"Y\",\"servers\":[{\"Group\":1,\"Address\":\"127.0.0.1\",\"Port\":9101},{\"Group\":6,\"Address\":\"http://127.0.0.1/terms\"}],\"ThemeIdx\":3}"))))
 		{
 			bool done = false;
@@ -97,11 +97,11 @@ public class NetTests : EngineTest
 	[InlineData(Failure.ResultN)]
 	public void FailedRequest_StillReachesTheCallback_AsAFailedReply(Failure failure)
 	{
-		WebServer server = failure == Failure.NoServer ? null : new WebServer((path, body) =>
+		TestServer server = failure == Failure.NoServer ? null : new TestServer((path, body) =>
 			failure == Failure.HttpError ? Reply(503, "busy") :
 			failure == Failure.NotJson ? Reply(200, "<html>maintenance</html>") :
-			Reply(200, Envelope("{\"result\":\"N\",\"resCode\":1207,\"resMessage\":\"banned\"}")));
-		if (server == null) AppSettings.Instance.ConnectionAddress = "http://127.0.0.1:" + FreePort();
+			Reply(200, TestServer.Envelope("{\"result\":\"N\",\"resCode\":1207,\"resMessage\":\"banned\"}")));
+		if (server == null) AppSettings.Instance.ConnectionAddress = "http://127.0.0.1:" + TestServer.FreePort();
 		try
 		{
 			WebResponse.ResponseData got = null;
@@ -127,7 +127,7 @@ public class NetTests : EngineTest
 	[Fact]
 	public void Reply_CommonSections_AreAppliedBeforeTheCallback()
 	{
-		using (var server = new WebServer((path, body) => Reply(200, Envelope(
+		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope(
 			"{\"result\":\"Y\",\"userInfo\":{\"updated\":{\"UserId\":8,\"NickName\":\"kim\",\"Level\":12}},\"userGameSet\":{\"current\":{\"BGM\":1,\"push\":1}}}"))))
 		{
 			string nickAtCallback = null;
@@ -149,7 +149,7 @@ public class NetTests : EngineTest
 	[Fact]
 	public void LobbyPolling_AsksEveryTenSeconds_UntilDisconnected()
 	{
-		using (var server = new WebServer((path, body) => Reply(200, Envelope("{\"result\":\"Y\",\"messages\":[]}"))))
+		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope("{\"result\":\"Y\",\"messages\":[]}"))))
 		{
 			NetworkMGR network = SingletonGO<NetworkMGR>.Instance;
 			network.ConnectPolling();
@@ -178,7 +178,7 @@ public class NetTests : EngineTest
 		picture.SetPixel(0, 0, Color.red);
 		byte[] png = picture.EncodeToPNG();
 		string path = Path.Combine(Application.temporaryCachePath, "profile", "42.png");
-		using (var server = new WebServer((p, b) => Tuple.Create(200, png)))
+		using (var server = new TestServer((p, b) => Tuple.Create(200, png)))
 		{
 			UITexture first = new GameObject("first").AddComponent<UITexture>();
 			UITexture second = new GameObject("second").AddComponent<UITexture>();
@@ -258,7 +258,7 @@ public class NetTests : EngineTest
 	[Fact]
 	public void LobbySocket_ConnectsWhenTheLobbyLoads_UntilTheServerAnswers_AnswersPingsEncrypted_AndReconnectsWhenDropped()
 	{
-		int port = FreePort();
+		int port = TestServer.FreePort();
 		TcpListener listener = new TcpListener(IPAddress.Loopback, port);
 		try
 		{
@@ -394,20 +394,6 @@ public class NetTests : EngineTest
 		return condition();
 	}
 
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
-
-	static string Envelope(string data)
-	{
-		return "{\"success\":\"Y\",\"sequence\":1,\"resCode\":0,\"resMessage\":\"\",\"currentDate\":\"2030-01-02 03:04:05\",\"data\":" + data + "}";
-	}
-
 	static Tuple<int, byte[]> Reply(int status, string body) { return Tuple.Create(status, Encoding.UTF8.GetBytes(body)); }
 
 	static Aes Cipher(string key)
@@ -483,50 +469,5 @@ public class NetTests : EngineTest
 			}
 			return b;
 		}
-	}
-
-	/// <summary>The game server's web side: answers each POST with what the test says, and keeps what came.</summary>
-	sealed class WebServer : IDisposable
-	{
-		public sealed class Request { public string Method, Path; public JObject Body; }
-
-		readonly HttpListener listener = new HttpListener();
-		readonly ConcurrentQueue<Request> requests = new ConcurrentQueue<Request>();
-		readonly Func<string, JObject, Tuple<int, byte[]>> answer;
-
-		public WebServer(Func<string, JObject, Tuple<int, byte[]>> answer)
-		{
-			this.answer = answer;
-			Url = "http://127.0.0.1:" + FreePort() + "/";
-			listener.Prefixes.Add(Url);
-			listener.Start();
-			AppSettings.Instance.ConnectionAddress = Url;
-			Task.Run(Serve);
-		}
-
-		public readonly string Url;
-		public Request[] Requests { get { return requests.ToArray(); } }
-
-		async Task Serve()
-		{
-			while (listener.IsListening)
-			{
-				HttpListenerContext c;
-				try { c = await listener.GetContextAsync(); } catch (Exception) { return; }
-				string text;
-				using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) text = r.ReadToEnd();
-				JObject body = null;
-				try { body = JObject.Parse(text); } catch (Exception) { }
-				requests.Enqueue(new Request { Method = c.Request.HttpMethod, Path = c.Request.Url.AbsolutePath, Body = body });
-				Tuple<int, byte[]> reply = answer(c.Request.Url.AbsolutePath, body);
-				byte[] bytes = reply.Item2;
-				c.Response.StatusCode = reply.Item1;
-				c.Response.ContentType = "application/json";
-				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				c.Response.Close();
-			}
-		}
-
-		public void Dispose() { try { listener.Stop(); listener.Close(); } catch (Exception) { } }
 	}
 }

@@ -16,7 +16,7 @@ public class ScreensTests : EngineTest
 
 	static ViewControllerMGR Screens { get { return SingletonGO<ViewControllerMGR>.Instance; } }
 
-	static LobbySceneController EnterLobby(LobbyServer server)
+	static LobbySceneController EnterLobby(TestServer server)
 	{
 		LobbySceneController lobby = LobbyScene.Enter(server);
 		LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, FriendRequests, typeof(LobbyUI_FriendRequestList), typeof(UIPanel));
@@ -34,7 +34,7 @@ public class ScreensTests : EngineTest
 	[Fact]
 	public void LoadAndInstantiate_PushesTheScreenNamedByItsPrefab_OverTheLobby_OneDepthStepHigherEach()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = EnterLobby(server);
 			var intent = new Dictionary<string, object>();
@@ -63,7 +63,7 @@ public class ScreensTests : EngineTest
 	[Fact]
 	public void BackKey_ClosesTheTopScreen_AndHandsItsIntentReturnToTheScreenBelow()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = EnterLobby(server);
 			BackButtonManager.Create();
@@ -87,7 +87,7 @@ public class ScreensTests : EngineTest
 	[Fact]
 	public void BackKey_IsIgnoredWhileARequestIsInFlightOrAToastShows()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			EnterLobby(server);
 			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Etc, "panel(main_ui_toast)", typeof(MainUI_Toast), typeof(UIPanel));
@@ -118,7 +118,7 @@ public class ScreensTests : EngineTest
 	[Fact]
 	public void AUniqueScreenHidesTheScreensBeneath_AndClosingItShowsThemAgain()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = EnterLobby(server);
 			ViewController below = Screens.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Popup, SeasonReward);
@@ -141,7 +141,7 @@ public class ScreensTests : EngineTest
 	[Fact]
 	public void OpeningAScreenAlreadyStacked_MovesItToTheTop_AndRedepthsBoth()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = EnterLobby(server);
 			ViewController friends = OpenFriendRequests();
@@ -178,7 +178,7 @@ public class ScreensTests : EngineTest
 	[Fact]
 	public void CommonPopup_OpensOverTheTopScreen_AndItsOkButtonClosesItAndCallsBackOnce()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			EnterLobby(server);
 			WireCommonPopup();
@@ -212,7 +212,7 @@ public class ScreensTests : EngineTest
 	[InlineData(true, "cancel")]
 	public void CommonPopup_BackKeyAnswersCancelWhenThereIsACancel_ElseOk(bool withCancel, string expected)
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			EnterLobby(server);
 			WireCommonPopup();
@@ -232,7 +232,7 @@ public class ScreensTests : EngineTest
 	[Fact]
 	public void Toast_ShowsTheMessage_ReplacesAnEarlierOne_AndGoesAfterItsInterval()
 	{
-		using (var server = new LobbyServer())
+		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = EnterLobby(server);
 			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Etc, "panel(main_ui_toast)", typeof(MainUI_Toast), typeof(UIPanel));
