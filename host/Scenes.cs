@@ -1,13 +1,16 @@
 // The scenes' roots, as the engine would load them (the scene files themselves are not here): each scene
 // name the game loads, with the component its root object carries, and the few serialized references a
 // job needs that the engine's blank objects cannot give (the title's login buttons, the terms' check
-// marks), where the title's parts sit and which start hidden, and the prefab the title loads by a name
-// that does not name its class.
+// marks, the lobby's camera and top menu lists, the UI layer's anchors), where the title's parts sit and
+// which start hidden, and the prefabs the game loads by a name that does not name their class.
+using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
+using dalmeTra.MellaTia.Client.UI;
 
 public static class Scenes
 {
@@ -21,12 +24,94 @@ public static class Scenes
 		SceneManager.RegisterScene("Title", Title);
 		SceneManager.RegisterScene("CharacterSelect", typeof(UICharacterSelect));
 		SceneManager.RegisterScene("Loading", typeof(UISceneLoading));
-		SceneManager.RegisterScene("Lobby", typeof(LobbySceneController));
-		SceneManager.RegisterScene("InGame", typeof(GameController));
+		SceneManager.RegisterScene("Lobby", Lobby);
+		SceneManager.RegisterScene("InGame", InGame);
 		SceneManager.RegisterScene(UnityHelper.SceneManager.SceneNames.Tutorial, typeof(TutorialStage));
+		Prefabs();
+	}
 
-		// The title's message box prefab, whose asset name does not name its class.
-		Player.RegisterPrefab("UI_CommonPopup_out", typeof(UI_CommonPopup));
+	// The prefabs the game loads by an asset name that names no class, with the components they carry: the
+	// lobby's theme and management menu, and each screen (its class and its UIPanel) that the title and the
+	// lobby open by name.
+	static void Prefabs()
+	{
+		Player.RegisterPrefab("lobbytheme-default", typeof(LobbyTheme));
+		Player.RegisterPrefab("uilobbymanagementmenu-default", typeof(UILobbyManagementMenu));
+		Player.RegisterPrefab("character_gacha_scene", typeof(MainUI_Character_Gacha));
+		foreach (KeyValuePair<string, Type> screen in new Dictionary<string, Type>
+		{
+			{ "UI_CommonPopup_out", typeof(UI_CommonPopup) }, { "panel(main_ui_toast)", typeof(MainUI_Toast) },
+			{ "panel(main_ui_reward_item)", typeof(MainUI_Reward_Item) }, { "panel(story_chapter)", typeof(MainUI_Story) },
+			{ "panel(lobby_ui_mission)", typeof(LobbyUI_MissionMenu) }, { "panel(lobby_ui_Acheievment)", typeof(LobbyUI_Acheievment) },
+			{ "Panel(lobby_ui_quest)", typeof(LobbyUI_QuestMenu) }, { "Panel(lobby_ui_quest_tutorial)", typeof(LobbyUI_YunaGuide) },
+			{ "Panel(lobby_ui_NextTutorialQuest)", typeof(LobbyUI_NextQuest) }, { "UI_RefreashQuestPopup", typeof(UI_RefreashQuest) },
+			{ "panel(lobby_ui_Attence)", typeof(LobbyUI_Attence) }, { "panel(lobby_ui_season_reward)", typeof(LobbyUI_SeasonReward) },
+			{ "panel(lobby_ui_setting)", typeof(LobbyUI_Setting) },
+			{ "panel(lobby_ui_mailbox)", typeof(LobbyUI_MailBox) }, { "panel(lobby_ui_mailbox_receiveAll_popup)", typeof(LobbyUI_MailBoxReceiveAll) },
+			{ "panel(lobby_ui_select_item)", typeof(LobbyUI_Select_Item) }, { "UI_CostumeOverLap_Popup", typeof(UI_CostumeOverLapPopup) },
+			// the shop, the gacha and their popups
+			{ "panel(lobby_ui_shop_menu_Gold)", typeof(LobbyUI_ShopMenu_GoldItem) }, { "panel(lobby_ui_shop_menu_Item)", typeof(LobbyUI_ShopMenu_GameItem) },
+			{ "UI_ShopGuide", typeof(UIPopupShopGuide) }, { "UI_PackagePopup", typeof(UI_PackageListPopup) },
+			{ "UI_ShopPopup", typeof(UIShopPopUpDisplayInfo) }, { "UI_ShopLimitPopup", typeof(UIShopPopUpDisplayInfo) },
+			{ "UI_Mileage_List_Popup", typeof(LobbyUI_MileageList) }, { "UI_RewardBox_popup", typeof(UIPopupRewardBox) },
+			{ "gameui_result_chest", typeof(GameUI_ResultChest) }, { "UI_LackMaterialPurchase_Popup", typeof(UIPopupLackMaterialPurchase) },
+			{ "panel(lobby_ui_shop_gacha)", typeof(MainUI_Gacha_Result) }, { "Panel(gacha_open)", typeof(MainUI_Gacha_Open) },
+			{ "ooparts_gacha_scene", typeof(MainUI_Ooparts_Gacha) }, { "gameui_growupguide", typeof(GameUI_GrowUpGuide) },
+			// characters, ooparts, heroes, costumes, dice
+			{ "panel(lobby_ui_character_menu)", typeof(LobbyUI_CharacterMenu) },
+			{ "panel(lobby_ui_character_menu_detail_info_popup)", typeof(LobbyUI_CharacterMenu_Detail_Popup) },
+			{ "panel(lobby_ui_character_menu_ability_detail_info)", typeof(LobbyUI_CharacterMenu_Ability_Detail_Info) },
+			{ "panel(lobby_ui_character_menu_character_enchant_popup)", typeof(LobbyUI_CharacterMenu_Character_Enchant_Popup) },
+			{ "panel(lobby_ui_character_menu_character_enchant_result_popup)", typeof(LobbyUI_CharacterMenu_Enchant_Result_Popup) },
+			{ "panel(lobby_ui_character_menu_character_compose_popup)", typeof(LobbyUI_CharacterMenu_Compose_Popup) },
+			{ "panel(lobby_ui_character_menu_character_compose_result_popup)", typeof(LobbyUI_CharacterMenu_Compose_Result_Popup) },
+			{ "panel(lobby_ui_character_menu_character_promotion)", typeof(LobbyUI_CharacterMenu_Promotion) },
+			{ "panel(lobby_ui_character_menu_character_sell_popup)", typeof(LobbyUI_CharacterMenu_Character_Sell_Popup) },
+			{ "panel(lobby_ui_character_menu_ooparts_detail_info_popup)", typeof(LobbyUI_CharacterMenu_Oopart_Detail_Popup) },
+			{ "panel(lobby_ui_character_menu_ooparts_enchant_popup)", typeof(LobbyUI_CharacterMenu_Ooparts_Enchant_Popup) },
+			{ "panel(lobby_ui_character_menu_ooparts_enchant_result_popup)", typeof(LobbyUI_CharacterMenu_Ooparts_Enchant_Result_Popup) },
+			{ "panel(lobby_ui_character_menu_ooparts_compose_popup)", typeof(LobbyUI_CharacterMenu_Ooparts_Compose_Popup) },
+			{ "panel(lobby_ui_character_menu_ooparts_sell_popup)", typeof(LobbyUI_CharacterMenu_Ooparts_Sell_Popup) },
+			{ "panel(lobby_ui_character_menu_block_popup)", typeof(LobbyUI_CharacterMenu_Block_Popup) },
+			{ "panel(lobby_ui_character_menu_hero_skill_star_up_popup)", typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup) },
+			{ "hero_levelup_popup", typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result) },
+			{ "panel(lobby_ui_blackshop_character_detail_info_popup)", typeof(LobbyUI_BlackShop_Character_Detail_Info_Popup) },
+			{ "panel(lobby_ui_adventureItem_detail_info_popup)", typeof(LobbyUI_CharacterMenu_AdventureItem_Detail_Popup) },
+			{ "Panel(lobby_ui_illustrated_book)", typeof(LobbyUI_Illustrated_Book) }, { "panel(lobby_ui_illustrated_book_popup)", typeof(LobbyUI_Illustrated_Book_Popup) },
+			{ "UI_Illustrated_book_plus_popup", typeof(UIPopupInventoryPlus) }, { "UI_GrowGuide", typeof(UIPopupGrowGuide) },
+			{ "panel(lobby_ui_collabo_exchange)", typeof(LobbyUI_Collabo_Exchange) }, { "panel(lobby_ui_collabo_get_popup)", typeof(LobbyUI_Collabo_Get_Popup) },
+			{ "panel(lobby_ui_collabo_upgrade_popup)", typeof(LobbyUI_Collabo_Upgrade_Popup) },
+			{ "Panel(lobby_ui_hero_manage)", typeof(LobbyUI_Hero_Manage) }, { "Panel(lobby_ui_hero_get_popup)", typeof(LobbyUI_HeroGetPopup) },
+			{ "UI_HeroComboPopup", typeof(UIPopupHeroCombo) }, { "UI_HeroInfoPopup_out", typeof(UIHeroDisplayInfo) },
+			{ "UI_HeroSkillInfoPopup", typeof(UIPopupHeroSkillInfo) },
+			{ "panel(lobby_ui_costumeshop_menu)", typeof(LobbyUI_CostumeShopMenu) }, { "panel(lobby_ui_charactercostume_menu)", typeof(LobbyUI_CharacterCostumeMenu) },
+			{ "panel(lobby_ui_costume_detail_info_popup)", typeof(LobbyUI_Costume_Detail_Info_Popup) },
+			{ "panel(lobby_ui_dice_menu)", typeof(LobbyUI_DiceMenu) }, { "panel(lobby_ui_dice_menu_detail_popup)", typeof(LobbyUI_DiceMenu_Detail_Popup) },
+			{ "panel(lobby_ui_dice_menu_enchant_popup)", typeof(LobbyUI_DiceMenu_Enchant_Popup) },
+			// adventures
+			{ "panel(lobby_ui_adventure_menu)", typeof(LobbyUI_AdventureMenu) }, { "panel(lobby_ui_adventure_menu_space)", typeof(LobbyUI_AdventureMenu_Space) },
+			{ "panel(lobby_ui_adventure_menu_ruins)", typeof(LobbyUI_AdventureMenu_Ruins) }, { "panel(lobby_ui_adventure_menu_time)", typeof(LobbyUI_AdventureMenu_Time) },
+			{ "panel(lobby_ui_adventure_start_popup)", typeof(LobbyUI_AdventureMenu_Space_Start_Popup) },
+			{ "panel(lobby_ui_adventure_DiceSelcet_popup)", typeof(LobbyUI_AdventureMenu_Select_Dice_Popup) },
+			{ "panel(lobby_ui_adventure_Inventory)", typeof(LobbyUI_Adventure_Inventory) }, { "panel(lobby_ui_goldbar_rewardlist)", typeof(LobbyUI_GoldBarList) },
+			// PvP, challenges, replays
+			{ "panel(lobby_ui_pvp_menu)", typeof(LobbyUI_PvpMenu) }, { "panel(lobby_ui_ai_ranking_menu)", typeof(LobbyUI_AiRankingMenu) },
+			{ "panel(lobby_ui_pvp_menu_character_deck_info_popup)", typeof(LobbyUI_PvpMenu_Character_Deck_Info_Popup) },
+			{ "panel(lobby_ui_pvp_menu_character_deck_ability_detail_info)", typeof(LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info) },
+			{ "UI_SeasonRewardInfoPopup", typeof(UIPopupSeasonReward) }, { "UI_TeamplayPopup", typeof(UI_TeamPlayPopup) },
+			{ "UI_Teamplay_friendlist_Popup", typeof(UI_TeamPlay_FriendList_Popup) }, { "Alert_obj(TeamInvite)", typeof(UITeamInviteAlert) },
+			{ "UI_MatchPopup", typeof(UIRematchResponseDisplayInfo) }, { "UI_RematchPopup", typeof(UI_Rematch) },
+			{ "Panel(Challenge)", typeof(LobbyUI_Challege) }, { "Panel(ChallengeDetailPopup)", typeof(LobbyUI_ChallengeDetailPopup) },
+			{ "Panel(ChallengeStart)", typeof(LobbyUI_ChallengeStart) }, { "UI_ChallengeRetry_Popup", typeof(UI_ChallegeRetryPopup) },
+			{ "panel(lobby_ui_replay)", typeof(LobbyUI_Replay) }, { "panel(lobby_ui_watching)", typeof(LobbyUI_Watching) },
+			// friends
+			{ "Panel(lobby_ui_friend_list)", typeof(LobbyUI_FriendList) }, { "Panel(lobby_ui_friend_info)", typeof(LobbyUI_PlayerDeckInfo) },
+			{ "Panel(lobby_ui_friend_manage)", typeof(LobbyUI_FriendManage) }, { "Panel(lobby_ui_friend_requestlist)", typeof(LobbyUI_FriendRequestList) },
+			{ "Panel(lobby_ui_friend_invite_event)", typeof(LobbyUI_InviteEvent) }, { "UI_FriendSimpleInfo_Popup", typeof(UI_FriendSimpleInfoPopup) },
+			{ "panel(lobby_ui_friendlymatch_menu)", typeof(LobbyUI_FriendlyMatch) }, { "panel(lobby_ui_friendlist_popup)", typeof(LobbyUI_FriendlyMatchList) },
+			{ "UI_ChangeNickPopup", typeof(UIPopupChangeNickName) },
+		})
+			Player.RegisterPrefab(screen.Key, screen.Value, typeof(UIPanel));
 	}
 
 	// LogoSceneController with its title, whose login container for this build's market and service
@@ -68,6 +153,40 @@ public static class Scenes
 		buttons.SetActive(false);
 		policy.gameObject.SetActive(false);
 		foreach (string part in new[] { "touchObject", "nickNameRoot", "emailRoot" }) ((GameObject)Serialized(title, part)).SetActive(false);
+	}
+
+	// LobbySceneController with its camera and its top menu's panel and lists, and the UI layer whose anchors
+	// it finds by name.
+	static void Lobby()
+	{
+		LobbySceneController lobby = new GameObject("LobbySceneController").AddComponent<LobbySceneController>();
+		lobby.m_MainCameraSet.AddComponent<Camera>();
+		lobby.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
+		lobby.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
+		lobby.m_LobbyUITopMenu.SnapSpriteArray = new UISprite[0];
+		lobby.m_LobbyUITopMenu.m_PvpEventList = new List<EventInfo>();
+		Anchors(new GameObject("UI_Layer").AddComponent<UIRoot>().transform, "Bottom_Center_Panel");
+	}
+
+	// GameController, whose UI layer (uiController) holds the anchors its Start finds by name, and the
+	// scene's pool of in-game objects and screens.
+	static void InGame()
+	{
+		GameController game = new GameObject("GameController").AddComponent<GameController>();
+		Anchors(((UIController)Serialized(game, "uiController")).gameObject.AddComponent<UIRoot>().transform, "Bottom_Center");
+		new GameObject("InGamePoolManager").AddComponent<InGamePoolManager>();
+	}
+
+	// A UI layer's anchors (the bottom centre's name differs between the lobby and the game); the *_Panel
+	// ones carry a UIPanel.
+	static void Anchors(Transform layer, string bottomCenter)
+	{
+		foreach (string anchor in new[] { "Center_Panel", "Left", "Right", "Top_Center_Panel", "Top_Left_Panel", "Top_Right_Panel", "Bottom_Right_Panel", "Bottom_Left_Panel", bottomCenter, "Center" })
+		{
+			GameObject go = new GameObject(anchor);
+			go.transform.SetParent(layer, false);
+			if (anchor.EndsWith("Panel")) go.AddComponent<UIPanel>();
+		}
 	}
 
 	static object Serialized(object component, string field)

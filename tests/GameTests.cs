@@ -53,15 +53,21 @@ public class GameTests : EngineTest
 		return tables;
 	}
 
-	// The InGame scene's controller after its Awake: its Start plays the whole match with the game server (the
-	// server stand-in's part), so it is held inactive here and the board is laid as Start_Enter lays it.
+	// The InGame scene as the host registers it, its controller held inactive after its Awake: its Start plays
+	// the whole match with the game server (the server stand-in's part), so the board is laid as Start_Enter lays it.
 	static GameController Game;
 
 	static LandMGR Board()
 	{
+		Scenes.Register();
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+		{
+			Game = GameObject.Find("GameController").GetComponent<GameController>();
+			Game.gameObject.SetActive(false);
+		};
+		UnityEngine.SceneManagement.SceneManager.LoadScene("InGame");
+		Player.RunFrames(1);
 		Tables();
-		Game = new GameObject("GameController").AddComponent<GameController>();
-		Game.gameObject.SetActive(false);
 		Game.m_Players = new List<CPlayer>();
 
 		var maps = new List<string>();

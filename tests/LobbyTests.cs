@@ -1,9 +1,9 @@
 // Part lobby: the lobby scene (LobbySceneController) entered as the program enters it after the title, and its
 // menus opened through the lobby's own calls. The lobby needs a logged-in user, the tables the patch loads and
 // the scene's wiring; here the user is the least a login leaves (a deck, a dice, a PvP record), the tables are
-// loaded through their own SetData with the few rows the lobby reads and no others, the scene is built as its
-// file would hold it (UI_Layer and its anchors, the camera, the top menu's panel and lists), the bundles are
-// blank files and the game server is a listener on 127.0.0.1 answering in NetworkMGR's form.
+// loaded through their own SetData with the few rows the lobby reads and no others, the scene and the screens'
+// prefabs are the host's (Scenes.Register: UI_Layer and its anchors, the camera, the top menu's panel and
+// lists), the bundles are blank files and the game server is a listener on 127.0.0.1 answering in NetworkMGR's form.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -48,7 +48,7 @@ public class LobbyTests : EngineTest
 		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = LobbyScene.Enter(server);
-			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)", typeof(LobbyUI_MissionMenu), typeof(UIPanel));
+			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)");
 			LobbyUI_MissionMenu prefab = LobbyScene.PrefabAsset<LobbyUI_MissionMenu>(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)");
 			for (int i = 0; i < 10; i++) prefab.m_LabelList.Add(LobbyScene.Child<UILabel>(prefab, "Label" + i));
 			for (int i = 0; i < 3; i++) prefab.m_ToggleList.Add(LobbyScene.Child<UIToggle>(prefab, "Tab" + i));
@@ -74,7 +74,7 @@ public class LobbyTests : EngineTest
 		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = LobbyScene.Enter(server);
-			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_pvp_menu)", typeof(LobbyUI_PvpMenu), typeof(UIPanel));
+			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_pvp_menu)");
 			server.Answer("/battle/pvpstartinfo", "{'result':'Y','TotalRank':7,'AranaRank':3}");
 			server.Answer("/battle/currentMap", "{'result':'Y','CurrentMapIdx':2,'NextMapIdx':3,'RemainTime':60}");
 			int before = server.Paths.Length;
@@ -142,11 +142,8 @@ static class LobbyScene
 			"{'ChapterID':'CHAPTER_WORLDHERO','StageIDX':" + i + ",'StageLV':" + i + ",'TrophyMin':" + (i - 1) * 100 + ",'TrophyMax':" + (i == 10 ? 100000 : i * 100 - 1) + "}")) + "]" },
 	};
 
-	/// <summary>Destroying the persistent singletons (Player.Reset) marks the application as terminating; a new
-	/// player starts a new application.</summary>
-
-	/// <summary>Loads the tables (the lobby's rows or the ones given for a table, the rest empty), makes the logged-in user, registers the Lobby
-	/// scene with its wiring, loads it and runs frames until the lobby has initialized.</summary>
+	/// <summary>Loads the tables (the lobby's rows or the ones given for a table, the rest empty), makes the logged-in user, loads the Lobby
+	/// scene as the host registers it and runs frames until the lobby has initialized.</summary>
 	public static LobbySceneController Enter(TestServer server, IDictionary<string, string> otherRows = null)
 	{
 		TableMGR tables = SingletonGO<TableMGR>.Instance;
@@ -166,35 +163,20 @@ static class LobbyScene
 		account.UserInfo.CurDice = new CUserDice();
 		account.UserPvpInfo.Add(new UserPvpInfo { chapterId = "CHAPTER_WORLDHERO" });
 
-		Prefab("lobby/theme", "lobbytheme-default", typeof(LobbyTheme));
-		Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "uilobbymanagementmenu-default", typeof(dalmeTra.MellaTia.Client.UI.UILobbyManagementMenu));
-		Prefab("character", "char_lobby", typeof(Animation));
+		Scenes.Register();
+		Prefab("lobby/theme", "lobbytheme-default");
+		Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "uilobbymanagementmenu-default");
+		Prefab("character", "char_lobby", typeof(Animation)); // the model the RES_Costume row names
 		Prefab("effect", "fx_character_shadow");
 
 		LobbySceneController.isEnterLobbyFirst = false; // a new application
-		UnityEngine.SceneManagement.SceneManager.RegisterScene(UnityHelper.SceneManager.SceneNames.Lobby, () =>
-		{
-			LobbySceneController controller = new GameObject("LobbySceneController").AddComponent<LobbySceneController>();
-			controller.m_MainCameraSet.AddComponent<Camera>();
-			controller.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
-			controller.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
-			controller.m_LobbyUITopMenu.SnapSpriteArray = new UISprite[0];
-			controller.m_LobbyUITopMenu.m_PvpEventList = new List<EventInfo>();
-			Transform layer = new GameObject("UI_Layer").AddComponent<UIRoot>().transform;
-			foreach (string anchor in new[] { "Center_Panel", "Left", "Right", "Top_Center_Panel", "Top_Left_Panel", "Top_Right_Panel", "Bottom_Right_Panel", "Bottom_Left_Panel", "Bottom_Center_Panel", "Center" })
-			{
-				GameObject go = new GameObject(anchor);
-				go.transform.SetParent(layer, false);
-				if (anchor.EndsWith("Panel")) go.AddComponent<UIPanel>();
-			}
-		});
 		UnityEngine.SceneManagement.SceneManager.LoadScene(UnityHelper.SceneManager.SceneNames.Lobby);
 		Assert.True(LobbyScene.Pump(() => LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized), "the lobby never initialized");
 		Assert.True(LobbyScene.Pump(() => SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the lobby's first requests were never answered");
 		return LobbySceneController.Instance;
 	}
 
-	/// <summary>A prefab of the downloaded bundles: the bundle file (blank) and the components its prefab carries.</summary>
+	/// <summary>A prefab of the downloaded bundles: the bundle file (blank) and, for a prefab the host does not register, the components it carries.</summary>
 	public static void Prefab(string bundleDirectory, string assetName, params Type[] components)
 	{
 		string file = Path.Combine(Application.persistentDataPath, "AssetBundles", (bundleDirectory + "/" + assetName).ToLowerInvariant());

@@ -1,5 +1,5 @@
 // Part screens: ViewControllerMGR's stack of screens over the lobby (LobbyScene.Enter in LobbyTests.cs), a screen
-// loaded by its prefab name (the prefab's wiring registered with Player.RegisterPrefab, as the host would), the
+// loaded by its prefab name (the prefab's components as the host registers them, Scenes.Register), the
 // back key as BackButtonManager reads it, the common popup and the toast.
 using System;
 using System.Collections.Generic;
@@ -19,9 +19,9 @@ public class ScreensTests : EngineTest
 	static LobbySceneController EnterLobby(TestServer server)
 	{
 		LobbySceneController lobby = LobbyScene.Enter(server);
-		LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, FriendRequests, typeof(LobbyUI_FriendRequestList), typeof(UIPanel));
+		LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, FriendRequests);
 		LobbyScene.PrefabAsset<UIPanel>(Global.AssetBundlePathes.Ui_Prefab_Lobby, FriendRequests).depth = 5;
-		LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Popup, SeasonReward, typeof(UIPopupSeasonReward), typeof(UIPanel));
+		LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Popup, SeasonReward);
 		LobbyScene.PrefabAsset<UIPanel>(Global.AssetBundlePathes.Ui_Prefab_Popup, SeasonReward).depth = 7;
 		return lobby;
 	}
@@ -90,7 +90,7 @@ public class ScreensTests : EngineTest
 		using (var server = new TestServer())
 		{
 			EnterLobby(server);
-			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Etc, "panel(main_ui_toast)", typeof(MainUI_Toast), typeof(UIPanel));
+			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Etc, "panel(main_ui_toast)");
 			BackButtonManager.Create();
 			ViewController screen = OpenFriendRequests();
 
@@ -235,7 +235,7 @@ public class ScreensTests : EngineTest
 		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = EnterLobby(server);
-			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Etc, "panel(main_ui_toast)", typeof(MainUI_Toast), typeof(UIPanel));
+			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Etc, "panel(main_ui_toast)");
 			MainUI_Toast first = Screens.ShowToast("first");
 
 			MainUI_Toast toast = Screens.ShowToast("second", 0, Global.ToastType.toast_default, 1f);
