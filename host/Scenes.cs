@@ -12,7 +12,7 @@ using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
 using dalmeTra.MellaTia.Client.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public const string First = "Logo";
 
@@ -28,7 +28,21 @@ public static class Scenes
 		SceneManager.RegisterScene("InGame", InGame);
 		SceneManager.RegisterScene(UnityHelper.SceneManager.SceneNames.Tutorial, typeof(TutorialStage));
 		Prefabs();
+		// Each group of jobs registers the views of its screens in a file of its own (host/Scenes.*.cs).
+		CharacterMenus();
+		ItemMenus();
+		ShopMenus();
+		SocialMenus();
+		BoardScenes();
+		ModeScenes();
 	}
+
+	static partial void CharacterMenus();
+	static partial void ItemMenus();
+	static partial void ShopMenus();
+	static partial void SocialMenus();
+	static partial void BoardScenes();
+	static partial void ModeScenes();
 
 	// The prefabs the game loads by an asset name that names no class, with the components they carry: the
 	// lobby's theme and management menu, and each screen (its class and its UIPanel) that the title and the
