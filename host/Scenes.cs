@@ -1,8 +1,9 @@
 // The scenes' roots, as the engine would load them (the scene files themselves are not here): each scene
 // name the game loads, with the component its root object carries, and the few serialized references a
-// job needs that the engine's blank objects cannot give (the title's login buttons, the terms' check
-// marks, the lobby's camera and top menu lists, the UI layer's anchors), where the title's parts sit and
-// which start hidden, and the prefabs the game loads by a name that does not name their class.
+// job needs that the engine's blank objects cannot give (the title's login buttons and theme art, the
+// terms' check marks, the lobby's camera and top menu lists, the UI layer's anchors), where the title's
+// parts sit and which start hidden, and the prefabs the game loads by a name that does not name their
+// class (the message boxes with their buttons).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -54,7 +55,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("character_gacha_scene", typeof(MainUI_Character_Gacha));
 		foreach (KeyValuePair<string, Type> screen in new Dictionary<string, Type>
 		{
-			{ "UI_CommonPopup_out", typeof(UI_CommonPopup) }, { "panel(main_ui_toast)", typeof(MainUI_Toast) },
+			{ "panel(main_ui_toast)", typeof(MainUI_Toast) },
 			{ "panel(main_ui_reward_item)", typeof(MainUI_Reward_Item) }, { "panel(story_chapter)", typeof(MainUI_Story) },
 			{ "panel(lobby_ui_mission)", typeof(LobbyUI_MissionMenu) }, { "panel(lobby_ui_Acheievment)", typeof(LobbyUI_Acheievment) },
 			{ "Panel(lobby_ui_quest)", typeof(LobbyUI_QuestMenu) }, { "Panel(lobby_ui_quest_tutorial)", typeof(LobbyUI_YunaGuide) },
@@ -126,6 +127,24 @@ public static partial class Scenes
 			{ "UI_ChangeNickPopup", typeof(UIPopupChangeNickName) },
 		})
 			Player.RegisterPrefab(screen.Key, screen.Value, typeof(UIPanel));
+		// The message boxes with their ok, cancel and centre buttons, each with its label, whose click reaches
+		// the box's own handler: UI_CommonPopup lays out buttons, UI_CommonPopup_out event triggers.
+		Player.RegisterPrefab("UI_CommonPopup", go => CommonPopupButtons(go, false), typeof(UI_CommonPopup), typeof(UIPanel));
+		Player.RegisterPrefab("UI_CommonPopup_out", go => CommonPopupButtons(go, true), typeof(UI_CommonPopup), typeof(UIPanel));
+	}
+
+	static void CommonPopupButtons(GameObject prefab, bool triggers)
+	{
+		UI_CommonPopup popup = prefab.GetComponent<UI_CommonPopup>();
+		foreach (string button in new[] { "Ok", "Cancel", "Center" })
+		{
+			GameObject go = new GameObject(button + "Button");
+			go.transform.SetParent(prefab.transform, false);
+			new GameObject("Label").AddComponent<UILabel>().transform.SetParent(go.transform, false);
+			EventDelegate click = new EventDelegate(popup, "On" + button + "Click");
+			if (triggers) { popup.m_EventTriggers.Add(go.AddComponent<UIEventTrigger>()); go.GetComponent<UIEventTrigger>().onClick.Add(click); }
+			else { popup.m_Buttons.Add(go.AddComponent<UIButton>()); go.GetComponent<UIButton>().onClick.Add(click); }
+		}
 	}
 
 	// LogoSceneController with its title, whose login container for this build's market and service
@@ -152,6 +171,27 @@ public static partial class Scenes
 		container.TargetObject = buttons;
 		((System.Collections.Generic.List<MainUI_Title.LoginContainer>)Serialized(title, "loginContainers")).Add(container);
 
+		// The default theme's title art for this build's service target, a hidden logo for each language, over
+		// its background and the earth.
+		MainUI_TitleThemeDefault theme = ((MainUI_TitleTheme)Serialized(title, "titleTheme")).themeDefault;
+		theme.uiTextureBackground = new GameObject("background").AddComponent<UITexture>();
+		theme.uiTextureBackground.transform.SetParent(theme.transform, false);
+		GameObject earth = new GameObject("earth");
+		earth.transform.SetParent(theme.transform, false);
+		Field(theme, "earth").SetValue(theme, earth);
+		MainUI_Title.DisplayInfoByServiceTarget art = new MainUI_Title.DisplayInfoByServiceTarget { serviceTarget = build.serviceTarget };
+		List<MainUI_Title.DisplayInfoByLanguage> logos = new List<MainUI_Title.DisplayInfoByLanguage>();
+		foreach (AppSettings.eSupportLanguage language in Enum.GetValues(typeof(AppSettings.eSupportLanguage)))
+		{
+			if (language == AppSettings.eSupportLanguage.Unknown) continue;
+			GameObject mark = new GameObject("logo_" + language);
+			mark.transform.SetParent(theme.transform, false);
+			mark.SetActive(false);
+			logos.Add(new MainUI_Title.DisplayInfoByLanguage { languageCode = language, logo = mark });
+		}
+		art.displayInfos = logos.ToArray();
+		Field(theme, "displayInfos").SetValue(theme, new[] { art });
+
 		// The terms' check marks (provision, personal information, night push), which its agree buttons tick.
 		UIPolicy policy = (UIPolicy)Serialized(title, "policy");
 		UISprite[] checks = new UISprite[3];
@@ -177,8 +217,6 @@ public static partial class Scenes
 		lobby.m_MainCameraSet.AddComponent<Camera>();
 		lobby.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
 		lobby.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
-		lobby.m_LobbyUITopMenu.SnapSpriteArray = new UISprite[0];
-		lobby.m_LobbyUITopMenu.m_PvpEventList = new List<EventInfo>();
 		Anchors(new GameObject("UI_Layer").AddComponent<UIRoot>().transform, "Bottom_Center_Panel");
 	}
 

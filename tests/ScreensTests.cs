@@ -159,20 +159,10 @@ public class ScreensTests : EngineTest
 		}
 	}
 
-	// The common popup's prefab: no event triggers, and three buttons, each clicking through to the popup's own handler.
+	// The common popup's bundle, downloaded (its prefab's buttons are the host's, Scenes.Register).
 	static void WireCommonPopup()
 	{
-		LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Popup, "UI_CommonPopup", typeof(UI_CommonPopup), typeof(UIPanel));
-		UI_CommonPopup asset = LobbyScene.PrefabAsset<UI_CommonPopup>(Global.AssetBundlePathes.Ui_Prefab_Popup, "UI_CommonPopup");
-		asset.m_EventTriggers = new List<UIEventTrigger>();
-		asset.m_Buttons = new List<UIButton>();
-		string[] handlers = { "OnOkClick", "OnCancelClick", "OnCenterClick" };
-		foreach (string handler in handlers)
-		{
-			UIButton button = LobbyScene.Child<UIButton>(asset, handler);
-			button.onClick.Add(new EventDelegate(asset, handler));
-			asset.m_Buttons.Add(button);
-		}
+		LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Popup, "UI_CommonPopup");
 	}
 
 	[Fact]

@@ -15,8 +15,8 @@ namespace UnityEngine
 		internal Transform m_Transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false) { foreach (Type t in components) AddComponent(t); }
+		public GameObject(string name) : this(name, Player.s_MakingAsset > 0) { }
+		public GameObject(string name, params Type[] components) : this(name, Player.s_MakingAsset > 0) { foreach (Type t in components) AddComponent(t); }
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;

@@ -2,7 +2,8 @@
 // through it (Player.RunFrames) and reset it (Player.Reset). It keeps the live objects, calls the message
 // methods found by name (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy,
 // OnApplicationPause/Focus/Quit) in Unity's order, runs coroutines and Invoke, destroys objects at the end
-// of the frame, clones objects for Instantiate and fills null serialized references with blank objects.
+// of the frame, clones objects for Instantiate, fills null serialized references with blank objects and
+// gives null serialized strings, arrays, lists and [Serializable] class fields what Unity's deserializer gives.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -64,7 +65,12 @@ namespace UnityEngine
 		/// which are not here): a Resources or AssetBundle load of a GameObject whose last path part is
 		/// <paramref name="assetName"/> (case ignored) gives a blank GameObject carrying these components, instead of
 		/// the class its name names. Registering a name again replaces it; register before the first load of that path.</summary>
-		public static void RegisterPrefab(string assetName, params Type[] components) { Assets.RegisterPrefab(assetName, components); }
+		public static void RegisterPrefab(string assetName, params Type[] components) { Assets.RegisterPrefab(assetName, null, components); }
+
+		/// <summary>As RegisterPrefab, and <paramref name="wiring"/> then runs on each blank asset made for that name, once
+		/// its components are on it: the children and serialized fields of the project's prefab that blank objects cannot
+		/// give. GameObjects made while it runs belong to the asset (outside every scene, no messages) until instantiated.</summary>
+		public static void RegisterPrefab(string assetName, Action<GameObject> wiring, params Type[] components) { Assets.RegisterPrefab(assetName, wiring, components); }
 
 		/// <summary>The player lets go of a key (Escape is the phone's back key): Input.GetKeyUp(key) is true during the next frame.</summary>
 		public static void ReleaseKey(KeyCode key) { Input.Release(key); }
@@ -284,6 +290,9 @@ namespace UnityEngine
 		}
 
 		// ---------------------------------------------------------------- objects, components, activation
+
+		// While above 0, new GameObjects are parts of an asset being wired (Player.RegisterPrefab).
+		internal static int s_MakingAsset;
 
 		internal static void RegisterGameObject(GameObject go)
 		{
@@ -753,15 +762,22 @@ namespace UnityEngine
 
 		internal const int MaxFillDepth = 3;
 
-		// A null [SerializeField]/public field of GameObject or component type gets a blank child object
-		// (named after the field) carrying that component, as the scene or prefab would have wired it.
+		// A component's serialized fields, as the scene or prefab would have given them: a null field of
+		// GameObject or component type gets a blank child object (named after the field) carrying that
+		// component; the other fields get what Unity's deserializer gives a field that holds nothing
+		// (Deserialized).
 		static void FillReferences(Component c)
 		{
 			GameObject go = c.m_GameObject;
-			if (go.m_FillDepth >= MaxFillDepth) return;
 			foreach (FieldInfo f in SerializedFields(c.GetType(), false))
 			{
 				Type ft = f.FieldType;
+				if (!typeof(Object).IsAssignableFrom(ft))
+				{
+					if (NeedsDeserializing(ft)) f.SetValue(c, Deserialized(ft, f.GetValue(c), 0));
+					continue;
+				}
+				if (go.m_FillDepth >= MaxFillDepth) continue;
 				bool isGo = ft == typeof(GameObject);
 				if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour))) continue;
 				if (!ReferenceEquals(f.GetValue(c), null)) continue;
@@ -772,6 +788,55 @@ namespace UnityEngine
 				object value = isGo ? (object)child : ft == typeof(Transform) ? child.m_Transform : AddComponent(child, ft, true);
 				if (value != null) f.SetValue(c, value);
 			}
+		}
+
+		// Unity's serializer never leaves a serialized string, array, List<> or [Serializable] class null: it
+		// gives an empty string, an empty array or list, a new instance; inside such a class or struct, and in
+		// the elements of such arrays and lists, the same for their own serialized fields, down to Unity's
+		// depth limit of 10. Object references stay as they are.
+		internal const int MaxSerializationDepth = 10;
+		static readonly Dictionary<Type, bool> s_NeedsDeserializing = new Dictionary<Type, bool>();
+
+		internal static object Deserialized(Type t, object v, int depth)
+		{
+			if (t == typeof(string)) return v ?? "";
+			if (!NeedsDeserializing(t)) return v;
+			bool isList = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+			if (t.IsArray || isList)
+			{
+				IList list = (IList)(v ?? (t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t)));
+				Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+				if (depth + 1 < MaxSerializationDepth && NeedsDeserializing(e))
+					for (int i = 0; i < list.Count; i++) list[i] = Deserialized(e, list[i], depth + 1);
+				return list;
+			}
+			if (depth >= MaxSerializationDepth) return v;
+			if (v == null)
+			{
+				try { v = Activator.CreateInstance(t, true); }
+				catch (MissingMethodException) { v = RuntimeHelpers.GetUninitializedObject(t); }
+			}
+			foreach (FieldInfo f in SerializedFields(t, false))
+				if (NeedsDeserializing(f.FieldType)) f.SetValue(v, Deserialized(f.FieldType, f.GetValue(v), depth + 1));
+			return v;
+		}
+
+		// Whether Unity's deserializer would give a value of that type something where it holds nothing: a
+		// string, array, List<> or [Serializable] class, or a struct holding one of those.
+		static bool NeedsDeserializing(Type t)
+		{
+			bool r;
+			if (s_NeedsDeserializing.TryGetValue(t, out r)) return r;
+			if (t == typeof(string) || t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) r = true;
+			else if (t.IsPrimitive || t.IsEnum || typeof(Object).IsAssignableFrom(t) || !IsSimpleSerializable(t)) r = false;
+			else if (!t.IsValueType) r = true;
+			else
+			{
+				s_NeedsDeserializing[t] = false;
+				foreach (FieldInfo f in SerializedFields(t, false)) if (NeedsDeserializing(f.FieldType)) { r = true; break; }
+			}
+			s_NeedsDeserializing[t] = r;
+			return r;
 		}
 
 		// ---------------------------------------------------------------- Instantiate
@@ -880,8 +945,11 @@ namespace UnityEngine
 
 		// ---------------------------------------------------------------- ScriptableObject messages
 
+		// Its serialized fields as Unity's deserializer gives them (Deserialized), then Awake and OnEnable.
 		internal static void ScriptableCreated(ScriptableObject so)
 		{
+			foreach (FieldInfo f in SerializedFields(so.GetType(), false))
+				if (NeedsDeserializing(f.FieldType)) f.SetValue(so, Deserialized(f.FieldType, f.GetValue(so), 0));
 			Call(so, MessagesOf(so).Awake, null);
 			Call(so, MessagesOf(so).OnEnable, null);
 		}
