@@ -144,7 +144,7 @@ public abstract class MultiResourceData<TKey, TValue>
                 filePath = string.Format("{0}/{1}.json", path, fileName);
                 // Resources.Load returns null for a missing asset, and the next line then fails on
                 // textAsset.text.
-                TextAsset textAsset = Resources.Load<TextAsset>(filePath);
+                TextAsset textAsset = Resources.Load<TextAsset>(Path.ChangeExtension(filePath, null));
                 this.Value.Add(key, JsonMapper.ToObject<TValue>(textAsset.text));
             }
             // The logged path is whichever of the two sources was actually read.
@@ -186,7 +186,7 @@ public abstract class MultiResourceData<TKey, TValue>
 			{
 				string path = AppSettings.Instance.GetGameDatascriptDirectory(AppSettings.Instance.ServiceTarget);
 				filePath = string.Format("{0}/{1}.json", path, key);
-				TextAsset textAsset = Resources.Load<TextAsset>(filePath);
+				TextAsset textAsset = Resources.Load<TextAsset>(Path.ChangeExtension(filePath, null));
             this.Value.Add(key, JsonMapper.ToObject<TValue>(textAsset.text));
             }
             
@@ -322,7 +322,7 @@ public abstract class BaseResourceData<TValue> : IResourceData
             {
                 string path = this.GetGameDatascriptDirectory(AppSettings.Instance.ServiceTarget) as string;
                 filePath = string.Format("{0}/{1}.json", path, this.Name);
-                TextAsset textAsset = Resources.Load<TextAsset>(filePath);
+                TextAsset textAsset = Resources.Load<TextAsset>(Path.ChangeExtension(filePath, null));
                 this.SetData(this.Name, textAsset.text);
             }
 
