@@ -1,0 +1,29 @@
+// The game server's plain stand-in, run alone: `dotnet run --project stubs/GameServer [-- --port N]`
+// (default 8080, the settings' address). It serves until it is stopped (Ctrl+C or end of input is not needed).
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+	public static class Program
+	{
+		static int Main(string[] args)
+		{
+			int port = 8080;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out port)) { i++; continue; }
+				Console.Error.WriteLine("usage: GameServer [--port N]");
+				return 2;
+			}
+			Server.Start(port);
+			Console.WriteLine("game server stand-in: http://127.0.0.1:" + Server.HttpPort + "/ lobby socket " + Server.LobbyPort + ", game socket " + Server.GamePort);
+			ManualResetEvent stop = new ManualResetEvent(false);
+			Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+			AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
+			stop.WaitOne();
+			Server.Stop();
+			return 0;
+		}
+	}
+}
