@@ -158,6 +158,14 @@ public class NetworkMGR : SingletonGO<NetworkMGR>
                 WebResponseGameSetting.Set(response);
             if (response.ContainsKey(WebResponse.CommonKeyInventory))
                 WebResponseInventory.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyDecks))
+                WebResponseDeckList.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyChars))
+                WebResponseCharacterInfo.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyOparts))
+                WebResponseOpartsInfo.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyHeros))
+                WebResponseAllHeroList.Set(response);
         }
 
         if (!response.Success && showMessage && !string.IsNullOrEmpty(response.ResponseMessage) && LobbySceneController.Instance != null)
