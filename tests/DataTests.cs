@@ -36,7 +36,7 @@ public class DataTests : EngineTest
 
 		TableMGR tables = LoadAll();
 
-		Assert.Equal(1, tables.GetCharInfoByHeroIdx(1).ResIdx); // hero -> character
+		Assert.Equal(1001, tables.GetCharInfoByHeroIdx(101).ResIdx); // hero -> character
 		Assert.Equal(2, tables.GetCharCardInfoByResIdx(1).Count); // the starter character's card and its promotion
 		Assert.Equal("A", tables.CharacterGradeConverter(tables.GetCharCardInfoByIdx(3).Grade)); // the grade's sprite name
 		Assert.Equal("SSS", tables.CharacterGradeConverter((int)Global.GradeIdx.SSS));
@@ -61,7 +61,7 @@ public class DataTests : EngineTest
 		TableMGR tables = Load(t => t.AttendanceInfoData, t => t.CharacterInfoData);
 
 		Assert.Equal(200, tables.GetAttendanceInfoByLoginCnt(1).ItemIdx);
-		Assert.Equal(3, tables.CharacterInfoData.Value.Count);
+		Assert.Equal(5, tables.CharacterInfoData.Value.Count);
 	}
 
 	[Fact]
