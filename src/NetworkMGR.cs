@@ -156,6 +156,8 @@ public class NetworkMGR : SingletonGO<NetworkMGR>
                 WebResponseUserInfo.Set(response);
             if (response.ContainsKey(WebResponse.CommonKeyUserGameSet))
                 WebResponseGameSetting.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyUserPVPInfo))
+                WebResponsePVPInfo.Set(response);
             if (response.ContainsKey(WebResponse.CommonKeyInventory))
                 WebResponseInventory.Set(response);
             if (response.ContainsKey(WebResponse.CommonKeyDecks))

@@ -124,7 +124,7 @@ namespace GameServer
 	}
 
 	/// <summary>Making the rooms of a match: the stage's map from the tables, the seats.</summary>
-	public static class Rooms
+	public static partial class Rooms
 	{
 		/// <summary>A room on that PvP stage: its map file (PvpStage's StageFileName), the map's slots and setting (SlotData tables).</summary>
 		public static Room Create(int stageIdx, string chapterId, int playAI)

@@ -1,0 +1,236 @@
+// The game server's plain stand-in: the PvP menu's web paths. The player's PvP record and rank
+// (/battle/pvpstartinfo), the map of the day (/battle/currentMap), the start items (/battle/ableitem,
+// /battle/useitem), a match's start and its result and rewards (/battle/start, /battle/end, /battle/reward:
+// from the room the game socket played), the reward chests (/battle/chestready, chestreward, chestopen:
+// none are kept, the stand-in gives no chests), the stand-in's computer players and their ranking
+// (/battle/aicount, aiList, aichampion, aichampionlist, aideck), the season rewards (/battle/seasonReward:
+// none are kept), a player's past matches and their replays (/battle/replay, /battle/replaydata), and the
+// matches the stand-in is running (/battle/playlist, /battle/playwatch, /battle/matchup).
+// Shapes: WebResponsePVPInfo, WebResponseCurrentMap, WebResponseChestReady, WebResponseInGameReward,
+// WebResponseAIInfo, WebResponseAIPvPList, WebResponseAIDeckInfo, WebResponseSeasonRewardInfo,
+// WebResponseBattleReplayInfo, WebResponseBattleReplayData, WebResponsePlayList.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public static partial class Http
+	{
+		static void RegisterBattle()
+		{
+			On("/battle/pvpstartinfo", r =>
+			{
+				if (r.Player == null) return Fail(401, "unknown player");
+				return r.Player.WithCommon(new JObject
+				{
+					["TotalRank"] = Rank(r.Player), ["AranaRank"] = Rank(r.Player),
+					["userPVPinfo"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() },
+					["userPVPinfo_10"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() },
+				});
+			});
+
+			// The map of the day: the PvpMap rows in their rotation order, one a day.
+			On("/battle/currentMap", r =>
+			{
+				List<JObject> maps = Tables.Rows("PvpMap").OfType<JObject>().OrderBy(m => (int?)m["RotationOrder"] ?? 0).ToList();
+				int today = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalDays;
+				JObject current = maps.Count > 0 ? maps[today % maps.Count] : null;
+				JObject next = maps.Count > 0 ? maps[(today + 1) % maps.Count] : null;
+				return new JObject
+				{
+					["CurrentMapIdx"] = current != null ? current["MapIdx"] : 0, ["NextMapIdx"] = next != null ? next["MapIdx"] : 0,
+					["RemainTime"] = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds,
+				};
+			});
+
+			// No start item is kept by the stand-in's players: asking for one fails, none is fine.
+			On("/battle/ableitem", r => StartItems(r).Count == 0 ? new JObject() : Fail(1, "no such start item"));
+			On("/battle/useitem", r => StartItems(r).Count == 0 ? new JObject() : Fail(1, "no such start item"));
+
+			On("/battle/start", r =>
+			{
+				if (r.Player == null) return Fail(401, "unknown player");
+				return r.Player.WithCommon(new JObject { ["GameMode"] = r.Get<string>("GameMode", ""), ["StageIdx"] = r.Get<int>("StageIdx") });
+			});
+
+			// The result of the player's last match, as the room ended it.
+			On("/battle/end", r =>
+			{
+				if (r.Player == null) return Fail(401, "unknown player");
+				BattleRecord last = r.Player.Battles.LastOrDefault();
+				if (last == null) return Fail(1, "no match played");
+				return r.Player.WithCommon(new JObject { ["Result"] = Reward(r.Player, last), ["userPVPinfo"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() } });
+			});
+
+			// The rewards of a match (the result screen): its gold and exp are given once.
+			On("/battle/reward", r =>
+			{
+				if (r.Player == null) return Fail(401, "unknown player");
+				BattleRecord battle = r.Player.Battle(r.Get<int>("BattleIdx"));
+				if (battle == null) return Fail(1, "no such match");
+				if (!battle.Rewarded)
+				{
+					battle.Rewarded = true;
+					r.Player.Gold += battle.GetGold;
+					r.Player.Exp += battle.GetExp;
+				}
+				return r.Player.WithCommon(new JObject
+				{
+					["UserguideIdx"] = 0, ["Result"] = Reward(r.Player, battle),
+					["userPVPinfo"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() },
+				});
+			});
+
+			// Reward chests: the stand-in keeps none.
+			On("/battle/chestready", r => new JObject
+			{
+				["chestready"] = new JObject { ["current"] = new JArray(), ["updated"] = new JArray() }, ["rewards"] = new JArray(), ["chestRewardCnt"] = 0,
+			});
+			On("/battle/chestreward", r => Fail(1, "no such chest"));
+			On("/battle/chestopen", r => Fail(1, "no such chest"));
+
+			// The stand-in's computer players, ranked by their points with the players among them.
+			On("/battle/aicount", r => new JObject
+			{
+				["BattleCnt"] = r.Player != null ? r.Player.Battles.Count(b => b.Room != null && b.Room.PlayAI != 0) : 0, ["BattleTime"] = 0,
+				["TotalRank"] = r.Player != null ? Rank(r.Player) : 0, ["AranaRank"] = r.Player != null ? Rank(r.Player) : 0,
+			});
+			Func<Request, JObject> ranking = r => new JObject { ["RankPlayers"] = RankPlayers(r.Player) };
+			On("/battle/aiList", ranking);
+			On("/battle/aichampionlist", ranking);
+			On("/battle/aichampion", ranking);
+			On("/battle/aideck", r =>
+			{
+				long id = r.Get<long>("UserId");
+				JObject player = RankPlayers(r.Player).OfType<JObject>().FirstOrDefault(p => (long)p["UserId"] == id);
+				if (player == null) return Fail(1, "no such player");
+				Account a = Account.FindById(id);
+				return new JObject
+				{
+					["TotalRank"] = player["Rank"], ["AranaRank"] = player["Rank"], ["friend"] = 0, ["friendInvite"] = 0, ["friendRequest"] = 0,
+					["RankPlayer"] = player, ["AiPVPinfo"] = new JArray(a != null ? a.PvpInfo() : new JObject { ["ptBattle"] = player["BattlePt"], ["chapterId"] = "CHAPTER_WORLDHERO" }),
+				};
+			});
+
+			// The season's rewards: the stand-in keeps no season, so there are none.
+			On("/battle/seasonReward", r => new JObject { ["seasonRewards"] = new JArray() });
+
+			// A player's past matches and the replay of one.
+			On("/battle/replay", r =>
+			{
+				Account target = Account.FindById(r.Get<long>("TargetUserId", r.Player != null ? r.Player.UserId : 0)) ?? r.Player;
+				if (target == null) return Fail(401, "unknown player");
+				return new JObject { ["UserReplays"] = new JArray(target.Battles.AsEnumerable().Reverse().Select(b => ReplayInfo(target, b))) };
+			});
+			On("/battle/replaydata", r =>
+			{
+				Account target = Account.FindById(r.Get<long>("TargetUserId", r.Player != null ? r.Player.UserId : 0)) ?? r.Player;
+				BattleRecord battle = target != null ? target.Battle(r.Get<int>("BattleIdx")) : null;
+				if (battle == null) return Fail(1, "no such match");
+				return new JObject { ["replayUrl"] = Replays.Url(battle.Room) };
+			});
+
+			// The matches the stand-in is running now (a watcher joins one with JOIN_OBSERVER).
+			On("/battle/playlist", r => new JObject { ["Battles"] = new JArray(Watchable().Select(PlayListEntry)) });
+			On("/battle/playwatch", r =>
+			{
+				string number = r.Get<string>("RoomNumber", "");
+				return new JObject { ["Battles"] = new JArray(Watchable().Where(room => room.Key == number || room.Id.ToString() == number).Select(PlayListEntry)) };
+			});
+			On("/battle/matchup", r =>
+			{
+				long id = r.Get<long>("UserId");
+				return new JObject { ["Battles"] = new JArray(Watchable().Where(room => room.SeatOf(id) != null).Select(PlayListEntry)) };
+			});
+		}
+
+		static JArray StartItems(Request r)
+		{
+			string text = r.Get<string>("startItems", "[]");
+			try { return JArray.Parse(string.IsNullOrEmpty(text) ? "[]" : text); } catch (Exception) { return new JArray(); }
+		}
+
+		/// <summary>The player's rank among the players and computer players, by battle points.</summary>
+		static int Rank(Account player)
+		{
+			return 1 + Account.All.Count(a => a != player && a.BattlePoint > player.BattlePoint) + Battles.Computers.Count(c => c.BattlePoint > player.BattlePoint);
+		}
+
+		/// <summary>The ranking (UserAIList): the computer players and the players, by battle points.</summary>
+		static JArray RankPlayers(Account me)
+		{
+			var entries = Battles.Computers.Select(c => new { Id = c.UserId, Name = c.Nickname, Points = c.BattlePoint, Level = c.Level, Char = 0 })
+				.Concat(Account.All.Where(a => a.NickName != null).Select(a => new { Id = a.UserId, Name = a.NickName, Points = a.BattlePoint, Level = a.Level, Char = a.UserCharIdx }))
+				.OrderByDescending(e => e.Points).ToList();
+			JArray list = new JArray();
+			for (int i = 0; i < entries.Count; i++)
+				list.Add(new JObject
+				{
+					["Rank"] = i + 1, ["AILevel"] = entries[i].Level, ["friend"] = 0, ["friendInvite"] = 0, ["friendRequest"] = 0, ["UserId"] = entries[i].Id,
+					["NickName"] = entries[i].Name, ["ProfileImage"] = "", ["Nation"] = "", ["CharIdx"] = entries[i].Char, ["CharLevel"] = 1,
+					["BattlePt"] = entries[i].Points, ["LoginDate"] = 0,
+				});
+			return list;
+		}
+
+		/// <summary>WebResponseInGameReward.GameRewardData of a match.</summary>
+		static JObject Reward(Account player, BattleRecord battle)
+		{
+			Room room = battle.Room;
+			JObject stage = Tables.Row("PvpStage", "StageIDX", room.StageIdx);
+			return new JObject
+			{
+				["GameMode"] = room.GameMode, ["StageIdx"] = room.StageIdx, ["Result"] = battle.Win ? 1 : 0,
+				["PlayTime"] = (int)(battle.Ended - room.Started).TotalSeconds, ["LastTurn"] = room.Turn, ["UserId"] = player.UserId,
+				["Ranking"] = battle.Rank, ["RankPoint"] = player.BattlePoint, ["GetPoint"] = battle.GetPoint, ["GetDefPoint"] = 0, ["PtDefCnt"] = 0, ["DefType"] = 0,
+				["GetGold"] = battle.GetGold, ["BasicGold"] = stage != null ? (int?)stage["BasicGold"] ?? 0 : 0,
+				["WinGold"] = battle.Win && stage != null ? (int?)stage["WinGold"] ?? 0 : 0, ["WinsBonus"] = 0, ["GetExp"] = battle.GetExp,
+				["WinsCount"] = player.PvpWinStreak, ["FriendBattleCnt"] = 0, ["AiBattleUseCnt"] = 0, ["Reward"] = new JArray(),
+				["Users"] = new JArray(room.Seats.OrderBy(s => s.Rank).Select(s => new JObject
+				{
+					["UserId"] = s.UserId, ["Ranking"] = s.Rank, ["RankPoint"] = s.Player != null ? s.Player.BattlePoint : 0,
+					["GetPoint"] = Battles.Points(s.Rank, room.Seats.Count), ["GetDefPoint"] = 0, ["GetStar"] = 0, ["Team"] = s.Team, ["DetType"] = 0,
+				})),
+			};
+		}
+
+		/// <summary>WebResponseBattleReplayInfo.UserBattleReplay of a match.</summary>
+		static JObject ReplayInfo(Account player, BattleRecord battle)
+		{
+			Room room = battle.Room;
+			return new JObject
+			{
+				["BattleIdx"] = battle.BattleIdx, ["GameMode"] = room.GameMode, ["StageIdx"] = room.StageIdx, ["MapIdx"] = room.MapIdx,
+				["WinType"] = battle.WinType, ["IsWin"] = battle.Win ? 1 : 0, ["LastTurn"] = room.Turn, ["UserCnt"] = room.Seats.Count,
+				["Createdate"] = battle.Ended.ToString("yyyy-MM-dd HH:mm:ss"),
+				["Users"] = new JArray(room.Seats.OrderBy(s => s.Rank).Select(s => new JObject
+				{
+					["UserId"] = s.UserId, ["Nickname"] = s.Nickname ?? "", ["CharIdx"] = s.CharIdx, ["CharLevel"] = s.CharLevel, ["DiceIdx"] = s.DiceIdx,
+					["DiceLevel"] = 1, ["Team"] = s.Team, ["Rank"] = s.Rank, ["Capital"] = s.Money, ["Connected"] = 1,
+					["Crown"] = s.Player != null ? s.Player.BattlePoint : 0, ["GetCrown"] = Battles.Points(s.Rank, room.Seats.Count),
+				})),
+			};
+		}
+
+		static IEnumerable<Room> Watchable()
+		{
+			Rooms.EnsureWatchable();
+			return Room.All.Where(room => room.Playing && !room.Ended);
+		}
+
+		/// <summary>WebResponsePlayList.BattlesData of a room in play.</summary>
+		static JObject PlayListEntry(Room room)
+		{
+			JObject users = room.UserInfo();
+			return new JObject
+			{
+				["ChapterId"] = room.ChapterId, ["MapSize"] = (int?)room.Setting["MapSize"] ?? 0, ["Mode"] = room.GameMode, ["RoomIdx"] = room.Id,
+				["RoomKey"] = room.Key, ["ServerIdx"] = 1, ["ServerIp"] = "127.0.0.1", ["ServerPort"] = Server.GamePort,
+				["StageLevel"] = (int?)room.Setting["StageNum"] ?? 0, ["StartTime"] = (int)(room.Started - new DateTime(1970, 1, 1)).TotalSeconds,
+				["UserCnt"] = room.Seats.Count, ["StageIdx"] = room.StageIdx, ["MapIdx"] = room.MapIdx, ["Users"] = users["Users"],
+			};
+		}
+	}
+}
