@@ -15,8 +15,9 @@ namespace UnityEngine
 		internal Transform m_Transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false) { foreach (Type t in components) AddComponent(t); }
+		// Made while the host builds a prefab's views (Player.RegisterPrefab with a build), it is part of that asset.
+		public GameObject(string name) : this(name, Assets.Building > 0) { }
+		public GameObject(string name, params Type[] components) : this(name, Assets.Building > 0) { foreach (Type t in components) AddComponent(t); }
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;

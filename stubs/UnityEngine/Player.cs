@@ -65,6 +65,9 @@ namespace UnityEngine
 		/// <paramref name="assetName"/> (case ignored) gives a blank GameObject carrying these components, instead of
 		/// the class its name names. Registering a name again replaces it; register before the first load of that path.</summary>
 		public static void RegisterPrefab(string assetName, params Type[] components) { Assets.RegisterPrefab(assetName, components); }
+		/// <summary>The same, and <paramref name="build"/> then adds to each new asset of that name the views its file
+		/// would hold (children, their components, the lists that name them); the objects it makes are part of the asset.</summary>
+		public static void RegisterPrefab(string assetName, Action<GameObject> build, params Type[] components) { Assets.RegisterPrefab(assetName, components, build); }
 
 		/// <summary>The player lets go of a key (Escape is the phone's back key): Input.GetKeyUp(key) is true during the next frame.</summary>
 		public static void ReleaseKey(KeyCode key) { Input.Release(key); }

@@ -1,9 +1,10 @@
 // Stands in for the Unity engine (UnityEngine.Resources, ResourceRequest, TextAsset). The project's art
 // is not here: a prefab loaded by name is a blank GameObject (an asset, outside every scene) carrying the
 // component the caller asks for, or else the components the host registered for the asset's last path part
-// (Player.RegisterPrefab: the prefab wiring that is not here), or else the one whose class that part names; other
-// assets are blank objects of the type asked for. Text assets are the files the project ships under
-// Player.ResourcesFolder (path + .json, .txt, .bytes, ...); none there means null, as for a missing asset.
+// (Player.RegisterPrefab: the prefab wiring that is not here, with the views a host's build adds to it), or
+// else the one whose class that part names; other assets are blank objects of the type asked for. Text
+// assets are the files the project ships under Player.ResourcesFolder (path + .json, .txt, .bytes, ...);
+// none there means null, as for a missing asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -114,8 +115,15 @@ namespace UnityEngine
 		static readonly Dictionary<string, Type> s_Classes = new Dictionary<string, Type>();
 		static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>(StringComparer.OrdinalIgnoreCase);
 
-		internal static void RegisterPrefab(string assetName, Type[] components) { s_Prefabs[LastPart(assetName)] = components ?? new Type[0]; }
-		internal static void ResetAll() { s_Prefabs.Clear(); }
+		static readonly Dictionary<string, Action<GameObject>> s_Builds = new Dictionary<string, Action<GameObject>>(StringComparer.OrdinalIgnoreCase);
+		internal static int Building;           // > 0 while a prefab's build runs: the objects it makes are assets
+
+		internal static void RegisterPrefab(string assetName, Type[] components, Action<GameObject> build = null)
+		{
+			s_Prefabs[LastPart(assetName)] = components ?? new Type[0];
+			if (build != null) s_Builds[LastPart(assetName)] = build; else s_Builds.Remove(LastPart(assetName));
+		}
+		internal static void ResetAll() { s_Prefabs.Clear(); s_Builds.Clear(); }
 
 		internal static string LastPart(string path)
 		{
@@ -150,6 +158,12 @@ namespace UnityEngine
 			if (s_Prefabs.TryGetValue(name, out registered))
 			{
 				foreach (Type t in registered) if (t != null && !go.GetComponent(t)) go.AddComponent(t);
+				Action<GameObject> build;
+				if (s_Builds.TryGetValue(name, out build))
+				{
+					Building++;
+					try { build(go); } finally { Building--; }
+				}
 			}
 			else if (component != null) go.AddComponent(component);
 			return go;
