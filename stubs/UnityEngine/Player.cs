@@ -65,12 +65,10 @@ namespace UnityEngine
 		/// which are not here): a Resources or AssetBundle load of a GameObject whose last path part is
 		/// <paramref name="assetName"/> (case ignored) gives a blank GameObject carrying these components, instead of
 		/// the class its name names. Registering a name again replaces it; register before the first load of that path.</summary>
-		public static void RegisterPrefab(string assetName, params Type[] components) { Assets.RegisterPrefab(assetName, null, components); }
-
-		/// <summary>As RegisterPrefab, and <paramref name="wiring"/> then runs on each blank asset made for that name, once
-		/// its components are on it: the children and serialized fields of the project's prefab that blank objects cannot
-		/// give. GameObjects made while it runs belong to the asset (outside every scene, no messages) until instantiated.</summary>
-		public static void RegisterPrefab(string assetName, Action<GameObject> wiring, params Type[] components) { Assets.RegisterPrefab(assetName, wiring, components); }
+		public static void RegisterPrefab(string assetName, params Type[] components) { Assets.RegisterPrefab(assetName, components); }
+		/// <summary>The same, and <paramref name="build"/> then adds to each new asset of that name the views its file
+		/// would hold (children, their components, the lists that name them); the objects it makes are part of the asset.</summary>
+		public static void RegisterPrefab(string assetName, Action<GameObject> build, params Type[] components) { Assets.RegisterPrefab(assetName, components, build); }
 
 		/// <summary>The player lets go of a key (Escape is the phone's back key): Input.GetKeyUp(key) is true during the next frame.</summary>
 		public static void ReleaseKey(KeyCode key) { Input.Release(key); }
@@ -290,9 +288,6 @@ namespace UnityEngine
 		}
 
 		// ---------------------------------------------------------------- objects, components, activation
-
-		// While above 0, new GameObjects are parts of an asset being wired (Player.RegisterPrefab).
-		internal static int s_MakingAsset;
 
 		internal static void RegisterGameObject(GameObject go)
 		{
