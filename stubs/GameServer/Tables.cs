@@ -51,13 +51,22 @@ namespace GameServer
 		{
 			string baseDir = AppContext.BaseDirectory;
 			foreach (string dir in new[] { Path.Combine(baseDir, "Tables"), Path.Combine(baseDir, "Resources", "XML", "KR") })
-				if (File.Exists(Path.Combine(dir, file))) return Path.Combine(dir, file);
+				if (In(dir, file) != null) return In(dir, file);
 			for (DirectoryInfo d = new DirectoryInfo(baseDir); d != null; d = d.Parent)
 			{
-				string p = Path.Combine(d.FullName, "src", "Resources", "XML", "KR", file);
-				if (File.Exists(p)) return p;
+				string p = In(Path.Combine(d.FullName, "src", "Resources", "XML", "KR"), file);
+				if (p != null) return p;
 			}
 			return null;
+		}
+
+		// A table in a folder of its own (PVPMode/PvpStage, as TableMGR names it) is found by its file name too.
+		static string In(string dir, string file)
+		{
+			if (File.Exists(Path.Combine(dir, file))) return Path.Combine(dir, file);
+			if (!Directory.Exists(dir) || file.Contains("/")) return null;
+			string[] found = Directory.GetFiles(dir, file, SearchOption.AllDirectories);
+			return found.Length > 0 ? found[0] : null;
 		}
 	}
 }
