@@ -12,7 +12,7 @@ using dalmeTra.BlueMarbleM.Client;
 public static class Program
 {
 	const string Usage = "usage: BlueMarble.Host [--server URL] [--frames N] [--data DIR]\n" +
-		"commands: frames N | send OBJECT METHOD [ARG] | screen | quit";
+		"commands: frames N | send OBJECT METHOD [ARG] | pick PATH | screen | quit";
 
 	static int Main(string[] args)
 	{
@@ -61,6 +61,11 @@ public static class Program
 					if (target == null) { Console.WriteLine("no active object named " + words[1]); break; }
 					if (words.Length > 3) target.SendMessage(words[2], Argument(words[3]));
 					else target.SendMessage(words[2]);
+					break;
+				case "pick":
+					// The file the player picks in the next file dialog (Crosstales' file browser).
+					if (words.Length < 2) { Console.WriteLine(Usage); break; }
+					Crosstales.FB.FileBrowser.Picked = line.Trim().Substring(4).Trim();
 					break;
 				case "screen":
 					Console.Write(Screen());

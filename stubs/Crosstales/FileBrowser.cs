@@ -1,5 +1,6 @@
 // Stand-in for Crosstales' File Browser (Crosstales.FB, a native file dialog for Unity). This player
-// opens no dialog: OpenSingleFile returns an empty string, as the plugin does when nothing is chosen.
+// draws no dialog: the file the player picks is the path typed on the host (`pick PATH`, kept in Picked);
+// OpenSingleFile returns it once, or an empty string, as the plugin does when nothing is chosen.
 namespace Crosstales.FB
 {
     public struct ExtensionFilter
@@ -16,9 +17,14 @@ namespace Crosstales.FB
 
     public static class FileBrowser
     {
+        /// <summary>The file the player picks in the next dialog (the host's `pick PATH`).</summary>
+        public static string Picked;
+
         public static string OpenSingleFile(string title, string directory, params ExtensionFilter[] extensions)
         {
-            return string.Empty;
+            string path = Picked ?? string.Empty;
+            Picked = null;
+            return path;
         }
     }
 }
