@@ -752,7 +752,7 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
         
         foreach (var resourceInfo in downloadList)
         {
-            bool passed = firstDownloadFilePackageInfos.Exists(target => { return target.filePackageName.Equals(resourceInfo.ResName, StringComparison.OrdinalIgnoreCase); });
+            bool passed = firstDownloadFilePackageInfos.Exists(target => { return string.Equals(target.filePackageName, resourceInfo.ResName, StringComparison.OrdinalIgnoreCase); });
             
             if(passed)
             {

@@ -36,12 +36,19 @@ namespace GameServer
 	public static partial class Http
 	{
 		static readonly Dictionary<string, Func<Request, JObject>> handlers = new Dictionary<string, Func<Request, JObject>>();
+		static readonly Dictionary<string, Func<byte[]>> files = new Dictionary<string, Func<byte[]>>();
 		static HttpListener listener;
 
 		/// <summary>Answers that path with the handler's data object (result "Y" is added when it has none).</summary>
 		public static void On(string path, Func<Request, JObject> handler)
 		{
 			handlers[path] = handler;
+		}
+
+		/// <summary>Answers a GET of that path with the bytes the function gives (a file to download: the patch's bundles).</summary>
+		public static void OnFile(string path, Func<byte[]> file)
+		{
+			files[path] = file;
 		}
 
 		/// <summary>A failing data object: result "N" with the code and message the client shows.</summary>
@@ -95,6 +102,12 @@ namespace GameServer
 		{
 			try
 			{
+				Func<byte[]> file;
+				if (context.Request.HttpMethod == "GET" && files.TryGetValue(context.Request.Url.AbsolutePath, out file))
+				{
+					SendFile(context, file());
+					return;
+				}
 				string text;
 				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) text = reader.ReadToEnd();
 				byte[] body = Encoding.UTF8.GetBytes(Handle(context.Request.Url.AbsolutePath, text));
@@ -108,6 +121,21 @@ namespace GameServer
 				Server.Log("http: " + e.Message);
 				try { context.Response.Abort(); } catch (Exception) { }
 			}
+		}
+
+		// A file in pieces of 16 KB, a few milliseconds apart, as a download over a network arrives (the client
+		// shows its progress).
+		static void SendFile(HttpListenerContext context, byte[] bytes)
+		{
+			context.Response.ContentType = "application/octet-stream";
+			context.Response.ContentLength64 = bytes.Length;
+			for (int i = 0; i < bytes.Length; i += 16384)
+			{
+				context.Response.OutputStream.Write(bytes, i, Math.Min(16384, bytes.Length - i));
+				context.Response.OutputStream.Flush();
+				System.Threading.Thread.Sleep(10);
+			}
+			context.Response.Close();
 		}
 
 		/// <summary>The envelope's text answering one POST body on that path.</summary>
