@@ -96,8 +96,8 @@ public static class Program
 		return word;
 	}
 
-	// The active objects under the UI roots, with the text of their labels, the names of their sprites and
-	// the alpha of a panel faded below 1.
+	// The active objects under the UI roots, with the text of their labels, the names of their sprites, the
+	// value of a progress bar and the alpha of a panel faded below 1.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -114,6 +114,8 @@ public static class Program
 		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append("  \"").Append(label.text).Append('"');
 		UISprite sprite = t.GetComponent<UISprite>();
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append("  [").Append(sprite.spriteName).Append(']');
+		UIProgressBar bar = t.GetComponent<UIProgressBar>();
+		if (bar != null) sb.Append("  (value ").Append(bar.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(')');
 		UIPanel panel = t.GetComponent<UIPanel>();
 		if (panel != null && panel.alpha < 1f) sb.Append("  (alpha ").Append(panel.alpha.ToString("0.##", CultureInfo.InvariantCulture)).Append(')');
 		sb.Append('\n');

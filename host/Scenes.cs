@@ -52,9 +52,10 @@ public static partial class Scenes
 		Player.RegisterPrefab("lobbytheme-default", typeof(LobbyTheme));
 		Player.RegisterPrefab("uilobbymanagementmenu-default", typeof(UILobbyManagementMenu));
 		Player.RegisterPrefab("character_gacha_scene", typeof(MainUI_Character_Gacha));
+		Player.RegisterPrefab("UI_CommonPopup_out", CommonPopup, typeof(UI_CommonPopup), typeof(UIPanel));
 		foreach (KeyValuePair<string, Type> screen in new Dictionary<string, Type>
 		{
-			{ "UI_CommonPopup_out", typeof(UI_CommonPopup) }, { "panel(main_ui_toast)", typeof(MainUI_Toast) },
+			{ "panel(main_ui_toast)", typeof(MainUI_Toast) },
 			{ "panel(main_ui_reward_item)", typeof(MainUI_Reward_Item) }, { "panel(story_chapter)", typeof(MainUI_Story) },
 			{ "panel(lobby_ui_mission)", typeof(LobbyUI_MissionMenu) }, { "panel(lobby_ui_Acheievment)", typeof(LobbyUI_Acheievment) },
 			{ "Panel(lobby_ui_quest)", typeof(LobbyUI_QuestMenu) }, { "Panel(lobby_ui_quest_tutorial)", typeof(LobbyUI_YunaGuide) },
@@ -126,6 +127,23 @@ public static partial class Scenes
 			{ "UI_ChangeNickPopup", typeof(UIPopupChangeNickName) },
 		})
 			Player.RegisterPrefab(screen.Key, screen.Value, typeof(UIPanel));
+	}
+
+	// The message box's buttons (ok, cancel, centre), each clicking through to its handler; the box shows the
+	// ones its answers need.
+	static void CommonPopup(GameObject popup)
+	{
+		UI_CommonPopup box = popup.GetComponent<UI_CommonPopup>();
+		box.m_EventTriggers = new List<UIEventTrigger>();
+		box.m_Buttons = new List<UIButton>();
+		foreach (string[] button in new[] { new[] { "btnOk", "OnOkClick" }, new[] { "btnCancel", "OnCancelClick" }, new[] { "btnCenter", "OnCenterClick" } })
+		{
+			UIButton b = new GameObject(button[0]).AddComponent<UIButton>();
+			b.transform.SetParent(popup.transform, false);
+			EventDelegate.Add(b.onClick, new EventDelegate(box, button[1]));
+			b.gameObject.SetActive(false);
+			box.m_Buttons.Add(b);
+		}
 	}
 
 	// LogoSceneController with its title, whose login container for this build's market and service

@@ -1,15 +1,46 @@
-// The game server's plain stand-in: what a new player starts with, taken from the shipped tables (ids the
-// game finds in them); the rest of a new player's state starts at zero.
+// The game server's plain stand-in: what a new player starts with, and what the title's loading chain reads
+// of a player (quick chat lines, tutorial quests). The energy comes from the System table
+// (ENERGY_RECOVERY_LIMIT), the tutorial quests from Tutorial_Quest; the characters, decks, dice and items are
+// the other groups' state (Account.<Group>.cs), made from the tables when first asked.
 using System;
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
 	public partial class Account
 	{
-		/// <summary>A newly registered player's first state.</summary>
+		/// <summary>The quick chat lines by slot (/chat/*).</summary>
+		public SortedDictionary<int, string> ChatLines = new SortedDictionary<int, string>();
+
+		List<JObject> tutorialQuests;
+
+		/// <summary>A newly registered player's first money and energy.</summary>
 		public void NewPlayer()
 		{
+			Gold = 10000;
+			Seed = 100;
+			JObject energy = Tables.Row("System", "ID", "ENERGY_RECOVERY_LIMIT");
+			Clover = energy != null ? energy.Value<int>("val") : 0;
+		}
+
+		/// <summary>The tutorial quests in QuestTutorialData's shape, one a Tutorial_Quest row, none done yet.</summary>
+		public List<JObject> TutorialQuests
+		{
+			get
+			{
+				if (tutorialQuests == null)
+				{
+					tutorialQuests = new List<JObject>();
+					foreach (JObject row in Tables.Rows("Tutorial_Quest"))
+						tutorialQuests.Add(new JObject
+						{
+							["Idx"] = tutorialQuests.Count + 1, ["TutorialIdx"] = row["TutorialIdx"], ["KindIdx"] = row["QuestScript"],
+							["AchieveCnt"] = row["QuestCnt"], ["CurrentCnt"] = 0, ["NoticeState"] = 0, ["State"] = 0,
+						});
+				}
+				return tutorialQuests;
+			}
 		}
 	}
 }

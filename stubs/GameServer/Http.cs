@@ -42,6 +42,8 @@ namespace GameServer
 		/// <summary>Answers that path with the handler's data object (result "Y" is added when it has none).</summary>
 		public static void On(string path, Func<Request, JObject> handler)
 		{
+			// Two groups answering one path is a mistake to see at once, not a silent pick of one.
+			if (handlers.ContainsKey(path)) throw new InvalidOperationException("two answers for " + path);
 			handlers[path] = handler;
 		}
 
@@ -123,7 +125,7 @@ namespace GameServer
 			}
 		}
 
-		// A file in pieces of 16 KB, a few milliseconds apart, as a download over a network arrives (the client
+		// A file in pieces of 16 KB, 30 ms apart, as a download over a network arrives (the client
 		// shows its progress).
 		static void SendFile(HttpListenerContext context, byte[] bytes)
 		{
@@ -133,7 +135,7 @@ namespace GameServer
 			{
 				context.Response.OutputStream.Write(bytes, i, Math.Min(16384, bytes.Length - i));
 				context.Response.OutputStream.Flush();
-				System.Threading.Thread.Sleep(10);
+				System.Threading.Thread.Sleep(30);
 			}
 			context.Response.Close();
 		}

@@ -1,0 +1,45 @@
+// The game server's plain stand-in: the rest of what the title asks before the lobby (MainUI_Title's loading
+// chain): the guide links, the friend list, the web events, the tutorial quests, the quick chat lines, the lobby's banners.
+// There are no guide links, web events or banners on this stand-in: their lists are empty.
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public static partial class Http
+	{
+		static void RegisterTitle()
+		{
+			On("/weblink", r => new JObject { ["links"] = new JArray() });
+			On("/event/webEventList", r => new JObject { ["wEvents"] = new JArray() });
+			On("/event/lobbyEvent", r => new JObject { ["eventList"] = new JArray(), ["Lobby_ver"] = 0 });
+			On("/quest/tutorial", r => r.Player == null ? Fail(110, "not logged in") : new JObject
+			{
+				["questTutorials"] = new JObject { ["current"] = new JArray(r.Player.TutorialQuests), ["updated"] = new JArray() },
+				["rewards"] = new JArray(),
+			});
+			// The friend list as the title reads it: this stand-in keeps no friends yet (the social group's
+			// file may take this path over, with the player's friends).
+			On("/sns/flist", r => new JObject
+			{
+				["marble_friends"] = new JObject { ["current"] = new JArray() },
+				["facebook_friends"] = new JObject { ["current"] = new JArray() },
+				["friends_request_count"] = 0, ["not_reward_friends"] = 0, ["fb_today_count"] = 0,
+			});
+			On("/chat/messages", r => r.Player == null ? Fail(110, "not logged in") : new JObject
+			{
+				["ChatMessages"] = new JObject
+				{
+					["current"] = new JArray(r.Player.ChatLines.Select(l => new JObject { ["Idx"] = l.Key + 1, ["Slot"] = l.Key, ["Message"] = l.Value })),
+				},
+			});
+			On("/chat/setMessage", r =>
+			{
+				if (r.Player == null) return Fail(110, "not logged in");
+				r.Player.ChatLines[r.Get<int>("Slot")] = r.Get<string>("Message") ?? "";
+				return new JObject();
+			});
+		}
+	}
+}
