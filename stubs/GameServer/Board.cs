@@ -346,13 +346,22 @@ namespace GameServer
 				});
 				Progress(play, seat);
 			});
-			// GA_SELECT_TARGET_C2S: the space trip's land.
+			// GA_SELECT_TARGET_C2S: the space trip's land, or -99 for none.
 			GameSocket.On(601020, (session, body) =>
 			{
 				Play play = Awaiting(session, Wait.Target);
 				if (play == null) return;
 				int land = Int(body, "SelectValue");
+				if (land == -99)
+				{
+					// The selection's cancel (GameUI_SelectCancelPopup): no trip, the turn goes on.
+					play.Seat.State["SpaceTrip"] = 0;
+					play.Wait = Wait.None;
+					EndAction(play, play.Seat);
+					return;
+				}
 				if (land < 0 || land >= play.Room.Slots.Count || Type(play.Room, land) == START) return;
+				play.Wait = Wait.None;
 				SpaceTrip(play, play.Seat, land);
 			});
 			// TC_PASSTURNACTION: the client has played the turn out.
