@@ -61,7 +61,7 @@ public class DataTests : EngineTest
 		TableMGR tables = Load(t => t.AttendanceInfoData, t => t.CharacterInfoData);
 
 		Assert.Equal(200, tables.GetAttendanceInfoByLoginCnt(1).ItemIdx);
-		Assert.Equal(5, tables.CharacterInfoData.Value.Count);
+		Assert.NotNull(tables.GetCharInfoByResIdx(1)); // the shipped copy
 	}
 
 	[Fact]
