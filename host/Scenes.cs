@@ -53,7 +53,6 @@ public static partial class Scenes
 		Player.RegisterPrefab("lobbytheme-default", typeof(LobbyTheme));
 		Player.RegisterPrefab("uilobbymanagementmenu-default", typeof(UILobbyManagementMenu));
 		Player.RegisterPrefab("character_gacha_scene", typeof(MainUI_Character_Gacha));
-		Player.RegisterPrefab("UI_CommonPopup_out", CommonPopup, typeof(UI_CommonPopup), typeof(UIPanel));
 		foreach (KeyValuePair<string, Type> screen in new Dictionary<string, Type>
 		{
 			{ "panel(main_ui_toast)", typeof(MainUI_Toast) },
@@ -145,23 +144,6 @@ public static partial class Scenes
 			EventDelegate click = new EventDelegate(popup, "On" + button + "Click");
 			if (triggers) { popup.m_EventTriggers.Add(go.AddComponent<UIEventTrigger>()); go.GetComponent<UIEventTrigger>().onClick.Add(click); }
 			else { popup.m_Buttons.Add(go.AddComponent<UIButton>()); go.GetComponent<UIButton>().onClick.Add(click); }
-		}
-	}
-
-	// The message box's buttons (ok, cancel, centre), each clicking through to its handler; the box shows the
-	// ones its answers need.
-	static void CommonPopup(GameObject popup)
-	{
-		UI_CommonPopup box = popup.GetComponent<UI_CommonPopup>();
-		box.m_EventTriggers = new List<UIEventTrigger>();
-		box.m_Buttons = new List<UIButton>();
-		foreach (string[] button in new[] { new[] { "btnOk", "OnOkClick" }, new[] { "btnCancel", "OnCancelClick" }, new[] { "btnCenter", "OnCenterClick" } })
-		{
-			UIButton b = new GameObject(button[0]).AddComponent<UIButton>();
-			b.transform.SetParent(popup.transform, false);
-			EventDelegate.Add(b.onClick, new EventDelegate(box, button[1]));
-			b.gameObject.SetActive(false);
-			box.m_Buttons.Add(b);
 		}
 	}
 

@@ -1,36 +1,77 @@
-// The game server's plain stand-in: the resource patch. /resource/last names a version and a few blank asset
-// bundles (the packages the patch window fetches first) that this stand-in serves for download at
-// /bundles/<name>; the client downloads each and shows the progress. The game tables are not handed by the
-// patch: the game reads its shipped copies.
+// The game server's plain stand-in: the resource patch. /resource/last names the packs of this version, which
+// the stand-in serves for download at /bundles/<file>: three blank packages the patch window fetches first
+// (font, loadingtip, servicetarget) and a zip pack "assets" holding a blank asset bundle file for each bundle
+// the screens load (the art is not here: the engine stand-in gives a blank placeholder for what a bundle
+// holds). A group whose screens load a bundle names it with Bundle("dir/name") in its Register method.
+// The game tables are not handed by the patch: the game reads its shipped copies.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
 	public static partial class Http
 	{
-		/// <summary>The resource version the stand-in serves.</summary>
-		const int ResourceVersion = 1;
+		static readonly string[] firstPackages = { "font", "loadingtip", "servicetarget" };
+		const int PackageSize = 256 * 1024;
+		static readonly SortedSet<string> bundles = new SortedSet<string>(StringComparer.Ordinal);
 
-		/// <summary>The blank bundles and their sizes in bytes.</summary>
-		static readonly string[] bundleNames = { "font", "loadingtip", "servicetarget" };
-		const int BundleSize = 256 * 1024;
+		/// <summary>Puts a blank asset bundle of that name (its path under the client's AssetBundles folder,
+		/// lower case as the client loads it) into the patch's "assets" pack.</summary>
+		public static void Bundle(params string[] names)
+		{
+			foreach (string name in names) bundles.Add(name.ToLowerInvariant());
+		}
 
 		static void RegisterPatch()
 		{
-			foreach (string name in bundleNames)
-				OnFile("/bundles/" + name, () => new byte[BundleSize]);
+			// What the lobby loads on entry: its theme, its management menu, the character's model and shadow.
+			Bundle("lobby/theme/lobbytheme-default", "ui/prefab/lobby/uilobbymanagementmenu-default", "character/char_lobby", "effect/fx_character_shadow");
+			// The loading tips the patch window shows while it downloads.
+			Bundle("loadingtip/loadingtipguides-korea");
+			foreach (string name in firstPackages)
+				OnFile("/bundles/" + name, () => new byte[PackageSize]);
+			OnFile("/bundles/assets.zip", AssetsPack);
 			On("/resource/last", r =>
 			{
 				JArray resources = new JArray();
-				foreach (string name in bundleNames)
-					resources.Add(new JObject
-					{
-						["ResName"] = name, ["ResVer"] = ResourceVersion, ["ResUrl"] = Server.Url + "bundles/" + name,
-						["ResDir"] = "", ["ResSize"] = BundleSize, ["OriginSize"] = BundleSize, ["IsCompress"] = 0,
-					});
-				return new JObject { ["lastResVer"] = ResourceVersion, ["resources"] = resources };
+				foreach (string name in firstPackages)
+					resources.Add(Resource(name, name, 1, PackageSize, false));
+				// The pack's version follows its contents, so a player who has an older pack downloads the new one.
+				resources.Add(Resource("assets", "assets.zip", AssetsVersion(), AssetsPack().Length, true));
+				return new JObject { ["lastResVer"] = 1, ["resources"] = resources };
 			});
+		}
+
+		static JObject Resource(string name, string file, int version, long size, bool zip)
+		{
+			return new JObject
+			{
+				["ResName"] = name, ["ResVer"] = version, ["ResUrl"] = Server.Url + "bundles/" + file,
+				["ResDir"] = "", ["ResSize"] = size, ["OriginSize"] = size, ["IsCompress"] = zip ? 1 : 0,
+			};
+		}
+
+		static int AssetsVersion()
+		{
+			int hash = 17;
+			foreach (char c in string.Join("\n", bundles)) hash = unchecked(hash * 31 + c);
+			return (hash & 0x7fffffff) % 1000000 + 1;
+		}
+
+		// A zip of one blank file for each bundle, at its path.
+		static byte[] AssetsPack()
+		{
+			using (MemoryStream stream = new MemoryStream())
+			{
+				using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
+					foreach (string name in bundles)
+						using (Stream entry = zip.CreateEntry(name).Open()) entry.WriteByte(0);
+				return stream.ToArray();
+			}
 		}
 	}
 }
