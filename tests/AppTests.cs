@@ -120,12 +120,12 @@ public class AppTests : EngineTest
 
 	// ---------------------------------------------------------------- billing
 
-	const int GoldPack = 10; // the shop's product index; IAP row 1 names its store code
+	const int GemPack = 11; // the shop's product index (the shipped ShopGoods); IAP row 1 names its store code
 
 	static void ShopTables()
 	{
-		SingletonGO<TableMGR>.Instance.ShopGoodsData.SetData(SingletonGO<TableMGR>.Instance.ShopGoodsData.GetName(), "[{\"ProductIdx\":10,\"IAPIdx\":1}]");
-		SingletonGO<TableMGR>.Instance.InAppData.SetData(SingletonGO<TableMGR>.Instance.InAppData.GetName(), "[{\"IAPIdx\":1,\"GoogleIAP\":\"gold_pack\"}]");
+		SingletonGO<TableMGR>.Instance.ShopGoodsData.Load();
+		SingletonGO<TableMGR>.Instance.InAppData.Load();
 		// the failure texts (OUTGAMEUI 846 cancelled, 847 failed), as the patch unpacks the string tables
 		string file = Path.Combine(ComUtils.GetResourceDirectory(), "locale", AppSettings.Instance.CurrentLanguage.ToString(), "TxOutgameUI.json");
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
@@ -164,15 +164,15 @@ public class AppTests : EngineTest
 			var results = new List<PurchasedResult>();
 			iap.OnPurchasedResultCallback = results.Add;
 
-			iap.BuyProduct(GoldPack);
+			iap.BuyProduct(GemPack);
 
 			PurchasedResult result = Assert.Single(results);
 			Assert.False(result.Success);
-			Assert.Equal("gold_pack", result.ProductId);
+			Assert.Equal("bm.gem.1", result.ProductId);
 			Assert.Equal(text, result.Error);
 			Assert.Equal(reason, result.PurchaseFailureReason);
 			Assert.True(string.IsNullOrEmpty(result.Receipt));
-			Assert.Equal(GoldPack, iap.CurrentShopItem.ProductIdx);
+			Assert.Equal(GemPack, iap.CurrentShopItem.ProductIdx);
 		}
 		finally { UnityPurchasing.TestStore = null; }
 	}
