@@ -166,6 +166,8 @@ public class NetworkMGR : SingletonGO<NetworkMGR>
                 WebResponseOpartsInfo.Set(response);
             if (response.ContainsKey(WebResponse.CommonKeyHeros))
                 WebResponseAllHeroList.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyDices))
+                WebResponseDiceList.Set(response);
         }
 
         if (!response.Success && showMessage && !string.IsNullOrEmpty(response.ResponseMessage) && LobbySceneController.Instance != null)

@@ -46,6 +46,8 @@ namespace GameServer
 		public int MaxFriendCnt = 50;
 		public int MaxCharCnt = 50;
 		public int MaxOpartCnt = 50;
+		public int CharInvenLv = 1;
+		public int OpartInvenLv = 1;
 		public int CurChapter;
 		public int CurStage;
 		public int InBattle;
@@ -128,11 +130,12 @@ namespace GameServer
 				["DeckIdx"] = DeckIdx, ["UserCharInfo"] = 0, ["UserDiceInfo"] = 0, ["LoginCnt"] = LoginCount, ["LoginDate"] = 0,
 				["PushAll"] = 1, ["PushGame"] = 1, ["PushNotice"] = 1, ["PushNight"] = 0, ["Language"] = 0,
 				["Clover"] = Clover, ["CloverChargeTime"] = 0, ["Seed"] = Seed, ["Gold"] = Gold, ["MysteryKey"] = MysteryKey,
-				["BattlePoint"] = BattlePoint, ["GiftPoint"] = GiftPoint, ["MaxFriendCnt"] = MaxFriendCnt, ["CharInvenLv"] = 1,
-				["MaxCharCnt"] = MaxCharCnt, ["OpartInvenLv"] = 1, ["MaxOpartCnt"] = MaxOpartCnt, ["Wins"] = 0,
+				["BattlePoint"] = BattlePoint, ["GiftPoint"] = GiftPoint, ["MaxFriendCnt"] = MaxFriendCnt, ["CharInvenLv"] = CharInvenLv,
+				["MaxCharCnt"] = MaxCharCnt, ["OpartInvenLv"] = OpartInvenLv, ["MaxOpartCnt"] = MaxOpartCnt, ["Wins"] = 0,
 				["MaxChapter"] = CurChapter, ["Tutorial"] = Tutorial, ["Cash"] = Cash, ["nickNamechange"] = 0,
 				["InBattle"] = InBattle, ["UseZemCnt"] = 0, ["UseGoldCnt"] = 0, ["UseCloverCnt"] = 0,
 				["CreateTime"] = (Created - new DateTime(1970, 1, 1)).TotalSeconds, ["Nation"] = Nation ?? "",
+				["CurDice"] = CurDice(),
 			};
 		}
 

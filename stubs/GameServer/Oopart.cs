@@ -1,0 +1,91 @@
+// The game server's plain stand-in: the ooparts paths (/opart/list, /opart/buildup, /opart/compose, /opart/sell),
+// answered from the player's ooparts (Account.Items.cs) in the `oparts` section that WebResponseOpartsInfo and the
+// popups' parsers read, with the user info (money) after each change. What each costs or gives is the tables' as
+// the client shows it: an enchant costs OopartsEnhancePrice's Plus[level] of the target's grade and uses up the
+// material (the stand-in lets every enchant succeed); a compose uses up the ooparts sent, costs the next grade's
+// SynthReqMoney (OopartsGrowupInfo) and gives the first oopart of that grade; a sale gives each grade's SalePrice.
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public static partial class Http
+	{
+		static void RegisterOopart()
+		{
+			On("/opart/list", r => r.Player.WithCommon(new JObject { ["oparts"] = r.Player.OpartSection() }));
+
+			On("/opart/buildup", r =>
+			{
+				Account p = r.Player;
+				JObject target = p.Opart(r.Get<int>("TargetUserOpartIdx")), material = p.Opart(r.Get<int>("UserOpartIdx"));
+				if (target == null || material == null || target == material) return Fail(1, "no such ooparts");
+				if ((int)material["Used"] == 1) return Fail(2, "the material is in a deck");
+				int grade = OpartGrade(target), level = (int)target["Level"];
+				JObject growup = Tables.Row("OopartsGrowupInfo", "Grade", grade);
+				if (growup != null && level >= ((int?)growup["MaxEnhance"] ?? 0)) return Fail(3, "the oopart is at its highest level");
+				JArray plus = Tables.Row("OopartsEnhancePrice", "Grade", grade)?["Plus"] as JArray;
+				int price = plus != null && plus.Count > 0 ? (int)plus[level <= 0 ? 0 : System.Math.Min(level, plus.Count - 1)] : 0;
+				if (p.Gold < price) return Fail(4, "not enough gold");
+				p.Gold -= price;
+				p.Oparts.Remove(material);
+				target["Level"] = level + 1;
+				target["LevelupCnt"] = (int)target["LevelupCnt"] + 1;
+				return p.WithCommon(new JObject
+				{
+					["oparts"] = new JObject { ["updated"] = new JArray(target.DeepClone()), ["deleted"] = new JArray((int)material["UserOpartIdx"]) },
+				});
+			});
+
+			On("/opart/compose", r =>
+			{
+				Account p = r.Player;
+				List<JObject> used = UserIdxs(r, "UserOpartIdxs").Select(p.Opart).ToList();
+				if (used.Count < 2 || used.Any(o => o == null)) return Fail(1, "no such ooparts");
+				if (used.Any(o => (int)o["Used"] == 1)) return Fail(2, "an oopart is in a deck");
+				int grade = OpartGrade(used[0]) + 1;
+				JObject result = Tables.Rows("Ooparts").OfType<JObject>().FirstOrDefault(row => (int?)row["grade"] == grade);
+				if (result == null) return Fail(3, "no oopart of the next grade");
+				int price = (int?)Tables.Row("OopartsGrowupInfo", "Grade", grade)?["SynthReqMoney"] ?? 0;
+				if (p.Gold < price) return Fail(4, "not enough gold");
+				p.Gold -= price;
+				foreach (JObject o in used) p.Oparts.Remove(o);
+				JObject created = p.AddOpart((int)result["Idx"]);
+				return p.WithCommon(new JObject
+				{
+					["oparts"] = new JObject { ["created"] = new JArray(created.DeepClone()), ["deleted"] = new JArray(used.Select(o => (int)o["UserOpartIdx"])) },
+				});
+			});
+
+			On("/opart/sell", r =>
+			{
+				Account p = r.Player;
+				List<JObject> sold = UserIdxs(r, "UserOpartIdxs").Select(p.Opart).ToList();
+				if (sold.Count == 0 || sold.Any(o => o == null)) return Fail(1, "no such ooparts");
+				if (sold.Any(o => (int)o["Used"] == 1)) return Fail(2, "an oopart is in a deck");
+				foreach (JObject o in sold)
+				{
+					p.Gold += (int?)Tables.Row("OopartsGrowupInfo", "Grade", OpartGrade(o))?["SalePrice"] ?? 0;
+					p.Oparts.Remove(o);
+				}
+				return p.WithCommon(new JObject { ["oparts"] = new JObject { ["deleted"] = new JArray(sold.Select(o => (int)o["UserOpartIdx"])) } });
+			});
+		}
+
+		static int OpartGrade(JObject opart)
+		{
+			return (int?)Tables.Row("Ooparts", "Idx", (int)opart["OpartIdx"])?["grade"] ?? 0;
+		}
+
+		/// <summary>A list of user indexes the client sends as a JSON array in a string (LitJson's ToJson of an int[]).</summary>
+		static List<int> UserIdxs(Request r, string key)
+		{
+			JToken value = r.Data[key];
+			if (value == null) return new List<int>();
+			JArray list = value.Type == JTokenType.String ? JsonConvert.DeserializeObject<JArray>((string)value) : value as JArray;
+			return list != null ? list.Select(v => (int)v).ToList() : new List<int>();
+		}
+	}
+}
