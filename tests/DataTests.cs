@@ -36,14 +36,14 @@ public class DataTests : EngineTest
 
 		TableMGR tables = LoadAll();
 
-		Assert.Equal(1001, tables.GetCharInfoByHeroIdx(101).ResIdx); // hero -> character
-		Assert.Equal(2, tables.GetCharCardInfoByResIdx(1).Count); // the starter character's card and its promotion
-		Assert.Equal("A", tables.CharacterGradeConverter(tables.GetCharCardInfoByIdx(3).Grade)); // the grade's sprite name
+		Assert.Equal(1001, tables.GetCharInfoByHeroIdx(100101).ResIdx); // hero -> character
+		Assert.Equal(3, tables.GetCharCardInfoByResIdx(101).Count); // the starter character's cards of three grades
+		Assert.Equal("A", tables.CharacterGradeConverter(tables.GetCharCardInfoByIdx(10303).Grade)); // the grade's sprite name
 		Assert.Equal("SSS", tables.CharacterGradeConverter((int)Global.GradeIdx.SSS));
 		Assert.Equal(1, tables.CharSlotInfoData.FindFromAllowOpartsCount(1));
 		Assert.Equal(3, tables.CharSlotInfoData.FindFromAllowOpartsCount(3));
 		Assert.Equal(0, tables.CharSlotInfoData.FindFromAllowOpartsCount(99));
-		Assert.Equal(tables.GetCharCardInfoByIdx(1).CostumeIdx, tables.CostumeData.FindDefaultFromCharResIdxnGrade(1, 1, 1).CostumeIdx);
+		Assert.Equal(tables.GetCharCardInfoByIdx(10101).CostumeIdx, tables.CostumeData.FindDefaultFromCharResIdxnGrade(101, 1, 1).CostumeIdx);
 		Assert.Equal(30, tables.SystemInfoData.GetKeyMaxLimit.val);
 		Assert.Equal(-1, tables.SystemInfoData.FindFromId("NO_SUCH_ROW"));
 		Assert.Equal(1f, tables.SystemInfoData.InGameSpeed);
@@ -61,7 +61,7 @@ public class DataTests : EngineTest
 		TableMGR tables = Load(t => t.AttendanceInfoData, t => t.CharacterInfoData);
 
 		Assert.Equal(200, tables.GetAttendanceInfoByLoginCnt(1).ItemIdx);
-		Assert.NotNull(tables.GetCharInfoByResIdx(1)); // the shipped copy
+		Assert.NotNull(tables.GetCharInfoByResIdx(101)); // the shipped copy
 	}
 
 	[Fact]
