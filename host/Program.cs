@@ -57,7 +57,7 @@ public static class Program
 					break;
 				case "send":
 					if (words.Length < 3) { Console.WriteLine(Usage); break; }
-					GameObject target = GameObject.Find(words[1]);
+					GameObject target = FindTarget(words[1]);
 					if (target == null) { Console.WriteLine("no active object named " + words[1]); break; }
 					if (words.Length > 3) target.SendMessage(words[2], Argument(words[3]));
 					else target.SendMessage(words[2]);
@@ -73,6 +73,26 @@ public static class Program
 			}
 		}
 		return 0;
+	}
+
+	// The object a `send` names: GameObject.Find's name or path; NAME#N is the N-th active object of that name
+	// (the rows of a list share their name), and a path may follow it (NAME#N/child).
+	public static GameObject FindTarget(string name)
+	{
+		int hash = name.IndexOf('#');
+		if (hash <= 0) return GameObject.Find(name);
+		int slash = name.IndexOf('/', hash);
+		int n;
+		if (!int.TryParse(slash < 0 ? name.Substring(hash + 1) : name.Substring(hash + 1, slash - hash - 1), out n)) return GameObject.Find(name);
+		string first = name.Substring(0, hash);
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			if (t.name != first || --n > 0) continue;
+			if (slash < 0) return t.gameObject;
+			Transform child = t.Find(name.Substring(slash + 1));
+			return child != null && child.gameObject.activeInHierarchy ? child.gameObject : null;
+		}
+		return null;
 	}
 
 	// Frames at the player's pace, so that what the game waits for on the network arrives as it would.

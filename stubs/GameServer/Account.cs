@@ -121,6 +121,7 @@ namespace GameServer
 		/// <summary>UserAccount.UserInfo's fields as this player's state gives them.</summary>
 		public JObject UserInfoFields()
 		{
+			JObject deck = CurDeck(); // first: a new player's decks and characters are made then (Account.Characters.cs)
 			return new JObject
 			{
 				["UserId"] = UserId, ["NickName"] = NickName ?? "", ["ProfileImage"] = "", ["VipGrade"] = VipGrade, ["VipExp"] = VipExp,
@@ -136,6 +137,7 @@ namespace GameServer
 				["InBattle"] = InBattle, ["UseZemCnt"] = 0, ["UseGoldCnt"] = 0, ["UseCloverCnt"] = 0,
 				["CreateTime"] = (Created - new DateTime(1970, 1, 1)).TotalSeconds, ["Nation"] = Nation ?? "",
 				["CurDice"] = CurDice(),
+				["CurDeck"] = deck,
 			};
 		}
 

@@ -1,0 +1,268 @@
+// The game server's plain stand-in: a player's characters, heroes, decks and costumes while it runs, in the
+// client's own shapes (UserCharCard, CharHero, CUserDeck, CostumeListData), their numbering, and what the
+// client's common sections read of them (`chars`, `heros`, `decks`, UserInfo.CurDeck). A new player's first
+// ones come from the shipped tables: the character of the first InitCharChoice row in deck 1 with its hero
+// and an oopart (of the ooparts' group), the next cards' characters in decks 2 and 3, two more of the first card at level 1 and two at
+// its grade's top level (CharGrowupInfo.MaxLevel), two more of the second card; one hero of each character of
+// the CharHero table, the first character's owned (its one-star row), the others not yet, each with pieces.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public partial class Account
+	{
+		List<JObject> chars, heroes;
+		List<Deck> decks;
+		readonly List<int> costumes = new List<int>();
+		int lastUserCharIdx, lastUserHeroIdx, lastUserCostumeIdx;
+
+		/// <summary>A deck: its character, and the user indexes of its heroes (3 slots) and ooparts (4 slots), 0 for none.</summary>
+		public class Deck
+		{
+			public int DeckIdx;
+			public int UserCharIdx;
+			public int[] Heros = new int[3];
+			public int[] Oparts = new int[4];
+		}
+
+		/// <summary>The player's characters, each in UserCharCard's shape.</summary>
+		public List<JObject> Chars
+		{
+			get
+			{
+				if (chars == null) NewCharacters();
+				return chars;
+			}
+		}
+
+		/// <summary>The player's heroes, one for each character of the CharHero table, in CharHero's shape (HeroIdx -1: not owned yet).</summary>
+		public List<JObject> Heroes
+		{
+			get
+			{
+				if (heroes == null) NewCharacters();
+				return heroes;
+			}
+		}
+
+		public List<Deck> Decks
+		{
+			get
+			{
+				if (decks == null) NewCharacters();
+				return decks;
+			}
+		}
+
+		void NewCharacters()
+		{
+			chars = new List<JObject>();
+			heroes = new List<JObject>();
+			decks = new List<Deck>();
+			List<JObject> cards = Tables.Rows("CharCard").OfType<JObject>().ToList();
+			JObject choice = Tables.Rows("InitCharChoice").OfType<JObject>().FirstOrDefault();
+			int first = choice != null ? (int)choice["CharIdx"] : cards.Count > 0 ? (int)cards[0]["CardIdx"] : 0;
+			List<int> others = cards.Select(c => (int)c["CardIdx"]).Where(i => i != first).ToList();
+
+			foreach (IGrouping<int, JObject> hero in Tables.Rows("CharHero").OfType<JObject>().GroupBy(r => (int)r["charResIdx"]))
+			{
+				JObject one = hero.OrderBy(r => (int)r["Stars"]).First();
+				bool owned = choice != null && (int?)choice["HeroOne"] == (int)one["HeroIdx"];
+				// Pieces enough for the next star of the owned one, and for the first star of the others.
+				JObject next = owned ? hero.FirstOrDefault(r => (int)r["Stars"] == (int)one["Stars"] + 1) : one;
+				heroes.Add(new JObject
+				{
+					["SlotIdx"] = 0, ["UserHeroIdx"] = ++lastUserHeroIdx, ["ResIdx"] = hero.Key, ["Used"] = 0,
+					["HeroIdx"] = owned ? (int)one["HeroIdx"] : -1, ["HeroLv"] = owned ? 1 : 0,
+					["PieceCnt"] = (next != null ? (int?)next["UpgradeReqPiece"] ?? 0 : 0) + 2 * ((int?)one["LvUpReqPiece"] ?? 0), ["Decks"] = new JArray(),
+				});
+			}
+
+			for (int d = 1; d <= 3; d++)
+			{
+				int cardIdx = d == 1 || others.Count < d - 1 ? first : others[d - 2];
+				JObject c = AddChar(cardIdx, d == 1 && choice != null ? (int?)choice["CharLv"] ?? 1 : 1);
+				decks.Add(new Deck { DeckIdx = d, UserCharIdx = (int)c["UserCharIdx"] });
+			}
+			if (choice != null)
+			{
+				JObject hero = heroes.FirstOrDefault(h => (int)h["HeroIdx"] == (int?)choice["HeroOne"]);
+				if (hero != null) decks[0].Heros[0] = (int)hero["UserHeroIdx"];
+				JObject opart = Oparts.FirstOrDefault(o => (int)o["OpartIdx"] == (int?)choice["OopartsOne"]) ?? Oparts.FirstOrDefault();
+				if (opart != null && (int?)choice["OopartsOne"] > 0) decks[0].Oparts[0] = (int)opart["UserOpartIdx"];
+			}
+			DeckIdx = 1;
+			UserCharIdx = decks[0].UserCharIdx;
+
+			int top = MaxLevel(first);
+			AddChar(first, 1); AddChar(first, 1);
+			AddChar(first, top); AddChar(first, top);
+			if (others.Count > 0) { AddChar(others[0], 1); AddChar(others[0], 1); }
+			foreach (JObject c in chars) c["NewGet"] = 0;
+			Marks();
+		}
+
+		/// <summary>A new character of that card at level 1, in the bag.</summary>
+		public JObject AddChar(int cardIdx)
+		{
+			return AddChar(cardIdx, 1);
+		}
+
+		/// <summary>A new character of that card at that level (its card's costume), in the bag.</summary>
+		public JObject AddChar(int cardIdx, int level)
+		{
+			JObject card = Tables.Row("CharCard", "CardIdx", cardIdx);
+			JObject c = new JObject
+			{
+				["UserCharIdx"] = ++lastUserCharIdx, ["Used"] = 0, ["Adventure"] = 0, ["Level"] = level, ["Exp"] = ExpOfLevel(cardIdx, level),
+				["CharIdx"] = cardIdx, ["CostumeIdx"] = card != null ? (int?)card["CostumeIdx"] ?? 0 : 0, ["ActLimitTime"] = 0,
+				["UpdateDate"] = 0, ["Decks"] = new JArray(), ["NewGet"] = 1, ["NewCostume"] = false,
+			};
+			(chars ?? Chars).Add(c);
+			if (CharsSeen != null && !CharsSeen.Contains(cardIdx)) CharsSeen.Add(cardIdx);
+			return c;
+		}
+
+		public JObject Char(int userCharIdx)
+		{
+			return Chars.FirstOrDefault(c => (int)c["UserCharIdx"] == userCharIdx);
+		}
+
+		public JObject Hero(int userHeroIdx)
+		{
+			return Heroes.FirstOrDefault(h => (int)h["UserHeroIdx"] == userHeroIdx);
+		}
+
+		public Deck FindDeck(int deckIdx)
+		{
+			return Decks.FirstOrDefault(d => d.DeckIdx == deckIdx);
+		}
+
+		/// <summary>The deck in use.</summary>
+		public Deck CurrentDeck
+		{
+			get { return FindDeck(DeckIdx) ?? Decks[0]; }
+		}
+
+		/// <summary>Each character's, hero's and oopart's Used and Decks as the decks hold them: Used 1 when in any deck.</summary>
+		public void Marks()
+		{
+			foreach (JObject c in Chars)
+			{
+				int idx = (int)c["UserCharIdx"];
+				int[] d = Decks.Where(k => k.UserCharIdx == idx).Select(k => k.DeckIdx).ToArray();
+				c["Decks"] = new JArray(d);
+				c["Used"] = d.Length > 0 ? 1 : 0;
+			}
+			foreach (JObject h in Heroes)
+			{
+				int idx = (int)h["UserHeroIdx"];
+				int[] d = Decks.Where(k => k.Heros.Contains(idx)).Select(k => k.DeckIdx).ToArray();
+				h["Decks"] = new JArray(d);
+				h["Used"] = d.Length > 0 ? 1 : 0;
+			}
+			foreach (JObject o in Oparts)
+			{
+				int idx = (int)o["UserOpartIdx"];
+				int[] d = Decks.Where(k => k.Oparts.Contains(idx)).Select(k => k.DeckIdx).ToArray();
+				o["Decks"] = new JArray(d);
+				o["Used"] = d.Length > 0 ? 1 : 0;
+			}
+		}
+
+		/// <summary>A deck in CUserDeck's shape: its character, and its heroes and ooparts each with the slot (1-based) it sits in.</summary>
+		public JObject DeckJson(Deck deck)
+		{
+			JArray heros = new JArray(), oparts = new JArray();
+			for (int i = 0; i < deck.Heros.Length; i++)
+			{
+				JObject h = deck.Heros[i] != 0 ? Hero(deck.Heros[i]) : null;
+				if (h == null) continue;
+				JObject copy = (JObject)h.DeepClone();
+				copy["SlotIdx"] = i + 1;
+				heros.Add(copy);
+			}
+			for (int i = 0; i < deck.Oparts.Length; i++)
+			{
+				JObject o = deck.Oparts[i] != 0 ? Opart(deck.Oparts[i]) : null;
+				if (o == null) continue;
+				JObject copy = (JObject)o.DeepClone();
+				copy["SlotIdx"] = i + 1;
+				oparts.Add(copy);
+			}
+			JObject c = Char(deck.UserCharIdx);
+			return new JObject
+			{
+				["DeckIdx"] = deck.DeckIdx, ["UserChar"] = c != null ? c.DeepClone() : new JObject(), ["UserHeros"] = heros, ["UserOparts"] = oparts,
+			};
+		}
+
+		/// <summary>UserInfo.CurDeck: the deck in use.</summary>
+		public JObject CurDeck()
+		{
+			return DeckJson(CurrentDeck);
+		}
+
+		/// <summary>The common `decks` section with every deck.</summary>
+		public JObject DeckSection()
+		{
+			return Current(new JArray(Decks.Select(DeckJson)));
+		}
+
+		public JObject CharSection()
+		{
+			return Current(new JArray(Chars.Select(c => c.DeepClone())));
+		}
+
+		public JObject HeroSection()
+		{
+			return Current(new JArray(Heroes.Select(h => h.DeepClone())));
+		}
+
+		/// <summary>The costumes the player bought (their CostumeIdx), in CostumeListData's shape.</summary>
+		public JArray CostumeList()
+		{
+			JArray list = new JArray();
+			int n = 0;
+			foreach (int idx in costumes)
+				list.Add(new JObject { ["UserCostumeIdx"] = ++n, ["CostumeIdx"] = idx, ["ActLimitTime"] = 0, ["UseLimitTime"] = 0, ["Level"] = 1 });
+			return list;
+		}
+
+		public bool HasCostume(int costumeIdx)
+		{
+			return costumes.Contains(costumeIdx);
+		}
+
+		/// <summary>A costume the player gets (bought, or given).</summary>
+		public void AddCostume(int costumeIdx)
+		{
+			if (!costumes.Contains(costumeIdx)) { costumes.Add(costumeIdx); lastUserCostumeIdx++; }
+		}
+
+		// The card's grade's row of a table keyed by Grade.
+		public static JObject GradeRow(string table, int cardIdx)
+		{
+			JObject card = Tables.Row("CharCard", "CardIdx", cardIdx);
+			return card == null ? null : Tables.Row(table, "Grade", (int)card["Grade"]);
+		}
+
+		public static int MaxLevel(int cardIdx)
+		{
+			JObject g = GradeRow("CharGrowupInfo", cardIdx);
+			return g != null ? (int?)g["MaxLevel"] ?? 1 : 1;
+		}
+
+		// The exp a character of that card has at the start of that level (CharLvUpExp: Lv[i] is the total to leave level i).
+		public static int ExpOfLevel(int cardIdx, int level)
+		{
+			JObject lv = GradeRow("CharLvUpExp", cardIdx);
+			JArray need = lv != null ? lv["Lv"] as JArray : null;
+			if (need == null || level <= 1) return 0;
+			return (int)need[Math.Min(level - 1, need.Count - 1)];
+		}
+	}
+}
