@@ -2,8 +2,9 @@
 // answered from the player's ooparts (Account.Items.cs) in the `oparts` section that WebResponseOpartsInfo and the
 // popups' parsers read, with the user info (money) after each change. What each costs or gives is the tables' as
 // the client shows it: an enchant costs OopartsEnhancePrice's Plus[level] of the target's grade and uses up the
-// material (the stand-in lets every enchant succeed); a compose uses up the ooparts sent, costs the next grade's
-// SynthReqMoney (OopartsGrowupInfo) and gives the first oopart of that grade; a sale gives each grade's SalePrice.
+// material (the stand-in lets every enchant succeed); a compose uses up the ooparts sent and their rows' materials
+// (SynthItemOne/Two), costs the next grade's SynthReqMoney (OopartsGrowupInfo) and gives the first oopart of that
+// grade; a sale gives each grade's SalePrice.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
@@ -50,12 +51,35 @@ namespace GameServer
 				if (result == null) return Fail(3, "no oopart of the next grade");
 				int price = (int?)Tables.Row("OopartsGrowupInfo", "Grade", grade)?["SynthReqMoney"] ?? 0;
 				if (p.Gold < price) return Fail(4, "not enough gold");
+				foreach (JObject o in used)
+				{
+					JObject row = Tables.Row("Ooparts", "Idx", (int)o["OpartIdx"]);
+					foreach (string n in new[] { "One", "Two" })
+					{
+						JObject item = p.Items.FirstOrDefault(i => (int)i["ItemIdx"] == ((int?)row?["SynthItem" + n + "_Idx"] ?? 0));
+						int count = (int?)row?["SynthItem" + n + "_cnt"] ?? 0;
+						if (count > 0 && (item == null || (int)item["ItemCnt"] < count)) return Fail(5, "not enough materials");
+					}
+				}
 				p.Gold -= price;
-				foreach (JObject o in used) p.Oparts.Remove(o);
+				List<JObject> spent = new List<JObject>();
+				foreach (JObject o in used)
+				{
+					JObject row = Tables.Row("Ooparts", "Idx", (int)o["OpartIdx"]);
+					foreach (string n in new[] { "One", "Two" })
+					{
+						JObject item = p.Items.FirstOrDefault(i => (int)i["ItemIdx"] == ((int?)row?["SynthItem" + n + "_Idx"] ?? 0));
+						if (item == null) continue;
+						item["ItemCnt"] = (int)item["ItemCnt"] - ((int?)row["SynthItem" + n + "_cnt"] ?? 0);
+						if (!spent.Contains(item)) spent.Add(item);
+					}
+					p.Oparts.Remove(o);
+				}
 				JObject created = p.AddOpart((int)result["Idx"]);
 				return p.WithCommon(new JObject
 				{
 					["oparts"] = new JObject { ["created"] = new JArray(created.DeepClone()), ["deleted"] = new JArray(used.Select(o => (int)o["UserOpartIdx"])) },
+					["inventory"] = new JObject { ["updated"] = new JArray(spent.Select(i => i.DeepClone())) },
 				});
 			});
 
