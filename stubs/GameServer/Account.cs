@@ -175,6 +175,7 @@ namespace GameServer
 		public JObject WithCommon(JObject data)
 		{
 			data["userInfo"] = UserInfo();
+			if (data["userPVPinfo"] == null) data["userPVPinfo"] = new JObject { ["current"] = new JArray(PvpInfo()), ["updated"] = new JArray() };
 			return data;
 		}
 	}

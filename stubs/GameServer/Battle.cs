@@ -6,7 +6,8 @@
 // (/battle/aicount, aiList, aichampion, aichampionlist, aideck), the season rewards (/battle/seasonReward:
 // none are kept), a player's past matches and their replays (/battle/replay, /battle/replaydata), and the
 // matches the stand-in is running (/battle/playlist, /battle/playwatch, /battle/matchup).
-// Shapes: WebResponsePVPInfo, WebResponseCurrentMap, WebResponseChestReady, WebResponseInGameReward,
+// Also whether the player is in a match to rejoin (/user/isplay).
+// Shapes: WebResponsePVPInfo, WebResponseIsPlay, WebResponseCurrentMap, WebResponseChestReady, WebResponseInGameReward,
 // WebResponseAIInfo, WebResponseAIPvPList, WebResponseAIDeckInfo, WebResponseSeasonRewardInfo,
 // WebResponseBattleReplayInfo, WebResponseBattleReplayData, WebResponsePlayList.
 using System;
@@ -30,6 +31,9 @@ namespace GameServer
 					["userPVPinfo_10"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() },
 				});
 			});
+
+			// Whether the player is in a match in play (to rejoin it): a player who leaves a room has lost it, so none is.
+			On("/user/isplay", r => new JObject { ["IsPlay"] = 0, ["GameMode"] = "" });
 
 			// The map of the day: the PvpMap rows in their rotation order, one a day.
 			On("/battle/currentMap", r =>

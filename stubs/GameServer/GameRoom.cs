@@ -30,6 +30,13 @@ namespace GameServer
 					return;
 				}
 				seat.Session = session;
+				// The deck's character the client plays (its CharIdx); a computer player plays the same one.
+				int charIdx = body.Value<int?>("CharIdx") ?? 0;
+				if (charIdx > 0)
+				{
+					seat.CharIdx = charIdx;
+					foreach (Seat computer in room.Seats.Where(s => s.Computer)) computer.CharIdx = charIdx;
+				}
 				session.Tag = room;
 				session.Send(300011, new JObject { ["Result"] = 1, ["UserId"] = userId, ["RoomIdx"] = room.Id });
 				session.Send(300021, room.JoinInfo(userId));
@@ -149,7 +156,7 @@ namespace GameServer
 				{
 					["UserId"] = seat.UserId, ["Num"] = seat.Order, ["Nickname"] = seat.Nickname ?? "", ["ProfileImg"] = "", ["Team"] = seat.Team,
 					["Rank"] = 0, ["BattlePt"] = a != null ? a.BattlePoint : 0, ["CharIdx"] = seat.CharIdx, ["CharLevel"] = seat.CharLevel,
-					["CharType"] = 0, ["DiceIdx"] = seat.DiceIdx, ["DiceLevel"] = 1, ["Level"] = a != null ? a.Level : 1, ["Master"] = 0, ["Ready"] = 2,
+					["CharType"] = 1, ["DiceIdx"] = seat.DiceIdx, ["DiceLevel"] = 1, ["Level"] = a != null ? a.Level : 1, ["Master"] = 0, ["Ready"] = 2,
 					["Win10"] = a != null ? a.PvpWins : 0, ["WinBank10"] = a != null ? a.PvpWinsBankrupt : 0, ["WinMomo10"] = a != null ? a.PvpWinsMonopoly : 0,
 					["ContWin10"] = a != null ? a.PvpWinStreak : 0, ["Lose10"] = a != null ? a.PvpLoses : 0,
 					["WinS"] = a != null ? a.PvpWins : 0, ["WinBankS"] = a != null ? a.PvpWinsBankrupt : 0, ["WinMonoS"] = a != null ? a.PvpWinsMonopoly : 0,

@@ -149,13 +149,13 @@ namespace GameServer
 		/// <summary>A client's seat: its deck's character and dice.</summary>
 		public static Seat SeatOf(Account player)
 		{
-			return new Seat { UserId = player.UserId, Nickname = player.NickName, Player = player, CharIdx = CharIdx(player.UserCharIdx), DiceIdx = player.UserDiceIdx };
+			return new Seat { UserId = player.UserId, Nickname = player.NickName, Player = player, CharIdx = CharIdx(player.UserCharIdx), DiceIdx = DiceIdx(player) };
 		}
 
 		/// <summary>A computer player's seat, with the character of the player it plays against.</summary>
 		public static Seat SeatOf(Computer computer, Seat against)
 		{
-			return new Seat { UserId = computer.UserId, Nickname = computer.Nickname, CharIdx = against != null ? against.CharIdx : CharIdx(0), CharLevel = computer.Level, DiceIdx = against != null ? against.DiceIdx : 0 };
+			return new Seat { UserId = computer.UserId, Nickname = computer.Nickname, CharIdx = against != null ? against.CharIdx : CharIdx(0), CharLevel = computer.Level, DiceIdx = against != null ? against.DiceIdx : (int?)Tables.Rows("Dice").OfType<JObject>().Select(r => r["DiceIdx"]).FirstOrDefault() ?? 0 };
 		}
 
 		/// <summary>The turn order: a random one, 1 to the number of seats; a team each.</summary>
@@ -168,6 +168,15 @@ namespace GameServer
 				order[i].Order = i + 1;
 				order[i].Team = i + 1;
 			}
+		}
+
+		// The dice the player uses (its Dice table idx), or the first of the Dice table.
+		static int DiceIdx(Account player)
+		{
+			JObject dice = player.Dices != null ? player.Dice(player.UserDiceIdx) : null;
+			if (dice != null) return (int)dice["DiceIdx"];
+			JObject row = Tables.Rows("Dice").OfType<JObject>().FirstOrDefault();
+			return row == null ? 0 : (int?)row["DiceIdx"] ?? 0;
 		}
 
 		// The character of a deck, or the first of the Char table when the deck names none.

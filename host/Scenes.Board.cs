@@ -1,0 +1,150 @@
+// The views of the board's screens, as their prefabs would give them (the prefab files are not here): the
+// characters' models (an Animation, which the lobby and the board play), the PvP menu's lists and wait popup,
+// and the in-game screens the match opens by name. Only what the code looks up or binds.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
+
+public static partial class Scenes
+{
+	static partial void BoardScenes()
+	{
+		// The game scene: as host/Scenes.cs builds it, with the cameras and UI layers the board finds by name.
+		UnityEngine.SceneManagement.SceneManager.RegisterScene("InGame", () => { InGame(); BoardCameras(); });
+		// The characters' models (RES_Char's Model names): the lobby and the board animate them.
+		for (int i = 101; i <= 106; i++)
+			Player.RegisterPrefab("char_" + i, typeof(Animation));
+		Player.RegisterPrefab("panel(lobby_ui_pvp_menu)", PvpMenu, typeof(LobbyUI_PvpMenu), typeof(UIPanel));
+		// The board: the PvP maps (their land pivots around the square), the goods and money boards of the map's
+		// size, the land blocks (a collider to touch) and the land cards (the parts CBlock finds by name).
+		foreach (string map in new[] { "map_pvp_1", "map_pvp_2" })
+			Player.RegisterPrefab(map, BoardMap);
+		foreach (string size in new[] { "7x7", "9x9" })
+		{
+			Player.RegisterPrefab("goods_" + size, typeof(Goods));
+			Player.RegisterPrefab("money_" + size, typeof(MoveMoney));
+		}
+		// The objects of the island, the space trip and the balloon blocks, which play their animations.
+		foreach (string obj in new[] { "Board_Object_Island", "board_obj_columbiast_fbx", "board_obj_Ballooning_fbx" })
+			Player.RegisterPrefab(obj, typeof(CBoardObjInfo));
+		Player.RegisterPrefab("ui_stepcounter", typeof(UI_LandStepCounter));
+		// The game's screens loaded by names that name no class: the start banner, the players' bars, the dice button.
+		Player.RegisterPrefab("ui_game_start", typeof(UI_GameStart));
+		for (int i = 0; i < 4; i++)
+			Player.RegisterPrefab("PlayerBar_" + i, typeof(playerBar));
+		Player.RegisterPrefab("GameUI_DiceButton", typeof(GameUI_DiceButton), typeof(UIPanel));
+		Player.RegisterPrefab("BlockInfo", BoardLandCard);
+		Player.RegisterPrefab("BlockInfo_Corner", BoardLandCard);
+		// The loading screen of a PvP match on the map of the day.
+		Player.RegisterPrefab("uisceneloadingtodaysmap", typeof(UISceneLoadingTodaysMap), typeof(UIPanel));
+	}
+
+	// LobbyUI_PvpMenu: the two mode tabs (against players, against the computer), the start items' toggles, the
+	// reward boxes, the wait popup with its cancel button, and the balloon's effect.
+	static void PvpMenu(GameObject go)
+	{
+		LobbyUI_PvpMenu menu = go.GetComponent<LobbyUI_PvpMenu>();
+		menu.MatchAIObjList = new List<GameObject> { BoardChild(go, "MatchPvp"), BoardChild(go, "MatchAI") };
+		menu.MatchAISelectObjList = new List<GameObject> { BoardChild(go, "SelectPvp"), BoardChild(go, "SelectAI") };
+		menu.MatchAIObjList[1].SetActive(false);
+		BoardFill(menu, "OopartsDisplayArray", 4);
+		BoardFill(menu, "HeroDisplayArray", 3);
+		BoardFill(menu, "RewardBoxInfo", 5);
+		BoardFill(menu, "m_SelectPeoplesSpriteArray", 4);
+		for (int i = 1; i <= 3; i++)
+		{
+			UIToggle toggle = BoardChild(go, "StartItem" + i).AddComponent<UIToggle>();
+			menu.m_ToggleStartItemButtonRoot.Add(toggle);
+		}
+		// The three chapters' maps, each with its chapter's data.
+		menu.m_EconomyWarMap.AddComponent<DataUI_Pvp_Chapter>();
+		menu.m_WorldWarMap.AddComponent<DataUI_Pvp_Chapter>();
+		menu.m_GodWarMap.AddComponent<DataUI_Pvp_Chapter>();
+		// The wait popup (hidden until a match is asked for) holds the cancel button, shown once the lobby takes
+		// the request; the balloon's effect plays a particle system.
+		menu.m_CancelBtn.transform.SetParent(menu.m_WaitPopup.transform, false);
+		menu.m_CancelBtn.SetActive(false);
+		BoardClick(menu.m_CancelBtn, menu, "OnClickWaitPopupCancel");
+		menu.m_WaitPopup.SetActive(false);
+		BoardClick(menu.m_GameStartButton.gameObject, menu, "onClickStartGame");
+		BoardChild(menu.m_FXSubtractBalloon, "Particle").AddComponent<ParticleSystem>();
+		menu.m_FXSubtractBalloon.SetActive(false);
+	}
+
+	// The game scene's main camera (the board's), and under its UI root the 2D camera with its layers: the
+	// players' bars (1p..4p), the popup and on-land layers, the indicator camera's top layer and the fade.
+	static void BoardCameras()
+	{
+		GameObject main = new GameObject("Main Camera");
+		main.tag = "MainCamera";
+		main.AddComponent<Camera>();
+		GameController game = UnityEngine.Object.FindObjectOfType<GameController>();
+		GameObject root = ((UIController)Serialized(game, "uiController")).gameObject;
+		GameObject camera2D = BoardChild(root, "Camera2D");
+		camera2D.AddComponent<Camera>();
+		GameObject layer = BoardChild(camera2D, "UI_Layer");
+		BoardChild(BoardChild(layer, "Top_Center"), "Top_Center_Panel").AddComponent<UIPanel>();
+		GameObject bars = BoardChild(layer, "PlayerBar");
+		for (int i = 1; i <= 4; i++) BoardChild(bars, i + "p");
+		BoardChild(camera2D, "LayerPopup");
+		BoardChild(camera2D, "LayerOnLand");
+		BoardChild(BoardChild(root, "IndicateCamera2D"), "LayerDepth10");
+		BoardChild(root, "fade");
+		// The scene's UI root is the one the game's managers find first (GuiMGR.GetRoot takes UIRoot.list[0]),
+		// ahead of the persistent UI's root that the loading screen made before this scene.
+		UIRoot uiRoot = root.GetComponent<UIRoot>();
+		UIRoot.list.Remove(uiRoot);
+		UIRoot.list.Insert(0, uiRoot);
+	}
+
+	// A map: Lands/0..N-1, the pivots of its lands around the square (a 9x9 map has 32, 8 a side), 6 apart.
+	static void BoardMap(GameObject go)
+	{
+		Transform lands = BoardChild(go, "Lands").transform;
+		const int side = 8;
+		for (int i = 0; i < side * 4; i++)
+		{
+			int edge = i / side, k = i % side;
+			Vector3 p = edge == 0 ? new Vector3(k, 0, 0) : edge == 1 ? new Vector3(side, 0, k) : edge == 2 ? new Vector3(side - k, 0, side) : new Vector3(0, 0, side - k);
+			BoardChild(lands.gameObject, i.ToString()).transform.localPosition = p * 6f;
+		}
+	}
+
+	// A land card: the parts CBlock finds by name (the toll plate and its label, the rate label, the icon).
+	static void BoardLandCard(GameObject go)
+	{
+		GameObject plate = BoardChild(go, "Sprite(TollBG)");
+		plate.AddComponent<UISprite>();
+		BoardChild(plate, "Label(Toll)").AddComponent<UILabel>();
+		BoardChild(go, "Label(Rate)").AddComponent<UILabel>();
+		BoardChild(go, "board_icon");
+	}
+
+	// An array field of the screen filled with a blank child carrying the element's component, one a slot.
+	static void BoardFill(Component screen, string field, int count)
+	{
+		FieldInfo f = screen.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		Type element = f.FieldType.GetElementType();
+		Array array = Array.CreateInstance(element, count);
+		for (int i = 0; i < count; i++)
+			array.SetValue(BoardChild(screen.gameObject, field + (i + 1)).AddComponent(element), i);
+		f.SetValue(screen, array);
+	}
+
+	// A button whose click reaches the screen's handler.
+	static void BoardClick(GameObject button, MonoBehaviour target, string handler)
+	{
+		UIEventTrigger trigger = button.GetComponent<UIEventTrigger>() ?? button.AddComponent<UIEventTrigger>();
+		EventDelegate.Add(trigger.onClick, new EventDelegate(target, handler));
+	}
+
+	static GameObject BoardChild(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
+}
