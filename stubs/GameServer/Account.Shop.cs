@@ -1,0 +1,201 @@
+// The game server's plain stand-in: a player's state for the shop, the mail box, the messages, the coupons
+// and the rewarded ads (Shop.cs, Mail.cs, Message.cs, Coupon.cs, Ads.cs), and the giving of an item
+// (Item's ItemType, ItemIdx, ItemCount) to the player as the tables name it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public partial class Account
+	{
+		// Goods of item type 1 (Global.Shop_GOODS_TYPE_*): the profile numbers they are counted in.
+		public const int GoodsType = 1, Gem = 100001, GoldGoods = 100002, Balloon = 100003, CashGoods = 100004, Key = 100005;
+		// Item types the mail box hands out (H_ITEM_TYPE): a character card and a character gacha ticket.
+		public const int CharCardType = 1071, CharGachaType = 71;
+
+		static readonly Random shopRandom = new Random();
+
+		List<JObject> mails;
+		int nextMailIdx = 1;
+
+		/// <summary>The mail box (UserMail's fields); a new player finds the welcome mails in it.</summary>
+		public List<JObject> Mails
+		{
+			get
+			{
+				if (mails == null)
+				{
+					mails = new List<JObject>();
+					foreach (JObject welcome in WelcomeMails()) mails.Add(welcome);
+				}
+				return mails;
+			}
+		}
+
+		/// <summary>The text messages (UserMessageInfo's fields) other players sent.</summary>
+		public readonly List<JObject> Messages = new List<JObject>();
+		public static int NextMessageIdx = 1;
+
+		/// <summary>The coupons this player used.</summary>
+		public readonly HashSet<string> UsedCoupons = new HashSet<string>();
+
+		/// <summary>The gems spent in the shop (the use mileage) and the mileage steps already rewarded.</summary>
+		public int UseMileage;
+		public readonly List<int> UseRewardLevel = new List<int>();
+		public int ChargeMileageAmount;
+		public readonly List<int> ChargeRewardLevel = new List<int>();
+
+		/// <summary>How many of each product the player bought.</summary>
+		public readonly Dictionary<int, int> BoughtProducts = new Dictionary<int, int>();
+
+		/// <summary>The purchases started with the store (payment index: product index), not yet paid.</summary>
+		public readonly Dictionary<int, int> Payments = new Dictionary<int, int>();
+		public static int NextPaymentIdx = 1;
+
+		/// <summary>The monthly products bought (product index: the day they run out) and the day of the last daily reward.</summary>
+		public readonly Dictionary<int, DateTime> MonthlyProducts = new Dictionary<int, DateTime>();
+		public DateTime MonthlyRewardDay;
+
+		/// <summary>The ads started (ad key: ad code) and the rewards paid (the ADReward row's idx, and when).</summary>
+		public readonly Dictionary<int, string> AdsStarted = new Dictionary<int, string>();
+		public readonly List<Tuple<int, DateTime>> AdsRewarded = new List<Tuple<int, DateTime>>();
+		public static int NextAdKey = 1;
+
+		public int AdsRewardedToday(int adIdx)
+		{
+			return AdsRewarded.Count(a => a.Item1 == adIdx && a.Item2.Date == DateTime.Today);
+		}
+
+		/// <summary>A mail in UserMail's shape, from the operator (MailIcon 0) unless sent by a player, open for a week.</summary>
+		public JObject NewMail(string message, int itemType, int itemIdx, int count)
+		{
+			return new JObject
+			{
+				["UserMailIdx"] = nextMailIdx++, ["DeckIdx"] = 0, ["Message"] = message, ["ItemType"] = itemType, ["ItemIdx"] = itemIdx,
+				["ItemCount"] = count, ["Nation"] = "", ["MailIcon"] = 0, ["SendUserId"] = 0, ["SendNickname"] = "operator",
+				["ProfileImg"] = "", ["State"] = 0, ["CloseTime"] = 7 * 86400,
+			};
+		}
+
+		/// <summary>Sends a mail to this player.</summary>
+		public JObject Mail(string message, int itemType, int itemIdx, int count)
+		{
+			JObject mail = NewMail(message, itemType, itemIdx, count);
+			Mails.Add(mail);
+			return mail;
+		}
+
+		// A new player's welcome mails: the goods of the Item table (item type 1) that the top menu shows, and a
+		// character gacha ticket of the RES_Item table, each in the amount the Item table gives it (ItemVal).
+		IEnumerable<JObject> WelcomeMails()
+		{
+			foreach (int goods in new[] { GoldGoods, Gem, Balloon })
+			{
+				JObject row = Tables.Row("Item", "Idx", goods);
+				if (row != null) yield return NewMail("welcome", GoodsType, goods, Math.Max(1, row.Value<int?>("ItemVal") ?? 1));
+			}
+			JObject ticket = GachaTickets(CharGachaType).FirstOrDefault();
+			if (ticket != null) yield return NewMail("welcome", CharGachaType, ticket.Value<int>("Idx"), 1);
+		}
+
+		/// <summary>The Item table's rows of that item type that the RES_Item table gives a gacha effect.</summary>
+		public static IEnumerable<JObject> GachaTickets(int itemType)
+		{
+			return Tables.Rows("Item").OfType<JObject>().Where(r => r.Value<int?>("ItemType") == itemType
+				&& Tables.Row("RES_Item", "ResIdx", r.Value<int>("Idx")) != null);
+		}
+
+		/// <summary>Gives the item to the player: goods into the profile's numbers, a character gacha ticket as a character of
+		/// the CharCard table drawn at random, a character card into the characters, anything else into the inventory.
+		/// Returns what was given, as the Item list and the characters created.</summary>
+		public JArray Give(int itemType, int itemIdx, int count, JArray charsCreated)
+		{
+			JArray given = new JArray();
+			if (itemType == GoodsType)
+			{
+				switch (itemIdx)
+				{
+					case Gem: Seed += count; break;
+					case GoldGoods: Gold += count; break;
+					case Balloon: Clover += count; break;
+					case CashGoods: Cash += count; break;
+					case Key: MysteryKey += count; break;
+				}
+				given.Add(ItemJson(itemType, itemIdx, count));
+			}
+			else if (itemType == CharGachaType)
+			{
+				JArray cards = new JArray(Tables.Rows("CharCard").OfType<JObject>().ToArray());
+				for (int i = 0; i < count && cards.Count > 0; i++)
+				{
+					int charIdx = cards[shopRandom.Next(cards.Count)].Value<int>("CardIdx");
+					JObject card = NewCharCard(charIdx);
+					charsCreated.Add(card);
+					given.Add(ItemJson(CharCardType, charIdx, 1));
+				}
+			}
+			else if (itemType == CharCardType)
+			{
+				for (int i = 0; i < count; i++) charsCreated.Add(NewCharCard(itemIdx));
+				given.Add(ItemJson(itemType, itemIdx, count));
+			}
+			else
+			{
+				JObject item = Items.FirstOrDefault(i => i.Value<int>("ItemType") == itemType && i.Value<int>("ItemIdx") == itemIdx);
+				if (item == null)
+				{
+					item = new JObject
+					{
+						["InvenIdx"] = Items.Count == 0 ? 1 : Items.Max(i => i.Value<int>("InvenIdx")) + 1,
+						["ItemType"] = itemType, ["ItemIdx"] = itemIdx, ["ItemCnt"] = 0, ["UpdateDate"] = 0,
+					};
+					Items.Add(item);
+				}
+				item["ItemCnt"] = item.Value<int>("ItemCnt") + count;
+				given.Add(ItemJson(itemType, itemIdx, count));
+			}
+			return given;
+		}
+
+		// A character card the player now owns (UserCharCard's fields); kept with the characters when the characters'
+		// state is there.
+		JObject NewCharCard(int charIdx)
+		{
+			return new JObject
+			{
+				["UserCharIdx"] = nextShopCharIdx++, ["Used"] = 0, ["Adventure"] = 0, ["Level"] = 1, ["Exp"] = 0, ["CharIdx"] = charIdx,
+				["CostumeIdx"] = 0, ["ActLimitTime"] = 0, ["UpdateDate"] = 0, ["Decks"] = new JArray(), ["NewGet"] = 1, ["NewCostume"] = false,
+			};
+		}
+		int nextShopCharIdx = 1000;
+
+		public static JObject ItemJson(int itemType, int itemIdx, int count)
+		{
+			return new JObject { ["ItemType"] = itemType, ["ItemIdx"] = itemIdx, ["ItemCount"] = count };
+		}
+
+		/// <summary>The player's count of that goods item (item type 1).</summary>
+		public int Goods(int itemIdx)
+		{
+			switch (itemIdx)
+			{
+				case Gem: return Seed;
+				case GoldGoods: return Gold;
+				case Balloon: return Clover;
+				case CashGoods: return Cash;
+				case Key: return MysteryKey;
+			}
+			return 0;
+		}
+
+		/// <summary>The common sections an answer that changed the player's goods or inventory carries.</summary>
+		public JObject WithGoods(JObject data)
+		{
+			data["userInfo"] = UserInfo();
+			data["inventory"] = Inventory();
+			return data;
+		}
+	}
+}
