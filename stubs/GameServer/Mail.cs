@@ -53,6 +53,7 @@ namespace GameServer
 				["mailbox"] = new JObject { ["deleted"] = deleted },
 				["chars"] = new JObject { ["created"] = chars },
 				["oparts"] = new JObject { ["created"] = new JArray() },
+				["costume"] = new JObject { ["created"] = new JArray() },
 			});
 		}
 	}
