@@ -87,28 +87,41 @@ namespace GameServer
 			return mail;
 		}
 
-		// A new player's welcome mails: the goods of the Item table (item type 1) that the top menu shows, and a
-		// character gacha ticket of the RES_Item table, each in the amount the Item table gives it (ItemVal).
+		// A new player's welcome mails: a character gacha ticket (a GachaItem row of item type 71 that the RES_Item
+		// table shows), and gold, gems and balloons, the goods the top menu shows.
 		IEnumerable<JObject> WelcomeMails()
 		{
-			foreach (int goods in new[] { GoldGoods, Gem, Balloon })
-			{
-				JObject row = Tables.Row("Item", "Idx", goods);
-				if (row != null) yield return NewMail("welcome", GoodsType, goods, Math.Max(1, row.Value<int?>("ItemVal") ?? 1));
-			}
-			JObject ticket = GachaTickets(CharGachaType).FirstOrDefault();
-			if (ticket != null) yield return NewMail("welcome", CharGachaType, ticket.Value<int>("Idx"), 1);
+			JObject ticket = Tables.Rows("GachaItem").OfType<JObject>().FirstOrDefault(g => g.Value<int>("ItemType") == CharGachaType
+				&& Tables.Row("RES_Item", "ResIdx", g.Value<int>("GachaItemIdx")) != null);
+			if (ticket != null) yield return NewMail("welcome", CharGachaType, ticket.Value<int>("GachaItemIdx"), 1);
+			foreach (int[] goods in new[] { new[] { GoldGoods, 1000 }, new[] { Gem, 150 }, new[] { Balloon, 5 } })
+				if (Tables.Row("Item", "Idx", goods[0]) != null) yield return NewMail("welcome", GoodsType, goods[0], goods[1]);
 		}
 
-		/// <summary>The Item table's rows of that item type that the RES_Item table gives a gacha effect.</summary>
-		public static IEnumerable<JObject> GachaTickets(int itemType)
+		// A character card drawn by a gacha of the GachaItem table: its grade by the row's weights (C to SSS, grades 1 to
+		// 6), then one of the CharCard table's cards of that grade that are on (any card when none is).
+		int DrawCharacter(int gachaItemIdx)
 		{
-			return Tables.Rows("Item").OfType<JObject>().Where(r => r.Value<int?>("ItemType") == itemType
-				&& Tables.Row("RES_Item", "ResIdx", r.Value<int>("Idx")) != null);
+			JObject gacha = Tables.Row("GachaItem", "GachaItemIdx", gachaItemIdx);
+			List<JObject> cards = Tables.Rows("CharCard").OfType<JObject>().Where(c => c.Value<int?>("OnOff") != 0).ToList();
+			if (cards.Count == 0) return 0;
+			if (gacha != null)
+			{
+				string[] weights = { "GradeCprob", "GradeBprob", "GradeAprob", "GradeSprob", "GradeSSprob", "GradeSSSprob" };
+				int total = weights.Sum(w => gacha.Value<int?>(w) ?? 0), roll = shopRandom.Next(Math.Max(1, total)), grade = 1;
+				for (int i = 0; i < weights.Length; i++)
+				{
+					roll -= gacha.Value<int?>(weights[i]) ?? 0;
+					if (roll < 0) { grade = i + 1; break; }
+				}
+				List<JObject> ofGrade = cards.Where(c => c.Value<int>("Grade") == grade).ToList();
+				if (ofGrade.Count > 0) cards = ofGrade;
+			}
+			return cards[shopRandom.Next(cards.Count)].Value<int>("CardIdx");
 		}
 
-		/// <summary>Gives the item to the player: goods into the profile's numbers, a character gacha ticket as a character of
-		/// the CharCard table drawn at random, a character card into the characters, anything else into the inventory.
+		/// <summary>Gives the item to the player: goods into the profile's numbers, a character gacha ticket as a character drawn
+		/// from the CharCard table, a character card into the characters, anything else into the inventory.
 		/// Returns what was given, as the Item list and the characters created.</summary>
 		public JArray Give(int itemType, int itemIdx, int count, JArray charsCreated)
 		{
@@ -127,12 +140,11 @@ namespace GameServer
 			}
 			else if (itemType == CharGachaType)
 			{
-				JArray cards = new JArray(Tables.Rows("CharCard").OfType<JObject>().ToArray());
-				for (int i = 0; i < count && cards.Count > 0; i++)
+				for (int i = 0; i < count; i++)
 				{
-					int charIdx = cards[shopRandom.Next(cards.Count)].Value<int>("CardIdx");
-					JObject card = NewCharCard(charIdx);
-					charsCreated.Add(card);
+					int charIdx = DrawCharacter(itemIdx);
+					if (charIdx == 0) break;
+					charsCreated.Add(NewCharCard(charIdx));
 					given.Add(ItemJson(CharCardType, charIdx, 1));
 				}
 			}

@@ -1,7 +1,7 @@
 // The game server's plain stand-in: the rewarded ads (/ads/*). The ads are the ADReward table's rows: a
 // player may be rewarded for each up to its ADRewardLimit times a day, with ADRewardCnt of the item its
-// ADRewardType and ADRewardIdx name. /ads/start hands out the key of one viewing; /ads/reward pays a viewing
-// once, by that key.
+// ADRewardType and ADRewardIdx name. /ads/start hands out the key of one viewing of an ad code; /ads/reward
+// pays a viewing once, by that key, when the code is a row's ID.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -21,11 +21,12 @@ namespace GameServer
 			On("/ads/start", r =>
 			{
 				if (r.Player == null) return Fail(1, "unknown user");
-				JObject ad = AdRow(r.Get<string>("AdCode"));
-				if (ad == null) return Fail(2, "no such ad");
-				if (AdsLeft(r.Player, ad) <= 0) return Fail(3, "no more ads today");
+				string code = r.Get<string>("AdCode");
+				if (string.IsNullOrEmpty(code)) return Fail(2, "no ad code");
+				JObject ad = AdRow(code);
+				if (ad != null && AdsLeft(r.Player, ad) <= 0) return Fail(3, "no more ads today");
 				int key = Account.NextAdKey++;
-				r.Player.AdsStarted[key] = ad.Value<string>("ID");
+				r.Player.AdsStarted[key] = code;
 				return new JObject { ["AdKey"] = key };
 			});
 
@@ -35,7 +36,7 @@ namespace GameServer
 				JObject ad = AdRow(r.Get<string>("AdCode"));
 				int key = r.Get<int>("AdKey");
 				string started;
-				if (ad == null || !r.Player.AdsStarted.TryGetValue(key, out started) || started != ad.Value<string>("ID")) return Fail(2, "no such viewing");
+				if (ad == null || !r.Player.AdsStarted.TryGetValue(key, out started) || started != r.Get<string>("AdCode")) return Fail(2, "no such viewing");
 				if (AdsLeft(r.Player, ad) <= 0) return Fail(3, "no more ads today");
 				r.Player.AdsStarted.Remove(key);
 				r.Player.AdsRewarded.Add(new Tuple<int, DateTime>(ad.Value<int>("idx"), DateTime.Now));
