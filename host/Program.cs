@@ -12,7 +12,7 @@ using dalmeTra.BlueMarbleM.Client;
 public static class Program
 {
 	const string Usage = "usage: BlueMarble.Host [--server URL] [--frames N] [--data DIR]\n" +
-		"commands: frames N | send OBJECT METHOD [ARG] | screen | quit";
+		"commands: frames N | send OBJECT[#N] METHOD [ARG] | screen | quit";
 
 	static int Main(string[] args)
 	{
@@ -57,7 +57,7 @@ public static class Program
 					break;
 				case "send":
 					if (words.Length < 3) { Console.WriteLine(Usage); break; }
-					GameObject target = GameObject.Find(words[1]);
+					GameObject target = Find(words[1]);
 					if (target == null) { Console.WriteLine("no active object named " + words[1]); break; }
 					if (words.Length > 3) target.SendMessage(words[2], Argument(words[3]));
 					else target.SendMessage(words[2]);
@@ -83,6 +83,23 @@ public static class Program
 			Player.RunFrames(1);
 			Thread.Sleep(TimeSpan.FromSeconds(Player.FrameTime));
 		}
+	}
+
+	// An object by name (or path); NAME#N is the N-th active one of the objects of that name beside the first
+	// (the rows of a list, which are copies of one row).
+	static GameObject Find(string name)
+	{
+		int hash = name.LastIndexOf('#'), n;
+		if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out n)) return GameObject.Find(name);
+		GameObject first = GameObject.Find(name.Substring(0, hash));
+		if (first == null || first.transform.parent == null) return n == 1 ? first : null;
+		Transform parent = first.transform.parent;
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			GameObject row = parent.GetChild(i).gameObject;
+			if (row.name == first.name && row.activeInHierarchy && --n == 0) return row;
+		}
+		return null;
 	}
 
 	static object Argument(string word)

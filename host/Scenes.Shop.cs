@@ -1,0 +1,168 @@
+// The views of the shop's, the gacha's, the mail box's and the coupon's screens that their prefabs held and the
+// code looks up or binds: the recycled lists' row templates (each row's trigger on the row itself, so that a
+// click on a row reaches the handler the list binds), the tabs with the argument their events pass, and the
+// lists of slots a screen indexes. Everything else the screens use is a blank view the engine gives.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
+
+public static partial class Scenes
+{
+	static partial void ShopMenus()
+	{
+		Player.RegisterPrefab("panel(lobby_ui_mailbox)", MailBox, typeof(LobbyUI_MailBox), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_mailbox_receiveAll_popup)", MailBoxReceiveAll, typeof(LobbyUI_MailBoxReceiveAll), typeof(UIPanel));
+		Player.RegisterPrefab("UI_CouponInputPopup", CouponInput, typeof(UI_CouponInputPopup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_shop_menu_Gold)", GoldShop, typeof(LobbyUI_ShopMenu_GoldItem), typeof(UIPanel));
+		Player.RegisterPrefab("UI_Mileage_List_Popup", MileageList, typeof(LobbyUI_MileageList), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_shop_gacha)", GachaResult, typeof(MainUI_Gacha_Result), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_goldbar_rewardlist)", GoldBarList, typeof(LobbyUI_GoldBarList), typeof(UIPanel));
+		Player.RegisterPrefab("UI_MonthlyPopup", typeof(UI_MonthlyPopup), typeof(UIPanel));
+	}
+
+	// The mail box: its three tabs (system, friends, messages) and the list's row.
+	static void MailBox(GameObject go)
+	{
+		LobbyUI_MailBox box = go.GetComponent<LobbyUI_MailBox>();
+		box.m_TabToggle = Tabs(go.transform, "MailTab", 3, 0, 1801, box, "OnToggleTypeCategory");
+		ListRow<UIMailItemDisplayInfo>(box.m_MailListScroll, "MailRow", 600, 120, 5, 1);
+	}
+
+	static void MailBoxReceiveAll(GameObject go)
+	{
+		LobbyUI_MailBoxReceiveAll popup = go.GetComponent<LobbyUI_MailBoxReceiveAll>();
+		popup.panelList = new List<UIPanel>();
+		ListRow<UIMailItemDisplayInfo>(popup.m_MailListScroll, "ReceivedRow", 150, 150, 2, 4);
+	}
+
+	// The coupon popup's text field writes the label the popup sends.
+	static void CouponInput(GameObject go)
+	{
+		UI_CouponInputPopup popup = go.GetComponent<UI_CouponInputPopup>();
+		UIInput input = Child<UIInput>(go.transform, "CouponInput");
+		input.label = popup.m_InputLabel;
+	}
+
+	// The goods shop: its tabs (daily pack, gems, gold, balloons: tags 1 to 4), the labels it indexes, and the
+	// rows of its list (a product, and a monthly product).
+	static void GoldShop(GameObject go)
+	{
+		LobbyUI_ShopMenu_GoldItem shop = go.GetComponent<LobbyUI_ShopMenu_GoldItem>();
+		shop.m_ToggleList = Tabs(go.transform, "ShopTab", 4, 1, 1802, shop, "OnToggleItemCategory");
+		for (int i = 0; i < 9; i++) shop.m_MenuLabelList.Add(Child<UILabel>(go.transform, "MenuLabel" + i));
+		UIShopDisplayInfo product = ListRow<UIShopDisplayInfo>(shop.m_ShopListScroll, "ProductRow", 310, 230, 2, 3);
+		UIShopDisplayInfo monthly = Row<UIShopDisplayInfo>(shop.m_ShopListScroll.transform, "MonthlyRow");
+		shop.ScrollItemList.Add(product);
+		shop.ScrollItemList.Add(monthly);
+	}
+
+	// The mileage steps' rows: a step's reward slots (icon, grade sprites, count) and its claim trigger.
+	static void MileageList(GameObject go)
+	{
+		LobbyUI_MileageList list = go.GetComponent<LobbyUI_MileageList>();
+		UIItemDisplayListInfo row = ListRow<UIItemDisplayListInfo>(list.m_MileageListScroll, "MileageRow", 600, 150, 5, 1);
+		Slots(row, 2, 8, 3, 1, 1);
+	}
+
+	// The gacha result's reward slots (name and count, background, frame, star and special background, the two
+	// icons), and its close trigger.
+	static void GachaResult(GameObject go)
+	{
+		MainUI_Gacha_Result result = go.GetComponent<MainUI_Gacha_Result>();
+		List<UIItemDisplayListInfo> slots = (List<UIItemDisplayListInfo>)Field(result, "rewardItemList").GetValue(result);
+		for (int i = 0; i < 10; i++)
+		{
+			UIItemDisplayListInfo slot = Row<UIItemDisplayListInfo>(go.transform, "RewardSlot" + i);
+			Slots(slot, 2, 4, 2, 0, 0);
+			slots.Add(slot);
+		}
+		result.m_EventTrigger.onClick.Add(new EventDelegate(result, "OnRewardComfirmClick"));
+	}
+
+	// The gold bar steps' rows: the step's icon, sprites, slider and trigger.
+	static void GoldBarList(GameObject go)
+	{
+		LobbyUI_GoldBarList list = go.GetComponent<LobbyUI_GoldBarList>();
+		UIItemDisplayListInfo row = ListRow<UIItemDisplayListInfo>(list.m_RecycleList, "GoldBarRow", 600, 150, 5, 1);
+		Slots(row, 0, 0, 1, 1, 1);
+	}
+
+	// A recycled list's row template (hidden; the list clones it), its trigger on the row itself.
+	static T ListRow<T>(UIRecycleListScroll list, string name, int width, int height, int rows, int columns) where T : UIItemDisplayInfo
+	{
+		T row = Row<T>(list.transform, name);
+		list.m_Prefab = row;
+		list.m_PrefabsWidth = width;
+		list.m_PrefabsHeight = height;
+		list.m_MaxCreateRow = rows;
+		list.m_MaxCreateCol = columns;
+		return row;
+	}
+
+	static T Row<T>(Transform parent, string name) where T : UIItemDisplayInfo
+	{
+		T row = Child<T>(parent, name);
+		row.uiEventTrigger = row.gameObject.AddComponent<UIEventTrigger>();
+		row.gameObject.SetActive(false);
+		return row;
+	}
+
+	// A row's indexed lists of views, that many of each.
+	static void Slots(UIItemDisplayListInfo row, int labels, int sprites, int textures, int sliders, int triggers)
+	{
+		row.LabelList = Children<UILabel>(row.transform, "Label", labels);
+		row.SpriteList = Children<UISprite>(row.transform, "Sprite", sprites);
+		row.TextureList = Children<UITexture>(row.transform, "Texture", textures);
+		row.SliderList = Children<UISlider>(row.transform, "Slider", sliders);
+		row.EventTriggerList = new List<UIEventTrigger>();
+		if (triggers > 0) row.EventTriggerList.Add(row.uiEventTrigger);
+	}
+
+	static List<T> Children<T>(Transform parent, string name, int count) where T : Component
+	{
+		List<T> list = new List<T>();
+		for (int i = 0; i < count; i++) list.Add(Child<T>(parent, name + i));
+		return list;
+	}
+
+	// Tabs of one toggle group; each one's change calls the screen's handler with its own number (first, first + 1, ...).
+	static List<UIToggle> Tabs(Transform parent, string name, int count, int first, int group, MonoBehaviour screen, string handler)
+	{
+		List<UIToggle> tabs = new List<UIToggle>();
+		for (int i = 0; i < count; i++)
+		{
+			UIToggle tab = Child<UIToggle>(parent, name + (first + i));
+			tab.group = group;
+			TabArgument argument = tab.gameObject.AddComponent<TabArgument>();
+			argument.screen = screen;
+			argument.handler = handler;
+			argument.number = first + i;
+			tab.onChange.Add(new EventDelegate(argument, "OnChange"));
+			tabs.Add(tab);
+		}
+		return tabs;
+	}
+
+	static T Child<T>(Transform parent, string name) where T : Component
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent, false);
+		return child.AddComponent<T>();
+	}
+}
+
+/// <summary>The number a tab's change passes to its screen's handler (the argument the prefab's event held).</summary>
+public sealed class TabArgument : MonoBehaviour
+{
+	public MonoBehaviour screen;
+	public string handler;
+	public int number;
+
+	public void OnChange()
+	{
+		screen.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(screen, new object[] { number });
+	}
+}
