@@ -1,6 +1,6 @@
 // The views of the shop's, the gacha's, the mail box's and the coupon's screens that their prefabs held and the
-// code looks up or binds: the recycled lists' row templates (each row's trigger on the row itself, so that a
-// click on a row reaches the handler the list binds), the tabs with the argument their events pass, and the
+// code looks up or binds: the recycled lists' row templates (each row's trigger and data on the row itself, so
+// that a click on a row reaches the handler the list binds with the row's data), the tabs with the argument their events pass, and the
 // lists of slots a screen indexes. Everything else the screens use is a blank view the engine gives.
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_CouponInputPopup", CouponInput, typeof(UI_CouponInputPopup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_menu_Gold)", GoldShop, typeof(LobbyUI_ShopMenu_GoldItem), typeof(UIPanel));
 		Player.RegisterPrefab("UI_Mileage_List_Popup", MileageList, typeof(LobbyUI_MileageList), typeof(UIPanel));
+		Player.RegisterPrefab("panel(main_ui_reward_item)", RewardItem, typeof(MainUI_Reward_Item), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_gacha)", GachaResult, typeof(MainUI_Gacha_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_goldbar_rewardlist)", GoldBarList, typeof(LobbyUI_GoldBarList), typeof(UIPanel));
 		Player.RegisterPrefab("UI_MonthlyPopup", typeof(UI_MonthlyPopup), typeof(UIPanel));
@@ -27,22 +28,22 @@ public static partial class Scenes
 	static void MailBox(GameObject go)
 	{
 		LobbyUI_MailBox box = go.GetComponent<LobbyUI_MailBox>();
-		box.m_TabToggle = Tabs(go.transform, "MailTab", 3, 0, 1801, box, "OnToggleTypeCategory");
-		ListRow<UIMailItemDisplayInfo>(box.m_MailListScroll, "MailRow", 600, 120, 5, 1);
+		box.m_TabToggle = ShopTabs(go.transform, "MailTab", 3, 0, 1801, box, "OnToggleTypeCategory");
+		ShopListRow<UIMailItemDisplayInfo>(box.m_MailListScroll, "MailRow", 600, 120, 5, 1);
 	}
 
 	static void MailBoxReceiveAll(GameObject go)
 	{
 		LobbyUI_MailBoxReceiveAll popup = go.GetComponent<LobbyUI_MailBoxReceiveAll>();
 		popup.panelList = new List<UIPanel>();
-		ListRow<UIMailItemDisplayInfo>(popup.m_MailListScroll, "ReceivedRow", 150, 150, 2, 4);
+		ShopListRow<UIMailItemDisplayInfo>(popup.m_MailListScroll, "ReceivedRow", 150, 150, 2, 4);
 	}
 
 	// The coupon popup's text field writes the label the popup sends.
 	static void CouponInput(GameObject go)
 	{
 		UI_CouponInputPopup popup = go.GetComponent<UI_CouponInputPopup>();
-		UIInput input = Child<UIInput>(go.transform, "CouponInput");
+		UIInput input = ShopChild<UIInput>(go.transform, "CouponInput");
 		input.label = popup.m_InputLabel;
 	}
 
@@ -51,10 +52,10 @@ public static partial class Scenes
 	static void GoldShop(GameObject go)
 	{
 		LobbyUI_ShopMenu_GoldItem shop = go.GetComponent<LobbyUI_ShopMenu_GoldItem>();
-		shop.m_ToggleList = Tabs(go.transform, "ShopTab", 4, 1, 1802, shop, "OnToggleItemCategory");
-		for (int i = 0; i < 9; i++) shop.m_MenuLabelList.Add(Child<UILabel>(go.transform, "MenuLabel" + i));
-		UIShopDisplayInfo product = ListRow<UIShopDisplayInfo>(shop.m_ShopListScroll, "ProductRow", 310, 230, 2, 3);
-		UIShopDisplayInfo monthly = Row<UIShopDisplayInfo>(shop.m_ShopListScroll.transform, "MonthlyRow");
+		shop.m_ToggleList = ShopTabs(go.transform, "ShopTab", 4, 1, 1802, shop, "OnToggleItemCategory");
+		for (int i = 0; i < 9; i++) shop.m_MenuLabelList.Add(ShopChild<UILabel>(go.transform, "MenuLabel" + i));
+		UIShopDisplayInfo product = ShopListRow<UIShopDisplayInfo>(shop.m_ShopListScroll, "ProductRow", 310, 230, 2, 3);
+		UIShopDisplayInfo monthly = ShopRow<UIShopDisplayInfo>(shop.m_ShopListScroll.transform, "MonthlyRow");
 		shop.ScrollItemList.Add(product);
 		shop.ScrollItemList.Add(monthly);
 	}
@@ -63,8 +64,8 @@ public static partial class Scenes
 	static void MileageList(GameObject go)
 	{
 		LobbyUI_MileageList list = go.GetComponent<LobbyUI_MileageList>();
-		UIItemDisplayListInfo row = ListRow<UIItemDisplayListInfo>(list.m_MileageListScroll, "MileageRow", 600, 150, 5, 1);
-		Slots(row, 2, 8, 3, 1, 1);
+		UIItemDisplayListInfo row = ShopListRow<UIItemDisplayListInfo>(list.m_MileageListScroll, "MileageRow", 600, 150, 5, 1);
+		ShopSlots(row, 2, 8, 3, 1, 1);
 	}
 
 	// The gacha result's reward slots (name and count, background, frame, star and special background, the two
@@ -75,25 +76,47 @@ public static partial class Scenes
 		List<UIItemDisplayListInfo> slots = (List<UIItemDisplayListInfo>)Field(result, "rewardItemList").GetValue(result);
 		for (int i = 0; i < 10; i++)
 		{
-			UIItemDisplayListInfo slot = Row<UIItemDisplayListInfo>(go.transform, "RewardSlot" + i);
-			Slots(slot, 2, 4, 2, 0, 0);
+			UIItemDisplayListInfo slot = ShopChild<UIItemDisplayListInfo>(go.transform, "RewardSlot" + i);
+			ShopSlots(slot, 2, 4, 2, 0, 0);
 			slots.Add(slot);
 		}
 		result.m_EventTrigger.onClick.Add(new EventDelegate(result, "OnRewardComfirmClick"));
+	}
+
+	// The reward popup's slots (background, frame, grade, star and gacha sprites; name and count; the character's
+	// and the item's pictures), its bonus slots (shown only for a bonus), the two atlases its grades take, and its confirm trigger.
+	static void RewardItem(GameObject go)
+	{
+		MainUI_Reward_Item reward = go.GetComponent<MainUI_Reward_Item>();
+		List<UIItemDisplayListInfo> slots = (List<UIItemDisplayListInfo>)Field(reward, "rewardItemList").GetValue(reward);
+		for (int i = 0; i < 5; i++)
+		{
+			UIItemDisplayListInfo slot = ShopChild<UIItemDisplayListInfo>(go.transform, "RewardSlot" + i);
+			ShopSlots(slot, 2, 5, 3, 0, 0);
+			slots.Add(slot);
+		}
+		foreach (UIItemDisplayListInfo bonus in new[] { reward.m_RewardBonusItem, reward.m_RewardBonusChar })
+		{
+			ShopSlots(bonus, 2, 5, 3, 0, 0);
+			bonus.gameObject.SetActive(false);
+		}
+		reward.m_Atlas = ShopChildren<UIAtlas>(go.transform, "Atlas", 2);
+		reward.m_EventTrigger.onClick.Add(new EventDelegate(reward, "OnRewardComfirmClick"));
 	}
 
 	// The gold bar steps' rows: the step's icon, sprites, slider and trigger.
 	static void GoldBarList(GameObject go)
 	{
 		LobbyUI_GoldBarList list = go.GetComponent<LobbyUI_GoldBarList>();
-		UIItemDisplayListInfo row = ListRow<UIItemDisplayListInfo>(list.m_RecycleList, "GoldBarRow", 600, 150, 5, 1);
-		Slots(row, 0, 0, 1, 1, 1);
+		UIItemDisplayListInfo row = ShopListRow<UIItemDisplayListInfo>(list.m_RecycleList, "GoldBarRow", 600, 150, 5, 1);
+		ShopSlots(row, 0, 0, 1, 1, 1);
 	}
 
-	// A recycled list's row template (hidden; the list clones it), its trigger on the row itself.
-	static T ListRow<T>(UIRecycleListScroll list, string name, int width, int height, int rows, int columns) where T : UIItemDisplayInfo
+	// A recycled list's row template (hidden; the list clones it), its trigger and its data on the row itself.
+	static T ShopListRow<T>(UIRecycleListScroll list, string name, int width, int height, int rows, int columns) where T : UIItemDisplayInfo
 	{
-		T row = Row<T>(list.transform, name);
+		T row = ShopRow<T>(list.transform, name);
+		if (list.m_Prefab != null) UnityEngine.Object.DestroyImmediate(list.m_Prefab.gameObject, true);
 		list.m_Prefab = row;
 		list.m_PrefabsWidth = width;
 		list.m_PrefabsHeight = height;
@@ -102,39 +125,40 @@ public static partial class Scenes
 		return row;
 	}
 
-	static T Row<T>(Transform parent, string name) where T : UIItemDisplayInfo
+	static T ShopRow<T>(Transform parent, string name) where T : UIItemDisplayInfo
 	{
-		T row = Child<T>(parent, name);
+		T row = ShopChild<T>(parent, name);
 		row.uiEventTrigger = row.gameObject.AddComponent<UIEventTrigger>();
+		row.uIUserData = row.gameObject.AddComponent<UIUserData>();
 		row.gameObject.SetActive(false);
 		return row;
 	}
 
 	// A row's indexed lists of views, that many of each.
-	static void Slots(UIItemDisplayListInfo row, int labels, int sprites, int textures, int sliders, int triggers)
+	static void ShopSlots(UIItemDisplayListInfo row, int labels, int sprites, int textures, int sliders, int triggers)
 	{
-		row.LabelList = Children<UILabel>(row.transform, "Label", labels);
-		row.SpriteList = Children<UISprite>(row.transform, "Sprite", sprites);
-		row.TextureList = Children<UITexture>(row.transform, "Texture", textures);
-		row.SliderList = Children<UISlider>(row.transform, "Slider", sliders);
+		row.LabelList = ShopChildren<UILabel>(row.transform, "Label", labels);
+		row.SpriteList = ShopChildren<UISprite>(row.transform, "Sprite", sprites);
+		row.TextureList = ShopChildren<UITexture>(row.transform, "Texture", textures);
+		row.SliderList = ShopChildren<UISlider>(row.transform, "Slider", sliders);
 		row.EventTriggerList = new List<UIEventTrigger>();
 		if (triggers > 0) row.EventTriggerList.Add(row.uiEventTrigger);
 	}
 
-	static List<T> Children<T>(Transform parent, string name, int count) where T : Component
+	static List<T> ShopChildren<T>(Transform parent, string name, int count) where T : Component
 	{
 		List<T> list = new List<T>();
-		for (int i = 0; i < count; i++) list.Add(Child<T>(parent, name + i));
+		for (int i = 0; i < count; i++) list.Add(ShopChild<T>(parent, name + i));
 		return list;
 	}
 
 	// Tabs of one toggle group; each one's change calls the screen's handler with its own number (first, first + 1, ...).
-	static List<UIToggle> Tabs(Transform parent, string name, int count, int first, int group, MonoBehaviour screen, string handler)
+	static List<UIToggle> ShopTabs(Transform parent, string name, int count, int first, int group, MonoBehaviour screen, string handler)
 	{
 		List<UIToggle> tabs = new List<UIToggle>();
 		for (int i = 0; i < count; i++)
 		{
-			UIToggle tab = Child<UIToggle>(parent, name + (first + i));
+			UIToggle tab = ShopChild<UIToggle>(parent, name + (first + i));
 			tab.group = group;
 			TabArgument argument = tab.gameObject.AddComponent<TabArgument>();
 			argument.screen = screen;
@@ -146,7 +170,7 @@ public static partial class Scenes
 		return tabs;
 	}
 
-	static T Child<T>(Transform parent, string name) where T : Component
+	static T ShopChild<T>(Transform parent, string name) where T : Component
 	{
 		GameObject child = new GameObject(name);
 		child.transform.SetParent(parent, false);

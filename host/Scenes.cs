@@ -217,7 +217,10 @@ public static partial class Scenes
 		lobby.m_MainCameraSet.AddComponent<Camera>();
 		lobby.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
 		lobby.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
-		Anchors(new GameObject("UI_Layer").AddComponent<UIRoot>().transform, "Bottom_Center_Panel");
+		Transform layer = new GameObject("UI_Layer").AddComponent<UIRoot>().transform;
+		Anchors(layer, "Bottom_Center_Panel");
+		// The layer the lobby puts its effects and the mail box's popups on is drawn by the UI layer.
+		lobby.LayerDepth10.SetParent(layer, false);
 	}
 
 	// GameController, whose UI layer (uiController) holds the anchors its Start finds by name, and the

@@ -94,7 +94,7 @@ namespace GameServer
 			JObject ticket = Tables.Rows("GachaItem").OfType<JObject>().FirstOrDefault(g => g.Value<int>("ItemType") == CharGachaType
 				&& Tables.Row("RES_Item", "ResIdx", g.Value<int>("GachaItemIdx")) != null);
 			if (ticket != null) yield return NewMail("welcome", CharGachaType, ticket.Value<int>("GachaItemIdx"), 1);
-			foreach (int[] goods in new[] { new[] { GoldGoods, 1000 }, new[] { Gem, 150 }, new[] { Balloon, 5 } })
+			foreach (int[] goods in new[] { new[] { GoldGoods, 1000 }, new[] { Gem, 50 }, new[] { Balloon, 5 } })
 				if (Tables.Row("Item", "Idx", goods[0]) != null) yield return NewMail("welcome", GoodsType, goods[0], goods[1]);
 		}
 

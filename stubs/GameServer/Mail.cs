@@ -14,6 +14,10 @@ namespace GameServer
 
 		static void RegisterMail()
 		{
+			// The mail box, the popups of what it hands out and the coupon's popup that leads to it.
+			Bundle("ui/prefab/lobby/panel(lobby_ui_mailbox)", "ui/prefab/popup/panel(lobby_ui_mailbox_receiveall_popup)",
+				"ui/prefab/lobby/panel(main_ui_reward_item)", "ui/prefab/popup/ui_costumeoverlap_popup", "ui/prefab/popup/ui_messagepopup",
+				"ui/prefab/popup/ui_couponinputpopup", "ui/itemicon");
 			On("/mail/list", r =>
 			{
 				if (r.Player == null) return Fail(1, "unknown user");

@@ -20,6 +20,14 @@ namespace GameServer
 
 		static void RegisterShop()
 		{
+			// The screens the shop opens, the gacha's scene and its effects, and the models of the characters it shows.
+			Bundle("ui/prefab/lobby/panel(lobby_ui_shop_menu_gold)", "ui/prefab/lobby/panel(lobby_ui_shop_menu_item)", "ui/prefab/popup/ui_shoppopup",
+				"ui/prefab/popup/ui_shoplimitpopup", "ui/prefab/popup/ui_mileage_list_popup", "ui/prefab/popup/ui_monthlypopup",
+				"ui/prefab/lobby/panel(lobby_ui_goldbar_rewardlist)", "ui/prefab/gacha/character_gacha_scene", "ui/prefab/lobby/panel(gacha_open)",
+				"ui/prefab/lobby/panel(lobby_ui_shop_gacha)", "effect/fx_gacha_character_open", "effect/fx_gacha_character_shine1",
+				"effect/fx_gacha_character_shine2", "effect/fx_gacha_character_shine3");
+			foreach (JObject res in Tables.Rows("RES_Char").OfType<JObject>())
+				if (!string.IsNullOrEmpty(res.Value<string>("Model"))) Bundle("character/" + res.Value<string>("Model"));
 			On("/shop/list", r =>
 			{
 				int category = r.Get<int>("Category");
