@@ -2,7 +2,11 @@
 // registers each scene's roots (Scenes.cs), loads the first scene and runs frames; typed commands are the
 // player's input (see README.md, "Start").
 using System;
+using System.Diagnostics;
 using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -29,10 +33,17 @@ public static class Program
 		}
 
 		if (data != null) Player.DataFolder = Path.GetFullPath(data);
-		// The game server's address: the settings asset's, or the one given here.
-		if (server != null) AppSettings.Instance.ConnectionAddress = server;
+		// The game server's address: the one given here, or the stand-in's, started in a process of its own.
+		if (server == null) server = StartServer();
+		if (server == null) return 1;
+		AppSettings.Instance.ConnectionAddress = server;
 		Console.WriteLine("server: " + AppSettings.Instance.ConnectionAddress);
+		try { return Run(frames); }
+		finally { StopServer(); }
+	}
 
+	static int Run(int frames)
+	{
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
 
@@ -57,10 +68,7 @@ public static class Program
 					break;
 				case "send":
 					if (words.Length < 3) { Console.WriteLine(Usage); break; }
-					GameObject target = GameObject.Find(words[1]);
-					if (target == null) { Console.WriteLine("no active object named " + words[1]); break; }
-					if (words.Length > 3) target.SendMessage(words[2], Argument(words[3]));
-					else target.SendMessage(words[2]);
+					if (!Send(words[1], words[2], words.Length > 3 ? words[3] : null)) Console.WriteLine("no active object named " + words[1]);
 					break;
 				case "screen":
 					Console.Write(Screen());
@@ -75,6 +83,52 @@ public static class Program
 		return 0;
 	}
 
+	static Process serverProcess;
+
+	// The game server's stand-in (stubs/GameServer, built beside the host) on a free port of this machine, in a
+	// process of its own; its address once it listens, or null when it could not start.
+	static string StartServer()
+	{
+		string dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		ProcessStartInfo start = new ProcessStartInfo(DotnetHost(), "exec \"" + dll + "\" --port " + port)
+		{
+			RedirectStandardOutput = true,
+			UseShellExecute = false,
+		};
+		try { serverProcess = Process.Start(start); }
+		catch (Exception e) { Console.Error.WriteLine("the game server stand-in did not start: " + e.Message); return null; }
+		// It says its address on its first line once it listens.
+		ManualResetEventSlim listening = new ManualResetEventSlim();
+		serverProcess.OutputDataReceived += (sender, e) => { if (e.Data != null) Console.WriteLine(e.Data); listening.Set(); };
+		serverProcess.BeginOutputReadLine();
+		listening.Wait(TimeSpan.FromSeconds(30));
+		if (serverProcess.HasExited) { Console.Error.WriteLine("the game server stand-in did not start"); return null; }
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => StopServer();
+		Console.CancelKeyPress += (sender, e) => StopServer();
+		return "http://127.0.0.1:" + port;
+	}
+
+	static void StopServer()
+	{
+		Process p = serverProcess;
+		serverProcess = null;
+		if (p == null) return;
+		try { if (!p.HasExited) { p.Kill(); p.WaitForExit(5000); } } catch (Exception) { }
+		p.Dispose();
+	}
+
+	// The dotnet host that runs this program (the runtime's folder is <dotnet>/shared/Microsoft.NETCore.App/<version>).
+	static string DotnetHost()
+	{
+		string exe = RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? "dotnet.exe" : "dotnet";
+		string path = Path.GetFullPath(Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), "..", "..", "..", exe));
+		return File.Exists(path) ? path : exe;
+	}
+
 	// Frames at the player's pace, so that what the game waits for on the network arrives as it would.
 	static void RunFrames(int count)
 	{
@@ -83,6 +137,17 @@ public static class Program
 			Player.RunFrames(1);
 			Thread.Sleep(TimeSpan.FromSeconds(Player.FrameTime));
 		}
+	}
+
+	/// <summary>The `send` command: SendMessage on the active object of that name, as a button wired in the
+	/// scene would (the argument read as an int, float, bool or string); false when no such object is active.</summary>
+	public static bool Send(string name, string method, string argument = null)
+	{
+		GameObject target = GameObject.Find(name);
+		if (target == null) return false;
+		if (argument != null) target.SendMessage(method, Argument(argument));
+		else target.SendMessage(method);
+		return true;
 	}
 
 	static object Argument(string word)

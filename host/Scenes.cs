@@ -148,7 +148,8 @@ public static partial class Scenes
 	}
 
 	// LogoSceneController with its title, whose login container for this build's market and service
-	// target holds the guest login; the guest button's click reaches MainUI_Title.OnClickLogin.
+	// target holds the login buttons (guest, Google, Facebook, company account), each reaching
+	// MainUI_Title.OnClickLogin, and a saved account's touch to start.
 	static void Title()
 	{
 		LogoSceneController logo = new GameObject("LogoSceneController").AddComponent<LogoSceneController>();
@@ -160,9 +161,13 @@ public static partial class Scenes
 
 		GameObject buttons = new GameObject("LoginButtons");
 		buttons.transform.SetParent(title.transform, false);
-		DeviceLogin guest = new GameObject("DeviceLogin").AddComponent<DeviceLogin>();
-		guest.transform.SetParent(buttons.transform, false);
-		guest.OnLoginCallback.AddListener(title.OnClickLogin);
+		// The guest, Google, Facebook and company account buttons; each click reaches the title's OnClickLogin.
+		foreach (Type kind in new[] { typeof(DeviceLogin), typeof(GoogleLogin), typeof(FacebookLogin), typeof(CompanyLogin) })
+		{
+			BaseLogin login = (BaseLogin)new GameObject(kind.Name).AddComponent(kind);
+			login.transform.SetParent(buttons.transform, false);
+			login.OnLoginCallback.AddListener(title.OnClickLogin);
+		}
 
 		BuildSettings build = AppSettings.Instance.currentBuildSettings;
 		MainUI_Title.LoginContainer container = new MainUI_Title.LoginContainer();
@@ -202,6 +207,10 @@ public static partial class Scenes
 			checks[i].gameObject.SetActive(false);
 		}
 		Field(policy, "checkSprite").SetValue(policy, checks);
+
+		// A saved account's "touch to start", whose click reaches the title's OnClickTouch.
+		GameObject touch = (GameObject)Serialized(title, "touchObject");
+		touch.AddComponent<UIButton>().onClick.Add(new EventDelegate(title, "OnClickTouch"));
 
 		// The parts the title opens itself start hidden, as in the scene.
 		buttons.SetActive(false);

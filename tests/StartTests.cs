@@ -1,67 +1,51 @@
-// The start (issue 12): the host's scenes, the logo scene opening the title, the guest button sending the
-// login to the settings' address, the terms for a player the server does not know, and the patch check
-// asking the same address after the login and the server list.
+// The start (issue 15) through the host's scenes and the game server's stand-in: a new player from the title
+// to the lobby home, the same data folder logging in again without the terms, and a closed port's message box.
 using System;
-using System.Linq;
-using System.Text;
-using System.Threading;
+using System.Net;
+using System.Net.Sockets;
 using dalmeTra.BlueMarbleM.Client;
 using UnityEngine;
 using Xunit;
 
 public class StartTests : EngineTest
 {
-	// Frames at the player's pace: the server answers on its own thread.
-	static bool Run(Func<bool> condition, int frames = 600)
+	[Fact]
+	public void ANewPlayerReachesTheLobby_AndTheSavedAccountLogsInAgainWithoutTheTerms()
 	{
-		for (int i = 0; i < frames && !condition(); i++) { Player.RunFrames(1); Thread.Sleep(2); }
-		return condition();
+		HostRun.ToLobby();
+
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		UserInfo info = SingletonGO<UserAccount>.Instance.UserInfo;
+		Assert.Equal(player.UserId, info.UserId);
+		Assert.Equal(player.NickName, info.NickName);
+		Assert.Equal(player.Gold, info.Gold);
+		Assert.True(info.Gold > 0);
+		string screen = HostRun.Screen();
+		Assert.Contains("\"" + player.NickName + "\"", screen);
+
+		HostRun.LogIn();
+
+		Assert.Single(GameServer.Account.All);
+		Assert.Equal(player.UserId, SingletonGO<UserAccount>.Instance.UserInfo.UserId);
+		Assert.Equal(2, player.LoginCount);
 	}
 
-	static bool Shows(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
-
-	static void OpenTitle(TestServer server)
+	[Fact]
+	public void AClosedPortGivesTheMessageBox_WhoseButtonCloses()
 	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
-		Assert.True(Run(() => Shows("DeviceLogin")), "the title never showed its guest button");
-		Assert.Contains("v" + AppSettings.Instance.ApplicationVersion, Program.Screen());
-		Assert.Empty(server.Requests);
-	}
+		AppSettings.Instance.ConnectionAddress = "http://127.0.0.1:" + port;
+		Assert.True(HostRun.Until(() => HostRun.Shows("DeviceLogin")), HostRun.Screen());
 
-	[Fact]
-	public void TheGuestButtonLogsIn_AndThePatchCheckAsksTheSameAddress()
-	{
-		using (var server = new TestServer((path, body) =>
-			path == "/resource/last" ? Tuple.Create(503, Encoding.UTF8.GetBytes("down")) : null))
-		{
-			server.Answer("/user/login", "{'result':'Y','userLogin':{'current':{'UserId':5,'UserSecretKey':'k','LoginType':0,'LoginId':'d'}}}");
-			server.Answer("/user/getServers", "{'result':'Y','servers':[{'Group':1,'Address':'127.0.0.1','Port':1}]}");
-			OpenTitle(server);
+		HostRun.Send("DeviceLogin", "OnLogin");
 
-			GameObject.Find("DeviceLogin").SendMessage("OnLogin");
-
-			Assert.True(Run(() => server.Has("/resource/last") && Shows("UI_CommonPopup_out")), string.Join(" ", server.Paths));
-			Assert.Equal(new[] { "/user/login", "/user/getServers", "/resource/last" }, server.Paths);
-			Assert.Equal((int)NetworkCommon.AccountType.DEVICE, (int)server.Requests[0].Body["data"]["loginType"]);
-		}
-	}
-
-	[Fact]
-	public void APlayerTheServerDoesNotKnow_AgreesToTheTerms_ThenRegisters()
-	{
-		using (var server = new TestServer())
-		{
-			server.Answer("/user/login", "{'result':'N','resCode':1,'resMessage':'unknown'}");
-			OpenTitle(server);
-
-			GameObject.Find("DeviceLogin").SendMessage("OnLogin");
-			Assert.True(Run(() => Shows("policy")), "the terms never opened");
-			Assert.DoesNotContain("/user/regist", server.Paths);
-
-			GameObject.Find("policy").SendMessage("OnClickStart");
-
-			Assert.True(Run(() => server.Has("/user/regist")), string.Join(" ", server.Paths));
-		}
+		Assert.True(HostRun.Until(() => HostRun.Shows("UI_CommonPopup_out") && HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("UI_CommonPopup_out"), 60), HostRun.Screen());
 	}
 }

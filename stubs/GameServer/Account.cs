@@ -70,6 +70,12 @@ namespace GameServer
 
 		public static IEnumerable<Account> All { get { return all; } }
 
+		/// <summary>Forgets every player (a stand-in that has never seen anyone, as a test starts it).</summary>
+		public static void Clear()
+		{
+			lock (Gate) all.Clear();
+		}
+
 		/// <summary>The player a web header names by user id and secret key, or null.</summary>
 		public static Account Find(long userId, string secretKey)
 		{

@@ -1,0 +1,96 @@
+// The tests' way through the host, as a player takes it: the game server's stand-in started in this process
+// (GameServer.Server on a free port, knowing no player yet) with the settings pointed at it, the host's scenes
+// (Scenes.Register), the first scene loaded, and the player's input as the host reads it: frames, send, screen.
+// ToLobby takes a new player from the title to the lobby home (the guest button, the terms, the registration
+// and login, the server list, the patch's download agreed in its message box, the title's loading chain);
+// LogIn takes a player whose account this data folder saved back to the lobby with the title's touch.
+using System;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public static class HostRun
+{
+	/// <summary>The stand-in's address, forgetting the players of earlier tests; the settings point at it.</summary>
+	public static string Server()
+	{
+		GameServer.Server.Start(0);
+		GameServer.Account.Clear();
+		string url = GameServer.Server.Url;
+		dalmeTra.BlueMarbleM.Client.AppSettings.Instance.ConnectionAddress = url;
+		return url;
+	}
+
+	/// <summary>The stand-in, the host's scenes and the first scene, run until the title shows its login buttons
+	/// (a new player) or its touch to start (a saved account).</summary>
+	public static void Title()
+	{
+		Server();
+		Scenes.Register();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Assert.True(Until(() => Shows("DeviceLogin") || Shows("touchObject")), "the title never showed its login\n" + Screen());
+	}
+
+	/// <summary>N frames, each followed by a short sleep so that the stand-in's answers (its own threads) come in.</summary>
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count && !Player.QuitRequested; i++) { Player.RunFrames(1); Thread.Sleep(1); }
+	}
+
+	/// <summary>Frames until the condition holds (false when it never did within that many frames).</summary>
+	public static bool Until(Func<bool> condition, int frames = 3000)
+	{
+		for (int i = 0; i < frames && !condition(); i++) { Player.RunFrames(1); Thread.Sleep(2); }
+		return condition();
+	}
+
+	/// <summary>The host's `send OBJECT METHOD [ARG]` (a button's handler, as the scene's wiring would call it).</summary>
+	public static void Send(string name, string method, string argument = null)
+	{
+		Assert.True(Program.Send(name, method, argument), "no active object named " + name + "\n" + Screen());
+	}
+
+	/// <summary>The host's `screen`.</summary>
+	public static string Screen() { return Program.Screen(); }
+
+	public static bool Shows(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		return go != null && go.activeInHierarchy;
+	}
+
+	/// <summary>True once the lobby home is up and its first requests are answered.</summary>
+	public static bool InLobby()
+	{
+		return LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
+	}
+
+	/// <summary>A new player from the title to the lobby home: the guest button, the terms agreed, the patch's
+	/// download agreed (its message box's ok).</summary>
+	public static LobbySceneController ToLobby()
+	{
+		Title();
+		Send("DeviceLogin", "OnLogin");
+		Assert.True(Until(() => Shows("policy")), "the terms never opened\n" + Screen());
+		Send("policy", "OnClickStart");
+		Assert.True(Until(() => Shows("OkButton")), "the patch never asked to download\n" + Screen());
+		Send("OkButton", "OnClick");
+		Assert.True(Until(InLobby, 6000), "the lobby never opened\n" + Screen());
+		return LobbySceneController.Instance;
+	}
+
+	/// <summary>The player whose account this data folder saved, back from the title to the lobby home with the
+	/// title's touch to start (the application restarted: a new player on the same data).</summary>
+	public static LobbySceneController LogIn()
+	{
+		Player.Reset();
+		EngineTest.AllowSingletons();
+		dalmeTra.BlueMarbleM.Client.AppSettings.Instance.ConnectionAddress = GameServer.Server.Url;
+		Scenes.Register();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Assert.True(Until(() => Shows("touchObject")), "the title never offered its touch to start\n" + Screen());
+		Send("touchObject", "OnClick");
+		Assert.True(Until(InLobby, 6000), "the lobby never opened\n" + Screen());
+		return LobbySceneController.Instance;
+	}
+}
