@@ -30,6 +30,8 @@ namespace GameServer
 		{
 			// What the lobby loads on entry: its theme, its management menu, the character's model and shadow.
 			Bundle("lobby/theme/lobbytheme-default", "ui/prefab/lobby/uilobbymanagementmenu-default", "character/char_lobby", "effect/fx_character_shadow");
+			// The common message box the lobby's screens open.
+			Bundle("ui/prefab/popup/ui_commonpopup_out");
 			// The loading tips the patch window shows while it downloads.
 			Bundle("loadingtip/loadingtipguides-korea");
 			foreach (string name in firstPackages)

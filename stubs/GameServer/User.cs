@@ -1,6 +1,6 @@
 // The game server's plain stand-in: the title's and the account's paths (/user/*, /firebase/tokenset):
 // login by login type and id (a device it doesn't know fails, so the client takes its register path),
-// registration, the server list (the lobby socket on this machine), the profile.
+// registration, the server list (the lobby socket on this machine), the profile (with the PvP record).
 using System;
 using Newtonsoft.Json.Linq;
 
@@ -54,6 +54,7 @@ namespace GameServer
 			On("/user/userinfo", r => r.Player == null ? Fail(110, "not logged in") : new JObject
 			{
 				["userInfo"] = r.Player.UserInfo(),
+				["userPVPinfo"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() },
 				["userGameSet"] = r.Player.GameSetting(),
 				["tutorials"] = r.Player.TutorialList(),
 				["selChar"] = r.Player.UserCharIdx,
@@ -73,6 +74,7 @@ namespace GameServer
 				["userLogin"] = a.UserLogin(),
 				["userInfo"] = a.UserInfo(),
 				["userGameSet"] = a.GameSetting(),
+				["userPVPinfo"] = new JObject { ["current"] = new JArray(a.PvpInfo()), ["updated"] = new JArray() },
 				["UserNickname"] = a.NickName,
 				["CharLevel"] = a.Level,
 				["UserCreateTime"] = a.Created.ToString("yyyy-MM-dd HH:mm:ss"),
