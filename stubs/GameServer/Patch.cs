@@ -30,12 +30,15 @@ namespace GameServer
 		{
 			// What the lobby loads on entry: its theme, its management menu, the character's model and shadow.
 			Bundle("lobby/theme/lobbytheme-default", "ui/prefab/lobby/uilobbymanagementmenu-default", "character/char_lobby", "effect/fx_character_shadow");
-			// The characters' models that the tables name (RES_Char, RES_Costume).
+			// The characters' models that the tables name (RES_Char, RES_Costume), which the lobby home shows.
 			foreach (JObject row in Tables.Rows("RES_Char"))
 				if (row["Model"] != null) Bundle("character/" + row.Value<string>("Model"));
 			foreach (JObject row in Tables.Rows("RES_Costume"))
 				foreach (string grade in new[] { "C", "B", "A", "S", "SS" })
 					if (row["Model_" + grade] != null) Bundle("character/" + row.Value<string>("Model_" + grade));
+			// The dice models that the tables name (RES_Dice).
+			foreach (JObject row in Tables.Rows("RES_Dice"))
+				if (row["DiceModelPrefab"] != null) Bundle("dice3d/" + row.Value<string>("DiceModelPrefab"));
 			// The common message box the lobby's screens open.
 			Bundle("ui/prefab/popup/ui_commonpopup_out");
 			// The loading tips the patch window shows while it downloads.
