@@ -6,6 +6,7 @@
 // class (the message boxes with their buttons).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -53,6 +54,10 @@ public static partial class Scenes
 		Player.RegisterPrefab("lobbytheme-default", typeof(LobbyTheme));
 		Player.RegisterPrefab("uilobbymanagementmenu-default", typeof(UILobbyManagementMenu));
 		Player.RegisterPrefab("character_gacha_scene", typeof(MainUI_Character_Gacha));
+		// The characters' models (the lobby home and the board play their animations), by the names the shipped
+		// tables give them.
+		foreach (string model in TableNames("RES_Char", "Model").Concat(TableNames("RES_Costume", "Model_C", "Model_B", "Model_A", "Model_S", "Model_SS")))
+			Player.RegisterPrefab(model, typeof(Animation));
 		foreach (KeyValuePair<string, Type> screen in new Dictionary<string, Type>
 		{
 			{ "panel(main_ui_toast)", typeof(MainUI_Toast) },
@@ -248,6 +253,15 @@ public static partial class Scenes
 			go.transform.SetParent(layer, false);
 			if (anchor.EndsWith("Panel")) go.AddComponent<UIPanel>();
 		}
+	}
+
+	// The values of those fields in the rows of a shipped table (src/Resources/XML/KR/<table>.json).
+	static IEnumerable<string> TableNames(string table, params string[] fields)
+	{
+		string file = System.IO.Path.Combine(Player.ResourcesFolder, "XML", "KR", table + ".json");
+		if (!System.IO.File.Exists(file)) return new string[0];
+		return Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(file)).Children<Newtonsoft.Json.Linq.JObject>()
+			.SelectMany(row => fields.Select(f => (string)row[f])).Where(n => !string.IsNullOrEmpty(n)).Distinct().ToArray();
 	}
 
 	static object Serialized(object component, string field)
