@@ -231,7 +231,10 @@ public static partial class Scenes
 		lobby.m_MainCameraSet.AddComponent<Camera>();
 		lobby.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
 		lobby.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
-		Anchors(new GameObject("UI_Layer").AddComponent<UIRoot>().transform, "Bottom_Center_Panel");
+		Transform layer = new GameObject("UI_Layer").AddComponent<UIRoot>().transform;
+		Anchors(layer, "Bottom_Center_Panel");
+		// The top menu (the player's name, level and money) is drawn at the layer's top.
+		lobby.m_LobbyUITopMenu.transform.SetParent(layer.Find("Top_Center_Panel"), false);
 	}
 
 	// GameController, whose UI layer (uiController) holds the anchors its Start finds by name, and the

@@ -39,8 +39,8 @@ namespace GameServer
 			// The dice models that the tables name (RES_Dice).
 			foreach (JObject row in Tables.Rows("RES_Dice"))
 				if (row["DiceModelPrefab"] != null) Bundle("dice3d/" + row.Value<string>("DiceModelPrefab"));
-			// The common message box the lobby's screens open.
-			Bundle("ui/prefab/popup/ui_commonpopup_out");
+			// The common message box and the toast the lobby's screens open, the colours the lobby reads.
+			Bundle("ui/prefab/popup/ui_commonpopup_out", "ui/prefab/etc/panel(main_ui_toast)", "common/color_info_manager");
 			// The loading tips the patch window shows while it downloads.
 			Bundle("loadingtip/loadingtipguides-korea");
 			foreach (string name in firstPackages)
