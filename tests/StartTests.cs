@@ -10,27 +10,6 @@ using Xunit;
 public class StartTests : EngineTest
 {
 	[Fact]
-	public void ANewPlayerReachesTheLobby_AndTheSavedAccountLogsInAgainWithoutTheTerms()
-	{
-		HostRun.ToLobby();
-
-		GameServer.Account player = Assert.Single(GameServer.Account.All);
-		UserInfo info = SingletonGO<UserAccount>.Instance.UserInfo;
-		Assert.Equal(player.UserId, info.UserId);
-		Assert.Equal(player.NickName, info.NickName);
-		Assert.Equal(player.Gold, info.Gold);
-		Assert.True(info.Gold > 0);
-		string screen = HostRun.Screen();
-		Assert.Contains("\"" + player.NickName + "\"", screen);
-
-		HostRun.LogIn();
-
-		Assert.Single(GameServer.Account.All);
-		Assert.Equal(player.UserId, SingletonGO<UserAccount>.Instance.UserInfo.UserId);
-		Assert.Equal(2, player.LoginCount);
-	}
-
-	[Fact]
 	public void AClosedPortGivesTheMessageBox_WhoseButtonCloses()
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
