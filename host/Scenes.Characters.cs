@@ -15,6 +15,7 @@ public static partial class Scenes
 	{
 		Player.RegisterPrefab("panel(lobby_ui_character_menu)", CharacterMenu, typeof(LobbyUI_CharacterMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_detail_info_popup)", CharacterDetail, typeof(LobbyUI_CharacterMenu_Detail_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_hero_manage)", HeroManage, typeof(LobbyUI_Hero_Manage), typeof(UIPanel));
 	}
 
 	// LobbyUI_CharacterMenu: the three deck toggles (UIUserData tags), the three tabs (characters, ooparts,
@@ -67,24 +68,106 @@ public static partial class Scenes
 			Click((Component)buttons.GetType().GetField(b[0]).GetValue(buttons), popup, b[1]);
 	}
 
+	// LobbyUI_Hero_Manage: the hero cards' list (a card clicked opens its detail), the info and story tabs, and
+	// the hero detail (LobbyUI_Hero_Detail_Popup, hidden until a card opens it) with its level rows, skill info
+	// and materials; the skill guide, hidden until opened.
+	static void HeroManage(GameObject go)
+	{
+		LobbyUI_Hero_Manage manage = go.GetComponent<LobbyUI_Hero_Manage>();
+		foreach (string[] tab in new[] { new[] { "TabHeroInfo", "OnToggleHeroInfo" }, new[] { "TabHeroStory", "OnToggleHeroStory" } })
+		{
+			UIToggle toggle = Child<UIToggle>(manage, tab[0]);
+			Click(toggle, manage, tab[1]);
+			manage.m_ToggleList.Add(toggle);
+		}
+		UIHeroManageCardInfo card = Row<UIHeroManageCardInfo>(manage.m_MainHeroScroll, "HeroCard");
+		Views(card, "SkillDataArray");
+		Click(card, card, "OnClickEvent");
+		List(manage.m_MainHeroScroll, card, 2, 5);
+		List(manage.m_HeroSkillInfoScroll, Row<UIItemDisplayInfo>(manage.m_HeroSkillInfoScroll, "SkillRow"), 1, 3);
+
+		LobbyUI_Hero_Detail_Popup detail = manage.m_DetailPopup;
+		UnityEngine.Object.DestroyImmediate(detail.heromanage.gameObject);
+		detail.heromanage = manage;
+		UIHeroLevelDisplayInfo level = Row<UIHeroLevelDisplayInfo>(detail.m_RecycleListScroll, "LevelRow");
+		Views(level, "LevelDataList");
+		List(detail.m_RecycleListScroll, level, 10, 1);
+		foreach (UIItemDisplayListInfo synth in new[] { detail.m_ComposeSynth1, detail.m_ComposeSynth2, detail.m_ComposeSynth3 })
+		{
+			foreach (string list in new[] { "LabelList", "SpriteList", "TextureList", "SliderList" }) Views(synth, list, 5);
+		}
+		Views(detail.HeroSkillInfo, "m_SkillInfoList");
+		Views(detail.HeroSkillInfo, "m_DiceSkillInfoList");
+		detail.gameObject.SetActive(false);
+
+		Views(manage.m_HeroGuide.SkillGrowInfo, "GradeSpriteArray");
+		manage.m_HeroGuide.gameObject.SetActive(false);
+	}
+
 	// ------------------------------------------------------------------ building blocks
 
 	// A group of views the prefab wires in a [Serializable] class or struct field of the screen: under an object
-	// named after the field, a blank child for each of the group's GameObject and component fields.
-	static object Views(Component screen, string field)
+	// named after the field, a blank child for each of the group's GameObject and component fields, and `count`
+	// entries in each of its lists and arrays (of views, or of groups filled the same way).
+	static object Views(Component screen, string field, int count = 3)
 	{
 		FieldInfo f = screen.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		object group = f.GetValue(screen) ?? Activator.CreateInstance(f.FieldType);
-		GameObject root = Child(screen, field);
-		foreach (FieldInfo g in f.FieldType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-		{
-			if (g.GetValue(group) as UnityEngine.Object != null) continue;
-			if (g.FieldType == typeof(GameObject)) g.SetValue(group, Child(root.transform, g.Name));
-			else if (g.FieldType == typeof(Transform)) g.SetValue(group, Child(root.transform, g.Name).transform);
-			else if (typeof(Component).IsAssignableFrom(g.FieldType) && !g.FieldType.IsAbstract) g.SetValue(group, Child(root.transform, g.Name).AddComponent(g.FieldType));
-		}
-		f.SetValue(screen, group);
+		Fill(screen, f, screen.transform, count, 0);
+		return f.GetValue(screen);
+	}
+
+	static object Group(Type type, object group, Transform root, int count, int depth)
+	{
+		if (group == null) group = Activator.CreateInstance(type);
+		foreach (FieldInfo g in type.GetFields(BindingFlags.Instance | BindingFlags.Public)) Fill(group, g, root, count, depth);
 		return group;
+	}
+
+	// A field of a group (or of the screen) given what it holds nothing of: its view, its group, or `count` of them.
+	static void Fill(object owner, FieldInfo g, Transform root, int count, int depth)
+	{
+		object value = g.GetValue(owner);
+		Type t = g.FieldType;
+		Type element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+		if (element != null)
+		{
+			if (depth > 2 || value != null && ((System.Collections.IList)value).Count > 0) return;
+			System.Collections.IList list = t.IsArray ? Array.CreateInstance(element, count) : (System.Collections.IList)Activator.CreateInstance(t);
+			for (int i = 0; i < count; i++)
+			{
+				object item = View(element, root, g.Name + i, count, depth + 1);
+				if (t.IsArray) list[i] = item; else list.Add(item);
+			}
+			g.SetValue(owner, list);
+		}
+		else if (typeof(UnityEngine.Object).IsAssignableFrom(t))
+		{
+			if ((UnityEngine.Object)value != null) return;
+			object item = View(t, root, g.Name, count, depth + 1);
+			if (item != null) g.SetValue(owner, item);
+		}
+		else if (value == null)
+		{
+			object item = View(t, root, g.Name, count, depth + 1);
+			if (item != null) g.SetValue(owner, item);
+		}
+		else if (!t.IsPrimitive && !t.IsEnum && t != typeof(string) && t.IsSerializable && !IsEngine(t) && depth <= 2)
+			g.SetValue(owner, Group(t, value, Child(root, g.Name).transform, count, depth + 1));
+	}
+
+	static bool IsEngine(Type t)
+	{
+		return t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal);
+	}
+
+	// One view of that type under the root: a child object (with the component), or a group of views.
+	static object View(Type t, Transform root, string name, int count, int depth)
+	{
+		if (t == typeof(GameObject)) return Child(root, name);
+		if (t == typeof(Transform)) return Child(root, name).transform;
+		if (typeof(Component).IsAssignableFrom(t)) return t.IsAbstract ? null : Child(root, name).AddComponent(t);
+		if (t.IsPrimitive || t.IsEnum || t == typeof(string) || !t.IsSerializable || depth > 2 || IsEngine(t)) return null;
+		return Group(t, null, Child(root, name).transform, count, depth);
 	}
 
 	static GameObject Child(Component parent, string name)
