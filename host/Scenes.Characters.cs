@@ -16,6 +16,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu)", CharacterMenu, typeof(LobbyUI_CharacterMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_detail_info_popup)", CharacterDetail, typeof(LobbyUI_CharacterMenu_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_hero_manage)", HeroManage, typeof(LobbyUI_Hero_Manage), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 	}
 
 	// LobbyUI_CharacterMenu: the three deck toggles (UIUserData tags), the three tabs (characters, ooparts,
@@ -66,6 +67,15 @@ public static partial class Scenes
 			new[] { "costumeButton", "OnClickCostumeInfo" }, new[] { "maxButton", "OnClickCharacterInfoTopMaxButton" },
 			new[] { "topMaxButton", "OnClickCharacterInfoTopMaxButton" }, new[] { "topBaseButton", "OnClickCharacterInfoTopBaseButton" } })
 			Click((Component)buttons.GetType().GetField(b[0]).GetValue(buttons), popup, b[1]);
+	}
+
+	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three
+	// hero slots, each clicked through its first event trigger (Button0).
+	static void DeckSlots(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Block_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Block_Popup>();
+		for (int i = 1; i <= 4; i++) popup.m_DeckOopartsList.Add(Slot(popup, "BlockOopartSlot" + i, 8, 3, 1, 1));
+		for (int i = 1; i <= 3; i++) popup.m_DeckHeroSkillList.Add(Slot(popup, "BlockHeroSlot" + i, 3, 3, 1, 1));
 	}
 
 	// LobbyUI_Hero_Manage: the hero cards' list (a card clicked opens its detail), the info and story tabs, and
