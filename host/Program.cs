@@ -129,6 +129,26 @@ public static class Program
 		return File.Exists(path) ? path : exe;
 	}
 
+	// The object a `send` names: GameObject.Find's name or path; NAME#N is the N-th active object of that name
+	// (the rows of a list share their name), and a path may follow it (NAME#N/child).
+	public static GameObject FindTarget(string name)
+	{
+		int hash = name.IndexOf('#');
+		if (hash <= 0) return GameObject.Find(name);
+		int slash = name.IndexOf('/', hash);
+		int n;
+		if (!int.TryParse(slash < 0 ? name.Substring(hash + 1) : name.Substring(hash + 1, slash - hash - 1), out n)) return GameObject.Find(name);
+		string first = name.Substring(0, hash);
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			if (t.name != first || --n > 0) continue;
+			if (slash < 0) return t.gameObject;
+			Transform child = t.Find(name.Substring(slash + 1));
+			return child != null && child.gameObject.activeInHierarchy ? child.gameObject : null;
+		}
+		return null;
+	}
+
 	// Frames at the player's pace, so that what the game waits for on the network arrives as it would.
 	static void RunFrames(int count)
 	{
@@ -143,7 +163,7 @@ public static class Program
 	/// scene would (the argument read as an int, float, bool or string); false when no such object is active.</summary>
 	public static bool Send(string name, string method, string argument = null)
 	{
-		GameObject target = GameObject.Find(name);
+		GameObject target = FindTarget(name);
 		if (target == null) return false;
 		if (argument != null) target.SendMessage(method, Argument(argument));
 		else target.SendMessage(method);
