@@ -364,6 +364,9 @@ namespace GameServer
 				play.Wait = Wait.None;
 				SpaceTrip(play, play.Seat, land);
 			});
+			// AUTO_PLAY: the player's auto button; its client plays the player's turns itself (its popups' auto
+			// timers and the dice button's), so there is nothing to answer.
+			GameSocket.On(310010, (session, body) => { });
 			// TC_PASSTURNACTION: the client has played the turn out.
 			GameSocket.On(303050, (session, body) =>
 			{
