@@ -86,7 +86,8 @@ public static class Program
 	static Process serverProcess;
 
 	// The game server's stand-in (stubs/GameServer, built beside the host) on a free port of this machine, in a
-	// process of its own; its address once it listens, or null when it could not start.
+	// process of its own, keeping its players in the data folder; its address once it listens, or null when it
+	// could not start.
 	static string StartServer()
 	{
 		string dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
@@ -94,7 +95,10 @@ public static class Program
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		ProcessStartInfo start = new ProcessStartInfo(DotnetHost(), "exec \"" + dll + "\" --port " + port)
+		// It keeps its players beside the player's data, so that the same data folder logs in again next time.
+		Directory.CreateDirectory(Player.DataFolder);
+		string state = Path.Combine(Player.DataFolder, "game-server-stand-in.json");
+		ProcessStartInfo start = new ProcessStartInfo(DotnetHost(), "exec \"" + dll + "\" --port " + port + " --state \"" + state + "\"")
 		{
 			RedirectStandardOutput = true,
 			UseShellExecute = false,

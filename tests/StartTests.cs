@@ -44,8 +44,12 @@ public class StartTests : EngineTest
 
 		HostRun.Send("DeviceLogin", "OnLogin");
 
+		// The login fails, so the terms open; they ask for the server list, whose failure the message box tells
+		// with its ok button (which asks again).
 		Assert.True(HostRun.Until(() => HostRun.Shows("UI_CommonPopup_out") && HostRun.Shows("OkButton")), HostRun.Screen());
+		Assert.True(HostRun.Shows("policy"));
+		GameObject box = GameObject.Find("UI_CommonPopup_out");
 		HostRun.Send("OkButton", "OnClick");
-		Assert.True(HostRun.Until(() => !HostRun.Shows("UI_CommonPopup_out"), 60), HostRun.Screen());
+		Assert.True(HostRun.Until(() => box == null, 30), HostRun.Screen());
 	}
 }

@@ -163,7 +163,7 @@ namespace GameServer
 				}
 				else
 				{
-					try { data = handler(request) ?? new JObject(); }
+					try { data = handler(request) ?? new JObject(); Account.Save(); }
 					catch (Exception e)
 					{
 						Server.Log(path + ": " + e);

@@ -1,6 +1,8 @@
 // The game server's plain stand-in, run alone: `dotnet run --project stubs/GameServer [-- --port N]`
-// (default 8080, the settings' address). It serves until it is stopped (Ctrl+C or end of input is not needed).
+// (default 8080, the settings' address). It serves until it is stopped (Ctrl+C). With `--state FILE` it keeps
+// its players in that file between runs (Account.State.cs).
 using System;
+using System.IO;
 using System.Threading;
 
 namespace GameServer
@@ -13,9 +15,11 @@ namespace GameServer
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out port)) { i++; continue; }
-				Console.Error.WriteLine("usage: GameServer [--port N]");
+				if (args[i] == "--state" && i + 1 < args.Length) { Account.StateFile = Path.GetFullPath(args[++i]); continue; }
+				Console.Error.WriteLine("usage: GameServer [--port N] [--state FILE]");
 				return 2;
 			}
+			Account.Load();
 			Server.Start(port);
 			Console.WriteLine("game server stand-in: http://127.0.0.1:" + Server.HttpPort + "/ lobby socket " + Server.LobbyPort + ", game socket " + Server.GamePort);
 			ManualResetEvent stop = new ManualResetEvent(false);

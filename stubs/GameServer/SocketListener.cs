@@ -91,7 +91,7 @@ namespace GameServer
 					Server.Log("no answer for " + Name + " packet " + command + " " + body.ToString(Newtonsoft.Json.Formatting.None));
 					return;
 				}
-				try { handler(session, body); }
+				try { handler(session, body); Account.Save(); }
 				catch (Exception e) { Server.Log(Name + " packet " + command + ": " + e); }
 			}
 		}
