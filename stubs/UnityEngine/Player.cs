@@ -810,6 +810,7 @@ namespace UnityEngine
 			{
 				try { v = Activator.CreateInstance(t, true); }
 				catch (MissingMethodException) { v = RuntimeHelpers.GetUninitializedObject(t); }
+				catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
 			}
 			foreach (FieldInfo f in SerializedFields(t, false))
 				if (NeedsDeserializing(f.FieldType)) f.SetValue(v, Deserialized(f.FieldType, f.GetValue(v), depth + 1));
