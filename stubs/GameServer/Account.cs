@@ -70,6 +70,12 @@ namespace GameServer
 
 		public static IEnumerable<Account> All { get { return all; } }
 
+		/// <summary>Forgets every player (a stand-in that has never seen anyone, as a test starts it).</summary>
+		public static void Clear()
+		{
+			lock (Gate) all.Clear();
+		}
+
 		/// <summary>The player a web header names by user id and secret key, or null.</summary>
 		public static Account Find(long userId, string secretKey)
 		{
@@ -121,6 +127,7 @@ namespace GameServer
 		/// <summary>UserAccount.UserInfo's fields as this player's state gives them.</summary>
 		public JObject UserInfoFields()
 		{
+			JObject deck = CurDeck(); // first: a new player's decks and characters are made then (Account.Characters.cs)
 			return new JObject
 			{
 				["UserId"] = UserId, ["NickName"] = NickName ?? "", ["ProfileImage"] = "", ["VipGrade"] = VipGrade, ["VipExp"] = VipExp,
@@ -136,6 +143,7 @@ namespace GameServer
 				["InBattle"] = InBattle, ["UseZemCnt"] = 0, ["UseGoldCnt"] = 0, ["UseCloverCnt"] = 0,
 				["CreateTime"] = (Created - new DateTime(1970, 1, 1)).TotalSeconds, ["Nation"] = Nation ?? "",
 				["CurDice"] = CurDice(),
+				["CurDeck"] = deck,
 			};
 		}
 
