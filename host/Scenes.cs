@@ -235,8 +235,11 @@ public static partial class Scenes
 		Anchors(layer, "Bottom_Center_Panel");
 		// The top menu (the player's name, level and money) is drawn at the layer's top.
 		lobby.m_LobbyUITopMenu.transform.SetParent(layer.Find("Top_Center_Panel"), false);
-		// The layer the lobby puts its effects and the mail box's popups on is drawn by the UI layer.
-		lobby.LayerDepth10.SetParent(layer, false);
+		// The layer the lobby puts its effects, message boxes and the mail box's popups on (the camera manager
+		// finds it as IndicateCamera2D/LayerDepth10 of the UI root) is drawn by the UI layer.
+		Transform indicate = new GameObject("IndicateCamera2D").transform;
+		indicate.SetParent(layer, false);
+		lobby.LayerDepth10.SetParent(indicate, false);
 	}
 
 	// GameController, whose UI layer (uiController) holds the anchors its Start finds by name, and the
