@@ -240,6 +240,10 @@ public static partial class Scenes
 		Transform indicate = new GameObject("IndicateCamera2D").transform;
 		indicate.SetParent(layer, false);
 		lobby.LayerDepth10.SetParent(indicate, false);
+		// The layer of its toasts (Camera2D/LayerPopup of the UI root, with the UI camera).
+		Transform camera2D = new GameObject("Camera2D").AddComponent<Camera>().transform;
+		camera2D.SetParent(layer, false);
+		new GameObject("LayerPopup").transform.SetParent(camera2D, false);
 	}
 
 	// GameController, whose UI layer (uiController) holds the anchors its Start finds by name, and the
