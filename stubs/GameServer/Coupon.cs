@@ -10,6 +10,8 @@ namespace GameServer
 	{
 		static void RegisterCoupon()
 		{
+			// The settings screen whose coupon button opens the coupon's popup.
+			Bundle("ui/prefab/lobby/panel(lobby_ui_setting)");
 			On("/coupon/use", r =>
 			{
 				if (r.Player == null) return Fail(1, "unknown user");
