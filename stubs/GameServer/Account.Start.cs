@@ -15,7 +15,12 @@ namespace GameServer
 
 		List<JObject> tutorialQuests;
 
-		/// <summary>A newly registered player's first money and energy.</summary>
+		/// <summary>The tutorial types (TutorialManager.TutorialType, ENTER_NAVIGAITON 1 to CHESTFIRST 20).</summary>
+		public const int TutorialCount = 20;
+
+		/// <summary>A newly registered player's first money and energy. Its tutorials' list starts empty (no state
+		/// for any tutorial: the client's GetTutorial gives -1, so the title takes it to the lobby rather than to
+		/// the character choice and the in-game tutorial that a 0 would start).</summary>
 		public void NewPlayer()
 		{
 			Gold = 10000;

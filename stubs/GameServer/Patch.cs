@@ -41,6 +41,8 @@ namespace GameServer
 				if (row["DiceModelPrefab"] != null) Bundle("dice3d/" + row.Value<string>("DiceModelPrefab"));
 			// The common message box and the toast the lobby's screens open, the colours the lobby reads.
 			Bundle("ui/prefab/popup/ui_commonpopup_out", "ui/prefab/etc/panel(main_ui_toast)", "common/color_info_manager");
+			// The scenes the title loads from bundles (a new player first chooses a character).
+			Bundle("scene/characterselect");
 			// The loading tips the patch window shows while it downloads.
 			Bundle("loadingtip/loadingtipguides-korea");
 			foreach (string name in firstPackages)

@@ -1,0 +1,31 @@
+// The game server's plain stand-in: the tutorials' states (UserAccount.Tutorials: one state a tutorial type,
+// 1-based, 0 not done, 1 done). /tutorial/end marks the tutorial the client names done (the list grows to
+// it, the ones before it not done); both answer with the profile and the tutorials' list, which the client
+// reads back.
+using System;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public static partial class Http
+	{
+		static void RegisterTutorial()
+		{
+			On("/tutorial/start", r => r.Player == null ? Fail(110, "not logged in") : TutorialAnswer(r.Player));
+			On("/tutorial/end", r =>
+			{
+				if (r.Player == null) return Fail(110, "not logged in");
+				int tutorial = r.Get<int>("Tutorial");
+				if (tutorial < 1 || tutorial > Account.TutorialCount) return Fail(120, "no tutorial " + tutorial);
+				while (r.Player.Tutorials.Count < tutorial) r.Player.Tutorials.Add(0);
+				r.Player.Tutorials[tutorial - 1] = 1;
+				return TutorialAnswer(r.Player);
+			});
+		}
+
+		static JObject TutorialAnswer(Account a)
+		{
+			return new JObject { ["userInfo"] = a.UserInfo(), ["tutorials"] = a.TutorialList() };
+		}
+	}
+}
