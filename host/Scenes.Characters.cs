@@ -17,6 +17,8 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_detail_info_popup)", CharacterDetail, typeof(LobbyUI_CharacterMenu_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_hero_manage)", HeroManage, typeof(LobbyUI_Hero_Manage), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_charactercostume_menu)", CharacterCostumes, typeof(LobbyUI_CharacterCostumeMenu), typeof(UIPanel));
 	}
 
 	// LobbyUI_CharacterMenu: the three deck toggles (UIUserData tags), the three tabs (characters, ooparts,
@@ -76,6 +78,54 @@ public static partial class Scenes
 		LobbyUI_CharacterMenu_Block_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Block_Popup>();
 		for (int i = 1; i <= 4; i++) popup.m_DeckOopartsList.Add(Slot(popup, "BlockOopartSlot" + i, 8, 3, 1, 1));
 		for (int i = 1; i <= 3; i++) popup.m_DeckHeroSkillList.Add(Slot(popup, "BlockHeroSlot" + i, 3, 3, 1, 1));
+	}
+
+	// LobbyUI_CostumeShopMenu: its two tabs (the characters, the costume packs), each toggle's change showing
+	// its list, and the two lists' rows (a character card, clicked for its costumes; a costume pack).
+	static void CostumeShop(GameObject go)
+	{
+		LobbyUI_CostumeShopMenu shop = go.GetComponent<LobbyUI_CostumeShopMenu>();
+		string[] tabs = { "TabCostumeCharacters", "TabCostumePacks" };
+		shop.TabToggleArray = new UIToggle[tabs.Length];
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			UIToggle tab = Child<UIToggle>(shop, tabs[i]);
+			tab.group = 41;
+			EventDelegate change = new EventDelegate(shop, "OnToggleTab");
+			change.parameters[0].value = i;
+			tab.onChange.Add(change);
+			shop.TabToggleArray[i] = tab;
+		}
+		UnityEngine.Object.DestroyImmediate(shop.CharCardDisplayInfo.gameObject);
+		UICharacterDisplayInfo card = Row<UICharacterDisplayInfo>(shop, "CostumeCharacterCard");
+		Click(card, card, "OnClickChar");
+		shop.CharCardDisplayInfo = card;
+		UnityEngine.Object.DestroyImmediate(shop.CostumeGoodsDisplayInfo.gameObject);
+		shop.CostumeGoodsDisplayInfo = CostumePack(shop, "CostumeGoods");
+		List(shop.RecycleListScroll, card, 2, 10);
+		shop.CheckObj.SetActive(false);
+	}
+
+	// LobbyUI_CharacterCostumeMenu: the costume packs' list of one character (worn, bought, to buy), its
+	// grades' titles and the skill views.
+	static void CharacterCostumes(GameObject go)
+	{
+		LobbyUI_CharacterCostumeMenu menu = go.GetComponent<LobbyUI_CharacterCostumeMenu>();
+		Views(menu, "GradeDataArray", 5);
+		Views(menu, "skillInfoForNotUsingCostumeSkill");
+		Views(menu, "skillInfoForUsingCostumeSkill");
+		foreach (string grade in new[] { "c", "b", "a", "s", "ss" }) Child<UILabel>(menu.GradeGrid, "label(" + grade + ")");
+		List(menu.RecycleListScroll, CostumePack(menu.RecycleListScroll, "CostumePack"), 1, 10);
+	}
+
+	// A costume pack's row: clicked to wear (OnClickWear), to buy (PurchaseButton), to show (ShowButton).
+	static UICostumePackDisplayInfo CostumePack(Component parent, string name)
+	{
+		UICostumePackDisplayInfo pack = Row<UICostumePackDisplayInfo>(parent, name);
+		Click(pack, pack, "OnClickWear");
+		Click(Child(pack, "PurchaseButton").transform, pack, "OnClickPurchase");
+		Click(Child(pack, "ShowButton").transform, pack, "OnClickShow");
+		return pack;
 	}
 
 	// LobbyUI_Hero_Manage: the hero cards' list (a card clicked opens its detail), the info and story tabs, and

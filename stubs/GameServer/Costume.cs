@@ -13,6 +13,9 @@ namespace GameServer
 	{
 		static void RegisterCostume()
 		{
+			// The costume screens.
+			Bundle("ui/prefab/lobby/panel(lobby_ui_costumeshop_menu)", "ui/prefab/lobby/panel(lobby_ui_charactercostume_menu)",
+				"ui/prefab/lobby/panel(lobby_ui_costume_detail_info_popup)", "ui/prefab/popup/ui_costumepackagepopup");
 			On("/costume/productlist", r => r.Player == null ? Fail(110, "not logged in") : new JObject { ["products"] = CostumeProducts(0) });
 
 			On("/costume/mylists", r => r.Player == null ? Fail(110, "not logged in") : new JObject { ["costumes"] = Account.Current(r.Player.CostumeList()) });

@@ -13,6 +13,8 @@ namespace GameServer
 	{
 		static void RegisterDeck()
 		{
+			// The deck's slots popup (a hero or an oopart put in) and the PvP menu's deck popup.
+			Bundle("ui/prefab/lobby/panel(lobby_ui_character_menu_block_popup)", "ui/prefab/lobby/panel(lobby_ui_pvp_menu_character_deck_info_popup)");
 			On("/deck/list", r => r.Player == null ? Fail(110, "not logged in") : new JObject { ["decks"] = r.Player.DeckSection() });
 
 			On("/deck/use", r =>
