@@ -1,6 +1,7 @@
 // The game server's plain stand-in: the rest of what the title asks before the lobby (MainUI_Title's loading
-// chain): the guide links, the friend list, the web events, the tutorial quests, the quick chat lines, the lobby's banners.
-// There are no guide links, web events or banners on this stand-in: their lists are empty.
+// chain): the guide links, the friend list, the web events, the tutorial quests, the quick chat lines, the
+// lobby's banners; and the lobby's event chat history. There are no guide links, web events, banners or
+// announcements on this stand-in: their lists are empty.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -27,6 +28,8 @@ namespace GameServer
 				["facebook_friends"] = new JObject { ["current"] = new JArray() },
 				["friends_request_count"] = 0, ["not_reward_friends"] = 0, ["fb_today_count"] = 0,
 			});
+			// The lobby's event chat's history: this stand-in announces nothing.
+			On("/chat/history", r => new JObject { ["messages"] = new JArray() });
 			On("/chat/messages", r => r.Player == null ? Fail(110, "not logged in") : new JObject
 			{
 				["ChatMessages"] = new JObject
