@@ -9,9 +9,17 @@ using Xunit;
 
 public class StartTests : EngineTest
 {
+	public override void Dispose()
+	{
+		GameServer.Account.StateFile = null;
+		base.Dispose();
+	}
+
 	[Fact]
 	public void ANewPlayerReachesTheLobby_AndTheSavedAccountLogsInAgainWithoutTheTerms()
 	{
+		// The stand-in keeps its players in the data folder, as the host starts it.
+		GameServer.Account.StateFile = System.IO.Path.Combine(Player.DataFolder, "game-server-stand-in.json");
 		HostRun.ToLobby();
 
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
@@ -23,11 +31,16 @@ public class StartTests : EngineTest
 		string screen = HostRun.Screen();
 		Assert.Contains("\"" + player.NickName + "\"", screen);
 
+		// The next run: the stand-in restarts from its file, the player from its data folder.
+		GameServer.Account.Clear();
+		GameServer.Account.Load();
 		HostRun.LogIn();
 
-		Assert.Single(GameServer.Account.All);
+		GameServer.Account again = Assert.Single(GameServer.Account.All);
+		Assert.Equal(player.UserId, again.UserId);
 		Assert.Equal(player.UserId, SingletonGO<UserAccount>.Instance.UserInfo.UserId);
-		Assert.Equal(2, player.LoginCount);
+		Assert.Equal(2, again.LoginCount);
+		Assert.Contains("\"" + player.NickName + "\"", HostRun.Screen());
 	}
 
 	[Fact]
