@@ -217,6 +217,9 @@ public static partial class Scenes
 		lobby.m_MainCameraSet.AddComponent<Camera>();
 		lobby.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
 		lobby.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
+		// Where the dice menus' dice land, under the cameras that draw them.
+		foreach (GameObject dice in new[] { lobby.m_DiceModelRenderCameraRoot, lobby.m_DiceModelRenderCameraPopupRoot })
+			new GameObject("dice_effect_position").transform.SetParent(dice.transform, false);
 		Anchors(new GameObject("UI_Layer").AddComponent<UIRoot>().transform, "Bottom_Center_Panel");
 	}
 

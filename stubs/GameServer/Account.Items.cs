@@ -1,7 +1,8 @@
 // The game server's plain stand-in: a player's ooparts and dice while it runs, in the client's own shapes
 // (Oopart, CUserDice), their numbering, and what the client's common sections read of them (`oparts`, `dices`,
 // UserInfo.CurDice). A new player's first ones come from the shipped tables: the first two dice rows (the first
-// in use), and two ooparts of each of the first three rows of the lowest grade.
+// in use), and two ooparts of each of the first three rows of the lowest grade, and two more of the first at
+// their grade's top level (OopartsGrowupInfo's MaxEnhance: ready to compose).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,8 @@ namespace GameServer
 					List<JObject> first = rows.Where(r => (int?)r["grade"] == (int?)rows[0]["grade"]).Take(3).ToList();
 					for (int twice = 0; twice < 2; twice++)
 						foreach (JObject row in first) AddOpart((int)row["Idx"]);
+					int top = (int?)Tables.Row("OopartsGrowupInfo", "Grade", (int?)rows[0]["grade"] ?? 0)?["MaxEnhance"] ?? 0;
+					for (int twice = 0; twice < 2 && first.Count > 0; twice++) AddOpart((int)first[0]["Idx"])["Level"] = top;
 				}
 				return oparts;
 			}

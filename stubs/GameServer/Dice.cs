@@ -12,6 +12,8 @@ namespace GameServer
 	{
 		static void RegisterDice()
 		{
+			Bundle("ui/prefab/lobby/panel(lobby_ui_dice_menu)", "ui/prefab/lobby/panel(lobby_ui_dice_menu_detail_popup)", "ui/prefab/lobby/panel(lobby_ui_dice_menu_enchant_popup)");
+			foreach (JObject res in Tables.Rows("RES_Dice").OfType<JObject>()) Bundle("dice3d/" + (string)res["DiceModelPrefab"]);
 			On("/dice/list", r => Dices(r.Player, "current", r.Player.Dices.ToArray()));
 
 			On("/dice/buildup", r =>

@@ -51,30 +51,21 @@ namespace GameServer
 				if (result == null) return Fail(3, "no oopart of the next grade");
 				int price = (int?)Tables.Row("OopartsGrowupInfo", "Grade", grade)?["SynthReqMoney"] ?? 0;
 				if (p.Gold < price) return Fail(4, "not enough gold");
+				Dictionary<int, int> needs = new Dictionary<int, int>();
 				foreach (JObject o in used)
 				{
 					JObject row = Tables.Row("Ooparts", "Idx", (int)o["OpartIdx"]);
 					foreach (string n in new[] { "One", "Two" })
 					{
-						JObject item = p.Items.FirstOrDefault(i => (int)i["ItemIdx"] == ((int?)row?["SynthItem" + n + "_Idx"] ?? 0));
-						int count = (int?)row?["SynthItem" + n + "_cnt"] ?? 0;
-						if (count > 0 && (item == null || (int)item["ItemCnt"] < count)) return Fail(5, "not enough materials");
+						int idx = (int?)row?["SynthItem" + n + "_Idx"] ?? 0, count = (int?)row?["SynthItem" + n + "_cnt"] ?? 0;
+						if (idx > 0 && count > 0) needs[idx] = (needs.ContainsKey(idx) ? needs[idx] : 0) + count;
 					}
 				}
+				List<JObject> spent = needs.Keys.Select(idx => p.Items.FirstOrDefault(i => (int)i["ItemIdx"] == idx)).ToList();
+				if (spent.Any(i => i == null || (int)i["ItemCnt"] < needs[(int)i["ItemIdx"]])) return Fail(5, "not enough materials");
 				p.Gold -= price;
-				List<JObject> spent = new List<JObject>();
-				foreach (JObject o in used)
-				{
-					JObject row = Tables.Row("Ooparts", "Idx", (int)o["OpartIdx"]);
-					foreach (string n in new[] { "One", "Two" })
-					{
-						JObject item = p.Items.FirstOrDefault(i => (int)i["ItemIdx"] == ((int?)row?["SynthItem" + n + "_Idx"] ?? 0));
-						if (item == null) continue;
-						item["ItemCnt"] = (int)item["ItemCnt"] - ((int?)row["SynthItem" + n + "_cnt"] ?? 0);
-						if (!spent.Contains(item)) spent.Add(item);
-					}
-					p.Oparts.Remove(o);
-				}
+				foreach (JObject item in spent) item["ItemCnt"] = (int)item["ItemCnt"] - needs[(int)item["ItemIdx"]];
+				foreach (JObject o in used) p.Oparts.Remove(o);
 				JObject created = p.AddOpart((int)result["Idx"]);
 				return p.WithCommon(new JObject
 				{

@@ -1,0 +1,108 @@
+// The views of the dice, ooparts, inventory, illustrated book and collabo screens, as their prefabs would give
+// them (the prefab files are not here): the lists of views their code indexes, the template row of each list
+// (the row class the code casts to, clickable itself) and the buttons whose clicks reach the screens' handlers.
+// Only what the code looks up or binds; the building blocks (Child, Click, Row, List, Views) are in
+// Scenes.Characters.cs.
+using System.Linq;
+using UnityEngine;
+using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
+using Newtonsoft.Json.Linq;
+
+public static partial class Scenes
+{
+	static partial void ItemMenus()
+	{
+		Player.RegisterPrefab("panel(lobby_ui_dice_menu)", DiceMenu, typeof(LobbyUI_DiceMenu), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_dice_menu_detail_popup)", DiceDetail, typeof(LobbyUI_DiceMenu_Detail_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_dice_menu_enchant_popup)", DiceEnchant, typeof(LobbyUI_DiceMenu_Enchant_Popup), typeof(UIPanel));
+		// The dice the menus roll (RES_Dice's models): the model's drop animation.
+		foreach (JObject row in Rows("RES_Dice"))
+			Player.RegisterPrefab((string)row["DiceModelPrefab"], typeof(UIStoryDisplayInfo));
+
+		Player.RegisterPrefab("panel(lobby_ui_collabo_exchange)", CollaboExchange, typeof(LobbyUI_Collabo_Exchange), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_collabo_get_popup)", CollaboGet, typeof(LobbyUI_Collabo_Get_Popup), typeof(UIPanel));
+	}
+
+	// LobbyUI_DiceMenu: the dice list (a row clicked opens its detail) in a scroll view, the six stats' gauges,
+	// and the buttons that show the highest level's stats or the current ones.
+	static void DiceMenu(GameObject go)
+	{
+		LobbyUI_DiceMenu menu = go.GetComponent<LobbyUI_DiceMenu>();
+		menu.m_DiceListScrollPanel.gameObject.AddComponent<UIScrollView>();
+		for (int i = 0; i < 6; i++) menu.m_ForegroundList.Add(Child<UISprite>(menu, "Gauge" + i));
+		menu.m_DiceListPrefab = Template<UIDiceDisplayInfo>(menu, "DiceCell");
+		Click(menu.m_AbilityMaxButton.transform, menu, "OnShowAbilityMaxClick");
+		Click(menu.m_AbilityCurrentButton.transform, menu, "OnShowAbilityCurrentClick");
+	}
+
+	// LobbyUI_DiceMenu_Detail_Popup: the six stats' gauges and the buttons of an owned die (change to it, enchant),
+	// of the die in use (enchant) and the close button.
+	static void DiceDetail(GameObject go)
+	{
+		LobbyUI_DiceMenu_Detail_Popup popup = go.GetComponent<LobbyUI_DiceMenu_Detail_Popup>();
+		for (int i = 0; i < 6; i++) popup.m_ForegroundList.Add(Child<UISprite>(popup, "Gauge" + i));
+		Click(popup.m_OwnDiceButtonChange, popup, "OnShowPopupDiceChangeClick");
+		Click(popup.m_OwnDiceButtonEnchant, popup, "OnShowPopupDiceEnchantClick");
+		Click(popup.m_UseDiceButtonEnchant, popup, "OnShowPopupDiceEnchantClick");
+		Click(popup.m_OwnDiceButtonLevelMax, popup, "OnDiceDetailPopupLevelMaxClick");
+		Click(popup.m_UseDiceButtonLevelMax, popup, "OnDiceDetailPopupLevelMaxClick");
+		Click(Child(popup, "CloseButton").transform, popup, "OnDiceDetailPopupCloseClick");
+	}
+
+	// LobbyUI_DiceMenu_Enchant_Popup: the enchant and close buttons.
+	static void DiceEnchant(GameObject go)
+	{
+		LobbyUI_DiceMenu_Enchant_Popup popup = go.GetComponent<LobbyUI_DiceMenu_Enchant_Popup>();
+		Click(Child(popup, "EnchantButton").transform, popup, "OnDiceEnchantClick");
+		Click(Child(popup, "CloseButton").transform, popup, "OnDiceEnchantPopupCloseClick");
+	}
+
+	// LobbyUI_Collabo_Exchange: the two collabo tabs (a tab turned on lists its characters) with the six names the
+	// code writes, the owned-only switch, and the list of characters (a row of ten pieces or more exchanges them).
+	static void CollaboExchange(GameObject go)
+	{
+		LobbyUI_Collabo_Exchange exchange = go.GetComponent<LobbyUI_Collabo_Exchange>();
+		for (int i = 0; i < 3; i++)
+		{
+			UIToggle tab = Child<UIToggle>(exchange, "CollaboTab" + i);
+			tab.group = 41;
+			EventDelegate changed = new EventDelegate(exchange, "OnClickToggle");
+			changed.parameters[0] = new EventDelegate.Parameter { value = i, expectedType = typeof(int) };
+			tab.onChange.Add(changed);
+			exchange.m_ToggleCollabo.Add(tab);
+		}
+		for (int i = 0; i < 6; i++) exchange.m_ToggleName.Add(Child<UILabel>(exchange, "TabName" + i));
+		Click(Child(exchange, "HaveOnlyButton").transform, exchange, "OnClickHaveList");
+		UIItemDisplayListInfo row = Row<UIItemDisplayListInfo>(exchange.m_RecycleScroll, "CollaboCell");
+		for (int i = 0; i < 11; i++) row.SpriteList.Add(Child<UISprite>(row, "Piece" + i));
+		row.PanelList.Add(Child<UIPanel>(row, "Panel"));
+		List(exchange.m_RecycleScroll, row, 2, 5);
+	}
+
+	// LobbyUI_Collabo_Get_Popup: the close button.
+	static void CollaboGet(GameObject go)
+	{
+		LobbyUI_Collabo_Get_Popup popup = go.GetComponent<LobbyUI_Collabo_Get_Popup>();
+		Click(Child(popup, "CloseButton").transform, popup, "OnClickCloseViewController");
+	}
+
+	// The template of a list whose code makes its rows with Instantiate under a grid and shows them as they come:
+	// the row (the class the code casts to, clicked as a whole) kept under a hidden holder.
+	static T Template<T>(Component screen, string name) where T : UIItemDisplayInfo
+	{
+		GameObject holder = Child(screen, name + "Template");
+		holder.SetActive(false);
+		T row = Child<T>(holder.transform, name);
+		if (row.uiEventTrigger != null) Object.DestroyImmediate(row.uiEventTrigger.gameObject);
+		row.uiEventTrigger = row.gameObject.AddComponent<UIEventTrigger>();
+		return row;
+	}
+
+	// The rows of a shipped table (as the game reads it).
+	static JArray Rows(string table)
+	{
+		TextAsset text = Resources.Load<TextAsset>("XML/KR/" + table);
+		return text != null ? JArray.Parse(text.text) : new JArray();
+	}
+}
