@@ -20,6 +20,7 @@ public static partial class Scenes
 		foreach (JObject row in Rows("RES_Dice"))
 			Player.RegisterPrefab((string)row["DiceModelPrefab"], typeof(UIStoryDisplayInfo));
 
+		foreach (JObject row in Rows("RES_Costume")) foreach (string g in new[] { "C", "B", "A", "S", "SS" }) Player.RegisterPrefab((string)row["Model_" + g], typeof(Animation)); // SCRATCH
 		Player.RegisterPrefab("panel(lobby_ui_collabo_exchange)", CollaboExchange, typeof(LobbyUI_Collabo_Exchange), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_collabo_get_popup)", CollaboGet, typeof(LobbyUI_Collabo_Get_Popup), typeof(UIPanel));
 	}
@@ -31,6 +32,7 @@ public static partial class Scenes
 		LobbyUI_DiceMenu menu = go.GetComponent<LobbyUI_DiceMenu>();
 		menu.m_DiceListScrollPanel.gameObject.AddComponent<UIScrollView>();
 		for (int i = 0; i < 6; i++) menu.m_ForegroundList.Add(Child<UISprite>(menu, "Gauge" + i));
+		Object.DestroyImmediate(menu.m_DiceListPrefab.gameObject);
 		menu.m_DiceListPrefab = Template<UIDiceDisplayInfo>(menu, "DiceCell");
 		Click(menu.m_AbilityMaxButton.transform, menu, "OnShowAbilityMaxClick");
 		Click(menu.m_AbilityCurrentButton.transform, menu, "OnShowAbilityCurrentClick");
@@ -42,6 +44,10 @@ public static partial class Scenes
 	{
 		LobbyUI_DiceMenu_Detail_Popup popup = go.GetComponent<LobbyUI_DiceMenu_Detail_Popup>();
 		for (int i = 0; i < 6; i++) popup.m_ForegroundList.Add(Child<UISprite>(popup, "Gauge" + i));
+		// Each group of buttons shows or hides as one.
+		Under(popup.m_UseDiceButton, popup.m_UseDiceButtonEnchant, popup.m_UseDiceButtonLevelMax, popup.m_UseDiceButtonLevelMaxLabel);
+		Under(popup.m_OwnDiceButton, popup.m_OwnDiceButtonChange, popup.m_OwnDiceButtonEnchant, popup.m_OwnDiceButtonLevelMax, popup.m_OwnDiceButtonLevelMaxLabel);
+		Under(popup.m_BuyDiceButton, popup.m_BuyDiceButtonCash, popup.m_BuyDiceButtonGold, popup.m_BuyDiceButtonGoldDisable.transform, popup.m_BuyForGoldMissionLabel, popup.m_BuyForGoldMissionCntLabel);
 		Click(popup.m_OwnDiceButtonChange, popup, "OnShowPopupDiceChangeClick");
 		Click(popup.m_OwnDiceButtonEnchant, popup, "OnShowPopupDiceEnchantClick");
 		Click(popup.m_UseDiceButtonEnchant, popup, "OnShowPopupDiceEnchantClick");
@@ -97,6 +103,12 @@ public static partial class Scenes
 		if (row.uiEventTrigger != null) Object.DestroyImmediate(row.uiEventTrigger.gameObject);
 		row.uiEventTrigger = row.gameObject.AddComponent<UIEventTrigger>();
 		return row;
+	}
+
+	// Views that the prefab holds under a group's object (shown and hidden with it).
+	static void Under(GameObject group, params Component[] views)
+	{
+		foreach (Component view in views) view.transform.SetParent(group.transform, false);
 	}
 
 	// The rows of a shipped table (as the game reads it).
