@@ -6,6 +6,7 @@
 // class (the message boxes with their buttons).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -53,6 +54,10 @@ public static partial class Scenes
 		Player.RegisterPrefab("lobbytheme-default", typeof(LobbyTheme));
 		Player.RegisterPrefab("uilobbymanagementmenu-default", typeof(UILobbyManagementMenu));
 		Player.RegisterPrefab("character_gacha_scene", typeof(MainUI_Character_Gacha));
+		// The characters' models (the lobby home and the board play their animations), by the names the shipped
+		// tables give them.
+		foreach (string model in TableNames("RES_Char", "Model").Concat(TableNames("RES_Costume", "Model_C", "Model_B", "Model_A", "Model_S", "Model_SS")))
+			Player.RegisterPrefab(model, typeof(Animation));
 		foreach (KeyValuePair<string, Type> screen in new Dictionary<string, Type>
 		{
 			{ "panel(main_ui_toast)", typeof(MainUI_Toast) },
@@ -148,7 +153,8 @@ public static partial class Scenes
 	}
 
 	// LogoSceneController with its title, whose login container for this build's market and service
-	// target holds the guest login; the guest button's click reaches MainUI_Title.OnClickLogin.
+	// target holds the login buttons (guest, Google, Facebook, company account), each reaching
+	// MainUI_Title.OnClickLogin, and a saved account's touch to start.
 	static void Title()
 	{
 		LogoSceneController logo = new GameObject("LogoSceneController").AddComponent<LogoSceneController>();
@@ -160,9 +166,13 @@ public static partial class Scenes
 
 		GameObject buttons = new GameObject("LoginButtons");
 		buttons.transform.SetParent(title.transform, false);
-		DeviceLogin guest = new GameObject("DeviceLogin").AddComponent<DeviceLogin>();
-		guest.transform.SetParent(buttons.transform, false);
-		guest.OnLoginCallback.AddListener(title.OnClickLogin);
+		// The guest, Google, Facebook and company account buttons; each click reaches the title's OnClickLogin.
+		foreach (Type kind in new[] { typeof(DeviceLogin), typeof(GoogleLogin), typeof(FacebookLogin), typeof(CompanyLogin) })
+		{
+			BaseLogin login = (BaseLogin)new GameObject(kind.Name).AddComponent(kind);
+			login.transform.SetParent(buttons.transform, false);
+			login.OnLoginCallback.AddListener(title.OnClickLogin);
+		}
 
 		BuildSettings build = AppSettings.Instance.currentBuildSettings;
 		MainUI_Title.LoginContainer container = new MainUI_Title.LoginContainer();
@@ -203,6 +213,10 @@ public static partial class Scenes
 		}
 		Field(policy, "checkSprite").SetValue(policy, checks);
 
+		// A saved account's "touch to start", whose click reaches the title's OnClickTouch.
+		GameObject touch = (GameObject)Serialized(title, "touchObject");
+		touch.AddComponent<UIButton>().onClick.Add(new EventDelegate(title, "OnClickTouch"));
+
 		// The parts the title opens itself start hidden, as in the scene.
 		buttons.SetActive(false);
 		policy.gameObject.SetActive(false);
@@ -220,7 +234,10 @@ public static partial class Scenes
 		// Where the dice menus' dice land, under the cameras that draw them.
 		foreach (GameObject dice in new[] { lobby.m_DiceModelRenderCameraRoot, lobby.m_DiceModelRenderCameraPopupRoot })
 			new GameObject("dice_effect_position").transform.SetParent(dice.transform, false);
-		Anchors(new GameObject("UI_Layer").AddComponent<UIRoot>().transform, "Bottom_Center_Panel");
+		Transform layer = new GameObject("UI_Layer").AddComponent<UIRoot>().transform;
+		Anchors(layer, "Bottom_Center_Panel");
+		// The top menu (the player's name, level and money) is drawn at the layer's top.
+		lobby.m_LobbyUITopMenu.transform.SetParent(layer.Find("Top_Center_Panel"), false);
 	}
 
 	// GameController, whose UI layer (uiController) holds the anchors its Start finds by name, and the
@@ -242,6 +259,15 @@ public static partial class Scenes
 			go.transform.SetParent(layer, false);
 			if (anchor.EndsWith("Panel")) go.AddComponent<UIPanel>();
 		}
+	}
+
+	// The values of those fields in the rows of a shipped table (src/Resources/XML/KR/<table>.json).
+	static IEnumerable<string> TableNames(string table, params string[] fields)
+	{
+		string file = System.IO.Path.Combine(Player.ResourcesFolder, "XML", "KR", table + ".json");
+		if (!System.IO.File.Exists(file)) return new string[0];
+		return Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(file)).Children<Newtonsoft.Json.Linq.JObject>()
+			.SelectMany(row => fields.Select(f => (string)row[f])).Where(n => !string.IsNullOrEmpty(n)).Distinct().ToArray();
 	}
 
 	static object Serialized(object component, string field)
