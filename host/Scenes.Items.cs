@@ -16,11 +16,10 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_dice_menu)", DiceMenu, typeof(LobbyUI_DiceMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_dice_menu_detail_popup)", DiceDetail, typeof(LobbyUI_DiceMenu_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_dice_menu_enchant_popup)", DiceEnchant, typeof(LobbyUI_DiceMenu_Enchant_Popup), typeof(UIPanel));
-		// The dice the menus roll (RES_Dice's models): the model's drop animation.
+		// The dice the menus roll (RES_Dice's models): the drop animation and the body the effects sit on.
 		foreach (JObject row in Rows("RES_Dice"))
-			Player.RegisterPrefab((string)row["DiceModelPrefab"], typeof(UIStoryDisplayInfo));
+			Player.RegisterPrefab((string)row["DiceModelPrefab"], go => new GameObject("dice").transform.SetParent(go.transform, false), typeof(UIStoryDisplayInfo));
 
-		foreach (JObject row in Rows("RES_Costume")) foreach (string g in new[] { "C", "B", "A", "S", "SS" }) Player.RegisterPrefab((string)row["Model_" + g], typeof(Animation)); // SCRATCH
 		Player.RegisterPrefab("panel(lobby_ui_collabo_exchange)", CollaboExchange, typeof(LobbyUI_Collabo_Exchange), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_collabo_get_popup)", CollaboGet, typeof(LobbyUI_Collabo_Get_Popup), typeof(UIPanel));
 	}
@@ -52,16 +51,18 @@ public static partial class Scenes
 		Click(popup.m_OwnDiceButtonEnchant, popup, "OnShowPopupDiceEnchantClick");
 		Click(popup.m_UseDiceButtonEnchant, popup, "OnShowPopupDiceEnchantClick");
 		Click(popup.m_OwnDiceButtonLevelMax, popup, "OnDiceDetailPopupLevelMaxClick");
+		Click(popup.m_BuyDiceButtonCash, popup, "OnDiceDetailPopupBuyCashClick");
+		Click(popup.m_BuyDiceButtonGold, popup, "OnDiceDetailPopupBuyGoldClick");
 		Click(popup.m_UseDiceButtonLevelMax, popup, "OnDiceDetailPopupLevelMaxClick");
-		Click(Child(popup, "CloseButton").transform, popup, "OnDiceDetailPopupCloseClick");
+		Click(Child(popup, "DiceDetailClose").transform, popup, "OnDiceDetailPopupCloseClick");
 	}
 
 	// LobbyUI_DiceMenu_Enchant_Popup: the enchant and close buttons.
 	static void DiceEnchant(GameObject go)
 	{
 		LobbyUI_DiceMenu_Enchant_Popup popup = go.GetComponent<LobbyUI_DiceMenu_Enchant_Popup>();
-		Click(Child(popup, "EnchantButton").transform, popup, "OnDiceEnchantClick");
-		Click(Child(popup, "CloseButton").transform, popup, "OnDiceEnchantPopupCloseClick");
+		Click(Child(popup, "DiceEnchantButton").transform, popup, "OnDiceEnchantClick");
+		Click(Child(popup, "DiceEnchantClose").transform, popup, "OnDiceEnchantPopupCloseClick");
 	}
 
 	// LobbyUI_Collabo_Exchange: the two collabo tabs (a tab turned on lists its characters) with the six names the

@@ -13,7 +13,11 @@ namespace GameServer
 		static void RegisterDice()
 		{
 			Bundle("ui/prefab/popup/ui_commonpopup_out", "ui/prefab/lobby/panel(lobby_ui_dice_menu)", "ui/prefab/lobby/panel(lobby_ui_dice_menu_detail_popup)", "ui/prefab/lobby/panel(lobby_ui_dice_menu_enchant_popup)");
-			foreach (JObject res in Tables.Rows("RES_Dice").OfType<JObject>()) Bundle("dice3d/" + (string)res["DiceModelPrefab"]);
+			foreach (JObject res in Tables.Rows("RES_Dice").OfType<JObject>())
+			{
+				Bundle("dice3d/" + (string)res["DiceModelPrefab"], "effect/dice/" + ((string)res["DiceEffectImage"] ?? "none").ToLowerInvariant());
+				foreach (JToken effect in res["DiceEffect"] as JArray ?? new JArray()) Bundle("effect/dice/" + (string)effect);
+			}
 			On("/dice/list", r => Dices(r.Player, "current", r.Player.Dices.ToArray()));
 
 			On("/dice/buildup", r =>
@@ -33,7 +37,6 @@ namespace GameServer
 
 			On("/dice/use", r =>
 			{
-				Server.Log("DEBUG dice/use " + r.Data);
 				JObject dice = r.Player.Dice(r.Get<int>("UserDiceIdx", -1));
 				if (dice == null) return Fail(1, "no such dice");
 				JObject before = r.Player.Dices.FirstOrDefault(d => (int)d["Used"] == 1);

@@ -290,8 +290,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
 
             // The stored prefs hold one entry per user. Only the matching user's entry is replaced
-            // and the whole set is saved back.
-            UserDiceInfoPrefs userDiceInfoPrefs = ComUtils.LoadInfoPrefs<UserDiceInfoPrefs>("UserDicePrefs", true);
+            // and the whole set is saved back, in the plain form the lobby writes and reads them.
+            UserDiceInfoPrefs userDiceInfoPrefs = ComUtils.LoadInfoPrefs<UserDiceInfoPrefs>("UserDicePrefs");
             if (userDiceInfoPrefs != null)
             {
                 for (int i = 0; i < userDiceInfoPrefs.UserPrefs.Count; i++)
@@ -303,7 +303,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
                 }
 
-                ComUtils.SavePlayerPrefs("UserDicePrefs", userDiceInfoPrefs, true);
+                ComUtils.SavePlayerPrefs("UserDicePrefs", userDiceInfoPrefs);
             }
 
 
