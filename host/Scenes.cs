@@ -231,6 +231,9 @@ public static partial class Scenes
 		lobby.m_MainCameraSet.AddComponent<Camera>();
 		lobby.m_LobbyUITopMenu.gameObject.AddComponent<UIPanel>();
 		lobby.m_LobbyUITopMenu.m_CategoryInfoList = new[] { new CategoryInfo { New = new GameObject("New") }, new CategoryInfo { New = new GameObject("New") } };
+		// Where the dice menus' dice land, under the cameras that draw them.
+		foreach (GameObject dice in new[] { lobby.m_DiceModelRenderCameraRoot, lobby.m_DiceModelRenderCameraPopupRoot })
+			new GameObject("dice_effect_position").transform.SetParent(dice.transform, false);
 		Transform layer = new GameObject("UI_Layer").AddComponent<UIRoot>().transform;
 		Anchors(layer, "Bottom_Center_Panel");
 		// The top menu (the player's name, level and money) is drawn at the layer's top.

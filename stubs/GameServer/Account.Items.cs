@@ -1,7 +1,8 @@
 // The game server's plain stand-in: a player's ooparts and dice while it runs, in the client's own shapes
 // (Oopart, CUserDice), their numbering, and what the client's common sections read of them (`oparts`, `dices`,
 // UserInfo.CurDice). A new player's first ones come from the shipped tables: the first two dice rows (the first
-// in use), and two ooparts of each of the first three rows of the lowest grade.
+// in use), and two ooparts of each of the first three rows of the lowest grade, and two more of the first at
+// their grade's top level (OopartsGrowupInfo's MaxEnhance: ready to compose).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,8 @@ namespace GameServer
 					List<JObject> first = rows.Where(r => (int?)r["grade"] == (int?)rows[0]["grade"]).Take(3).ToList();
 					for (int twice = 0; twice < 2; twice++)
 						foreach (JObject row in first) AddOpart((int)row["Idx"]);
+					int top = (int?)Tables.Row("OopartsGrowupInfo", "Grade", (int?)rows[0]["grade"] ?? 0)?["MaxEnhance"] ?? 0;
+					for (int twice = 0; twice < 2 && first.Count > 0; twice++) AddOpart((int)first[0]["Idx"])["Level"] = top;
 				}
 				return oparts;
 			}
@@ -116,14 +119,14 @@ namespace GameServer
 
 		bool itemsGiven;
 
-		/// <summary>A new player's first items (the skeleton's Items, CUserAdventureInventory's shape), given once: three of
-		/// each of the first two adventure items (AdvItem), and collabo pieces (Item rows of type 41): ten of the first
-		/// (one exchange's worth) and four of the second.</summary>
+		/// <summary>A new player's first items (the skeleton's Items, CUserAdventureInventory's shape), given once: ten of
+		/// each of the first two adventure items (AdvItem; the ooparts' compose materials are among them), and collabo
+		/// pieces (Item rows of type 41): ten of the first (one exchange's worth) and four of the second.</summary>
 		public void GiveFirstItems()
 		{
 			if (itemsGiven) return;
 			itemsGiven = true;
-			foreach (JObject row in Tables.Rows("AdvItem").OfType<JObject>().Take(2)) AddItem((int?)row["ItemType"] ?? 0, (int)row["Idx"], 3);
+			foreach (JObject row in Tables.Rows("AdvItem").OfType<JObject>().Take(2)) AddItem((int?)row["ItemType"] ?? 0, (int)row["Idx"], 10);
 			int n = 0;
 			foreach (JObject row in Tables.Rows("Item").OfType<JObject>().Where(r => (int?)r["ItemType"] == 41).Take(2)) AddItem(41, (int)row["Idx"], n++ == 0 ? 10 : 4);
 		}
