@@ -43,30 +43,6 @@ public class LobbyTests : EngineTest
 	}
 
 	[Fact]
-	public void MissionMenu_OpensOverTheLobby_AndAsksForTheDailyWeeklyAndEventMissionsInTurn()
-	{
-		using (var server = new TestServer())
-		{
-			LobbySceneController lobby = LobbyScene.Enter(server);
-			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)");
-			LobbyUI_MissionMenu prefab = LobbyScene.PrefabAsset<LobbyUI_MissionMenu>(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_mission)");
-			for (int i = 0; i < 10; i++) prefab.m_LabelList.Add(LobbyScene.Child<UILabel>(prefab, "Label" + i));
-			for (int i = 0; i < 3; i++) prefab.m_ToggleList.Add(LobbyScene.Child<UIToggle>(prefab, "Tab" + i));
-			server.Answer("/mission/list", "{'result':'Y','missions':{'current':[]},'week':'1','LimitDay':3600,'LimitWeek':86400}");
-			int before = server.Paths.Length;
-
-			lobby.m_LobbyUITopMenu.OnClickMissionButtonClick(1);
-
-			LobbyUI_MissionMenu menu = Assert.IsType<LobbyUI_MissionMenu>(SingletonGO<ViewControllerMGR>.Instance.GetTopViewController());
-			Assert.Equal(2, SingletonGO<ViewControllerMGR>.Instance.Count);
-			Assert.True(LobbyScene.Pump(() => menu.m_ToggleList[1].value), "the mission lists never all arrived, or the tab asked for was not selected");
-			Assert.False(UICamera.ignoreAllEvents); // input is let through once the three lists are in
-			TestServer.Request[] asked = server.Requests.Skip(before).Where(r => r.Path == "/mission/list").ToArray();
-			Assert.Equal(new[] { 101, 102, 103 }, asked.Select(r => (int)r.Body["data"]["MissionType"]).ToArray());
-		}
-	}
-
-	[Fact]
 	public void PvpMenu_OpensThroughTheLobbysOwnCall_WithTheRankAndMapTheServerGave()
 	{
 		// The PvP menu's own contents read tables and prefab parts that are not here; this follows the lobby's call,

@@ -1,5 +1,5 @@
 // Stands in for NGUI (EventDelegate): a call kept in a widget's event list, either a C# callback or a method
-// named on a MonoBehaviour with parameters (found by name when first run, as NGUI does, so that a clone of
+// named on a MonoBehaviour with parameters (a value, or a field of an object as a prefab wires them; the method found by name when first run, as NGUI does, so that a clone of
 // the component still calls it). Execute(list) runs every entry, logging what throws, and drops one-shots.
 using System;
 using System.Collections.Generic;
@@ -15,18 +15,28 @@ public class EventDelegate
 	public class Parameter
 	{
 		public UnityEngine.Object obj;
+		public string field;
 		[NonSerialized] public Type expectedType = typeof(void);
 		[NonSerialized] object mValue;
 
 		public Parameter() { }
 		public Parameter(object val) { mValue = val; }
+		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
 
-		/// <summary>The value set, else obj (null once obj is destroyed).</summary>
+		/// <summary>The value set, else obj's field or property of that name (as a prefab wires an argument), else obj
+		/// (null once obj is destroyed).</summary>
 		public object value
 		{
 			get
 			{
 				if (mValue != null) return mValue;
+				if (obj != null && !string.IsNullOrEmpty(this.field))
+				{
+					FieldInfo f = obj.GetType().GetField(this.field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					if (f != null) return f.GetValue(obj);
+					PropertyInfo p = obj.GetType().GetProperty(this.field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					if (p != null) return p.GetValue(obj, null);
+				}
 				if (obj != null) return obj;
 				return null;
 			}
