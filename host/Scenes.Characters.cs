@@ -16,6 +16,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu)", CharacterMenu, typeof(LobbyUI_CharacterMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_detail_info_popup)", CharacterDetail, typeof(LobbyUI_CharacterMenu_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_hero_manage)", HeroManage, typeof(LobbyUI_Hero_Manage), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_charactercostume_menu)", CharacterCostumes, typeof(LobbyUI_CharacterCostumeMenu), typeof(UIPanel));
@@ -51,6 +52,10 @@ public static partial class Scenes
 			menu.m_DeckHeroSkillList.Add(Slot(menu, "HeroSlot" + i, 3, 3, 1, 1));
 			menu.m_DeckHeroSkillTipList.Add(Child(menu, "HeroTip" + i));
 		}
+		foreach (string[] b in new[] { new[] { "CharacterSellButton", "OnClickCharacterSell" }, new[] { "OopartsSellButton", "OnClickOopartsSell" },
+			new[] { "AbilityButton", "OnClickShowAbility" }, new[] { "BookButton", "OnClickBook" }, new[] { "InventoryPlusButton", "OnClickInventoryPlus" },
+			new[] { "HeroManagementButton", "OnClickHeroManagement" }, new[] { "CloseButton", "OnClickCharacterClose" } })
+			Click(Child(menu, b[0]).transform, menu, b[1]);
 		List(menu.m_EndlessScroll_Char, Row<UICharacterDisplayInfo>(menu.m_EndlessScroll_Char, "CharacterCell"), 2, 10);
 		List(menu.m_EndlessScroll_OOparts, Row<UIOopartsDisplayInfo>(menu.m_EndlessScroll_OOparts, "OopartCell"), 2, 10);
 		List(menu.m_EndlessScroll_HeroSkill, Row<UIHeroDisplayInfo>(menu.m_EndlessScroll_HeroSkill, "HeroCell"), 2, 10);
@@ -69,6 +74,19 @@ public static partial class Scenes
 			new[] { "costumeButton", "OnClickCostumeInfo" }, new[] { "maxButton", "OnClickCharacterInfoTopMaxButton" },
 			new[] { "topMaxButton", "OnClickCharacterInfoTopMaxButton" }, new[] { "topBaseButton", "OnClickCharacterInfoTopBaseButton" } })
 			Click((Component)buttons.GetType().GetField(b[0]).GetValue(buttons), popup, b[1]);
+	}
+
+	// LobbyUI_CharacterMenu_Character_Sell_Popup: the characters to choose from and the chosen ones (rows clicked
+	// as a whole), the sort and grade-batch views, the sell button and the close.
+	static void CharacterSell(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Character_Sell_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Character_Sell_Popup>();
+		List(popup.m_UIListScroll, Row<UIItemDisplayInfo>(popup.m_UIListScroll, "SellCell"), 2, 10);
+		List(popup.m_UIListScrollSelect, Row<UIItemDisplayInfo>(popup.m_UIListScrollSelect, "SellChosenCell"), 1, 10);
+		Views(popup, "m_CharListUp");
+		Views(popup, "m_CharBatchSelect", 7);
+		Click(popup.m_SellButton, popup, "OnSellClick");
+		Click(Child(popup, "SellCloseButton").transform, popup, "OnCharacterSellPopupCloseClick");
 	}
 
 	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three
@@ -195,8 +213,8 @@ public static partial class Scenes
 			System.Collections.IList list = t.IsArray ? Array.CreateInstance(element, count) : (System.Collections.IList)Activator.CreateInstance(t);
 			for (int i = 0; i < count; i++)
 			{
-				object item = View(element, root, g.Name + i, count, depth + 1);
-				if (t.IsArray) list[i] = item; else list.Add(item);
+				object item = View(element, root, g.Name + i, count, depth + 1) ?? (element.IsValueType ? Activator.CreateInstance(element) : null);
+				if (t.IsArray) list[i] = item; else if (item != null) list.Add(item);
 			}
 			g.SetValue(owner, list);
 		}

@@ -2,9 +2,10 @@
 // client's own shapes (UserCharCard, CharHero, CUserDeck, CostumeListData), their numbering, and what the
 // client's common sections read of them (`chars`, `heros`, `decks`, UserInfo.CurDeck). A new player's first
 // ones come from the shipped tables: the character of the first InitCharChoice row in deck 1 with its hero
-// and an oopart (of the ooparts' group), the next cards' characters in decks 2 and 3, two more of the first card at level 1 and two at
-// its grade's top level (CharGrowupInfo.MaxLevel), two more of the second card; one hero of each character of
-// the CharHero table, the first character's owned (its one-star row), the others not yet, each with pieces.
+// (its oopart stays in the bag: the tables' costumes share their skills' kind with it, which the lobby warns
+// of), the next cards' characters in decks 2 and 3, two more of the first card at level 1 and two at its
+// grade's top level (CharGrowupInfo.MaxLevel), two more of the second card; one hero of each character of the
+// CharHero table, the first character's owned (its one-star row), the others not yet, each with pieces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -91,8 +92,6 @@ namespace GameServer
 			{
 				JObject hero = heroes.FirstOrDefault(h => (int)h["HeroIdx"] == (int?)choice["HeroOne"]);
 				if (hero != null) decks[0].Heros[0] = (int)hero["UserHeroIdx"];
-				JObject opart = Oparts.FirstOrDefault(o => (int)o["OpartIdx"] == (int?)choice["OopartsOne"]) ?? Oparts.FirstOrDefault();
-				if (opart != null && (int?)choice["OopartsOne"] > 0) decks[0].Oparts[0] = (int)opart["UserOpartIdx"];
 			}
 			DeckIdx = 1;
 			UserCharIdx = decks[0].UserCharIdx;
