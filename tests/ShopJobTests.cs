@@ -1,0 +1,184 @@
+// The shop's, mail box's, coupon's and ads' jobs (issue 18) through the host's scenes, the shipped tables and the
+// game server's stand-in, driven as a player drives them: the lobby's own buttons, the rows of the screens'
+// lists, their buttons; what the code computed from the stand-in's answers is read on the screen and in the
+// player's account.
+using System;
+using System.Linq;
+using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
+using UnityEngine;
+using Xunit;
+
+public class ShopJobTests : EngineTest
+{
+	static UserInfo Info { get { return SingletonGO<UserAccount>.Instance.UserInfo; } }
+
+	static GameServer.Account Server { get { return GameServer.Account.FindById(Info.UserId); } }
+
+	static bool Idle() { return SingletonGO<NetworkMGR>.Instance.IsStateIdle; }
+
+	static void Wait(Func<bool> condition, string what)
+	{
+		Assert.True(HostRun.Until(condition), what + "\n" + HostRun.Screen());
+	}
+
+	static int Rows(string row)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == row + "(Clone)");
+	}
+
+	[Fact]
+	public void MailBox_ListsTheWelcomeMails_ReceivesOne_ThenTheRestAtOnce()
+	{
+		HostRun.ToLobby();
+		int gold = Info.Gold, seed = Info.Seed, balloons = Info.Clover;
+
+		HostRun.Send("m_LobbyUITopMenu", "OnClickMail");
+		Wait(() => Rows("MailRow") == 4 && Idle(), "the mail box never listed the four welcome mails");
+		Assert.Contains("m_NewSystemLabel  \"4\"", HostRun.Screen());
+
+		// The second mail (the first is the gacha ticket): the gold's.
+		HostRun.Send("MailRow(Clone)#2", "OnClick");
+		Wait(() => Rows("MailRow") == 3 && Idle(), "the received mail never left the list");
+		string screen = HostRun.Screen();
+		Assert.Contains("panel(main_ui_reward_item)(Clone)", screen);
+		Assert.Contains("\"x 1000\"", screen);
+		Assert.Contains("m_NewSystemLabel  \"3\"", screen);
+		Assert.Equal(gold + 1000, Info.Gold);
+		HostRun.Send("m_EventTrigger", "OnClick");
+
+		HostRun.Send("panel(lobby_ui_mailbox)(Clone)", "OnButtonReceiveAll");
+		Wait(() => Rows("ReceivedRow") == 3 && Idle(), "receiving all never showed the three received items");
+		screen = HostRun.Screen();
+		Assert.Contains("\" x 50\"", screen);
+		Assert.Contains("\" x 5\"", screen);
+		Assert.Contains("[grade_", screen); // the ticket's drawn character
+		Assert.Contains("m_NewSystemLabel  \"0\"", screen);
+		Assert.Contains("mEmpty", screen);
+		Assert.Equal(seed + 50, Info.Seed);
+		Assert.Equal(balloons + 5, Info.Clover);
+		Assert.Empty(Server.Mails);
+	}
+
+	[Fact]
+	public void GoodsShop_BuysGoldWithGems_RefusesWhatTheGemsDoNotCover_AndPaysTheMileageStep()
+	{
+		HostRun.ToLobby();
+		int gold = Info.Gold;
+		Assert.Equal(100, Info.Seed);
+
+		HostRun.Send("m_LobbyUITopMenu", "OnGoldClick");
+		Wait(() => Rows("ProductRow") == 3 && Idle(), "the gold tab never listed its three products");
+		Assert.Contains("Price  \"100\"", HostRun.Screen());
+
+		// The third row: 12,000 gold for 100 gems.
+		HostRun.Send("ProductRow(Clone)#3", "OnClick");
+		HostRun.Send("BuyTrigger", "OnClick");
+		Wait(() => Info.Gold == gold + 12000 && Idle(), "the gold bought never came");
+		Assert.Equal(0, Info.Seed);
+		Assert.Contains("MenuLabel8  \"100 / 100\"", HostRun.Screen()); // the gems spent, against the first step
+		Assert.Equal(100, Server.UseMileage);
+
+		// The second row costs 50 gems, which the player no longer has: the shop's own message box, no request.
+		HostRun.Frames(60);
+		HostRun.Send("ProductRow(Clone)#2", "OnClick");
+		HostRun.Send("BuyTrigger", "OnClick");
+		Wait(() => UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>().Length == 1, "the missing gems were never told");
+		Assert.Equal(0, Info.Seed);
+		Assert.Equal(gold + 12000, Server.Gold);
+		HostRun.Send("CancelButton", "OnClick");
+
+		// The mileage list: the first step is reached and paid (1,000 gold and 10 gems), then marked.
+		HostRun.Send("panel(lobby_ui_shop_menu_gold)(Clone)", "OnClickGetMileage");
+		Wait(() => Rows("MileageRow") == 5, "the mileage list never showed its five steps");
+		HostRun.Send("MileageRow(Clone)", "OnClick");
+		Wait(() => Info.Seed == 10 && Idle(), "the mileage step was never paid");
+		Assert.Equal(gold + 13000, Info.Gold);
+		Assert.Equal(new[] { 1 }, Server.UseRewardLevel.ToArray());
+		Assert.Contains("levelLabel  \"(100 / 200)\"", HostRun.Screen()); // the next step's progress
+	}
+
+	[Fact]
+	public void GemPack_StartsAPaymentThatTheStoreNeverPays()
+	{
+		HostRun.ToLobby();
+		int seed = Info.Seed;
+		string warning = null;
+		Player.LogReceived += (message, stack, type) => { if (type == LogType.Warning && message.Contains("BuyProduct")) warning = message; };
+
+		HostRun.Send("m_LobbyUITopMenu", "OnCashClick");
+		Wait(() => Rows("ProductRow") == 2 && Idle(), "the gem tab never listed its two packs");
+		HostRun.Send("ProductRow(Clone)", "OnClick");
+		HostRun.Send("BuyTrigger", "OnClick");
+
+		Wait(() => warning != null, "the store was never asked");
+		Assert.Contains("Not initialized", warning);
+		Assert.Single(Server.Payments); // started, never completed: no receipt came
+		HostRun.Frames(30);
+		Assert.Equal(seed, Info.Seed);
+		Assert.Equal(seed, Server.Seed);
+	}
+
+	[Fact]
+	public void Coupon_AnEmptyCodeIsRefused_ACodeSendsItsRewardToTheMailBox_Once()
+	{
+		HostRun.ToLobby();
+
+		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
+		Wait(() => HostRun.Shows("panel(lobby_ui_setting)(Clone)"), "the settings never opened");
+		HostRun.Send("panel(lobby_ui_setting)(Clone)", "OnClickBtnCoupon");
+		Wait(() => HostRun.Shows("CouponInput"), "the coupon popup never opened");
+		UI_CouponInputPopup popup = UnityEngine.Object.FindObjectOfType<UI_CouponInputPopup>();
+
+		HostRun.Send("ui_couponinputpopup(Clone)", "OnClickCoupon");
+		Wait(() => popup.m_OKCol.enabled && Idle(), "the empty code's answer never came");
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>());
+		Assert.Equal(4, Server.Mails.Count);
+
+		HostRun.Send("CouponInput", "set_value", "SPRING");
+		HostRun.Send("ui_couponinputpopup(Clone)", "OnClickCoupon");
+		Wait(() => UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>().Length == 1, "the coupon's message box never opened");
+		Assert.Equal(5, Server.Mails.Count);
+
+		// The same code again: refused, no second reward.
+		HostRun.Send("ui_couponinputpopup(Clone)", "OnClickCoupon");
+		Wait(() => popup.m_OKCol.enabled && Idle(), "the used code's answer never came");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>());
+		Assert.Equal(5, Server.Mails.Count);
+
+		// The coupon's reward waits in the mail box.
+		HostRun.Send("m_LobbyUITopMenu", "OnClickMail");
+		Wait(() => Rows("MailRow") == 5 && Idle(), "the mail box never showed the coupon's mail");
+		Assert.Contains("MailInfo  \"coupon SPRING\"", HostRun.Screen());
+	}
+
+	[Fact]
+	public void RewardedAd_IsStarted_ButTheAdsReportNothingReady_SoNoRewardIsAsked()
+	{
+		HostRun.ToLobby();
+		LobbyUI_Ads ads = UnityEngine.Object.FindObjectOfType<LobbyUI_Ads>();
+		Wait(() => ads.IsAPIDone, "the ad list never came");
+		Assert.Contains("AdsSprite  [img_shop_ad_video]", HostRun.Screen());
+
+		HostRun.Send("m_Ads", "OnClickAds");
+		Wait(() => Server.AdsStarted.Count == 1, "the ad was never started");
+		Wait(() => HostRun.Shows("panel(main_ui_toast)(Clone)"), "the ads' not-ready toast never showed");
+		Assert.False(ads.IsAPIDone); // the ad's result never came: no reward asked
+		Assert.Empty(Server.AdsRewarded);
+	}
+
+	[Fact]
+	public void MonthlyReward_WithNoMonthlyProductBought_IsRefused()
+	{
+		HostRun.ToLobby();
+		int mails = Server.Mails.Count;
+
+		HostRun.Send("m_LobbyUITopMenu", "OnClickPurChase");
+		HostRun.Frames(10);
+		Wait(Idle, "the monthly reward's answer never came");
+
+		Assert.False(UICamera.ignoreAllEvents);
+		Assert.Equal(mails, Server.Mails.Count);
+		Assert.False(HostRun.Shows("panel(main_ui_toast)(Clone)"));
+	}
+}
