@@ -20,6 +20,13 @@ public static partial class Scenes
 		foreach (JObject row in Rows("RES_Dice"))
 			Player.RegisterPrefab((string)row["DiceModelPrefab"], go => new GameObject("dice").transform.SetParent(go.transform, false), typeof(UIStoryDisplayInfo));
 
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_detail_info_popup)", OopartDetail, typeof(LobbyUI_CharacterMenu_Oopart_Detail_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_enchant_popup)", OopartEnchant, typeof(LobbyUI_CharacterMenu_Ooparts_Enchant_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)", OopartEnchantResult, typeof(LobbyUI_CharacterMenu_Ooparts_Enchant_Result_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_compose_popup)", OopartCompose, typeof(LobbyUI_CharacterMenu_Ooparts_Compose_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("UI_ComposeFullPopup", OopartComposeResult, typeof(LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_sell_popup)", OopartSell, typeof(LobbyUI_CharacterMenu_Ooparts_Sell_Popup), typeof(UIPanel));
+
 		Player.RegisterPrefab("panel(lobby_ui_collabo_exchange)", CollaboExchange, typeof(LobbyUI_Collabo_Exchange), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_collabo_get_popup)", CollaboGet, typeof(LobbyUI_Collabo_Get_Popup), typeof(UIPanel));
 	}
@@ -65,6 +72,82 @@ public static partial class Scenes
 		Click(Child(popup, "DiceEnchantClose").transform, popup, "OnDiceEnchantPopupCloseClick");
 	}
 
+	// LobbyUI_CharacterMenu_Oopart_Detail_Popup: its enchant, compose and close buttons.
+	static void OopartDetail(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Oopart_Detail_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Oopart_Detail_Popup>();
+		Click(popup.m_SelectEnchantButton, popup, "OnClickOopartsEnchactButton");
+		Click(popup.m_SelectComposeButton, popup, "OnClickOopartsInfoComposeButton");
+		Click(Child(popup, "OopartDetailClose").transform, popup, "OnOopartsDetailInfoPopupCloseClick");
+	}
+
+	// LobbyUI_CharacterMenu_Ooparts_Enchant_Popup: the materials' list (a row clicked is the material), the enchant
+	// and close buttons.
+	static void OopartEnchant(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Ooparts_Enchant_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Enchant_Popup>();
+		List(popup.m_UIListScroll, Cell<UIOopartsDisplayInfo>(popup.m_UIListScroll, "MaterialCell"), 2, 5);
+		EventDelegate.Add(popup.m_EnchantButton.onClick, new EventDelegate(popup, "OnEnchantClick"));
+		Click(Child(popup, "OopartEnchantClose").transform, popup, "OnOopartsEnchantPopupCloseClick");
+	}
+
+	static void OopartEnchantResult(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Ooparts_Enchant_Result_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Enchant_Result_Popup>();
+		Click(Child(popup, "EnchantResultClose").transform, popup, "OnClickCloseViewController");
+	}
+
+	// LobbyUI_CharacterMenu_Ooparts_Compose_Popup: the two materials' slots, the list of ooparts to compose with
+	// (a row clicked is the second one), the compose and close buttons.
+	static void OopartCompose(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Ooparts_Compose_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Compose_Popup>();
+		for (int i = 0; i < 2; i++) popup.m_ComposeMaterialList.Add(Slot(popup, "Material" + i, 4, 3, 1, 1));
+		List(popup.m_UIListScroll, Cell<UIOopartsDisplayInfo>(popup.m_UIListScroll, "ComposeCell"), 2, 5);
+		EventDelegate.Add(popup.m_ComposeButton.onClick, new EventDelegate(popup, "OnOopartsComposeClick"));
+		Click(Child(popup, "OopartComposeClose").transform, popup, "OnOopartsComposePopupCloseClick");
+	}
+
+	static void OopartComposeResult(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup>();
+		popup.m_Animation.clip = new AnimationClip(); // the effect the result waits for
+		Click(Child(popup, "ComposeResultClose").transform, popup, "OnClickCloseBtn");
+	}
+
+	// LobbyUI_CharacterMenu_Ooparts_Sell_Popup: the ooparts' list (a row clicked is chosen or let go), the chosen
+	// ones' list, the sort menu, the choice of a whole grade (one button a grade) and the sell and close buttons.
+	static void OopartSell(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Ooparts_Sell_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Sell_Popup>();
+		List(popup.m_UIListScroll, Cell<UIOopartsDisplayInfo>(popup.m_UIListScroll, "SellCell"), 2, 5);
+		List(popup.m_UIListScrollSelect, Cell<UIOopartsDisplayInfo>(popup.m_UIListScrollSelect, "ChosenCell"), 1, 10);
+		LobbyUI_CharacterMenu_Ooparts_Sell_Popup.OopartsListUp sort = popup.m_OopartsListUp;
+		sort.rootObj = Child(popup, "SortMenu");
+		sort.gradeUp = Child<UILabel>(sort.rootObj.transform, "GradeUp");
+		sort.gradeDown = Child<UILabel>(sort.rootObj.transform, "GradeDown");
+		sort.levelUp = Child<UILabel>(sort.rootObj.transform, "LevelUp");
+		sort.levelDown = Child<UILabel>(sort.rootObj.transform, "LevelDown");
+		popup.m_OopartsListUp = sort;
+		LobbyUI_CharacterMenu_Ooparts_Sell_Popup.OopartBatchSelect batch = popup.m_OopartBatchSelect;
+		batch.rootObj = Child(popup, "GradeChoice");
+		batch.gradeBtnList = new System.Collections.Generic.List<UIButton>();
+		batch.SelectList = new System.Collections.Generic.List<GameObject>();
+		batch.gradeLabelList = new System.Collections.Generic.List<UILabel>();
+		batch.isChecked = new System.Collections.Generic.List<bool>();
+		for (int grade = 1; grade <= 6; grade++)
+		{
+			UIButton button = Child<UIButton>(batch.rootObj.transform, "Grade" + grade);
+			batch.gradeBtnList.Add(button);
+			batch.gradeLabelList.Add(Child<UILabel>(button, "Label"));
+			batch.SelectList.Add(Child(button, "Chosen"));
+		}
+		popup.m_OopartBatchSelect = batch;
+		Click(Child(popup, "GradeChoiceButton").transform, popup, "OnClickBatchSelect");
+		EventDelegate.Add(popup.m_SellButton.onClick, new EventDelegate(popup, "OnSellClick"));
+		Click(Child(popup, "OopartSellClose").transform, popup, "OnOopartsSellPopupCloseClick");
+	}
+
 	// LobbyUI_Collabo_Exchange: the two collabo tabs (a tab turned on lists its characters) with the six names the
 	// code writes, the owned-only switch, and the list of characters (a row of ten pieces or more exchanges them).
 	static void CollaboExchange(GameObject go)
@@ -81,7 +164,7 @@ public static partial class Scenes
 		}
 		for (int i = 0; i < 6; i++) exchange.m_ToggleName.Add(Child<UILabel>(exchange, "TabName" + i));
 		Click(Child(exchange, "HaveOnlyButton").transform, exchange, "OnClickHaveList");
-		UIItemDisplayListInfo row = Row<UIItemDisplayListInfo>(exchange.m_RecycleScroll, "CollaboCell");
+		UIItemDisplayListInfo row = Cell<UIItemDisplayListInfo>(exchange.m_RecycleScroll, "CollaboCell");
 		for (int i = 0; i < 11; i++) row.SpriteList.Add(Child<UISprite>(row, "Piece" + i));
 		row.PanelList.Add(Child<UIPanel>(row, "Panel"));
 		List(exchange.m_RecycleScroll, row, 2, 5);
@@ -94,6 +177,16 @@ public static partial class Scenes
 		Click(Child(popup, "CloseButton").transform, popup, "OnClickCloseViewController");
 	}
 
+	// A list's template row whose data (its UIUserData) is on the row itself, as the code that adds the data to the
+	// row's object and the code that reads the row's uIUserData both find it.
+	static T Cell<T>(Component list, string name) where T : UIItemDisplayInfo
+	{
+		T row = Row<T>(list, name);
+		if (row.uIUserData != null) Object.DestroyImmediate(row.uIUserData.gameObject);
+		row.uIUserData = row.gameObject.AddComponent<UIUserData>();
+		return row;
+	}
+
 	// The template of a list whose code makes its rows with Instantiate under a grid and shows them as they come:
 	// the row (the class the code casts to, clicked as a whole) kept under a hidden holder.
 	static T Template<T>(Component screen, string name) where T : UIItemDisplayInfo
@@ -103,6 +196,8 @@ public static partial class Scenes
 		T row = Child<T>(holder.transform, name);
 		if (row.uiEventTrigger != null) Object.DestroyImmediate(row.uiEventTrigger.gameObject);
 		row.uiEventTrigger = row.gameObject.AddComponent<UIEventTrigger>();
+		if (row.uIUserData != null) Object.DestroyImmediate(row.uIUserData.gameObject);
+		row.uIUserData = row.gameObject.AddComponent<UIUserData>();
 		return row;
 	}
 

@@ -69,4 +69,110 @@ public class ItemJobTests : EngineTest
 		Assert.Equal(gems, player.Seed);
 		Assert.Equal(owned, player.Dices.Count(d => (int)d["UserDiceIdx"] > 0));
 	}
+
+	const string CharacterMenu = "panel(lobby_ui_character_menu)(Clone)";
+
+	// The character menu's ooparts tab, with the player's ooparts listed.
+	static GameServer.Account OopartsTab()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuCharacter", "OnClickButton");
+		Assert.True(HostRun.Until(() => HostRun.Shows("TabOoparts")), "the character menu never opened\n" + HostRun.Screen());
+		Do("TabOoparts", "OnClick");
+		Answered();
+		Assert.True(HostRun.Until(() => HostRun.Shows("OopartCell(Clone)")), "the ooparts never showed\n" + HostRun.Screen());
+		return player;
+	}
+
+	// The oopart a list's row holds (its UIUserData, as the list's code put it there).
+	static int UserOpartOf(string row)
+	{
+		GameObject go = Program.FindTarget(row);
+		return ((DataUI_Ooparts)go.GetComponent<UIUserData>().GetValue("data_ooparts")).m_UserOpartIdx;
+	}
+
+	[Fact]
+	public void Ooparts_TwoChosenAreSold_ForTheirGradesPrice_AndSellingNothingChosenAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		Do(CharacterMenu, "OnClickOopartsSell");
+		Assert.True(HostRun.Until(() => HostRun.Shows("SellCell(Clone)")), "the sell popup never listed\n" + HostRun.Screen());
+		int count = player.Oparts.Count, gold = player.Gold, listed = SellRows();
+
+		Do("m_SellButton", "OnClick"); // nothing chosen: the button takes no click
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.Equal(count, player.Oparts.Count);
+
+		int[] sold = { UserOpartOf("SellCell(Clone)#3"), UserOpartOf("SellCell(Clone)#4") };
+		Do("SellCell(Clone)#3", "OnClick");
+		Do("SellCell(Clone)#4", "OnClick");
+		int price = 2 * (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["SalePrice"];
+		Assert.Contains("m_SellOopartsPrice  \"" + price.ToString("N0") + "\"", HostRun.Screen());
+		Do("m_SellButton", "OnClick");
+		Do("OkButton", "OnClick");
+		Answered();
+
+		Assert.Equal(count - 2, player.Oparts.Count);
+		Assert.DoesNotContain(player.Oparts, o => sold.Contains((int)o["UserOpartIdx"]));
+		Assert.Equal(gold + price, player.Gold);
+		Assert.Equal(gold + price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+		Assert.Equal(listed - 2, SellRows());
+	}
+
+	static int SellRows() { return HostRun.Screen().Split('\n').Count(l => l.Trim() == "SellCell(Clone)"); }
+
+	[Fact]
+	public void Ooparts_TheDetailsEnchantUsesTheChosenMaterial_AndEnchantingWithNoneChosenAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		int target = UserOpartOf("OopartCell(Clone)#4");
+		Do("OopartCell(Clone)#4", "OnClick");
+		Answered();
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)"), HostRun.Screen());
+		Do("m_SelectEnchantButton", "OnClick");
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_popup)(Clone)"), HostRun.Screen());
+		int count = player.Oparts.Count, gold = player.Gold;
+
+		Do("m_EnchantButton", "OnClick"); // no material chosen: the button takes no click
+		Assert.Equal(0, (int)player.Opart(target)["Level"]);
+
+		int material = UserOpartOf("MaterialCell(Clone)#3");
+		Do("MaterialCell(Clone)#3", "OnClick");
+		Do("m_EnchantButton", "OnClick");
+		Answered();
+
+		Assert.Equal(1, (int)player.Opart(target)["Level"]);
+		Assert.Null(player.Opart(material));
+		Assert.Equal(count - 1, player.Oparts.Count);
+		int price = (int)GameServer.Tables.Row("OopartsEnhancePrice", "Grade", 1)["Plus"][0];
+		Assert.Equal(gold - price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+		Assert.Equal(1, SingletonGO<UserAccount>.Instance.OopartsInven.Slot.Find(o => o.UserOpartIdx == target).Level);
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)(Clone)"), HostRun.Screen());
+	}
+
+	[Fact]
+	public void Ooparts_TwoAtTheirTopLevelComposeIntoOneOfTheNextGrade_AndAnUnfinishedOneIsRefused()
+	{
+		GameServer.Account player = OopartsTab();
+		// An oopart below its grade's top level: the detail's compose says so and opens nothing.
+		Do("OopartCell(Clone)#4", "OnClick");
+		Answered();
+		Do("m_SelectComposeButton", "OnClick");
+		Assert.False(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_compose_popup)(Clone)"));
+		Do("OopartDetailClose", "OnClick");
+
+		int[] used = { UserOpartOf("OopartCell(Clone)#2"), UserOpartOf("OopartCell(Clone)#3") };
+		Do("OopartCell(Clone)#2", "OnClick");
+		Answered();
+		Do("m_SelectComposeButton", "OnClick");
+		Assert.True(HostRun.Shows("ComposeCell(Clone)"), "no oopart to compose with\n" + HostRun.Screen());
+		Do("ComposeCell(Clone)#1", "OnClick");
+		Do("m_ComposeButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ui_composefullpopup(Clone)")), "the compose never answered\n" + HostRun.Screen());
+
+		Assert.DoesNotContain(player.Oparts, o => used.Contains((int)o["UserOpartIdx"]));
+		JObject made = player.Oparts.Last();
+		Assert.Equal(2, (int)GameServer.Tables.Row("Ooparts", "Idx", (int)made["OpartIdx"])["grade"]);
+		Assert.Contains(SingletonGO<UserAccount>.Instance.OopartsInven.Slot, o => o.UserOpartIdx == (int)made["UserOpartIdx"]);
+	}
 }

@@ -16,6 +16,9 @@ namespace GameServer
 	{
 		static void RegisterOopart()
 		{
+			foreach (string popup in new[] { "detail_info", "enchant", "enchant_result", "compose", "sell" })
+				Bundle("ui/prefab/lobby/panel(lobby_ui_character_menu_ooparts_" + popup + "_popup)");
+			Bundle("ui/prefab/popup/ui_composefullpopup", "ui/prefab/popup/ui_commonpopup_out");
 			On("/opart/list", r => r.Player.WithCommon(new JObject { ["oparts"] = r.Player.OpartSection() }));
 
 			On("/opart/buildup", r =>

@@ -917,7 +917,8 @@ namespace UnityEngine
 			Object o = v as Object;
 			if (!ReferenceEquals(o, null)) { Object m; return map.TryGetValue(o, out m) ? m : o; }
 			Type t = v.GetType();
-			if (t.IsValueType || v is string || depth > 8) return v;
+			// A serialized struct is copied field by field, so that the objects it names are the copy's own.
+			if (t.IsPrimitive || t.IsEnum || v is string || depth > 8) return v;
 			Array a = v as Array;
 			if (a != null)
 			{
