@@ -85,10 +85,17 @@ public class ItemJobTests : EngineTest
 	}
 
 	// The oopart a list's row holds (its UIUserData, as the list's code put it there).
-	static int UserOpartOf(string row)
+	static DataUI_Ooparts OopartOf(string row)
 	{
-		GameObject go = Program.FindTarget(row);
-		return ((DataUI_Ooparts)go.GetComponent<UIUserData>().GetValue("data_ooparts")).m_UserOpartIdx;
+		return (DataUI_Ooparts)Program.FindTarget(row).GetComponent<UIUserData>().GetValue("data_ooparts");
+	}
+
+	static int UserOpartOf(string row) { return OopartOf(row).m_UserOpartIdx; }
+
+	// The `send` name of the list's rows holding an oopart of that level (NAME#N, in the list's order).
+	static string[] RowsAt(string name, int level)
+	{
+		return Enumerable.Range(1, 20).Select(n => name + "#" + n).Where(r => Program.FindTarget(r) != null && OopartOf(r).m_Level == level).ToArray();
 	}
 
 	[Fact]
@@ -103,9 +110,10 @@ public class ItemJobTests : EngineTest
 		Assert.False(HostRun.Shows("OkButton"));
 		Assert.Equal(count, player.Oparts.Count);
 
-		int[] sold = { UserOpartOf("SellCell(Clone)#3"), UserOpartOf("SellCell(Clone)#4") };
-		Do("SellCell(Clone)#3", "OnClick");
-		Do("SellCell(Clone)#4", "OnClick");
+		string[] rows = RowsAt("SellCell(Clone)", 0);
+		int[] sold = { UserOpartOf(rows[0]), UserOpartOf(rows[1]) };
+		Do(rows[0], "OnClick");
+		Do(rows[1], "OnClick");
 		int price = 2 * (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["SalePrice"];
 		Assert.Contains("m_SellOopartsPrice  \"" + price.ToString("N0") + "\"", HostRun.Screen());
 		Do("m_SellButton", "OnClick");
@@ -125,8 +133,9 @@ public class ItemJobTests : EngineTest
 	public void Ooparts_TheDetailsEnchantUsesTheChosenMaterial_AndEnchantingWithNoneChosenAsksNothing()
 	{
 		GameServer.Account player = OopartsTab();
-		int target = UserOpartOf("OopartCell(Clone)#4");
-		Do("OopartCell(Clone)#4", "OnClick");
+		string row = RowsAt("OopartCell(Clone)", 0)[0];
+		int target = UserOpartOf(row);
+		Do(row, "OnClick");
 		Answered();
 		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)"), HostRun.Screen());
 		Do("m_SelectEnchantButton", "OnClick");
@@ -136,8 +145,9 @@ public class ItemJobTests : EngineTest
 		Do("m_EnchantButton", "OnClick"); // no material chosen: the button takes no click
 		Assert.Equal(0, (int)player.Opart(target)["Level"]);
 
-		int material = UserOpartOf("MaterialCell(Clone)#3");
-		Do("MaterialCell(Clone)#3", "OnClick");
+		string chosen = RowsAt("MaterialCell(Clone)", 0)[0];
+		int material = UserOpartOf(chosen);
+		Do(chosen, "OnClick");
 		Do("m_EnchantButton", "OnClick");
 		Answered();
 
@@ -155,14 +165,16 @@ public class ItemJobTests : EngineTest
 	{
 		GameServer.Account player = OopartsTab();
 		// An oopart below its grade's top level: the detail's compose says so and opens nothing.
-		Do("OopartCell(Clone)#4", "OnClick");
+		Do(RowsAt("OopartCell(Clone)", 0)[0], "OnClick");
 		Answered();
 		Do("m_SelectComposeButton", "OnClick");
 		Assert.False(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_compose_popup)(Clone)"));
 		Do("OopartDetailClose", "OnClick");
 
-		int[] used = { UserOpartOf("OopartCell(Clone)#2"), UserOpartOf("OopartCell(Clone)#3") };
-		Do("OopartCell(Clone)#2", "OnClick");
+		int top = (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["MaxEnhance"];
+		string[] finished = RowsAt("OopartCell(Clone)", top);
+		int[] used = { UserOpartOf(finished[0]), UserOpartOf(finished[1]) };
+		Do(finished[0], "OnClick");
 		Answered();
 		Do("m_SelectComposeButton", "OnClick");
 		Assert.True(HostRun.Shows("ComposeCell(Clone)"), "no oopart to compose with\n" + HostRun.Screen());
