@@ -14,6 +14,66 @@ public static partial class Scenes
 	static partial void SocialMenus()
 	{
 		Player.RegisterPrefab("panel(lobby_ui_mission)", MissionMenu, typeof(LobbyUI_MissionMenu), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_list)", FriendList, typeof(LobbyUI_FriendList), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_manage)", FriendManage, typeof(LobbyUI_FriendManage), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_requestlist)", FriendRequests, typeof(LobbyUI_FriendRequestList), typeof(UIPanel));
+	}
+
+	// LobbyUI_FriendList: its two count labels, the game friends' and the SNS tabs (Tab0, Tab1: OnClickToggle
+	// with the tab's index), the three digits of the event count, the four sort labels, and the friends' list
+	// (FriendRow: a friend's match, balloon and details are its EventButton1..3). The screen's own buttons
+	// (manage, requests, balloons to all) call its handlers of those names.
+	static void FriendList(GameObject go)
+	{
+		LobbyUI_FriendList list = go.GetComponent<LobbyUI_FriendList>();
+		for (int i = 0; i < 2; i++) list.m_UILabelList.Add(Child<UILabel>(list, "Count" + i));
+		for (int i = 0; i < 2; i++)
+		{
+			UIToggle tab = Child<UIToggle>(list, "Tab" + i);
+			tab.group = 102;
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(list, "OnClickToggle")));
+			list.m_ToggleList.Add(tab);
+		}
+		for (int i = 0; i < 3; i++) list.m_FriendCountList.Add(Child<UILabel>(list, "EventDigit" + i));
+		list.m_BatchLabelList = new List<UILabel>();
+		for (int i = 0; i < 4; i++) list.m_BatchLabelList.Add(Child<UILabel>(list, "Sort" + i));
+		List(list.m_RecycleFriendList, Row<UIFriendDisplayInfo>(list.m_RecycleFriendList, "FriendRow"), 5, 1);
+	}
+
+	// LobbyUI_FriendManage: the nickname field (its label is the one the search reads; a change calls
+	// OnInputLabel), the four sort labels, the tab's count label, and the two lists: the suggested or found
+	// players (RecommendRow: EventButton1 asks them) and the friends (FriendRow: EventButton1 deletes one).
+	static void FriendManage(GameObject go)
+	{
+		LobbyUI_FriendManage manage = go.GetComponent<LobbyUI_FriendManage>();
+		manage.m_Input.label = manage.m_InputLabel;
+		manage.m_Input.onChange.Add(new EventDelegate(manage, "OnInputLabel"));
+		for (int i = 0; i < 4; i++) manage.m_BatchLabelList.Add(Child<UILabel>(manage, "Sort" + i));
+		manage.m_FriendListToggleLabel.Add(Child<UILabel>(manage, "FriendsTab"));
+		List(manage.m_RecycleRecommendList, Row<UIFriendDisplayInfo>(manage.m_RecycleRecommendList, "RecommendRow"), 5, 1);
+		List(manage.m_FriendInfoList, Row<UIFriendDisplayInfo>(manage.m_FriendInfoList, "FriendRow"), 5, 1);
+	}
+
+	// LobbyUI_FriendRequestList: the requests' and the invitations' tabs (Tab0, Tab1: OnClickToggleSet with the
+	// tab's index), its four labels, the two "new" counts, its three buttons and the list (RequestRow:
+	// EventButton1 accepts, EventButton2 denies).
+	static void FriendRequests(GameObject go)
+	{
+		LobbyUI_FriendRequestList requests = go.GetComponent<LobbyUI_FriendRequestList>();
+		requests.m_ToggleList = new List<UIToggle>();
+		for (int i = 0; i < 2; i++)
+		{
+			UIToggle tab = Child<UIToggle>(requests, "Tab" + i);
+			tab.group = 103;
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(requests, "OnClickToggleSet")));
+			requests.m_ToggleList.Add(tab);
+		}
+		for (int i = 0; i < 4; i++) requests.UILabelList.Add(Child<UILabel>(requests, "Label" + i));
+		requests.m_NewLabelList = new List<UILabel>();
+		for (int i = 0; i < 2; i++) requests.m_NewLabelList.Add(Child<UILabel>(requests, "New" + i));
+		requests.m_ButtonList = new List<GameObject>();
+		for (int i = 0; i < 3; i++) requests.m_ButtonList.Add(Child(requests, "Button" + i));
+		List(requests.RecycleFriendList, Row<UIFriendDisplayInfo>(requests.RecycleFriendList, "RequestRow"), 5, 1);
 	}
 
 	// LobbyUI_MissionMenu: its eleven labels (titles, the count of missions done, the time left, the reset time),

@@ -39,4 +39,38 @@ public class SocialJobTests : EngineTest
 		Assert.True(rows.Last().GetCompleteSprite.gameObject.activeSelf);
 		Assert.Equal(1, rows.Count(r => r.GetCompleteSprite.gameObject.activeSelf));
 	}
+
+	// A player who has opened friends (the first six tutorials done, the last the social one that three PvP matches open), back in the lobby.
+	static void ToLobbyWithFriendsOpen()
+	{
+		HostRun.ToLobby();
+		while (Player1.Tutorials.Count < 6) Player1.Tutorials.Add(1);
+		HostRun.LogIn();
+	}
+
+	[Fact]
+	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
+	{
+		ToLobbyWithFriendsOpen();
+		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		// The computer players' two requests: both accepted, one after the other.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
+		Assert.Contains("\"CPU-2\"", HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the first request was never accepted\n" + HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second request was never accepted\n" + HostRun.Screen());
+		Assert.DoesNotContain("RequestRow(Clone)", HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_requestlist)(Clone)", "BackButton");
+		Assert.True(HostRun.Until(() => HostRun.Screen().Contains("\"CPU-3\"") && !UICamera.ignoreAllEvents), "the friends list never showed the new friends\n" + HostRun.Screen());
+		Assert.Contains("\"CPU-2\"", HostRun.Screen());
+
+		// A balloon to each: the friend's row shows it went, the second time the same day is refused.
+		HostRun.Send("FriendRow(Clone)#1/EventButton2", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "no balloon went\n" + HostRun.Screen());
+		HostRun.Send("FriendRow(Clone)#2/EventButton2", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second balloon never went\n" + HostRun.Screen());
+	}
 }

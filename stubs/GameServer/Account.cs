@@ -139,7 +139,7 @@ namespace GameServer
 				["Clover"] = Clover, ["CloverChargeTime"] = 0, ["Seed"] = Seed, ["Gold"] = Gold, ["MysteryKey"] = MysteryKey,
 				["BattlePoint"] = BattlePoint, ["GiftPoint"] = GiftPoint, ["MaxFriendCnt"] = MaxFriendCnt, ["CharInvenLv"] = CharInvenLv,
 				["MaxCharCnt"] = MaxCharCnt, ["OpartInvenLv"] = OpartInvenLv, ["MaxOpartCnt"] = MaxOpartCnt, ["Wins"] = 0,
-				["MaxChapter"] = CurChapter, ["Tutorial"] = Tutorial, ["Cash"] = Cash, ["nickNamechange"] = 0,
+				["MaxChapter"] = CurChapter, ["Tutorial"] = Tutorial, ["Cash"] = Cash, ["nickNamechange"] = NickNameChanges > 0 ? 1 : 0,
 				["InBattle"] = InBattle, ["UseZemCnt"] = 0, ["UseGoldCnt"] = 0, ["UseCloverCnt"] = 0,
 				["CreateTime"] = (Created - new DateTime(1970, 1, 1)).TotalSeconds, ["Nation"] = Nation ?? "",
 				["CurDice"] = CurDice(),

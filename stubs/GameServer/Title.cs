@@ -1,5 +1,5 @@
 // The game server's plain stand-in: the rest of what the title asks before the lobby (MainUI_Title's loading
-// chain): the guide links, the friend list, the web events, the tutorial quests, the quick chat lines, the
+// chain): the guide links, the web events, the tutorial quests, the quick chat lines, the
 // lobby's banners; and the lobby's event chat history. There are no guide links, web events, banners or
 // announcements on this stand-in: their lists are empty.
 using System;
@@ -20,16 +20,6 @@ namespace GameServer
 				["questTutorials"] = new JObject { ["current"] = new JArray(r.Player.TutorialQuests), ["updated"] = new JArray() },
 				["rewards"] = new JArray(),
 			});
-			// The friend list as the title reads it: this stand-in keeps no friends yet (the social group's
-			// file may take this path over, with the player's friends).
-			On("/sns/flist", r => new JObject
-			{
-				["marble_friends"] = new JObject { ["current"] = new JArray() },
-				["facebook_friends"] = new JObject { ["current"] = new JArray() },
-				["friends_request_count"] = 0, ["not_reward_friends"] = 0, ["fb_today_count"] = 0,
-			});
-			// The lobby's event chat's history: this stand-in announces nothing.
-			On("/chat/history", r => new JObject { ["messages"] = new JArray() });
 			On("/chat/messages", r => r.Player == null ? Fail(110, "not logged in") : new JObject
 			{
 				["ChatMessages"] = new JObject

@@ -1,7 +1,7 @@
 // Stands in for NGUI (UIToggle, UIInput): a toggle flips its value on "OnClick" and runs its onChange list with
 // UIToggle.current set; toggles of one group (group != 0) switch each other off. An input holds its text
 // (cut to characterLimit), shows it (or defaultText when empty and unselected) on its label, runs onChange when
-// the text changes and onSubmit on Submit(), with UIInput.current set.
+// the text changes (Set, or Insert as typed) and onSubmit on Submit(), with UIInput.current set.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -119,6 +119,12 @@ public class UIInput : MonoBehaviour
 			EventDelegate.Execute(onChange);
 			current = null;
 		}
+	}
+
+	/// <summary>Typed text (NGUI's Insert): added at the end, there being no caret here.</summary>
+	public void Insert(string text)
+	{
+		Set(value + (text ?? ""));
 	}
 
 	/// <summary>Sends the text: runs onSubmit.</summary>
