@@ -69,4 +69,122 @@ public class ItemJobTests : EngineTest
 		Assert.Equal(gems, player.Seed);
 		Assert.Equal(owned, player.Dices.Count(d => (int)d["UserDiceIdx"] > 0));
 	}
+
+	const string CharacterMenu = "panel(lobby_ui_character_menu)(Clone)";
+
+	// The character menu's ooparts tab, with the player's ooparts listed.
+	static GameServer.Account OopartsTab()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuCharacter", "OnClickButton");
+		Assert.True(HostRun.Until(() => HostRun.Shows("TabOoparts")), "the character menu never opened\n" + HostRun.Screen());
+		Do("TabOoparts", "OnClick");
+		Answered();
+		Assert.True(HostRun.Until(() => HostRun.Shows("OopartCell(Clone)")), "the ooparts never showed\n" + HostRun.Screen());
+		return player;
+	}
+
+	// The oopart a list's row holds (its UIUserData, as the list's code put it there).
+	static DataUI_Ooparts OopartOf(string row)
+	{
+		return (DataUI_Ooparts)Program.FindTarget(row).GetComponent<UIUserData>().GetValue("data_ooparts");
+	}
+
+	static int UserOpartOf(string row) { return OopartOf(row).m_UserOpartIdx; }
+
+	// The `send` name of the list's rows holding an oopart of that level (NAME#N, in the list's order).
+	static string[] RowsAt(string name, int level)
+	{
+		return Enumerable.Range(1, 20).Select(n => name + "#" + n).Where(r => Program.FindTarget(r) != null && OopartOf(r).m_Level == level).ToArray();
+	}
+
+	[Fact]
+	public void Ooparts_TwoChosenAreSold_ForTheirGradesPrice_AndSellingNothingChosenAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		Do(CharacterMenu, "OnClickOopartsSell");
+		Assert.True(HostRun.Until(() => HostRun.Shows("SellCell(Clone)")), "the sell popup never listed\n" + HostRun.Screen());
+		int count = player.Oparts.Count, gold = player.Gold, listed = SellRows();
+
+		Do("m_SellButton", "OnClick"); // nothing chosen: the button takes no click
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.Equal(count, player.Oparts.Count);
+
+		string[] rows = RowsAt("SellCell(Clone)", 0);
+		int[] sold = { UserOpartOf(rows[0]), UserOpartOf(rows[1]) };
+		Do(rows[0], "OnClick");
+		Do(rows[1], "OnClick");
+		int price = 2 * (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["SalePrice"];
+		Assert.Contains("m_SellOopartsPrice  \"" + price.ToString("N0") + "\"", HostRun.Screen());
+		Do("m_SellButton", "OnClick");
+		Do("OkButton", "OnClick");
+		Answered();
+
+		Assert.Equal(count - 2, player.Oparts.Count);
+		Assert.DoesNotContain(player.Oparts, o => sold.Contains((int)o["UserOpartIdx"]));
+		Assert.Equal(gold + price, player.Gold);
+		Assert.Equal(gold + price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+		Assert.Equal(listed - 2, SellRows());
+	}
+
+	static int SellRows() { return HostRun.Screen().Split('\n').Count(l => l.Trim() == "SellCell(Clone)"); }
+
+	[Fact]
+	public void Ooparts_TheDetailsEnchantUsesTheChosenMaterial_AndEnchantingWithNoneChosenAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		string row = RowsAt("OopartCell(Clone)", 0)[0];
+		int target = UserOpartOf(row);
+		Do(row, "OnClick");
+		Answered();
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)"), HostRun.Screen());
+		Do("m_SelectEnchantButton", "OnClick");
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_popup)(Clone)"), HostRun.Screen());
+		int count = player.Oparts.Count, gold = player.Gold;
+
+		Do("m_EnchantButton", "OnClick"); // no material chosen: the button takes no click
+		Assert.Equal(0, (int)player.Opart(target)["Level"]);
+
+		string chosen = RowsAt("MaterialCell(Clone)", 0)[0];
+		int material = UserOpartOf(chosen);
+		Do(chosen, "OnClick");
+		Do("m_EnchantButton", "OnClick");
+		Answered();
+
+		Assert.Equal(1, (int)player.Opart(target)["Level"]);
+		Assert.Null(player.Opart(material));
+		Assert.Equal(count - 1, player.Oparts.Count);
+		int price = (int)GameServer.Tables.Row("OopartsEnhancePrice", "Grade", 1)["Plus"][0];
+		Assert.Equal(gold - price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+		Assert.Equal(1, SingletonGO<UserAccount>.Instance.OopartsInven.Slot.Find(o => o.UserOpartIdx == target).Level);
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)(Clone)"), HostRun.Screen());
+	}
+
+	[Fact]
+	public void Ooparts_TwoAtTheirTopLevelComposeIntoOneOfTheNextGrade_AndAnUnfinishedOneIsRefused()
+	{
+		GameServer.Account player = OopartsTab();
+		// An oopart below its grade's top level: the detail's compose says so and opens nothing.
+		Do(RowsAt("OopartCell(Clone)", 0)[0], "OnClick");
+		Answered();
+		Do("m_SelectComposeButton", "OnClick");
+		Assert.False(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_compose_popup)(Clone)"));
+		Do("OopartDetailClose", "OnClick");
+
+		int top = (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["MaxEnhance"];
+		string[] finished = RowsAt("OopartCell(Clone)", top);
+		int[] used = { UserOpartOf(finished[0]), UserOpartOf(finished[1]) };
+		Do(finished[0], "OnClick");
+		Answered();
+		Do("m_SelectComposeButton", "OnClick");
+		Assert.True(HostRun.Shows("ComposeCell(Clone)"), "no oopart to compose with\n" + HostRun.Screen());
+		Do("ComposeCell(Clone)#1", "OnClick");
+		Do("m_ComposeButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ui_composefullpopup(Clone)")), "the compose never answered\n" + HostRun.Screen());
+
+		Assert.DoesNotContain(player.Oparts, o => used.Contains((int)o["UserOpartIdx"]));
+		JObject made = player.Oparts.Last();
+		Assert.Equal(2, (int)GameServer.Tables.Row("Ooparts", "Idx", (int)made["OpartIdx"])["grade"]);
+		Assert.Contains(SingletonGO<UserAccount>.Instance.OopartsInven.Slot, o => o.UserOpartIdx == (int)made["UserOpartIdx"]);
+	}
 }
