@@ -1,6 +1,6 @@
 // The views of the board's turn screens, as their prefabs would give them (the prefab files are not here):
 // the dice button's collider, the buy popup's three levels, the takeover, the lack-of-money choice, the
-// island's choice and the space trip's cancel, each with the buttons that reach their handlers. Only what
+// island's choice, the space trip's cancel and the auto button, each with the buttons that reach their handlers. Only what
 // the code looks up by name or binds. Called from the board's scenes (Scenes.Board.cs).
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,6 +32,15 @@ public static partial class Scenes
 			popup.m_btnMoney = TurnButton(go, "PayButton", popup, "OnPayClick");
 			popup.m_btnRadio = TurnButton(go, "FreePassButton", popup, "OnFreePassClick");
 		}, typeof(GameUI_DesertIsland));
+		// The right side's buttons: the auto button (UI_Auto, whose state every game packet carries).
+		Player.RegisterPrefab("UI_Buttons_RightSideNew", go =>
+		{
+			UI_ButtonsRightSide side = go.GetComponent<UI_ButtonsRightSide>();
+			GameObject auto = new GameObject("ui_Auto");
+			auto.transform.SetParent(go.transform, false);
+			auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
+			side.ui_Auto = auto;
+		}, typeof(UI_ButtonsRightSide));
 		Player.RegisterPrefab("SelectCancelPopup", go => TurnButton(go, "CancelButton", go.GetComponent<GameUI_SelectCancelPopup>(), "OnClickCancel"),
 			typeof(GameUI_SelectCancelPopup));
 	}
