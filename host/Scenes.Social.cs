@@ -42,7 +42,7 @@ public static partial class Scenes
 
 	// LobbyUI_FriendManage: the nickname field (its label is the one the search reads; a change calls
 	// OnInputLabel), the four sort labels, the tab's count label, and the two lists: the suggested or found
-	// players (RecommendRow: EventButton1 asks them) and the friends (FriendRow: EventButton1 deletes one).
+	// players (RecommendRow: EventButton1 asks them) and the friends (ManageRow: EventButton1 deletes one).
 	static void FriendManage(GameObject go)
 	{
 		LobbyUI_FriendManage manage = go.GetComponent<LobbyUI_FriendManage>();
@@ -51,7 +51,7 @@ public static partial class Scenes
 		for (int i = 0; i < 4; i++) manage.m_BatchLabelList.Add(Child<UILabel>(manage, "Sort" + i));
 		manage.m_FriendListToggleLabel.Add(Child<UILabel>(manage, "FriendsTab"));
 		List(manage.m_RecycleRecommendList, Row<UIFriendDisplayInfo>(manage.m_RecycleRecommendList, "RecommendRow"), 5, 1);
-		List(manage.m_FriendInfoList, Row<UIFriendDisplayInfo>(manage.m_FriendInfoList, "FriendRow"), 5, 1);
+		List(manage.m_FriendInfoList, Row<UIFriendDisplayInfo>(manage.m_FriendInfoList, "ManageRow"), 5, 1);
 	}
 
 	// LobbyUI_FriendRequestList: the requests' and the invitations' tabs (Tab0, Tab1: OnClickToggleSet with the

@@ -73,4 +73,45 @@ public class SocialJobTests : EngineTest
 		HostRun.Send("FriendRow(Clone)#2/EventButton2", "OnClick");
 		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second balloon never went\n" + HostRun.Screen());
 	}
+
+	[Fact]
+	public void Friends_ARequestDenied_TheFirstComputerPlayerFoundAndAsked_AFriendDeleted()
+	{
+		ToLobbyWithFriendsOpen();
+		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		// One request accepted, the other denied: one friend.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request was never accepted\n" + HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton2", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.RequestsGot().Count == 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request was never denied\n" + HostRun.Screen());
+		Assert.Single(Player1.FriendIds);
+		Assert.DoesNotContain("RequestRow(Clone)", HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_requestlist)(Clone)", "BackButton");
+		Assert.True(HostRun.Until(() => HostRun.Shows("FriendRow(Clone)") && !UICamera.ignoreAllEvents), "the friends list never came back\n" + HostRun.Screen());
+
+		// The management: a name no one has finds no one; the first computer player's name finds it, and it is asked.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickManageFriends");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ManageRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the management never opened\n" + HostRun.Screen());
+		HostRun.Send("m_Input", "Insert", "nobody");
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickFriendSearch");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("RecommendRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "a name no one has found someone\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickSearchCancel");
+		HostRun.Send("m_Input", "Insert", "CPU-1");
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickFriendSearch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RecommendRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the search found no one\n" + HostRun.Screen());
+		Assert.Contains("\"CPU-1\"", HostRun.Screen());
+		HostRun.Send("RecommendRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendRequestsSent.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request never went\n" + HostRun.Screen());
+		Assert.False(HostRun.Shows("RecommendRow(Clone)"));
+
+		// The friend deleted, once the message box is answered.
+		HostRun.Send("ManageRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the delete was never asked\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the friend was never deleted\n" + HostRun.Screen());
+		Assert.False(HostRun.Shows("ManageRow(Clone)"));
+	}
 }
