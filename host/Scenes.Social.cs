@@ -17,6 +17,65 @@ public static partial class Scenes
 		Player.RegisterPrefab("Panel(lobby_ui_friend_list)", FriendList, typeof(LobbyUI_FriendList), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_friend_manage)", FriendManage, typeof(LobbyUI_FriendManage), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_friend_requestlist)", FriendRequests, typeof(LobbyUI_FriendRequestList), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_setting)", Setting, typeof(LobbyUI_Setting), typeof(UIPanel));
+		Player.RegisterPrefab("UI_ChangeNickPopup", NickNamePopup, typeof(UIPopupChangeNickName), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_info)", PlayerInfo, typeof(LobbyUI_PlayerDeckInfo), typeof(UIPanel));
+	}
+
+	// LobbyUI_PlayerDeckInfo (the player's own or a friend's profile, where the nickname is changed): the views of
+	// its character, arena rank and the two match records, its deck's four ooparts and three heroes, and the three
+	// deck toggles.
+	static void PlayerInfo(GameObject go)
+	{
+		LobbyUI_PlayerDeckInfo info = go.GetComponent<LobbyUI_PlayerDeckInfo>();
+		foreach (string group in new[] { "m_CharacterInfo", "m_ArenaInfo", "m_MyMatchInfo", "m_FriendMatchInfo", "m_HeroInfo" }) Views(info, group);
+		Views(info, "m_OopartsInfo", 4);
+		for (int i = 0; i < 3; i++) info.m_ToggleList.Add(Child<UIToggle>(info, "Deck" + i));
+	}
+
+	// LobbyUI_Setting: the off and on toggles of the music, the sound effects and the push notifications
+	// (BGMOff/BGMOn, FXOff/FXOn, PushOff/PushOn: ToggleInfo's toggles, each pair a group), the three entries of
+	// its sorted list (the coupon's two among them), and the language row's two languages (the default and the
+	// alternative one, each with its shown and hidden marks), and the account links' views. Its back key sends the
+	// settings.
+	static void Setting(GameObject go)
+	{
+		LobbyUI_Setting setting = go.GetComponent<LobbyUI_Setting>();
+		int group = 110;
+		foreach (KeyValuePair<ToggleManager, string> pair in new Dictionary<ToggleManager, string>
+			{ { setting.BGMToggle, "BGM" }, { setting.FXVoiceToggle, "FX" }, { setting.PushToggle, "Push" } })
+		{
+			group++;
+			pair.Key.info = new ToggleInfo[2];
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject option = Child(pair.Key, pair.Value + (i == 0 ? "Off" : "On"));
+				ToggleInfo info = option.AddComponent<ToggleInfo>();
+				UnityEngine.Object.DestroyImmediate(info.toggle.gameObject);
+				info.toggle = option.AddComponent<UIToggle>();
+				info.toggle.group = group;
+				pair.Key.info[i] = info;
+			}
+		}
+		Views(setting, "ChangeAccountObjData");
+		setting.SortList = new List<GameObject>();
+		for (int i = 0; i < 3; i++) setting.SortList.Add(Child(setting, "Sort" + i));
+		List<UIChangeLanguage.LanguageInfo> languages = new List<UIChangeLanguage.LanguageInfo>();
+		foreach (AppSettings.eSupportLanguage language in new[] { AppSettings.eSupportLanguage.kr, AppSettings.eSupportLanguage.en })
+			languages.Add(new UIChangeLanguage.LanguageInfo
+			{
+				Language = language,
+				Activate = Child(setting.ChangeLanguage, language + "On"),
+				Deactivate = Child(setting.ChangeLanguage, language + "Off"),
+			});
+		Field(setting.ChangeLanguage, "languages").SetValue(setting.ChangeLanguage, languages);
+	}
+
+	// UIPopupChangeNickName: the name field (NickNameInput, shown on its own label) and its price's label.
+	static void NickNamePopup(GameObject go)
+	{
+		UIPopupChangeNickName popup = go.GetComponent<UIPopupChangeNickName>();
+		popup.NickNameInput.label = Child<UILabel>(popup.NickNameInput, "Label");
 	}
 
 	// LobbyUI_FriendList: its two count labels, the game friends' and the SNS tabs (Tab0, Tab1: OnClickToggle

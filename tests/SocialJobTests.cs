@@ -114,4 +114,52 @@ public class SocialJobTests : EngineTest
 		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the friend was never deleted\n" + HostRun.Screen());
 		Assert.False(HostRun.Shows("ManageRow(Clone)"));
 	}
+
+	[Fact]
+	public void Settings_TheMusicAndThePushTurnedOff_AreKeptByTheServerWhenTheSettingsClose()
+	{
+		HostRun.ToLobby();
+		Assert.Equal(1, (int)Player1.Settings["BGM"]);
+		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
+		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never opened\n" + HostRun.Screen());
+		HostRun.Frames(2);
+		HostRun.Send("BGMOff", "OnClick");
+		HostRun.Send("PushOff", "OnClick");
+		Assert.Equal(0, Config.BackgroundVolume);
+		Assert.Equal(0, Config.Push);
+		HostRun.Send("panel(lobby_ui_setting)(Clone)", "BackButton");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_setting)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never closed\n" + HostRun.Screen());
+		Assert.Equal(0, (int)Player1.Settings["BGM"]);
+		Assert.Equal(0, (int)Player1.Settings["push"]);
+		Assert.Equal(0, SingletonGO<UserAccount>.Instance.UserGameSetting.BGM);
+	}
+
+	[Fact]
+	public void NickName_ABannedWordIsRefusedByTheCode_AFreeNameIsTaken()
+	{
+		HostRun.ToLobby();
+		HostRun.Send("m_LobbyUITopMenu", "OnClickPlayerInfo");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_info)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the profile never opened\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_info)(Clone)", "OnClickChangeNickName");
+		Assert.True(HostRun.Until(() => HostRun.Shows("NickNameInput")), "the nickname popup never opened\n" + HostRun.Screen());
+		// The BannedWords table's word in the name: the code refuses it with a toast, nothing is sent.
+		HostRun.Send("NickNameInput", "Insert", "mybadword");
+		HostRun.Send("ui_changenickpopup(Clone)", "OnClickChangeNickName");
+		HostRun.Frames(10);
+		Assert.Equal("Guest" + Player1.UserId, Player1.NickName);
+		Assert.Equal(0, Player1.NickNameChanges);
+		// Closed and opened again, with a name of no banned word: the stand-in takes it (the first change is free).
+		HostRun.Send("ui_changenickpopup(Clone)", "OnClickPopUpClose");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("NickNameInput")), "the nickname popup never closed\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_info)(Clone)", "OnClickChangeNickName");
+		Assert.True(HostRun.Until(() => HostRun.Shows("NickNameInput")), "the nickname popup never opened again\n" + HostRun.Screen());
+		HostRun.Send("NickNameInput", "Insert", "Marble");
+		HostRun.Send("ui_changenickpopup(Clone)", "OnClickChangeNickName");
+		Assert.True(HostRun.Until(() => Player1.NickName == "Marble" && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the name was never changed\n" + HostRun.Screen());
+		HostRun.Frames(10);
+		Assert.Equal("Marble", SingletonGO<UserAccount>.Instance.UserInfo.NickName);
+		Assert.Equal(1, SingletonGO<UserAccount>.Instance.UserInfo.nickNamechange);
+		Assert.Contains("m_NickName  \"Marble\"", HostRun.Screen());
+		Assert.False(HostRun.Shows("NickNameInput"));
+	}
 }
