@@ -75,8 +75,27 @@ public static class HostRun
 		Send("policy", "OnClickStart");
 		Assert.True(Until(() => Shows("OkButton")), "the patch never asked to download\n" + Screen());
 		Send("OkButton", "OnClick");
+		// A new player chooses its character (the first one, selected as the choice opens) and agrees in the
+		// message box; the in-game tutorial opens, which the player skips (its skip popup's yes): the lobby.
+		Assert.True(Until(() => Shows("DecisionButton"), 6000), "the character choice never opened\n" + Screen());
+		Send("DecisionButton", "OnClick");
+		Assert.True(Until(() => Shows("OkButton")), "the choice was never asked to confirm\n" + Screen());
+		Send("OkButton", "OnClick");
+		Assert.True(Until(() => Shows("SkipButton"), 3000), "the in-game tutorial never opened\n" + Screen());
+		Send("SkipButton", "OnClick");
+		Send("SkipYesButton", "OnClick");
 		Assert.True(Until(InLobby, 6000), "the lobby never opened\n" + Screen());
+		CloseOpenedModes();
 		return LobbySceneController.Instance;
+	}
+
+	/// <summary>The lobby's first visit opens the modes the player's PvP games allow (friends, story, challenge),
+	/// each shown on a card: closes them (their close button), back to the lobby home.</summary>
+	public static void CloseOpenedModes()
+	{
+		Until(() => TutorialManager.Instance.TutorialPopup.Count > 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 150);
+		while (Shows("CloseButton")) { Send("CloseButton", "OnClick"); Frames(5); }
+		Assert.True(Until(InLobby), "the lobby never came back\n" + Screen());
 	}
 
 	/// <summary>The player whose account this data folder saved, back from the title to the lobby home with the
@@ -90,6 +109,14 @@ public static class HostRun
 		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
 		Assert.True(Until(() => Shows("touchObject")), "the title never offered its touch to start\n" + Screen());
 		Send("touchObject", "OnClick");
+		// A player whose first lobby's tutorial (TUTORIALMAP) is not done, of the first persona, is taken back
+		// into the in-game tutorial (MainUI_Title): it skips it again.
+		Assert.True(Until(() => InLobby() || Shows("SkipButton"), 6000), "the lobby never opened\n" + Screen());
+		if (Shows("SkipButton"))
+		{
+			Send("SkipButton", "OnClick");
+			Send("SkipYesButton", "OnClick");
+		}
 		Assert.True(Until(InLobby, 6000), "the lobby never opened\n" + Screen());
 		return LobbySceneController.Instance;
 	}

@@ -27,6 +27,7 @@ namespace GameServer
 			Seed = 100;
 			JObject energy = Tables.Row("System", "ID", "ENERGY_RECOVERY_LIMIT");
 			Clover = energy != null ? energy.Value<int>("val") : 0;
+			for (int i = 0; i < TutorialCount; i++) Tutorials.Add(0);
 		}
 
 		/// <summary>The tutorial quests in QuestTutorialData's shape, one a Tutorial_Quest row, none done yet.</summary>

@@ -11,6 +11,15 @@ namespace GameServer
 	{
 		static void RegisterTutorial()
 		{
+			// The in-game tutorial's scene, which the character choice loads from its bundle.
+			Bundle("scene/ingametutorial_origin");
+			// The character choice's shadows under the choosable characters.
+			Bundle("effect/fx_character_shadow_deselect", "effect/fx_character_shadow_select");
+			// The card of a lobby mode that opens.
+			Bundle("ui/prefab/tutorial/ui_tutorial_out_openicon");
+			// A lobby screen's tutorial, on the player's first visit.
+			foreach (string screen in new[] { "story", "challenge", "adventure", "dice", "lobbychar", "lobbyooparts", "lobbyheromanage", "social", "pvp" })
+				Bundle("ui/prefab/tutorial/ui_tutorial_out_" + screen);
 			On("/tutorial/start", r => r.Player == null ? Fail(110, "not logged in") : TutorialAnswer(r.Player));
 			On("/tutorial/end", r =>
 			{
