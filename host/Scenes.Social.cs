@@ -1,0 +1,109 @@
+// The views of the social screens (missions, quests, achievements, attendance, friends, chat, settings), as
+// their prefabs would give them (the prefab files are not here): each screen's lists of labels, toggles and
+// tabs that its code indexes, the template row of each of its scrolling lists (the row class its code casts to)
+// and the clicks that reach the screen's handlers. Only what the code looks up or binds; the rest the engine
+// fills with blank objects.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
+
+public static partial class Scenes
+{
+	static partial void SocialMenus()
+	{
+		Player.RegisterPrefab("panel(lobby_ui_mission)", MissionMenu, typeof(LobbyUI_MissionMenu), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_list)", FriendList, typeof(LobbyUI_FriendList), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_manage)", FriendManage, typeof(LobbyUI_FriendManage), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_requestlist)", FriendRequests, typeof(LobbyUI_FriendRequestList), typeof(UIPanel));
+	}
+
+	// LobbyUI_FriendList: its two count labels, the game friends' and the SNS tabs (Tab0, Tab1: OnClickToggle
+	// with the tab's index), the three digits of the event count, the four sort labels, and the friends' list
+	// (FriendRow: a friend's match, balloon and details are its EventButton1..3). The screen's own buttons
+	// (manage, requests, balloons to all) call its handlers of those names.
+	static void FriendList(GameObject go)
+	{
+		LobbyUI_FriendList list = go.GetComponent<LobbyUI_FriendList>();
+		for (int i = 0; i < 2; i++) list.m_UILabelList.Add(Child<UILabel>(list, "Count" + i));
+		for (int i = 0; i < 2; i++)
+		{
+			UIToggle tab = Child<UIToggle>(list, "Tab" + i);
+			tab.group = 102;
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(list, "OnClickToggle")));
+			list.m_ToggleList.Add(tab);
+		}
+		for (int i = 0; i < 3; i++) list.m_FriendCountList.Add(Child<UILabel>(list, "EventDigit" + i));
+		list.m_BatchLabelList = new List<UILabel>();
+		for (int i = 0; i < 4; i++) list.m_BatchLabelList.Add(Child<UILabel>(list, "Sort" + i));
+		List(list.m_RecycleFriendList, Row<UIFriendDisplayInfo>(list.m_RecycleFriendList, "FriendRow"), 5, 1);
+	}
+
+	// LobbyUI_FriendManage: the nickname field (its label is the one the search reads; a change calls
+	// OnInputLabel), the four sort labels, the tab's count label, and the two lists: the suggested or found
+	// players (RecommendRow: EventButton1 asks them) and the friends (FriendRow: EventButton1 deletes one).
+	static void FriendManage(GameObject go)
+	{
+		LobbyUI_FriendManage manage = go.GetComponent<LobbyUI_FriendManage>();
+		manage.m_Input.label = manage.m_InputLabel;
+		manage.m_Input.onChange.Add(new EventDelegate(manage, "OnInputLabel"));
+		for (int i = 0; i < 4; i++) manage.m_BatchLabelList.Add(Child<UILabel>(manage, "Sort" + i));
+		manage.m_FriendListToggleLabel.Add(Child<UILabel>(manage, "FriendsTab"));
+		List(manage.m_RecycleRecommendList, Row<UIFriendDisplayInfo>(manage.m_RecycleRecommendList, "RecommendRow"), 5, 1);
+		List(manage.m_FriendInfoList, Row<UIFriendDisplayInfo>(manage.m_FriendInfoList, "FriendRow"), 5, 1);
+	}
+
+	// LobbyUI_FriendRequestList: the requests' and the invitations' tabs (Tab0, Tab1: OnClickToggleSet with the
+	// tab's index), its four labels, the two "new" counts, its three buttons and the list (RequestRow:
+	// EventButton1 accepts, EventButton2 denies).
+	static void FriendRequests(GameObject go)
+	{
+		LobbyUI_FriendRequestList requests = go.GetComponent<LobbyUI_FriendRequestList>();
+		requests.m_ToggleList = new List<UIToggle>();
+		for (int i = 0; i < 2; i++)
+		{
+			UIToggle tab = Child<UIToggle>(requests, "Tab" + i);
+			tab.group = 103;
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(requests, "OnClickToggleSet")));
+			requests.m_ToggleList.Add(tab);
+		}
+		for (int i = 0; i < 4; i++) requests.UILabelList.Add(Child<UILabel>(requests, "Label" + i));
+		requests.m_NewLabelList = new List<UILabel>();
+		for (int i = 0; i < 2; i++) requests.m_NewLabelList.Add(Child<UILabel>(requests, "New" + i));
+		requests.m_ButtonList = new List<GameObject>();
+		for (int i = 0; i < 3; i++) requests.m_ButtonList.Add(Child(requests, "Button" + i));
+		List(requests.RecycleFriendList, Row<UIFriendDisplayInfo>(requests.RecycleFriendList, "RequestRow"), 5, 1);
+	}
+
+	// LobbyUI_MissionMenu: its eleven labels (titles, the count of missions done, the time left, the reset time),
+	// the daily, weekly and event tabs (Tab0..2, a group whose change calls OnClickToggleMission with the tab's
+	// index), their "new" marks, the bonus gauge's first divider (the code clones it for the others) and the
+	// missions' list, whose rows are clicked through their onEventTrigger.
+	static void MissionMenu(GameObject go)
+	{
+		LobbyUI_MissionMenu menu = go.GetComponent<LobbyUI_MissionMenu>();
+		for (int i = 0; i < 11; i++) menu.m_LabelList.Add(Child<UILabel>(menu, "Label" + i));
+		for (int i = 0; i < 3; i++)
+		{
+			UIToggle tab = Child<UIToggle>(menu, "Tab" + i);
+			tab.group = 101;
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(menu, "OnClickToggleMission")));
+			menu.m_ToggleList.Add(tab);
+		}
+		menu.m_NewObj = new List<GameObject>();
+		for (int i = 0; i < 3; i++) menu.m_NewObj.Add(Child(menu, "New" + i));
+		menu.m_ClearMissionProgressbarDecoLine = new List<GameObject> { Child(menu.m_ClearMissionSlider, "DecoLine") };
+		List(menu.m_MissionListScroll, Row<UIMissionDisplayInfo>(menu.m_MissionListScroll, "MissionRow"), 5, 1);
+	}
+
+	// The view carries a UIUserData of that tag, which the delegate hands its handler as its argument (the
+	// prefab's wiring: the parameter names the user data's m_Tag).
+	static EventDelegate Tagged(Component view, int tag, EventDelegate d)
+	{
+		UIUserData data = view.GetComponent<UIUserData>() ?? view.gameObject.AddComponent<UIUserData>();
+		data.m_Tag = tag;
+		d.parameters[0] = new EventDelegate.Parameter(data, "m_Tag") { expectedType = typeof(int) };
+		return d;
+	}
+}
