@@ -1,6 +1,7 @@
 // The game server's plain stand-in: the rest of what the title asks before the lobby (MainUI_Title's loading
-// chain): the guide links, the friend list, the web events, the tutorial quests, the quick chat lines, the lobby's banners.
-// There are no guide links, web events or banners on this stand-in: their lists are empty.
+// chain): the guide links, the web events, the tutorial quests, the quick chat lines, the
+// lobby's banners; and the lobby's event chat history. There are no guide links, web events, banners or
+// announcements on this stand-in: their lists are empty.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -18,14 +19,6 @@ namespace GameServer
 			{
 				["questTutorials"] = new JObject { ["current"] = new JArray(r.Player.TutorialQuests), ["updated"] = new JArray() },
 				["rewards"] = new JArray(),
-			});
-			// The friend list as the title reads it: this stand-in keeps no friends yet (the social group's
-			// file may take this path over, with the player's friends).
-			On("/sns/flist", r => new JObject
-			{
-				["marble_friends"] = new JObject { ["current"] = new JArray() },
-				["facebook_friends"] = new JObject { ["current"] = new JArray() },
-				["friends_request_count"] = 0, ["not_reward_friends"] = 0, ["fb_today_count"] = 0,
 			});
 			On("/chat/messages", r => r.Player == null ? Fail(110, "not logged in") : new JObject
 			{

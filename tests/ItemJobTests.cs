@@ -1,0 +1,190 @@
+// The items' jobs (issue 17: dice, ooparts, inventory, illustrated book, collabo) through the host's scenes, the
+// shipped tables and the game server's stand-in, from the lobby as a player takes them (HostRun), with the
+// screen showing what the code made of the stand-in's answers.
+using System.Linq;
+using dalmeTra.BlueMarbleM.Client;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ItemJobTests : EngineTest
+{
+	// The lobby home of a new player, any message box its entry opened answered with its cancel.
+	static GameServer.Account Lobby()
+	{
+		HostRun.ToLobby();
+		HostRun.Frames(10);
+		while (HostRun.Shows("CancelButton")) Do("CancelButton", "OnClick");
+		return Assert.Single(GameServer.Account.All);
+	}
+
+	// The host's `send`, then the frames a player takes before the next touch.
+	static void Do(string name, string method, string argument = null)
+	{
+		HostRun.Send(name, method, argument);
+		HostRun.Frames(10);
+	}
+
+	static bool Idle() { return SingletonGO<NetworkMGR>.Instance.IsStateIdle; }
+
+	static void Answered() { Assert.True(HostRun.Until(Idle), "a request was never answered\n" + HostRun.Screen()); HostRun.Frames(5); }
+
+	[Fact]
+	public void Dice_TheSecondDieIsPutInUse_ThenEnchanted_AndAGemPurchaseBeyondTheGemsIsStopped()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuDice", "OnClickButton");
+		Assert.True(HostRun.Until(() => HostRun.Shows("DiceCell(Clone)")), "the dice menu never opened\n" + HostRun.Screen());
+		JObject second = player.Dices.Where(d => (int)d["UserDiceIdx"] > 0).Last();
+		string icon = (string)GameServer.Tables.Row("RES_Dice", "ResIdx", (int)second["ResIdx"])["DiceImageFile"];
+
+		// The owned die not in use is listed last (in use first, then by order); it is put in use.
+		Do("DiceCell(Clone)#6", "OnClick");
+		Do("m_OwnDiceButtonChange", "OnClick");
+		Do("OkButton", "OnClick");
+		Answered();
+		Assert.Equal((int)second["UserDiceIdx"], SingletonGO<UserAccount>.Instance.UserInfo.CurDice.UserDiceIdx);
+		Assert.Contains("m_DiceIcon  [" + icon + "]", HostRun.Screen());
+
+		// The die in use (now first) is enchanted: its level and the gold are the stand-in's.
+		Do("DiceCell(Clone)#1", "OnClick");
+		Do("m_UseDiceButtonEnchant", "OnClick");
+		Do("DiceEnchantButton", "OnClick");
+		Answered();
+		Assert.Equal(2, (int)second["Level"]);
+		string screen = HostRun.Screen();
+		Assert.Contains("m_CurrentGrade  \"(Lv 2 / ", screen);
+		string gold = "m_Gold  \"" + player.Gold.ToString("N0") + "\"";
+		Assert.True(HostRun.Until(() => HostRun.Screen().Contains(gold), 300), gold + "\n" + HostRun.Screen());
+
+		// A die priced beyond the player's gems: the code offers the shop instead of asking the server.
+		Do("DiceEnchantClose", "OnClick");
+		Do("DiceDetailClose", "OnClick");
+		HostRun.Frames(5);
+		Do("DiceCell(Clone)#2", "OnClick");
+		int gems = player.Seed, owned = player.Dices.Count(d => (int)d["UserDiceIdx"] > 0);
+		Do("m_BuyDiceButtonCash", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "no message box for too few gems\n" + HostRun.Screen());
+		Answered();
+		Assert.Equal(gems, player.Seed);
+		Assert.Equal(owned, player.Dices.Count(d => (int)d["UserDiceIdx"] > 0));
+	}
+
+	const string CharacterMenu = "panel(lobby_ui_character_menu)(Clone)";
+
+	// The character menu's ooparts tab, with the player's ooparts listed.
+	static GameServer.Account OopartsTab()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuCharacter", "OnClickButton");
+		Assert.True(HostRun.Until(() => HostRun.Shows("TabOoparts")), "the character menu never opened\n" + HostRun.Screen());
+		Do("TabOoparts", "OnClick");
+		Answered();
+		Assert.True(HostRun.Until(() => HostRun.Shows("OopartCell(Clone)")), "the ooparts never showed\n" + HostRun.Screen());
+		return player;
+	}
+
+	// The oopart a list's row holds (its UIUserData, as the list's code put it there).
+	static DataUI_Ooparts OopartOf(string row)
+	{
+		return (DataUI_Ooparts)Program.FindTarget(row).GetComponent<UIUserData>().GetValue("data_ooparts");
+	}
+
+	static int UserOpartOf(string row) { return OopartOf(row).m_UserOpartIdx; }
+
+	// The `send` name of the list's rows holding an oopart of that level (NAME#N, in the list's order).
+	static string[] RowsAt(string name, int level)
+	{
+		return Enumerable.Range(1, 20).Select(n => name + "#" + n).Where(r => Program.FindTarget(r) != null && OopartOf(r).m_Level == level).ToArray();
+	}
+
+	[Fact]
+	public void Ooparts_TwoChosenAreSold_ForTheirGradesPrice_AndSellingNothingChosenAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		Do(CharacterMenu, "OnClickOopartsSell");
+		Assert.True(HostRun.Until(() => HostRun.Shows("SellCell(Clone)")), "the sell popup never listed\n" + HostRun.Screen());
+		int count = player.Oparts.Count, gold = player.Gold, listed = SellRows();
+
+		Do("m_SellButton", "OnClick"); // nothing chosen: the button takes no click
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.Equal(count, player.Oparts.Count);
+
+		string[] rows = RowsAt("SellCell(Clone)", 0);
+		int[] sold = { UserOpartOf(rows[0]), UserOpartOf(rows[1]) };
+		Do(rows[0], "OnClick");
+		Do(rows[1], "OnClick");
+		int price = 2 * (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["SalePrice"];
+		Assert.Contains("m_SellOopartsPrice  \"" + price.ToString("N0") + "\"", HostRun.Screen());
+		Do("m_SellButton", "OnClick");
+		Do("OkButton", "OnClick");
+		Answered();
+
+		Assert.Equal(count - 2, player.Oparts.Count);
+		Assert.DoesNotContain(player.Oparts, o => sold.Contains((int)o["UserOpartIdx"]));
+		Assert.Equal(gold + price, player.Gold);
+		Assert.Equal(gold + price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+		Assert.Equal(listed - 2, SellRows());
+	}
+
+	static int SellRows() { return HostRun.Screen().Split('\n').Count(l => l.Trim() == "SellCell(Clone)"); }
+
+	[Fact]
+	public void Ooparts_TheDetailsEnchantUsesTheChosenMaterial_AndEnchantingWithNoneChosenAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		string row = RowsAt("OopartCell(Clone)", 0)[0];
+		int target = UserOpartOf(row);
+		Do(row, "OnClick");
+		Answered();
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)"), HostRun.Screen());
+		Do("m_SelectEnchantButton", "OnClick");
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_popup)(Clone)"), HostRun.Screen());
+		int count = player.Oparts.Count, gold = player.Gold;
+
+		Do("m_EnchantButton", "OnClick"); // no material chosen: the button takes no click
+		Assert.Equal(0, (int)player.Opart(target)["Level"]);
+
+		string chosen = RowsAt("MaterialCell(Clone)", 0)[0];
+		int material = UserOpartOf(chosen);
+		Do(chosen, "OnClick");
+		Do("m_EnchantButton", "OnClick");
+		Answered();
+
+		Assert.Equal(1, (int)player.Opart(target)["Level"]);
+		Assert.Null(player.Opart(material));
+		Assert.Equal(count - 1, player.Oparts.Count);
+		int price = (int)GameServer.Tables.Row("OopartsEnhancePrice", "Grade", 1)["Plus"][0];
+		Assert.Equal(gold - price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+		Assert.Equal(1, SingletonGO<UserAccount>.Instance.OopartsInven.Slot.Find(o => o.UserOpartIdx == target).Level);
+		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)(Clone)"), HostRun.Screen());
+	}
+
+	[Fact]
+	public void Ooparts_TwoAtTheirTopLevelComposeIntoOneOfTheNextGrade_AndAnUnfinishedOneIsRefused()
+	{
+		GameServer.Account player = OopartsTab();
+		// An oopart below its grade's top level: the detail's compose says so and opens nothing.
+		Do(RowsAt("OopartCell(Clone)", 0)[0], "OnClick");
+		Answered();
+		Do("m_SelectComposeButton", "OnClick");
+		Assert.False(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_compose_popup)(Clone)"));
+		Do("OopartDetailClose", "OnClick");
+
+		int top = (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["MaxEnhance"];
+		string[] finished = RowsAt("OopartCell(Clone)", top);
+		int[] used = { UserOpartOf(finished[0]), UserOpartOf(finished[1]) };
+		Do(finished[0], "OnClick");
+		Answered();
+		Do("m_SelectComposeButton", "OnClick");
+		Assert.True(HostRun.Shows("ComposeCell(Clone)"), "no oopart to compose with\n" + HostRun.Screen());
+		Do("ComposeCell(Clone)#1", "OnClick");
+		Do("m_ComposeButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ui_composefullpopup(Clone)")), "the compose never answered\n" + HostRun.Screen());
+
+		Assert.DoesNotContain(player.Oparts, o => used.Contains((int)o["UserOpartIdx"]));
+		JObject made = player.Oparts.Last();
+		Assert.Equal(2, (int)GameServer.Tables.Row("Ooparts", "Idx", (int)made["OpartIdx"])["grade"]);
+		Assert.Contains(SingletonGO<UserAccount>.Instance.OopartsInven.Slot, o => o.UserOpartIdx == (int)made["UserOpartIdx"]);
+	}
+}

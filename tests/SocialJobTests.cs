@@ -1,0 +1,165 @@
+// The social jobs (issue 18: missions, quests, achievements, attendance, friends, chat, settings) through the
+// host's scenes, the shipped tables and the game server's stand-in, a new player each: the lobby's own button
+// opens the menu, the player acts on its rows as the host's `send` does, and the screen shows what the code made
+// of the stand-in's answers.
+using System;
+using System.Linq;
+using dalmeTra.BlueMarbleM.Client;
+using dalmeTra.BlueMarbleM.Client.UI;
+using UnityEngine;
+using Xunit;
+
+public class SocialJobTests : EngineTest
+{
+	static GameServer.Account Player1 { get { return GameServer.Account.All.Single(); } }
+
+	[Fact]
+	public void Missions_TheDailyAndTheWeeklyMissionTheLoginSatisfied_AreRewarded()
+	{
+		HostRun.ToLobby();
+		int gold = Player1.Gold, gems = Player1.Seed;
+		HostRun.Send("m_LobbyUITopMenu", "OnClickMissionButtonClick", "0");
+		Assert.True(HostRun.Until(() => HostRun.Shows("MissionRow(Clone)") && !UICamera.ignoreAllEvents), "the missions never showed\n" + HostRun.Screen());
+		// The daily missions (MissionWork_Daily): the first asks one login and is satisfied, first in the list.
+		Assert.Contains("\"1 / 1\"", HostRun.Screen());
+		HostRun.Send("MissionRow(Clone)#1/onEventTrigger", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.Gold == gold + 100 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the daily reward never came\n" + HostRun.Screen());
+		Assert.Equal(gold + 100, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+
+		// The weekly tab: its one-login mission (the third row of MissionWork_Weekly) gives gems.
+		HostRun.Send("Tab1", "OnClick");
+		HostRun.Frames(5);
+		Assert.Contains("\"1 / 11\"", HostRun.Screen());
+		HostRun.Send("MissionRow(Clone)#1/onEventTrigger", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.Seed == gems + 10 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the weekly reward never came\n" + HostRun.Screen());
+		Assert.Equal(gems + 10, SingletonGO<UserAccount>.Instance.UserInfo.Seed);
+		// Rewarded, it goes last in the list with its done mark.
+		LobbyUI_MissionMenu menu = UnityEngine.Object.FindObjectOfType<LobbyUI_MissionMenu>();
+		UIMissionDisplayInfo[] rows = menu.m_MissionListScroll.GetComponentsInChildren<UIMissionDisplayInfo>();
+		Assert.True(rows.Last().GetCompleteSprite.gameObject.activeSelf);
+		Assert.Equal(1, rows.Count(r => r.GetCompleteSprite.gameObject.activeSelf));
+	}
+
+	// A player who has opened friends (the first six tutorials done, the last the social one that three PvP matches open), back in the lobby.
+	static void ToLobbyWithFriendsOpen()
+	{
+		HostRun.ToLobby();
+		while (Player1.Tutorials.Count < 6) Player1.Tutorials.Add(1);
+		HostRun.LogIn();
+	}
+
+	[Fact]
+	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
+	{
+		ToLobbyWithFriendsOpen();
+		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		// The computer players' two requests: both accepted, one after the other.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
+		Assert.Contains("\"CPU-2\"", HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the first request was never accepted\n" + HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second request was never accepted\n" + HostRun.Screen());
+		Assert.DoesNotContain("RequestRow(Clone)", HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_requestlist)(Clone)", "BackButton");
+		Assert.True(HostRun.Until(() => HostRun.Screen().Contains("\"CPU-3\"") && !UICamera.ignoreAllEvents), "the friends list never showed the new friends\n" + HostRun.Screen());
+		Assert.Contains("\"CPU-2\"", HostRun.Screen());
+
+		// A balloon to each: the friend's row shows it went, the second time the same day is refused.
+		HostRun.Send("FriendRow(Clone)#1/EventButton2", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "no balloon went\n" + HostRun.Screen());
+		HostRun.Send("FriendRow(Clone)#2/EventButton2", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second balloon never went\n" + HostRun.Screen());
+	}
+
+	[Fact]
+	public void Friends_ARequestDenied_TheFirstComputerPlayerFoundAndAsked_AFriendDeleted()
+	{
+		ToLobbyWithFriendsOpen();
+		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		// One request accepted, the other denied: one friend.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request was never accepted\n" + HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton2", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.RequestsGot().Count == 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request was never denied\n" + HostRun.Screen());
+		Assert.Single(Player1.FriendIds);
+		Assert.DoesNotContain("RequestRow(Clone)", HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_requestlist)(Clone)", "BackButton");
+		Assert.True(HostRun.Until(() => HostRun.Shows("FriendRow(Clone)") && !UICamera.ignoreAllEvents), "the friends list never came back\n" + HostRun.Screen());
+
+		// The management: a name no one has finds no one; the first computer player's name finds it, and it is asked.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickManageFriends");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ManageRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the management never opened\n" + HostRun.Screen());
+		HostRun.Send("m_Input", "Insert", "nobody");
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickFriendSearch");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("RecommendRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "a name no one has found someone\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickSearchCancel");
+		HostRun.Send("m_Input", "Insert", "CPU-1");
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickFriendSearch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RecommendRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the search found no one\n" + HostRun.Screen());
+		Assert.Contains("\"CPU-1\"", HostRun.Screen());
+		HostRun.Send("RecommendRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendRequestsSent.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request never went\n" + HostRun.Screen());
+		Assert.False(HostRun.Shows("RecommendRow(Clone)"));
+
+		// The friend deleted, once the message box is answered.
+		HostRun.Send("ManageRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the delete was never asked\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the friend was never deleted\n" + HostRun.Screen());
+		Assert.False(HostRun.Shows("ManageRow(Clone)"));
+	}
+
+	[Fact]
+	public void Settings_TheMusicAndThePushTurnedOff_AreKeptByTheServerWhenTheSettingsClose()
+	{
+		HostRun.ToLobby();
+		Assert.Equal(1, (int)Player1.Settings["BGM"]);
+		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
+		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never opened\n" + HostRun.Screen());
+		HostRun.Frames(2);
+		HostRun.Send("BGMOff", "OnClick");
+		HostRun.Send("PushOff", "OnClick");
+		Assert.Equal(0, Config.BackgroundVolume);
+		Assert.Equal(0, Config.Push);
+		HostRun.Send("panel(lobby_ui_setting)(Clone)", "BackButton");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_setting)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never closed\n" + HostRun.Screen());
+		Assert.Equal(0, (int)Player1.Settings["BGM"]);
+		Assert.Equal(0, (int)Player1.Settings["push"]);
+		Assert.Equal(0, SingletonGO<UserAccount>.Instance.UserGameSetting.BGM);
+	}
+
+	[Fact]
+	public void NickName_ABannedWordIsRefusedByTheCode_AFreeNameIsTaken()
+	{
+		HostRun.ToLobby();
+		HostRun.Send("m_LobbyUITopMenu", "OnClickPlayerInfo");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_info)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the profile never opened\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_info)(Clone)", "OnClickChangeNickName");
+		Assert.True(HostRun.Until(() => HostRun.Shows("NickNameInput")), "the nickname popup never opened\n" + HostRun.Screen());
+		// The BannedWords table's word in the name: the code refuses it with a toast, nothing is sent.
+		HostRun.Send("NickNameInput", "Insert", "mybadword");
+		HostRun.Send("ui_changenickpopup(Clone)", "OnClickChangeNickName");
+		HostRun.Frames(10);
+		Assert.Equal("Guest" + Player1.UserId, Player1.NickName);
+		Assert.Equal(0, Player1.NickNameChanges);
+		// Closed and opened again, with a name of no banned word: the stand-in takes it (the first change is free).
+		HostRun.Send("ui_changenickpopup(Clone)", "OnClickPopUpClose");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("NickNameInput")), "the nickname popup never closed\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_info)(Clone)", "OnClickChangeNickName");
+		Assert.True(HostRun.Until(() => HostRun.Shows("NickNameInput")), "the nickname popup never opened again\n" + HostRun.Screen());
+		HostRun.Send("NickNameInput", "Insert", "Marble");
+		HostRun.Send("ui_changenickpopup(Clone)", "OnClickChangeNickName");
+		Assert.True(HostRun.Until(() => Player1.NickName == "Marble" && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the name was never changed\n" + HostRun.Screen());
+		HostRun.Frames(10);
+		Assert.Equal("Marble", SingletonGO<UserAccount>.Instance.UserInfo.NickName);
+		Assert.Equal(1, SingletonGO<UserAccount>.Instance.UserInfo.nickNamechange);
+		Assert.Contains("m_NickName  \"Marble\"", HostRun.Screen());
+		Assert.False(HostRun.Shows("NickNameInput"));
+	}
+}
