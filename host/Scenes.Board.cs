@@ -33,6 +33,10 @@ public static partial class Scenes
 		Player.RegisterPrefab("ui_stepcounter", typeof(UI_LandStepCounter));
 		// The game's screens loaded by names that name no class: the start banner, the players' bars, the dice button.
 		Player.RegisterPrefab("ui_game_start", typeof(UI_GameStart));
+		Player.RegisterPrefab("ui_firstselect", typeof(Animation));
+		Player.RegisterPrefab("UI_Synchronizing", typeof(UI_NotifyMessage));
+		Player.RegisterPrefab("ui_first_select_icon_left", typeof(UI_FirstPlayerInfo));
+		Player.RegisterPrefab("ui_first_select_icon_right", typeof(UI_FirstPlayerInfo));
 		for (int i = 0; i < 4; i++)
 			Player.RegisterPrefab("PlayerBar_" + i, typeof(playerBar));
 		Player.RegisterPrefab("GameUI_DiceButton", typeof(GameUI_DiceButton), typeof(UIPanel));
@@ -93,11 +97,6 @@ public static partial class Scenes
 		BoardChild(camera2D, "LayerOnLand");
 		BoardChild(BoardChild(root, "IndicateCamera2D"), "LayerDepth10");
 		BoardChild(root, "fade");
-		// The scene's UI root is the one the game's managers find first (GuiMGR.GetRoot takes UIRoot.list[0]),
-		// ahead of the persistent UI's root that the loading screen made before this scene.
-		UIRoot uiRoot = root.GetComponent<UIRoot>();
-		UIRoot.list.Remove(uiRoot);
-		UIRoot.list.Insert(0, uiRoot);
 	}
 
 	// A map: Lands/0..N-1, the pivots of its lands around the square (a 9x9 map has 32, 8 a side), 6 apart.

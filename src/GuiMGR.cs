@@ -66,6 +66,12 @@ public sealed class GuiMGR : SingletonGO<GuiMGR>
 
     public UIRoot GetRoot()
     {
+        // The active scene's UI root; the persistent ones (PersistentUI's) only when the scene has none.
+        UnityEngine.SceneManagement.Scene scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
+        foreach (UIRoot root in UIRoot.list)
+            if (root != null && root.gameObject.scene == scene)
+                return root;
+
         if (UIRoot.list.Count > 0)
             return UIRoot.list[0];
 

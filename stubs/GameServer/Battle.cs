@@ -6,8 +6,7 @@
 // (/battle/aicount, aiList, aichampion, aichampionlist, aideck), the season rewards (/battle/seasonReward:
 // none are kept), a player's past matches and their replays (/battle/replay, /battle/replaydata), and the
 // matches the stand-in is running (/battle/playlist, /battle/playwatch, /battle/matchup).
-// Also whether the player is in a match to rejoin (/user/isplay).
-// Shapes: WebResponsePVPInfo, WebResponseIsPlay, WebResponseCurrentMap, WebResponseChestReady, WebResponseInGameReward,
+// Shapes: WebResponsePVPInfo, WebResponseCurrentMap, WebResponseChestReady, WebResponseInGameReward,
 // WebResponseAIInfo, WebResponseAIPvPList, WebResponseAIDeckInfo, WebResponseSeasonRewardInfo,
 // WebResponseBattleReplayInfo, WebResponseBattleReplayData, WebResponsePlayList.
 using System;
@@ -31,9 +30,6 @@ namespace GameServer
 					["userPVPinfo_10"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() },
 				});
 			});
-
-			// Whether the player is in a match in play (to rejoin it): a player who leaves a room has lost it, so none is.
-			On("/user/isplay", r => new JObject { ["IsPlay"] = 0, ["GameMode"] = "" });
 
 			// The map of the day: the PvpMap rows in their rotation order, one a day.
 			On("/battle/currentMap", r =>
@@ -148,6 +144,32 @@ namespace GameServer
 				long id = r.Get<long>("UserId");
 				return new JObject { ["Battles"] = new JArray(Watchable().Where(room => room.SeatOf(id) != null).Select(PlayListEntry)) };
 			});
+		}
+
+		// The bundles the PvP menu and a match load (blank in the patch's pack): the menu and its map icons, the
+		// loading screens, the characters' models, the PvP maps (their settings' RES_MapBG), the blocks' models and
+		// colours, the land cards and the board's objects and effects, the game's screens and atlas, the sounds.
+		static void RegisterBoardBundles()
+		{
+			Bundle("ui/prefab/lobby/panel(lobby_ui_pvp_menu)", "ui/prefab/etc/uisceneloadingtodaysmap", "ui/prefab/etc/uisceneloading",
+				"ui/prefab/etc/panel(main_ui_toast)", "ui/prefab/game", "ui/landmarkicon", "ui/opartsicon", "atlas/ingame/ingame", "common/color_info_manager",
+				"ui/prefab/etc/goods_7x7", "ui/prefab/etc/money_7x7", "ui/prefab/etc/goods_9x9", "ui/prefab/etc/money_9x9",
+				"block/blockinfo", "block/blockinfo_corner", "block/ani_corner", "block/ani_normal", "blockbuilding/construction_zone",
+				"blockobject/board_object_island", "blockobject/board_obj_columbiast_fbx", "blockobject/board_obj_ballooning_fbx",
+				"dice3d/dice3d_444", "dice3d/dice3d_999", "sound/bgm/bgm_ingame", "sound/fx/dice_btn_critical");
+			foreach (string fx in new[] { "board_effect_00_prefab", "board_effect_01_prefab", "board_obj_cursor1_0_prefab", "board_obj_cursor1_1_prefab",
+				"fx_18_support_money", "fx_hero_icon_get", "fx_heroskill_activate", "fx_island_effect", "fx_landmark_finish", "fx_line_color_block",
+				"fx_me_sign", "fx_oopats_activate", "fx_siren_l", "fx_skill_area_corner", "fx_skill_area_nomal", "fx_team_skill1", "fx_tour_up",
+				"fx_tourist_bless", "fx_tourist_gain", "ingame_money3d" })
+				Bundle("effect/" + fx);
+			foreach (JObject row in Tables.Rows("RES_Char").OfType<JObject>()) Bundle("character/" + (string)row["Model"]);
+			foreach (JObject row in Tables.Rows("PvpStageRes").OfType<JObject>()) Bundle("ui/pvpmapicon/" + (string)row["MapFileName"]);
+			foreach (JObject row in Tables.Rows("PvpMapRes").OfType<JObject>()) Bundle("ui/pvpmapicon/" + (string)row["MapFileName"]);
+			foreach (JObject row in Tables.Rows("RES_BlockModel").OfType<JObject>()) Bundle("block/" + (string)row["BlockModel"]);
+			foreach (JObject row in Tables.Rows("RES_SlotColor").OfType<JObject>()) Bundle("block/" + (string)row["BlockModel"]);
+			foreach (JObject stage in Tables.Rows("PvpStage").OfType<JObject>())
+				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
+					Bundle("map/pvp/" + (string)setting["RES_MapBG"]);
 		}
 
 		static JArray StartItems(Request r)
