@@ -27,6 +27,9 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_ComposeFullPopup", OopartComposeResult, typeof(LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_sell_popup)", OopartSell, typeof(LobbyUI_CharacterMenu_Ooparts_Sell_Popup), typeof(UIPanel));
 
+		Player.RegisterPrefab("Panel(lobby_ui_illustrated_book)", IllustratedBook, typeof(LobbyUI_Illustrated_Book), typeof(UIPanel));
+		Player.RegisterPrefab("UI_Illustrated_book_plus_popup", BagPlus, typeof(UIPopupInventoryPlus), typeof(UIPanel));
+
 		Player.RegisterPrefab("panel(lobby_ui_collabo_exchange)", CollaboExchange, typeof(LobbyUI_Collabo_Exchange), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_collabo_get_popup)", CollaboGet, typeof(LobbyUI_Collabo_Get_Popup), typeof(UIPanel));
 	}
@@ -148,6 +151,47 @@ public static partial class Scenes
 		Click(Child(popup, "OopartSellClose").transform, popup, "OnOopartsSellPopupCloseClick");
 	}
 
+	// LobbyUI_Illustrated_Book: the characters' and ooparts' tabs (a tab turned on lists its kind), the list (a row
+	// clicked shows its detail), the owned-only switch, the sort buttons and the labels of the sort and the choice
+	// menus that its code writes.
+	static void IllustratedBook(GameObject go)
+	{
+		LobbyUI_Illustrated_Book book = go.GetComponent<LobbyUI_Illustrated_Book>();
+		string[] tabs = { "BookTabCharacters", "BookTabOoparts" };
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			UIToggle tab = Child<UIToggle>(book, tabs[i]);
+			tab.group = 42;
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(book, "OnClickToggle")));
+			book.m_ToggleList.Add(tab);
+		}
+		List(book.m_RecycleScroll, Cell<UIMailItemDisplayInfo>(book.m_RecycleScroll, "BookCell"), 2, 5);
+		Click(Child(book, "HaveOnlyButton").transform, book, "OnClickToggleHaveItem");
+		for (int i = 0; i < 5; i++)
+		{
+			book.m_ButtonList.Add(Child(book, "SortButton" + i));
+			book.m_BatchList.Add(Child(book, "SortMenu" + i));
+			book.m_SortTypeOnoff.Add(Child(book, "SortOn" + i));
+		}
+		for (int i = 0; i < 8; i++)
+		{
+			book.m_BatchGradeLabelList.Add(Child<UILabel>(book.m_BatchList[0].transform, "Grade" + i));
+			book.m_BatchGradeViewLabelList.Add(Child<UILabel>(book.m_BatchList[1].transform, "GradeView" + i));
+			book.m_BatchCharLabelList.Add(Child<UILabel>(book.m_BatchList[2].transform, "Kind" + i));
+			book.m_BatchStatLabelList.Add(Child<UILabel>(book.m_BatchList[3].transform, "Stat" + i));
+		}
+	}
+
+	// UIPopupInventoryPlus (a bag's next step): the six labels its code writes, its expand button and its close.
+	static void BagPlus(GameObject go)
+	{
+		UIPopupInventoryPlus popup = go.GetComponent<UIPopupInventoryPlus>();
+		for (int i = 0; i < 6; i++) popup.LabelList.Add(Child<UILabel>(popup, "Label" + i));
+		popup.uiEventTrigger.name = "BagPlusButton";
+		Click(popup.uiEventTrigger, popup, "InventoryPlus");
+		Click(Child(popup, "BagPlusClose").transform, popup, "OnClickPopUpClose");
+	}
+
 	// LobbyUI_Collabo_Exchange: the two collabo tabs (a tab turned on lists its characters) with the six names the
 	// code writes, the owned-only switch, and the list of characters (a row of ten pieces or more exchanges them).
 	static void CollaboExchange(GameObject go)
@@ -157,9 +201,7 @@ public static partial class Scenes
 		{
 			UIToggle tab = Child<UIToggle>(exchange, "CollaboTab" + i);
 			tab.group = 41;
-			EventDelegate changed = new EventDelegate(exchange, "OnClickToggle");
-			changed.parameters[0] = new EventDelegate.Parameter { value = i, expectedType = typeof(int) };
-			tab.onChange.Add(changed);
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(exchange, "OnClickToggle")));
 			exchange.m_ToggleCollabo.Add(tab);
 		}
 		for (int i = 0; i < 6; i++) exchange.m_ToggleName.Add(Child<UILabel>(exchange, "TabName" + i));

@@ -65,6 +65,8 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
     {
         if (Success == true)
         {
+            // A result without "return_cancel" is what the opener reads as the bag grown.
+            IntentReturn = new Dictionary<string, object>();
             // The format gets the slot counts before and after, e.g. 40 and 45.
             SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1003), CurSlot, NextSlot), 0, Global.ToastType.toast_default, 1);
         }

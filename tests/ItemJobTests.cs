@@ -102,7 +102,7 @@ public class ItemJobTests : EngineTest
 	public void Ooparts_TwoChosenAreSold_ForTheirGradesPrice_AndSellingNothingChosenAsksNothing()
 	{
 		GameServer.Account player = OopartsTab();
-		Do(CharacterMenu, "OnClickOopartsSell");
+		Do("OopartsSellButton", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("SellCell(Clone)")), "the sell popup never listed\n" + HostRun.Screen());
 		int count = player.Oparts.Count, gold = player.Gold, listed = SellRows();
 
@@ -186,5 +186,53 @@ public class ItemJobTests : EngineTest
 		JObject made = player.Oparts.Last();
 		Assert.Equal(2, (int)GameServer.Tables.Row("Ooparts", "Idx", (int)made["OpartIdx"])["grade"]);
 		Assert.Contains(SingletonGO<UserAccount>.Instance.OopartsInven.Slot, o => o.UserOpartIdx == (int)made["UserOpartIdx"]);
+	}
+
+	[Fact]
+	public void Book_ListsTheTablesOopartsWithThoseHeld_ThenTheCharacters_AndTheOpenTabAgainAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		Do("BookButton", "OnClick");
+		Answered();
+		Answered();
+		// The ooparts' tab (the menu's own): every oopart of the table, and the count the code makes of the held ones.
+		int kinds = GameServer.Tables.Rows("Ooparts").Count;
+		string screen = HostRun.Screen();
+		Assert.Equal(kinds, screen.Split('\n').Count(l => l.Trim() == "BookCell(Clone)"));
+		Assert.Contains("m_CountLabel  \"" + player.Oparts.Count + "/" + kinds + "\"", screen);
+
+		Do("BookTabOoparts", "OnClick"); // the tab already open: nothing asked, nothing changed
+		Assert.True(Idle());
+		Assert.Equal(screen, HostRun.Screen());
+
+		Do("BookTabCharacters", "OnClick");
+		Answered();
+		int cards = SingletonGO<TableMGR>.Instance.CharCardInfoData.GetValueAsInfoBase().Count(c => c.Type != 3);
+		Assert.Contains("m_CountLabel  \"", HostRun.Screen());
+		Assert.Contains("/" + cards + "\"", HostRun.Screen());
+	}
+
+	[Fact]
+	public void Bag_TheOopartsBagGrowsToItsNextStepForItsGems_AndTheNextStepBeyondTheGemsIsStopped()
+	{
+		GameServer.Account player = OopartsTab();
+		JObject next = GameServer.Tables.Row("OopartsInventory", "Step", player.OpartInvenLv + 1);
+		int gems = player.Seed;
+		Do("InventoryPlusButton", "OnClick");
+		Do("BagPlusButton", "OnClick");
+		Answered();
+
+		Assert.Equal(gems - (int)next["UseItemCnt"], player.Seed);
+		Assert.Equal((int)next["Slot"], player.MaxOpartCnt);
+		Assert.Equal((int)next["Slot"], SingletonGO<UserAccount>.Instance.OopartsInven.GetMaxCapa());
+		Assert.Contains("m_OopartsBagCount  \"" + player.Oparts.Count + " / " + next["Slot"] + "\"", HostRun.Screen());
+
+		// The step after costs more gems than are left: the code offers the shop and asks the server nothing.
+		int step = player.OpartInvenLv;
+		Do("InventoryPlusButton", "OnClick");
+		Do("BagPlusButton", "OnClick");
+		Assert.True(HostRun.Shows("OkButton"), "no message box for too few gems\n" + HostRun.Screen());
+		Assert.True(Idle());
+		Assert.Equal(step, player.OpartInvenLv);
 	}
 }

@@ -10,6 +10,7 @@ namespace GameServer
 	{
 		static void RegisterBook()
 		{
+			Bundle("ui/prefab/lobby/panel(lobby_ui_illustrated_book)", "ui/prefab/lobby/panel(lobby_ui_illustrated_book_popup)", "ui/prefab/popup/ui_illustrated_book_plus_popup");
 			On("/book/list", r =>
 			{
 				Account p = r.Player;
