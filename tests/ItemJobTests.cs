@@ -235,4 +235,38 @@ public class ItemJobTests : EngineTest
 		Assert.True(Idle());
 		Assert.Equal(step, player.OpartInvenLv);
 	}
+
+	// The `send` name of the collabo list's row showing that many pieces ("N/10").
+	static string CollaboRow(int pieces)
+	{
+		return Enumerable.Range(1, 20).Select(n => "CollaboCell(Clone)#" + n)
+			.First(r => Program.FindTarget(r) != null && Program.FindTarget(r).GetComponent<UIItemDisplayInfo>().ExpLabel.text == pieces + "/10");
+	}
+
+	[Fact]
+	public void Collabo_TenPiecesBecomeTheirCharacter_AndACharacterShortOfPiecesTakesNoClick()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuCollaboration", "OnClickButton");
+		Answered();
+		Assert.True(HostRun.Until(() => HostRun.Shows("CollaboTab0")), "the collabo exchange never opened\n" + HostRun.Screen());
+		Do("CollaboTab0", "OnClick");
+		Do("HaveOnlyButton", "OnClick"); // every collabo character, not only those with ten pieces
+		JObject[] pieces = player.Items.Where(i => (int)i["ItemType"] == 41).ToArray();
+		JObject ten = pieces.First(i => (int)i["ItemCnt"] >= 10), few = pieces.First(i => (int)i["ItemCnt"] < 10);
+		int card = (int)GameServer.Tables.Row("Item", "Idx", (int)ten["ItemIdx"])["ItemVal"], count = (int)ten["ItemCnt"], short_ = (int)few["ItemCnt"];
+		int chars = SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Count;
+
+		Do(CollaboRow(short_), "OnClick"); // short of pieces: the row takes no click
+		Assert.True(Idle());
+		Assert.Equal(short_, (int)few["ItemCnt"]);
+
+		Do(CollaboRow(count), "OnClick");
+		Answered();
+
+		Assert.Equal(count - 10, (int)ten["ItemCnt"]);
+		Assert.Equal(chars + 1, SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Count);
+		Assert.Contains(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot, c => c.CharIdx == card);
+		Assert.True(HostRun.Shows("panel(lobby_ui_collabo_get_popup)(Clone)"), HostRun.Screen());
+	}
 }
