@@ -27,6 +27,8 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_ComposeFullPopup", OopartComposeResult, typeof(LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_sell_popup)", OopartSell, typeof(LobbyUI_CharacterMenu_Ooparts_Sell_Popup), typeof(UIPanel));
 
+		Player.RegisterPrefab("panel(lobby_ui_adventureItem_detail_info_popup)", AdventureItemDetail, typeof(LobbyUI_CharacterMenu_AdventureItem_Detail_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("UI_AdventureItem_Sell_Popup", AdventureItemSell, typeof(LobbyUI_AdventureItem_Sell), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_illustrated_book)", IllustratedBook, typeof(LobbyUI_Illustrated_Book), typeof(UIPanel));
 		Player.RegisterPrefab("UI_Illustrated_book_plus_popup", BagPlus, typeof(UIPopupInventoryPlus), typeof(UIPanel));
 
@@ -149,6 +151,34 @@ public static partial class Scenes
 		Click(Child(popup, "GradeChoiceButton").transform, popup, "OnClickBatchSelect");
 		EventDelegate.Add(popup.m_SellButton.onClick, new EventDelegate(popup, "OnSellClick"));
 		Click(Child(popup, "OopartSellClose").transform, popup, "OnOopartsSellPopupCloseClick");
+	}
+
+	// LobbyUI_CharacterMenu_AdventureItem_Detail_Popup (an adventure item): the week's seven days and its sell
+	// and close buttons.
+	static void AdventureItemDetail(GameObject go)
+	{
+		LobbyUI_CharacterMenu_AdventureItem_Detail_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_AdventureItem_Detail_Popup>();
+		Views(popup, "DaysObjList", 7);
+		Click(Child(popup, "ItemSellButton").transform, popup, "OnClickSellButtion");
+		Click(Child(popup, "ItemDetailClose").transform, popup, "OnClickPopupClose");
+	}
+
+	// LobbyUI_AdventureItem_Sell: the four labels and four grade sprites its code writes, the count's minus and
+	// plus, and the sell and cancel buttons (with the colliders the code switches off while it closes).
+	static void AdventureItemSell(GameObject go)
+	{
+		LobbyUI_AdventureItem_Sell popup = go.GetComponent<LobbyUI_AdventureItem_Sell>();
+		for (int i = 0; i < 4; i++) popup.m_UiLabelList.Add(Child<UILabel>(popup, "Label" + i));
+		for (int i = 0; i < 4; i++) popup.ItemInfoSprite.Add(Child<UISprite>(popup, "GradeSprite" + i));
+		popup.m_SellSlider.value = 0f; // the count starts at none
+		Object.DestroyImmediate(popup.OkBtnCol.gameObject);
+		Object.DestroyImmediate(popup.CancelBtnCol.gameObject);
+		popup.OkBtnCol = Child<BoxCollider>(popup, "ItemSellOk");
+		Click(popup.OkBtnCol, popup, "OnClickSellButton");
+		popup.CancelBtnCol = Child<BoxCollider>(popup, "ItemSellCancel");
+		Click(popup.CancelBtnCol, popup, "OnClickCancelButton");
+		Click(Child(popup, "CountMinus").transform, popup, "OnClickMinus");
+		Click(Child(popup, "CountPlus").transform, popup, "OnClickPlus");
 	}
 
 	// LobbyUI_Illustrated_Book: the characters' and ooparts' tabs (a tab turned on lists its kind), the list (a row

@@ -269,4 +269,33 @@ public class ItemJobTests : EngineTest
 		Assert.Contains(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot, c => c.CharIdx == card);
 		Assert.True(HostRun.Shows("panel(lobby_ui_collabo_get_popup)(Clone)"), HostRun.Screen());
 	}
+
+	[Fact]
+	public void AdventureItems_TwoOfACompoundsMaterialAreSoldForTheirPrice_AndTheCountStopsAtOne()
+	{
+		GameServer.Account player = OopartsTab();
+		int top = (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["MaxEnhance"];
+		Do(RowsAt("OopartCell(Clone)", top)[0], "OnClick");
+		Answered();
+		Do("m_SelectComposeButton", "OnClick");
+		// The compose's first material, its detail, and its sale.
+		Do("Material0/Button0", "OnClick");
+		Do("ItemSellButton", "OnClick");
+		JObject row = GameServer.Tables.Rows("Ooparts").OfType<JObject>().First(o => (int)o["Idx"] == OopartOf(RowsAt("OopartCell(Clone)", top)[0]).m_OpartIdx);
+		JObject item = player.Items.First(i => (int)i["ItemIdx"] == (int)row["SynthItemOne_Idx"]);
+		int count = (int)item["ItemCnt"], gold = player.Gold, price = (int)GameServer.Tables.Row("AdvItem", "Idx", (int)item["ItemIdx"])["SellPrice"];
+		Assert.Contains("m_ItemCntLabel  \"X" + count + "\"", HostRun.Screen());
+
+		Do("CountMinus", "OnClick"); // one is the least to sell
+		Assert.Contains("m_ItemSellGoldLabel  \"" + price.ToString("N0") + "\"", HostRun.Screen());
+		Do("CountPlus", "OnClick");
+		Assert.Contains("m_ItemSellGoldLabel  \"" + (2 * price).ToString("N0") + "\"", HostRun.Screen());
+		Do("ItemSellOk", "OnClick");
+		Answered();
+
+		Assert.Equal(count - 2, (int)item["ItemCnt"]);
+		Assert.Equal(gold + 2 * price, player.Gold);
+		Assert.Contains("m_ItemCntLabel  \"X" + (count - 2) + "\"", HostRun.Screen());
+		Assert.Equal(count - 2, SingletonGO<UserAccount>.Instance.m_OwnAdventureInventory.Slot.First(i => i.ItemIdx == (int)item["ItemIdx"]).ItemCnt);
+	}
 }
