@@ -5,6 +5,7 @@
 // fills with blank objects.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
@@ -20,6 +21,25 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_setting)", Setting, typeof(LobbyUI_Setting), typeof(UIPanel));
 		Player.RegisterPrefab("UI_ChangeNickPopup", NickNamePopup, typeof(UIPopupChangeNickName), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_friend_info)", PlayerInfo, typeof(LobbyUI_PlayerDeckInfo), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_Attence)", Attendance, typeof(LobbyUI_Attence), typeof(UIPanel));
+	}
+
+	// LobbyUI_Attence: a cell for each day of the Attendance table (Day1..: its day and count labels, item icon,
+	// check mark, collider and place).
+	static void Attendance(GameObject go)
+	{
+		LobbyUI_Attence attendance = go.GetComponent<LobbyUI_Attence>();
+		int days = TableNames("Attendance", "LoginCnt").Count();
+		for (int i = 1; i <= days; i++)
+		{
+			GameObject day = Child(attendance, "Day" + i);
+			attendance.m_DayList.Add(Child<UILabel>(day.transform, "DayLabel"));
+			attendance.m_CountList.Add(Child<UILabel>(day.transform, "CountLabel"));
+			attendance.m_IconList.Add(Child<UITexture>(day.transform, "Icon"));
+			attendance.m_CheckList.Add(Child<UISprite>(day.transform, "Check"));
+			attendance.m_CollList.Add(day.AddComponent<BoxCollider>());
+			attendance.m_TransformList.Add(day.transform);
+		}
 	}
 
 	// LobbyUI_PlayerDeckInfo (the player's own or a friend's profile, where the nickname is changed): the views of

@@ -13,10 +13,25 @@ public class SocialJobTests : EngineTest
 {
 	static GameServer.Account Player1 { get { return GameServer.Account.All.Single(); } }
 
+	// A new player in the lobby home, the day's attendance screen (which the lobby opens on the day's first
+	// entry) closed.
+	static void ToLobby()
+	{
+		HostRun.ToLobby();
+		CloseAttendance();
+	}
+
+	static void CloseAttendance()
+	{
+		if (!HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)"), 100)) return;
+		HostRun.Send("panel(lobby_ui_attence)(Clone)", "OnClickPopupClose");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_attence)(Clone)")), "the attendance never closed\n" + HostRun.Screen());
+	}
+
 	[Fact]
 	public void Missions_TheDailyAndTheWeeklyMissionTheLoginSatisfied_AreRewarded()
 	{
-		HostRun.ToLobby();
+		ToLobby();
 		int gold = Player1.Gold, gems = Player1.Seed;
 		HostRun.Send("m_LobbyUITopMenu", "OnClickMissionButtonClick", "0");
 		Assert.True(HostRun.Until(() => HostRun.Shows("MissionRow(Clone)") && !UICamera.ignoreAllEvents), "the missions never showed\n" + HostRun.Screen());
@@ -43,9 +58,10 @@ public class SocialJobTests : EngineTest
 	// A player who has opened friends (the first six tutorials done, the last the social one that three PvP matches open), back in the lobby.
 	static void ToLobbyWithFriendsOpen()
 	{
-		HostRun.ToLobby();
+		ToLobby();
 		while (Player1.Tutorials.Count < 6) Player1.Tutorials.Add(1);
 		HostRun.LogIn();
+		CloseAttendance();
 	}
 
 	[Fact]
@@ -118,7 +134,7 @@ public class SocialJobTests : EngineTest
 	[Fact]
 	public void Settings_TheMusicAndThePushTurnedOff_AreKeptByTheServerWhenTheSettingsClose()
 	{
-		HostRun.ToLobby();
+		ToLobby();
 		Assert.Equal(1, (int)Player1.Settings["BGM"]);
 		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
 		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never opened\n" + HostRun.Screen());
@@ -137,7 +153,7 @@ public class SocialJobTests : EngineTest
 	[Fact]
 	public void NickName_ABannedWordIsRefusedByTheCode_AFreeNameIsTaken()
 	{
-		HostRun.ToLobby();
+		ToLobby();
 		HostRun.Send("m_LobbyUITopMenu", "OnClickPlayerInfo");
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_info)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the profile never opened\n" + HostRun.Screen());
 		HostRun.Send("panel(lobby_ui_friend_info)(Clone)", "OnClickChangeNickName");
@@ -161,5 +177,35 @@ public class SocialJobTests : EngineTest
 		Assert.Equal(1, SingletonGO<UserAccount>.Instance.UserInfo.nickNamechange);
 		Assert.Contains("m_NickName  \"Marble\"", HostRun.Screen());
 		Assert.False(HostRun.Shows("NickNameInput"));
+	}
+
+	[Fact]
+	public void Attendance_TheDaysFirstLobbyCountsADay_ItsRewardIsGiven_AndTheScreenChecksIt()
+	{
+		HostRun.ToLobby();
+		// The lobby's alert chain counted today and opened the attendance screen: day 1 checked, its reward
+		// (the Attendance table's first row: 100 gold) in the profile.
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the attendance never opened\n" + HostRun.Screen());
+		Assert.Equal(1, Player1.AttendDays);
+		Assert.Equal(10000 + 100, Player1.Gold);
+		LobbyUI_Attence attendance = UnityEngine.Object.FindObjectOfType<LobbyUI_Attence>();
+		Assert.Equal(28, attendance.m_CheckList.Count);
+		Assert.True(attendance.m_CheckList[0].gameObject.activeSelf);
+		Assert.False(attendance.m_CheckList[1].gameObject.activeSelf);
+		Assert.Equal("x100", attendance.CountLabel.text);
+		HostRun.Send("panel(lobby_ui_attence)(Clone)", "OnClickPopupClose");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_attence)(Clone)")), "the attendance never closed\n" + HostRun.Screen());
+		Assert.Equal(0, SingletonGO<UserAccount>.Instance.IsAttend);
+
+		// The same day again (the next login): not counted twice; the lobby's own button shows the same day.
+		HostRun.LogIn();
+		HostRun.Frames(60);
+		Assert.Equal(1, Player1.AttendDays);
+		Assert.False(HostRun.Shows("panel(lobby_ui_attence)(Clone)"));
+		HostRun.Send("m_LobbyUITopMenu", "OnClickAtenceButtonClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the attendance never opened\n" + HostRun.Screen());
+		attendance = UnityEngine.Object.FindObjectOfType<LobbyUI_Attence>();
+		Assert.True(attendance.m_CheckList[0].gameObject.activeSelf);
+		Assert.False(attendance.m_CheckList[1].gameObject.activeSelf);
 	}
 }
