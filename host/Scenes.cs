@@ -238,6 +238,15 @@ public static partial class Scenes
 		Anchors(layer, "Bottom_Center_Panel");
 		// The top menu (the player's name, level and money) is drawn at the layer's top.
 		lobby.m_LobbyUITopMenu.transform.SetParent(layer.Find("Top_Center_Panel"), false);
+		// The layer the lobby puts its effects, message boxes and the mail box's popups on (the camera manager
+		// finds it as IndicateCamera2D/LayerDepth10 of the UI root) is drawn by the UI layer.
+		Transform indicate = new GameObject("IndicateCamera2D").transform;
+		indicate.SetParent(layer, false);
+		lobby.LayerDepth10.SetParent(indicate, false);
+		// The layer of its toasts (Camera2D/LayerPopup of the UI root, with the UI camera).
+		Transform camera2D = new GameObject("Camera2D").AddComponent<Camera>().transform;
+		camera2D.SetParent(layer, false);
+		new GameObject("LayerPopup").transform.SetParent(camera2D, false);
 	}
 
 	// GameController, whose UI layer (uiController) holds the anchors its Start finds by name, and the
