@@ -102,7 +102,7 @@ public class ItemJobTests : EngineTest
 	public void Ooparts_TwoChosenAreSold_ForTheirGradesPrice_AndSellingNothingChosenAsksNothing()
 	{
 		GameServer.Account player = OopartsTab();
-		Do(CharacterMenu, "OnClickOopartsSell");
+		Do("OopartsSellButton", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("SellCell(Clone)")), "the sell popup never listed\n" + HostRun.Screen());
 		int count = player.Oparts.Count, gold = player.Gold, listed = SellRows();
 
@@ -186,5 +186,87 @@ public class ItemJobTests : EngineTest
 		JObject made = player.Oparts.Last();
 		Assert.Equal(2, (int)GameServer.Tables.Row("Ooparts", "Idx", (int)made["OpartIdx"])["grade"]);
 		Assert.Contains(SingletonGO<UserAccount>.Instance.OopartsInven.Slot, o => o.UserOpartIdx == (int)made["UserOpartIdx"]);
+	}
+
+	[Fact]
+	public void Book_ListsTheTablesOopartsWithThoseHeld_ThenTheCharacters_AndTheOpenTabAgainAsksNothing()
+	{
+		GameServer.Account player = OopartsTab();
+		Do("BookButton", "OnClick");
+		Answered();
+		Answered();
+		// The ooparts' tab (the menu's own): every oopart of the table, and the count the code makes of the held ones.
+		int kinds = GameServer.Tables.Rows("Ooparts").Count;
+		string screen = HostRun.Screen();
+		Assert.Equal(kinds, screen.Split('\n').Count(l => l.Trim() == "BookCell(Clone)"));
+		Assert.Contains("m_CountLabel  \"" + player.Oparts.Count + "/" + kinds + "\"", screen);
+
+		Do("BookTabOoparts", "OnClick"); // the tab already open: nothing asked, nothing changed
+		Assert.True(Idle());
+		Assert.Equal(screen, HostRun.Screen());
+
+		Do("BookTabCharacters", "OnClick");
+		Answered();
+		int cards = SingletonGO<TableMGR>.Instance.CharCardInfoData.GetValueAsInfoBase().Count(c => c.Type != 3);
+		Assert.Contains("m_CountLabel  \"", HostRun.Screen());
+		Assert.Contains("/" + cards + "\"", HostRun.Screen());
+	}
+
+	[Fact]
+	public void Bag_TheOopartsBagGrowsToItsNextStepForItsGems_AndTheNextStepBeyondTheGemsIsStopped()
+	{
+		GameServer.Account player = OopartsTab();
+		JObject next = GameServer.Tables.Row("OopartsInventory", "Step", player.OpartInvenLv + 1);
+		int gems = player.Seed;
+		Do("InventoryPlusButton", "OnClick");
+		Do("BagPlusButton", "OnClick");
+		Answered();
+
+		Assert.Equal(gems - (int)next["UseItemCnt"], player.Seed);
+		Assert.Equal((int)next["Slot"], player.MaxOpartCnt);
+		Assert.Equal((int)next["Slot"], SingletonGO<UserAccount>.Instance.OopartsInven.GetMaxCapa());
+		Assert.Contains("m_OopartsBagCount  \"" + player.Oparts.Count + " / " + next["Slot"] + "\"", HostRun.Screen());
+
+		// The step after costs more gems than are left: the code offers the shop and asks the server nothing.
+		int step = player.OpartInvenLv;
+		Do("InventoryPlusButton", "OnClick");
+		Do("BagPlusButton", "OnClick");
+		Assert.True(HostRun.Shows("OkButton"), "no message box for too few gems\n" + HostRun.Screen());
+		Assert.True(Idle());
+		Assert.Equal(step, player.OpartInvenLv);
+	}
+
+	// The `send` name of the collabo list's row showing that many pieces ("N/10").
+	static string CollaboRow(int pieces)
+	{
+		return Enumerable.Range(1, 20).Select(n => "CollaboCell(Clone)#" + n)
+			.First(r => Program.FindTarget(r) != null && Program.FindTarget(r).GetComponent<UIItemDisplayInfo>().ExpLabel.text == pieces + "/10");
+	}
+
+	[Fact]
+	public void Collabo_TenPiecesBecomeTheirCharacter_AndACharacterShortOfPiecesTakesNoClick()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuCollaboration", "OnClickButton");
+		Answered();
+		Assert.True(HostRun.Until(() => HostRun.Shows("CollaboTab0")), "the collabo exchange never opened\n" + HostRun.Screen());
+		Do("CollaboTab0", "OnClick");
+		Do("HaveOnlyButton", "OnClick"); // every collabo character, not only those with ten pieces
+		JObject[] pieces = player.Items.Where(i => (int)i["ItemType"] == 41).ToArray();
+		JObject ten = pieces.First(i => (int)i["ItemCnt"] >= 10), few = pieces.First(i => (int)i["ItemCnt"] < 10);
+		int card = (int)GameServer.Tables.Row("Item", "Idx", (int)ten["ItemIdx"])["ItemVal"], count = (int)ten["ItemCnt"], short_ = (int)few["ItemCnt"];
+		int chars = SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Count;
+
+		Do(CollaboRow(short_), "OnClick"); // short of pieces: the row takes no click
+		Assert.True(Idle());
+		Assert.Equal(short_, (int)few["ItemCnt"]);
+
+		Do(CollaboRow(count), "OnClick");
+		Answered();
+
+		Assert.Equal(count - 10, (int)ten["ItemCnt"]);
+		Assert.Equal(chars + 1, SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Count);
+		Assert.Contains(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot, c => c.CharIdx == card);
+		Assert.True(HostRun.Shows("panel(lobby_ui_collabo_get_popup)(Clone)"), HostRun.Screen());
 	}
 }
