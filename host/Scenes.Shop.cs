@@ -18,6 +18,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_CouponInputPopup", CouponInput, typeof(UI_CouponInputPopup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_menu_Gold)", GoldShop, typeof(LobbyUI_ShopMenu_GoldItem), typeof(UIPanel));
 		Player.RegisterPrefab("UI_Mileage_List_Popup", MileageList, typeof(LobbyUI_MileageList), typeof(UIPanel));
+		Player.RegisterPrefab("character_gacha_scene", CharacterGacha, typeof(MainUI_Character_Gacha));
 		Player.RegisterPrefab("panel(main_ui_reward_item)", RewardItem, typeof(MainUI_Reward_Item), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_gacha)", GachaResult, typeof(MainUI_Gacha_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_goldbar_rewardlist)", GoldBarList, typeof(LobbyUI_GoldBarList), typeof(UIPanel));
@@ -68,8 +69,15 @@ public static partial class Scenes
 		ShopSlots(row, 2, 8, 3, 1, 1);
 	}
 
+	// The gacha scene's places where the drawn characters stand, one a character drawn at once.
+	static void CharacterGacha(GameObject go)
+	{
+		MainUI_Character_Gacha gacha = go.GetComponent<MainUI_Character_Gacha>();
+		gacha.m_CharPosList = ShopChildren<Transform>(go.transform, "CharPos", 10);
+	}
+
 	// The gacha result's reward slots (name and count, background, frame, star and special background, the two
-	// icons), and its close trigger.
+	// icons), the two atlases its stars take (characters', ooparts'), and its close trigger.
 	static void GachaResult(GameObject go)
 	{
 		MainUI_Gacha_Result result = go.GetComponent<MainUI_Gacha_Result>();
@@ -80,6 +88,7 @@ public static partial class Scenes
 			ShopSlots(slot, 2, 4, 2, 0, 0);
 			slots.Add(slot);
 		}
+		result.m_Atlas = ShopChildren<UIAtlas>(go.transform, "Atlas", 2);
 		result.m_EventTrigger.onClick.Add(new EventDelegate(result, "OnRewardComfirmClick"));
 	}
 

@@ -61,6 +61,29 @@ public class ShopJobTests : EngineTest
 	}
 
 	[Fact]
+	public void GachaTicketMail_DrawsACharacter_ThatTheGachaSceneOpensAndTheResultShows()
+	{
+		HostRun.ToLobby();
+		int chars = SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Count;
+
+		HostRun.Send("m_LobbyUITopMenu", "OnClickMail");
+		Wait(() => Rows("MailRow") == 4 && Idle(), "the mail box never listed the four welcome mails");
+		HostRun.Send("MailRow(Clone)", "OnClick"); // the ticket
+		Wait(() => HostRun.Shows("panel(gacha_open)(Clone)") && HostRun.Shows("m_btn"), "the gacha scene never got to its open button");
+		Assert.Equal(chars + 1, SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Count);
+		UserCharCard drawn = SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Last();
+		Assert.Contains(Server.Chars, c => (int)c["UserCharIdx"] == drawn.UserCharIdx && (int)c["CharIdx"] == drawn.CharIdx);
+
+		HostRun.Send("m_btn", "OnClick");
+		Wait(() => HostRun.Shows("panel(lobby_ui_shop_gacha)(Clone)"), "the gacha's result never showed");
+		string grade = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(drawn.CharIdx).Grade).ToLower();
+		string screen = HostRun.Screen();
+		Assert.Contains("Label1  \"x 1\"", screen);
+		Assert.Contains("Sprite2  [" + grade + "]", screen);
+		Assert.Equal(3, Server.Mails.Count);
+	}
+
+	[Fact]
 	public void GoodsShop_BuysGoldWithGems_RefusesWhatTheGemsDoNotCover_AndPaysTheMileageStep()
 	{
 		HostRun.ToLobby();

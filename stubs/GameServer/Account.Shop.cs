@@ -171,17 +171,11 @@ namespace GameServer
 			return given;
 		}
 
-		// A character card the player now owns (UserCharCard's fields); kept with the characters when the characters'
-		// state is there.
+		// A character card the player now owns, in the characters' bag (UserCharCard's fields).
 		JObject NewCharCard(int charIdx)
 		{
-			return new JObject
-			{
-				["UserCharIdx"] = nextShopCharIdx++, ["Used"] = 0, ["Adventure"] = 0, ["Level"] = 1, ["Exp"] = 0, ["CharIdx"] = charIdx,
-				["CostumeIdx"] = 0, ["ActLimitTime"] = 0, ["UpdateDate"] = 0, ["Decks"] = new JArray(), ["NewGet"] = 1, ["NewCostume"] = false,
-			};
+			return (JObject)AddChar(charIdx).DeepClone();
 		}
-		int nextShopCharIdx = 1000;
 
 		public static JObject ItemJson(int itemType, int itemIdx, int count)
 		{
