@@ -18,6 +18,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_CouponInputPopup", CouponInput, typeof(UI_CouponInputPopup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_menu_Gold)", GoldShop, typeof(LobbyUI_ShopMenu_GoldItem), typeof(UIPanel));
 		Player.RegisterPrefab("UI_Mileage_List_Popup", MileageList, typeof(LobbyUI_MileageList), typeof(UIPanel));
+		Player.RegisterPrefab("UI_MessagePopup", MessagePopup, typeof(UI_MessagePopup), typeof(UIPanel));
 		Player.RegisterPrefab("character_gacha_scene", CharacterGacha, typeof(MainUI_Character_Gacha));
 		Player.RegisterPrefab("panel(main_ui_reward_item)", RewardItem, typeof(MainUI_Reward_Item), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_gacha)", GachaResult, typeof(MainUI_Gacha_Result), typeof(UIPanel));
@@ -67,6 +68,32 @@ public static partial class Scenes
 		LobbyUI_MileageList list = go.GetComponent<LobbyUI_MileageList>();
 		UIItemDisplayListInfo row = ShopListRow<UIItemDisplayListInfo>(list.m_MileageListScroll, "MileageRow", 600, 150, 5, 1);
 		ShopSlots(row, 2, 8, 3, 1, 1);
+	}
+
+	// The message popup's two views, reading and writing, each under its own root.
+	static void MessagePopup(GameObject go)
+	{
+		UI_MessagePopup popup = go.GetComponent<UI_MessagePopup>();
+		popup.ReadMessageInfo = ShopViewGroup<UI_MessagePopup.ReadMessage>(go.transform, "ReadMessage");
+		popup.WriteMessageInfo = ShopViewGroup<UI_MessagePopup.WriteMessage>(go.transform, "WriteMessage");
+	}
+
+	// A group of views a screen keeps in a class of its own: its root (RootObj) and a view for each of its other
+	// fields, under that root.
+	static T ShopViewGroup<T>(Transform parent, string name) where T : new()
+	{
+		T group = new T();
+		GameObject root = new GameObject(name);
+		root.transform.SetParent(parent, false);
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (f.Name == "RootObj") f.SetValue(group, root);
+			else if (f.FieldType == typeof(GameObject)) { GameObject view = new GameObject(f.Name); view.transform.SetParent(root.transform, false); f.SetValue(group, view); }
+			else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(group, new GameObject(f.Name).AddComponent(f.FieldType));
+			Component component = f.GetValue(group) as Component;
+			if (component != null) component.transform.SetParent(root.transform, false);
+		}
+		return group;
 	}
 
 	// The gacha scene's places where the drawn characters stand, one a character drawn at once.

@@ -84,6 +84,41 @@ public class ShopJobTests : EngineTest
 	}
 
 	[Fact]
+	public void Messages_AreListedAndRead_AShortReplyIsRefused_OneAndThenAllAreDeleted()
+	{
+		HostRun.ToLobby();
+
+		HostRun.Send("m_LobbyUITopMenu", "OnClickMail");
+		Wait(() => Rows("MailRow") == 4 && Idle(), "the mail box never opened");
+		HostRun.Send("MailTab2", "OnClick");
+		Wait(() => Rows("MailRow") == 2 && Idle(), "the messages tab never listed the two welcome messages");
+		Assert.Contains("m_NewMessageLabel  \"2\"", HostRun.Screen());
+
+		HostRun.Send("MailRow(Clone)", "OnClick");
+		Wait(() => HostRun.Shows("ReadMessage") && Idle(), "the message never opened");
+		Assert.Contains("ContentLabel  \"welcome to the game (2/2)\"", HostRun.Screen());
+		Assert.Equal(1, (int)Server.Messages.First(m => (string)m["Title"] == "welcome 2")["State"]);
+
+		// A reply of fewer than five letters: the popup's own toast, nothing sent.
+		HostRun.Send("ui_messagepopup(Clone)", "OnClickReply");
+		HostRun.Send("TextInput", "set_value", "hi");
+		HostRun.Send("ui_messagepopup(Clone)", "OnClickSend");
+		Assert.True(HostRun.Shows("panel(main_ui_toast)(Clone)"));
+		Assert.True(HostRun.Shows("WriteMessage"));
+
+		HostRun.Send("ui_messagepopup(Clone)", "OnClickOk");
+		HostRun.Send("ui_messagepopup(Clone)", "OnClickDelete");
+		Wait(() => !HostRun.Shows("ui_messagepopup(Clone)") && Idle(), "the deleted message's popup never closed");
+		Assert.Single(Server.Messages);
+
+		// The tab's button deletes every message.
+		HostRun.Send("panel(lobby_ui_mailbox)(Clone)", "OnButtonReceiveAll");
+		Wait(() => Rows("MailRow") == 0 && Idle(), "the messages were never all deleted");
+		Assert.Empty(Server.Messages);
+		Assert.Contains("mEmpty", HostRun.Screen());
+	}
+
+	[Fact]
 	public void GoodsShop_BuysGoldWithGems_RefusesWhatTheGemsDoNotCover_AndPaysTheMileageStep()
 	{
 		HostRun.ToLobby();

@@ -34,9 +34,41 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The text messages (UserMessageInfo's fields) other players sent.</summary>
-		public readonly List<JObject> Messages = new List<JObject>();
-		public static int NextMessageIdx = 1;
+		List<JObject> messages;
+
+		/// <summary>The text messages (UserMessageInfo's fields) sent to the player; a new player finds two welcome
+		/// messages from the operator in it.</summary>
+		public List<JObject> Messages
+		{
+			get
+			{
+				if (messages == null)
+				{
+					messages = new List<JObject>();
+					for (int i = 1; i <= 2; i++) messages.Add(NewMessage(0, "operator", 0, "welcome " + i, "welcome to the game (" + i + "/2)"));
+				}
+				return messages;
+			}
+		}
+
+		// One past the highest message index any player holds.
+		static int NextMessageIdx()
+		{
+			int last = 0;
+			foreach (Account a in all)
+				if (a.messages != null) foreach (JObject m in a.messages) last = Math.Max(last, m.Value<int>("UserMessageIdx"));
+			return last + 1;
+		}
+
+		/// <summary>A message in UserMessageInfo's shape, unread, open for a week; MailIcon 99 when a player sent it.</summary>
+		public static JObject NewMessage(long senderId, string senderName, int mailIcon, string title, string contents)
+		{
+			return new JObject
+			{
+				["UserMessageIdx"] = NextMessageIdx(), ["CharIdx"] = 0, ["Title"] = title, ["Contents"] = contents, ["MailIcon"] = mailIcon,
+				["SendUserId"] = senderId, ["SendNickname"] = senderName, ["ProfileImg"] = "", ["State"] = 0, ["CloseTime"] = 7 * 86400,
+			};
+		}
 
 		/// <summary>The coupons this player used.</summary>
 		public readonly HashSet<string> UsedCoupons = new HashSet<string>();

@@ -1,5 +1,6 @@
 // The game server's plain stand-in: the text messages (/message/*) players send each other. A message sent
-// lands in the receiver's list (Account.Messages); reading marks it read, removing takes it out.
+// lands in the receiver's list (Account.Messages, where a new player finds two from the operator); reading
+// marks it read, removing takes it out.
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -52,12 +53,7 @@ namespace GameServer
 				string contents = r.Get<string>("contents");
 				if (receiver == null) return Fail(2, "no such user");
 				if (string.IsNullOrEmpty(contents)) return Fail(3, "empty message");
-				receiver.Messages.Add(new JObject
-				{
-					["UserMessageIdx"] = Account.NextMessageIdx++, ["CharIdx"] = 0, ["Title"] = r.Get<string>("title") ?? "",
-					["Contents"] = contents, ["MailIcon"] = FriendMailIcon, ["SendUserId"] = r.Player.UserId,
-					["SendNickname"] = r.Player.NickName ?? "", ["ProfileImg"] = "", ["State"] = 0, ["CloseTime"] = 7 * 86400,
-				});
+				receiver.Messages.Add(Account.NewMessage(r.Player.UserId, r.Player.NickName ?? "", FriendMailIcon, r.Get<string>("title") ?? "", contents));
 				return new JObject();
 			});
 		}
