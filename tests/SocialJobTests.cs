@@ -208,4 +208,23 @@ public class SocialJobTests : EngineTest
 		Assert.True(attendance.m_CheckList[0].gameObject.activeSelf);
 		Assert.False(attendance.m_CheckList[1].gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void Chat_TheRoomOpensWithTheStandInsNotices_ALineGoesNowhereWithTheVoiceServiceConnectedToNobody()
+	{
+		ToLobby();
+		LobbyUI_TopMenu top = LobbySceneController.Instance.m_LobbyUITopMenu;
+		Assert.False(top.m_ChatRoom.activeSelf);
+		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
+		Assert.True(HostRun.Until(() => top.m_ChatRoom.activeSelf && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the chat room never opened\n" + HostRun.Screen());
+		Assert.Equal("", top.m_ChatNoticeLabel.text);
+		Assert.Empty(top.m_EventChat.OpenChatHistoryList);
+		HostRun.Send("m_ChatInput", "Insert", "hello");
+		HostRun.Send("m_LobbyUITopMenu", "OnSubmitOpenChannel");
+		HostRun.Frames(5);
+		Assert.Equal("hello", top.m_ChatInput.value);
+		Assert.Empty(top.m_EventChat.OpenChatHistoryList);
+		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
+		Assert.False(top.m_ChatRoom.activeSelf);
+	}
 }
