@@ -31,7 +31,7 @@ public static partial class Scenes
 		foreach (string obj in new[] { "Board_Object_Island", "board_obj_columbiast_fbx", "board_obj_Ballooning_fbx" })
 			Player.RegisterPrefab(obj, typeof(CBoardObjInfo));
 		Player.RegisterPrefab("ui_stepcounter", typeof(UI_LandStepCounter));
-		// The game's screens loaded by names that name no class: the start banner, the players' bars, the dice button.
+		// The game's screens loaded by names that name no class: the start banner, the players' bars.
 		Player.RegisterPrefab("ui_game_start", typeof(UI_GameStart));
 		Player.RegisterPrefab("ui_firstselect", typeof(Animation));
 		Player.RegisterPrefab("UI_Synchronizing", typeof(UI_NotifyMessage));
@@ -39,11 +39,12 @@ public static partial class Scenes
 		Player.RegisterPrefab("ui_first_select_icon_right", typeof(UI_FirstPlayerInfo));
 		for (int i = 0; i < 4; i++)
 			Player.RegisterPrefab("PlayerBar_" + i, typeof(playerBar));
-		Player.RegisterPrefab("GameUI_DiceButton", typeof(GameUI_DiceButton), typeof(UIPanel));
 		Player.RegisterPrefab("BlockInfo", BoardLandCard);
 		Player.RegisterPrefab("BlockInfo_Corner", BoardLandCard);
 		// The loading screen of a PvP match on the map of the day.
 		Player.RegisterPrefab("uisceneloadingtodaysmap", typeof(UISceneLoadingTodaysMap), typeof(UIPanel));
+		// The turns' screens (host/Scenes.Turns.cs).
+		TurnScreens();
 	}
 
 	// LobbyUI_PvpMenu: the two mode tabs (against players, against the computer), the start items' toggles, the
@@ -86,6 +87,12 @@ public static partial class Scenes
 		main.tag = "MainCamera";
 		main.AddComponent<Camera>();
 		GameController game = UnityEngine.Object.FindObjectOfType<GameController>();
+		// The right side's buttons and their auto button are loaded by the game when the turns begin (the scene
+		// leaves these references empty).
+		UnityEngine.Object.Destroy(((Component)Serialized(game, "buttonRightSide")).gameObject);
+		UnityEngine.Object.Destroy((GameObject)Serialized(game, "m_AutoButton"));
+		Field(game, "buttonRightSide").SetValue(game, null);
+		Field(game, "m_AutoButton").SetValue(game, null);
 		GameObject root = ((UIController)Serialized(game, "uiController")).gameObject;
 		GameObject camera2D = BoardChild(root, "Camera2D");
 		camera2D.AddComponent<Camera>();
