@@ -1,6 +1,6 @@
-// The game server's plain stand-in: coupons (/coupon/use). A coupon is a code; a player may use each code once,
-// and its reward comes as a mail (the client then offers to open the mail box): the goods the Item table
-// names for the coupon item type, in the amount the table gives (ItemVal).
+// The game server's plain stand-in: coupons (/coupon/use). A coupon is any code that is not empty; a player may
+// use each code once, and its reward comes as a mail (the client then offers to open the mail box): 1,000 of
+// the Item table's gold.
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -18,10 +18,9 @@ namespace GameServer
 				string code = (r.Get<string>("Coupon") ?? "").Trim();
 				if (code.Length == 0) return Fail(2, "no coupon code");
 				if (r.Player.UsedCoupons.Contains(code.ToUpperInvariant())) return Fail(3, "coupon already used");
-				JObject row = Tables.Row("Item", "Idx", Account.GoldGoods);
-				if (row == null) return Fail(4, "no coupon reward");
+				if (Tables.Row("Item", "Idx", Account.GoldGoods) == null) return Fail(4, "no coupon reward");
 				r.Player.UsedCoupons.Add(code.ToUpperInvariant());
-				r.Player.Mail("coupon " + code, Account.GoodsType, Account.GoldGoods, System.Math.Max(1, row.Value<int?>("ItemVal") ?? 1));
+				r.Player.Mail("coupon " + code, Account.GoodsType, Account.GoldGoods, 1000);
 				return new JObject();
 			});
 		}

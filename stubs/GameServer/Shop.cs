@@ -59,6 +59,7 @@ namespace GameServer
 				JObject row = ProductRow(productIdx);
 				if (row == null) return Fail(2, "no such product");
 				int goods = row.Value<int?>("UseItemIdx") ?? 0, price = row.Value<int?>("UseItemCnt") ?? 0;
+				if (goods == 0) return Fail(3, "this product has no price");
 				if (goods == Account.CashGoods) return Fail(3, "this product is sold through the store");
 				if (UserProduct(r.Player, row).Value<int>("Purchasable") == 0) return Fail(4, "sold out");
 				if (r.Player.Goods(goods) < price) return Fail(5, "not enough goods");
