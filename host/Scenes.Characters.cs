@@ -16,6 +16,9 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu)", CharacterMenu, typeof(LobbyUI_CharacterMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_detail_info_popup)", CharacterDetail, typeof(LobbyUI_CharacterMenu_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_hero_manage)", HeroManage, typeof(LobbyUI_Hero_Manage), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_popup)", CharacterEnchant, typeof(LobbyUI_CharacterMenu_Character_Enchant_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_result_popup)",
+			go => Views(go.GetComponent<LobbyUI_CharacterMenu_Enchant_Result_Popup>(), "m_CharStatList", 6), typeof(LobbyUI_CharacterMenu_Enchant_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
@@ -68,12 +71,41 @@ public static partial class Scenes
 		LobbyUI_CharacterMenu_Detail_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Detail_Popup>();
 		Views(popup, "m_SelectChar");
 		Views(popup, "m_CurrentChar");
+		Views(popup, "m_CurrentHexagonStats", 6);
+		Views(popup, "m_SelectHexagonStats", 6);
+		for (int i = 1; i <= 3; i++)
+		{
+			UIToggle deck = Child<UIToggle>(popup, "DetailDeck" + i);
+			UIUserData data = deck.gameObject.AddComponent<UIUserData>();
+			EventDelegate click = new EventDelegate(popup, "OnClickToggleDeck");
+			click.parameters[0].obj = data;
+			deck.gameObject.AddComponent<UIEventTrigger>().onClick.Add(click);
+			popup.m_RootToggleDeckList.Add(deck);
+			popup.m_RootUIUserDataList.Add(data);
+			popup.m_ToggleDeckLabelList.Add(Child<UILabel>(deck, "Label"));
+		}
 		object buttons = Views(popup, "m_SelectUI");
 		foreach (string[] b in new[] { new[] { "enchantButton", "OnClickCharacterInfoEnchactButton" }, new[] { "composeButton", "OnClickCharacterInfoComposeButton" },
 			new[] { "changeButton", "OnClickCharacterInfoChangeButton" }, new[] { "confirmButton", "OnSelectCharacterDetailInfoPopupCloseClick" },
 			new[] { "costumeButton", "OnClickCostumeInfo" }, new[] { "maxButton", "OnClickCharacterInfoTopMaxButton" },
 			new[] { "topMaxButton", "OnClickCharacterInfoTopMaxButton" }, new[] { "topBaseButton", "OnClickCharacterInfoTopBaseButton" } })
 			Click((Component)buttons.GetType().GetField(b[0]).GetValue(buttons), popup, b[1]);
+	}
+
+	// LobbyUI_CharacterMenu_Character_Enchant_Popup: the materials to choose from and the chosen ones (rows clicked
+	// as a whole), the character before and after, the sort and grade-batch views and the enchant button.
+	static void CharacterEnchant(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Character_Enchant_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Character_Enchant_Popup>();
+		List(popup.m_Scroll_CharList, Row<UIItemDisplayInfo>(popup.m_Scroll_CharList, "EnchantCell"), 2, 10);
+		List(popup.m_Scroll_EnchantList, Row<UIItemDisplayInfo>(popup.m_Scroll_EnchantList, "EnchantChosenCell"), 1, 10);
+		Views(popup, "m_PrevChar");
+		Views(popup, "m_NextChar");
+		Views(popup, "m_CharListUp");
+		Views(popup, "m_CharBatchSelect", 7);
+		Click(popup.m_EnchantButton, popup, "OnEnchantClick");
+		popup.m_PrevCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
+		popup.m_NextCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
 	}
 
 	// LobbyUI_CharacterMenu_Character_Sell_Popup: the characters to choose from and the chosen ones (rows clicked
@@ -281,13 +313,15 @@ public static partial class Scenes
 		return slot;
 	}
 
-	// The template row of a scrolling list: the row class its code casts to, whose own UIEventTrigger is the
-	// one the code binds (a row is clicked as a whole).
+	// The template row of a scrolling list: the row class its code casts to, whose own UIEventTrigger and
+	// UIUserData are the ones the code binds and reads (a row is clicked as a whole).
 	static T Row<T>(Component list, string name) where T : UIItemDisplayInfo
 	{
 		T row = Child<T>(list, name);
 		if (row.uiEventTrigger != null) UnityEngine.Object.DestroyImmediate(row.uiEventTrigger.gameObject);
 		row.uiEventTrigger = row.gameObject.AddComponent<UIEventTrigger>();
+		if (row.uIUserData != null) UnityEngine.Object.DestroyImmediate(row.uIUserData.gameObject);
+		row.uIUserData = row.gameObject.AddComponent<UIUserData>();
 		row.gameObject.SetActive(false);
 		return row;
 	}

@@ -23,7 +23,7 @@ namespace GameServer
 		/// the character choice and the in-game tutorial that a 0 would start).</summary>
 		public void NewPlayer()
 		{
-			Gold = 10000;
+			Gold = 50000; // enough for a few of the lobby's jobs (an enchant with two materials costs 20,000)
 			Seed = 100;
 			JObject energy = Tables.Row("System", "ID", "ENERGY_RECOVERY_LIMIT");
 			Clover = energy != null ? energy.Value<int>("val") : 0;
