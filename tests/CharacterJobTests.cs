@@ -20,6 +20,13 @@ public class CharacterJobTests : EngineTest
 		return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
 	}
 
+	// The host's `send` name (NAME#N: the N-th of a list's rows) shown on screen.
+	static bool Shows(string name)
+	{
+		GameObject go = Program.FindTarget(name);
+		return go != null && go.activeInHierarchy;
+	}
+
 	static int Gold()
 	{
 		return int.Parse(Text("m_Gold").Replace(",", ""));
@@ -55,5 +62,48 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => Count("SellCell(Clone)") == before - 2), HostRun.Screen());
 		Assert.True(HostRun.Until(() => Gold() == gold + price), "gold " + Gold() + ", not " + (gold + price));
 		Assert.Equal("0", Text("m_SellCharacterPrice"));
+	}
+
+	[Fact]
+	public void AHeroTakenOutOfTheDeck_GoesBackIntoAnOpenSlot_NotALockedOne()
+	{
+		HostRun.ToLobby();
+		Open("menuCharacter", "CharacterCell(Clone)");
+		Open("TabHero", "HeroCell(Clone)");
+		Assert.Equal("Lv.1", Text("HeroSlot1/Label2"));
+
+		HostRun.Send("HeroCell(Clone)#1/unUseButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		Assert.True(HostRun.Until(() => Shows("HeroCell(Clone)#1/useTrigger")), HostRun.Screen());
+		Assert.False(HostRun.Shows("HeroSlot1/Label2"));
+
+		Open("HeroCell(Clone)#1/useTrigger", "BlockHeroSlot1");
+		HostRun.Send("BlockHeroSlot2", "OnClick"); // the starting character's grade keeps the second slot locked
+		HostRun.Frames(20);
+		Assert.True(HostRun.Shows("BlockHeroSlot1"));
+		HostRun.Send("BlockHeroSlot1", "OnClick");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("BlockHeroSlot1") && Shows("HeroCell(Clone)#1/unUseButton")), HostRun.Screen());
+		Assert.Equal("Lv.1", Text("HeroSlot1/Label2"));
+	}
+
+	[Fact]
+	public void Heroes_OneGotWithItsPieces_AndOneLeveledUp_FromTheStandInsAnswers()
+	{
+		HostRun.ToLobby();
+		Open("menuHero", "HeroCard(Clone)");
+		string owned = Text("m_HeroHaveCnt"); // got of all
+
+		HostRun.Send("HeroCard(Clone)#1", "OnClick"); // the hero not got yet, whose pieces are enough
+		HostRun.Send("m_DetailPopup", "OnClickHeroLevelUp");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_hero_get_popup)(Clone)")), HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_hero_get_popup)(Clone)", "OnClickCloseViewController");
+		Assert.True(HostRun.Until(() => Text("m_HeroHaveCnt") != owned), "still " + owned);
+
+		HostRun.Send("HeroCard(Clone)#2", "OnClick"); // the hero the player started with
+		HostRun.Send("m_DetailPopup", "OnClickHeroLevelUp");
+		Assert.True(HostRun.Until(() => HostRun.Shows("hero_levelup_popup(Clone)")), HostRun.Screen());
+		Assert.Equal("Lv.1", Text("hero_levelup_popup(Clone)/m_starLbl"));
+		Assert.Equal("Lv.2", Text("hero_levelup_popup(Clone)/m_HeroName"));
 	}
 }
