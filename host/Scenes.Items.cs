@@ -223,9 +223,7 @@ public static partial class Scenes
 	// row's object and the code that reads the row's uIUserData both find it.
 	static T Cell<T>(Component list, string name) where T : UIItemDisplayInfo
 	{
-		T row = Row<T>(list, name);
-		if (row.uIUserData != null) Object.DestroyImmediate(row.uIUserData.gameObject);
-		row.uIUserData = row.gameObject.AddComponent<UIUserData>();
+		T row = Row<T>(list, name); // Row gives the row its own UIUserData too
 		return row;
 	}
 
