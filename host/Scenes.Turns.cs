@@ -1,7 +1,8 @@
 // The views of the board's turn screens, as their prefabs would give them (the prefab files are not here):
 // the dice button's collider, the buy popup's three levels, the takeover, the lack-of-money choice, the
-// island's choice, the space trip's cancel and the auto button, each with the buttons that reach their handlers. Only what
-// the code looks up by name or binds. Called from the board's scenes (Scenes.Board.cs).
+// island's choice and the space trip's cancel, and the game scene's auto button, each with the buttons that reach their handlers. Only what
+// the code looks up by name or binds. Called from the board's scenes (Scenes.Board.cs):
+// TurnScreens with the prefabs, TurnSceneButtons when the game scene is made.
 using System.Collections.Generic;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client.UI;
@@ -10,7 +11,7 @@ public static partial class Scenes
 {
 	static void TurnScreens()
 	{
-		Player.RegisterPrefab("GameUI_DiceButton", DiceButton, typeof(GameUI_DiceButton));
+		Player.RegisterPrefab("GameUI_DiceButton", DiceButton, typeof(GameUI_DiceButton), typeof(UIPanel));
 		Player.RegisterPrefab("GameUI_OwnerCard", OwnerCard, typeof(GameUI_OwnerCard));
 		Player.RegisterPrefab("GameUI_TakeOver", go =>
 		{
@@ -32,17 +33,16 @@ public static partial class Scenes
 			popup.m_btnMoney = TurnButton(go, "PayButton", popup, "OnPayClick");
 			popup.m_btnRadio = TurnButton(go, "FreePassButton", popup, "OnFreePassClick");
 		}, typeof(GameUI_DesertIsland));
-		// The right side's buttons: the auto button (UI_Auto, whose state every game packet carries).
-		Player.RegisterPrefab("UI_Buttons_RightSideNew", go =>
-		{
-			UI_ButtonsRightSide side = go.GetComponent<UI_ButtonsRightSide>();
-			GameObject auto = new GameObject("ui_Auto");
-			auto.transform.SetParent(go.transform, false);
-			auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
-			side.ui_Auto = auto;
-		}, typeof(UI_ButtonsRightSide));
 		Player.RegisterPrefab("SelectCancelPopup", go => TurnButton(go, "CancelButton", go.GetComponent<GameUI_SelectCancelPopup>(), "OnClickCancel"),
 			typeof(GameUI_SelectCancelPopup));
+	}
+
+	// The game scene's auto button (GameController's m_AutoButton) carries UI_Auto, whose state every game packet
+	// reads; its click turns auto play on or off (`send m_AutoButton OnClick`).
+	static void TurnSceneButtons()
+	{
+		GameObject auto = (GameObject)Serialized(GameObject.Find("GameController").GetComponent<GameController>(), "m_AutoButton");
+		auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
 	}
 
 	// The dice button (Btn_Dice) holds the collider the player presses and lets go of: `send btnDice OnPress true`,
