@@ -22,6 +22,28 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_ChangeNickPopup", NickNamePopup, typeof(UIPopupChangeNickName), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_friend_info)", PlayerInfo, typeof(LobbyUI_PlayerDeckInfo), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_Attence)", Attendance, typeof(LobbyUI_Attence), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_Acheievment)", Achievements, typeof(LobbyUI_Acheievment), typeof(UIPanel));
+	}
+
+	// LobbyUI_Acheievment: the tabs of all achievements and of the five parts (Tab0..5, each carrying its
+	// UIUserData tag, whose change calls OnClickToggleMission with it), their six "new" marks, and the list
+	// (AchievementRow, clicked through its onEventTrigger).
+	static void Achievements(GameObject go)
+	{
+		LobbyUI_Acheievment menu = go.GetComponent<LobbyUI_Acheievment>();
+		for (int i = 0; i < 6; i++)
+		{
+			UIToggle tab = Child<UIToggle>(menu, "Tab" + i);
+			tab.group = 104;
+			UIUserData data = tab.gameObject.AddComponent<UIUserData>();
+			data.m_Tag = i;
+			EventDelegate change = new EventDelegate(menu, "OnClickToggleMission");
+			change.parameters[0] = new EventDelegate.Parameter(data, null) { expectedType = typeof(UIUserData) };
+			tab.onChange.Add(change);
+			menu.m_ToggleList.Add(tab);
+			menu.m_NewObj.Add(Child<UISprite>(tab, "New"));
+		}
+		List(menu.m_MissionListScroll, Row<UIMissionDisplayInfo>(menu.m_MissionListScroll, "AchievementRow"), 5, 1);
 	}
 
 	// LobbyUI_Attence: a cell for each day of the Attendance table (Day1..: its day and count labels, item icon,

@@ -227,4 +227,26 @@ public class SocialJobTests : EngineTest
 		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
 		Assert.False(top.m_ChatRoom.activeSelf);
 	}
+
+	[Fact]
+	public void Achievements_TheTwoFirstLoginAchievements_AreRewarded()
+	{
+		ToLobby();
+		int gold = Player1.Gold, gems = Player1.Seed;
+		HostRun.Send("m_LobbyUITopMenu", "OnClickAcheievmentButtonClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("AchievementRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the achievements never showed\n" + HostRun.Screen());
+		// The Achievement table's one-login rows (4: 10 gems, 5: 500 gold) are satisfied and claimable; the
+		// chained ones wait for their first.
+		for (int i = 0; i < 2; i++)
+		{
+			HostRun.Send("AchievementRow(Clone)#1/onEventTrigger", "OnClick");
+			Assert.True(HostRun.Until(() => HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "no reward showed\n" + HostRun.Screen());
+			HostRun.Send("m_EventTrigger", "OnClick");
+			Assert.True(HostRun.Until(() => !HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the reward never closed\n" + HostRun.Screen());
+		}
+		Assert.Equal(gems + 10, Player1.Seed);
+		Assert.Equal(gold + 500, Player1.Gold);
+		Assert.Equal(2, Player1.MissionsRewarded.Count(m => m.Type == 104));
+		Assert.Equal(gold + 500, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+	}
 }
