@@ -41,6 +41,7 @@ public static partial class Scenes
 			Player.RegisterPrefab("PlayerBar_" + i, typeof(playerBar));
 		Player.RegisterPrefab("BlockInfo", BoardLandCard);
 		Player.RegisterPrefab("BlockInfo_Corner", BoardLandCard);
+		Player.RegisterPrefab("panel(lobby_ui_ai_ranking_menu)", AiRankingMenu, typeof(LobbyUI_AiRankingMenu), typeof(UIPanel));
 		// The loading screen of a PvP match on the map of the day.
 		Player.RegisterPrefab("uisceneloadingtodaysmap", typeof(UISceneLoadingTodaysMap), typeof(UIPanel));
 		// The turns' screens (host/Scenes.Turns.cs).
@@ -104,6 +105,31 @@ public static partial class Scenes
 		BoardChild(camera2D, "LayerOnLand");
 		BoardChild(BoardChild(root, "IndicateCamera2D"), "LayerDepth10");
 		BoardChild(root, "fade");
+	}
+
+	// LobbyUI_AiRankingMenu: its tabs (the whole ranking, then one a PvP stage level) with their labels (two a
+	// tab), and the ranking's list with its row (the labels, sprites and triggers the row's columns fill).
+	static void AiRankingMenu(GameObject go)
+	{
+		LobbyUI_AiRankingMenu menu = go.GetComponent<LobbyUI_AiRankingMenu>();
+		int tabs = 1 + SingletonGO<TableMGR>.Instance.PvpStageInfoData.FindFromChapterId("CHAPTER_WORLDHERO").Count;
+		for (int i = 0; i < tabs; i++)
+		{
+			menu.MatchAIToggleObjList.Add(BoardChild(go, "RankTab" + i));
+			menu.MatchAIToggleLabelList.Add(BoardChild(go, "RankTabLabel" + (2 * i)).AddComponent<UILabel>());
+			menu.MatchAIToggleLabelList.Add(BoardChild(go, "RankTabLabel" + (2 * i + 1)).AddComponent<UILabel>());
+		}
+		UIItemDisplayListInfo row = BoardChild(menu.m_RankingList.gameObject, "RankRow").AddComponent<UIItemDisplayListInfo>();
+		for (int i = 0; i < 4; i++) row.LabelList.Add(BoardChild(row.gameObject, "Label" + i).AddComponent<UILabel>());
+		for (int i = 0; i < 3; i++) row.SpriteList.Add(BoardChild(row.gameObject, "Sprite" + i).AddComponent<UISprite>());
+		for (int i = 0; i < 3; i++) row.EventTriggerList.Add(BoardChild(row.gameObject, "Trigger" + i).AddComponent<UIEventTrigger>());
+		row.gameObject.SetActive(false);
+		if (menu.m_RankingList.m_Prefab != null) UnityEngine.Object.DestroyImmediate(menu.m_RankingList.m_Prefab.gameObject);
+		menu.m_RankingList.m_Prefab = row;
+		menu.m_RankingList.m_MaxCreateRow = 10;
+		menu.m_RankingList.m_MaxCreateCol = 1;
+		menu.m_RankingList.m_PrefabsWidth = 100;
+		menu.m_RankingList.m_PrefabsHeight = 100;
 	}
 
 	// A map: Lands/0..N-1, the pivots of its lands around the square (a 9x9 map has 32, 8 a side), 6 apart.
