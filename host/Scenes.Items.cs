@@ -96,9 +96,12 @@ public static partial class Scenes
 		Click(Child(popup, "OopartEnchantClose").transform, popup, "OnOopartsEnchantPopupCloseClick");
 	}
 
+	// LobbyUI_CharacterMenu_Ooparts_Enchant_Result_Popup: the enchanted oopart's view and the close button.
 	static void OopartEnchantResult(GameObject go)
 	{
 		LobbyUI_CharacterMenu_Ooparts_Enchant_Result_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Enchant_Result_Popup>();
+		Views(popup, "OopartsInfo"); // the enchanted oopart's view
+		popup.m_Animation.clip = new AnimationClip { name = "enchant_result", length = 1f }; // the effect the details wait for
 		Click(Child(popup, "EnchantResultClose").transform, popup, "OnClickCloseViewController");
 	}
 
@@ -113,10 +116,11 @@ public static partial class Scenes
 		Click(Child(popup, "OopartComposeClose").transform, popup, "OnOopartsComposePopupCloseClick");
 	}
 
+	// LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup (UI_ComposeFullPopup): the effect it waits for and its close.
 	static void OopartComposeResult(GameObject go)
 	{
 		LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup>();
-		popup.m_Animation.clip = new AnimationClip(); // the effect the result waits for
+		popup.m_Animation.clip = new AnimationClip { name = "compose_result", length = 1f }; // the effect the result waits for
 		Click(Child(popup, "ComposeResultClose").transform, popup, "OnClickCloseBtn");
 	}
 
