@@ -23,6 +23,26 @@ public static partial class Scenes
 		Player.RegisterPrefab("Panel(lobby_ui_friend_info)", PlayerInfo, typeof(LobbyUI_PlayerDeckInfo), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_Attence)", Attendance, typeof(LobbyUI_Attence), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_Acheievment)", Achievements, typeof(LobbyUI_Acheievment), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_quest)", QuestMenu, typeof(LobbyUI_QuestMenu), typeof(UIPanel));
+		Player.RegisterPrefab("UI_RefreashQuestPopup", go =>
+		{
+			UI_RefreashQuest popup = go.GetComponent<UI_RefreashQuest>();
+			for (int i = 0; i < 4; i++) popup.FixedLabelList.Add(Child<UILabel>(popup, "Label" + i));
+		}, typeof(UI_RefreashQuest), typeof(UIPanel));
+	}
+
+	// LobbyUI_QuestMenu: the quests' list (QuestRow: its two title marks and its two rewards, the item and the
+	// quest points, each shown as an item slot; its button and its change mark call OnClickItemButton and
+	// OnClickRefreash of the row).
+	static void QuestMenu(GameObject go)
+	{
+		LobbyUI_QuestMenu menu = go.GetComponent<LobbyUI_QuestMenu>();
+		UIQuestDisplayInfo row = Row<UIQuestDisplayInfo>(menu.RecycleList, "QuestRow");
+		row.DescPoint = new[] { Child<UISprite>(row, "DescPoint0"), Child<UISprite>(row, "DescPoint1") };
+		row.RewardItem = new List<UIItemDisplayListInfo> { Slot(row, "RewardItem0", 3, 3, 2, 0), Slot(row, "RewardItem1", 3, 3, 2, 0) };
+		Click(row.ButtonSprite, row, "OnClickItemButton");
+		Click(row.FXCollaboObj.transform, row, "OnClickRefreash");
+		List(menu.RecycleList, row, 3, 1);
 	}
 
 	// LobbyUI_Acheievment: the tabs of all achievements and of the five parts (Tab0..5, each carrying its

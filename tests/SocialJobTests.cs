@@ -249,4 +249,28 @@ public class SocialJobTests : EngineTest
 		Assert.Equal(2, Player1.MissionsRewarded.Count(m => m.Type == 104));
 		Assert.Equal(gold + 500, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
 	}
+
+	[Fact]
+	public void Quests_TheOneLoginQuestRewarded_ASlotChangedToAnotherOneLoginQuest_AlsoRewarded()
+	{
+		ToLobby();
+		int gold = Player1.Gold, gems = Player1.Seed;
+		HostRun.Send("m_LobbyUITopMenu", "OnClickQuestButtonClick", "0");
+		Assert.True(HostRun.Until(() => HostRun.Shows("QuestRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the quests never showed\n" + HostRun.Screen());
+		// Slot 1 (DailyQuest 1, one login) is done: its reward (100 gold) and its 10 quest points.
+		HostRun.Send("QuestRow(Clone)#1/ButtonSprite", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.QuestPoints == 10 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the quest reward never came\n" + HostRun.Screen());
+		Assert.Equal(gold + 100, Player1.Gold);
+		Assert.Contains("\"10/30\"", HostRun.Screen());
+		// Slot 2 (two logins) changed: it gets DailyQuest 4 (one login), which is done and rewarded (5 gems).
+		HostRun.Send("QuestRow(Clone)#2/FXCollaboObj", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ui_refreashquestpopup(Clone)")), "the change was never asked\n" + HostRun.Screen());
+		HostRun.Send("ui_refreashquestpopup(Clone)", "OnClickConfirm");
+		Assert.True(HostRun.Until(() => Player1.QuestChanges == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the slot was never changed\n" + HostRun.Screen());
+		Assert.Equal(4, Player1.QuestSlots()[1].QuestIdx);
+		HostRun.Send("QuestRow(Clone)#2/ButtonSprite", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.QuestPoints == 20 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second quest reward never came\n" + HostRun.Screen());
+		Assert.Equal(gems + 5, Player1.Seed);
+		Assert.Contains("\"20/30\"", HostRun.Screen());
+	}
 }
