@@ -122,7 +122,7 @@ public static partial class Scenes
 	}
 
 	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three
-	// hero slots, each clicked itself.
+	// hero slots, each clicked through its first event trigger (Button0).
 	static void DeckSlots(GameObject go)
 	{
 		LobbyUI_CharacterMenu_Block_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Block_Popup>();
@@ -299,18 +299,18 @@ public static partial class Scenes
 		EventDelegate.Add(trigger.onClick, new EventDelegate(target, handler));
 	}
 
-	// A slot shown with UIItemDisplayListInfo's lists (sprites, labels, textures, event triggers), a widget
-	// clickable itself (its own UIEventTrigger, the first of its triggers) and carrying its UIUserData.
+	// A slot shown with UIItemDisplayListInfo's lists (sprites, labels, textures, event triggers: children
+	// Button0...), a widget clickable itself (its own UIEventTrigger) and carrying its UIUserData.
 	static UIItemDisplayListInfo Slot(Component parent, string name, int sprites, int labels, int textures, int triggers)
 	{
 		UIItemDisplayListInfo slot = Child<UIItemDisplayListInfo>(parent, name);
-		UIEventTrigger own = slot.gameObject.AddComponent<UIEventTrigger>();
+		slot.gameObject.AddComponent<UIEventTrigger>();
 		slot.gameObject.AddComponent<UIUserData>();
 		slot.gameObject.AddComponent<UIWidget>();
 		for (int i = 0; i < sprites; i++) slot.SpriteList.Add(Child<UISprite>(slot, "Sprite" + i));
 		for (int i = 0; i < labels; i++) slot.LabelList.Add(Child<UILabel>(slot, "Label" + i));
 		for (int i = 0; i < textures; i++) slot.TextureList.Add(Child<UITexture>(slot, "Texture" + i));
-		for (int i = 0; i < triggers; i++) slot.EventTriggerList.Add(i == 0 ? own : Child<UIEventTrigger>(slot, "Button" + i));
+		for (int i = 0; i < triggers; i++) slot.EventTriggerList.Add(Child<UIEventTrigger>(slot, "Button" + i));
 		return slot;
 	}
 

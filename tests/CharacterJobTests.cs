@@ -79,10 +79,10 @@ public class CharacterJobTests : EngineTest
 		Assert.False(HostRun.Shows("HeroSlot1/Label2"));
 
 		Open("HeroCell(Clone)#1/useTrigger", "BlockHeroSlot1");
-		HostRun.Send("BlockHeroSlot2", "OnClick"); // the starting character's grade keeps the second slot locked
+		HostRun.Send("BlockHeroSlot2/Button0", "OnClick"); // the starting character's grade keeps the second slot locked
 		HostRun.Frames(20);
 		Assert.True(HostRun.Shows("BlockHeroSlot1"));
-		HostRun.Send("BlockHeroSlot1", "OnClick");
+		HostRun.Send("BlockHeroSlot1/Button0", "OnClick");
 		Assert.True(HostRun.Until(() => !HostRun.Shows("BlockHeroSlot1") && Shows("HeroCell(Clone)#1/unUseButton")), HostRun.Screen());
 		Assert.Equal("Lv.1", Text("HeroSlot1/Label2"));
 	}

@@ -187,7 +187,7 @@ public class SocialJobTests : EngineTest
 		// (the Attendance table's first row: 100 gold) in the profile.
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the attendance never opened\n" + HostRun.Screen());
 		Assert.Equal(1, Player1.AttendDays);
-		Assert.Equal(10000 + 100, Player1.Gold);
+		Assert.Equal(GameServer.Account.NewPlayerGold + 100, Player1.Gold);
 		LobbyUI_Attence attendance = UnityEngine.Object.FindObjectOfType<LobbyUI_Attence>();
 		Assert.Equal(28, attendance.m_CheckList.Count);
 		Assert.True(attendance.m_CheckList[0].gameObject.activeSelf);

@@ -18,12 +18,15 @@ namespace GameServer
 		/// <summary>The tutorial types (TutorialManager.TutorialType, ENTER_NAVIGAITON 1 to CHESTFIRST 20).</summary>
 		public const int TutorialCount = 20;
 
+		/// <summary>A new player's gold: enough for a few of the lobby's jobs (an enchant with two materials costs 20,000).</summary>
+		public const int NewPlayerGold = 50000;
+
 		/// <summary>A newly registered player's first money and energy. Its tutorials' list starts empty (no state
 		/// for any tutorial: the client's GetTutorial gives -1, so the title takes it to the lobby rather than to
 		/// the character choice and the in-game tutorial that a 0 would start).</summary>
 		public void NewPlayer()
 		{
-			Gold = 50000; // enough for a few of the lobby's jobs (an enchant with two materials costs 20,000)
+			Gold = NewPlayerGold;
 			Seed = 100;
 			JObject energy = Tables.Row("System", "ID", "ENERGY_RECOVERY_LIMIT");
 			Clover = energy != null ? energy.Value<int>("val") : 0;
