@@ -24,6 +24,14 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_Attence)", Attendance, typeof(LobbyUI_Attence), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_Acheievment)", Achievements, typeof(LobbyUI_Acheievment), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_quest)", QuestMenu, typeof(LobbyUI_QuestMenu), typeof(UIPanel));
+		// LobbyUI_EventList: its list of events (EventRow, clicked through its OnClickObj).
+		Player.RegisterPrefab("panel(lobby_ui_eventlist)", go =>
+		{
+			LobbyUI_EventList list = go.GetComponent<LobbyUI_EventList>();
+			UIEventDisplayInfo row = Row<UIEventDisplayInfo>(list.EventRecycleScroll, "EventRow");
+			Click(row, row, "OnClickObj");
+			List(list.EventRecycleScroll, row, 6, 1);
+		}, typeof(LobbyUI_EventList), typeof(UIPanel));
 		Player.RegisterPrefab("UI_RefreashQuestPopup", go =>
 		{
 			UI_RefreashQuest popup = go.GetComponent<UI_RefreashQuest>();

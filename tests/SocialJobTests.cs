@@ -249,4 +249,23 @@ public class SocialJobTests : EngineTest
 		Assert.Equal(2, Player1.MissionsRewarded.Count(m => m.Type == 104));
 		Assert.Equal(gold + 500, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
 	}
+
+	[Fact]
+	public void EventList_TheCheckInRowOpensTheAttendance_TheBlankRowsOpenNothing()
+	{
+		ToLobby();
+		HostRun.Send("m_LobbyUITopMenu", "OnClickEventList");
+		Assert.True(HostRun.Until(() => HostRun.Shows("EventRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the events never showed\n" + HostRun.Screen());
+		// The stand-in has no web events: the list is the check-in row and five blank ones.
+		LobbyUI_EventList list = UnityEngine.Object.FindObjectOfType<LobbyUI_EventList>();
+		UIEventDisplayInfo[] rows = list.EventRecycleScroll.GetComponentsInChildren<UIEventDisplayInfo>();
+		Assert.Equal(6, rows.Length);
+		Assert.True(rows[0].CheckIn.gameObject.activeSelf);
+		Assert.True(rows[1].TypeObject.activeSelf);
+		HostRun.Send("EventRow(Clone)#2", "OnClickObj");
+		HostRun.Frames(10);
+		Assert.False(HostRun.Shows("panel(lobby_ui_attence)(Clone)"));
+		HostRun.Send("EventRow(Clone)#1", "OnClickObj");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the check-in never opened the attendance\n" + HostRun.Screen());
+	}
 }

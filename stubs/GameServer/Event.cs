@@ -17,7 +17,7 @@ namespace GameServer
 	{
 		static void RegisterEvent()
 		{
-			Bundle("ui/prefab/lobby/panel(lobby_ui_attence)", "ui/prefab/lobby/panel(lobby_ui_season_reward)");
+			Bundle("ui/prefab/lobby/panel(lobby_ui_attence)", "ui/prefab/lobby/panel(lobby_ui_season_reward)", "ui/prefab/lobby/panel(lobby_ui_eventlist)");
 			On("/event/RestAttendList", r => new JObject { ["EventInfo"] = new JArray() });
 			On("/event/AttendanceList", r => new JObject { ["EventInfo"] = new JArray() });
 			On("/user/getSeasonReward", r => new JObject { ["rank"] = -1, ["rewards"] = new JArray() });
