@@ -268,4 +268,21 @@ public class SocialJobTests : EngineTest
 		HostRun.Send("EventRow(Clone)#1", "OnClickObj");
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the check-in never opened the attendance\n" + HostRun.Screen());
 	}
+
+	[Fact]
+	public void Friends_FacebookConnect_Agreed_NoOneSignsIn()
+	{
+		ToLobbyWithFriendsOpen();
+		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		// The code asks before it starts Facebook; agreed, it starts it and waits for its answer, which the
+		// project's Facebook manager (no SDK behind it) never gives: no one signs in, the list stays as it was.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickFBAppConnect");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the connect was never asked\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Frames(60);
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.False(FacebookManager.Instance.IsLoggedIn);
+		Assert.True(HostRun.Shows("panel(lobby_ui_friend_list)(Clone)"));
+	}
 }
