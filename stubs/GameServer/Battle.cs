@@ -137,7 +137,8 @@ namespace GameServer
 			On("/battle/playwatch", r =>
 			{
 				string number = r.Get<string>("RoomNumber", "");
-				return new JObject { ["Battles"] = new JArray(Watchable().Where(room => room.Key == number || room.Id.ToString() == number).Select(PlayListEntry)) };
+				// A room's key or number names that room; none names every room in play.
+				return new JObject { ["Battles"] = new JArray(Watchable().Where(room => number == "" || room.Key == number || room.Id.ToString() == number).Select(PlayListEntry)) };
 			});
 			On("/battle/matchup", r =>
 			{

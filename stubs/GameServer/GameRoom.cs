@@ -30,13 +30,9 @@ namespace GameServer
 					return;
 				}
 				seat.Session = session;
-				// The deck's character the client plays (its CharIdx); a computer player plays the same one.
+				// The deck's character card the client plays (its CharIdx).
 				int charIdx = body.Value<int?>("CharIdx") ?? 0;
-				if (charIdx > 0)
-				{
-					seat.CharIdx = charIdx;
-					foreach (Seat computer in room.Seats.Where(s => s.Computer)) computer.CharIdx = charIdx;
-				}
+				if (charIdx > 0) seat.CharIdx = charIdx;
 				session.Tag = room;
 				session.Send(300011, new JObject { ["Result"] = 1, ["UserId"] = userId, ["RoomIdx"] = room.Id });
 				session.Send(300021, room.JoinInfo(userId));

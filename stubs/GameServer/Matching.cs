@@ -29,7 +29,7 @@ namespace GameServer
 		static Timer matchTimer;
 
 		/// <summary>How long a player waits for another before a computer player is seated.</summary>
-		public static TimeSpan MatchWait = TimeSpan.FromSeconds(3);
+		public static TimeSpan MatchWait = TimeSpan.FromSeconds(1.5);
 
 		static void RegisterMatching()
 		{
@@ -152,10 +152,15 @@ namespace GameServer
 			return new Seat { UserId = player.UserId, Nickname = player.NickName, Player = player, CharIdx = CharIdx(player.UserCharIdx), DiceIdx = DiceIdx(player) };
 		}
 
-		/// <summary>A computer player's seat, with the character of the player it plays against.</summary>
+		/// <summary>A computer player's seat: its own character card (the CharCard rows in turn, one a computer player) and
+		/// the dice of the player it plays against.</summary>
 		public static Seat SeatOf(Computer computer, Seat against)
 		{
-			return new Seat { UserId = computer.UserId, Nickname = computer.Nickname, CharIdx = against != null ? against.CharIdx : CharIdx(0), CharLevel = computer.Level, DiceIdx = against != null ? against.DiceIdx : (int?)Tables.Rows("Dice").OfType<JObject>().Select(r => r["DiceIdx"]).FirstOrDefault() ?? 0 };
+			List<JObject> cards = Tables.Rows("CharCard").OfType<JObject>().Where(c => ((int?)c["OnOff"] ?? 1) > 0).ToList();
+			int k = Battles.Computers.IndexOf(computer);
+			int card = cards.Count > 0 ? (int)cards[Math.Max(0, k) % cards.Count]["CardIdx"] : 0;
+			int dice = against != null ? against.DiceIdx : (int?)Tables.Rows("Dice").OfType<JObject>().Select(r => r["DiceIdx"]).FirstOrDefault() ?? 0;
+			return new Seat { UserId = computer.UserId, Nickname = computer.Nickname, CharIdx = card, CharLevel = computer.Level, DiceIdx = dice };
 		}
 
 		/// <summary>The turn order: a random one, 1 to the number of seats; a team each.</summary>

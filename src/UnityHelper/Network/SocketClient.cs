@@ -310,7 +310,11 @@ namespace UnityHelper.Network
             try
             {
                 StateObject stateObject = result.AsyncState as StateObject;
-                int bytesRead = this.client.Client.EndReceive(result);
+                TcpClient tcp = this.client;
+                // Disconnect closed the socket while this receive was pending: nothing more comes.
+                if (tcp == null)
+                    return;
+                int bytesRead = tcp.Client.EndReceive(result);
                 if (bytesRead > 0)
                 {
                     lock (this.lockObject)
@@ -333,6 +337,10 @@ namespace UnityHelper.Network
                 Debug.LogWarningFormat("EndReceive Error ==> <color=red>Message: {0}, Code: {1}</color>", this.LastSocketErrorMessage, this.LastSocketErrorCode);
                 this.Connected = false;
                 this.error = true;
+            }
+            catch (ObjectDisposedException)
+            {
+                // Disconnect closed the socket while this receive was pending: nothing more comes.
             }
         }
 
