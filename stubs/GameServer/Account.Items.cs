@@ -120,13 +120,13 @@ namespace GameServer
 		bool itemsGiven;
 
 		/// <summary>A new player's first items (the skeleton's Items, CUserAdventureInventory's shape), given once: ten of
-		/// each of the first two adventure items (AdvItem; the ooparts' compose materials are among them), and collabo
+		/// each adventure item (AdvItem: the ooparts' compose materials are among them), and collabo
 		/// pieces (Item rows of type 41): ten of the first (one exchange's worth) and four of the second.</summary>
 		public void GiveFirstItems()
 		{
 			if (itemsGiven) return;
 			itemsGiven = true;
-			foreach (JObject row in Tables.Rows("AdvItem").OfType<JObject>().Take(2)) AddItem((int?)row["ItemType"] ?? 0, (int)row["Idx"], 10);
+			foreach (JObject row in Tables.Rows("AdvItem").OfType<JObject>()) AddItem((int?)row["ItemType"] ?? 0, (int)row["Idx"], 10);
 			int n = 0;
 			foreach (JObject row in Tables.Rows("Item").OfType<JObject>().Where(r => (int?)r["ItemType"] == 41).Take(2)) AddItem(41, (int)row["Idx"], n++ == 0 ? 10 : 4);
 		}
