@@ -4,6 +4,7 @@
 // (TutorialStage). Only what the code looks up by name or binds.
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using dalmeTra.BlueMarbleM.Client.UI;
@@ -45,6 +46,164 @@ public static partial class Scenes
 				Child<UIButton>(popup, "NextButton").onClick.Add(new EventDelegate(popup, "NextStep"));
 				if (popup is UITutorialLobbyPvp) Child<UIButton>(popup, "StartButton").onClick.Add(new EventDelegate(popup, "OnClickStart"));
 			}, tutorial.Value, typeof(UIPanel));
+		AdventureScreens();
+		// The reward screen (an adventure's, a gold bar's, a stage's): its item places, the bonus ones, its
+		// confirm (`send RewardOkButton OnClick`).
+		Player.RegisterPrefab("panel(main_ui_reward_item)", go =>
+		{
+			MainUI_Reward_Item reward = go.GetComponent<MainUI_Reward_Item>();
+			List<UIItemDisplayListInfo> places = (List<UIItemDisplayListInfo>)Serialized(reward, "rewardItemList");
+			for (int i = 0; i < 6; i++) places.Add(RewardPlace(reward, "RewardPlace"));
+			reward.m_RewardBonusItem = RewardPlace(reward, "BonusItem");
+			reward.m_RewardBonusChar = RewardPlace(reward, "BonusCharacter");
+			for (int i = 0; i < 2; i++) reward.m_Atlas.Add(Child<UIAtlas>(reward, "Atlas"));
+			reward.m_EventTrigger.name = "RewardOkButton";
+			reward.m_EventTrigger.onClick.Add(new EventDelegate(reward, "OnRewardComfirmClick"));
+		}, typeof(MainUI_Reward_Item), typeof(UIPanel));
+	}
+
+	// A reward screen's place of one item: its background, frame, grade and marker sprites, name and count, three textures.
+	static UIItemDisplayListInfo RewardPlace(Component screen, string name)
+	{
+		UIItemDisplayListInfo place = Child<UIItemDisplayListInfo>(screen, name);
+		for (int n = 0; n < 4; n++) place.SpriteList.Add(Child<UISprite>(place, "Sprite"));
+		for (int n = 0; n < 2; n++) place.LabelList.Add(Child<UILabel>(place, n == 0 ? "Name" : "Count"));
+		for (int n = 0; n < 3; n++) place.TextureList.Add(Child<UITexture>(place, "Icon"));
+		place.gameObject.SetActive(false);
+		return place;
+	}
+
+	// The adventure menu (Space, Ruins and Time, each a root with its start, under way and arrived parts), the
+	// kinds' screens (a place for each adventure the Adventure table lists of that kind) and the start popup (three
+	// character slots, the dice, the auto choice, the start).
+	static void AdventureScreens()
+	{
+		Player.RegisterPrefab("panel(lobby_ui_adventure_menu)", go =>
+		{
+			LobbyUI_AdventureMenu menu = go.GetComponent<LobbyUI_AdventureMenu>();
+			// The menu shows the lobby's UFO as a render texture (the lobby's UFO object carries it).
+			menu.RenderTextureObj.AddComponent<UITexture>();
+			if (LobbySceneController.Instance != null && LobbySceneController.Instance.m_UFOObj.GetComponent<UITexture>() == null)
+				LobbySceneController.Instance.m_UFOObj.AddComponent<UITexture>();
+			string[] kinds = { "Space", "Ruins", "Time" };
+			string[] start = { "SpaceClick", "RuinsClick", "TimeClick" };
+			string[] direct = { "OnAdventureSpaceDirectClick", "OnRuinDirectClick", "OnTimeDirectClick" };
+			string[] reward = { "OnAdventureSpaceFinishRewardClick", "OnRuinFinishRewardClick", "OnTimeFinishRewardClick" };
+			for (int i = 0; i < kinds.Length; i++)
+			{
+				LobbyUI_AdventureMenu.RootMenu root = new LobbyUI_AdventureMenu.RootMenu { m_Root = Child(menu, kinds[i] + "Root") };
+				root.m_Start = Button(root.m_Root, kinds[i] + "Button", menu, start[i]);
+				root.m_Ing = Button(root.m_Root, kinds[i] + "DirectButton", menu, direct[i]);
+				root.m_IngRemainTime = Child<UILabel>(root.m_Ing.transform, "RemainTime");
+				root.m_IngPrice = Child<UILabel>(root.m_Ing.transform, "Price");
+				root.m_Finish = Button(root.m_Root, kinds[i] + "RewardButton", menu, reward[i]);
+				foreach (GameObject part in new[] { root.m_Start, root.m_Ing, root.m_Finish }) part.SetActive(false);
+				menu.m_RootMenuList.Add(root);
+			}
+			for (int i = 0; i < 3; i++) menu.m_GoldBarLabel.Add(Child<UILabel>(menu.m_GoldBarObj.transform, "GoldBarLabel"));
+			Click(menu.m_GoldBarObj.AddComponent<UIButton>(), menu, "OnClickGoldBar");
+			menu.m_GoldBarObj.name = "GoldBarButton";
+			Click(menu.m_Inventory.AddComponent<UIButton>(), menu, "OnClickInventory");
+			menu.m_Inventory.name = "InventoryButton";
+			Button(go, "AdventureCloseButton", menu, "OnClickAdventureClose");
+		}, typeof(LobbyUI_AdventureMenu), typeof(UIPanel));
+
+		Player.RegisterPrefab("panel(lobby_ui_adventure_menu_space)", go =>
+		{
+			LobbyUI_AdventureMenu_Space space = go.GetComponent<LobbyUI_AdventureMenu_Space>();
+			foreach (JObject row in AdventureRows(1)) space.m_SpaceObjList.Add(AdventurePlace(space, "SpacePlace", (int)row["Idx"]));
+			Button(go, "SpaceCloseButton", space, "OnClickAdventureSpaceClose");
+		}, typeof(LobbyUI_AdventureMenu_Space), typeof(UIPanel));
+
+		Player.RegisterPrefab("panel(lobby_ui_adventure_menu_ruins)", go =>
+		{
+			LobbyUI_AdventureMenu_Ruins ruins = go.GetComponent<LobbyUI_AdventureMenu_Ruins>();
+			foreach (JObject row in AdventureRows(2))
+			{
+				ruins.m_SpaceObjList.Add(AdventurePlace(ruins, "RuinsPlace", (int)row["Idx"]));
+				ruins.m_FXSpaceObjList.Add(Child(ruins, "FX"));
+				ruins.m_FXIconObjList.Add(Child(ruins, "FXIcon"));
+				ruins.m_FXIconReplaceObjList.Add(Child(ruins, "FXIconReplace"));
+			}
+			Button(go, "RuinsCloseButton", ruins, "OnClickAdventureRuinsClose");
+		}, typeof(LobbyUI_AdventureMenu_Ruins), typeof(UIPanel));
+
+		Player.RegisterPrefab("panel(lobby_ui_adventure_menu_time)", go =>
+		{
+			LobbyUI_AdventureMenu_Time time = go.GetComponent<LobbyUI_AdventureMenu_Time>();
+			foreach (JObject row in AdventureRows(3))
+			{
+				UIItemDisplayListInfo place = AdventurePlace(time, "TimePlace", (int)row["Idx"]);
+				place.gameObject.AddComponent<UIButton>();
+				time.m_SpaceObjList.Add(place);
+				time.m_FXSpaceObjList.Add(Child(time, "FX"));
+			}
+			Button(go, "TimeCloseButton", time, "OnClickAdventureTimeClose");
+			// The cut-in played when an adventure goes out, whose end (its animation's event) closes the screen.
+			GameObject effect = Child(time, "TimeEffect");
+			TweenAlpha cutIn = effect.AddComponent<TweenAlpha>();
+			cutIn.duration = 1f;
+			cutIn.onFinished.Add(new EventDelegate(time, "OnEffectFinished"));
+			effect.SetActive(false);
+			Field(time, "effectHandle").SetValue(time, new[] { effect });
+		}, typeof(LobbyUI_AdventureMenu_Time), typeof(UIPanel));
+
+		Player.RegisterPrefab("panel(lobby_ui_adventure_start_popup)", go =>
+		{
+			LobbyUI_AdventureMenu_Space_Start_Popup popup = go.GetComponent<LobbyUI_AdventureMenu_Space_Start_Popup>();
+			for (int i = 0; i < 3; i++)
+			{
+				UIItemDisplayListInfo slot = Child<UIItemDisplayListInfo>(popup, "CharacterSlot");
+				for (int n = 0; n < 2; n++) slot.LabelList.Add(Child<UILabel>(slot, "Label"));
+				for (int n = 0; n < 3; n++) slot.SpriteList.Add(Child<UISprite>(slot, "Sprite"));
+				slot.TextureList.Add(Child<UITexture>(slot, "Icon"));
+				slot.gameObject.SetActive(false);
+				popup.m_CharacterList.Add(slot);
+			}
+			// Each slot's filled views, and its empty mark last; the minus buttons after the first setting.
+			foreach (List<GameObject> views in new[] { popup.m_CharacterL, popup.m_CharacterC, popup.m_CharacterR })
+				for (int n = 0; n < 4; n++) views.Add(Child(popup, "SlotView"));
+			for (int n = 0; n < 4; n++) popup.m_SettingUI.Add(Child(popup, "Setting"));
+			for (int n = 0; n < 2; n++) popup.m_DiceRoot.LabelList.Add(Child<UILabel>(popup.m_DiceRoot, "Label"));
+			popup.m_DiceRoot.SpriteList.Add(Child<UISprite>(popup.m_DiceRoot, "Icon"));
+			popup.m_BonusRewardOopartsObjList.Add(Child<UIItemDisplayInfo>(popup, "BonusReward"));
+			List(popup.m_RewardScrollList, Row<UIItemDisplayInfo>(popup.m_RewardScrollList, "RewardRow"), 1, 5);
+			List(popup.m_RewardSynthList, Row<UIItemDisplayInfo>(popup.m_RewardSynthList, "SynthRow"), 1, 5);
+			popup.m_RewardSynthList.gameObject.SetActive(false);
+			popup.m_RewardBonusList.SetActive(false);
+			popup.m_SpaceAdventureStartButton.name = "AdventureStartButton";
+			popup.m_SpaceAdventureStartButton.onClick.Add(new EventDelegate(popup, "OnSpaceAdventureStartClick"));
+			Button(go, "AutoSelectButton", popup, "OnAutoSelectClick");
+			Button(go, "DiceSelectButton", popup, "OnSelectDiceClick");
+			Button(go, "AdventureCancelButton", popup, "OnCancel");
+		}, typeof(LobbyUI_AdventureMenu_Space_Start_Popup), typeof(UIPanel));
+	}
+
+	// The rows of the Adventure table of that kind (1 space, 2 ruins, 3 time).
+	static IEnumerable<JObject> AdventureRows(int type)
+	{
+		return Rows("Adventure").OfType<JObject>().Where(row => (int)row["AdventureType"] == type);
+	}
+
+	// A kind's place of one adventure (its DataUI_Adventure_Space names it), with its four labels and four sprites;
+	// hidden until the detail shows it, clicked as a whole.
+	static UIItemDisplayListInfo AdventurePlace(Component screen, string name, int adventureIdx)
+	{
+		UIItemDisplayListInfo place = Child<UIItemDisplayListInfo>(screen, name);
+		place.gameObject.AddComponent<UIEventTrigger>();
+		place.gameObject.AddComponent<DataUI_Adventure_Space>().m_AdventureIdx = adventureIdx;
+		for (int n = 0; n < 4; n++) place.LabelList.Add(Child<UILabel>(place, "Label"));
+		for (int n = 0; n < 4; n++) place.SpriteList.Add(Child<UISprite>(place, "Sprite"));
+		place.gameObject.SetActive(false);
+		return place;
+	}
+
+	// A button under that object whose click calls the handler of that name on the target.
+	static GameObject Button(GameObject parent, string name, MonoBehaviour target, string handler)
+	{
+		UIButton button = Child<UIButton>(parent.transform, name);
+		button.onClick.Add(new EventDelegate(target, handler));
+		return button.gameObject;
 	}
 
 	// TutorialStage, with the skip button (`send SkipButton OnClick`) and its popup's yes and no
@@ -100,6 +259,14 @@ public static partial class Scenes
 			cards.Add(card);
 		}
 		Field(select, "characterSlot").SetValue(select, places);
+		// The stats' switch between the level-1 and the top-level values (its two faces).
+		List<GameObject> statSwitch = (List<GameObject>)Serialized(select, "StatOnOffBtn");
+		foreach (string face in new[] { "StatMaxButton", "StatNowButton" })
+		{
+			UIButton button = Child<UIButton>(root, face);
+			button.onClick.Add(new EventDelegate(select, "OnClickStatOn"));
+			statSwitch.Add(button.gameObject);
+		}
 		GameObject decision = new GameObject("DecisionButton");
 		decision.transform.SetParent(root, false);
 		decision.AddComponent<UIButton>().onClick.Add(new EventDelegate(select, "OnDecision"));

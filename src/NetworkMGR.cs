@@ -170,6 +170,8 @@ public class NetworkMGR : SingletonGO<NetworkMGR>
                 WebResponseAllHeroList.Set(response);
             if (response.ContainsKey(WebResponse.CommonKeyDices))
                 WebResponseDiceList.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyAdventures))
+                WebResponseAdventureDetail.Set(response);
         }
 
         if (!response.Success && showMessage && !string.IsNullOrEmpty(response.ResponseMessage) && LobbySceneController.Instance != null)

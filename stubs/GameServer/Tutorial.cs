@@ -28,9 +28,14 @@ namespace GameServer
 				if (tutorial < 1 || tutorial > Account.TutorialCount) return Fail(120, "no tutorial " + tutorial);
 				while (r.Player.Tutorials.Count < tutorial) r.Player.Tutorials.Add(0);
 				r.Player.Tutorials[tutorial - 1] = 1;
+				// The adventure's opening (OPEN_ADVENTURE, 8) is the server's: no client message ends it. The stand-in
+				// opens it with the last mode that the PvP count opens (OPEN_CHALLENGE, 9); the answer's list carries it.
+				if (tutorial == OpenChallenge && r.Player.Tutorials.Count >= OpenAdventure) r.Player.Tutorials[OpenAdventure - 1] = 1;
 				return TutorialAnswer(r.Player);
 			});
 		}
+
+		const int OpenAdventure = 8, OpenChallenge = 9;
 
 		static JObject TutorialAnswer(Account a)
 		{
