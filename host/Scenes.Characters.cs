@@ -16,6 +16,9 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu)", CharacterMenu, typeof(LobbyUI_CharacterMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_detail_info_popup)", CharacterDetail, typeof(LobbyUI_CharacterMenu_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_hero_manage)", HeroManage, typeof(LobbyUI_Hero_Manage), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_popup)", CharacterEnchant, typeof(LobbyUI_CharacterMenu_Character_Enchant_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_result_popup)",
+			go => Views(go.GetComponent<LobbyUI_CharacterMenu_Enchant_Result_Popup>(), "m_CharStatList", 6), typeof(LobbyUI_CharacterMenu_Enchant_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
@@ -54,7 +57,7 @@ public static partial class Scenes
 		}
 		foreach (string[] b in new[] { new[] { "CharacterSellButton", "OnClickCharacterSell" }, new[] { "OopartsSellButton", "OnClickOopartsSell" },
 			new[] { "AbilityButton", "OnClickShowAbility" }, new[] { "BookButton", "OnClickBook" }, new[] { "InventoryPlusButton", "OnClickInventoryPlus" },
-			new[] { "HeroManagementButton", "OnClickHeroManagement" }, new[] { "CloseButton", "OnClickCharacterClose" } })
+			new[] { "HeroManagementButton", "OnClickHeroManagement" }, new[] { "CharacterCloseButton", "OnClickCharacterClose" } })
 			Click(Child(menu, b[0]).transform, menu, b[1]);
 		List(menu.m_EndlessScroll_Char, Row<UICharacterDisplayInfo>(menu.m_EndlessScroll_Char, "CharacterCell"), 2, 10);
 		List(menu.m_EndlessScroll_OOparts, Row<UIOopartsDisplayInfo>(menu.m_EndlessScroll_OOparts, "OopartCell"), 2, 10);
@@ -68,12 +71,41 @@ public static partial class Scenes
 		LobbyUI_CharacterMenu_Detail_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Detail_Popup>();
 		Views(popup, "m_SelectChar");
 		Views(popup, "m_CurrentChar");
+		Views(popup, "m_CurrentHexagonStats", 6);
+		Views(popup, "m_SelectHexagonStats", 6);
+		for (int i = 1; i <= 3; i++)
+		{
+			UIToggle deck = Child<UIToggle>(popup, "DetailDeck" + i);
+			UIUserData data = deck.gameObject.AddComponent<UIUserData>();
+			EventDelegate click = new EventDelegate(popup, "OnClickToggleDeck");
+			click.parameters[0].obj = data;
+			deck.gameObject.AddComponent<UIEventTrigger>().onClick.Add(click);
+			popup.m_RootToggleDeckList.Add(deck);
+			popup.m_RootUIUserDataList.Add(data);
+			popup.m_ToggleDeckLabelList.Add(Child<UILabel>(deck, "Label"));
+		}
 		object buttons = Views(popup, "m_SelectUI");
 		foreach (string[] b in new[] { new[] { "enchantButton", "OnClickCharacterInfoEnchactButton" }, new[] { "composeButton", "OnClickCharacterInfoComposeButton" },
 			new[] { "changeButton", "OnClickCharacterInfoChangeButton" }, new[] { "confirmButton", "OnSelectCharacterDetailInfoPopupCloseClick" },
 			new[] { "costumeButton", "OnClickCostumeInfo" }, new[] { "maxButton", "OnClickCharacterInfoTopMaxButton" },
 			new[] { "topMaxButton", "OnClickCharacterInfoTopMaxButton" }, new[] { "topBaseButton", "OnClickCharacterInfoTopBaseButton" } })
 			Click((Component)buttons.GetType().GetField(b[0]).GetValue(buttons), popup, b[1]);
+	}
+
+	// LobbyUI_CharacterMenu_Character_Enchant_Popup: the materials to choose from and the chosen ones (rows clicked
+	// as a whole), the character before and after, the sort and grade-batch views and the enchant button.
+	static void CharacterEnchant(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Character_Enchant_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Character_Enchant_Popup>();
+		List(popup.m_Scroll_CharList, Row<UIItemDisplayInfo>(popup.m_Scroll_CharList, "EnchantCell"), 2, 10);
+		List(popup.m_Scroll_EnchantList, Row<UIItemDisplayInfo>(popup.m_Scroll_EnchantList, "EnchantChosenCell"), 1, 10);
+		Views(popup, "m_PrevChar");
+		Views(popup, "m_NextChar");
+		Views(popup, "m_CharListUp");
+		Views(popup, "m_CharBatchSelect", 7);
+		Click(popup.m_EnchantButton, popup, "OnEnchantClick");
+		popup.m_PrevCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
+		popup.m_NextCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
 	}
 
 	// LobbyUI_CharacterMenu_Character_Sell_Popup: the characters to choose from and the chosen ones (rows clicked
@@ -90,7 +122,7 @@ public static partial class Scenes
 	}
 
 	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three
-	// hero slots, each clicked through its first event trigger (Button0).
+	// hero slots, each clicked itself.
 	static void DeckSlots(GameObject go)
 	{
 		LobbyUI_CharacterMenu_Block_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Block_Popup>();
@@ -267,27 +299,30 @@ public static partial class Scenes
 		EventDelegate.Add(trigger.onClick, new EventDelegate(target, handler));
 	}
 
-	// A slot shown with UIItemDisplayListInfo's lists (sprites, labels, textures, event triggers), clickable
-	// itself (its own UIEventTrigger) and carrying its UIUserData.
+	// A slot shown with UIItemDisplayListInfo's lists (sprites, labels, textures, event triggers), a widget
+	// clickable itself (its own UIEventTrigger, the first of its triggers) and carrying its UIUserData.
 	static UIItemDisplayListInfo Slot(Component parent, string name, int sprites, int labels, int textures, int triggers)
 	{
 		UIItemDisplayListInfo slot = Child<UIItemDisplayListInfo>(parent, name);
-		slot.gameObject.AddComponent<UIEventTrigger>();
+		UIEventTrigger own = slot.gameObject.AddComponent<UIEventTrigger>();
 		slot.gameObject.AddComponent<UIUserData>();
+		slot.gameObject.AddComponent<UIWidget>();
 		for (int i = 0; i < sprites; i++) slot.SpriteList.Add(Child<UISprite>(slot, "Sprite" + i));
 		for (int i = 0; i < labels; i++) slot.LabelList.Add(Child<UILabel>(slot, "Label" + i));
 		for (int i = 0; i < textures; i++) slot.TextureList.Add(Child<UITexture>(slot, "Texture" + i));
-		for (int i = 0; i < triggers; i++) slot.EventTriggerList.Add(Child<UIEventTrigger>(slot, "Button" + i));
+		for (int i = 0; i < triggers; i++) slot.EventTriggerList.Add(i == 0 ? own : Child<UIEventTrigger>(slot, "Button" + i));
 		return slot;
 	}
 
-	// The template row of a scrolling list: the row class its code casts to, whose own UIEventTrigger is the
-	// one the code binds (a row is clicked as a whole).
+	// The template row of a scrolling list: the row class its code casts to, whose own UIEventTrigger and
+	// UIUserData are the ones the code binds and reads (a row is clicked as a whole).
 	static T Row<T>(Component list, string name) where T : UIItemDisplayInfo
 	{
 		T row = Child<T>(list, name);
 		if (row.uiEventTrigger != null) UnityEngine.Object.DestroyImmediate(row.uiEventTrigger.gameObject);
 		row.uiEventTrigger = row.gameObject.AddComponent<UIEventTrigger>();
+		if (row.uIUserData != null) UnityEngine.Object.DestroyImmediate(row.uIUserData.gameObject);
+		row.uIUserData = row.gameObject.AddComponent<UIUserData>();
 		row.gameObject.SetActive(false);
 		return row;
 	}
