@@ -47,30 +47,6 @@ public static partial class Scenes
 				if (popup is UITutorialLobbyPvp) Child<UIButton>(popup, "StartButton").onClick.Add(new EventDelegate(popup, "OnClickStart"));
 			}, tutorial.Value, typeof(UIPanel));
 		AdventureScreens();
-		// The reward screen (an adventure's, a gold bar's, a stage's): its item places, the bonus ones, its
-		// confirm (`send RewardOkButton OnClick`).
-		Player.RegisterPrefab("panel(main_ui_reward_item)", go =>
-		{
-			MainUI_Reward_Item reward = go.GetComponent<MainUI_Reward_Item>();
-			List<UIItemDisplayListInfo> places = (List<UIItemDisplayListInfo>)Serialized(reward, "rewardItemList");
-			for (int i = 0; i < 6; i++) places.Add(RewardPlace(reward, "RewardPlace"));
-			reward.m_RewardBonusItem = RewardPlace(reward, "BonusItem");
-			reward.m_RewardBonusChar = RewardPlace(reward, "BonusCharacter");
-			for (int i = 0; i < 2; i++) reward.m_Atlas.Add(Child<UIAtlas>(reward, "Atlas"));
-			reward.m_EventTrigger.name = "RewardOkButton";
-			reward.m_EventTrigger.onClick.Add(new EventDelegate(reward, "OnRewardComfirmClick"));
-		}, typeof(MainUI_Reward_Item), typeof(UIPanel));
-	}
-
-	// A reward screen's place of one item: its background, frame, grade and marker sprites, name and count, three textures.
-	static UIItemDisplayListInfo RewardPlace(Component screen, string name)
-	{
-		UIItemDisplayListInfo place = Child<UIItemDisplayListInfo>(screen, name);
-		for (int n = 0; n < 4; n++) place.SpriteList.Add(Child<UISprite>(place, "Sprite"));
-		for (int n = 0; n < 2; n++) place.LabelList.Add(Child<UILabel>(place, n == 0 ? "Name" : "Count"));
-		for (int n = 0; n < 3; n++) place.TextureList.Add(Child<UITexture>(place, "Icon"));
-		place.gameObject.SetActive(false);
-		return place;
 	}
 
 	// The adventure menu (Space, Ruins and Time, each a root with its start, under way and arrived parts), the

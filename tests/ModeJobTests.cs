@@ -57,22 +57,22 @@ public class ModeJobTests : EngineTest
 			Do(kind + "DirectButton");
 			Shown("OkButton");
 			Do("OkButton");
-			Shown("RewardOkButton");
+			Shown("m_EventTrigger");
 			Assert.Null(player.Adventure(type));
 			Assert.True(player.Seed < gems, "no gems paid");
 			Assert.True(player.Items.Sum(i => (int)i["ItemCnt"]) > items, "no reward in the inventory");
 			Assert.Contains("x ", HostRun.Screen());
 			Assert.All(adventure["UserCharIdxs"], i => Assert.Equal(0, (int)player.Char((int)i)["Adventure"]));
-			Do("RewardOkButton");
+			Do("m_EventTrigger");
 			Shown(kind + "Button");
 			if (type == 1)
 			{
 				// The first adventure's travel time reached the gold bar's first step: taken.
 				int gold = player.Gold;
 				Do("GoldBarButton");
-				Shown("RewardOkButton");
+				Shown("m_EventTrigger");
 				Assert.Equal(1, player.GoldbarStep);
-				Do("RewardOkButton");
+				Do("m_EventTrigger");
 				Shown(kind + "Button");
 			}
 		}
