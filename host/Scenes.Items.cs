@@ -27,6 +27,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_ComposeFullPopup", OopartComposeResult, typeof(LobbyUI_CharacterMenu_Ooparts_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_sell_popup)", OopartSell, typeof(LobbyUI_CharacterMenu_Ooparts_Sell_Popup), typeof(UIPanel));
 
+		Player.RegisterPrefab("panel(lobby_ui_adventure_Inventory)", AdventureInventory, typeof(LobbyUI_Adventure_Inventory), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_adventureItem_detail_info_popup)", AdventureItemDetail, typeof(LobbyUI_CharacterMenu_AdventureItem_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("UI_AdventureItem_Sell_Popup", AdventureItemSell, typeof(LobbyUI_AdventureItem_Sell), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_illustrated_book)", IllustratedBook, typeof(LobbyUI_Illustrated_Book), typeof(UIPanel));
@@ -155,6 +156,14 @@ public static partial class Scenes
 		Click(Child(popup, "GradeChoiceButton").transform, popup, "OnClickBatchSelect");
 		EventDelegate.Add(popup.m_SellButton.onClick, new EventDelegate(popup, "OnSellClick"));
 		Click(Child(popup, "OopartSellClose").transform, popup, "OnOopartsSellPopupCloseClick");
+	}
+
+	// LobbyUI_Adventure_Inventory (the adventure menu's inventory): the items' list (a row clicked opens the
+	// item's detail).
+	static void AdventureInventory(GameObject go)
+	{
+		LobbyUI_Adventure_Inventory inventory = go.GetComponent<LobbyUI_Adventure_Inventory>();
+		List(inventory.m_RecycleScroll, Row<UIItemDisplayInfo>(inventory.m_RecycleScroll, "InventoryCell"), 2, 5);
 	}
 
 	// LobbyUI_CharacterMenu_AdventureItem_Detail_Popup (an adventure item): the week's seven days and its sell

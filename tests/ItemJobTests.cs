@@ -271,31 +271,33 @@ public class ItemJobTests : EngineTest
 	}
 
 	[Fact]
-	public void AdventureItems_TwoOfACompoundsMaterialAreSoldForTheirPrice_AndTheCountStopsAtOne()
+	public void AdventureItems_TwoOfAnItemAreSoldFromTheAdventureInventory_AndTheCountStopsAtOne()
 	{
-		GameServer.Account player = OopartsTab();
-		int top = (int)GameServer.Tables.Row("OopartsGrowupInfo", "Grade", 1)["MaxEnhance"];
-		Do(RowsAt("OopartCell(Clone)", top)[0], "OnClick");
+		GameServer.Account player = Lobby();
+		Do("LobbySceneController", "OnAdventureArrowClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("InventoryButton")), "the adventure menu never opened\n" + HostRun.Screen());
+		Do("InventoryButton", "OnClick");
 		Answered();
-		Do("m_SelectComposeButton", "OnClick");
-		// The compose's first material, its detail, and its sale.
-		Do("Material0/Button0", "OnClick");
-		Do("ItemSellButton", "OnClick");
-		JObject row = GameServer.Tables.Rows("Ooparts").OfType<JObject>().First(o => (int)o["Idx"] == OopartOf(RowsAt("OopartCell(Clone)", top)[0]).m_OpartIdx);
-		JObject item = player.Items.First(i => (int)i["ItemIdx"] == (int)row["SynthItemOne_Idx"]);
-		int count = (int)item["ItemCnt"], gold = player.Gold, price = (int)GameServer.Tables.Row("AdvItem", "Idx", (int)item["ItemIdx"])["SellPrice"];
-		Assert.Contains("m_ItemCntLabel  \"X" + count + "\"", HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("InventoryCell(Clone)")), "the inventory never listed\n" + HostRun.Screen());
+		JObject[] items = player.Items.Where(i => (int)i["ItemType"] != 41).ToArray();
+		Assert.Equal(items.Length, HostRun.Screen().Split('\n').Count(l => l.Trim() == "InventoryCell(Clone)"));
+		int[] counts = items.Select(i => (int)i["ItemCnt"]).ToArray();
+		int gold = player.Gold;
 
+		Do("InventoryCell(Clone)#1", "OnClick"); // the item's detail
+		Do("ItemSellButton", "OnClick");
 		Do("CountMinus", "OnClick"); // one is the least to sell
-		Assert.Contains("m_ItemSellGoldLabel  \"" + price.ToString("N0") + "\"", HostRun.Screen());
+		string one = HostRun.Screen();
 		Do("CountPlus", "OnClick");
-		Assert.Contains("m_ItemSellGoldLabel  \"" + (2 * price).ToString("N0") + "\"", HostRun.Screen());
 		Do("ItemSellOk", "OnClick");
 		Answered();
 
-		Assert.Equal(count - 2, (int)item["ItemCnt"]);
+		JObject sold = Assert.Single(items.Where((item, n) => (int)item["ItemCnt"] != counts[n]));
+		int price = (int)GameServer.Tables.Row("AdvItem", "Idx", (int)sold["ItemIdx"])["SellPrice"];
+		Assert.Contains("m_ItemSellGoldLabel  \"" + price.ToString("N0") + "\"", one);
+		Assert.Equal(counts[System.Array.IndexOf(items, sold)] - 2, (int)sold["ItemCnt"]);
 		Assert.Equal(gold + 2 * price, player.Gold);
-		Assert.Contains("m_ItemCntLabel  \"X" + (count - 2) + "\"", HostRun.Screen());
-		Assert.Equal(count - 2, SingletonGO<UserAccount>.Instance.m_OwnAdventureInventory.Slot.First(i => i.ItemIdx == (int)item["ItemIdx"]).ItemCnt);
+		Assert.Contains("m_ItemCntLabel  \"X" + (int)sold["ItemCnt"] + "\"", HostRun.Screen());
+		Assert.Equal((int)sold["ItemCnt"], SingletonGO<UserAccount>.Instance.m_OwnAdventureInventory.Slot.First(i => i.ItemIdx == (int)sold["ItemIdx"]).ItemCnt);
 	}
 }

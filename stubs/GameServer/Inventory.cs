@@ -12,7 +12,7 @@ namespace GameServer
 	{
 		static void RegisterInventory()
 		{
-			Bundle("ui/prefab/lobby/panel(lobby_ui_adventureitem_detail_info_popup)", "ui/prefab/popup/ui_adventureitem_sell_popup", "ui/itemicon");
+			Bundle("ui/prefab/lobby/panel(lobby_ui_adventure_inventory)", "ui/prefab/lobby/panel(lobby_ui_adventureitem_detail_info_popup)", "ui/prefab/popup/ui_adventureitem_sell_popup", "ui/itemicon");
 			On("/inventory/list", r =>
 			{
 				r.Player.GiveFirstItems();
