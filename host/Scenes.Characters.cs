@@ -19,6 +19,8 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_popup)", CharacterEnchant, typeof(LobbyUI_CharacterMenu_Character_Enchant_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_result_popup)",
 			go => Views(go.GetComponent<LobbyUI_CharacterMenu_Enchant_Result_Popup>(), "m_CharStatList", 6), typeof(LobbyUI_CharacterMenu_Enchant_Result_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_popup)", CharacterCompose, typeof(LobbyUI_CharacterMenu_Compose_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_result_popup)", ComposeResult, typeof(LobbyUI_CharacterMenu_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
@@ -106,6 +108,33 @@ public static partial class Scenes
 		Click(popup.m_EnchantButton, popup, "OnEnchantClick");
 		popup.m_PrevCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
 		popup.m_NextCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
+	}
+
+	// LobbyUI_CharacterMenu_Compose_Popup: the partners to choose from (rows clicked as a whole), the chosen
+	// character and partner, the compose button and the four compose materials (each clicked through Button0).
+	static void CharacterCompose(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Compose_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Compose_Popup>();
+		List(popup.m_UIListScroll, Row<UIItemDisplayInfo>(popup.m_UIListScroll, "ComposeCell"), 2, 10);
+		Views(popup, "m_SelectChar");
+		Views(popup, "m_SelectCompose");
+		object button = Views(popup, "m_ComposeBtn");
+		Click((Component)button.GetType().GetField("button").GetValue(button), popup, "OnComposeClick");
+		LobbyUI_CharacterMenu_Compose_Popup.ComposeMaterial materials = popup.m_ComposeMat;
+		materials.rootObj04 = Child<UIGrid>(popup, "ComposeMaterials");
+		materials.matList04 = new List<UIItemDisplayListInfo>();
+		for (int i = 0; i < 4; i++) materials.matList04.Add(Slot(materials.rootObj04, "ComposeMaterial" + i, 4, 3, 1, 1));
+		popup.m_ComposeMat = materials;
+		Click(Child(popup, "ComposeCloseButton").transform, popup, "OnCharacterComposePopupCloseClick");
+	}
+
+	// LobbyUI_CharacterMenu_Compose_Result_Popup: its effect's animation (a clip of a second, after which the
+	// result shows) and the effect's parts.
+	static void ComposeResult(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Compose_Result_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Compose_Result_Popup>();
+		((Animation)popup.GetType().GetField("m_fxAni", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup)).clip = new AnimationClip { length = 1f };
+		Views(popup, "m_AniGameObjectList");
 	}
 
 	// LobbyUI_CharacterMenu_Character_Sell_Popup: the characters to choose from and the chosen ones (rows clicked

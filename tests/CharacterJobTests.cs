@@ -3,6 +3,7 @@
 // the screens' rows and buttons by name, and what the screens then show from the stand-in's answers.
 using System;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +11,7 @@ public class CharacterJobTests : EngineTest
 {
 	static string Text(string name)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = Program.FindTarget(name);
 		Assert.True(go != null, "no " + name + "\n" + HostRun.Screen());
 		return go.GetComponent<UILabel>().text;
 	}
@@ -105,5 +106,61 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => HostRun.Shows("hero_levelup_popup(Clone)")), HostRun.Screen());
 		Assert.Equal("Lv.1", Text("hero_levelup_popup(Clone)/m_starLbl"));
 		Assert.Equal("Lv.2", Text("hero_levelup_popup(Clone)/m_HeroName"));
+	}
+
+	[Fact]
+	public void EnchantingTheDeckCharacterWithTwoMaterials_RaisesItsLevel_ForThePriceShown()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCharacter", "CharacterCell(Clone)");
+		Open("CharacterCell(Clone)#1", "enchantButton"); // the deck's character, first in the list: its detail
+		Open("enchantButton", "EnchantCell(Clone)");
+		int gold = player.Gold, count = player.Chars.Count;
+
+		HostRun.Send("m_EnchantButton", "OnClick"); // no material chosen: nothing is asked
+		HostRun.Frames(10);
+		Assert.Equal(count, player.Chars.Count);
+
+		HostRun.Send("EnchantCell(Clone)#1", "OnClick");
+		HostRun.Send("EnchantCell(Clone)#2", "OnClick");
+		int price = int.Parse(Text("m_EnchantPrice").Replace(",", ""));
+		Assert.Equal(2, Count("EnchantChosenCell(Clone)"));
+		HostRun.Send("m_EnchantButton", "OnClick");
+
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_ResultLevel")), HostRun.Screen());
+		JObject target = player.Char(player.CurrentDeck.UserCharIdx);
+		Assert.True((int)target["Level"] > 1);
+		Assert.Equal("Lv. " + target["Level"], Text("m_ResultLevel"));
+		Assert.Equal(count - 2, player.Chars.Count);
+		Assert.Equal(gold - price, player.Gold);
+	}
+
+	[Fact]
+	public void TwoCharactersAtTheirTopLevel_ComposeIntoOneOfTheNextGrade_AndComposingWithNoPartnerAsksNothing()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCharacter", "CharacterCell(Clone)");
+		// The list's rows at their grade's top level (the new player's two of the first card).
+		string[] top = Enumerable.Range(1, 9).Select(n => "CharacterCell(Clone)#" + n).Where(r => Text(r + "/levelLabel") == "Lv 10").ToArray();
+		Assert.Equal(2, top.Length);
+		Open(top[0], "composeButton");
+		Open("composeButton", "ComposeCell(Clone)");
+		int count = player.Chars.Count, gold = player.Gold;
+
+		HostRun.Send("m_ComposeBtn/button", "OnClick"); // no partner chosen: nothing is asked
+		HostRun.Frames(10);
+		Assert.Equal(count, player.Chars.Count);
+
+		HostRun.Send("ComposeCell(Clone)#1", "OnClick");
+		HostRun.Send("m_ComposeBtn/button", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_character_menu_character_compose_result_popup)(Clone)/m_CharacterGrade")), HostRun.Screen());
+		JObject made = player.Chars.Last();
+		JObject card = GameServer.Tables.Row("CharCard", "CardIdx", (int)made["CharIdx"]);
+		Assert.Equal(2, (int)card["Grade"]);
+		Assert.Equal("grade_b", GameObject.Find("panel(lobby_ui_character_menu_character_compose_result_popup)(Clone)/m_CharacterGrade").GetComponent<UISprite>().spriteName);
+		Assert.Equal(count - 1, player.Chars.Count);
+		Assert.True(player.Gold < gold);
 	}
 }

@@ -2,8 +2,9 @@
 // sell, answered from the player's characters (Account.Characters.cs) and changing them as the request says:
 // an enchanted character gets the exp its materials give and the level that exp reaches (CharGrowupInfo,
 // CharLvUpExp, as the enchant popup's preview counts them) for the gold the popup shows; composed characters
-// are gone and a character of the next grade is new; a sold character is gone and its grade's SalePrice is in
-// the player's gold.
+// are gone, with their grade's SynthReqMoney and the compose items their card names (SynthItemOne/Two), and a
+// character of the next grade is new; a sold character is gone and its grade's SalePrice is in the player's
+// gold.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,18 +93,32 @@ namespace GameServer
 				JObject growup = Tables.Row("CharGrowupInfo", "Grade", grade);
 				int price = growup != null ? (int?)growup["SynthReqMoney"] ?? 0 : 0;
 				if (a.Gold < price) return Fail(207, "not enough gold");
+				// The compose materials the first character's card names (SynthItemOne/Two: item and count), from the inventory.
+				List<Tuple<JObject, int>> materials = new List<Tuple<JObject, int>>();
+				foreach (string m in new[] { "SynthItemOne", "SynthItemTwo" })
+				{
+					int item = (int?)one[m + "_Idx"] ?? 0, need = (int?)one[m + "_cnt"] ?? 0;
+					if (item <= 0 || need <= 0) continue;
+					JObject held = a.Items.FirstOrDefault(i => (int)i["ItemIdx"] == item);
+					int taken = materials.Where(t => t.Item1 == held).Sum(t => t.Item2);
+					if (held == null || (int)held["ItemCnt"] - taken < need) return Fail(215, "not enough materials");
+					materials.Add(Tuple.Create(held, need));
+				}
 				// The next grade's card of the first character (the same character when the table has one).
 				List<JObject> higher = Tables.Rows("CharCard").OfType<JObject>().Where(c => (int)c["Grade"] == grade + 1).ToList();
 				JObject made = higher.FirstOrDefault(c => (int)c["ResIdx"] == (int)one["ResIdx"]) ?? higher.FirstOrDefault();
 				if (made == null) return Fail(214, "no higher grade");
 
 				a.Gold -= price;
+				foreach (Tuple<JObject, int> m in materials) m.Item1["ItemCnt"] = (int)m.Item1["ItemCnt"] - m.Item2;
+				a.Items.RemoveAll(i => (int)i["ItemCnt"] <= 0);
 				foreach (JObject c in pair) a.Chars.Remove(c);
 				JObject created = a.AddChar((int)made["CardIdx"], 1);
 				return new JObject
 				{
 					["chars"] = new JObject { ["deleted"] = new JArray(pair.Select(c => (int)c["UserCharIdx"])), ["created"] = new JArray(created.DeepClone()) },
 					["userInfo"] = a.UserInfo(),
+					["inventory"] = a.Inventory(),
 				};
 			});
 
