@@ -13,7 +13,7 @@ public static partial class Scenes
 	static partial void BoardScenes()
 	{
 		// The game scene: as host/Scenes.cs builds it, with the cameras and UI layers the board finds by name.
-		UnityEngine.SceneManagement.SceneManager.RegisterScene("InGame", () => { InGame(); BoardCameras(); });
+		UnityEngine.SceneManagement.SceneManager.RegisterScene("InGame", () => { InGame(); BoardCameras(); TurnSceneButtons(); });
 		// The characters' models (RES_Char's Model names): the lobby and the board animate them.
 		for (int i = 101; i <= 106; i++)
 			Player.RegisterPrefab("char_" + i, typeof(Animation));

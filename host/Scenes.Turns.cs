@@ -12,6 +12,25 @@ public static partial class Scenes
 	static void TurnScreens()
 	{
 		Player.RegisterPrefab("GameUI_DiceButton", DiceButton, typeof(GameUI_DiceButton), typeof(UIPanel));
+		// The balloons over the players and lands, the turn count's notice, the loan's description (by prefab name).
+		Player.RegisterPrefab("character_head_balloon", typeof(UI_CharacterHeadBalloon));
+		Player.RegisterPrefab("MoneyBalloon", typeof(UI_MoneyBalloon));
+		Player.RegisterPrefab("GameUI_LandBalloonMessage", typeof(UI_LandBalloonMessage));
+		Player.RegisterPrefab("ui_notice_turn_count", typeof(UI_TurnCountToast));
+		Player.RegisterPrefab("GameUI_LoanDesc", typeof(GameUI_LoanDescPopup));
+		// The dice models the tables name: a clip a face ("dice3d_1".."dice3d_6") that the roll plays and times.
+		foreach (string model in TableNames("RES_Dice", "DiceModelPrefab"))
+			Player.RegisterPrefab(model, DiceModel, typeof(Animation));
+		// The right side's buttons when the game makes them: the auto button carries UI_Auto.
+		Player.RegisterPrefab("UI_Buttons_RightSideNew", go =>
+		{
+			GameObject auto = go.GetComponent<UI_ButtonsRightSide>().ui_Auto;
+			auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
+		}, typeof(UI_ButtonsRightSide));
+		// The rolled number over the board.
+		Player.RegisterPrefab("ui_dice_num", typeof(UI_DiceNumber));
+		// The hero skills' tooltip the dice button opens under itself.
+		Player.RegisterPrefab("TooltipUI_HeroSkillNew", typeof(UIToolTip_HeroSkill));
 		Player.RegisterPrefab("GameUI_OwnerCard", OwnerCard, typeof(GameUI_OwnerCard));
 		Player.RegisterPrefab("GameUI_TakeOver", go =>
 		{
@@ -22,16 +41,16 @@ public static partial class Scenes
 		Player.RegisterPrefab("GameUI_TollLackChoice", go =>
 		{
 			GameUI_TollLackChoice popup = go.GetComponent<GameUI_TollLackChoice>();
-			TurnButton(go, "AutoSellButton", popup, "onClickSelectPanelAutoSell");
+			popup.AutoSellButton.onClick.Add(new EventDelegate(popup, "onClickSelectPanelAutoSell"));
 			TurnButton(go, "BankruptcyButton", popup, "onClickSelectPanelBankruptcy");
 		}, typeof(GameUI_TollLackChoice));
 		// The island's choice is loaded by the name of its prefab.
 		Player.RegisterPrefab("GameUI_MuIsland", go =>
 		{
 			GameUI_DesertIsland popup = go.GetComponent<GameUI_DesertIsland>();
-			popup.m_btnDice = TurnButton(go, "DiceButton", popup, "OnDiceClick");
-			popup.m_btnMoney = TurnButton(go, "PayButton", popup, "OnPayClick");
-			popup.m_btnRadio = TurnButton(go, "FreePassButton", popup, "OnFreePassClick");
+			popup.m_btnDice.onClick.Add(new EventDelegate(popup, "OnDiceClick"));
+			popup.m_btnMoney.onClick.Add(new EventDelegate(popup, "OnPayClick"));
+			popup.m_btnRadio.onClick.Add(new EventDelegate(popup, "OnFreePassClick"));
 		}, typeof(GameUI_DesertIsland));
 		Player.RegisterPrefab("SelectCancelPopup", go => TurnButton(go, "CancelButton", go.GetComponent<GameUI_SelectCancelPopup>(), "OnClickCancel"),
 			typeof(GameUI_SelectCancelPopup));
@@ -45,20 +64,26 @@ public static partial class Scenes
 		auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
 	}
 
-	// The dice button (Btn_Dice) holds the collider the player presses and lets go of: `send btnDice OnPress true`,
-	// then `send btnDice OnPress false` (the gauge's value is where it stood).
+	// The dice button (Btn_Dice) holds the collider the player presses and lets go of: `send Btn_Dice/btnDice OnPress true`,
+	// then `send Btn_Dice/btnDice OnPress false` (the gauge's value is where it stood).
 	static void DiceButton(GameObject go)
 	{
 		GameUI_DiceButton dice = go.GetComponent<GameUI_DiceButton>();
-		GameObject button = new GameObject("Btn_Dice");
-		button.transform.SetParent(go.transform, false);
-		GameObject press = new GameObject("btnDice");
-		press.transform.SetParent(button.transform, false);
-		dice.Btn_Dice = button;
-		dice.btnDice = press.AddComponent<BoxCollider>();
+		GameObject press = dice.btnDice.gameObject;
+		press.transform.SetParent(dice.Btn_Dice.transform, false);
 		UIEventTrigger trigger = press.AddComponent<UIEventTrigger>();
 		trigger.onPress.Add(new EventDelegate(dice, "OnPress"));
 		trigger.onRelease.Add(new EventDelegate(dice, "OnRelease"));
+	}
+
+	// A die: its clips, and the mesh's child ("dice") that carries the roll's effect.
+	static void DiceModel(GameObject go)
+	{
+		new GameObject("dice").transform.SetParent(go.transform, false);
+		Animation animation = go.GetComponent<Animation>();
+		for (int face = 1; face <= 6; face++)
+			animation.AddClip(new AnimationClip { length = 1f }, "dice3d_" + face);
+		animation.clip = animation.GetClip("dice3d_1");
 	}
 
 	// The buy popup: a slot a build level (house, condominium, landmark: UIUserData's tag 1 to 3), each with the
@@ -80,7 +105,7 @@ public static partial class Scenes
 			TurnPart<UISprite>(slot, "Sprite(Select)");
 			card.SelectGo.Add(slot);
 		}
-		card.BuyBtn = TurnButton(go, "BuyButton", card, "OnClickBuyComplete");
+		card.BuyBtn.onClick.Add(new EventDelegate(card, "OnClickBuyComplete"));
 		TurnButton(go, "CloseButton", card, "OnClickClose");
 	}
 

@@ -104,6 +104,8 @@ namespace GameServer
 				["Heros"] = new JArray(), ["NpcHeros"] = new JArray(), ["Tolls"] = new JArray(),
 				["TurnCount"] = room.Turn, ["PhaseCount"] = 0, ["Progress"] = 0,
 				["LandCount"] = room.Owner.Count(o => o.Value == seat.UserId), ["LimitTime"] = 0, ["UsePacketTimer"] = 0,
+				["GuideMatchOrder"] = 0, ["EventOrderDiceCritical"] = 0,
+				["HeroGuide"] = new JObject { ["MsgCd"] = 0, ["Lands"] = new JArray(), ["HeroIdx"] = 0 },
 			});
 			if (action == 2)
 			{
@@ -446,5 +448,16 @@ namespace GameServer
 	public static partial class GameSocket
 	{
 		static void RegisterBoardTurns() { Board.RegisterTurns(); }
+	}
+
+	public static partial class Http
+	{
+		// The buildings the lands get (BuildingResName's ResName in each player's colour, as the board loads them).
+		static void RegisterBoardBuildings()
+		{
+			foreach (JObject row in Tables.Rows("BlockData/BuildingResName").OfType<JObject>())
+				foreach (string colour in new[] { "red", "blue", "green", "yellow", "orange", "mint", "navy" })
+					Bundle("blockbuilding/" + (string)row["ResName"] + colour);
+		}
 	}
 }
