@@ -19,6 +19,8 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_popup)", CharacterEnchant, typeof(LobbyUI_CharacterMenu_Character_Enchant_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_result_popup)",
 			go => Views(go.GetComponent<LobbyUI_CharacterMenu_Enchant_Result_Popup>(), "m_CharStatList", 6), typeof(LobbyUI_CharacterMenu_Enchant_Result_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_popup)", CharacterCompose, typeof(LobbyUI_CharacterMenu_Compose_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_result_popup)", ComposeResult, typeof(LobbyUI_CharacterMenu_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
@@ -108,6 +110,33 @@ public static partial class Scenes
 		popup.m_NextCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
 	}
 
+	// LobbyUI_CharacterMenu_Compose_Popup: the partners to choose from (rows clicked as a whole), the chosen
+	// character and partner, the compose button and the four compose materials (each clicked through Button0).
+	static void CharacterCompose(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Compose_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Compose_Popup>();
+		List(popup.m_UIListScroll, Row<UIItemDisplayInfo>(popup.m_UIListScroll, "ComposeCell"), 2, 10);
+		Views(popup, "m_SelectChar");
+		Views(popup, "m_SelectCompose");
+		object button = Views(popup, "m_ComposeBtn");
+		Click((Component)button.GetType().GetField("button").GetValue(button), popup, "OnComposeClick");
+		LobbyUI_CharacterMenu_Compose_Popup.ComposeMaterial materials = popup.m_ComposeMat;
+		materials.rootObj04 = Child<UIGrid>(popup, "ComposeMaterials");
+		materials.matList04 = new List<UIItemDisplayListInfo>();
+		for (int i = 0; i < 4; i++) materials.matList04.Add(Slot(materials.rootObj04, "ComposeMaterial" + i, 4, 3, 1, 1));
+		popup.m_ComposeMat = materials;
+		Click(Child(popup, "ComposeCloseButton").transform, popup, "OnCharacterComposePopupCloseClick");
+	}
+
+	// LobbyUI_CharacterMenu_Compose_Result_Popup: its effect's animation (a clip of a second, after which the
+	// result shows) and the effect's parts.
+	static void ComposeResult(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Compose_Result_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Compose_Result_Popup>();
+		((Animation)popup.GetType().GetField("m_fxAni", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup)).clip = new AnimationClip { length = 1f };
+		Views(popup, "m_AniGameObjectList");
+	}
+
 	// LobbyUI_CharacterMenu_Character_Sell_Popup: the characters to choose from and the chosen ones (rows clicked
 	// as a whole), the sort and grade-batch views, the sell button and the close.
 	static void CharacterSell(GameObject go)
@@ -122,7 +151,7 @@ public static partial class Scenes
 	}
 
 	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three
-	// hero slots, each clicked itself.
+	// hero slots, each clicked through its first event trigger (Button0).
 	static void DeckSlots(GameObject go)
 	{
 		LobbyUI_CharacterMenu_Block_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Block_Popup>();
@@ -299,18 +328,18 @@ public static partial class Scenes
 		EventDelegate.Add(trigger.onClick, new EventDelegate(target, handler));
 	}
 
-	// A slot shown with UIItemDisplayListInfo's lists (sprites, labels, textures, event triggers), a widget
-	// clickable itself (its own UIEventTrigger, the first of its triggers) and carrying its UIUserData.
+	// A slot shown with UIItemDisplayListInfo's lists (sprites, labels, textures, event triggers: children
+	// Button0...), a widget clickable itself (its own UIEventTrigger) and carrying its UIUserData.
 	static UIItemDisplayListInfo Slot(Component parent, string name, int sprites, int labels, int textures, int triggers)
 	{
 		UIItemDisplayListInfo slot = Child<UIItemDisplayListInfo>(parent, name);
-		UIEventTrigger own = slot.gameObject.AddComponent<UIEventTrigger>();
+		slot.gameObject.AddComponent<UIEventTrigger>();
 		slot.gameObject.AddComponent<UIUserData>();
 		slot.gameObject.AddComponent<UIWidget>();
 		for (int i = 0; i < sprites; i++) slot.SpriteList.Add(Child<UISprite>(slot, "Sprite" + i));
 		for (int i = 0; i < labels; i++) slot.LabelList.Add(Child<UILabel>(slot, "Label" + i));
 		for (int i = 0; i < textures; i++) slot.TextureList.Add(Child<UITexture>(slot, "Texture" + i));
-		for (int i = 0; i < triggers; i++) slot.EventTriggerList.Add(i == 0 ? own : Child<UIEventTrigger>(slot, "Button" + i));
+		for (int i = 0; i < triggers; i++) slot.EventTriggerList.Add(Child<UIEventTrigger>(slot, "Button" + i));
 		return slot;
 	}
 

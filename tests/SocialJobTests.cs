@@ -187,7 +187,7 @@ public class SocialJobTests : EngineTest
 		// (the Attendance table's first row: 100 gold) in the profile.
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the attendance never opened\n" + HostRun.Screen());
 		Assert.Equal(1, Player1.AttendDays);
-		Assert.Equal(10000 + 100, Player1.Gold);
+		Assert.Equal(GameServer.Account.NewPlayerGold + 100, Player1.Gold);
 		LobbyUI_Attence attendance = UnityEngine.Object.FindObjectOfType<LobbyUI_Attence>();
 		Assert.Equal(28, attendance.m_CheckList.Count);
 		Assert.True(attendance.m_CheckList[0].gameObject.activeSelf);
@@ -248,5 +248,41 @@ public class SocialJobTests : EngineTest
 		Assert.Equal(gold + 500, Player1.Gold);
 		Assert.Equal(2, Player1.MissionsRewarded.Count(m => m.Type == 104));
 		Assert.Equal(gold + 500, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+	}
+
+	[Fact]
+	public void EventList_TheCheckInRowOpensTheAttendance_TheBlankRowsOpenNothing()
+	{
+		ToLobby();
+		HostRun.Send("m_LobbyUITopMenu", "OnClickEventList");
+		Assert.True(HostRun.Until(() => HostRun.Shows("EventRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the events never showed\n" + HostRun.Screen());
+		// The stand-in has no web events: the list is the check-in row and five blank ones.
+		LobbyUI_EventList list = UnityEngine.Object.FindObjectOfType<LobbyUI_EventList>();
+		UIEventDisplayInfo[] rows = list.EventRecycleScroll.GetComponentsInChildren<UIEventDisplayInfo>();
+		Assert.Equal(6, rows.Length);
+		Assert.True(rows[0].CheckIn.gameObject.activeSelf);
+		Assert.True(rows[1].TypeObject.activeSelf);
+		HostRun.Send("EventRow(Clone)#2", "OnClickObj");
+		HostRun.Frames(10);
+		Assert.False(HostRun.Shows("panel(lobby_ui_attence)(Clone)"));
+		HostRun.Send("EventRow(Clone)#1", "OnClickObj");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the check-in never opened the attendance\n" + HostRun.Screen());
+	}
+
+	[Fact]
+	public void Friends_FacebookConnect_Agreed_NoOneSignsIn()
+	{
+		ToLobbyWithFriendsOpen();
+		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		// The code asks before it starts Facebook; agreed, it starts it and waits for its answer, which the
+		// project's Facebook manager (no SDK behind it) never gives: no one signs in, the list stays as it was.
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickFBAppConnect");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the connect was never asked\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Frames(60);
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.False(FacebookManager.Instance.IsLoggedIn);
+		Assert.True(HostRun.Shows("panel(lobby_ui_friend_list)(Clone)"));
 	}
 }
