@@ -2,6 +2,7 @@
 // characters' models (an Animation, which the lobby and the board play), the PvP menu's lists and wait popup,
 // and the in-game screens the match opens by name. Only what the code looks up or binds.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +14,13 @@ public static partial class Scenes
 	static partial void BoardScenes()
 	{
 		// The game scene: as host/Scenes.cs builds it, with the cameras and UI layers the board finds by name.
+		// The loading scene between a game and the lobby: its loading screen, and the lobby's load that the scene
+		// starts (AppMGR.LoadLobbyScene, on the persistent AppMGR so that it outlives this scene).
+		UnityEngine.SceneManagement.SceneManager.RegisterScene("Loading", () =>
+		{
+			new GameObject("UISceneLoading").AddComponent<UISceneLoading>();
+			SingletonGO<AppMGR>.Instance.StartCoroutine(SingletonGO<AppMGR>.Instance.LoadLobbyScene());
+		});
 		UnityEngine.SceneManagement.SceneManager.RegisterScene("InGame", () => { InGame(); BoardCameras(); TurnSceneButtons(); });
 		// The characters' models (RES_Char's Model names): the lobby and the board animate them.
 		for (int i = 101; i <= 106; i++)
@@ -42,6 +50,14 @@ public static partial class Scenes
 		Player.RegisterPrefab("BlockInfo", BoardLandCard);
 		Player.RegisterPrefab("BlockInfo_Corner", BoardLandCard);
 		Player.RegisterPrefab("panel(lobby_ui_ai_ranking_menu)", AiRankingMenu, typeof(LobbyUI_AiRankingMenu), typeof(UIPanel));
+		// The result: the win's warning banner, the players' result scene (by the number of players).
+		Player.RegisterPrefab("UI_EventWarning", typeof(UI_EventWarning));
+		foreach (string result in new[] { "ui_game_result_character2", "ui_game_result_character3", "ui_game_result_character4", "ui_game_result_character_chall" })
+			Player.RegisterPrefab(result, BoardResultScene, typeof(Fx_GameResult));
+		// The PvP result's screen: its rank marks, reward panels and players' rows.
+		Player.RegisterPrefab("GameUI_PVPResult", PvpResult, typeof(GameUI_PVPResult), typeof(UIPanel));
+		// The scene change's cover, made under the persistent UI when a match ends.
+		Player.RegisterPrefab("uichangescene", typeof(UIChangeScene), typeof(UIPanel));
 		// The loading screen of a PvP match on the map of the day.
 		Player.RegisterPrefab("uisceneloadingtodaysmap", typeof(UISceneLoadingTodaysMap), typeof(UIPanel));
 		// The turns' screens (host/Scenes.Turns.cs).
@@ -130,6 +146,67 @@ public static partial class Scenes
 		menu.m_RankingList.m_MaxCreateCol = 1;
 		menu.m_RankingList.m_PrefabsWidth = 100;
 		menu.m_RankingList.m_PrefabsHeight = 100;
+	}
+
+	// The players' result scene: a character a player, and its animation, whose event at its end (2 seconds)
+	// shows the result's screen.
+	static void BoardResultScene(GameObject go)
+	{
+		Fx_GameResult fx = go.GetComponent<Fx_GameResult>();
+		fx.charList = new List<ResultFxChar>();
+		for (int i = 0; i < 4; i++) fx.charList.Add(BoardChild(go, "ResultChar" + (i + 1)).AddComponent<ResultFxChar>());
+		Animation animation = go.AddComponent<Animation>();
+		AnimationClip clip = new AnimationClip { name = "result", length = 2f };
+		clip.AddEvent(new AnimationEvent { time = 2f, functionName = "ShowEndResult" });
+		animation.AddClip(clip, clip.name);
+		animation.clip = clip;
+		UnityEngine.Object.Destroy(((Component)Serialized(fx, "resultAnimation")).gameObject);
+		Field(fx, "resultAnimation").SetValue(fx, animation);
+	}
+
+	// GameUI_PVPResult: the rank marks (one a player), the win and lose panels with their gold and key labels, the
+	// defence's labels, and a row a player (ItemUI_PvpResultRank, its nickname, points and their icons).
+	static void PvpResult(GameObject go)
+	{
+		GameUI_PVPResult result = go.GetComponent<GameUI_PVPResult>();
+		object rank = BoardViews(result, "rankUI");
+		List<UISprite> marks = (List<UISprite>)rank.GetType().GetField("rankUIList").GetValue(rank);
+		for (int i = 0; i < 4; i++) marks.Add(BoardChild(go, "RankMark" + (i + 1)).AddComponent<UISprite>());
+		BoardViews(result, "winReward");
+		BoardViews(result, "loseReward");
+		BoardViews(result, "defIcon");
+		for (int i = 0; i < 4; i++)
+		{
+			ItemUI_PvpResultRank row = BoardChild(go, "RankRow" + (i + 1)).AddComponent<ItemUI_PvpResultRank>();
+			foreach (string fx in new[] { "pvpIconFx_Up", "pvpIconFx_Down" })
+			{
+				FieldInfo f = row.GetType().GetField(fx);
+				ItemUI_PvpResultRank.PvpIconFx icon = new ItemUI_PvpResultRank.PvpIconFx();
+				icon.rootObj = BoardChild(row.gameObject, fx);
+				icon.varPoint = BoardChild(icon.rootObj, "varPoint").AddComponent<UILabel>();
+				f.SetValue(row, icon);
+			}
+			BoardChild(row.btnFriend.gameObject, "Label").AddComponent<UILabel>();
+			result.rankList.Add(row);
+		}
+	}
+
+	// A group of views the prefab wires in a [Serializable] class field of the screen: under an object named after
+	// the field, a blank child for each of the group's GameObject and component fields.
+	static object BoardViews(Component screen, string field)
+	{
+		FieldInfo f = Field(screen, field);
+		object group = f.GetValue(screen) ?? Activator.CreateInstance(f.FieldType);
+		GameObject root = BoardChild(screen.gameObject, field);
+		foreach (FieldInfo g in f.FieldType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			if (g.GetValue(group) != null && !(g.GetValue(group) is IList)) continue;
+			if (g.FieldType == typeof(GameObject)) g.SetValue(group, BoardChild(root, g.Name));
+			else if (typeof(Component).IsAssignableFrom(g.FieldType) && !g.FieldType.IsAbstract) g.SetValue(group, BoardChild(root, g.Name).AddComponent(g.FieldType));
+			else if (g.FieldType.IsGenericType && g.GetValue(group) == null) g.SetValue(group, Activator.CreateInstance(g.FieldType));
+		}
+		f.SetValue(screen, group);
+		return group;
 	}
 
 	// A map: Lands/0..N-1, the pivots of its lands around the square (a 9x9 map has 32, 8 a side), 6 apart.

@@ -152,7 +152,7 @@ namespace GameServer
 		// colours, the land cards and the board's objects and effects, the game's screens and atlas, the sounds.
 		static void RegisterBoardBundles()
 		{
-			Bundle("ui/prefab/lobby/panel(lobby_ui_pvp_menu)", "ui/prefab/lobby/panel(lobby_ui_ai_ranking_menu)", "ui/prefab/lobby/panel(lobby_ui_replay)", "ui/prefab/lobby/panel(lobby_ui_watching)", "ui/prefab/popup/ui_seasonrewardinfopopup", "ui/prefab/etc/uisceneloadingtodaysmap", "ui/prefab/etc/uisceneloading",
+			Bundle("ui/prefab/lobby/panel(lobby_ui_pvp_menu)", "ui/prefab/lobby/panel(lobby_ui_ai_ranking_menu)", "ui/prefab/lobby/panel(lobby_ui_replay)", "ui/prefab/lobby/panel(lobby_ui_watching)", "ui/prefab/popup/ui_seasonrewardinfopopup", "ui/prefab/ui_game_result_character2", "ui/prefab/etc/uichangescene", "ui/prefab/etc/uisceneloadingtodaysmap", "ui/prefab/etc/uisceneloading",
 				"ui/prefab/etc/panel(main_ui_toast)", "ui/prefab/game", "ui/landmarkicon", "ui/opartsicon", "atlas/ingame/ingame", "common/color_info_manager",
 				"ui/prefab/etc/goods_7x7", "ui/prefab/etc/money_7x7", "ui/prefab/etc/goods_9x9", "ui/prefab/etc/money_9x9",
 				"block/blockinfo", "block/blockinfo_corner", "block/ani_corner", "block/ani_normal", "blockbuilding/construction_zone",

@@ -287,6 +287,7 @@ namespace GameServer
 			foreach (Seat seat in Seats)
 				if (seat.Player != null) seat.Player.RecordBattle(this, seat, winType);
 			Server.Log("room " + Id + " ended (win type " + winType + "): " + string.Join(", ", Seats.OrderBy(s => s.Rank).Select(s => s.Rank + ". " + s.Nickname + " " + s.Money)));
+			Server.Log("room " + Id + ": its replay is the file " + Replays.File(this));
 		}
 	}
 }

@@ -175,13 +175,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         void SetBtnFriend(UIButton btn, CNetPlayerInfo playerInfo)
         {
-            // The own row is hidden but the enabled state below is still set.
+            // The own row is hidden but the enabled state below is still set (its label found though hidden).
             if (playerInfo.UserId == SingletonGO<UserAccount>.Instance.UserInfo.UserId)
                 btn.gameObject.SetActive(false);
 
             btn.isEnabled = !playerInfo.isMyFriend;
             if (!btn.isEnabled)
-                btn.GetComponentInChildren<UILabel>().color = btn.disabledColor;
+                btn.GetComponentInChildren<UILabel>(true).color = btn.disabledColor;
         }
 
         string GetArenaName(CNetPlayerInfo playerInfo)
