@@ -285,4 +285,22 @@ public class SocialJobTests : EngineTest
 		Assert.False(FacebookManager.Instance.IsLoggedIn);
 		Assert.True(HostRun.Shows("panel(lobby_ui_friend_list)(Clone)"));
 	}
+
+	[Fact]
+	public void AccountLink_GoogleChosenAndConfirmed_TheSignInNeverSignsIn()
+	{
+		ToLobby();
+		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
+		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never opened\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_setting)(Clone)", "OnClickChangeAccount", ((int)NetworkCommon.AccountType.GOOGLE).ToString());
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the link was never asked\n" + HostRun.Screen());
+		// Confirmed, the code blocks the input and asks Google's sign-in, which never signs in on this player:
+		// it keeps waiting, and the stand-in is never asked to link (the guest account stays as it is).
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Frames(60);
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.True(UICamera.ignoreAllEvents);
+		Assert.Equal((int)NetworkCommon.AccountType.DEVICE, Player1.LoginType);
+		Assert.True(HostRun.Shows("panel(lobby_ui_setting)(Clone)"));
+	}
 }
