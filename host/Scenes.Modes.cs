@@ -46,7 +46,57 @@ public static partial class Scenes
 				Child<UIButton>(popup, "NextButton").onClick.Add(new EventDelegate(popup, "NextStep"));
 				if (popup is UITutorialLobbyPvp) Child<UIButton>(popup, "StartButton").onClick.Add(new EventDelegate(popup, "OnClickStart"));
 			}, tutorial.Value, typeof(UIPanel));
+		// A tutorial quest achieved (the lobby shows it over the next screen): its shortcut.
+		Player.RegisterPrefab("ui_tutorial_out_quest", go => Button(go, "QuestShortcutButton", go.GetComponent<UITutorialQuestPopup>(), "OnClickShorcut"),
+			typeof(UITutorialQuestPopup), typeof(UIPanel));
 		AdventureScreens();
+		StoryScreens();
+	}
+
+	// The story's books (MainUI_Story): a scrolling list of UIStoryDisplayInfo books, one a chapter (`send
+	// StoryBook(Clone) OnClick` opens it), each with its five stage toggles (`send StageToggle#2 OnClick`), their stars,
+	// and the page's start button (`send StoryStartButton OnClick`).
+	static void StoryScreens()
+	{
+		Player.RegisterPrefab("panel(story_chapter)", go =>
+		{
+			MainUI_Story story = go.GetComponent<MainUI_Story>();
+			UIStoryDisplayInfo book = Row<UIStoryDisplayInfo>(story.m_BookListScroll, "StoryBook");
+			book.eventTrigger = book.uiEventTrigger;
+			book.chapters = new UIToggle[5];
+			book.chaptersTrigger = new UIEventTrigger[5];
+			book.CheckmarkList = new UISprite[5];
+			book.BackgroundList = new UISprite[5];
+			for (int i = 0; i < 5; i++)
+			{
+				book.chapters[i] = Child<UIToggle>(book, "StageToggle");
+				book.chaptersTrigger[i] = book.chapters[i].gameObject.AddComponent<UIEventTrigger>();
+				book.CheckmarkList[i] = Child<UISprite>(book.chapters[i], "Checkmark");
+				book.BackgroundList[i] = Child<UISprite>(book.chapters[i], "Background");
+			}
+			book.ConditionStars = Stars(book, "ConditionStar");
+			book.Chapter1Stars = Stars(book, "Stage1Star");
+			book.Chapter2Stars = Stars(book, "Stage2Star");
+			book.Chapter3Stars = Stars(book, "Stage3Star");
+			book.Chapter4Stars = Stars(book, "Stage4Star");
+			book.Chapter5Stars = Stars(book, "Stage5Star");
+			book.colliders = new Collider[0];
+			book.rootCollider = book.gameObject.AddComponent<BoxCollider>();
+			List(story.m_BookListScroll, book, 1, 3);
+			GameObject start = (GameObject)Serialized(story, "startButton");
+			start.name = "StoryStartButton";
+			Click(start.AddComponent<UIButton>(), story, "onClickGameStart");
+			story.closeButton.name = "StoryCloseButton";
+			Click(story.closeButton.AddComponent<UIButton>(), story, "OnStroyEntryCloseClick");
+		}, typeof(MainUI_Story), typeof(UIPanel));
+	}
+
+	// Six star sprites: three empty, then the three lit ones.
+	static UISprite[] Stars(Component book, string name)
+	{
+		UISprite[] stars = new UISprite[6];
+		for (int i = 0; i < stars.Length; i++) stars[i] = Child<UISprite>(book, name);
+		return stars;
 	}
 
 	// The adventure menu (Space, Ruins and Time, each a root with its start, under way and arrived parts), the

@@ -17,6 +17,16 @@ namespace GameServer
 		public int TotalTravelTime;
 		public int GoldbarStep;
 
+		/// <summary>The story stages played: the best star count of each StageIDX (a key a stage), and the stage under way (0 none).</summary>
+		public JObject StageStars = new JObject();
+		public int PlayingStage;
+
+		/// <summary>The stars a story stage has (0: not cleared).</summary>
+		public int Stars(int stageIdx)
+		{
+			return (int?)StageStars[stageIdx.ToString()] ?? 0;
+		}
+
 		public static int Now { get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds; } }
 
 		/// <summary>The adventure of that kind under way or finished, or null.</summary>

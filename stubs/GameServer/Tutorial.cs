@@ -18,7 +18,7 @@ namespace GameServer
 			// The card of a lobby mode that opens.
 			Bundle("ui/prefab/tutorial/ui_tutorial_out_openicon");
 			// A lobby screen's tutorial, on the player's first visit.
-			foreach (string screen in new[] { "story", "challenge", "adventure", "dice", "lobbychar", "lobbyooparts", "lobbyheromanage", "social", "pvp" })
+			foreach (string screen in new[] { "story", "challenge", "adventure", "dice", "lobbychar", "lobbyooparts", "lobbyheromanage", "social", "pvp", "quest" })
 				Bundle("ui/prefab/tutorial/ui_tutorial_out_" + screen);
 			On("/tutorial/start", r => r.Player == null ? Fail(110, "not logged in") : TutorialAnswer(r.Player));
 			On("/tutorial/end", r =>

@@ -1,0 +1,100 @@
+// The game server's plain stand-in: the story's paths (/stage/list, /stage/start, /stage/end). The chapters and
+// stages are the shipped StoryMode tables' (StoryChapter, StoryStage); a chapter is open when it is the first one or
+// the stage before it (by NextStageIDX) has a star, and each of its stages is listed with its best stars, so that
+// the client's own rule (a stage starts once the one before it has a star) shows which one opens next. /stage/start
+// takes a stage whose previous stage has a star; /stage/end with clear 1 gives the stars the turns reached (the
+// stage's ThreeStarTurns, TwoStarTurns, OneStarTurns) and the rewards of the stars newly earned, and names the next
+// stage.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public static partial class Http
+	{
+		static void RegisterStage()
+		{
+			// The story's book screen.
+			Bundle("ui/prefab/lobby/panel(story_chapter)");
+
+			On("/stage/list", r => r.Player == null ? Fail(110, "not logged in") : r.Player.WithCommon(new JObject { ["story"] = Account.Current(StoryList(r.Player)) }));
+
+			On("/stage/start", r =>
+			{
+				Account p = r.Player;
+				if (p == null) return Fail(110, "not logged in");
+				JObject stage = Tables.Row("StoryStage", "StageIDX", r.Get<int>("stageIdx"));
+				if (stage == null) return Fail(501, "no such stage");
+				JObject before = PreviousStage((int)stage["StageIDX"]);
+				if (before != null && p.Stars((int)before["StageIDX"]) < 1) return Fail(502, "the stage before is not cleared");
+				p.PlayingStage = (int)stage["StageIDX"];
+				p.CurChapter = (int)stage["ChapterIDX"];
+				p.CurStage = (int)stage["StageIDX"];
+				return p.WithCommon(new JObject { ["Result"] = true });
+			});
+
+			On("/stage/end", r =>
+			{
+				Account p = r.Player;
+				if (p == null) return Fail(110, "not logged in");
+				JObject stage = Tables.Row("StoryStage", "StageIDX", r.Get<int>("stageIdx"));
+				if (stage == null) return Fail(501, "no such stage");
+				int stageIdx = (int)stage["StageIDX"];
+				if (p.PlayingStage != stageIdx) return Fail(503, "this stage was not started");
+				p.PlayingStage = 0;
+				int turn = r.Get<int>("turn"), had = p.Stars(stageIdx), stars = 0;
+				if (r.Get<int>("clear") == 1)
+				{
+					if (turn <= (int)stage["ThreeStarTurns"]) stars = 3;
+					else if (turn <= (int)stage["TwoStarTurns"]) stars = 2;
+					else if (turn <= (int)stage["OneStarTurns"]) stars = 1;
+				}
+				JArray rewards = new JArray();
+				string[] levels = { "One", "Two", "Three" };
+				for (int s = had + 1; s <= stars; s++)
+					foreach (JToken given in p.Reward((int)stage[levels[s - 1] + "StarItemType"], (int)stage[levels[s - 1] + "StarItemIdx"], (int)stage[levels[s - 1] + "StarItemCnt"]))
+						rewards.Add(given);
+				if (stars > had) p.StageStars[stageIdx.ToString()] = stars;
+				int next = (int?)stage["NextStageIDX"] ?? 0;
+				return p.WithCommon(new JObject
+				{
+					["clear"] = stars > 0 ? 1 : 0, ["starCount"] = stars, ["rewards"] = rewards, ["nextStageIdx"] = next > 0 ? next : -1,
+					["story"] = Account.Current(StoryList(p)),
+				});
+			});
+		}
+
+		/// <summary>The stage whose NextStageIDX is this one, or null for a chapter's first.</summary>
+		static JObject PreviousStage(int stageIdx)
+		{
+			return Tables.Rows("StoryStage").OfType<JObject>().FirstOrDefault(s => (int?)s["NextStageIDX"] == stageIdx);
+		}
+
+		/// <summary>The story's chapters as StoryActive lists them: opened, playing, and each stage with its stars.</summary>
+		static JArray StoryList(Account p)
+		{
+			JArray chapters = new JArray();
+			List<JObject> stages = Tables.Rows("StoryStage").OfType<JObject>().ToList();
+			foreach (JObject chapter in Tables.Rows("StoryChapter").OfType<JObject>().OrderBy(c => (int?)c["ChapterOrder"] ?? 0))
+			{
+				int chapterIdx = (int)chapter["ChapterIDX"];
+				List<JObject> own = stages.Where(s => (int)s["ChapterIDX"] == chapterIdx).OrderBy(s => (int)s["StageOrder"]).ToList();
+				JObject before = own.Count > 0 ? PreviousStage((int)own[0]["StageIDX"]) : null;
+				bool opened = chapters.Count == 0 || (before != null && p.Stars((int)before["StageIDX"]) > 0);
+				JArray list = new JArray();
+				foreach (JObject stage in own)
+				{
+					int idx = (int)stage["StageIDX"];
+					list.Add(new JObject { ["StageIdx"] = idx, ["Opened"] = opened ? 1 : 0, ["StarCount"] = p.Stars(idx), ["Playing"] = p.CurStage == idx ? 1 : 0 });
+				}
+				chapters.Add(new JObject
+				{
+					["ChapterIdx"] = chapterIdx, ["Opened"] = opened ? 1 : 0, ["Playing"] = p.CurChapter == chapterIdx ? 1 : 0, ["MissionCount"] = 0, ["Stages"] = list,
+				});
+			}
+			return chapters;
+		}
+	}
+}
