@@ -21,6 +21,41 @@ public class ModeJobTests : EngineTest
 	}
 
 	[Fact]
+	public void NewPlayer_ChoosesItsCharacter_SkipsTheInGameTutorial_TheLobbyOpensItsModes()
+	{
+		HostRun.Title();
+		Do("DeviceLogin", "OnLogin");
+		Shown("policy");
+		Do("policy", "OnClickStart");
+		Shown("OkButton", 3000);
+		Do("OkButton");
+		// The title's own rule: tutorial 3 not done, so the character choice (InitCharChoice's three, the first selected).
+		Shown("DecisionButton", 6000);
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Assert.Equal(GameServer.Account.TutorialCount, player.Tutorials.Count(t => t == 0));
+		Do("Slot#2");
+		Do("DecisionButton");
+		Shown("OkButton");
+		Do("OkButton");
+		// The second choice's deck is the one in use; the first tutorials are done; the tutorial scene opens.
+		Shown("SkipButton", 3000);
+		Assert.Equal(2, player.DeckIdx);
+		Assert.Equal(new[] { 0, 0, 0, 1 }, player.Tutorials.Take(4));
+		// Its skip popup: no goes back to the tutorial, yes to the lobby.
+		Do("SkipButton");
+		Do("SkipNoButton");
+		Assert.False(HostRun.Shows("SkipYesButton"));
+		Do("SkipButton");
+		Do("SkipYesButton");
+		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never opened\n" + HostRun.Screen());
+		// The PvP count opens friends, story and challenge (and with it the adventure), each on its card.
+		Assert.True(HostRun.Until(() => player.Tutorials[8] == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 300), "the modes never opened");
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { 6, 8, 9, 18 }.Select(t => player.Tutorials[t - 1]));
+		Shown("CloseButton");
+		HostRun.CloseOpenedModes();
+	}
+
+	[Fact]
 	public void Adventure_EachKindGoesOut_AndComesBackWithItsReward_TheGoldBarIsTaken_AndAStartWithNothingChosenIsRefused()
 	{
 		HostRun.ToLobby();
