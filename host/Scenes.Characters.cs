@@ -22,12 +22,19 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_popup)", CharacterCompose, typeof(LobbyUI_CharacterMenu_Compose_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_result_popup)", ComposeResult, typeof(LobbyUI_CharacterMenu_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_hero_skill_star_up_popup)", HeroStarUp, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("hero_levelup_popup", go =>
+		{
+			LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result result = go.GetComponent<LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result>();
+			Views(result, "m_GradeList", 5);
+			Views(result, "m_GradeBGList", 5);
+		}, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_charactercostume_menu)", CharacterCostumes, typeof(LobbyUI_CharacterCostumeMenu), typeof(UIPanel));
 	}
 
-	// LobbyUI_CharacterMenu: the three deck toggles (UIUserData tags), the three tabs (characters, ooparts,
+	// LobbyUI_CharacterMenu: the three deck toggles (UIUserData tags; a click uses that deck), the three tabs (characters, ooparts,
 	// heroes), the deck's four oopart slots and three hero slots with their tips, and the three lists.
 	static void CharacterMenu(GameObject go)
 	{
@@ -35,7 +42,11 @@ public static partial class Scenes
 		for (int i = 1; i <= 3; i++)
 		{
 			UIToggle deck = Child<UIToggle>(menu, "Deck" + i);
-			deck.gameObject.AddComponent<UIUserData>();
+			UIUserData tag = deck.gameObject.AddComponent<UIUserData>();
+			EventDelegate use = new EventDelegate(menu, "OnClickToggleDeck");
+			use.parameters[0].obj = tag;
+			use.parameters[0].field = "m_Tag"; // the deck's number, which the menu gives the toggle
+			deck.gameObject.AddComponent<UIEventTrigger>().onClick.Add(use);
 			menu.m_RootToggleDeckList.Add(deck);
 		}
 		string[] tabs = { "TabCharacter", "TabOoparts", "TabHero" };
@@ -150,6 +161,17 @@ public static partial class Scenes
 		Click(Child(popup, "SellCloseButton").transform, popup, "OnCharacterSellPopupCloseClick");
 	}
 
+	// LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup: the hero's skills now and at the next star (icons, labels,
+	// descriptions), its materials and the star-up button.
+	static void HeroStarUp(GameObject go)
+	{
+		LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup>();
+		foreach (string views in new[] { "m_CurrentSkillIconArray", "m_CurrentSkillLabelArray", "m_CurrentSkillDescArray", "m_NextSkillIconArray",
+			"m_NextSkillLabelArray", "m_NextSkillDescArray", "m_StarUpMaterialList" })
+			Views(popup, views);
+		Click(Child(popup, "StarUpButton").transform, popup, "OnHeroSkillStarUpClick");
+	}
+
 	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three
 	// hero slots, each clicked through its first event trigger (Button0).
 	static void DeckSlots(GameObject go)
@@ -170,8 +192,11 @@ public static partial class Scenes
 		{
 			UIToggle tab = Child<UIToggle>(shop, tabs[i]);
 			tab.group = 41;
+			UIUserData tag = tab.gameObject.AddComponent<UIUserData>();
+			tag.m_Tag = i;
 			EventDelegate change = new EventDelegate(shop, "OnToggleTab");
-			change.parameters[0].value = i;
+			change.parameters[0].obj = tag;
+			change.parameters[0].field = "m_Tag";
 			tab.onChange.Add(change);
 			shop.TabToggleArray[i] = tab;
 		}

@@ -163,4 +163,31 @@ public class CharacterJobTests : EngineTest
 		Assert.Equal(count - 1, player.Chars.Count);
 		Assert.True(player.Gold < gold);
 	}
+
+	[Fact]
+	public void AnotherDeckIsUsed_AndACharacterPutInTheDeck_ShowsItsGrade()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCharacter", "CharacterCell(Clone)");
+		string first = GameObject.Find("m_DeckInfoGrade").GetComponent<UISprite>().spriteName;
+
+		HostRun.Send("Deck2", "OnClick");
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.Equal(2, player.DeckIdx);
+		HostRun.Send("Deck1", "OnClick");
+		Assert.True(HostRun.Until(() => player.DeckIdx == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+
+		// A character in no deck, of another grade than the deck's: its detail's change button, confirmed.
+		string row = Enumerable.Range(1, 9).Select(n => "CharacterCell(Clone)#" + n)
+			.First(r => !Shows(r + "/wearSprite") && Program.FindTarget(r + "/gradeSprite").GetComponent<UISprite>().spriteName != "grade_c");
+		int userCharIdx = ((Data_Character)Program.FindTarget(row).GetComponent<UIUserData>().GetValue("data_character")).m_UserCharIdx;
+		Open(row, "changeButton");
+		HostRun.Send("changeButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+
+		Assert.True(HostRun.Until(() => player.CurrentDeck.UserCharIdx == userCharIdx && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.UserCharIdx == userCharIdx), HostRun.Screen());
+		Assert.True(HostRun.Until(() => GameObject.Find("m_DeckInfoGrade").GetComponent<UISprite>().spriteName != first), HostRun.Screen());
+	}
 }
