@@ -29,6 +29,13 @@ public class ItemJobTests : EngineTest
 
 	static void Answered() { Assert.True(HostRun.Until(Idle), "a request was never answered\n" + HostRun.Screen()); HostRun.Frames(5); }
 
+	// The `send` name of the dice list's row showing that die's image.
+	static string DiceRow(string icon)
+	{
+		return Enumerable.Range(1, 20).Select(n => "DiceCell(Clone)#" + n)
+			.First(r => Program.FindTarget(r) != null && Program.FindTarget(r).GetComponent<UIDiceDisplayInfo>().DiceIcon.spriteName == icon);
+	}
+
 	[Fact]
 	public void Dice_TheSecondDieIsPutInUse_ThenEnchanted_AndAGemPurchaseBeyondTheGemsIsStopped()
 	{
@@ -38,8 +45,8 @@ public class ItemJobTests : EngineTest
 		JObject second = player.Dices.Where(d => (int)d["UserDiceIdx"] > 0).Last();
 		string icon = (string)GameServer.Tables.Row("RES_Dice", "ResIdx", (int)second["ResIdx"])["DiceImageFile"];
 
-		// The owned die not in use is listed last (in use first, then by order); it is put in use.
-		Do("DiceCell(Clone)#6", "OnClick");
+		// The owned die not in use is put in use.
+		Do(DiceRow(icon), "OnClick");
 		Do("m_OwnDiceButtonChange", "OnClick");
 		Do("OkButton", "OnClick");
 		Answered();
@@ -61,7 +68,8 @@ public class ItemJobTests : EngineTest
 		Do("DiceEnchantClose", "OnClick");
 		Do("DiceDetailClose", "OnClick");
 		HostRun.Frames(5);
-		Do("DiceCell(Clone)#2", "OnClick");
+		JObject dear = player.Dices.First(d => (int)d["UserDiceIdx"] == -1 && (int)d["OrgGemCnt"] > player.Seed && (int)GameServer.Tables.Row("Dice", "DiceIdx", (int)d["DiceIdx"])["BuyGoodsType"] != 3);
+		Do(DiceRow((string)GameServer.Tables.Row("RES_Dice", "ResIdx", (int)dear["ResIdx"])["DiceImageFile"]), "OnClick");
 		int gems = player.Seed, owned = player.Dices.Count(d => (int)d["UserDiceIdx"] > 0);
 		Do("m_BuyDiceButtonCash", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "no message box for too few gems\n" + HostRun.Screen());
