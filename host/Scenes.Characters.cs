@@ -19,13 +19,22 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_popup)", CharacterEnchant, typeof(LobbyUI_CharacterMenu_Character_Enchant_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_enchant_result_popup)",
 			go => Views(go.GetComponent<LobbyUI_CharacterMenu_Enchant_Result_Popup>(), "m_CharStatList", 6), typeof(LobbyUI_CharacterMenu_Enchant_Result_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_popup)", CharacterCompose, typeof(LobbyUI_CharacterMenu_Compose_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_result_popup)", ComposeResult, typeof(LobbyUI_CharacterMenu_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_hero_skill_star_up_popup)", HeroStarUp, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("hero_levelup_popup", go =>
+		{
+			LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result result = go.GetComponent<LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result>();
+			Views(result, "m_GradeList", 5);
+			Views(result, "m_GradeBGList", 5);
+		}, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_charactercostume_menu)", CharacterCostumes, typeof(LobbyUI_CharacterCostumeMenu), typeof(UIPanel));
 	}
 
-	// LobbyUI_CharacterMenu: the three deck toggles (UIUserData tags), the three tabs (characters, ooparts,
+	// LobbyUI_CharacterMenu: the three deck toggles (UIUserData tags; a click uses that deck), the three tabs (characters, ooparts,
 	// heroes), the deck's four oopart slots and three hero slots with their tips, and the three lists.
 	static void CharacterMenu(GameObject go)
 	{
@@ -33,7 +42,11 @@ public static partial class Scenes
 		for (int i = 1; i <= 3; i++)
 		{
 			UIToggle deck = Child<UIToggle>(menu, "Deck" + i);
-			deck.gameObject.AddComponent<UIUserData>();
+			UIUserData tag = deck.gameObject.AddComponent<UIUserData>();
+			EventDelegate use = new EventDelegate(menu, "OnClickToggleDeck");
+			use.parameters[0].obj = tag;
+			use.parameters[0].field = "m_Tag"; // the deck's number, which the menu gives the toggle
+			deck.gameObject.AddComponent<UIEventTrigger>().onClick.Add(use);
 			menu.m_RootToggleDeckList.Add(deck);
 		}
 		string[] tabs = { "TabCharacter", "TabOoparts", "TabHero" };
@@ -108,6 +121,33 @@ public static partial class Scenes
 		popup.m_NextCharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
 	}
 
+	// LobbyUI_CharacterMenu_Compose_Popup: the partners to choose from (rows clicked as a whole), the chosen
+	// character and partner, the compose button and the four compose materials (each clicked through Button0).
+	static void CharacterCompose(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Compose_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Compose_Popup>();
+		List(popup.m_UIListScroll, Row<UIItemDisplayInfo>(popup.m_UIListScroll, "ComposeCell"), 2, 10);
+		Views(popup, "m_SelectChar");
+		Views(popup, "m_SelectCompose");
+		object button = Views(popup, "m_ComposeBtn");
+		Click((Component)button.GetType().GetField("button").GetValue(button), popup, "OnComposeClick");
+		LobbyUI_CharacterMenu_Compose_Popup.ComposeMaterial materials = popup.m_ComposeMat;
+		materials.rootObj04 = Child<UIGrid>(popup, "ComposeMaterials");
+		materials.matList04 = new List<UIItemDisplayListInfo>();
+		for (int i = 0; i < 4; i++) materials.matList04.Add(Slot(materials.rootObj04, "ComposeMaterial" + i, 4, 3, 1, 1));
+		popup.m_ComposeMat = materials;
+		Click(Child(popup, "ComposeCloseButton").transform, popup, "OnCharacterComposePopupCloseClick");
+	}
+
+	// LobbyUI_CharacterMenu_Compose_Result_Popup: its effect's animation (a clip of a second, after which the
+	// result shows) and the effect's parts.
+	static void ComposeResult(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Compose_Result_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Compose_Result_Popup>();
+		((Animation)popup.GetType().GetField("m_fxAni", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup)).clip = new AnimationClip { length = 1f };
+		Views(popup, "m_AniGameObjectList");
+	}
+
 	// LobbyUI_CharacterMenu_Character_Sell_Popup: the characters to choose from and the chosen ones (rows clicked
 	// as a whole), the sort and grade-batch views, the sell button and the close.
 	static void CharacterSell(GameObject go)
@@ -119,6 +159,17 @@ public static partial class Scenes
 		Views(popup, "m_CharBatchSelect", 7);
 		Click(popup.m_SellButton, popup, "OnSellClick");
 		Click(Child(popup, "SellCloseButton").transform, popup, "OnCharacterSellPopupCloseClick");
+	}
+
+	// LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup: the hero's skills now and at the next star (icons, labels,
+	// descriptions), its materials and the star-up button.
+	static void HeroStarUp(GameObject go)
+	{
+		LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup>();
+		foreach (string views in new[] { "m_CurrentSkillIconArray", "m_CurrentSkillLabelArray", "m_CurrentSkillDescArray", "m_NextSkillIconArray",
+			"m_NextSkillLabelArray", "m_NextSkillDescArray", "m_StarUpMaterialList" })
+			Views(popup, views);
+		Click(Child(popup, "StarUpButton").transform, popup, "OnHeroSkillStarUpClick");
 	}
 
 	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three
@@ -141,8 +192,11 @@ public static partial class Scenes
 		{
 			UIToggle tab = Child<UIToggle>(shop, tabs[i]);
 			tab.group = 41;
+			UIUserData tag = tab.gameObject.AddComponent<UIUserData>();
+			tag.m_Tag = i;
 			EventDelegate change = new EventDelegate(shop, "OnToggleTab");
-			change.parameters[0].value = i;
+			change.parameters[0].obj = tag;
+			change.parameters[0].field = "m_Tag";
 			tab.onChange.Add(change);
 			shop.TabToggleArray[i] = tab;
 		}
