@@ -33,9 +33,9 @@ public class CharacterJobTests : EngineTest
 		return int.Parse(Text("m_Gold").Replace(",", ""));
 	}
 
-	static void Open(string button, string shows)
+	static void Open(string button, string shows, string method = null)
 	{
-		HostRun.Send(button, "OnClick" + (button.StartsWith("menu") ? "Button" : ""));
+		HostRun.Send(button, method ?? "OnClick" + (button.StartsWith("menu") ? "Button" : ""));
 		Assert.True(HostRun.Until(() => HostRun.Shows(shows)), shows + " never showed\n" + HostRun.Screen());
 	}
 
@@ -189,5 +189,24 @@ public class CharacterJobTests : EngineTest
 
 		Assert.True(HostRun.Until(() => player.CurrentDeck.UserCharIdx == userCharIdx && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.UserCharIdx == userCharIdx), HostRun.Screen());
 		Assert.True(HostRun.Until(() => GameObject.Find("m_DeckInfoGrade").GetComponent<UISprite>().spriteName != first), HostRun.Screen());
+	}
+
+	[Fact]
+	public void AnOopartPutInTheDeck_FillsTheSlotTheSlotsPopupChose()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCharacter", "CharacterCell(Clone)");
+		Open("TabOoparts", "OopartCell(Clone)");
+		Assert.False(Shows("OopartSlot1/Texture0"));
+		int userOpartIdx = ((DataUI_Ooparts)Program.FindTarget("OopartCell(Clone)#1").GetComponent<UIUserData>().GetValue("data_ooparts")).m_UserOpartIdx;
+		HostRun.Send("OopartCell(Clone)#1", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)")), HostRun.Screen());
+		Open("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)", "BlockOopartSlot1", "OnOopartsWearClick");
+		HostRun.Send("BlockOopartSlot1/Button0", "OnClick");
+
+		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == userOpartIdx && !HostRun.Shows("BlockOopartSlot1") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.Equal(userOpartIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserOparts.Single().UserOpartIdx);
+		Assert.True(Shows("OopartSlot1/Texture0"), HostRun.Screen());
 	}
 }
