@@ -119,6 +119,22 @@ public class ShopJobTests : EngineTest
 	}
 
 	[Fact]
+	public void GoldBarList_ShowsTheGoldBarBonusSteps_TheFirstOneUnderWay()
+	{
+		HostRun.ToLobby();
+		HostRun.Send("LobbySceneController", "OnAdventureArrowClick");
+		Wait(() => HostRun.Shows("GoldBarButton") && Idle(), "the adventure menu never opened");
+
+		// No adventure travelled yet: the button opens the steps' list (nothing to take).
+		HostRun.Send("GoldBarButton", "OnClick");
+		Wait(() => Rows("GoldBarRow") == SingletonGO<TableMGR>.Instance.GoldBarBonusInfoData.Value.Count, "the gold bar steps were never listed");
+		string screen = HostRun.Screen();
+		Assert.Contains("[img_goldbarbonus_step_1]", screen);
+		Assert.Contains("[img_goldbarbonus_step_2_d]", screen);
+		Assert.Contains("[img_goldbarbonus_step_3_d]", screen);
+	}
+
+	[Fact]
 	public void GoodsShop_BuysGoldWithGems_RefusesWhatTheGemsDoNotCover_AndPaysTheMileageStep()
 	{
 		HostRun.ToLobby();
