@@ -17,6 +17,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_mailbox_receiveAll_popup)", MailBoxReceiveAll, typeof(LobbyUI_MailBoxReceiveAll), typeof(UIPanel));
 		Player.RegisterPrefab("UI_CouponInputPopup", CouponInput, typeof(UI_CouponInputPopup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_menu_Gold)", GoldShop, typeof(LobbyUI_ShopMenu_GoldItem), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_shop_menu_Item)", ItemShop, typeof(LobbyUI_ShopMenu_GameItem), typeof(UIPanel));
 		Player.RegisterPrefab("UI_Mileage_List_Popup", MileageList, typeof(LobbyUI_MileageList), typeof(UIPanel));
 		Player.RegisterPrefab("UI_MessagePopup", MessagePopup, typeof(UI_MessagePopup), typeof(UIPanel));
 		Player.RegisterPrefab("character_gacha_scene", CharacterGacha, typeof(MainUI_Character_Gacha));
@@ -60,6 +61,13 @@ public static partial class Scenes
 		UIShopDisplayInfo monthly = ShopRow<UIShopDisplayInfo>(shop.m_ShopListScroll.transform, "MonthlyRow");
 		shop.ScrollItemList.Add(product);
 		shop.ScrollItemList.Add(monthly);
+	}
+
+	// The item shop: the black market's list rows and the label of its reloads.
+	static void ItemShop(GameObject go)
+	{
+		LobbyUI_ShopMenu_GameItem shop = go.GetComponent<LobbyUI_ShopMenu_GameItem>();
+		ShopListRow<UIShopDisplayInfo>(shop.m_ShopListScroll, "BlackRow", 310, 230, 2, 3);
 	}
 
 	// The mileage steps' rows: a step's reward slots (icon, grade sprites, count) and its claim trigger.

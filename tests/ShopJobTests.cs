@@ -255,4 +255,34 @@ public class ShopJobTests : EngineTest
 		Assert.Equal(mails, Server.Mails.Count);
 		Assert.False(HostRun.Shows("panel(main_ui_toast)(Clone)"));
 	}
+
+	static int Pieces(int itemIdx)
+	{
+		return Server.Items.Where(i => (int)i["ItemIdx"] == itemIdx).Sum(i => (int)i["ItemCnt"]);
+	}
+
+	[Fact]
+	public void BlackMarket_ListsItsProducts_BuysOne_ThenReloadsANewList()
+	{
+		HostRun.ToLobby();
+		HostRun.Send("menuShop", "OnClickButton");
+		Wait(() => Rows("BlackRow") == 3 && Idle(), "the item shop never listed the black market's three products");
+		Newtonsoft.Json.Linq.JObject product = Server.BlackProducts[0];
+		int seed = Info.Seed, price = (int)product["FinalItemCnt"], shopIdx = Server.BlackShopIdx, had = Pieces((int)product["ItemIdx"]);
+		Assert.Contains("Price  \"" + price + "\"", HostRun.Screen());
+
+		HostRun.Send("BlackRow(Clone)#1", "OnClick");
+		Wait(() => HostRun.Shows("panel(lobby_ui_adventureitem_detail_info_popup)(Clone)"), "the product's popup never opened");
+		HostRun.Send("panel(lobby_ui_adventureitem_detail_info_popup)(Clone)", "OnClickBlackOKBtninPopUp");
+		Wait(() => Info.Seed == seed - price && Rows("BlackRow") == 3 && Idle(), "the purchase never took its price");
+		Assert.Equal(had + (int)product["ItemCnt"], Pieces((int)product["ItemIdx"]));
+		Assert.Contains("BottomBg", HostRun.Screen()); // the row bought is sold out
+
+		HostRun.Send("panel(lobby_ui_shop_menu_item)(Clone)", "OnClickBlackRefresh");
+		Wait(() => Server.BlackShopIdx != shopIdx && Idle(), "the reload never made a new list");
+		string screen = HostRun.Screen();
+		Assert.Contains("m_RefreshCountLabel  \"1 / 3\"", screen);
+		Assert.DoesNotContain("BottomBg", screen);
+		Assert.Equal(seed - price, Info.Seed);
+	}
 }

@@ -1,7 +1,7 @@
 // The game server's plain stand-in: the shop (/shop/*) and the store purchases (/payment/*). Its products are
 // the rows of the shipped product tables, ShopGoods for the goods shop (Category 1) and ShopNormal for the item
-// shop (Category 2): what a product gives (ItemType, ItemIdx, ItemCnt), its tab (TabType) and kind (SaleType),
-// and its price (UseItemCnt of the goods UseItemIdx: gems, gold, or 100004, the store's money). A purchase with
+// shop (Category 2, whose list also carries the black market's, BlackMarket.cs): what a product gives (ItemType,
+// ItemIdx, ItemCnt), its tab (TabType) and kind (SaleType), and its price (UseItemCnt of the goods UseItemIdx: gems, gold, or 100004, the store's money). A purchase with
 // game money takes the price from the player's goods and gives the product; gems spent count as use mileage,
 // whose steps (CashUseMileage) the player may then claim. A product sold for the store's money is bought only
 // through the store: /payment/start notes the purchase, /payment/complete gives the product once the store's
@@ -43,13 +43,15 @@ namespace GameServer
 			{
 				if (r.Player == null) return Fail(1, "unknown user");
 				int category = r.Get<int>("Category");
-				return new JObject
+				JObject data = new JObject
 				{
 					["uproducts"] = Account.Current(new JArray(ShopRows(category).Select(row => UserProduct(r.Player, row)))),
 					["mileage"] = Account.Current(MileageJson(r.Player)),
 					["GachaCnts"] = new JArray(),
 					["userGachas"] = new JArray(),
 				};
+				if (category == ItemShop) BlackMarketSections(r.Player, data);
+				return data;
 			});
 
 			On("/shop/buy", r =>
