@@ -31,6 +31,7 @@ public static partial class Scenes
 		}, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
+		Player.RegisterPrefab("UI_CostumePackagePopup", CostumePackage, typeof(UI_CostumePackagePopup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_charactercostume_menu)", CharacterCostumes, typeof(LobbyUI_CharacterCostumeMenu), typeof(UIPanel));
 	}
 
@@ -220,6 +221,18 @@ public static partial class Scenes
 		Views(menu, "skillInfoForUsingCostumeSkill");
 		foreach (string grade in new[] { "c", "b", "a", "s", "ss" }) Child<UILabel>(menu.GradeGrid, "label(" + grade + ")");
 		List(menu.RecycleListScroll, CostumePack(menu.RecycleListScroll, "CostumePack"), 1, 10);
+	}
+
+	// UI_CostumePackagePopup (a costume pack bought): its labels, the pack's view, the list of what it gives and
+	// the purchase button.
+	static void CostumePackage(GameObject go)
+	{
+		UI_CostumePackagePopup popup = go.GetComponent<UI_CostumePackagePopup>();
+		Views(popup, "m_MenuLabel");
+		UnityEngine.Object.DestroyImmediate(popup.CostumePackDisplayInfo.gameObject);
+		popup.CostumePackDisplayInfo = Child<UICostumePackDisplayInfo>(popup, "PackageView");
+		List(popup.RecycleScroll, Row<UIItemDisplayInfo>(popup.RecycleScroll, "PackageItem"), 1, 5);
+		Click(Child(popup, "PackagePurchaseButton").transform, popup, "OnClickPurchase");
 	}
 
 	// A costume pack's row: clicked to wear (OnClickWear), to buy (PurchaseButton), to show (ShowButton).

@@ -231,6 +231,20 @@ namespace GameServer
 			return list;
 		}
 
+		/// <summary>The costumes of the costume tickets among the items given (CostumeListData's shape).</summary>
+		public JArray CostumesOf(JArray given)
+		{
+			JArray list = new JArray();
+			foreach (JObject item in given.OfType<JObject>())
+			{
+				JObject ticket = (int?)item["ItemType"] == 117 ? Tables.Row("Item", "Idx", (int?)item["ItemIdx"] ?? 0) : null;
+				if (ticket == null) continue;
+				JObject costume = CostumeList().OfType<JObject>().FirstOrDefault(c => (int)c["CostumeIdx"] == (int)ticket["ItemVal"]);
+				if (costume != null) list.Add(costume);
+			}
+			return list;
+		}
+
 		public bool HasCostume(int costumeIdx)
 		{
 			return costumes.Contains(costumeIdx);

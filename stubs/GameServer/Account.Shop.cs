@@ -13,7 +13,7 @@ namespace GameServer
 		// Goods of item type 1 (Global.Shop_GOODS_TYPE_*): the profile numbers they are counted in.
 		public const int GoodsType = 1, Gem = 100001, GoldGoods = 100002, Balloon = 100003, CashGoods = 100004, Key = 100005;
 		// Item types the mail box hands out (H_ITEM_TYPE): a character card and a character gacha ticket.
-		public const int CharCardType = 1071, CharGachaType = 71;
+		public const int CharCardType = 1071, CharGachaType = 71, CostumeType = 117;
 
 		static readonly Random shopRandom = new Random();
 
@@ -179,6 +179,13 @@ namespace GameServer
 					charsCreated.Add(NewCharCard(charIdx));
 					given.Add(ItemJson(CharCardType, charIdx, 1));
 				}
+			}
+			else if (itemType == CostumeType)
+			{
+				// A costume ticket: the costume its Item row's ItemVal names is the player's.
+				JObject ticket = Tables.Row("Item", "Idx", itemIdx);
+				if (ticket != null) AddCostume(ticket.Value<int>("ItemVal"));
+				given.Add(ItemJson(itemType, itemIdx, count));
 			}
 			else if (itemType == CharCardType)
 			{

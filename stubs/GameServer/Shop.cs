@@ -147,7 +147,8 @@ namespace GameServer
 
 		static JObject ProductRow(int productIdx)
 		{
-			return Tables.Row("ShopGoods", "ProductIdx", productIdx) ?? Tables.Row("ShopNormal", "ProductIdx", productIdx);
+			return Tables.Row("ShopGoods", "ProductIdx", productIdx) ?? Tables.Row("ShopNormal", "ProductIdx", productIdx)
+				?? Tables.Row("ShopCostume", "ProductIdx", productIdx);
 		}
 
 		static IEnumerable<JObject> FixedItems(int productIdx)
@@ -227,6 +228,7 @@ namespace GameServer
 				["mileage"] = Account.Current(MileageJson(player)),
 				["items"] = items,
 				["chars"] = new JObject { ["created"] = chars },
+				["costumes"] = new JObject { ["created"] = player.CostumesOf(items) },
 				["oparts"] = new JObject { ["created"] = new JArray() },
 			});
 		}
