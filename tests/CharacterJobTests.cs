@@ -28,6 +28,13 @@ public class CharacterJobTests : EngineTest
 		return go != null && go.activeInHierarchy;
 	}
 
+	// The card a costume shop's character row shows (what its SetDisplay was given).
+	static CCharCardInfo CardOf(string row)
+	{
+		Component display = Program.FindTarget(row).GetComponent("UICharacterDisplayInfo");
+		return (CCharCardInfo)display.GetType().GetField("CharCardInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(display);
+	}
+
 	static int Gold()
 	{
 		return int.Parse(Text("m_Gold").Replace(",", ""));
@@ -208,5 +215,34 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == userOpartIdx && !HostRun.Shows("BlockOopartSlot1") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
 		Assert.Equal(userOpartIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserOparts.Single().UserOpartIdx);
 		Assert.True(Shows("OopartSlot1/Texture0"), HostRun.Screen());
+	}
+
+	[Fact]
+	public void ACostumeBoughtInTheCostumeShop_IsWornByTheCharacter()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCostume", "CostumeCharacterCard(Clone)");
+		HostRun.Send("TabCostumePacks", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("CostumeGoods(Clone)")), HostRun.Screen());
+		int gems = player.Seed;
+		Open("CostumeGoods(Clone)#1/PurchaseButton", "PackagePurchaseButton"); // the shop's first pack: a costume every grade wears
+		HostRun.Send("PackagePurchaseButton", "OnClick");
+		Assert.True(HostRun.Until(() => player.CostumeList().Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		int costume = (int)player.CostumeList()[0]["CostumeIdx"];
+		Assert.True(player.Seed < gems);
+
+		// The character of that costume (its first card): its costumes, the bought one (the list's last) worn.
+		int res = (int)GameServer.Tables.Row("Costume", "CostumeIdx", costume)["EquipChar"];
+		HostRun.Send("TabCostumeCharacters", "OnClick");
+		string card = Enumerable.Range(1, 10).Select(n => "CostumeCharacterCard(Clone)#" + n).First(r =>
+			CardOf(r).ResIdx == res);
+		Open(card, "CostumePack(Clone)");
+		HostRun.Send("CostumePack(Clone)#" + Count("CostumePack(Clone)"), "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Any(c => c.CostumeIdx == costume)), HostRun.Screen());
+		Assert.Contains(player.Chars, c => (int)c["CostumeIdx"] == costume);
 	}
 }
