@@ -70,10 +70,19 @@ public class DataTests : EngineTest
 		TableMGR tables = LoadAll();
 		string board = tables.PvpMapInfoData.FindFromMapIdx(1).StageFileName; // the PvP map's board file
 
-		CSettingInfo setting = tables.SettingInfoData.FindFromKey(board); // AppMGR: the board file of the game
-		List<CStageSlotInfo> slots = tables.StageSlotInfoData.FindFromKey(setting.MapFileName); // LandMGR: the board's slots
-		Assert.Equal((setting.MapSize - 1) * 4, slots.Count);
-		Assert.All(slots, slot => Assert.NotNull(tables.BlockInfoData.FindFromBlockIndex(slot.BlockIdx)));
+		// every board the tables name: the PvP maps', the story stages', the challenge's, the tutorial's
+		List<string> boards = tables.PvpMapInfoData.Value.ConvertAll(m => m.StageFileName);
+		boards.AddRange(tables.StoryModeInfoData.Value.ConvertAll(m => m.StageFileName));
+		boards.AddRange(tables.ChallengeStageInfoData.Value.ConvertAll(m => m.StageFileName));
+		boards.Add("TutorialStage_1-1_9");
+		foreach (string file in boards)
+		{
+			CSettingInfo info = tables.SettingInfoData.FindFromKey(file); // AppMGR: the board file of the game
+			List<CStageSlotInfo> slots = tables.StageSlotInfoData.FindFromKey(info.MapFileName); // LandMGR: the board's slots
+			Assert.Equal((info.MapSize - 1) * 4, slots.Count);
+			Assert.All(slots, slot => Assert.NotNull(tables.BlockInfoData.FindFromBlockIndex(slot.BlockIdx)));
+		}
+		CSettingInfo setting = tables.SettingInfoData.FindFromKey(board);
 
 		Downloaded("SlotData/" + board + "_setting", "[{\"MapFileName\":\"world\",\"StartMoney\":900}]");
 		Assert.Equal(setting.StartMoney, tables.SettingInfoData.FindFromKey(board).StartMoney);
