@@ -30,6 +30,7 @@ public static partial class Scenes
 			Views(result, "m_GradeBGList", 5);
 		}, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_pvp_menu_character_deck_info_popup)", PvpDeck, typeof(LobbyUI_PvpMenu_Character_Deck_Info_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
 		Player.RegisterPrefab("UI_CostumePackagePopup", CostumePackage, typeof(UI_CostumePackagePopup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_charactercostume_menu)", CharacterCostumes, typeof(LobbyUI_CharacterCostumeMenu), typeof(UIPanel));
@@ -180,6 +181,32 @@ public static partial class Scenes
 		LobbyUI_CharacterMenu_Block_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Block_Popup>();
 		for (int i = 1; i <= 4; i++) popup.m_DeckOopartsList.Add(Slot(popup, "BlockOopartSlot" + i, 8, 3, 1, 1));
 		for (int i = 1; i <= 3; i++) popup.m_DeckHeroSkillList.Add(Slot(popup, "BlockHeroSlot" + i, 3, 3, 1, 1));
+	}
+
+	// LobbyUI_PvpMenu_Character_Deck_Info_Popup (the PvP menu's deck): its three deck buttons (UIUserData tags, a
+	// click uses that deck), the deck's oopart and hero slots and their tips.
+	static void PvpDeck(GameObject go)
+	{
+		LobbyUI_PvpMenu_Character_Deck_Info_Popup popup = go.GetComponent<LobbyUI_PvpMenu_Character_Deck_Info_Popup>();
+		for (int i = 1; i <= 3; i++)
+		{
+			UIToggle deck = Child<UIToggle>(popup, "PvpDeck" + i);
+			deck.gameObject.AddComponent<UIUserData>();
+			deck.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(popup, "OnClickToggleDeck"));
+			popup.m_RootToggleDeckList.Add(deck);
+		}
+		for (int i = 1; i <= 4; i++)
+		{
+			UIItemDisplayListInfo slot = Slot(popup, "PvpOopartSlot" + i, 3, 2, 1, 1);
+			slot.GameObjectList.Add(Child(slot, "Object0"));
+			popup.m_DeckOopartsList.Add(slot);
+			popup.m_DeckOopartsTipList.Add(Slot(popup, "PvpOopartTip" + i, 3, 3, 1, 1));
+		}
+		for (int i = 1; i <= 3; i++)
+		{
+			popup.m_DeckHeroSkillList.Add(Slot(popup, "PvpHeroSlot" + i, 3, 2, 1, 1));
+			popup.m_DeckHeroSkillTipList.Add(Slot(popup, "PvpHeroTip" + i, 3, 3, 1, 1));
+		}
 	}
 
 	// LobbyUI_CostumeShopMenu: its two tabs (the characters, the costume packs), each toggle's change showing

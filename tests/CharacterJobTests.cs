@@ -245,4 +245,20 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Any(c => c.CostumeIdx == costume)), HostRun.Screen());
 		Assert.Contains(player.Chars, c => (int)c["CostumeIdx"] == costume);
 	}
+
+	[Fact]
+	public void ThePvpMenusDeckPopup_UsesTheDeckClicked_AndTheSameDeckAgainAsksNothing()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_pvp_menu)(Clone)")), HostRun.Screen());
+		Open("panel(lobby_ui_pvp_menu)(Clone)", "PvpDeck2", "OnShowCharacterPopup");
+
+		HostRun.Send("PvpDeck1", "OnClick"); // the deck in use: no request
+		HostRun.Frames(10);
+		Assert.Equal(1, player.DeckIdx);
+		HostRun.Send("PvpDeck2", "OnClick");
+		Assert.True(HostRun.Until(() => player.DeckIdx == 2 && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+	}
 }
