@@ -1,8 +1,11 @@
-// The game server's plain stand-in: the resource patch. /resource/last names the packs of this version, which
-// the stand-in serves for download at /bundles/<file>: three blank packages the patch window fetches first
-// (font, loadingtip, servicetarget) and a zip pack "assets" holding a blank asset bundle file for each bundle
-// the screens load (the art is not here: the engine stand-in gives a blank placeholder for what a bundle
-// holds). A group whose screens load a bundle names it with Bundle("dir/name") in its Register method.
+// The game server's plain stand-in: the resource patch. /resource/last names the packs of this version for the
+// asset-bundle platform of the requesting device (the header's Device: Android, iOS, "Facebook" for the Windows
+// player, OSX), which the stand-in serves for download at /bundles/<platform>/<file>: the platform's manifest
+// bundle (named as the platform; the engine stand-in reads a blank AssetBundleManifest from it), three blank
+// packages the patch window fetches first (font, loadingtip, servicetarget) and a zip pack "assets" holding a
+// blank asset bundle file for each bundle the screens load (the art is not here: the engine stand-in gives a
+// blank placeholder for what a bundle holds). A device of no such platform gets a failure.
+// A group whose screens load a bundle names it with Bundle("dir/name") in its Register method.
 // The game tables are not handed by the patch: the game reads its shipped copies.
 using System;
 using System.Collections.Generic;
@@ -30,9 +33,13 @@ namespace GameServer
 		{
 			// What the lobby loads on entry: its theme, its management menu, the character's model and shadow.
 			Bundle("lobby/theme/lobbytheme-default", "ui/prefab/lobby/uilobbymanagementmenu-default", "character/char_lobby", "effect/fx_character_shadow");
-			// The characters' models that the tables name (RES_Char, RES_Costume), which the lobby home shows.
+			// The characters' models that the tables name (RES_Char, RES_Costume), which the lobby home shows,
+			// and their whole-body pictures (ImagePrefab), which the character choice loads.
 			foreach (JObject row in Tables.Rows("RES_Char"))
+			{
 				if (row["Model"] != null) Bundle("character/" + row.Value<string>("Model"));
+				if (row["ImagePrefab"] != null) Bundle("character2d/" + row.Value<string>("ImagePrefab"));
+			}
 			foreach (JObject row in Tables.Rows("RES_Costume"))
 				foreach (string grade in new[] { "C", "B", "A", "S", "SS" })
 					if (row["Model_" + grade] != null) Bundle("character/" + row.Value<string>("Model_" + grade));
@@ -45,25 +52,41 @@ namespace GameServer
 			Bundle("scene/characterselect");
 			// The loading tips the patch window shows while it downloads.
 			Bundle("loadingtip/loadingtipguides-korea");
-			foreach (string name in firstPackages)
-				OnFile("/bundles/" + name, () => new byte[PackageSize]);
-			OnFile("/bundles/assets.zip", AssetsPack);
+			foreach (string platform in bundlePlatforms.Values)
+			{
+				OnFile("/bundles/" + platform + "/" + platform, () => new byte[1]);
+				foreach (string name in firstPackages)
+					OnFile("/bundles/" + platform + "/" + name, () => new byte[PackageSize]);
+				OnFile("/bundles/" + platform + "/assets.zip", AssetsPack);
+			}
 			On("/resource/last", r =>
 			{
+				string platform;
+				string device = r.Header != null ? (string)r.Header["Device"] : null;
+				if (device == null || !bundlePlatforms.TryGetValue(device, out platform))
+					return Fail(1, "no asset bundles for the device " + device);
 				JArray resources = new JArray();
+				// The manifest knows the bundles of the assets pack: it changes with it.
+				resources.Add(Resource(platform, platform, platform, AssetsVersion(), 1, false));
 				foreach (string name in firstPackages)
-					resources.Add(Resource(name, name, 1, PackageSize, false));
+					resources.Add(Resource(platform, name, name, 1, PackageSize, false));
 				// The pack's version follows its contents, so a player who has an older pack downloads the new one.
-				resources.Add(Resource("assets", "assets.zip", AssetsVersion(), AssetsPack().Length, true));
+				resources.Add(Resource(platform, "assets", "assets.zip", AssetsVersion(), AssetsPack().Length, true));
 				return new JObject { ["lastResVer"] = 1, ["resources"] = resources };
 			});
 		}
 
-		static JObject Resource(string name, string file, int version, long size, bool zip)
+		// The devices (RuntimePlatform names) the game builds asset bundles for, and their bundles' platform.
+		static readonly Dictionary<string, string> bundlePlatforms = new Dictionary<string, string>
+		{
+			["Android"] = "Android", ["IPhonePlayer"] = "iOS", ["WindowsPlayer"] = "Facebook", ["OSXPlayer"] = "OSX",
+		};
+
+		static JObject Resource(string platform, string name, string file, int version, long size, bool zip)
 		{
 			return new JObject
 			{
-				["ResName"] = name, ["ResVer"] = version, ["ResUrl"] = Server.Url + "bundles/" + file,
+				["ResName"] = name, ["ResVer"] = version, ["ResUrl"] = Server.Url + "bundles/" + platform + "/" + file,
 				["ResDir"] = "", ["ResSize"] = size, ["OriginSize"] = size, ["IsCompress"] = zip ? 1 : 0,
 			};
 		}

@@ -1,6 +1,8 @@
 // Stands in for the Unity engine (UnityEngine.Application, RuntimePlatform, SystemLanguage,
-// NetworkReachability, SystemInfo): a desktop player (not the editor, not Android or iOS) whose data
-// folders lie under Player.DataFolder, which the host can set.
+// NetworkReachability, SystemInfo): a desktop player of this game (not the editor, not Android or iOS) whose
+// data folders lie under Player.DataFolder, which the host can set. The game builds asset bundles for the
+// Windows player ("Facebook") and the OSX player only, so the platform is OSXPlayer on macOS and WindowsPlayer
+// on Windows and on Linux (a Linux player would have no bundles to load).
 using System;
 using System.Globalization;
 using System.IO;
@@ -36,9 +38,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows)) return RuntimePlatform.WindowsPlayer;
 				if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX)) return RuntimePlatform.OSXPlayer;
-				return RuntimePlatform.LinuxPlayer;
+				return RuntimePlatform.WindowsPlayer;
 			}
 		}
 

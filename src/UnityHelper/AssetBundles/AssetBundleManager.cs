@@ -194,10 +194,6 @@ namespace UnityHelper.AssetBundles
                 return null;
             }
 
-            // A player with no asset bundle platform (ActivePlatformName is null) has no manifest to load.
-            if (string.IsNullOrEmpty(Utility.ActivePlatformName))
-                return null;
-
             // Manifest 로드 '에' 필요한 것은 AssetBundleManifest 로드 옵저버
             var ret = LoadManifest();
 

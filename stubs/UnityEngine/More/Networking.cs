@@ -94,9 +94,8 @@ namespace UnityEngine.Networking
                 if (!m_Loaded && m_Done)
                 {
                     m_Loaded = true;
-                    Uri u;
-                    if (Uri.TryCreate(m_Url, UriKind.Absolute, out u) && u.IsFile) m_Bundle = AssetBundle.LoadFromFile(u.LocalPath);
-                    else m_Bundle = AssetBundle.LoadFromMemory(m_Data);
+                    string file = UnityWebRequest.LocalFile(m_Url);
+                    m_Bundle = file != null ? AssetBundle.LoadFromFile(file) : AssetBundle.LoadFromMemory(m_Data);
                 }
                 return m_Bundle;
             }
@@ -191,6 +190,20 @@ namespace UnityEngine.Networking
             if (uploadHandler != null) uploadHandler.Dispose();
         }
 
+        /// <summary>The local file a file:// address names, or null for another address. As the player reads
+        /// it on this system: on Windows "file:///C:/a" is C:/a; elsewhere the slashes after "file://" that
+        /// begin the path count as one (the Windows player's prefix "file:///" before "/tmp/a" gives
+        /// "file:////tmp/a", which is /tmp/a).</summary>
+        internal static string LocalFile(string address)
+        {
+            const string scheme = "file://";
+            if (address == null || !address.StartsWith(scheme, StringComparison.OrdinalIgnoreCase)) return null;
+            string path = Uri.UnescapeDataString(address.Substring(scheme.Length));
+            if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
+                return path.Length >= 3 && path[0] == '/' && path[2] == ':' ? path.Substring(1) : path;
+            return "/" + path.TrimStart('/');
+        }
+
         // Off the main thread: does the request, then hands the outcome to the frame loop.
         private async Task Run(CancellationToken token)
         {
@@ -200,13 +213,14 @@ namespace UnityEngine.Networking
             try
             {
                 Uri target;
-                if (!Uri.TryCreate(url, UriKind.Absolute, out target)) failure = "Cannot resolve destination host";
-                else if (target.IsFile)
+                string file = LocalFile(url);
+                if (file != null)
                 {
                     if (method != kHttpVerbGET) failure = "Cannot connect to destination host";
-                    else if (!File.Exists(target.LocalPath)) failure = "Cannot connect to destination host";
-                    else { body = await File.ReadAllBytesAsync(target.LocalPath, token); }
+                    else if (!File.Exists(file)) failure = "Cannot connect to destination host";
+                    else { body = await File.ReadAllBytesAsync(file, token); }
                 }
+                else if (!Uri.TryCreate(url, UriKind.Absolute, out target)) failure = "Cannot resolve destination host";
                 else if (target.Scheme != Uri.UriSchemeHttp && target.Scheme != Uri.UriSchemeHttps)
                 {
                     failure = "Unsupported Protocol";
