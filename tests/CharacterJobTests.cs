@@ -261,4 +261,23 @@ public class CharacterJobTests : EngineTest
 		HostRun.Send("PvpDeck2", "OnClick");
 		Assert.True(HostRun.Until(() => player.DeckIdx == 2 && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
 	}
+
+	[Fact]
+	public void AHerosStarUp_ShowsTheNextStar_AndWithItsMaterialsShortOnlySaysSo()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuHero", "HeroCard(Clone)");
+		HostRun.Send("HeroCard(Clone)#2", "OnClick"); // the hero the player started with
+		Open("m_DetailPopup", "StarUpButton", "OnClickHeroSKillUp");
+		Assert.Equal("img_heroskill_star_1", GameObject.Find("m_CurrentHeroStar").GetComponent<UISprite>().spriteName);
+		Assert.Equal("img_heroskill_star_2", GameObject.Find("m_NextHeroStar").GetComponent<UISprite>().spriteName);
+		int hero = player.Heroes.Select(h => (int)h["HeroIdx"]).Max();
+
+		HostRun.Send("StarUpButton", "OnClick"); // the next star's material (an adventure item) is not held
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Frames(10);
+		Assert.Equal(hero, player.Heroes.Select(h => (int)h["HeroIdx"]).Max());
+	}
 }

@@ -1,8 +1,9 @@
 // The game server's plain stand-in: the hero paths (/hero/*): the lists, level up and build up (a hero got
 // with its pieces, or raised a star), answered from the player's heroes (Account.Characters.cs) and changing
 // them as the request says, for the pieces and gold the CharHero table's rows name (LvUpReqPiece and LvUpPrice
-// for a level, the next star's UpgradeReqPiece and UpgradePrice for a star).
+// for a level, the next star's UpgradeReqPiece and UpgradePrice for a star, and for a star up its materials).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -59,11 +60,25 @@ namespace GameServer
 				int pieces = (int?)next["UpgradeReqPiece"] ?? 0, price = stars == 0 ? 0 : (int?)next["UpgradePrice"] ?? 0;
 				if ((int)h["PieceCnt"] < pieces) return Fail(332, "not enough pieces");
 				if (a.Gold < price) return Fail(207, "not enough gold");
+				// A star up (not a hero got) takes the materials the next star's row names (UpgradeOne/Two: item and count).
+				List<Tuple<JObject, int>> materials = new List<Tuple<JObject, int>>();
+				foreach (string m in stars == 0 ? new string[0] : new[] { "UpgradeOne", "UpgradeTwo" })
+				{
+					int item = (int?)next[m + "_Idx"] ?? 0, need = (int?)next[m + "_cnt"] ?? 0;
+					if (item <= 0 || need <= 0) continue;
+					JObject held = a.Items.FirstOrDefault(i => (int)i["ItemIdx"] == item);
+					if (held == null || (int)held["ItemCnt"] - materials.Where(t => t.Item1 == held).Sum(t => t.Item2) < need) return Fail(334, "not enough materials");
+					materials.Add(Tuple.Create(held, need));
+				}
 				a.Gold -= price;
+				foreach (Tuple<JObject, int> m in materials) m.Item1["ItemCnt"] = (int)m.Item1["ItemCnt"] - m.Item2;
+				a.Items.RemoveAll(i => (int)i["ItemCnt"] <= 0);
 				h["PieceCnt"] = (int)h["PieceCnt"] - pieces;
 				h["HeroIdx"] = (int)next["HeroIdx"];
 				if ((int)h["HeroLv"] < 1) h["HeroLv"] = 1;
-				return HeroAnswer(a, h);
+				JObject answer = HeroAnswer(a, h);
+				if (materials.Count > 0) answer["inventory"] = a.Inventory();
+				return answer;
 			});
 		}
 
