@@ -60,8 +60,11 @@ public static partial class Scenes
 	// reads; its click turns auto play on or off (`send m_AutoButton OnClick`).
 	static void TurnSceneButtons()
 	{
-		GameObject auto = (GameObject)Serialized(GameObject.Find("GameController").GetComponent<GameController>(), "m_AutoButton");
+		GameController game = UnityEngine.Object.FindObjectOfType<GameController>();
+		GameObject auto = new GameObject("m_AutoButton");
+		auto.transform.SetParent(game.transform, false);
 		auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
+		Field(game, "m_AutoButton").SetValue(game, auto);
 	}
 
 	// The dice button (Btn_Dice) holds the collider the player presses and lets go of: `send Btn_Dice/btnDice OnPress true`,

@@ -3157,7 +3157,7 @@ public sealed class GameController : ViewController
 
     public void CreatePayRecord(IDictionary<string, JToken> param)
     {
-        ResponsePayRecord response = ResponseGame.Create<ResponsePayRecord>(param.ToString());
+        ResponsePayRecord response = ResponseGame.Create<ResponsePayRecord>(Newtonsoft.Json.JsonConvert.SerializeObject(param));
 
         List<CBond.stBond> _from = new List<CBond.stBond>();
         List<CBond.stBond> _to = new List<CBond.stBond>();

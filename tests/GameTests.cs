@@ -337,6 +337,22 @@ public class GameTests : EngineTest
 		Assert.False(city.CanBuy(rich, CBlock.eBuildLevel.LEVEL4, true, out price, true, 1));
 	}
 
+	[Fact]
+	public void ATakeoverResultWithItsPaymentPlaysOut()
+	{
+		Board();
+		Spawn(1, 1);
+		Spawn(2, 2);
+		SingletonGO<TableMGR>.Instance.MoneyMoveCountInfoData.SetData("MoneyMoveCnt", "[{\"Idx\":1,\"MoneyMin\":0,\"MoneyMax\":9999,\"MoneyCnt\":3}]");
+		Player.RunFrames(2);
+
+		// 306031 for a takeover that was paid: the result's payment (sender, receiver) shows, then the queue goes on
+		CActionBase result = Receive(typeof(CActionPvpTakeOverResult), 306031, "{\"UserId\":1,\"LandId\":3,\"PayType\":306,"
+			+ "\"Sender\":[{\"UserId\":1,\"Price\":200}],\"Receiver\":[{\"UserId\":2,\"Price\":200}],"
+			+ "\"PayRecord\":{\"PayType\":306,\"Sender\":[{\"UserId\":1,\"Price\":200}],\"Receiver\":[{\"UserId\":2,\"Price\":200}]}}");
+		Assert.True(Player.RunUntil(() => result.IsDone, 120));
+	}
+
 	[Theory]
 	[InlineData(20, 6, 2)]      // forward over the start land
 	[InlineData(1, -3, 22)]     // backward over the start land
