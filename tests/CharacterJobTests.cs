@@ -28,6 +28,13 @@ public class CharacterJobTests : EngineTest
 		return go != null && go.activeInHierarchy;
 	}
 
+	// The card a costume shop's character row shows (what its SetDisplay was given).
+	static CCharCardInfo CardOf(string row)
+	{
+		Component display = Program.FindTarget(row).GetComponent("UICharacterDisplayInfo");
+		return (CCharCardInfo)display.GetType().GetField("CharCardInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(display);
+	}
+
 	static int Gold()
 	{
 		return int.Parse(Text("m_Gold").Replace(",", ""));
@@ -208,5 +215,69 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == userOpartIdx && !HostRun.Shows("BlockOopartSlot1") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
 		Assert.Equal(userOpartIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserOparts.Single().UserOpartIdx);
 		Assert.True(Shows("OopartSlot1/Texture0"), HostRun.Screen());
+	}
+
+	[Fact]
+	public void ACostumeBoughtInTheCostumeShop_IsWornByTheCharacter()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCostume", "CostumeCharacterCard(Clone)");
+		HostRun.Send("TabCostumePacks", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("CostumeGoods(Clone)")), HostRun.Screen());
+		int gems = player.Seed;
+		Open("CostumeGoods(Clone)#1/PurchaseButton", "PackagePurchaseButton"); // the shop's first pack: a costume every grade wears
+		HostRun.Send("PackagePurchaseButton", "OnClick");
+		Assert.True(HostRun.Until(() => player.CostumeList().Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		int costume = (int)player.CostumeList()[0]["CostumeIdx"];
+		Assert.True(player.Seed < gems);
+
+		// The character of that costume (its first card): its costumes, the bought one (the list's last) worn.
+		int res = (int)GameServer.Tables.Row("Costume", "CostumeIdx", costume)["EquipChar"];
+		HostRun.Send("TabCostumeCharacters", "OnClick");
+		string card = Enumerable.Range(1, 10).Select(n => "CostumeCharacterCard(Clone)#" + n).First(r =>
+			CardOf(r).ResIdx == res);
+		Open(card, "CostumePack(Clone)");
+		HostRun.Send("CostumePack(Clone)#" + Count("CostumePack(Clone)"), "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Any(c => c.CostumeIdx == costume)), HostRun.Screen());
+		Assert.Contains(player.Chars, c => (int)c["CostumeIdx"] == costume);
+	}
+
+	[Fact]
+	public void ThePvpMenusDeckPopup_UsesTheDeckClicked_AndTheSameDeckAgainAsksNothing()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_pvp_menu)(Clone)")), HostRun.Screen());
+		Open("panel(lobby_ui_pvp_menu)(Clone)", "PvpDeck2", "OnShowCharacterPopup");
+
+		HostRun.Send("PvpDeck1", "OnClick"); // the deck in use: no request
+		HostRun.Frames(10);
+		Assert.Equal(1, player.DeckIdx);
+		HostRun.Send("PvpDeck2", "OnClick");
+		Assert.True(HostRun.Until(() => player.DeckIdx == 2 && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+	}
+
+	[Fact]
+	public void AHerosStarUp_ShowsTheNextStar_AndWithItsMaterialsShortOnlySaysSo()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuHero", "HeroCard(Clone)");
+		HostRun.Send("HeroCard(Clone)#2", "OnClick"); // the hero the player started with
+		Open("m_DetailPopup", "StarUpButton", "OnClickHeroSKillUp");
+		Assert.Equal("img_heroskill_star_1", GameObject.Find("m_CurrentHeroStar").GetComponent<UISprite>().spriteName);
+		Assert.Equal("img_heroskill_star_2", GameObject.Find("m_NextHeroStar").GetComponent<UISprite>().spriteName);
+		int hero = player.Heroes.Select(h => (int)h["HeroIdx"]).Max();
+
+		HostRun.Send("StarUpButton", "OnClick"); // the next star's material (an adventure item) is not held
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Frames(10);
+		Assert.Equal(hero, player.Heroes.Select(h => (int)h["HeroIdx"]).Max());
 	}
 }
