@@ -2,7 +2,9 @@
 // the character choice a new player meets first (UICharacterSelect: a slot a choosable character of the
 // InitCharChoice table, with its stats' rows, and the decision button), and the in-game tutorial's scene
 // (TutorialStage). Only what the code looks up by name or binds.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -51,6 +53,68 @@ public static partial class Scenes
 			typeof(UITutorialQuestPopup), typeof(UIPanel));
 		AdventureScreens();
 		StoryScreens();
+		ChallengeScreens();
+	}
+
+	// The challenges (LobbyUI_Challege): the list's cards (the hero card cloned for a challenge of the list, clicked as a
+	// whole: `send HeroChallenge(Clone) OnClick`), the detail popup with its enter and close, the start screen with its
+	// start (`ChallengeStartButton`), back and take-all buttons, the retry popup. The cards', the gauge's and the
+	// rewards' lists hold six views each.
+	static void ChallengeScreens()
+	{
+		Player.RegisterPrefab("Panel(Challenge)", go =>
+		{
+			LobbyUI_Challege list = go.GetComponent<LobbyUI_Challege>();
+			ChallengeLists(list);
+			// The character's and the ooparts' cards hold their views under their objects.
+			Fill(list, Field(list, "m_CharChallenge"), list.m_CharChallengeObj.transform, 6, 0);
+			Fill(list, Field(list, "m_OopartsChallenge"), list.m_OopartsChallengeObj.transform, 6, 0);
+			foreach (UIChallengeIslandDisplayInfo card in new[] { list.m_SpecialChallengeObj, list.m_CollaboChallengeObj })
+			{
+				ChallengeLists(card);
+				UnityEngine.Object.DestroyImmediate(card.uiEventTrigger.gameObject);
+				card.uiEventTrigger = card.gameObject.AddComponent<UIEventTrigger>();
+				card.gameObject.SetActive(false);
+			}
+			list.m_SpecialChallengeObj.name = "HeroChallenge";
+			list.m_CollaboChallengeObj.name = "CollaboChallenge";
+			Button(go, "ChallengeBackButton", list, "OnClickBack");
+		}, typeof(LobbyUI_Challege), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(ChallengeDetailPopup)", go =>
+		{
+			LobbyUI_ChallengeDetailPopup popup = go.GetComponent<LobbyUI_ChallengeDetailPopup>();
+			ChallengeLists(popup);
+			Button(go, "ChallengeEnterButton", popup, "OnClickEnter");
+			Button(go, "ChallengeCloseButton", popup, "OnClickClose");
+		}, typeof(LobbyUI_ChallengeDetailPopup), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(ChallengeStart)", go =>
+		{
+			LobbyUI_ChallengeStart start = go.GetComponent<LobbyUI_ChallengeStart>();
+			ChallengeLists(start);
+			foreach (UIItemDisplayListInfo reward in new[] { start.m_CurReward, start.m_NextReward, start.m_AlwaysCurReward, start.m_AlwaysNextReward, start.m_CollaboCurReward, start.m_CollaboNextReward })
+				ChallengeLists(reward);
+			foreach (string field in new[] { "m_HeroStartBtn", "m_AlwaysStartBtn", "m_CollaboStartBtn" })
+			{
+				GameObject button = (GameObject)Serialized(start, field);
+				button.name = "ChallengeStartButton";
+				Click(button.AddComponent<UIButton>(), start, "OnClickChallengeStart");
+			}
+			GameObject all = (GameObject)Serialized(start, "m_GetItemBtn");
+			all.name = "ChallengeRewardButton";
+			Click(all.AddComponent<UIButton>(), start, "OnClickGetItemAll");
+			Button(go, "ChallengeStartBackButton", start, "OnClickBack");
+		}, typeof(LobbyUI_ChallengeStart), typeof(UIPanel));
+		Player.RegisterPrefab("UI_ChallengeRetry_Popup", go => ChallengeLists(go.GetComponent<UI_ChallegeRetryPopup>()), typeof(UI_ChallegeRetryPopup), typeof(UIPanel));
+	}
+
+	// Six views in each empty list or array of views a challenge screen wires.
+	static void ChallengeLists(Component screen)
+	{
+		for (Type t = screen.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				if ((f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+					&& typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0]))
+					Fill(screen, f, screen.transform, 6, 0);
 	}
 
 	// The story's books (MainUI_Story): a scrolling list of UIStoryDisplayInfo books, one a chapter (`send

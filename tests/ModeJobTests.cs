@@ -113,4 +113,30 @@ public class ModeJobTests : EngineTest
 		}
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
 	}
+
+	[Fact]
+	public void Challenge_TheListsCardOpensItsDetail_TheEntryPaysAndJoins_TheStartIsAnswered()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Do("LobbySceneController", "OnClickChallenge");
+		// The ChallengeKind table's hero challenge, open for a week from this first visit, its entry 50 gems.
+		Shown("HeroChallenge(Clone)");
+		Assert.NotNull(player.ChallengeFirstVisit);
+		Do("HeroChallenge(Clone)");
+		Shown("ChallengeEnterButton");
+		Assert.Contains("m_AlwaysPrice  \"50\"", HostRun.Screen());
+		Do("ChallengeEnterButton");
+		// Joined: the gems paid, the start screen with no wins of the stage table's three.
+		Shown("ChallengeStartButton");
+		Assert.Equal(50, player.Seed);
+		JObject run = Assert.Single(player.ChallengeRuns);
+		Assert.Contains("m_ChallengeCount  \"0/3\"", HostRun.Screen());
+		Assert.False(HostRun.Shows("ChallengeEnterButton"));
+		// The start is answered and goes to the lobby socket's matching, which plays no challenge yet: the code's toast.
+		Assert.Null(Object.FindObjectOfType<MainUI_Toast>());
+		Do("ChallengeStartButton");
+		Assert.True(HostRun.Until(() => Object.FindObjectOfType<MainUI_Toast>() != null, 600), "no answer to the start");
+		Assert.Equal(0, (int)run["CurWinCount"]);
+	}
 }
