@@ -14,11 +14,31 @@ public class SocialJobTests : EngineTest
 	static GameServer.Account Player1 { get { return GameServer.Account.All.Single(); } }
 
 	// A new player in the lobby home, the day's attendance screen (which the lobby opens on the day's first
-	// entry) closed.
+	// entry) and the tutorial quests' popup closed.
 	static void ToLobby()
 	{
 		HostRun.ToLobby();
 		CloseAttendance();
+		// The tutorial quests' popup, which the lobby shows once another screen has been over it.
+		if (HostRun.Until(() => HostRun.Shows("ui_tutorial_out_quest(Clone)"), 30))
+		{
+			HostRun.Send("ui_tutorial_out_quest(Clone)", "BackButton");
+			Assert.True(HostRun.Until(() => !HostRun.Shows("ui_tutorial_out_quest(Clone)")), "the tutorial quests' popup never closed\n" + HostRun.Screen());
+		}
+	}
+
+	// A player in the lobby home for whom friends are open (the social tutorial done: the lobby marks it
+	// itself when its alerts run with no screen over it, which a test does not wait for; here the stand-in's
+	// record says so and the player logs in again), the friends' button pressed and the list shown.
+	static void ToFriends()
+	{
+		ToLobby();
+		Player1.Tutorials[5] = 1;
+		HostRun.LogIn();
+		HostRun.Frames(10);
+		while (HostRun.Shows("CloseButton")) { HostRun.Send("CloseButton", "OnClick"); HostRun.Frames(5); }
+		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
 	}
 
 	static void CloseAttendance()
@@ -55,21 +75,10 @@ public class SocialJobTests : EngineTest
 		Assert.Equal(1, rows.Count(r => r.GetCompleteSprite.gameObject.activeSelf));
 	}
 
-	// A player who has opened friends (the first six tutorials done, the last the social one that three PvP matches open), back in the lobby.
-	static void ToLobbyWithFriendsOpen()
-	{
-		ToLobby();
-		while (Player1.Tutorials.Count < 6) Player1.Tutorials.Add(1);
-		HostRun.LogIn();
-		CloseAttendance();
-	}
-
 	[Fact]
 	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
 	{
-		ToLobbyWithFriendsOpen();
-		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		ToFriends();
 		// The computer players' two requests: both accepted, one after the other.
 		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
 		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
@@ -93,9 +102,7 @@ public class SocialJobTests : EngineTest
 	[Fact]
 	public void Friends_ARequestDenied_TheFirstComputerPlayerFoundAndAsked_AFriendDeleted()
 	{
-		ToLobbyWithFriendsOpen();
-		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		ToFriends();
 		// One request accepted, the other denied: one friend.
 		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
 		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
@@ -272,9 +279,7 @@ public class SocialJobTests : EngineTest
 	[Fact]
 	public void Friends_FacebookConnect_Agreed_NoOneSignsIn()
 	{
-		ToLobbyWithFriendsOpen();
-		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
+		ToFriends();
 		// The code asks before it starts Facebook; agreed, it starts it and waits for its answer, which the
 		// project's Facebook manager (no SDK behind it) never gives: no one signs in, the list stays as it was.
 		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickFBAppConnect");
