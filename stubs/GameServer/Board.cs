@@ -85,7 +85,11 @@ namespace GameServer
 			play.Seat = seat;
 		}
 
-		/// <summary>The turn's progress (TSA_RES_PROGRESS): roll the dice (0), on the island (1), at the space trip (2).</summary>
+		/// <summary>
+		/// The turn's progress (TSA_RES_PROGRESS): roll the dice (0), on the island (1), at the space trip (2). With
+		/// UsePacketTimer the client counts its own time out (20 seconds for the dice, then it plays the player's turn
+		/// itself, as it does when its auto button is on).
+		/// </summary>
 		static void Progress(Play play, Seat seat)
 		{
 			Room room = play.Room;
@@ -103,7 +107,7 @@ namespace GameServer
 				["DEState"] = 0, ["DiceSpeed"] = 0, ["DiceType"] = 2,
 				["Heros"] = new JArray(), ["NpcHeros"] = new JArray(), ["Tolls"] = new JArray(),
 				["TurnCount"] = room.Turn, ["PhaseCount"] = 0, ["Progress"] = 0,
-				["LandCount"] = room.Owner.Count(o => o.Value == seat.UserId), ["LimitTime"] = 0, ["UsePacketTimer"] = 0,
+				["LandCount"] = room.Owner.Count(o => o.Value == seat.UserId), ["LimitTime"] = 20, ["UsePacketTimer"] = 1,
 				["GuideMatchOrder"] = 0, ["EventOrderDiceCritical"] = 0,
 				["HeroGuide"] = new JObject { ["MsgCd"] = 0, ["Lands"] = new JArray(), ["HeroIdx"] = 0 },
 			});
