@@ -18,7 +18,7 @@ namespace GameServer
 		List<JObject> chars, heroes;
 		List<Deck> decks;
 		readonly List<int> costumes = new List<int>();
-		int lastUserCharIdx, lastUserHeroIdx, lastUserCostumeIdx;
+		int lastUserCharIdx, lastUserHeroIdx;
 
 		/// <summary>A deck: its character, and the user indexes of its heroes (3 slots) and ooparts (4 slots), 0 for none.</summary>
 		public class Deck
@@ -253,7 +253,7 @@ namespace GameServer
 		/// <summary>A costume the player gets (bought, or given).</summary>
 		public void AddCostume(int costumeIdx)
 		{
-			if (!costumes.Contains(costumeIdx)) { costumes.Add(costumeIdx); lastUserCostumeIdx++; }
+			if (!costumes.Contains(costumeIdx)) costumes.Add(costumeIdx);
 		}
 
 		// The card's grade's row of a table keyed by Grade.

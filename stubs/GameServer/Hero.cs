@@ -82,7 +82,7 @@ namespace GameServer
 			});
 		}
 
-		// A hero's change: the hero, each deck that holds it (the deck in use last: the client takes an updated deck as the one in use), the profile.
+		// A hero's change: the hero, the deck in use when it holds it (the client takes an updated deck as the one in use), the profile.
 		static JObject HeroAnswer(Account a, JObject h)
 		{
 			JObject answer = new JObject
