@@ -263,7 +263,7 @@ public class CharacterJobTests : EngineTest
 	}
 
 	[Fact]
-	public void AHerosStarUp_ShowsTheNextStar_AndWithItsMaterialsShortOnlySaysSo()
+	public void AHerosStarUp_ShowsTheNextStar_ButItsConfirmationNeverAsks()
 	{
 		HostRun.ToLobby();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
@@ -274,10 +274,13 @@ public class CharacterJobTests : EngineTest
 		Assert.Equal("img_heroskill_star_2", GameObject.Find("m_NextHeroStar").GetComponent<UISprite>().spriteName);
 		int hero = player.Heroes.Select(h => (int)h["HeroIdx"]).Max();
 
-		HostRun.Send("StarUpButton", "OnClick"); // the next star's material (an adventure item) is not held
+		// The confirmation's ok sets the popup up again, which throws on the shipped rows' second material 0 (no such
+		// item) before the ok's own handler: no star-up is asked.
+		HostRun.Send("StarUpButton", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
 		HostRun.Send("OkButton", "OnClick");
-		HostRun.Frames(10);
+		HostRun.Frames(60);
+		Assert.True(HostRun.Until(() => SingletonGO<NetworkMGR>.Instance.IsStateIdle));
 		Assert.Equal(hero, player.Heroes.Select(h => (int)h["HeroIdx"]).Max());
 	}
 }
