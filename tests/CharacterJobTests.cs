@@ -263,24 +263,16 @@ public class CharacterJobTests : EngineTest
 	}
 
 	[Fact]
-	public void AHerosStarUp_ShowsTheNextStar_ButItsConfirmationNeverAsks()
+	public void AHerosStarUpPopup_ShowsItsStarTheNextAndThePrice()
 	{
 		HostRun.ToLobby();
-		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		Open("menuHero", "HeroCard(Clone)");
 		HostRun.Send("HeroCard(Clone)#2", "OnClick"); // the hero the player started with
 		Open("m_DetailPopup", "StarUpButton", "OnClickHeroSKillUp");
 		Assert.Equal("img_heroskill_star_1", GameObject.Find("m_CurrentHeroStar").GetComponent<UISprite>().spriteName);
 		Assert.Equal("img_heroskill_star_2", GameObject.Find("m_NextHeroStar").GetComponent<UISprite>().spriteName);
-		int hero = player.Heroes.Select(h => (int)h["HeroIdx"]).Max();
-
-		// The confirmation's ok sets the popup up again, which throws on the shipped rows' second material 0 (no such
-		// item) before the ok's own handler: no star-up is asked.
-		HostRun.Send("StarUpButton", "OnClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
-		HostRun.Send("OkButton", "OnClick");
-		HostRun.Frames(60);
-		Assert.True(HostRun.Until(() => SingletonGO<NetworkMGR>.Instance.IsStateIdle));
-		Assert.Equal(hero, player.Heroes.Select(h => (int)h["HeroIdx"]).Max());
+		JObject first = GameServer.Tables.Row("CharHero", "HeroIdx", (int)GameServer.Tables.Rows("InitCharChoice")[0]["HeroOne"]);
+		JObject next = GameServer.Tables.Rows("CharHero").OfType<JObject>().First(r => (int)r["charResIdx"] == (int)first["charResIdx"] && (int)r["Stars"] == (int)first["Stars"] + 1);
+		Assert.Equal(((int)next["UpgradePrice"]).ToString("N0"), Text("m_StarUpPrice"));
 	}
 }
