@@ -4,6 +4,7 @@
 // the code looks up by name or binds. Called from the board's scenes (Scenes.Board.cs):
 // TurnScreens with the prefabs, TurnSceneButtons when the game scene is made.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client.UI;
 
@@ -27,6 +28,13 @@ public static partial class Scenes
 			GameObject auto = go.GetComponent<UI_ButtonsRightSide>().ui_Auto;
 			auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
 		}, typeof(UI_ButtonsRightSide));
+		// The land blocks' models the tables name: a collider, the step counter's place, and the clips a land plays when it is chosen (the
+		// lands to sell, the space trip's destination).
+		foreach (string model in TableNames("BlockData/RES_BlockModel", "BlockModel").Concat(TableNames("BlockData/RES_SlotColor", "BlockModel")))
+			Player.RegisterPrefab(model, LandBlock, typeof(BoxCollider), typeof(Animation));
+		// The corner blocks' toasts (the island's escape, the space trip) and the gold key's card.
+		Player.RegisterPrefab("GameUI_CornerEventToast", typeof(GameUI_CornerEventToast));
+		Player.RegisterPrefab("GameUI_GoldKey", typeof(GameUI_GoldKey), typeof(UIPanel));
 		// The rolled number over the board.
 		Player.RegisterPrefab("ui_dice_num", typeof(UI_DiceNumber));
 		// The hero skills' tooltip the dice button opens under itself.
@@ -79,6 +87,15 @@ public static partial class Scenes
 		trigger.onRelease.Add(new EventDelegate(dice, "OnRelease"));
 	}
 
+	static void LandBlock(GameObject go)
+	{
+		// Where the land shows the step counter of a roll.
+		new GameObject("TrStepCounter").transform.SetParent(go.transform, false);
+		Animation animation = go.GetComponent<Animation>();
+		foreach (string clip in new[] { "board_ani_0", "board_ani_space0", "board_ani_space1" })
+			animation.AddClip(new AnimationClip { length = 0.5f }, clip);
+	}
+
 	// A die: its clips, and the mesh's child ("dice") that carries the roll's effect.
 	static void DiceModel(GameObject go)
 	{
@@ -100,7 +117,10 @@ public static partial class Scenes
 			GameObject slot = new GameObject("Level" + level);
 			slot.transform.SetParent(go.transform, false);
 			slot.AddComponent<UIUserData>().m_Tag = level;
-			slot.AddComponent<UIButton>();
+			// The slot's button picks its level (OnClickBuild with the slot), unless the card locks it.
+			EventDelegate pick = new EventDelegate(card, "OnClickBuild");
+			pick.parameters[0] = new EventDelegate.Parameter(slot);
+			slot.AddComponent<UIButton>().onClick.Add(pick);
 			TurnPart<UILabel>(slot, "Label(Name)");
 			TurnPart<UISprite>(slot, "Sprite(Icon)");
 			TurnPart<UILabel>(slot, "Label(Lock)");
