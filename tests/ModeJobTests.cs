@@ -113,4 +113,31 @@ public class ModeJobTests : EngineTest
 		}
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
 	}
+
+	[Fact]
+	public void Story_TheLobbysButtonOpensTheBook_ALockedStageHasNoStart_TheFirstStageStarts()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
+		Do("LobbySceneController", "OnStageMenuClick");
+		Shown("StoryBook(Clone)");
+		MainUI_Story story = Object.FindObjectOfType<MainUI_Story>();
+		System.Func<bool> idle = () => !story.m_DisableWhileAniPlaying.gameObject.activeSelf;
+		Assert.True(HostRun.Until(idle, 300), "the screen's opening never ended");
+		Do("StoryBook(Clone)");
+		Shown("GO_ChapterBookPopUP");
+		Assert.True(HostRun.Until(idle, 300), "the book's opening never ended");
+		// The second stage while the first has no star: the code's own warning instead of the start.
+		Do("StageToggle#2");
+		Assert.True(HostRun.Shows("WarningStart"), HostRun.Screen());
+		Assert.False(HostRun.Shows("StoryStartButton"));
+		Do("StageToggle#1");
+		Shown("StoryStartButton");
+		Assert.False(HostRun.Shows("WarningStart"));
+		Do("StoryStartButton");
+		int first = (int)GameServer.Tables.Rows("StoryStage").OfType<JObject>().OrderBy(r => (int)r["StageIDX"]).First()["StageIDX"];
+		Assert.True(HostRun.Until(() => player.PlayingStage != 0, 300), "the stage never started");
+		Assert.Equal(first, player.PlayingStage);
+	}
 }
