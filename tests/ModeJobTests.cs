@@ -119,6 +119,9 @@ public class ModeJobTests : EngineTest
 	{
 		HostRun.ToLobby();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		// The lobby's first visit opens the story (tutorial 18) after the lobby shows: until then its button
+		// shows the opening's condition instead.
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 600), "the story never opened");
 		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
 		Do("LobbySceneController", "OnStageMenuClick");
 		Shown("StoryBook(Clone)");
@@ -139,5 +142,31 @@ public class ModeJobTests : EngineTest
 		int first = (int)GameServer.Tables.Rows("StoryStage").OfType<JObject>().OrderBy(r => (int)r["StageIDX"]).First()["StageIDX"];
 		Assert.True(HostRun.Until(() => player.PlayingStage != 0, 300), "the stage never started");
 		Assert.Equal(first, player.PlayingStage);
+	}
+
+	[Fact]
+	public void Challenge_TheListsCardOpensItsDetail_TheEntryPaysAndJoins_TheStartIsAnswered()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Do("LobbySceneController", "OnClickChallenge");
+		// The ChallengeKind table's hero challenge, open for a week from this first visit, its entry 50 gems.
+		Shown("HeroChallenge(Clone)");
+		Assert.NotNull(player.ChallengeFirstVisit);
+		Do("HeroChallenge(Clone)");
+		Shown("ChallengeEnterButton");
+		Assert.Contains("m_AlwaysPrice  \"50\"", HostRun.Screen());
+		Do("ChallengeEnterButton");
+		// Joined: the gems paid, the start screen with no wins of the stage table's three.
+		Shown("ChallengeStartButton");
+		Assert.Equal(50, player.Seed);
+		JObject run = Assert.Single(player.ChallengeRuns);
+		Assert.Contains("m_ChallengeCount  \"0/3\"", HostRun.Screen());
+		Assert.False(HostRun.Shows("ChallengeEnterButton"));
+		// The start is answered and goes to the lobby socket's matching, which plays no challenge yet: the code's toast.
+		Assert.Null(Object.FindObjectOfType<MainUI_Toast>());
+		Do("ChallengeStartButton");
+		Assert.True(HostRun.Until(() => Object.FindObjectOfType<MainUI_Toast>() != null, 600), "no answer to the start");
+		Assert.Equal(0, (int)run["CurWinCount"]);
 	}
 }
