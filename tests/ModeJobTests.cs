@@ -115,6 +115,36 @@ public class ModeJobTests : EngineTest
 	}
 
 	[Fact]
+	public void Story_TheLobbysButtonOpensTheBook_ALockedStageHasNoStart_TheFirstStageStarts()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		// The lobby's first visit opens the story (tutorial 18) after the lobby shows: until then its button
+		// shows the opening's condition instead.
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 600), "the story never opened");
+		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
+		Do("LobbySceneController", "OnStageMenuClick");
+		Shown("StoryBook(Clone)");
+		MainUI_Story story = Object.FindObjectOfType<MainUI_Story>();
+		System.Func<bool> idle = () => !story.m_DisableWhileAniPlaying.gameObject.activeSelf;
+		Assert.True(HostRun.Until(idle, 300), "the screen's opening never ended");
+		Do("StoryBook(Clone)");
+		Shown("GO_ChapterBookPopUP");
+		Assert.True(HostRun.Until(idle, 300), "the book's opening never ended");
+		// The second stage while the first has no star: the code's own warning instead of the start.
+		Do("StageToggle#2");
+		Assert.True(HostRun.Shows("WarningStart"), HostRun.Screen());
+		Assert.False(HostRun.Shows("StoryStartButton"));
+		Do("StageToggle#1");
+		Shown("StoryStartButton");
+		Assert.False(HostRun.Shows("WarningStart"));
+		Do("StoryStartButton");
+		int first = (int)GameServer.Tables.Rows("StoryStage").OfType<JObject>().OrderBy(r => (int)r["StageIDX"]).First()["StageIDX"];
+		Assert.True(HostRun.Until(() => player.PlayingStage != 0, 300), "the stage never started");
+		Assert.Equal(first, player.PlayingStage);
+	}
+
+	[Fact]
 	public void Challenge_TheListsCardOpensItsDetail_TheEntryPaysAndJoins_TheStartIsAnswered()
 	{
 		HostRun.ToLobby();
