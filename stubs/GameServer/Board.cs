@@ -456,12 +456,16 @@ namespace GameServer
 
 	public static partial class Http
 	{
-		// The buildings the lands get (BuildingResName's ResName in each player's colour, as the board loads them).
+		// The buildings the lands get (BuildingResName's ResName in each player's colour, as the board loads them),
+		// and the owner's tag a tour spot shows.
 		static void RegisterBoardBuildings()
 		{
+			string[] colours = { "red", "blue", "green", "yellow", "orange", "mint", "navy" };
 			foreach (JObject row in Tables.Rows("BlockData/BuildingResName").OfType<JObject>())
-				foreach (string colour in new[] { "red", "blue", "green", "yellow", "orange", "mint", "navy" })
+				foreach (string colour in colours)
 					Bundle("blockbuilding/" + (string)row["ResName"] + colour);
+			foreach (string colour in colours)
+				Bundle("block/tag_" + colour);
 		}
 	}
 }
