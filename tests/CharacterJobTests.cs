@@ -28,14 +28,21 @@ public class CharacterJobTests : EngineTest
 		return go != null && go.activeInHierarchy;
 	}
 
+	// The card a costume shop's character row shows (what its SetDisplay was given).
+	static CCharCardInfo CardOf(string row)
+	{
+		Component display = Program.FindTarget(row).GetComponent("UICharacterDisplayInfo");
+		return (CCharCardInfo)display.GetType().GetField("CharCardInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(display);
+	}
+
 	static int Gold()
 	{
 		return int.Parse(Text("m_Gold").Replace(",", ""));
 	}
 
-	static void Open(string button, string shows)
+	static void Open(string button, string shows, string method = null)
 	{
-		HostRun.Send(button, "OnClick" + (button.StartsWith("menu") ? "Button" : ""));
+		HostRun.Send(button, method ?? "OnClick" + (button.StartsWith("menu") ? "Button" : ""));
 		Assert.True(HostRun.Until(() => HostRun.Shows(shows)), shows + " never showed\n" + HostRun.Screen());
 	}
 
@@ -162,5 +169,110 @@ public class CharacterJobTests : EngineTest
 		Assert.Equal("grade_b", GameObject.Find("panel(lobby_ui_character_menu_character_compose_result_popup)(Clone)/m_CharacterGrade").GetComponent<UISprite>().spriteName);
 		Assert.Equal(count - 1, player.Chars.Count);
 		Assert.True(player.Gold < gold);
+	}
+
+	[Fact]
+	public void AnotherDeckIsUsed_AndACharacterPutInTheDeck_ShowsItsGrade()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCharacter", "CharacterCell(Clone)");
+		string first = GameObject.Find("m_DeckInfoGrade").GetComponent<UISprite>().spriteName;
+
+		HostRun.Send("Deck2", "OnClick");
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.Equal(2, player.DeckIdx);
+		HostRun.Send("Deck1", "OnClick");
+		Assert.True(HostRun.Until(() => player.DeckIdx == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+
+		// A character in no deck, of another grade than the deck's: its detail's change button, confirmed.
+		string row = Enumerable.Range(1, 9).Select(n => "CharacterCell(Clone)#" + n)
+			.First(r => !Shows(r + "/wearSprite") && Program.FindTarget(r + "/gradeSprite").GetComponent<UISprite>().spriteName != "grade_c");
+		int userCharIdx = ((Data_Character)Program.FindTarget(row).GetComponent<UIUserData>().GetValue("data_character")).m_UserCharIdx;
+		Open(row, "changeButton");
+		HostRun.Send("changeButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+
+		Assert.True(HostRun.Until(() => player.CurrentDeck.UserCharIdx == userCharIdx && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.UserCharIdx == userCharIdx), HostRun.Screen());
+		Assert.True(HostRun.Until(() => GameObject.Find("m_DeckInfoGrade").GetComponent<UISprite>().spriteName != first), HostRun.Screen());
+	}
+
+	[Fact]
+	public void AnOopartPutInTheDeck_FillsTheSlotTheSlotsPopupChose()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCharacter", "CharacterCell(Clone)");
+		Open("TabOoparts", "OopartCell(Clone)");
+		Assert.False(Shows("OopartSlot1/Texture0"));
+		int userOpartIdx = ((DataUI_Ooparts)Program.FindTarget("OopartCell(Clone)#1").GetComponent<UIUserData>().GetValue("data_ooparts")).m_UserOpartIdx;
+		HostRun.Send("OopartCell(Clone)#1", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)")), HostRun.Screen());
+		Open("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)", "BlockOopartSlot1", "OnOopartsWearClick");
+		HostRun.Send("BlockOopartSlot1/Button0", "OnClick");
+
+		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == userOpartIdx && !HostRun.Shows("BlockOopartSlot1") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.Equal(userOpartIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserOparts.Single().UserOpartIdx);
+		Assert.True(Shows("OopartSlot1/Texture0"), HostRun.Screen());
+	}
+
+	[Fact]
+	public void ACostumeBoughtInTheCostumeShop_IsWornByTheCharacter()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Open("menuCostume", "CostumeCharacterCard(Clone)");
+		HostRun.Send("TabCostumePacks", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("CostumeGoods(Clone)")), HostRun.Screen());
+		int gems = player.Seed;
+		Open("CostumeGoods(Clone)#1/PurchaseButton", "PackagePurchaseButton"); // the shop's first pack: a costume every grade wears
+		HostRun.Send("PackagePurchaseButton", "OnClick");
+		Assert.True(HostRun.Until(() => player.CostumeList().Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		int costume = (int)player.CostumeList()[0]["CostumeIdx"];
+		Assert.True(player.Seed < gems);
+
+		// The character of that costume (its first card): its costumes, the bought one (the list's last) worn.
+		int res = (int)GameServer.Tables.Row("Costume", "CostumeIdx", costume)["EquipChar"];
+		HostRun.Send("TabCostumeCharacters", "OnClick");
+		string card = Enumerable.Range(1, 10).Select(n => "CostumeCharacterCard(Clone)#" + n).First(r =>
+			CardOf(r).ResIdx == res);
+		Open(card, "CostumePack(Clone)");
+		HostRun.Send("CostumePack(Clone)#" + Count("CostumePack(Clone)"), "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Any(c => c.CostumeIdx == costume)), HostRun.Screen());
+		Assert.Contains(player.Chars, c => (int)c["CostumeIdx"] == costume);
+	}
+
+	[Fact]
+	public void ThePvpMenusDeckPopup_UsesTheDeckClicked_AndTheSameDeckAgainAsksNothing()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_pvp_menu)(Clone)")), HostRun.Screen());
+		Open("panel(lobby_ui_pvp_menu)(Clone)", "PvpDeck2", "OnShowCharacterPopup");
+
+		HostRun.Send("PvpDeck1", "OnClick"); // the deck in use: no request
+		HostRun.Frames(10);
+		Assert.Equal(1, player.DeckIdx);
+		HostRun.Send("PvpDeck2", "OnClick");
+		Assert.True(HostRun.Until(() => player.DeckIdx == 2 && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+	}
+
+	[Fact]
+	public void AHerosStarUpPopup_ShowsItsStarTheNextAndThePrice()
+	{
+		HostRun.ToLobby();
+		Open("menuHero", "HeroCard(Clone)");
+		HostRun.Send("HeroCard(Clone)#2", "OnClick"); // the hero the player started with
+		Open("m_DetailPopup", "StarUpButton", "OnClickHeroSKillUp");
+		Assert.Equal("img_heroskill_star_1", GameObject.Find("m_CurrentHeroStar").GetComponent<UISprite>().spriteName);
+		Assert.Equal("img_heroskill_star_2", GameObject.Find("m_NextHeroStar").GetComponent<UISprite>().spriteName);
+		JObject first = GameServer.Tables.Row("CharHero", "HeroIdx", (int)GameServer.Tables.Rows("InitCharChoice")[0]["HeroOne"]);
+		JObject next = GameServer.Tables.Rows("CharHero").OfType<JObject>().First(r => (int)r["charResIdx"] == (int)first["charResIdx"] && (int)r["Stars"] == (int)first["Stars"] + 1);
+		Assert.Equal(((int)next["UpgradePrice"]).ToString("N0"), Text("m_StarUpPrice"));
 	}
 }

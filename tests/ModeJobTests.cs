@@ -21,6 +21,41 @@ public class ModeJobTests : EngineTest
 	}
 
 	[Fact]
+	public void NewPlayer_ChoosesItsCharacter_SkipsTheInGameTutorial_TheLobbyOpensItsModes()
+	{
+		HostRun.Title();
+		Do("DeviceLogin", "OnLogin");
+		Shown("policy");
+		Do("policy", "OnClickStart");
+		Shown("OkButton", 3000);
+		Do("OkButton");
+		// The title's own rule: tutorial 3 not done, so the character choice (InitCharChoice's three, the first selected).
+		Shown("DecisionButton", 6000);
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Assert.Equal(GameServer.Account.TutorialCount, player.Tutorials.Count(t => t == 0));
+		Do("Slot#2");
+		Do("DecisionButton");
+		Shown("OkButton");
+		Do("OkButton");
+		// The second choice's deck is the one in use; the first tutorials are done; the tutorial scene opens.
+		Shown("SkipButton", 3000);
+		Assert.Equal(2, player.DeckIdx);
+		Assert.Equal(new[] { 0, 0, 0, 1 }, player.Tutorials.Take(4));
+		// Its skip popup: no goes back to the tutorial, yes to the lobby.
+		Do("SkipButton");
+		Do("SkipNoButton");
+		Assert.False(HostRun.Shows("SkipYesButton"));
+		Do("SkipButton");
+		Do("SkipYesButton");
+		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never opened\n" + HostRun.Screen());
+		// The PvP count opens friends, story and challenge (and with it the adventure), each on its card.
+		Assert.True(HostRun.Until(() => player.Tutorials[8] == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 300), "the modes never opened");
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { 6, 8, 9, 18 }.Select(t => player.Tutorials[t - 1]));
+		Shown("CloseButton");
+		HostRun.CloseOpenedModes();
+	}
+
+	[Fact]
 	public void Adventure_EachKindGoesOut_AndComesBackWithItsReward_TheGoldBarIsTaken_AndAStartWithNothingChosenIsRefused()
 	{
 		HostRun.ToLobby();
@@ -77,5 +112,61 @@ public class ModeJobTests : EngineTest
 			}
 		}
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
+	}
+
+	[Fact]
+	public void Story_TheLobbysButtonOpensTheBook_ALockedStageHasNoStart_TheFirstStageStarts()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		// The lobby's first visit opens the story (tutorial 18) after the lobby shows: until then its button
+		// shows the opening's condition instead.
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 600), "the story never opened");
+		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
+		Do("LobbySceneController", "OnStageMenuClick");
+		Shown("StoryBook(Clone)");
+		MainUI_Story story = Object.FindObjectOfType<MainUI_Story>();
+		System.Func<bool> idle = () => !story.m_DisableWhileAniPlaying.gameObject.activeSelf;
+		Assert.True(HostRun.Until(idle, 300), "the screen's opening never ended");
+		Do("StoryBook(Clone)");
+		Shown("GO_ChapterBookPopUP");
+		Assert.True(HostRun.Until(idle, 300), "the book's opening never ended");
+		// The second stage while the first has no star: the code's own warning instead of the start.
+		Do("StageToggle#2");
+		Assert.True(HostRun.Shows("WarningStart"), HostRun.Screen());
+		Assert.False(HostRun.Shows("StoryStartButton"));
+		Do("StageToggle#1");
+		Shown("StoryStartButton");
+		Assert.False(HostRun.Shows("WarningStart"));
+		Do("StoryStartButton");
+		int first = (int)GameServer.Tables.Rows("StoryStage").OfType<JObject>().OrderBy(r => (int)r["StageIDX"]).First()["StageIDX"];
+		Assert.True(HostRun.Until(() => player.PlayingStage != 0, 300), "the stage never started");
+		Assert.Equal(first, player.PlayingStage);
+	}
+
+	[Fact]
+	public void Challenge_TheListsCardOpensItsDetail_TheEntryPaysAndJoins_TheStartIsAnswered()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Do("LobbySceneController", "OnClickChallenge");
+		// The ChallengeKind table's hero challenge, open for a week from this first visit, its entry 50 gems.
+		Shown("HeroChallenge(Clone)");
+		Assert.NotNull(player.ChallengeFirstVisit);
+		Do("HeroChallenge(Clone)");
+		Shown("ChallengeEnterButton");
+		Assert.Contains("m_AlwaysPrice  \"50\"", HostRun.Screen());
+		Do("ChallengeEnterButton");
+		// Joined: the gems paid, the start screen with no wins of the stage table's three.
+		Shown("ChallengeStartButton");
+		Assert.Equal(50, player.Seed);
+		JObject run = Assert.Single(player.ChallengeRuns);
+		Assert.Contains("m_ChallengeCount  \"0/3\"", HostRun.Screen());
+		Assert.False(HostRun.Shows("ChallengeEnterButton"));
+		// The start is answered and goes to the lobby socket's matching, which plays no challenge yet: the code's toast.
+		Assert.Null(Object.FindObjectOfType<MainUI_Toast>());
+		Do("ChallengeStartButton");
+		Assert.True(HostRun.Until(() => Object.FindObjectOfType<MainUI_Toast>() != null, 600), "no answer to the start");
+		Assert.Equal(0, (int)run["CurWinCount"]);
 	}
 }

@@ -18,7 +18,7 @@ namespace GameServer
 		List<JObject> chars, heroes;
 		List<Deck> decks;
 		readonly List<int> costumes = new List<int>();
-		int lastUserCharIdx, lastUserHeroIdx, lastUserCostumeIdx;
+		int lastUserCharIdx, lastUserHeroIdx;
 
 		/// <summary>A deck: its character, and the user indexes of its heroes (3 slots) and ooparts (4 slots), 0 for none.</summary>
 		public class Deck
@@ -231,6 +231,20 @@ namespace GameServer
 			return list;
 		}
 
+		/// <summary>The costumes of the costume tickets among the items given (CostumeListData's shape).</summary>
+		public JArray CostumesOf(JArray given)
+		{
+			JArray list = new JArray();
+			foreach (JObject item in given.OfType<JObject>())
+			{
+				JObject ticket = (int?)item["ItemType"] == 117 ? Tables.Row("Item", "Idx", (int?)item["ItemIdx"] ?? 0) : null;
+				if (ticket == null) continue;
+				JObject costume = CostumeList().OfType<JObject>().FirstOrDefault(c => (int)c["CostumeIdx"] == (int)ticket["ItemVal"]);
+				if (costume != null) list.Add(costume);
+			}
+			return list;
+		}
+
 		public bool HasCostume(int costumeIdx)
 		{
 			return costumes.Contains(costumeIdx);
@@ -239,7 +253,7 @@ namespace GameServer
 		/// <summary>A costume the player gets (bought, or given).</summary>
 		public void AddCostume(int costumeIdx)
 		{
-			if (!costumes.Contains(costumeIdx)) { costumes.Add(costumeIdx); lastUserCostumeIdx++; }
+			if (!costumes.Contains(costumeIdx)) costumes.Add(costumeIdx);
 		}
 
 		// The card's grade's row of a table keyed by Grade.
