@@ -121,7 +121,7 @@ public class ModeJobTests : EngineTest
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		// The lobby's first visit opens the story (tutorial 18) after the lobby shows: until then its button
 		// shows the opening's condition instead.
-		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 600), "the story never opened");
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the story never opened");
 		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
 		Do("LobbySceneController", "OnStageMenuClick");
 		Shown("StoryBook(Clone)");
