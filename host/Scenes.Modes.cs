@@ -54,6 +54,61 @@ public static partial class Scenes
 		AdventureScreens();
 		StoryScreens();
 		ChallengeScreens();
+		// The story's and the challenge's boards: their stages' maps (the settings' RES_MapBG), laid as the PvP ones,
+		// and the loading screen a story or challenge game opens over the lobby (the PvP one has its own).
+		foreach (string stages in new[] { "StoryMode/StoryStage", "ChallengeStage" })
+			foreach (string file in Rows(stages).OfType<JObject>().Select(row => (string)row["StageFileName"]).Distinct())
+				foreach (JObject setting in Rows("SlotData/" + file + "_setting").OfType<JObject>())
+					Player.RegisterPrefab((string)setting["RES_MapBG"], BoardMap);
+		Player.RegisterPrefab("uisceneloading", typeof(UISceneLoading), typeof(UIPanel));
+		// The story's dialog over the board (the stage's script: its intro, its win or loss): a touch shows the
+		// whole line or goes on (`send StoryNextButton OnClick`), the skip ends it (`send StorySkipButton OnClick`).
+		Player.RegisterPrefab("ui_story_script", go =>
+		{
+			StoryDialogChat chat = go.GetComponent<StoryDialogChat>();
+			Button(go, "StoryNextButton", chat, "SkipCommandClick");
+			Button(go, "StorySkipButton", chat, "SkipAllClick");
+		}, typeof(StoryDialogChat), typeof(UIPanel));
+		// The story's result (GameUI_StageResult): three stars, the three star rewards' stamps, the buttons' grid with its
+		// tween, and retry, ok (back to the lobby) and next stage (`send StoryResultOkButton OnClick`, ...).
+		Player.RegisterPrefab("GameUI_StoryResult", go =>
+		{
+			GameUI_StageResult result = go.GetComponent<GameUI_StageResult>();
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject star = Child(result, "Star");
+				result.stars.Add(new GameUI_StageResult.UIStar { starImg = star, ani = star.AddComponent<Animation>() });
+				GameObject reward = Child(result.RewardWindow.transform, "StarReward");
+				result.stageRewardList.Add(new GameUI_StageResult.UIStageReward
+				{
+					rootObj = reward, ani = reward.AddComponent<Animation>(), iconRewardItem = Child<UITexture>(reward.transform, "Icon"),
+					iconOwned = Child<UISprite>(reward.transform, "Owned"), getCondition = Child<UILabel>(reward.transform, "Condition"),
+					turn = Child<UILabel>(reward.transform, "Turn"), itemName = Child<UILabel>(reward.transform, "ItemName"),
+					itemCount = Child<UILabel>(reward.transform, "ItemCount"),
+				});
+			}
+			result.uiOnFail = new GameUI_StageResult.UIOnFail
+			{
+				rootObj = Child(result, "Fail"), winCondition = Child<UILabel>(result, "WinCondition"), winCondition2 = Child<UILabel>(result, "WinCondition2"),
+				winTip = Child<UILabel>(result, "WinTip"),
+			};
+			// The buttons' grid plays its tween once shown (kept after its end, as the prefab's).
+			DG.Tweening.DOTweenAnimation tween = result.btnGrid.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+			tween.autoKill = false;
+			tween.DOKill();
+			tween.DORestart();
+			foreach (KeyValuePair<UIButton, string> button in new Dictionary<UIButton, string>
+			{
+				{ result.m_ReTryBtn, "StoryResultRetryButton" }, { result.m_OkBtn, "StoryResultOkButton" }, { result.m_NextBtn, "StoryResultNextButton" },
+			})
+			{
+				button.Key.name = button.Value;
+				button.Key.transform.SetParent(result.btnGrid.transform, false);
+			}
+			result.m_ReTryBtn.onClick.Add(new EventDelegate(result, "onClickStageRetryButton"));
+			result.m_OkBtn.onClick.Add(new EventDelegate(result, "onClickConfirmButton"));
+			result.m_NextBtn.onClick.Add(new EventDelegate(result, "onClickNextStageButton"));
+		}, typeof(GameUI_StageResult), typeof(UIPanel));
 	}
 
 	// The challenges (LobbyUI_Challege): the list's cards (the hero card cloned for a challenge of the list, clicked as a

@@ -39,6 +39,13 @@ namespace GameServer
 		public void RecordBattle(Room room, Seat seat, int winType)
 		{
 			bool win = seat.Rank == 1;
+			// A story or challenge game counts in no PvP record and gives no points or PvP gold (its mode's own end,
+			// /stage/end or /challenge/end, counts it).
+			if (room.GameMode != "PVP")
+			{
+				Battles.Add(new BattleRecord { BattleIdx = room.BattleIdx, Room = room, UserId = UserId, Rank = seat.Rank, Win = win, WinType = winType, GetExp = win ? 20 : 10 });
+				return;
+			}
 			int points = GameServer.Battles.Points(seat.Rank, room.Seats.Count);
 			int gold = GameServer.Battles.Gold(room, win);
 			if (win)

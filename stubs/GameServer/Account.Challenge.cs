@@ -16,6 +16,9 @@ namespace GameServer
 		public List<JObject> ChallengeRuns = new List<JObject>();
 		public int LastUserChallengeIdx;
 
+		/// <summary>The challenge games (BattleIdx) already counted in their runs.</summary>
+		public HashSet<int> ChallengeGamesCounted = new HashSet<int>();
+
 		/// <summary>The run of that challenge under way, or null.</summary>
 		public JObject ChallengeRun(int challengeIdx)
 		{

@@ -218,7 +218,7 @@ namespace GameServer
 				["Users"] = new JArray(room.Seats.OrderBy(s => s.Rank).Select(s => new JObject
 				{
 					["UserId"] = s.UserId, ["Ranking"] = s.Rank, ["RankPoint"] = s.Player != null ? s.Player.BattlePoint : 0,
-					["GetPoint"] = Battles.Points(s.Rank, room.Seats.Count), ["GetDefPoint"] = 0, ["GetStar"] = 0, ["Team"] = s.Team, ["DetType"] = 0,
+					["GetPoint"] = Battles.Points(s.Rank, room.Seats.Count), ["GetDefPoint"] = 0, ["GetStar"] = StoryStars(room, s), ["Team"] = s.Team, ["DetType"] = 0,
 				})),
 			};
 		}

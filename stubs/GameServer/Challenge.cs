@@ -5,8 +5,9 @@
 // each entry costs 50 gems (UseItem; no free entries, FreeCount 0), a retry after the last loss 30 gems (RetryItem).
 // The list (each challenge with the player's run: -1 not joined), the join (paid; the run's counts), the start (a
 // run joined that has not ended), the retry (the losses cleared for the gems) and the reward (the stage's reward for
-// the wins reached; "A" closes the run). The lobby socket's matching plays no challenge game yet, so /challenge/end
-// (the game's result counted) is not answered.
+// the wins reached; "A" closes the run) and the end (/challenge/end after the game's result). The games are played on
+// the game socket (ModeMatching.cs: the run's next stage); each finished one counts once in its run, a win one more
+// win, a loss (or the room left) one more loss, as soon as the player's next challenge request comes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,10 +23,15 @@ namespace GameServer
 		{
 			Bundle("ui/prefab/lobby/panel(challenge)", "ui/prefab/lobby/panel(challengedetailpopup)", "ui/prefab/lobby/panel(challengestart)",
 				"ui/prefab/popup/ui_challengeretry_popup");
+			// The stages' maps (their settings' RES_MapBG), which a challenge game loads.
+			foreach (JObject stage in Tables.Rows("ChallengeStage").OfType<JObject>())
+				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
+					Bundle("map/challenge/" + (string)setting["RES_MapBG"]);
 			On("/challenge/list", r =>
 			{
 				Account p = r.Player;
 				if (p == null) return Fail(110, "not logged in");
+				CountChallengeGames(p);
 				if (p.ChallengeFirstVisit == null) p.ChallengeFirstVisit = DateTime.Now;
 				return p.WithCommon(new JObject
 				{
@@ -33,6 +39,17 @@ namespace GameServer
 					["rewards"] = new JArray(),
 					["totalCharChallenge"] = 0, ["totalOpartChallenge"] = 0, ["totalHeroChallenge"] = 0, ["totalCollaboChallenge"] = 0,
 				});
+			});
+
+			// The game's end (GameController after the result): the run as the game left it.
+			On("/challenge/end", r =>
+			{
+				Account p = r.Player;
+				if (p == null) return Fail(110, "not logged in");
+				CountChallengeGames(p);
+				JObject run = p.ChallengeRun(r.Get<int>("ChallengeIdx"));
+				if (run == null || (int)run["UserChallengeIdx"] != r.Get<int>("UserChallengeIdx")) return Fail(505, "not joined");
+				return p.WithCommon(new JObject { ["challenges"] = new JObject { ["current"] = new JArray(), ["updated"] = new JArray(ChallengeInfo(p, ChallengeKind((int)run["ChallengeIdx"]))) } });
 			});
 
 			On("/challenge/join", r =>
@@ -54,6 +71,7 @@ namespace GameServer
 			{
 				Account p = r.Player;
 				if (p == null) return Fail(110, "not logged in");
+				CountChallengeGames(p);
 				JObject run = p.ChallengeRun(r.Get<int>("ChallengeIdx"));
 				if (run == null || (int)run["UserChallengeIdx"] != r.Get<int>("UserChallengeIdx")) return Fail(505, "not joined");
 				if (!ChallengeOpen(p)) return Fail(502, "the challenge is closed");
@@ -65,6 +83,7 @@ namespace GameServer
 			{
 				Account p = r.Player;
 				if (p == null) return Fail(110, "not logged in");
+				CountChallengeGames(p);
 				JObject run = p.ChallengeRun(r.Get<int>("ChallengeIdx"));
 				if (run == null) return Fail(505, "not joined");
 				if ((int)run["CurLoseCount"] < ChallengeMaxLose) return Fail(508, "lives left");
@@ -78,6 +97,7 @@ namespace GameServer
 			{
 				Account p = r.Player;
 				if (p == null) return Fail(110, "not logged in");
+				CountChallengeGames(p);
 				JObject run = p.ChallengeRuns.FirstOrDefault(c => (int)c["UserChallengeIdx"] == r.Get<int>("UserChallengeIdx"));
 				if (run == null) return Fail(505, "not joined");
 				int wins = (int)run["CurWinCount"];
@@ -94,6 +114,19 @@ namespace GameServer
 					["challenges"] = new JObject { ["current"] = new JArray(), ["updated"] = new JArray(ChallengeInfo(p, ChallengeKind((int)run["ChallengeIdx"]))) },
 				});
 			});
+		}
+
+		/// <summary>The player's finished challenge games not counted yet, each into its run: a win, or a loss.</summary>
+		static void CountChallengeGames(Account p)
+		{
+			foreach (BattleRecord game in p.Battles.Where(b => b.Room.GameMode == "CHALLENGE" && !p.ChallengeGamesCounted.Contains(b.BattleIdx)).ToList())
+			{
+				p.ChallengeGamesCounted.Add(game.BattleIdx);
+				JObject run = p.ChallengeRun(game.Room.ChallengeIdx);
+				if (run == null) continue;
+				string count = game.Win ? "CurWinCount" : "CurLoseCount";
+				run[count] = (int)run[count] + 1;
+			}
 		}
 
 		static JObject ChallengeKind(int idx)

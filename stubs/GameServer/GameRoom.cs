@@ -152,7 +152,7 @@ namespace GameServer
 				{
 					["UserId"] = seat.UserId, ["Num"] = seat.Order, ["Nickname"] = seat.Nickname ?? "", ["ProfileImg"] = "", ["Team"] = seat.Team,
 					["Rank"] = 0, ["BattlePt"] = a != null ? a.BattlePoint : 0, ["CharIdx"] = seat.CharIdx, ["CharLevel"] = seat.CharLevel,
-					["CharType"] = 1, ["DiceIdx"] = seat.DiceIdx, ["DiceLevel"] = 1, ["Level"] = a != null ? a.Level : 1, ["Master"] = 0, ["Ready"] = 2,
+					["CharType"] = seat.CharType, ["DiceIdx"] = seat.DiceIdx, ["DiceLevel"] = 1, ["Level"] = a != null ? a.Level : 1, ["Master"] = 0, ["Ready"] = 2,
 					["Win10"] = a != null ? a.PvpWins : 0, ["WinBank10"] = a != null ? a.PvpWinsBankrupt : 0, ["WinMomo10"] = a != null ? a.PvpWinsMonopoly : 0,
 					["ContWin10"] = a != null ? a.PvpWinStreak : 0, ["Lose10"] = a != null ? a.PvpLoses : 0,
 					["WinS"] = a != null ? a.PvpWins : 0, ["WinBankS"] = a != null ? a.PvpWinsBankrupt : 0, ["WinMonoS"] = a != null ? a.PvpWinsMonopoly : 0,
@@ -227,7 +227,7 @@ namespace GameServer
 			return new JObject
 			{
 				["GameMode"] = GameMode, ["Mode"] = GameMode, ["RoomIdx"] = Id, ["StageId"] = StageIdx, ["BoardFile"] = BoardFile ?? "",
-				["BoardBg"] = (string)Setting["RES_MapBG"] ?? "", ["ChallengeIdx"] = -1, ["ChallengeKind"] = -1, ["ChallengeType"] = "",
+				["BoardBg"] = (string)Setting["RES_MapBG"] ?? "", ["ChallengeIdx"] = ChallengeIdx, ["ChallengeKind"] = ChallengeKind, ["ChallengeType"] = ChallengeType,
 				["CurStageLevel"] = (int?)Setting["StageNum"] ?? 0, ["UserStageLevel"] = (int?)Setting["StageNum"] ?? 0, ["Foothold"] = 0,
 				["MaxTurnCount"] = TurnLimit, ["MiddleTurn"] = 0, ["EndTurn"] = TurnLimit, ["TurnCount"] = TurnLimit,
 				["NeedSelectType"] = 0, ["PlayMode"] = 0, ["SubMode"] = 0, ["UserId"] = first.UserId,
@@ -279,7 +279,7 @@ namespace GameServer
 					["GameMode"] = GameMode, ["ChapterIdx"] = ChapterId, ["StageIdx"] = StageIdx, ["MapSize"] = (int?)Setting["MapSize"] ?? 0,
 					["RoomIdx"] = Id, ["ServerIdx"] = 1, ["ServerIp"] = "127.0.0.1", ["ServerPort"] = Server.GamePort, ["PlayerCnt"] = Seats.Count,
 					["PlayAi"] = PlayAI, ["AIUserId"] = ai != null ? ai.UserId : 0, ["AINickname"] = ai != null ? ai.Nickname : "",
-					["UserId"] = host.UserId, ["Team"] = 0, ["Turns"] = Turn, ["WinType"] = winType, ["WinMissionIdx"] = 0, ["ChallengeIdx"] = -1,
+					["UserId"] = host.UserId, ["Team"] = 0, ["Turns"] = Turn, ["WinType"] = winType, ["WinMissionIdx"] = 0, ["ChallengeIdx"] = ChallengeIdx,
 					["StartTime"] = (int)(Started - new DateTime(1970, 1, 1)).TotalSeconds, ["EndTime"] = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds,
 					["Users"] = replayUsers,
 				}.ToString(Newtonsoft.Json.Formatting.None),

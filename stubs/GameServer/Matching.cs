@@ -40,6 +40,7 @@ namespace GameServer
 				long userId = player != null ? player.UserId : body.Value<long?>("UserID") ?? 0;
 				queue.RemoveAll(w => w.Session == session);
 				string mode = (body.Value<string>("GameMode") ?? "").ToUpperInvariant();
+				if (MatchMode(session, player, mode, body)) return;
 				JObject stage = player != null && mode == "PVP" ? Stage(body.Value<string>("PvpChapterId"), player.BattlePoint) : null;
 				if (stage == null)
 				{

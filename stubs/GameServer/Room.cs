@@ -19,6 +19,8 @@ namespace GameServer
 		public string Nickname;
 		public int CharIdx;
 		public int CharLevel = 1;
+		/// <summary>What CharIdx names (CUserItemInvenInfo.eType): 1 a character card, 2 a hero, 3 an NPC.</summary>
+		public int CharType = 1;
 		public int DiceIdx;
 		public int Team;
 		/// <summary>The turn order, 1 for the first player.</summary>

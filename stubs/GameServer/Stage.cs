@@ -17,7 +17,11 @@ namespace GameServer
 		static void RegisterStage()
 		{
 			// The story's book screen.
-			Bundle("ui/prefab/lobby/panel(story_chapter)");
+			Bundle("ui/prefab/lobby/panel(story_chapter)", "ui/prefab/gameui_storyresult");
+			// The stages' maps (their settings' RES_MapBG), which a story game loads.
+			foreach (JObject stage in Tables.Rows("StoryStage").OfType<JObject>())
+				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
+					Bundle("map/story/" + (string)setting["RES_MapBG"]);
 
 			On("/stage/list", r => r.Player == null ? Fail(110, "not logged in") : r.Player.WithCommon(new JObject { ["story"] = Account.Current(StoryList(r.Player)) }));
 
@@ -44,13 +48,7 @@ namespace GameServer
 				int stageIdx = (int)stage["StageIDX"];
 				if (p.PlayingStage != stageIdx) return Fail(503, "this stage was not started");
 				p.PlayingStage = 0;
-				int turn = r.Get<int>("turn"), had = p.Stars(stageIdx), stars = 0;
-				if (r.Get<int>("clear") == 1)
-				{
-					if (turn <= (int)stage["ThreeStarTurns"]) stars = 3;
-					else if (turn <= (int)stage["TwoStarTurns"]) stars = 2;
-					else if (turn <= (int)stage["OneStarTurns"]) stars = 1;
-				}
+				int had = p.Stars(stageIdx), stars = r.Get<int>("clear") == 1 ? StoryStars(stage, r.Get<int>("turn")) : 0;
 				JArray rewards = new JArray();
 				string[] levels = { "One", "Two", "Three" };
 				for (int s = had + 1; s <= stars; s++)
@@ -64,6 +62,22 @@ namespace GameServer
 					["story"] = Account.Current(StoryList(p)),
 				});
 			});
+		}
+
+		/// <summary>The stars a stage cleared at that turn gives (its ThreeStarTurns, TwoStarTurns, OneStarTurns).</summary>
+		static int StoryStars(JObject stage, int turn)
+		{
+			if (turn <= (int)stage["ThreeStarTurns"]) return 3;
+			if (turn <= (int)stage["TwoStarTurns"]) return 2;
+			return turn <= (int)stage["OneStarTurns"] ? 1 : 0;
+		}
+
+		/// <summary>The stars a seat of a story room won (0 in the other modes, or for a loss): the game's result as
+		/// /battle/reward names it.</summary>
+		static int StoryStars(Room room, Seat seat)
+		{
+			JObject stage = room.GameMode == "STORY" && seat.Rank == 1 ? Tables.Row("StoryStage", "StageIDX", room.StageIdx) : null;
+			return stage != null ? StoryStars(stage, room.Turn) : 0;
 		}
 
 		/// <summary>The stage whose NextStageIDX is this one, or null for a chapter's first.</summary>
