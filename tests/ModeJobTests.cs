@@ -114,15 +114,34 @@ public class ModeJobTests : EngineTest
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
 	}
 
-	[Fact]
-	public void Story_TheLobbysButtonOpensTheBook_ALockedStageHasNoStart_TheFirstStageStarts()
+	// The stand-in's room of the player (the last one it played in).
+	static GameServer.Room Room()
 	{
-		HostRun.ToLobby();
-		GameServer.Account player = Assert.Single(GameServer.Account.All);
-		// The lobby's first visit opens the story (tutorial 18) after the lobby shows: until then its button
-		// shows the opening's condition instead.
-		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the story never opened");
-		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
+		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer));
+	}
+
+	// The player's turns played until the named screen shows: the dice button (its press and release), a land bought
+	// when offered, a takeover declined, lands sold when short, the island's roll, the space trip stayed, the story's dialog skipped.
+	static bool PlayUntil(string shown, int frames = 40000)
+	{
+		for (int i = 0; i < frames && !HostRun.Shows(shown); i += 20)
+		{
+			if (HostRun.Shows("Btn_Dice/btnDice"))
+			{
+				HostRun.Send("Btn_Dice/btnDice", "OnPress", "true");
+				HostRun.Frames(10);
+				HostRun.Send("Btn_Dice/btnDice", "OnPress", "false");
+			}
+			foreach (string button in new[] { "BuyBtn", "CloseButton", "AutoSellButton", "m_btnDice", "CancelButton", "StorySkipButton" })
+				if (HostRun.Shows(button)) HostRun.Send(button, "OnClick");
+			HostRun.Frames(20);
+		}
+		return HostRun.Shows(shown);
+	}
+
+	// The book of the first chapter opened from the lobby's story button, once its opening has ended.
+	static MainUI_Story OpenStoryBook()
+	{
 		Do("LobbySceneController", "OnStageMenuClick");
 		Shown("StoryBook(Clone)");
 		MainUI_Story story = Object.FindObjectOfType<MainUI_Story>();
@@ -131,6 +150,21 @@ public class ModeJobTests : EngineTest
 		Do("StoryBook(Clone)");
 		Shown("GO_ChapterBookPopUP");
 		Assert.True(HostRun.Until(idle, 300), "the book's opening never ended");
+		return story;
+	}
+
+	// The whole stage is played on the engine's frames (the story has no auto button: the dice are pressed on each
+	// of the player's turns, 30 rounds as the stage's setting gives them).
+	[Fact]
+	public void Story_ALockedStageHasNoStart_TheFirstStageIsPlayedToItsResult_AndAWinOpensTheNext()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		// The lobby's first visit opens the story (tutorial 18) after the lobby shows: until then its button
+		// shows the opening's condition instead.
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the story never opened");
+		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
+		OpenStoryBook();
 		// The second stage while the first has no star: the code's own warning instead of the start.
 		Do("StageToggle#2");
 		Assert.True(HostRun.Shows("WarningStart"), HostRun.Screen());
@@ -142,10 +176,37 @@ public class ModeJobTests : EngineTest
 		int first = (int)GameServer.Tables.Rows("StoryStage").OfType<JObject>().OrderBy(r => (int)r["StageIDX"]).First()["StageIDX"];
 		Assert.True(HostRun.Until(() => player.PlayingStage != 0, 300), "the stage never started");
 		Assert.Equal(first, player.PlayingStage);
+
+		// The stage's game: its map and its computer player (the stage's NPC), the story's dialog first (skipped).
+		Shown("StorySkipButton", 6000);
+		GameServer.Room room = Room();
+		Assert.Equal("STORY", room.GameMode);
+		Assert.Equal((string)GameServer.Tables.Row("StoryStage", "StageIDX", first)["StageFileName"], room.BoardFile);
+		GameServer.Seat enemy = Assert.Single(room.Seats, s => s.Computer);
+		Assert.Equal(3, enemy.CharType);
+		Do("StorySkipButton");
+		// Played to the turn limit (or a bankruptcy): the result with the stars of the turns, /stage/end's rewards.
+		int gold = player.Gold;
+		Assert.True(PlayUntil("StoryResultOkButton"), "no result\n" + HostRun.Screen());
+		Assert.True(room.Ended);
+		bool won = room.SeatOf(player.UserId).Rank == 1;
+		Assert.Equal(won ? (room.Turn <= 15 ? 3 : room.Turn <= 20 ? 2 : 1) : 0, player.Stars(first));
+		Assert.Equal(won ? player.Stars(first) : 0, Object.FindObjectOfType<GameUI_StageResult>().stars.Count(s => s.starImg.activeSelf));
+		Assert.Equal(won, player.Gold > gold);
+		Assert.Equal(won, HostRun.Shows("StoryResultNextButton"));
+		Assert.Equal(0, player.PlayingStage);
+		// Back to the lobby: the second stage starts once the first has a star.
+		Do("StoryResultOkButton");
+		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never came back\n" + HostRun.Screen());
+		HostRun.CloseOpenedModes();
+		OpenStoryBook();
+		Do("StageToggle#2");
+		Assert.Equal(won, HostRun.Shows("StoryStartButton"));
+		Assert.Equal(!won, HostRun.Shows("WarningStart"));
 	}
 
 	[Fact]
-	public void Challenge_TheListsCardOpensItsDetail_TheEntryPaysAndJoins_TheStartIsAnswered()
+	public void Challenge_TheEntryPaysAndJoins_TheFirstStageIsPlayedToItsResult_WhichTheRunCounts()
 	{
 		HostRun.ToLobby();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
@@ -163,10 +224,18 @@ public class ModeJobTests : EngineTest
 		JObject run = Assert.Single(player.ChallengeRuns);
 		Assert.Contains("m_ChallengeCount  \"0/3\"", HostRun.Screen());
 		Assert.False(HostRun.Shows("ChallengeEnterButton"));
-		// The start is answered and goes to the lobby socket's matching, which plays no challenge yet: the code's toast.
-		Assert.Null(Object.FindObjectOfType<MainUI_Toast>());
+		// The start is answered and the lobby socket's matching plays the run's next stage (the first win's map)
+		// against a computer player, to its result; /challenge/end, and the challenges' list again.
 		Do("ChallengeStartButton");
-		Assert.True(HostRun.Until(() => Object.FindObjectOfType<MainUI_Toast>() != null, 600), "no answer to the start");
-		Assert.Equal(0, (int)run["CurWinCount"]);
+		Assert.True(HostRun.Until(() => Room() != null, 600), "no game for the start");
+		GameServer.Room room = Room();
+		Assert.Equal("CHALLENGE", room.GameMode);
+		Assert.Equal((string)GameServer.Tables.Rows("ChallengeStage").OfType<JObject>().First(r => (int)r["WinCount"] == 1)["StageFileName"], room.BoardFile);
+		Assert.True(PlayUntil("HeroChallenge(Clone)"), "the challenges never came back\n" + HostRun.Screen());
+		Assert.True(room.Ended);
+		bool won = room.SeatOf(player.UserId).Rank == 1;
+		Assert.Equal(won ? 1 : 0, (int)run["CurWinCount"]);
+		Assert.Equal(won ? 0 : 1, (int)run["CurLoseCount"]);
+		Assert.Equal(0, player.PvpWins + player.PvpLoses);
 	}
 }

@@ -20,6 +20,8 @@ namespace GameServer
 		/// <summary>The story stages played: the best star count of each StageIDX (a key a stage), and the stage under way (0 none).</summary>
 		public JObject StageStars = new JObject();
 		public int PlayingStage;
+		/// <summary>When the stage under way was started (its game is the room made after it).</summary>
+		public DateTime StageStarted;
 
 		/// <summary>The stars a story stage has (0: not cleared).</summary>
 		public int Stars(int stageIdx)

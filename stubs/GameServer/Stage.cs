@@ -2,8 +2,9 @@
 // stages are the shipped StoryMode tables' (StoryChapter, StoryStage); a chapter is open when it is the first one or
 // the stage before it (by NextStageIDX) has a star, and each of its stages is listed with its best stars, so that
 // the client's own rule (a stage starts once the one before it has a star) shows which one opens next. /stage/start
-// takes a stage whose previous stage has a star; /stage/end with clear 1 gives the stars the turns reached (the
-// stage's ThreeStarTurns, TwoStarTurns, OneStarTurns) and the rewards of the stars newly earned, and names the next
+// takes a stage whose previous stage has a star (the story's matching then plays it: ModeMatching.cs); /stage/end
+// with clear 1 gives the stars of the turns the stage's game took, as its room ended it with the player first (the
+// stage's ThreeStarTurns, TwoStarTurns, OneStarTurns), and the rewards of the stars newly earned, and names the next
 // stage.
 using System;
 using System.Collections.Generic;
@@ -34,6 +35,7 @@ namespace GameServer
 				JObject before = PreviousStage((int)stage["StageIDX"]);
 				if (before != null && p.Stars((int)before["StageIDX"]) < 1) return Fail(502, "the stage before is not cleared");
 				p.PlayingStage = (int)stage["StageIDX"];
+				p.StageStarted = DateTime.Now;
 				p.CurChapter = (int)stage["ChapterIDX"];
 				p.CurStage = (int)stage["StageIDX"];
 				return p.WithCommon(new JObject { ["Result"] = true });
@@ -48,7 +50,9 @@ namespace GameServer
 				int stageIdx = (int)stage["StageIDX"];
 				if (p.PlayingStage != stageIdx) return Fail(503, "this stage was not started");
 				p.PlayingStage = 0;
-				int had = p.Stars(stageIdx), stars = r.Get<int>("clear") == 1 ? StoryStars(stage, r.Get<int>("turn")) : 0;
+				// The stars of the stage's game as its room ended it (a give-up comes before the room's end: none).
+				BattleRecord game = p.Battles.LastOrDefault(b => b.Room.GameMode == "STORY" && b.Room.StageIdx == stageIdx && b.Room.Started >= p.StageStarted);
+				int had = p.Stars(stageIdx), stars = r.Get<int>("clear") == 1 && game != null && game.Win ? StoryStars(stage, game.Room.Turn) : 0;
 				JArray rewards = new JArray();
 				string[] levels = { "One", "Two", "Three" };
 				for (int s = had + 1; s <= stars; s++)
