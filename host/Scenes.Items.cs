@@ -35,6 +35,8 @@ public static partial class Scenes
 
 		Player.RegisterPrefab("panel(lobby_ui_collabo_exchange)", CollaboExchange, typeof(LobbyUI_Collabo_Exchange), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_collabo_get_popup)", CollaboGet, typeof(LobbyUI_Collabo_Get_Popup), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_promotion)", Promotion, typeof(LobbyUI_CharacterMenu_Promotion), typeof(UIPanel));
+		Player.RegisterPrefab("panel(lobby_ui_collabo_upgrade_popup)", CollaboUpgrade, typeof(LobbyUI_Collabo_Upgrade_Popup), typeof(UIPanel));
 	}
 
 	// LobbyUI_DiceMenu: the dice list (a row clicked opens its detail) in a scroll view, the six stats' gauges,
@@ -260,6 +262,46 @@ public static partial class Scenes
 	{
 		LobbyUI_Collabo_Get_Popup popup = go.GetComponent<LobbyUI_Collabo_Get_Popup>();
 		Click(Child(popup, "CloseButton").transform, popup, "OnClickCloseViewController");
+	}
+
+	// LobbyUI_CharacterMenu_Promotion (a collaboration character's promotion): the list of characters like it (a row
+	// clicked fills the next empty slot, or empties its slot), its not-chosen mark hidden; the three material slots
+	// (each shows its empty mark, a click empties it) with their arrows; the promotion button (its collider off and its
+	// block mark on until three are chosen) and the close.
+	static void Promotion(GameObject go)
+	{
+		LobbyUI_CharacterMenu_Promotion promotion = go.GetComponent<LobbyUI_CharacterMenu_Promotion>();
+		UIItemDisplayInfo row = Row<UIItemDisplayInfo>(promotion.m_RecycleScroll, "PromotionCell");
+		row.spriteSelect.gameObject.SetActive(false);
+		List(promotion.m_RecycleScroll, row, 2, 5);
+		for (int i = 0; i < 3; i++)
+		{
+			UIItemDisplayInfo slot = Child<UIItemDisplayInfo>(promotion, "PromotionMaterial" + i);
+			slot.gradeSpriteBg.gameObject.SetActive(false);
+			slot.gameObject.AddComponent<UIEventTrigger>().onClick.Add(Tagged(slot, i, new EventDelegate(promotion, "OnClickCharacterMaterial")));
+			promotion.m_PromotionMaterialList.Add(slot);
+			UISprite line = Child<UISprite>(promotion, "PromotionLine" + i);
+			line.gameObject.SetActive(false);
+			promotion.m_Lines.Add(line);
+		}
+		Object.DestroyImmediate(promotion.m_PromotionButtonCol.gameObject);
+		promotion.m_PromotionButtonCol = Child<BoxCollider>(promotion, "PromotionButton");
+		promotion.m_PromotionButtonCol.enabled = false;
+		Click(promotion.m_PromotionButtonCol, promotion, "OnClickPromotion");
+		Click(Child(promotion, "PromotionClose").transform, promotion, "OnClickBackButton");
+	}
+
+	// LobbyUI_Collabo_Upgrade_Popup (a promotion's result): the three materials' views, the effect it waits for, the
+	// stats' scroll view and the close (its collider, on once the result shows).
+	static void CollaboUpgrade(GameObject go)
+	{
+		LobbyUI_Collabo_Upgrade_Popup popup = go.GetComponent<LobbyUI_Collabo_Upgrade_Popup>();
+		Views(popup, "MaterialList");
+		popup.m_UpgradeAni.clip = new AnimationClip { name = "collabo_upgrade", length = 1f }; // the effect the result waits for
+		popup.m_CharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
+		Object.DestroyImmediate(popup.m_CloseCol.gameObject);
+		popup.m_CloseCol = Child<BoxCollider>(popup, "UpgradeClose");
+		Click(popup.m_CloseCol, popup, "OnClickCloseViewController");
 	}
 
 	// A list's template row whose data (its UIUserData) is on the row itself, as the code that adds the data to the

@@ -50,16 +50,17 @@ public class CharacterJobTests : EngineTest
 	public void SellingTwoCharacters_TakesThemFromTheList_AndPaysThePriceThePopupShowed()
 	{
 		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		Open("menuCharacter", "CharacterCell(Clone)");
 		Open("CharacterSellButton", "SellCell(Clone)");
-		int before = Count("SellCell(Clone)"), gold = Gold();
+		int before = Count("SellCell(Clone)"), gold = player.Gold; // the stand-in's (the top menu shows it once an answer brings it)
 
 		HostRun.Send("m_SellButton", "OnClick"); // nothing chosen: the popup asks nothing
 		HostRun.Frames(10);
 		Assert.False(HostRun.Shows("OkButton"));
 
-		HostRun.Send("SellCell(Clone)#1", "OnClick");
-		HostRun.Send("SellCell(Clone)#2", "OnClick");
+		HostRun.Send("SellCell(Clone)#" + before, "OnClick"); // the last two: level 1, their grade's lowest
+		HostRun.Send("SellCell(Clone)#" + (before - 1), "OnClick");
 		Assert.Equal(2, Count("SellChosenCell(Clone)"));
 		int price = int.Parse(Text("m_SellCharacterPrice").Replace(",", ""));
 		Assert.True(price > 0);
@@ -129,8 +130,9 @@ public class CharacterJobTests : EngineTest
 		HostRun.Frames(10);
 		Assert.Equal(count, player.Chars.Count);
 
-		HostRun.Send("EnchantCell(Clone)#1", "OnClick");
-		HostRun.Send("EnchantCell(Clone)#2", "OnClick");
+		int rows = Count("EnchantCell(Clone)");
+		HostRun.Send("EnchantCell(Clone)#" + rows, "OnClick"); // the last two: level 1 (a higher one asks to confirm)
+		HostRun.Send("EnchantCell(Clone)#" + (rows - 1), "OnClick");
 		int price = int.Parse(Text("m_EnchantPrice").Replace(",", ""));
 		Assert.Equal(2, Count("EnchantChosenCell(Clone)"));
 		HostRun.Send("m_EnchantButton", "OnClick");
@@ -150,7 +152,7 @@ public class CharacterJobTests : EngineTest
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		Open("menuCharacter", "CharacterCell(Clone)");
 		// The list's rows at their grade's top level (the new player's two of the first card).
-		string[] top = Enumerable.Range(1, 9).Select(n => "CharacterCell(Clone)#" + n).Where(r => Text(r + "/levelLabel") == "Lv 10").ToArray();
+		string[] top = Enumerable.Range(1, 20).Select(n => "CharacterCell(Clone)#" + n).Where(r => Program.FindTarget(r) != null).Where(r => Text(r + "/levelLabel") == "Lv 10").ToArray();
 		Assert.Equal(2, top.Length);
 		Open(top[0], "composeButton");
 		Open("composeButton", "ComposeCell(Clone)");
@@ -186,7 +188,7 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => player.DeckIdx == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
 
 		// A character in no deck, of another grade than the deck's: its detail's change button, confirmed.
-		string row = Enumerable.Range(1, 9).Select(n => "CharacterCell(Clone)#" + n)
+		string row = Enumerable.Range(1, 20).Select(n => "CharacterCell(Clone)#" + n).Where(r => Program.FindTarget(r) != null)
 			.First(r => !Shows(r + "/wearSprite") && Program.FindTarget(r + "/gradeSprite").GetComponent<UISprite>().spriteName != "grade_c");
 		int userCharIdx = ((Data_Character)Program.FindTarget(row).GetComponent<UIUserData>().GetValue("data_character")).m_UserCharIdx;
 		Open(row, "changeButton");

@@ -165,7 +165,11 @@ public class ItemJobTests : EngineTest
 		int price = (int)GameServer.Tables.Row("OopartsEnhancePrice", "Grade", 1)["Plus"][0];
 		Assert.Equal(gold - price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
 		Assert.Equal(1, SingletonGO<UserAccount>.Instance.OopartsInven.Slot.Find(o => o.UserOpartIdx == target).Level);
+		// The result's details show once its effect has played; then its close closes it.
 		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)(Clone)"), HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_ResultInfoObj"), 300), "the result's details never showed\n" + HostRun.Screen());
+		Do("EnchantResultClose", "OnClick");
+		Assert.False(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)(Clone)"), HostRun.Screen());
 	}
 
 	[Fact]
@@ -276,6 +280,96 @@ public class ItemJobTests : EngineTest
 		Assert.Equal(chars + 1, SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot.Count);
 		Assert.Contains(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot, c => c.CharIdx == card);
 		Assert.True(HostRun.Shows("panel(lobby_ui_collabo_get_popup)(Clone)"), HostRun.Screen());
+	}
+
+	// The character a list's row holds (its UIUserData, as the list's code put it there).
+	static Data_Character CharacterOf(string row)
+	{
+		GameObject go = Program.FindTarget(row);
+		return go != null ? go.GetComponent<UIUserData>().GetValue("data_character") as Data_Character : null;
+	}
+
+	// The `send` names of a list's rows whose character passes the test (NAME#N, in the list's order).
+	static string[] CharacterRows(string name, System.Func<Data_Character, bool> test)
+	{
+		return Enumerable.Range(1, 20).Select(n => name + "#" + n).Where(r => CharacterOf(r) != null && test(CharacterOf(r))).ToArray();
+	}
+
+	[Fact]
+	public void Promotion_ACollaborationCharacterAndThreeLikeItBecomeItsNextGrade_AndPromotingWithOneChosenAsksNothing()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuCharacter", "OnClickButton");
+		Assert.True(HostRun.Until(() => HostRun.Shows("CharacterCell(Clone)")), "the character menu never opened\n" + HostRun.Screen());
+		int top = (int)GameServer.Tables.Row("CharGrowupInfo", "Grade", 2)["MaxLevel"];
+		Do(CharacterRows("CharacterCell(Clone)", c => c.m_Type == 5 && c.m_Level == top)[0], "OnClick");
+		Answered();
+		Do("composeButton", "OnClick"); // a collaboration character's compose is its promotion
+		Assert.True(HostRun.Until(() => HostRun.Shows("PromotionCell(Clone)")), "the promotion never listed\n" + HostRun.Screen());
+		int count = player.Chars.Count, gold = player.Gold, price = (int)GameServer.Tables.Row("CharGrowupInfo", "Grade", 3)["UpgradeReqMoney"];
+		Assert.Contains("m_PriceLabel  \"" + price.ToString("N0") + "\"", HostRun.Screen());
+
+		Do("PromotionCell(Clone)#1", "OnClick");
+		Do("PromotionButton", "OnClick"); // one of three chosen: nothing is asked
+		Assert.True(Idle());
+		Assert.Equal(count, player.Chars.Count);
+
+		Do("PromotionCell(Clone)#2", "OnClick");
+		Do("PromotionCell(Clone)#3", "OnClick");
+		Do("PromotionButton", "OnClick");
+		Answered();
+
+		JObject made = player.Chars.Last(), card = GameServer.Tables.Row("CharCard", "CardIdx", (int)made["CharIdx"]);
+		Assert.Equal(new[] { 5, 3, 105 }, new[] { (int)card["Type"], (int)card["Grade"], (int)card["ResIdx"] });
+		Assert.Equal(count - 3, player.Chars.Count);
+		Assert.Equal(gold - price, player.Gold);
+		Assert.Contains(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot, c => c.UserCharIdx == (int)made["UserCharIdx"]);
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_StatInfoRoot"), 300), "the promotion's result never showed\n" + HostRun.Screen());
+		Assert.Contains("m_CharacterGrade  [grade_a]", HostRun.Screen());
+		Do("UpgradeClose", "OnClick");
+		Assert.False(HostRun.Shows("panel(lobby_ui_collabo_upgrade_popup)(Clone)"), HostRun.Screen());
+	}
+
+	[Fact]
+	public void CollaboEnchant_TheExchangedCharacterGetsTwiceFromItsOwnCharacterAndAQuarterFromOthers_AndEnchantingWithNoneAsksNothing()
+	{
+		GameServer.Account player = Lobby();
+		Do("menuCollaboration", "OnClickButton");
+		Answered();
+		Do("CollaboTab0", "OnClick");
+		Do(CollaboRow(10), "OnClick"); // ten pieces: the character
+		Answered();
+		Do("CloseButton", "OnClick"); // the get popup; its message box goes to the character menu
+		Do("OkButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("CharacterCell(Clone)")), "the character menu never opened\n" + HostRun.Screen());
+		Do(CharacterRows("CharacterCell(Clone)", c => c.m_Type == 5 && c.m_Level == 1)[0], "OnClick");
+		Answered();
+		Do("enchantButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("EnchantCell(Clone)")), "the enchant never listed\n" + HostRun.Screen());
+		JObject target = player.Chars.Last();
+		int count = player.Chars.Count, gold = player.Gold;
+
+		Do("m_EnchantButton", "OnClick"); // no material: nothing is asked
+		Assert.True(Idle());
+		Assert.Equal(count, player.Chars.Count);
+
+		Do(CharacterRows("EnchantCell(Clone)", c => c.m_Type == 5)[0], "OnClick"); // its own character at its top level
+		Do("OkButton", "OnClick"); // the code asks before a leveled material
+		string[] ones = CharacterRows("EnchantCell(Clone)", c => c.m_Type == 1 && c.m_Level == 1);
+		Do(ones[ones.Length - 1], "OnClick");
+		int price = int.Parse(Program.FindTarget("m_EnchantPrice").GetComponent<UILabel>().text.Replace(",", ""));
+		Do("m_EnchantButton", "OnClick");
+		Answered();
+
+		JObject grow2 = GameServer.Tables.Row("CharGrowupInfo", "Grade", 2), grow1 = GameServer.Tables.Row("CharGrowupInfo", "Grade", 1);
+		int exp = 2 * ((int)grow2["AddExp"] + ((int)grow2["MaxLevel"] - 1) * (int)grow2["AddAllow"]) + (int)grow1["AddExp"] / 4;
+		Assert.Equal(exp, (int)target["Exp"]);
+		Assert.Equal((int)(exp * (int)grow2["LvUpMoneyNum"] * 0.1f), price);
+		Assert.Equal(gold - price, player.Gold);
+		Assert.Equal(count - 2, player.Chars.Count);
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_ResultLevel")), HostRun.Screen());
+		Assert.Contains("m_ResultLevel  \"Lv. " + target["Level"] + "\"", HostRun.Screen());
+		Assert.True((int)target["Level"] > 1);
 	}
 
 	[Fact]

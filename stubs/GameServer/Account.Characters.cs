@@ -4,7 +4,8 @@
 // ones come from the shipped tables: the character of the first InitCharChoice row in deck 1 with its hero
 // (its oopart stays in the bag: the tables' costumes share their skills' kind with it, which the lobby warns
 // of), the next cards' characters in decks 2 and 3, two more of the first card at level 1 and two at its
-// grade's top level (CharGrowupInfo.MaxLevel), two more of the second card; one hero of each character of the
+// grade's top level (CharGrowupInfo.MaxLevel), two more of the second card, four of the first collaboration card
+// at its top level; one hero of each character of the
 // CharHero table, the first character's owned (its one-star row), the others not yet, each with pieces.
 using System;
 using System.Collections.Generic;
@@ -100,6 +101,10 @@ namespace GameServer
 			AddChar(first, 1); AddChar(first, 1);
 			AddChar(first, top); AddChar(first, top);
 			if (others.Count > 0) { AddChar(others[0], 1); AddChar(others[0], 1); }
+			// Four of the first collaboration card (Type 5) at its grade's top level: a promotion takes one of them and
+			// three like it.
+			JObject collabo = cards.FirstOrDefault(c => (int)c["Type"] == 5);
+			if (collabo != null) for (int i = 0; i < 4; i++) AddChar((int)collabo["CardIdx"], MaxLevel((int)collabo["CardIdx"]));
 			foreach (JObject c in chars) c["NewGet"] = 0;
 			Marks();
 		}

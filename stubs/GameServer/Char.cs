@@ -50,7 +50,9 @@ namespace GameServer
 					JObject fgrow = Account.GradeRow("CharGrowupInfo", (int)f["CharIdx"]);
 					if (fcard == null || fgrow == null) continue;
 					int add = (int)fgrow["AddExp"] + ((int)f["Level"] - 1) * (int)fgrow["AddAllow"];
-					if ((int)fcard["Type"] == 3 || (int)fcard["ResIdx"] == (int)card["ResIdx"]) add *= 2;
+					// A collaboration character (Type 5) gets twice from its own character, half from Type 3, a quarter from Type 1.
+					if ((int)card["Type"] == 5) add = (int)fcard["ResIdx"] == (int)card["ResIdx"] ? add * 2 : (int)fcard["Type"] == 3 ? add / 2 : (int)fcard["Type"] == 1 ? add / 4 : add;
+					else if ((int)fcard["Type"] == 3 || (int)fcard["ResIdx"] == (int)card["ResIdx"]) add *= 2;
 					exp += add;
 				}
 				int price = (int)(exp * (int)growup["LvUpMoneyNum"] * 0.1f);

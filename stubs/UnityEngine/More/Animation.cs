@@ -74,15 +74,28 @@ namespace UnityEngine
         private readonly List<AnimationState> m_States = new List<AnimationState>();
         private readonly List<AnimationState> m_Queue = new List<AnimationState>();
         private static readonly List<Animation> s_Playing = new List<Animation>();
+        private static readonly List<Animation> s_Waiting = new List<Animation>(); // not yet played on their own
+        private bool m_AutoPlayed;
 
         static Animation() { MoreFrames.AnimationStep += Tick; }
+        public Animation() { s_Waiting.Add(this); }
 
         public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
+        // Unity plays the default clip by itself once the object is active (on by default). Here that start comes
+        // when the animation is first asked whether it plays, or at the engine's animation pass, whichever is first.
+        public bool playAutomatically { get; set; } = true;
 
         public bool isPlaying
         {
-            get { foreach (var s in m_States) if (s.enabled) return true; return false; }
+            get { AutoPlay(); foreach (var s in m_States) if (s.enabled) return true; return false; }
+        }
+
+        private void AutoPlay()
+        {
+            if (m_AutoPlayed || !playAutomatically || clip == null || !isActiveAndEnabled || gameObject.m_IsAsset) return;
+            m_AutoPlayed = true;
+            Play();
         }
 
         public AnimationState this[string name] { get { return State(name); } }
@@ -111,6 +124,7 @@ namespace UnityEngine
 
         public bool IsPlaying(string name)
         {
+            AutoPlay();
             foreach (var s in m_States) if (s.name == name && s.enabled) return true;
             return false;
         }
@@ -157,6 +171,7 @@ namespace UnityEngine
         {
             // A state playing backwards from 0 starts at its end.
             if (st.speed < 0f && st.m_Time <= 0f) st.m_Time = st.length;
+            m_AutoPlayed = true;
             st.enabled = true;
             st.weight = 1f;
             st.m_Fresh = true;
@@ -166,6 +181,11 @@ namespace UnityEngine
         // The engine's animation pass, once a frame.
         private static void Tick()
         {
+            foreach (var a in s_Waiting.ToArray())
+            {
+                if (a == null || a.m_AutoPlayed || a.m_GameObject != null && a.m_GameObject.m_IsAsset) { s_Waiting.Remove(a); continue; }
+                a.AutoPlay();
+            }
             foreach (var a in s_Playing.ToArray())
             {
                 if (a == null) { s_Playing.Remove(a); continue; }
