@@ -339,7 +339,8 @@ public class ItemJobTests : EngineTest
 		Do("CollaboTab0", "OnClick");
 		Do(CollaboRow(10), "OnClick"); // ten pieces: the character
 		Answered();
-		Do("CloseButton", "OnClick"); // the get popup; its message box goes to the character menu
+		HostRun.Frames(70); // the get popup's effect
+		Do("panel(lobby_ui_collabo_get_popup)(Clone)/CloseButton", "OnClick"); // its message box goes to the character menu
 		Do("OkButton", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("CharacterCell(Clone)")), "the character menu never opened\n" + HostRun.Screen());
 		Do(CharacterRows("CharacterCell(Clone)", c => c.m_Type == 5 && c.m_Level == 1)[0], "OnClick");
