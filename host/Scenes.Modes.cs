@@ -296,11 +296,12 @@ public static partial class Scenes
 		return button.gameObject;
 	}
 
-	// TutorialStage, with the skip button (`send SkipButton OnClick`) and its popup's yes and no
+	// TutorialStage and the scene's resources (TutorialResource), with the skip button (`send SkipButton OnClick`) and its popup's yes and no
 	// (`send SkipYesButton OnClick`: the code's own skip to the lobby).
 	static void TutorialScene()
 	{
 		TutorialStage stage = new GameObject("TutorialStage").AddComponent<TutorialStage>();
+		new GameObject("TutorialResource").AddComponent<TutorialResource>();
 		Transform popUp = (Transform)Serialized(stage, "uiRootPopUp");
 		popUp.gameObject.AddComponent<UIRoot>();
 		GameObject skip = new GameObject("SkipButton");

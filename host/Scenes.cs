@@ -217,6 +217,13 @@ public static partial class Scenes
 		GameObject touch = (GameObject)Serialized(title, "touchObject");
 		touch.AddComponent<UIButton>().onClick.Add(new EventDelegate(title, "OnClickTouch"));
 
+		// The persistent UI (PersistentUI, kept across scenes: a UI root of its own, where the scene change's
+		// cover is drawn), its frame hidden until the cover opens.
+		PersistentUI persistent = new GameObject("PersistentUI").AddComponent<PersistentUI>();
+		UnityEngine.Object.DestroyImmediate(((UIRoot)Serialized(persistent, "root")).gameObject);
+		Field(persistent, "root").SetValue(persistent, persistent.gameObject.AddComponent<UIRoot>());
+		((GameObject)Serialized(persistent, "frameObject")).SetActive(false);
+
 		// The parts the title opens itself start hidden, as in the scene.
 		buttons.SetActive(false);
 		policy.gameObject.SetActive(false);

@@ -61,7 +61,7 @@ namespace UnityEngine
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type componentType) { return Player.AddComponent(this, componentType, true); }
+		public Component AddComponent(Type componentType) { return Player.AddComponent(this, componentType, Player.FromSceneOrPrefab(this)); }
 
 		static bool Is(Component c, Type type) { return !c.m_Destroyed && type.IsInstanceOfType(c); }
 		static bool NameIs(Component c, string type) { Type t = c.GetType(); return !c.m_Destroyed && (t.Name == type || t.FullName == type); }

@@ -2,8 +2,9 @@
 // through it (Player.RunFrames) and reset it (Player.Reset). It keeps the live objects, calls the message
 // methods found by name (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy,
 // OnApplicationPause/Focus/Quit) in Unity's order, runs coroutines and Invoke, destroys objects at the end
-// of the frame, clones objects for Instantiate, fills null serialized references with blank objects and
-// gives null serialized strings, arrays, lists and [Serializable] class fields what Unity's deserializer gives.
+// of the frame, clones objects for Instantiate, fills the null serialized references of components from a
+// scene or a prefab with blank objects and gives null serialized strings, arrays, lists and [Serializable]
+// class fields what Unity's deserializer gives.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -371,7 +372,7 @@ namespace UnityEngine
 			if (c == null) return null;
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
-			if (fill) FillReferences(c);
+			FillReferences(c, fill);
 			ComponentAdded(c);
 			return c;
 		}
@@ -757,11 +758,16 @@ namespace UnityEngine
 
 		internal const int MaxFillDepth = 3;
 
-		// A component's serialized fields, as the scene or prefab would have given them: a null field of
-		// GameObject or component type gets a blank child object (named after the field) carrying that
-		// component; the other fields get what Unity's deserializer gives a field that holds nothing
-		// (Deserialized).
-		static void FillReferences(Component c)
+		// Whether a component added to that object comes from a scene or a prefab (the host's scene builds,
+		// a prefab asset and its build), whose serialized references the missing files would have wired; a
+		// component the code adds at run time to an object of its own gets none, as in Unity.
+		internal static bool FromSceneOrPrefab(GameObject go) { return go.m_IsAsset || SceneManager.Building; }
+
+		// A component's serialized fields, as Unity's deserializer gives them to a new component (Deserialized)
+		// and, with references (one from a scene or prefab), as the scene or prefab would have wired them: a
+		// null field of GameObject or component type gets a blank child object (named after the field)
+		// carrying that component.
+		static void FillReferences(Component c, bool references)
 		{
 			GameObject go = c.m_GameObject;
 			foreach (FieldInfo f in SerializedFields(c.GetType(), false))
@@ -772,7 +778,7 @@ namespace UnityEngine
 					if (NeedsDeserializing(ft)) f.SetValue(c, Deserialized(ft, f.GetValue(c), 0));
 					continue;
 				}
-				if (go.m_FillDepth >= MaxFillDepth) continue;
+				if (!references || go.m_FillDepth >= MaxFillDepth) continue;
 				bool isGo = ft == typeof(GameObject);
 				if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour))) continue;
 				if (!ReferenceEquals(f.GetValue(c), null)) continue;

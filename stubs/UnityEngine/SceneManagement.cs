@@ -160,6 +160,8 @@ namespace UnityEngine.SceneManagement
 		}
 
 		internal static SceneData CreationScene { get { return s_Creation ?? s_Active; } }
+		// While a scene's registration builds its objects (they come from the scene).
+		internal static bool Building { get { return s_Creation != null; } }
 
 		internal static SceneData SceneDataOf(GameObject go) { return go.m_Transform.root.m_GameObject.m_Scene; }
 		internal static Scene SceneOf(GameObject go) { return go.m_IsAsset ? new Scene() : new Scene(SceneDataOf(go)); }
