@@ -37,6 +37,7 @@ public static partial class Scenes
 		SocialMenus();
 		BoardScenes();
 		ModeScenes();
+		TutorialScenes();
 	}
 
 	static partial void CharacterMenus();
@@ -45,6 +46,7 @@ public static partial class Scenes
 	static partial void SocialMenus();
 	static partial void BoardScenes();
 	static partial void ModeScenes();
+	static partial void TutorialScenes();
 
 	// The prefabs the game loads by an asset name that names no class, with the components they carry: the
 	// lobby's theme and management menu, and each screen (its class and its UIPanel) that the title and the

@@ -172,6 +172,8 @@ public class NetworkMGR : SingletonGO<NetworkMGR>
                 WebResponseDiceList.Set(response);
             if (response.ContainsKey(WebResponse.CommonKeyAdventures))
                 WebResponseAdventureDetail.Set(response);
+            if (response.ContainsKey(WebResponse.CommonKeyAchievedQuests))
+                WebResponseQuestTutorialAchieved.Set(response);
         }
 
         if (!response.Success && showMessage && !string.IsNullOrEmpty(response.ResponseMessage) && LobbySceneController.Instance != null)

@@ -40,7 +40,7 @@ public class ModeJobTests : EngineTest
 		// The second choice's deck is the one in use; the first tutorials are done; the tutorial scene opens.
 		Shown("SkipButton", 3000);
 		Assert.Equal(2, player.DeckIdx);
-		Assert.Equal(new[] { 0, 0, 0, 1 }, player.Tutorials.Take(4));
+		Assert.Equal(new[] { 1, 1, 1, 1 }, player.Tutorials.Take(4));
 		// Its skip popup: no goes back to the tutorial, yes to the lobby.
 		Do("SkipButton");
 		Do("SkipNoButton");

@@ -1,6 +1,6 @@
 // The game server's plain stand-in: the rest of what the title asks before the lobby (MainUI_Title's loading
-// chain): the guide links, the web events, the tutorial quests, the quick chat lines, the
-// lobby's banners; and the lobby's event chat history. There are no guide links, web events, banners or
+// chain): the guide links, the web events, the quick chat lines, the lobby's banners (the tutorial quests are
+// in Tutorial.cs); and the lobby's event chat history. There are no guide links, web events, banners or
 // announcements on this stand-in: their lists are empty.
 using System;
 using System.Linq;
@@ -15,11 +15,6 @@ namespace GameServer
 			On("/weblink", r => new JObject { ["links"] = new JArray() });
 			On("/event/webEventList", r => new JObject { ["wEvents"] = new JArray() });
 			On("/event/lobbyEvent", r => new JObject { ["eventList"] = new JArray(), ["Lobby_ver"] = 0 });
-			On("/quest/tutorial", r => r.Player == null ? Fail(110, "not logged in") : new JObject
-			{
-				["questTutorials"] = new JObject { ["current"] = new JArray(r.Player.TutorialQuests), ["updated"] = new JArray() },
-				["rewards"] = new JArray(),
-			});
 			On("/chat/messages", r => r.Player == null ? Fail(110, "not logged in") : new JObject
 			{
 				["ChatMessages"] = new JObject
