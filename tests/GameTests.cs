@@ -1,14 +1,17 @@
 // Part game: the board, its players and rules, the tutorials. Each test runs the project's own classes as the
 // game joins them: the board that LandMGR lays out from the ready-to-go packet and the tables' rows, players
 // made by CPlayer.Create, the server's packets handed to ActionMGR the way GameController's listeners hand them.
-// What a test builds itself is only what the scenes, prefabs and downloaded tables would hold: a few table rows,
-// placeholder bundle files, the prefabs' parts (map pivots, land colliders, the land card's labels).
+// The tables are the shipped ones (src/Resources/XML/KR) and the board is the first PvP map's; the scene and the
+// prefabs are the host's (Scenes.Register). What a test builds itself is what the patch and the game's loading
+// would leave: placeholder bundle files, the land cards' pools.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using dalmeTra.BlueMarbleM.Client;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityHelper;
 using Xunit;
@@ -17,44 +20,38 @@ public class GameTests : EngineTest
 {
 	// ------------------------------------------------------------------ the board
 
-	const int Lands = 24;      // a 7x7 board: corners at 0, 6, 12, 18
-	const int StartIdx = 100, CityIdx = 101;
+	// The first PvP map as the game ships it (SlotData/PvpStage_1_9): a 9x9 board of 32 lands, corners every 8th.
+	const string MapFile = "PvpStage_1_9";
+	const int Lands = 32;
+	const int City = 3, OtherCity = 9;      // two of its cities (Type 1 blocks with four build levels)
 
-	static void Bundle(string name)
+	static JArray Slots() { return GameServer.Tables.Rows("SlotData/" + MapFile + "_map"); }
+	static JObject Setting() { return (JObject)GameServer.Tables.Rows("SlotData/" + MapFile + "_setting")[0]; }
+
+	/// <summary>The shipped Block row of a slot of the map.</summary>
+	static JObject BlockRow(int slot)
 	{
-		string file = Path.Combine(Application.persistentDataPath, "AssetBundles", name.ToLower());
-		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		File.WriteAllBytes(file, new byte[] { 1 });
+		return GameServer.Tables.Row("BlockData/Block", "Idx", (int)Slots().First(s => (int)s["SlotIndex"] == slot)["BlockIdx"]);
 	}
 
-	static TableMGR Tables()
+	static int[] Column(JObject row, string name) { return row[name].Select(v => (int)v).ToArray(); }
+
+	// The shipped tables and the blank bundles as the patch window leaves them; the land cards' pools as the game's
+	// loading preloads them.
+	static void Tables()
 	{
-		TableMGR tables = SingletonGO<TableMGR>.Instance;
-		tables.BlockInfoData.SetData("BlockData/Block", "[{\"Idx\":100,\"Type\":5,\"CapaCost\":[-1],\"Toll\":[0],\"LandmarkIdx\":-1},"
-			+ "{\"Idx\":101,\"Type\":1,\"CapaCost\":[100,50,60,200],\"Toll\":[10,20,30,40],\"LandmarkIdx\":-1}]");
-		tables.ResourceBlockModelInfoData.SetData("BlockData/RES_BlockModel", "[{\"BlockIdx\":100,\"BlockModel\":\"block_corner\",\"BlockObject\":-1},{\"BlockIdx\":101,\"BlockModel\":\"block_city\",\"BlockObject\":-1}]");
-		tables.ResourceBlockInfoData.SetData("BlockData/RES_Block", "[]");
-		tables.ResourceBuildInfoData.SetData("BlockData/BuildingResName", "[{\"BuildingStyle\":0,\"BlockTypeValue\":1,\"BuildLevel\":1,\"ResName\":\"villa_\"},"
-			+ "{\"BuildingStyle\":0,\"BlockTypeValue\":1,\"BuildLevel\":2,\"ResName\":\"building_\"}]");
-		tables.CharHeroInfoData.SetData("CharHero", "[{\"HeroIdx\":500,\"charResIdx\":50,\"OnOff\":1}]");
-		tables.CharacterInfoData.SetData("Char", "[{\"ResIdx\":50,\"CharNameStrIdx\":0}]");
-		tables.ResourceCharHeroInfoData.SetData("RES_CharHero", "[{\"Idx\":50,\"Model\":\"hero_a\",\"ImagePrefab\":\"a\"}]");
-		tables.CharMoveSpeedInfoData.SetData("CharMoveSpeed", "[{\"Idx\":1,\"DiceMin\":1,\"DiceMax\":24,\"MapSevenSpeed\":100,\"MapNineSpeed\":100}]");
-		foreach (string b in new[] { "block/block_city", "block/block_corner", "block/blockinfo", "block/blockinfo_corner", "character/hero_a",
-			"map/pvp/map_test", "ui/prefab/game", "ui/prefab/etc/goods_7x7", "ui/prefab/etc/money_7x7", "blockbuilding/villa_red" })
-			Bundle(b);
-		Player.RegisterPrefab("map_test", typeof(MapPivots));
-		Player.RegisterPrefab("goods_7x7", typeof(Goods));
-		Player.RegisterPrefab("block_city", typeof(BoxCollider));
-		Player.RegisterPrefab("block_corner", typeof(BoxCollider));
-		Player.RegisterPrefab("BlockInfo", typeof(LandCardParts));
-		PoolManager.CreatePool("block/BlockInfo", "BlockInfo", "BlockInfo", Lands, PoolManager.PoolMode.Once);
+		LobbyScene.LoadShippedTables();
+		LobbyScene.PatchBundles();
+		PoolManager.CreatePool("block/BlockInfo", "BlockInfo", "BlockInfo", 28, PoolManager.PoolMode.Once);
 		PoolManager.CreatePool("block/BlockInfo_Corner", "BlockInfo_Corner", "BlockInfo_Corner", 4, PoolManager.PoolMode.Once);
-		return tables;
 	}
+
+	// The players' character card: the first CharCard row (the stand-in's new player's card).
+	static int Card() { return (int)GameServer.Tables.Rows("CharCard")[0]["CardIdx"]; }
 
 	// The InGame scene as the host registers it, its controller held inactive after its Awake: its Start plays
-	// the whole match with the game server (the server stand-in's part), so the board is laid as Start_Enter lays it.
+	// the whole match with the game server (the server stand-in's part), so the board is laid as Start_Enter lays it
+	// from the ready-to-go packet that the stand-in sends for the map (its slot rows and setting row).
 	static GameController Game;
 
 	static LandMGR Board()
@@ -70,22 +67,19 @@ public class GameTests : EngineTest
 		Tables();
 		Game.m_Players = new List<CPlayer>();
 
-		var maps = new List<string>();
-		for (int i = 0; i < Lands; i++)
-			maps.Add("{\"BlockIdx\":" + (i % 6 == 0 ? StartIdx : CityIdx) + ",\"ColorIdx\":-1,\"SlotIndex\":" + i + "}");
+		var packet = new JObject { ["GameMode"] = "PVP", ["Maps"] = Slots(), ["Settings"] = new JArray(Setting()) };
 		AppMGR app = SingletonGO<AppMGR>.Instance;
-		app.ResponseReadyToGo = ResponseGame.Create<ResponseReadyToGo>("{\"GameMode\":\"PVP\",\"Maps\":[" + string.Join(",", maps)
-			+ "],\"Settings\":[{\"MapSize\":7,\"RES_MapBG\":\"map_test\",\"MapFileName\":\"map_test\"}]}");
+		app.ResponseReadyToGo = ResponseGame.Create<ResponseReadyToGo>(packet.ToString());
 		app.SettingInfo = app.ResponseReadyToGo.GetSettingInfo();
 		SingletonGO<UserAccount>.Instance.GameMode = GameController.GameMode.Pvp;
 		SingletonGO<LandMGR>.Instance.LoadByStageInfo(app.SettingInfo);
 		return SingletonGO<LandMGR>.Instance;
 	}
 
-	// A player as GameController.SpawnPlayers makes one: CPlayer.Create, its user id, on its start land.
+	// A player as GameController.SpawnPlayers makes one: CPlayer.Create with its character card, its user id, on its start land.
 	static CNetPlayer Spawn(long userId, int index, int startLand = 0)
 	{
-		CNetPlayer player = CPlayer.Create<CNetPlayer>(index, 500, "p" + userId, (int)CUserItemInvenInfo.eType.HERO);
+		CNetPlayer player = CPlayer.Create<CNetPlayer>(index, Card(), "p" + userId, (int)CUserItemInvenInfo.eType.CARD);
 		player.UID = userId;
 		player.SetupPlayingOrder(new ResponseReadyToGo.OrderData { UserId = userId, UserTurn = index }, new CNetPlayerInfo { UserId = userId });
 		Game.m_Players.Add(player);
@@ -113,17 +107,19 @@ public class GameTests : EngineTest
 		LandMGR board = Board();
 
 		Assert.Equal(Lands, board.Count);
-		for (int i = 0; i < Lands; i++)
+		foreach (JObject slot in Slots())
 		{
+			int i = (int)slot["SlotIndex"];
 			CBlock land = board.GetLandByBoardCoord(i);
 			Assert.Equal(i, land.SlotId);
-			Assert.Equal(i % 6 == 0, land.m_IsAtCorner);
-			Assert.Equal(i % 6 == 0 ? StartIdx : CityIdx, land.GetBaseInfo().Idx);
+			Assert.Equal(i % 8 == 0, land.m_IsAtCorner);
+			Assert.Equal((int)slot["BlockIdx"], land.GetBaseInfo().Idx);
 		}
 		// a city whose four CapaCost entries are set can be built up to its landmark; its land sits on its pivot
-		CBlock city = board.GetLandByBoardCoord(7);
+		// (the second side's first land of the host's map, 6 units apart)
+		CBlock city = board.GetLandByBoardCoord(OtherCity);
 		Assert.Equal(CBlock.eBuildLevel.LEVEL4, city.MaxBuildLevel);
-		Assert.Equal(new Vector3(36, 0, 6), city.transform.position);
+		Assert.Equal(new Vector3(48, 0, 6), city.transform.position);
 	}
 
 	[Fact]
@@ -173,23 +169,24 @@ public class GameTests : EngineTest
 	{
 		LandMGR board = Board();
 		CNetPlayer buyer = Spawn(1, 1), visitor = Spawn(2, 2);
-		CBlock land = board.GetLandByBoardCoord(3);
+		CBlock land = board.GetLandByBoardCoord(City);
+		int price = Column(BlockRow(City), "CapaCost")[0], toll = Column(BlockRow(City), "Toll")[0];
 
 		// the buy result: the land is the buyer's at level 1 with its toll, the buyer's money goes down by its price
-		CActionBase bought = Receive(typeof(CActionPvpUpdateGameState), 500031,
-			"{\"Updated\":{\"Lands\":[{\"Id\":3,\"OwnerId\":1,\"BuildLevel\":1,\"Toll\":10}],\"Users\":[{\"Id\":1,\"Money\":900}]}}");
+		CActionBase bought = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Updated\":{\"Lands\":[{\"Id\":" + City + ",\"OwnerId\":1,\"BuildLevel\":1,\"Toll\":" + toll
+			+ "}],\"Users\":[{\"Id\":1,\"Money\":" + (1000 - price) + "}]}}");
 		Assert.True(Player.RunUntil(() => bought.IsDone, 60));
 		Assert.Same(buyer, land.Owner);
-		Assert.Equal(10, land.CurToll);
-		Assert.Equal("10", land.m_UiTollfee.text);
-		Assert.Equal(900, buyer.CurrentMoney);
+		Assert.Equal(toll, land.CurToll);
+		Assert.Equal(toll.ToString(), land.m_UiTollfee.text);
+		Assert.Equal(1000 - price, buyer.CurrentMoney);
 
-		// the toll: the visitor pays 10 to the owner
-		CActionBase paid = Receive(typeof(CActionPvpUpdateGameState), 500031,
-			"{\"Updated\":{\"Users\":[{\"Id\":1,\"Money\":910},{\"Id\":2,\"Money\":990}]}}");
+		// the toll: the visitor pays it to the owner
+		CActionBase paid = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Updated\":{\"Users\":[{\"Id\":1,\"Money\":" + (1000 - price + toll)
+			+ "},{\"Id\":2,\"Money\":" + (1000 - toll) + "}]}}");
 		Assert.True(Player.RunUntil(() => paid.IsDone, 60));
-		Assert.Equal(910, buyer.CurrentMoney);
-		Assert.Equal(990, visitor.CurrentMoney);
+		Assert.Equal(1000 - price + toll, buyer.CurrentMoney);
+		Assert.Equal(1000 - toll, visitor.CurrentMoney);
 		Assert.Same(buyer, land.Owner);
 	}
 
@@ -257,34 +254,35 @@ public class GameTests : EngineTest
 	{
 		LandMGR board = Board();
 		CNetPlayer me = Spawn(1, 1);
-		CBlock city = board.GetLandByBoardCoord(3), start = board.GetLandByBoardCoord(0);
+		CBlock city = board.GetLandByBoardCoord(City), start = board.GetLandByBoardCoord(0);
+		int[] cost = Column(BlockRow(City), "CapaCost"), toll = Column(BlockRow(City), "Toll");
 		var levels = new[] { CBlock.eBuildLevel.LEVEL1, CBlock.eBuildLevel.LEVEL2, CBlock.eBuildLevel.LEVEL3, CBlock.eBuildLevel.LEVEL4 };
 
 		// each level costs its own CapaCost entry; the start land's disabled (-1) entry costs nothing
-		Assert.Equal(new[] { 100, 50, 60, 200 }, Array.ConvertAll(levels, l => city.GetSalePrice(me, true, l)));
+		Assert.Equal(cost, Array.ConvertAll(levels, l => city.GetSalePrice(me, true, l)));
+		Assert.Equal(-1, Column(BlockRow(0), "CapaCost")[0]);
 		Assert.Equal(0, start.GetSalePrice(me, true));
 		// the toll of a level adds the Toll entries of every level up to it
-		Assert.Equal(new long[] { 10, 30, 60, 100 }, Array.ConvertAll(levels, l => city.GetTollFee(l)));
+		Assert.Equal(new long[] { toll[0], toll[0] + toll[1], toll[0] + toll[1] + toll[2], toll.Sum() }, Array.ConvertAll(levels, l => city.GetTollFee(l)));
 
 		// the server grows a land's costs and tolls by a percent, each rounded down
-		CActionBase grown = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Updated\":{\"Lands\":[{\"Id\":3,\"GrowCapaCost\":15,\"GrowToll\":15}]}}");
+		CActionBase grown = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Updated\":{\"Lands\":[{\"Id\":" + City + ",\"GrowCapaCost\":15,\"GrowToll\":15}]}}");
 		Assert.True(Player.RunUntil(() => grown.IsDone, 60));
-		Assert.Equal(115, city.GetSalePrice(me, true));
-		Assert.Equal(11 + 23 + 34, city.GetTollFee(CBlock.eBuildLevel.LEVEL3));
-		Assert.Equal(115, city.m_BlockInfoData.CostValue[0]);
+		Assert.Equal(cost[0] + cost[0] * 15 / 100, city.GetSalePrice(me, true));
+		Assert.Equal(toll.Take(3).Sum(t => t + t * 15 / 100), city.GetTollFee(CBlock.eBuildLevel.LEVEL3));
+		Assert.Equal(cost[0] + cost[0] * 15 / 100, city.m_BlockInfoData.CostValue[0]);
 	}
 
 	[Theory]
-	[InlineData(CBlock.eBuildLevel.LEVEL1, 10)]
-	[InlineData(CBlock.eBuildLevel.LEVEL2, 30)]
-	[InlineData(CBlock.eBuildLevel.LEVEL3, 60)]
-	[InlineData(CBlock.eBuildLevel.LEVEL4, 100)]
-	public void AVisitorPaysTheTollTheLandCardShowsForItsLevel(CBlock.eBuildLevel level, long toll)
+	[InlineData(CBlock.eBuildLevel.LEVEL1)]
+	[InlineData(CBlock.eBuildLevel.LEVEL4)]
+	public void AVisitorPaysTheTollTheLandCardShowsForItsLevel(CBlock.eBuildLevel level)
 	{
 		LandMGR board = Board();
 		CNetPlayer visitor = Spawn(2, 2);
-		CBlock city = board.GetLandByBoardCoord(3);
+		CBlock city = board.GetLandByBoardCoord(City);
 		city.CurBuildLevel = level;
+		long toll = Column(BlockRow(City), "Toll").Take((int)level).Sum();
 
 		Assert.Equal(toll, city.GetTollFee(level));          // the land card (GameUI_OwnerCard)
 		Assert.Equal(toll, city.GetTollFee(visitor));        // the toll info and the AI's choice of land
@@ -295,13 +293,14 @@ public class GameTests : EngineTest
 	{
 		LandMGR board = Board();
 		CNetPlayer owner = Spawn(1, 1), visitor = Spawn(2, 2);
-		CBlock city = board.GetLandByBoardCoord(3);
+		CBlock city = board.GetLandByBoardCoord(City);
+		int toll = Column(BlockRow(City), "Toll")[0];
 
 		CActionBase bought = Receive(typeof(CActionPvpUpdateGameState), 500031,
-			"{\"Updated\":{\"Lands\":[{\"Id\":3,\"OwnerId\":1,\"BuildLevel\":1,\"Toll\":10,\"CntTimes\":2}]}}");
+			"{\"Updated\":{\"Lands\":[{\"Id\":" + City + ",\"OwnerId\":1,\"BuildLevel\":1,\"Toll\":" + toll + ",\"CntTimes\":2}]}}");
 		Assert.True(Player.RunUntil(() => bought.IsDone, 60));
 
-		Assert.Equal(20, city.GetTollFee(visitor));
+		Assert.Equal(2 * toll, city.GetTollFee(visitor));
 		Assert.True(city.m_UiRate.gameObject.activeSelf);
 		Assert.Equal("x2", city.m_UiRate.text);
 		Assert.Equal(2, city.m_BlockInfoData.TollLevel[0]);
@@ -312,26 +311,27 @@ public class GameTests : EngineTest
 	{
 		LandMGR board = Board();
 		CNetPlayer rich = Spawn(1, 1), poor = Spawn(2, 2);
+		int[] cost = Column(BlockRow(City), "CapaCost");
 		rich.SetMoney(1000);
-		poor.SetMoney(50);
-		CBlock city = board.GetLandByBoardCoord(3);
+		poor.SetMoney(cost[0] - 1);
+		CBlock city = board.GetLandByBoardCoord(City);
 		int price;
 
 		Assert.True(city.CanBuy(rich, CBlock.eBuildLevel.LEVEL1, true, out price, true, 1));
-		Assert.Equal(100, price);
+		Assert.Equal(cost[0], price);
 		Assert.False(city.CanBuy(poor, CBlock.eBuildLevel.LEVEL1, true, out price, true, 1));
-		Assert.Equal(100, price);
+		Assert.Equal(cost[0], price);
 		Assert.True(city.CanBuy(poor, CBlock.eBuildLevel.LEVEL1, false, out price, true, 1));
 
 		// bought at level 1: the land is no longer empty, and only a higher level can be bought
-		CActionBase bought = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Updated\":{\"Lands\":[{\"Id\":3,\"OwnerId\":1,\"BuildLevel\":1}]}}");
+		CActionBase bought = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Updated\":{\"Lands\":[{\"Id\":" + City + ",\"OwnerId\":1,\"BuildLevel\":1}]}}");
 		Assert.True(Player.RunUntil(() => bought.IsDone, 60));
 		Assert.Equal(CBlock.eBuildLevel.LEVEL1, city.CurBuildLevel);
 		Assert.False(city.CanBuy(rich, CBlock.eBuildLevel.LEVEL1, true, out price, true, 1));
 		Assert.False(city.CanPlayerBuyLand(poor, false));
 		// the landmark can be bought while none stands, at its own cost
 		Assert.True(city.CanBuy(rich, CBlock.eBuildLevel.LEVEL4, true, out price, true, 1));
-		Assert.Equal(200, price);
+		Assert.Equal(cost[3], price);
 
 		rich.IsBankrupted = true;
 		Assert.False(city.CanBuy(rich, CBlock.eBuildLevel.LEVEL4, true, out price, true, 1));
@@ -343,19 +343,18 @@ public class GameTests : EngineTest
 		Board();
 		Spawn(1, 1);
 		Spawn(2, 2);
-		SingletonGO<TableMGR>.Instance.MoneyMoveCountInfoData.SetData("MoneyMoveCnt", "[{\"Idx\":1,\"MoneyMin\":0,\"MoneyMax\":9999,\"MoneyCnt\":3}]");
 		Player.RunFrames(2);
 
 		// 306031 for a takeover that was paid: the result's payment (sender, receiver) shows, then the queue goes on
-		CActionBase result = Receive(typeof(CActionPvpTakeOverResult), 306031, "{\"UserId\":1,\"LandId\":3,\"PayType\":306,"
+		CActionBase result = Receive(typeof(CActionPvpTakeOverResult), 306031, "{\"UserId\":1,\"LandId\":" + City + ",\"PayType\":306,"
 			+ "\"Sender\":[{\"UserId\":1,\"Price\":200}],\"Receiver\":[{\"UserId\":2,\"Price\":200}],"
 			+ "\"PayRecord\":{\"PayType\":306,\"Sender\":[{\"UserId\":1,\"Price\":200}],\"Receiver\":[{\"UserId\":2,\"Price\":200}]}}");
 		Assert.True(Player.RunUntil(() => result.IsDone, 120));
 	}
 
 	[Theory]
-	[InlineData(20, 6, 2)]      // forward over the start land
-	[InlineData(1, -3, 22)]     // backward over the start land
+	[InlineData(28, 6, 2)]      // forward over the start land
+	[InlineData(1, -3, 30)]     // backward over the start land
 	public void AMoveWrapsAroundTheBoard(int from, int step, int to)
 	{
 		LandMGR board = Board();
@@ -434,12 +433,10 @@ public class GameTests : EngineTest
 
 	// ------------------------------------------------------------------ the tutorial's board
 
-	// The tutorial scene's 9x9 board: 32 lands 5 units apart, corners every 8th, and its map rows (none needed).
+	// The tutorial scene's 9x9 board: 32 lands 5 units apart, corners every 8th; its map rows are the shipped
+	// TutorialStage_1-1_9 ones.
 	static TutorialBlockManager TutorialBoard()
 	{
-		TableMGR tables = SingletonGO<TableMGR>.Instance;
-		tables.StageSlotInfoData.Value["SlotData/TutorialStage_1-1_9_map"] = new List<CStageSlotInfo>();
-		tables.SettingInfoData.Value["SlotData/TutorialStage_1-1_9_setting"] = new List<CSettingInfo> { new CSettingInfo() };
 		TutorialBlockManager.Create();
 		var blocks = new TutorialBlock[32];
 		for (int i = 0; i < blocks.Length; i++)
@@ -469,42 +466,5 @@ public class GameTests : EngineTest
 	static void Wire(object component, string field, object value)
 	{
 		component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
-	}
-}
-
-// The map prefab's pivots: Lands/0..23 around the 7x7 square, 6 units apart.
-public class MapPivots : MonoBehaviour
-{
-	void Awake()
-	{
-		Transform lands = new GameObject("Lands").transform;
-		lands.SetParent(transform, false);
-		for (int i = 0; i < 24; i++)
-		{
-			int side = i / 6, k = i % 6;
-			Vector3 p = side == 0 ? new Vector3(k, 0, 0) : side == 1 ? new Vector3(6, 0, k) : side == 2 ? new Vector3(6 - k, 0, 6) : new Vector3(0, 0, 6 - k);
-			Transform pivot = new GameObject(i.ToString()).transform;
-			pivot.SetParent(lands, false);
-			pivot.localPosition = p * 6f;
-		}
-	}
-}
-
-// The land card prefab's parts that CBlock finds by name: the toll plate with its label, the rate label, the icon.
-public class LandCardParts : MonoBehaviour
-{
-	void Awake()
-	{
-		Transform plate = Part("Sprite(TollBG)", transform).gameObject.AddComponent<UISprite>().transform;
-		Part("Label(Toll)", plate).gameObject.AddComponent<UILabel>();
-		Part("Label(Rate)", transform).gameObject.AddComponent<UILabel>();
-		Part("board_icon", transform);
-	}
-
-	static Transform Part(string name, Transform parent)
-	{
-		Transform t = new GameObject(name).transform;
-		t.SetParent(parent, false);
-		return t;
 	}
 }

@@ -1,13 +1,14 @@
 // Part lobby: the lobby scene (LobbySceneController) entered as the program enters it after the title, and its
 // menus opened through the lobby's own calls. The lobby needs a logged-in user, the tables the patch loads and
 // the scene's wiring; here the user is the least a login leaves (a deck, a dice, a PvP record), the tables are
-// loaded through their own SetData with the few rows the lobby reads and no others, the scene and the screens'
+// the shipped ones (src/Resources/XML/KR) loaded as the patch loads them, the scene and the screens'
 // prefabs are the host's (Scenes.Register: UI_Layer and its anchors, the camera, the top menu's panel and
 // lists), the bundles are blank files and the game server is a listener on 127.0.0.1 answering in NetworkMGR's form.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -45,14 +46,14 @@ public class LobbyTests : EngineTest
 	[Fact]
 	public void PvpMenu_OpensThroughTheLobbysOwnCall_WithTheRankAndMapTheServerGave()
 	{
-		// The PvP menu's own contents read tables and prefab parts that are not here; this follows the lobby's call,
-		// its two requests and the menu it opens with what they returned, and the menu's first request.
+		// The lobby's call, its two requests and the menu it opens with what they returned (the maps are PvpMap's two
+		// rows), and the menu's first request.
 		using (var server = new TestServer())
 		{
 			LobbySceneController lobby = LobbyScene.Enter(server);
 			LobbyScene.Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_pvp_menu)");
 			server.Answer("/battle/pvpstartinfo", "{'result':'Y','TotalRank':7,'AranaRank':3}");
-			server.Answer("/battle/currentMap", "{'result':'Y','CurrentMapIdx':2,'NextMapIdx':3,'RemainTime':60}");
+			server.Answer("/battle/currentMap", "{'result':'Y','CurrentMapIdx':2,'NextMapIdx':1,'RemainTime':60}");
 			int before = server.Paths.Length;
 
 			lobby.OnPvpMenuClick();
@@ -105,44 +106,55 @@ static class LobbyScene
 		return condition();
 	}
 
-	// The rows the lobby reads on entering: the default theme, the user's card and costume, the PvP arena levels.
-	static readonly Dictionary<string, string> Rows = new Dictionary<string, string>
-	{
-		{ "Theme", "[{'ThemeIdx':0,'IsDefaultTheme':true,'BGM':'bgm_lobby','TitleImg':'title','Lobby':'Default','LoadingImg':'loading'}]" },
-		{ "CharCard", "[{'CardIdx':0,'Grade':1}]" },
-		{ "Costume", "[{'CostumeIdx':0,'CostumeResIdx':1,'EquipGrade':1,'EquipType':1}]" },
-		{ "RES_Costume", "[{'CostumeResIdx':1,'Model_C':'char_lobby','Model_B':'char_lobby','Model_A':'char_lobby','Model_S':'char_lobby','Model_SS':'char_lobby'," +
-			"'CharProfile_C':'icon_lobby','CharProfile_B':'icon_lobby','CharProfile_A':'icon_lobby','CharProfile_S':'icon_lobby','CharProfile_SS':'icon_lobby'}]" },
-		{ "PvpChapter", "[{'ChapterID':'CHAPTER_WORLDHERO','ChapterOrder':1}]" },
-		{ "PvpStage", "[" + string.Join(",", Enumerable.Range(1, 10).Select(i =>
-			"{'ChapterID':'CHAPTER_WORLDHERO','StageIDX':" + i + ",'StageLV':" + i + ",'TrophyMin':" + (i - 1) * 100 + ",'TrophyMax':" + (i == 10 ? 100000 : i * 100 - 1) + "}")) + "]" },
-	};
-
-	/// <summary>Loads the tables (the lobby's rows or the ones given for a table, the rest empty), makes the logged-in user, loads the Lobby
-	/// scene as the host registers it and runs frames until the lobby has initialized.</summary>
-	public static LobbySceneController Enter(TestServer server, IDictionary<string, string> otherRows = null)
+	/// <summary>Loads the shipped tables (src/Resources/XML/KR) as the patch window loads them, each table that the game
+	/// ships; a table named in otherRows gets those rows instead.</summary>
+	public static TableMGR LoadShippedTables(IDictionary<string, string> otherRows = null)
 	{
 		TableMGR tables = SingletonGO<TableMGR>.Instance;
 		foreach (IResourceData table in (List<IResourceData>)typeof(TableMGR).GetField("Container", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tables))
 		{
-			string name = table.GetName(), rows, file = name.Substring(name.LastIndexOf('/') + 1);
-			if (otherRows != null && otherRows.TryGetValue(file, out rows) || Rows.TryGetValue(file, out rows)) table.SetData(name, rows.Replace('\'', '"'));
-			try { table.SetData(name, "[]"); } catch (Exception) { }
-			if (!table.IsLoaded()) table.SetData(name, "{}");
+			string name = table.GetName(), rows;
+			if (otherRows != null && otherRows.TryGetValue(name.Substring(name.LastIndexOf('/') + 1), out rows)) table.SetData(name, rows.Replace('\'', '"'));
+			if (File.Exists(Path.Combine(Player.ResourcesFolder, "XML", "KR", name + ".json"))) table.Load();
 		}
+		return tables;
+	}
+
+	static byte[] assetsPack;
+
+	/// <summary>The blank bundles that the stand-in's patch hands (its assets pack unpacked under AssetBundles), as the
+	/// patch window leaves them.</summary>
+	public static void PatchBundles()
+	{
+		GameServer.Server.Start(0);
+		if (assetsPack == null)
+			using (var http = new System.Net.Http.HttpClient())
+				assetsPack = http.GetByteArrayAsync(GameServer.Server.Url + "bundles/Facebook/assets.zip").Result;
+		using (var zip = new ZipArchive(new MemoryStream(assetsPack)))
+			zip.ExtractToDirectory(Path.Combine(Application.persistentDataPath, "AssetBundles"), true);
+	}
+
+	/// <summary>Loads the shipped tables (or the rows given for a table), makes the logged-in user, loads the Lobby
+	/// scene as the host registers it and runs frames until the lobby has initialized.</summary>
+	public static LobbySceneController Enter(TestServer server, IDictionary<string, string> otherRows = null)
+	{
+		LoadShippedTables(otherRows);
 
 		server.Answer("/ads/lists", "{'result':'Y','ads':{'current':[]}}");
 		server.Answer("/chat/history", "{'result':'Y','messages':[]}");
 
+		// the stand-in's new player's card (the first CharCard row, in its own costume)
+		JObject card = (JObject)GameServer.Tables.Rows("CharCard")[0];
 		UserAccount account = SingletonGO<UserAccount>.Instance;
-		account.UserInfo.CurDeck = new CUserDeck { UserChar = new UserCharCard(), UserHeros = new CharHero[0], UserOparts = new Oopart[0] };
+		account.UserInfo.CurDeck = new CUserDeck { UserChar = new UserCharCard { CharIdx = (int)card["CardIdx"], CostumeIdx = (int)card["CostumeIdx"] },
+			UserHeros = new CharHero[0], UserOparts = new Oopart[0] };
 		account.UserInfo.CurDice = new CUserDice();
-		account.UserPvpInfo.Add(new UserPvpInfo { chapterId = "CHAPTER_WORLDHERO" });
+		account.UserPvpInfo.Add(new UserPvpInfo { chapterId = (string)GameServer.Tables.Rows("PVPMode/PvpChapter")[0]["ChapterID"] });
 
 		Scenes.Register();
 		Prefab("lobby/theme", "lobbytheme-default");
 		Prefab(Global.AssetBundlePathes.Ui_Prefab_Lobby, "uilobbymanagementmenu-default");
-		Prefab("character", "char_lobby", typeof(Animation)); // the model the RES_Costume row names
+		Prefab("character", (string)GameServer.Tables.Row("RES_Char", "Idx", (int)card["ResIdx"])["Model"]); // the card's model (RES_Char; its costume's RES_Costume row names the same)
 		Prefab("effect", "fx_character_shadow");
 
 		LobbySceneController.isEnterLobbyFirst = false; // a new application
