@@ -69,8 +69,9 @@ namespace GameServer
 			return Current(new JArray(Oparts.Select(o => o.DeepClone())));
 		}
 
-		/// <summary>Every die of the Dice table, each in CUserDice's shape: the player's own with their UserDiceIdx and level,
-		/// the others with UserDiceIdx -1 and their prices (the client lists both).</summary>
+		/// <summary>Every die of the Dice table that is switched on (OnOff; the tutorial's danger and destiny dice are not), each
+		/// in CUserDice's shape: the player's own with their UserDiceIdx and level, the others with UserDiceIdx -1 and their
+		/// prices (the client lists both).</summary>
 		public List<JObject> Dices
 		{
 			get
@@ -79,7 +80,7 @@ namespace GameServer
 				{
 					dices = new List<JObject>();
 					int owned = 0;
-					foreach (JObject row in Tables.Rows("Dice").OfType<JObject>())
+					foreach (JObject row in Tables.Rows("Dice").OfType<JObject>().Where(r => ((int?)r["OnOff"] ?? 1) > 0))
 					{
 						bool own = owned++ < 2;
 						dices.Add(new JObject
