@@ -27,16 +27,22 @@ public class SocialJobTests : EngineTest
 		}
 	}
 
-	// A player in the lobby home for whom friends are open (the social tutorial done: the lobby marks it
-	// itself when its alerts run with no screen over it, which a test does not wait for; here the stand-in's
-	// record says so and the player logs in again), the friends' button pressed and the list shown.
+	// A new player in the lobby home, for whom the lobby's first visit opened friends: its alerts, with no
+	// screen over the lobby, asked the stand-in to mark the social tutorial (6) done, and story's and
+	// challenge's at once, and showed the opened modes' cards (HostRun.ToLobby closes them). Each answer carries
+	// the whole tutorials' list and the client keeps the last it reads, so an answer made before friends' mark
+	// may unmark it on the client while the stand-in keeps it: friends then stay locked until the lobby is
+	// entered again, and the player logs in again. Then the friends' button pressed and the list shown.
 	static void ToFriends()
 	{
 		ToLobby();
-		Player1.Tutorials[5] = 1;
-		HostRun.LogIn();
-		HostRun.Frames(10);
-		while (HostRun.Shows("CloseButton")) { HostRun.Send("CloseButton", "OnClick"); HostRun.Frames(5); }
+		if (!HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(6) == 1, 100))
+		{
+			Assert.Equal(1, Player1.Tutorials[5]);
+			HostRun.LogIn();
+			HostRun.Frames(10);
+			Assert.Equal(1, SingletonGO<UserAccount>.Instance.GetTutorial(6));
+		}
 		HostRun.Send("LobbySceneController", "OnClickFriendlyMatch");
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_list)(Clone)") && !UICamera.ignoreAllEvents), "the friends never opened\n" + HostRun.Screen());
 	}
