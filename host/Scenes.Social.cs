@@ -32,6 +32,7 @@ public static partial class Scenes
 			Click(row, row, "OnClickObj");
 			List(list.EventRecycleScroll, row, 6, 1);
 		}, typeof(LobbyUI_EventList), typeof(UIPanel));
+		Player.RegisterPrefab("gameui_result_chest", ResultChest, typeof(GameUI_ResultChest), typeof(UIPanel), typeof(Animation));
 		Player.RegisterPrefab("UI_RefreashQuestPopup", go =>
 		{
 			UI_RefreashQuest popup = go.GetComponent<UI_RefreashQuest>();
@@ -51,6 +52,24 @@ public static partial class Scenes
 		Click(row.ButtonSprite, row, "OnClickItemButton");
 		Click(row.FXCollaboObj.transform, row, "OnClickRefreash");
 		List(menu.RecycleList, row, 3, 1);
+	}
+
+	// GameUI_ResultChest (the quest ticket's chest opened, as a match's reward chest): the body, the closed and the
+	// open lid of each of the five boxes ComUtils.GetResBoxIdx names, and the prize's icon with the children it finds
+	// by name (its name and count labels, the character's and the oopart's picture and grade, the background and
+	// frame). The player's tap reveals the prizes (OnRewardComfirmClick); its animation's clips are blank here.
+	static void ResultChest(GameObject go)
+	{
+		GameUI_ResultChest chest = go.GetComponent<GameUI_ResultChest>();
+		foreach (string part in new[] { "m_BodyList", "m_LidCloseList", "m_LidOpenList" })
+		{
+			List<GameObject> boxes = (List<GameObject>)Field(chest, part).GetValue(chest);
+			for (int i = 0; i < 5; i++) boxes.Add(Child(chest, part.Substring(2) + i));
+		}
+		Component icon = ((GameObject)Field(chest, "m_RootItemIcon").GetValue(chest)).transform;
+		foreach (string label in new[] { "name", "value" }) Child<UILabel>(icon, label);
+		foreach (string sprite in new[] { "character_grade", "oparts_grade", "icon_bg", "icon_frame" }) Child<UISprite>(icon, sprite);
+		foreach (string texture in new[] { "character_icon", "oparts_icon" }) Child<UITexture>(icon, texture);
 	}
 
 	// LobbyUI_Acheievment: the tabs of all achievements and of the five parts (Tab0..5, each carrying its

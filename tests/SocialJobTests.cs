@@ -82,6 +82,51 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
+	public void Quests_ThreeQuestsFillTheTicket_ItsChestGivesTheRewardChestRows()
+	{
+		ToLobby();
+		int gold = Player1.Gold, gems = Player1.Seed, balloons = Player1.Clover;
+		HostRun.Send("m_LobbyUITopMenu", "OnClickQuestButtonClick", "0");
+		Assert.True(HostRun.Until(() => HostRun.Shows("QuestRow(Clone)") && !UICamera.ignoreAllEvents), "the quests never showed\n" + HostRun.Screen());
+		// The chest before its points: the menu sends nothing.
+		HostRun.Send("panel(lobby_ui_quest)(Clone)", "OnClickQTReward");
+		HostRun.Frames(10);
+		Assert.False(UICamera.ignoreAllEvents);
+		Assert.Contains("QTicketCurrentLabel  \"0/30\"", HostRun.Screen());
+		// The first slot's one-login quest, then the second and the third slot changed to the DailyQuest table's
+		// other one-login quests (4, 5) and theirs: 10 quest points each.
+		for (int slot = 1; slot <= 3; slot++)
+		{
+			if (slot > 1)
+			{
+				HostRun.Send("QuestRow(Clone)#" + slot + "/FXCollaboObj", "OnClick");
+				Assert.True(HostRun.Until(() => HostRun.Shows("ui_refreashquestpopup(Clone)")), "the change was never asked\n" + HostRun.Screen());
+				HostRun.Send("ui_refreashquestpopup(Clone)", "OnClickConfirm");
+				Assert.True(HostRun.Until(() => Player1.QuestSlots()[slot - 1].QuestIdx == slot + 2 && !UICamera.ignoreAllEvents), "the slot was never changed\n" + HostRun.Screen());
+			}
+			HostRun.Send("QuestRow(Clone)#" + slot + "/ButtonSprite", "OnClick");
+			Assert.True(HostRun.Until(() => Player1.QuestPoints == slot * 10 && HostRun.Shows("m_EventTrigger") && !UICamera.ignoreAllEvents), "no reward came\n" + HostRun.Screen());
+			HostRun.Send("m_EventTrigger", "OnClick");
+			Assert.True(HostRun.Until(() => !HostRun.Shows("m_EventTrigger") && !UICamera.ignoreAllEvents), "the reward never closed\n" + HostRun.Screen());
+		}
+		Assert.True(HostRun.Until(() => HostRun.Screen().Contains("QTicketCurrentLabel  \"30/30\"") || HostRun.Shows("QTicketGetObj")), "the ticket never filled\n" + HostRun.Screen());
+		// The full chest opened: its points spent, the RewardChest rows of its index (1,000 gold, 10 gems) given;
+		// the player's taps reveal them, then the reward screen shows them.
+		HostRun.Send("panel(lobby_ui_quest)(Clone)", "OnClickQTReward");
+		Assert.True(HostRun.Until(() => HostRun.Shows("gameui_result_chest(Clone)") && !UICamera.ignoreAllEvents), "the chest never opened\n" + HostRun.Screen());
+		Assert.Equal(0, Player1.QuestPoints);
+		Assert.Equal(gold + 100 + 1000, Player1.Gold);
+		Assert.Equal(gems + 5 + 10, Player1.Seed);
+		Assert.Equal(balloons + 1, Player1.Clover);
+		Assert.Contains("QTicketCurrentLabel  \"0/30\"", HostRun.Screen());
+		HostRun.Frames(10);
+		HostRun.Send("gameui_result_chest(Clone)", "OnRewardComfirmClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_shop_gacha)(Clone)")), "the chest's rewards never showed\n" + HostRun.Screen());
+		Assert.Contains("\"x 1000\"", HostRun.Screen());
+		Assert.Equal(gold + 1100, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
+	}
+
+	[Fact]
 	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
 	{
 		ToFriends();

@@ -3,9 +3,11 @@
 // count is what the stand-in counts of its kind: the table names none, so each is of the only kind
 // Quest_kinds has (1), counting the player's logins, as missions of kind 1 do. A quest whose count reached its
 // QuestCnt is claimable (state 1) until its reward is taken (state 2: the row's reward goes to the player, its
-// quest points to the quest ticket). A slot may be changed to a row no slot holds, QUEST_REFRESH_LIMIT
-// (System table) times a day. The ticket's chest is the first SpecialReward row that asks quest points.
-// Shapes: WebResponseQuestList (questdaily, quest).
+// quest points to the quest ticket). A slot may be changed to the next row after its own (going round) that no
+// slot holds, QUEST_REFRESH_LIMIT (System table) times a day. The ticket's chest is the first SpecialReward row that asks quest points; once the
+// points reach what it asks (UpGrade), /quest/qpreward opens it: the points it asks are spent and the chest's
+// contents are given, the RewardChest rows of its index (RewardIdx), each drawn with its ResultItemEProb percent.
+// Shapes: WebResponseQuestList (questdaily, quest, rewards: IngameResultRewardItem).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,6 +41,22 @@ namespace GameServer
 					["questdaily"] = new JObject { ["updated"] = new JArray(r.Player.QuestJson(slot)) }, ["quest"] = r.Player.QuestTicket(),
 				});
 			});
+			On("/quest/qpreward", r =>
+			{
+				if (r.Player == null) return Fail(110, "not logged in");
+				JObject chest = Account.QuestChest();
+				if (chest == null) return Fail(164, "no quest chest");
+				if (r.Player.QuestPoints < chest.Value<int>("UpGrade")) return Fail(165, "the quest chest asks more quest points");
+				r.Player.QuestPoints -= chest.Value<int>("UpGrade");
+				JArray rewards = new JArray();
+				foreach (JObject row in Tables.Rows("PVPMode/RewardChest").OfType<JObject>().Where(c => c.Value<int>("ChestIdx") == chest.Value<int>("RewardIdx")))
+				{
+					if (questRandom.Next(100) >= row.Value<int>("ResultItemEProb")) continue;
+					r.Player.Reward(row.Value<int>("ResultItemType"), row.Value<int>("ResultItemIdx"), row.Value<int>("ResultItemCnt"));
+					rewards.Add(new JObject { ["ItemType"] = row["ResultItemType"], ["ItemIdx"] = row["ResultItemIdx"], ["ItemCnt"] = row["ResultItemCnt"] });
+				}
+				return r.Player.WithGoods(new JObject { ["quest"] = r.Player.QuestTicket(), ["rewards"] = rewards });
+			});
 			On("/quest/changeSlot", r =>
 			{
 				if (r.Player == null) return Fail(110, "not logged in");
@@ -46,7 +64,9 @@ namespace GameServer
 				if (slot == null) return Fail(160, "no such quest slot");
 				JObject limit = Tables.Row("System", "ID", "QUEST_REFRESH_LIMIT");
 				if (limit != null && r.Player.QuestChanges >= limit.Value<int>("val")) return Fail(162, "no quest change left today");
-				JObject other = Tables.Rows("DailyQuest").OfType<JObject>()
+				List<JObject> rows = Tables.Rows("DailyQuest").OfType<JObject>().ToList();
+				int at = rows.FindIndex(q => q.Value<int>("QuestIdx") == slot.QuestIdx);
+				JObject other = rows.Skip(at + 1).Concat(rows.Take(at + 1))
 					.FirstOrDefault(q => r.Player.QuestSlots().All(s => s.QuestIdx != q.Value<int>("QuestIdx")));
 				if (other == null) return Fail(163, "no other quest");
 				slot.QuestIdx = other.Value<int>("QuestIdx");
@@ -58,6 +78,11 @@ namespace GameServer
 				};
 			});
 		}
+	}
+
+	public static partial class Http
+	{
+		static readonly Random questRandom = new Random();
 	}
 
 	public partial class Account
@@ -101,11 +126,17 @@ namespace GameServer
 			};
 		}
 
+		/// <summary>The quest ticket's chest: the first SpecialReward row that asks quest points (null when none does).</summary>
+		public static JObject QuestChest()
+		{
+			return Tables.Rows("SpecialReward").OfType<JObject>().FirstOrDefault(c => c.Value<int>("UpGrade") > 0);
+		}
+
 		/// <summary>The quest ticket in WebResponseQuestList.QuestData's shape.</summary>
 		public JObject QuestTicket()
 		{
 			QuestSlots();
-			JObject chest = Tables.Rows("SpecialReward").OfType<JObject>().FirstOrDefault(c => c.Value<int>("UpGrade") > 0);
+			JObject chest = QuestChest();
 			return new JObject
 			{
 				["CurQp"] = QuestPoints, ["ChangeCnt"] = QuestChanges, ["StageLevel"] = 1,

@@ -150,7 +150,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             // The shared Intent is cleared on destroy so the piece-popup keys do not trigger again
             // in the next CreateContents.
-            Intent.Clear();
+            if (Intent != null)
+                Intent.Clear();
         }
 
         private void Start()
