@@ -37,6 +37,7 @@ public static partial class Scenes
 		SocialMenus();
 		BoardScenes();
 		ModeScenes();
+		TutorialScenes();
 	}
 
 	static partial void CharacterMenus();
@@ -45,6 +46,7 @@ public static partial class Scenes
 	static partial void SocialMenus();
 	static partial void BoardScenes();
 	static partial void ModeScenes();
+	static partial void TutorialScenes();
 
 	// The prefabs the game loads by an asset name that names no class, with the components they carry: the
 	// lobby's theme and management menu, and each screen (its class and its UIPanel) that the title and the
@@ -216,6 +218,13 @@ public static partial class Scenes
 		// A saved account's "touch to start", whose click reaches the title's OnClickTouch.
 		GameObject touch = (GameObject)Serialized(title, "touchObject");
 		touch.AddComponent<UIButton>().onClick.Add(new EventDelegate(title, "OnClickTouch"));
+
+		// The persistent UI (PersistentUI, kept across scenes: a UI root of its own, where the scene change's
+		// cover is drawn), its frame hidden until the cover opens.
+		PersistentUI persistent = new GameObject("PersistentUI").AddComponent<PersistentUI>();
+		UnityEngine.Object.DestroyImmediate(((UIRoot)Serialized(persistent, "root")).gameObject);
+		Field(persistent, "root").SetValue(persistent, persistent.gameObject.AddComponent<UIRoot>());
+		((GameObject)Serialized(persistent, "frameObject")).SetActive(false);
 
 		// The parts the title opens itself start hidden, as in the scene.
 		buttons.SetActive(false);
