@@ -48,9 +48,6 @@ public static partial class Scenes
 				Child<UIButton>(popup, "NextButton").onClick.Add(new EventDelegate(popup, "NextStep"));
 				if (popup is UITutorialLobbyPvp) Child<UIButton>(popup, "StartButton").onClick.Add(new EventDelegate(popup, "OnClickStart"));
 			}, tutorial.Value, typeof(UIPanel));
-		// A tutorial quest achieved (the lobby shows it over the next screen): its shortcut.
-		Player.RegisterPrefab("ui_tutorial_out_quest", go => Button(go, "QuestShortcutButton", go.GetComponent<UITutorialQuestPopup>(), "OnClickShorcut"),
-			typeof(UITutorialQuestPopup), typeof(UIPanel));
 		AdventureScreens();
 		StoryScreens();
 		ChallengeScreens();

@@ -124,7 +124,12 @@ public class ModeJobTests : EngineTest
 	// when offered, a takeover declined, lands sold when short, the island's roll, the space trip stayed, the story's dialog skipped.
 	static bool PlayUntil(string shown, int frames = 40000)
 	{
-		for (int i = 0; i < frames && !HostRun.Shows(shown); i += 20)
+		return PlayUntil(() => HostRun.Shows(shown), frames);
+	}
+
+	static bool PlayUntil(System.Func<bool> done, int frames = 40000)
+	{
+		for (int i = 0; i < frames && !done(); i += 20)
 		{
 			if (HostRun.Shows("Btn_Dice/btnDice"))
 			{
@@ -136,7 +141,7 @@ public class ModeJobTests : EngineTest
 				if (HostRun.Shows(button)) HostRun.Send(button, "OnClick");
 			HostRun.Frames(20);
 		}
-		return HostRun.Shows(shown);
+		return done();
 	}
 
 	// The book of the first chapter opened from the lobby's story button, once its opening has ended.
@@ -160,9 +165,13 @@ public class ModeJobTests : EngineTest
 	{
 		HostRun.ToLobby();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
-		// The lobby's first visit opens the story (tutorial 18) after the lobby shows: until then its button
-		// shows the opening's condition instead.
-		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the story never opened");
+		// The lobby's first visit opens the story (tutorial 18) after the lobby shows (and after the achieved tutorial
+		// quest's popup, when it shows first, is closed): until then its button shows the opening's condition instead.
+		Assert.True(HostRun.Until(() =>
+		{
+			if (HostRun.Shows("ui_tutorial_out_quest(Clone)")) HostRun.Send("ui_tutorial_out_quest(Clone)", "BackButton");
+			return SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
+		}), "the story never opened\n" + HostRun.Screen());
 		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
 		OpenStoryBook();
 		// The second stage while the first has no star: the code's own warning instead of the start.
@@ -231,8 +240,7 @@ public class ModeJobTests : EngineTest
 		GameServer.Room room = Room();
 		Assert.Equal("CHALLENGE", room.GameMode);
 		Assert.Equal((string)GameServer.Tables.Rows("ChallengeStage").OfType<JObject>().First(r => (int)r["WinCount"] == 1)["StageFileName"], room.BoardFile);
-		Assert.True(PlayUntil("HeroChallenge(Clone)"), "the challenges never came back\n" + HostRun.Screen());
-		Assert.True(room.Ended);
+		Assert.True(PlayUntil(() => room.Ended && HostRun.InLobby() && HostRun.Shows("HeroChallenge(Clone)")), "the challenges never came back\n" + HostRun.Screen());
 		bool won = room.SeatOf(player.UserId).Rank == 1;
 		Assert.Equal(won ? 1 : 0, (int)run["CurWinCount"]);
 		Assert.Equal(won ? 0 : 1, (int)run["CurLoseCount"]);
