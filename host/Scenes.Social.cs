@@ -226,8 +226,9 @@ public static partial class Scenes
 
 	// LobbyUI_MissionMenu: its eleven labels (titles, the count of missions done, the time left, the reset time),
 	// the daily, weekly and event tabs (Tab0..2, a group whose change calls OnClickToggleMission with the tab's
-	// index), their "new" marks, the bonus gauge's first divider (the code clones it for the others) and the
-	// missions' list, whose rows are clicked through their onEventTrigger.
+	// index), their "new" marks, the bonus gauge's first divider (the code clones it for the others), the bonus's
+	// button (its collider, which the code turns on once the gauge is full and the bonus waits) and the missions'
+	// list, whose rows are clicked through their onEventTrigger.
 	static void MissionMenu(GameObject go)
 	{
 		LobbyUI_MissionMenu menu = go.GetComponent<LobbyUI_MissionMenu>();
@@ -242,6 +243,7 @@ public static partial class Scenes
 		menu.m_NewObj = new List<GameObject>();
 		for (int i = 0; i < 3; i++) menu.m_NewObj.Add(Child(menu, "New" + i));
 		menu.m_ClearMissionProgressbarDecoLine = new List<GameObject> { Child(menu.m_ClearMissionSlider, "DecoLine") };
+		Click(menu.m_AddRewardCollider, menu, "OnClickBtnAddReward");
 		List(menu.m_MissionListScroll, Row<UIMissionDisplayInfo>(menu.m_MissionListScroll, "MissionRow"), 5, 1);
 	}
 

@@ -127,6 +127,41 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
+	public void Missions_TheDailyTabsBonus_WaitsForAllItsMissions_ThenIsTakenOnce()
+	{
+		// Three logins today satisfy the three daily missions (one, two and three logins).
+		ToLobby();
+		HostRun.LogIn();
+		HostRun.LogIn();
+		int gems = Player1.Seed;
+		HostRun.Send("m_LobbyUITopMenu", "OnClickMissionButtonClick", "0");
+		Assert.True(HostRun.Until(() => HostRun.Shows("MissionRow(Clone)") && !UICamera.ignoreAllEvents), "the missions never showed\n" + HostRun.Screen());
+		LobbyUI_MissionMenu menu = UnityEngine.Object.FindObjectOfType<LobbyUI_MissionMenu>();
+		// The bonus before its missions are rewarded: its button takes no click, nothing is sent.
+		HostRun.Send("m_AddRewardCollider", "OnClick");
+		HostRun.Frames(10);
+		Assert.Empty(Player1.MissionBonuses);
+		for (int i = 1; i <= 3; i++)
+		{
+			HostRun.Send("MissionRow(Clone)#1/onEventTrigger", "OnClick");
+			Assert.True(HostRun.Until(() => Player1.MissionsRewarded.Count == i && HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "mission " + i + " was never rewarded\n" + HostRun.Screen());
+			HostRun.Send("m_EventTrigger", "OnClick");
+			Assert.True(HostRun.Until(() => !HostRun.Shows("m_EventTrigger")), "the reward never closed\n" + HostRun.Screen());
+		}
+		// All three rewarded: the gauge is full and the bonus waits; taken, it gives the gems and shows as received.
+		Assert.True(menu.m_AddRewardCollider.enabled);
+		HostRun.Send("m_AddRewardCollider", "OnClick");
+		Assert.True(HostRun.Until(() => Player1.MissionBonuses.Count == 1 && HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the bonus never came\n" + HostRun.Screen());
+		Assert.Equal(gems + GameServer.Account.MissionBonusGems, Player1.Seed);
+		Assert.False(menu.m_AddRewardCollider.enabled);
+		Assert.True(menu.m_AddRewardGetSprite.gameObject.activeSelf);
+		HostRun.Send("m_EventTrigger", "OnClick");
+		HostRun.Send("m_AddRewardCollider", "OnClick");
+		HostRun.Frames(10);
+		Assert.Single(Player1.MissionBonuses);
+	}
+
+	[Fact]
 	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
 	{
 		ToFriends();

@@ -49,8 +49,8 @@ namespace GameServer
 					["recvmail"] = a.UnReadMailCnt, ["recvnotice"] = 0, ["ChallengeCount"] = 0, ["PvpCount"] = 0, ["HeroUpgrade"] = 0,
 					["CompAdv"] = 0, ["OpenBlackShop"] = 0, ["waitFriends"] = a.RequestsGot().Count, ["buyMonthlyItem"] = 0,
 					["receiveMonthlyItem"] = 0, ["freeGacha"] = 0, ["mileage"] = 0, ["facebookEvent"] = 0,
-					["balloon"] = a.Clover, ["balloonTime"] = 0, ["CollaboCombination"] = 0, ["DailySpecialMission"] = 0,
-					["WeeklySpecialMission"] = 0, ["PopUpFriends"] = new JObject { ["current"] = new JArray() },
+					["balloon"] = a.Clover, ["balloonTime"] = 0, ["CollaboCombination"] = 0, ["DailySpecialMission"] = a.MissionBonus(101) == 1 ? 1 : 0,
+					["WeeklySpecialMission"] = a.MissionBonus(102) == 1 ? 1 : 0, ["PopUpFriends"] = new JObject { ["current"] = new JArray() },
 					["Growdata"] = new JArray(), ["EventHotTimes"] = new JArray(),
 					["costumes"] = new JObject { ["current"] = new JArray(), ["deleted"] = new JArray() },
 				};
