@@ -24,7 +24,17 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(main_ui_reward_item)", RewardItem, typeof(MainUI_Reward_Item), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_shop_gacha)", GachaResult, typeof(MainUI_Gacha_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_goldbar_rewardlist)", GoldBarList, typeof(LobbyUI_GoldBarList), typeof(UIPanel));
-		Player.RegisterPrefab("UI_MonthlyPopup", typeof(UI_MonthlyPopup), typeof(UIPanel));
+		Player.RegisterPrefab("UI_MonthlyPopup", MonthlyPopup, typeof(UI_MonthlyPopup), typeof(UIPanel));
+	}
+
+	// The monthly product's popup: its eight labels (price, days, the one-off and daily counts, the total) and
+	// the total package's icon, title and three grade backgrounds.
+	static void MonthlyPopup(GameObject go)
+	{
+		UI_MonthlyPopup popup = go.GetComponent<UI_MonthlyPopup>();
+		popup.m_MenuLabel = new List<UILabel>();
+		for (int i = 0; i < 8; i++) popup.m_MenuLabel.Add(ShopChild<UILabel>(go.transform, "MenuLabel" + i));
+		Views(popup, "m_TotalDailyPackage");
 	}
 
 	// The mail box: its three tabs (system, friends, messages) and the list's row.

@@ -242,18 +242,39 @@ public class ShopJobTests : EngineTest
 	}
 
 	[Fact]
-	public void MonthlyReward_WithNoMonthlyProductBought_IsRefused()
+	public void MonthlyProduct_ItsPurchaseIsNeverPaid_SoTheLobbyOffersNoMonthlyReward()
 	{
 		HostRun.ToLobby();
-		int mails = Server.Mails.Count;
+		LobbyUI_TopMenu top = LobbySceneController.Instance.m_LobbyUITopMenu;
+		int seed = Info.Seed, mails = Server.Mails.Count;
+		string warning = null;
+		Player.LogReceived += (message, stack, type) => { if (type == LogType.Warning && message.Contains("BuyProduct")) warning = message; };
+		// The lobby's alerts: no monthly product bought, so the lobby shows no monthly button.
+		Assert.False(top.m_MonthlySprite.gameObject.activeSelf);
+		Assert.False(SingletonGO<UserAccount>.Instance.MonthlyAlert);
 
+		// The goods shop's first tab: the monthly product's popup; its purchase starts a payment the store never pays.
+		HostRun.Send("m_LobbyUITopMenu", "OnCashClick");
+		Wait(() => Rows("ProductRow") == 2 && Idle(), "the gem tab never listed its two packs");
+		HostRun.Send("ShopTab1", "OnClick");
+		Wait(() => Rows("MonthlyRow") == 1, "the monthly product was never listed");
+		HostRun.Send("MonthlyRow(Clone)", "OnClick");
+		Wait(() => HostRun.Shows("ui_monthlypopup(Clone)"), "the monthly popup never opened");
+		HostRun.Send("ui_monthlypopup(Clone)", "OnClickPurchase");
+		Wait(() => warning != null, "the store was never asked");
+		Assert.Contains("Not initialized", warning);
+		Assert.Equal(new[] { 21 }, Server.Payments.Values.ToArray());
+		Assert.Empty(Server.MonthlyProducts);
+		Assert.Equal(seed, Server.Seed);
+
+		// Logged in again, the month is still unpaid: no monthly button, and its reward is refused.
+		HostRun.LogIn();
+		top = LobbySceneController.Instance.m_LobbyUITopMenu;
+		Assert.False(top.m_MonthlySprite.gameObject.activeSelf);
 		HostRun.Send("m_LobbyUITopMenu", "OnClickPurChase");
 		HostRun.Frames(10);
 		Wait(Idle, "the monthly reward's answer never came");
-
-		Assert.False(UICamera.ignoreAllEvents);
 		Assert.Equal(mails, Server.Mails.Count);
-		Assert.False(HostRun.Shows("panel(main_ui_toast)(Clone)"));
 	}
 
 	static int Pieces(int itemIdx)

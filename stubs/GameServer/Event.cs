@@ -4,7 +4,8 @@
 // Attendance table's last day, and the day's row (LoginCnt) is given: its item, of the type the Item table
 // names; isAttend is 1 on that check, which makes the lobby open the attendance screen; and the map of the
 // day, as /battle/currentMap gives it) and the alerts (/alert: the balloons and their charge time, the friend
-// requests waiting, the missions satisfied, no mails, hot times, growth guides or social pop-ups). The
+// requests waiting, the missions satisfied, the seconds left of the monthly products bought and whether
+// today's monthly items were taken, no mails, hot times, growth guides or social pop-ups). The
 // attendance events (/event/AttendanceList) are none; the attendance screen asks the season reward
 // (/user/getSeasonReward: rank -1, none).
 using System;
@@ -47,8 +48,9 @@ namespace GameServer
 				{
 					["achieved"] = achieved, ["achievedQuest"] = new JArray(), ["alertQuest"] = 0, ["ingQuestTutorial"] = 0,
 					["recvmail"] = a.UnReadMailCnt, ["recvnotice"] = 0, ["ChallengeCount"] = 0, ["PvpCount"] = 0, ["HeroUpgrade"] = 0,
-					["CompAdv"] = 0, ["OpenBlackShop"] = 0, ["waitFriends"] = a.RequestsGot().Count, ["buyMonthlyItem"] = 0,
-					["receiveMonthlyItem"] = 0, ["freeGacha"] = 0, ["mileage"] = 0, ["facebookEvent"] = 0,
+					["CompAdv"] = 0, ["OpenBlackShop"] = 0, ["waitFriends"] = a.RequestsGot().Count,
+					["buyMonthlyItem"] = ActiveMonthly(a).Select(p => (int)(p.Value - DateTime.Now).TotalSeconds).DefaultIfEmpty(0).Max(),
+					["receiveMonthlyItem"] = a.MonthlyRewardDay == DateTime.Today ? 1 : 0, ["freeGacha"] = 0, ["mileage"] = 0, ["facebookEvent"] = 0,
 					["balloon"] = a.Clover, ["balloonTime"] = 0, ["CollaboCombination"] = 0, ["DailySpecialMission"] = a.MissionBonus(101) == 1 ? 1 : 0,
 					["WeeklySpecialMission"] = a.MissionBonus(102) == 1 ? 1 : 0, ["PopUpFriends"] = new JObject { ["current"] = new JArray() },
 					["Growdata"] = new JArray(), ["EventHotTimes"] = new JArray(),
