@@ -146,6 +146,13 @@ public class ItemJobTests : EngineTest
 		Do(row, "OnClick");
 		Answered();
 		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)"), HostRun.Screen());
+		// The detail's materials part: both of the oopart's compose items (ruins rewards), the held count over the one needed.
+		JObject recipe = GameServer.Tables.Row("Ooparts", "Idx", OopartOf(row).m_OpartIdx);
+		foreach (string n in new[] { "One", "Two" })
+		{
+			int held = (int)player.Items.First(i => (int)i["ItemIdx"] == (int)recipe["SynthItem" + n + "_Idx"])["ItemCnt"];
+			Assert.Equal("[00FF00FF]" + held + "[-] / " + recipe["SynthItem" + n + "_cnt"], Program.FindTarget("m_SynthItem" + (n == "One" ? 1 : 2) + "/levelLabel").GetComponent<UILabel>().text);
+		}
 		Do("m_SelectEnchantButton", "OnClick");
 		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_popup)(Clone)"), HostRun.Screen());
 		int count = player.Oparts.Count, gold = player.Gold;
