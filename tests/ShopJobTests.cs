@@ -266,7 +266,7 @@ public class ShopJobTests : EngineTest
 	{
 		HostRun.ToLobby();
 		HostRun.Send("menuShop", "OnClickButton");
-		Wait(() => Rows("BlackRow") == 3 && Idle(), "the item shop never listed the black market's three products");
+		Wait(() => Server.BlackProducts != null && Rows("BlackRow") == Server.BlackProducts.Count && Idle(), "the item shop never listed the black market's products");
 		Newtonsoft.Json.Linq.JObject product = Server.BlackProducts[0];
 		int seed = Info.Seed, price = (int)product["FinalItemCnt"], shopIdx = Server.BlackShopIdx, had = Pieces((int)product["ItemIdx"]);
 		Assert.Contains("Price  \"" + price + "\"", HostRun.Screen());
@@ -274,7 +274,7 @@ public class ShopJobTests : EngineTest
 		HostRun.Send("BlackRow(Clone)#1", "OnClick");
 		Wait(() => HostRun.Shows("panel(lobby_ui_adventureitem_detail_info_popup)(Clone)"), "the product's popup never opened");
 		HostRun.Send("panel(lobby_ui_adventureitem_detail_info_popup)(Clone)", "OnClickBlackOKBtninPopUp");
-		Wait(() => Info.Seed == seed - price && Rows("BlackRow") == 3 && Idle(), "the purchase never took its price");
+		Wait(() => Info.Seed == seed - price && Rows("BlackRow") == Server.BlackProducts.Count && Idle(), "the purchase never took its price");
 		Assert.Equal(had + (int)product["ItemCnt"], Pieces((int)product["ItemIdx"]));
 		Assert.Contains("BottomBg", HostRun.Screen()); // the row bought is sold out
 
