@@ -1,5 +1,10 @@
-// The board job's sockets: the lobby socket's client left during a pending receive, which must not end the
-// program.
+// The board job from the lobby, as a player runs it through the host: a new player (HostRun.ToLobby: the
+// stand-in in this process, the host's scenes, the shipped tables), the PvP menu's start asking the lobby
+// socket for a match (once cancelled while the stand-in waits for another player), the match against the
+// stand-in's computer player on the game socket, the dice button pressed on the player's first turn and then the
+// game's auto button playing on to the map's turn limit (30 rounds, as the table gives it), the result screen
+// with its rewards, and the lobby again with the record changed. And the lobby socket's client left during a
+// pending receive, which must not end the program.
 using System;
 using System.Linq;
 using System.Net;
@@ -21,6 +26,57 @@ public class BoardJobTests : EngineTest
 	static GameServer.Room Room()
 	{
 		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer));
+	}
+
+	// The whole match runs on the engine's frames (about 10000 of them: some 40 seconds here); the tables' PvP
+	// maps all play 30 rounds, and a PvP player has no way out of a match of two (its exit button is a watcher's).
+	[Fact]
+	public void APvpMatchAgainstTheComputer_IsPlayedToItsResult_AndTheLobbyShowsTheRecord()
+	{
+		HostRun.ToLobby();
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
+		string balloons = Text("m_Balloon");
+
+		// The start asks for a match; cancelled while the stand-in waits for another player, the balloon comes back.
+		HostRun.Send("m_GameStartButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_CancelBtn")), "the lobby never took the request\n" + HostRun.Screen());
+		HostRun.Send("m_CancelBtn", "OnClick");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("m_WaitPopup")), "the wait never closed\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Text("m_Balloon") == balloons, 300), "the balloon never came back: " + Text("m_Balloon"));
+		Assert.Null(Room());
+
+		// Matched against the computer: the game scene opens on the stand-in's room; the player rolls on its turn.
+		HostRun.Send("m_GameStartButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("Btn_Dice/btnDice"), 6000), "the player's turn never came\n" + HostRun.Screen());
+		GameServer.Room room = Room();
+		Assert.Equal(2, room.Seats.Count);
+		Assert.Contains(room.Seats, s => s.Computer);
+		GameServer.Seat me = room.Seats.First(s => !s.Computer);
+		HostRun.Send("Btn_Dice/btnDice", "OnPress", "true");
+		HostRun.Frames(10);
+		HostRun.Send("Btn_Dice/btnDice", "OnPress", "false");
+		Assert.True(HostRun.Until(() => { lock (GameServer.Account.Gate) return me.Pos != 0; }, 600), "the dice never moved the player");
+
+		// The game's auto button plays the player's turns on until the result.
+		HostRun.Send("ui_Auto", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_PVPResult"), 20000), "no result\n" + HostRun.Screen());
+		Assert.True(room.Ended);
+		Assert.Equal(1, me.Player.Battles.Count);
+		GameServer.BattleRecord battle = me.Player.Battles[0];
+		// The rewards /battle/reward gives for it: the stage's basic gold (PvpStage's BasicGold).
+		string basic = "+" + GameServer.Tables.Row("PvpStage", "StageIDX", room.StageIdx)["BasicGold"];
+		Assert.True(HostRun.Until(() => HostRun.Shows("basicGold") && Text("basicGold") == basic, 600), "no rewards\n" + HostRun.Screen());
+
+		// The result's OK (once to skip its effects, once to leave): the lobby again, the record changed.
+		HostRun.Frames(300);
+		HostRun.Send("(0)GameUI_PVPResult", "onClickOKButton");
+		HostRun.Frames(60);
+		HostRun.Send("(0)GameUI_PVPResult", "onClickOKButton");
+		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never came back\n" + HostRun.Screen());
+		Assert.Equal(me.Player.BattlePoint.ToString(), Text("m_ArenaPoint"));
+		Assert.Equal(battle.Win ? 1 : 0, SingletonGO<UserAccount>.Instance.UserPvpInfo[0].winCnt);
+		Assert.Equal(battle.Win ? 0 : 1, SingletonGO<UserAccount>.Instance.UserPvpInfo[0].failCnt);
 	}
 
 	// The lobby socket's client closed while its receive is pending (leaving a game, logging out): the receive's
