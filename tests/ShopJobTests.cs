@@ -242,18 +242,39 @@ public class ShopJobTests : EngineTest
 	}
 
 	[Fact]
-	public void MonthlyReward_WithNoMonthlyProductBought_IsRefused()
+	public void MonthlyProduct_ItsPurchaseIsNeverPaid_SoTheLobbyOffersNoMonthlyReward()
 	{
 		HostRun.ToLobby();
-		int mails = Server.Mails.Count;
+		LobbyUI_TopMenu top = LobbySceneController.Instance.m_LobbyUITopMenu;
+		int seed = Info.Seed, mails = Server.Mails.Count;
+		string warning = null;
+		Player.LogReceived += (message, stack, type) => { if (type == LogType.Warning && message.Contains("BuyProduct")) warning = message; };
+		// The lobby's alerts: no monthly product bought, so the lobby shows no monthly button.
+		Assert.False(top.m_MonthlySprite.gameObject.activeSelf);
+		Assert.False(SingletonGO<UserAccount>.Instance.MonthlyAlert);
 
+		// The goods shop's first tab: the monthly product's popup; its purchase starts a payment the store never pays.
+		HostRun.Send("m_LobbyUITopMenu", "OnCashClick");
+		Wait(() => Rows("ProductRow") == 2 && Idle(), "the gem tab never listed its two packs");
+		HostRun.Send("ShopTab1", "OnClick");
+		Wait(() => Rows("MonthlyRow") == 1, "the monthly product was never listed");
+		HostRun.Send("MonthlyRow(Clone)", "OnClick");
+		Wait(() => HostRun.Shows("ui_monthlypopup(Clone)"), "the monthly popup never opened");
+		HostRun.Send("ui_monthlypopup(Clone)", "OnClickPurchase");
+		Wait(() => warning != null, "the store was never asked");
+		Assert.Contains("Not initialized", warning);
+		Assert.Equal(new[] { 21 }, Server.Payments.Values.ToArray());
+		Assert.Empty(Server.MonthlyProducts);
+		Assert.Equal(seed, Server.Seed);
+
+		// Logged in again, the month is still unpaid: no monthly button, and its reward is refused.
+		HostRun.LogIn();
+		top = LobbySceneController.Instance.m_LobbyUITopMenu;
+		Assert.False(top.m_MonthlySprite.gameObject.activeSelf);
 		HostRun.Send("m_LobbyUITopMenu", "OnClickPurChase");
 		HostRun.Frames(10);
 		Wait(Idle, "the monthly reward's answer never came");
-
-		Assert.False(UICamera.ignoreAllEvents);
 		Assert.Equal(mails, Server.Mails.Count);
-		Assert.False(HostRun.Shows("panel(main_ui_toast)(Clone)"));
 	}
 
 	static int Pieces(int itemIdx)
@@ -266,7 +287,7 @@ public class ShopJobTests : EngineTest
 	{
 		HostRun.ToLobby();
 		HostRun.Send("menuShop", "OnClickButton");
-		Wait(() => Rows("BlackRow") == 3 && Idle(), "the item shop never listed the black market's three products");
+		Wait(() => Server.BlackProducts != null && Rows("BlackRow") == Server.BlackProducts.Count && Idle(), "the item shop never listed the black market's products");
 		Newtonsoft.Json.Linq.JObject product = Server.BlackProducts[0];
 		int seed = Info.Seed, price = (int)product["FinalItemCnt"], shopIdx = Server.BlackShopIdx, had = Pieces((int)product["ItemIdx"]);
 		Assert.Contains("Price  \"" + price + "\"", HostRun.Screen());
@@ -274,7 +295,7 @@ public class ShopJobTests : EngineTest
 		HostRun.Send("BlackRow(Clone)#1", "OnClick");
 		Wait(() => HostRun.Shows("panel(lobby_ui_adventureitem_detail_info_popup)(Clone)"), "the product's popup never opened");
 		HostRun.Send("panel(lobby_ui_adventureitem_detail_info_popup)(Clone)", "OnClickBlackOKBtninPopUp");
-		Wait(() => Info.Seed == seed - price && Rows("BlackRow") == 3 && Idle(), "the purchase never took its price");
+		Wait(() => Info.Seed == seed - price && Rows("BlackRow") == Server.BlackProducts.Count && Idle(), "the purchase never took its price");
 		Assert.Equal(had + (int)product["ItemCnt"], Pieces((int)product["ItemIdx"]));
 		Assert.Contains("BottomBg", HostRun.Screen()); // the row bought is sold out
 
