@@ -25,7 +25,7 @@ public class BoardJobTests : EngineTest
 
 	static GameServer.Room Room()
 	{
-		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer));
+		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer && GameServer.Account.All.Contains(s.Player)));
 	}
 
 	// The whole match runs on the engine's frames (about 10000 of them: some 40 seconds here); the tables' PvP

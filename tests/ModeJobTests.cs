@@ -114,10 +114,10 @@ public class ModeJobTests : EngineTest
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
 	}
 
-	// The stand-in's room of the player (the last one it played in).
+	// The stand-in's room of this test's player (the last one it played in).
 	static GameServer.Room Room()
 	{
-		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer));
+		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer && GameServer.Account.All.Contains(s.Player)));
 	}
 
 	// The player's turns played until the named screen shows: the dice button (its press and release), a land bought
@@ -166,10 +166,12 @@ public class ModeJobTests : EngineTest
 		HostRun.ToLobby();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		// The lobby's first visit opens the story (tutorial 18) after the lobby shows (and after the achieved tutorial
-		// quest's popup, when it shows first, is closed): until then its button shows the opening's condition instead.
+		// quest's popup and the day's attendance, when they show first, are closed): until then its button shows the
+		// opening's condition instead.
 		Assert.True(HostRun.Until(() =>
 		{
 			if (HostRun.Shows("ui_tutorial_out_quest(Clone)")) HostRun.Send("ui_tutorial_out_quest(Clone)", "BackButton");
+			if (HostRun.Shows("panel(lobby_ui_attence)(Clone)")) HostRun.Send("panel(lobby_ui_attence)(Clone)", "OnClickPopupClose");
 			return SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
 		}), "the story never opened\n" + HostRun.Screen());
 		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
