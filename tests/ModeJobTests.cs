@@ -247,5 +247,8 @@ public class ModeJobTests : EngineTest
 		Assert.Equal(won ? 1 : 0, (int)run["CurWinCount"]);
 		Assert.Equal(won ? 0 : 1, (int)run["CurLoseCount"]);
 		Assert.Equal(0, player.PvpWins + player.PvpLoses);
+		// The run's start screen again, with its count of wins.
+		string count = "m_ChallengeCount  \"" + (won ? 1 : 0) + "/3\"";
+		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeStartButton") && HostRun.Screen().Contains(count), 600), count + "\n" + HostRun.Screen());
 	}
 }
