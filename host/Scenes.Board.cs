@@ -192,12 +192,20 @@ public static partial class Scenes
 	}
 
 	// A group of views the prefab wires in a [Serializable] class field of the screen: under an object named after
-	// the field, a blank child for each of the group's GameObject and component fields.
+	// the field (and its root, when it has one), a blank child for each of the group's GameObject and component fields.
 	static object BoardViews(Component screen, string field)
 	{
 		FieldInfo f = Field(screen, field);
 		object group = f.GetValue(screen) ?? Activator.CreateInstance(f.FieldType);
 		GameObject root = BoardChild(screen.gameObject, field);
+		// A group with a root of its own (the reward panels' `root`, which the screen shows or hides) holds its other
+		// views under that root.
+		FieldInfo own = f.FieldType.GetField("root");
+		if (own != null && own.FieldType == typeof(GameObject) && own.GetValue(group) == null)
+		{
+			own.SetValue(group, BoardChild(root, "root"));
+			root = (GameObject)own.GetValue(group);
+		}
 		foreach (FieldInfo g in f.FieldType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 		{
 			if (g.GetValue(group) != null && !(g.GetValue(group) is IList)) continue;

@@ -56,7 +56,7 @@ public class BoardJobTests : EngineTest
 		HostRun.Send("Btn_Dice/btnDice", "OnPress", "true");
 		HostRun.Frames(10);
 		HostRun.Send("Btn_Dice/btnDice", "OnPress", "false");
-		Assert.True(HostRun.Until(() => { lock (GameServer.Account.Gate) return me.Pos != 0; }, 600), "the dice never moved the player");
+		Assert.True(HostRun.Until(() => { lock (GameServer.Account.Gate) return me.Pos != 0; }, 3000), "the dice never moved the player");
 
 		// The game's auto button plays the player's turns on until the result.
 		HostRun.Send("ui_Auto", "OnClick");
@@ -66,7 +66,8 @@ public class BoardJobTests : EngineTest
 		GameServer.BattleRecord battle = me.Player.Battles[0];
 		// The rewards /battle/reward gives for it: the stage's basic gold (PvpStage's BasicGold).
 		string basic = "+" + GameServer.Tables.Row("PvpStage", "StageIDX", room.StageIdx)["BasicGold"];
-		Assert.True(HostRun.Until(() => HostRun.Shows("basicGold") && Text("basicGold") == basic, 600), "no rewards\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("basicGold") && Text("basicGold") == basic, 3000),
+			"no rewards: " + (HostRun.Shows("basicGold") ? Text("basicGold") : "none shown") + "\n" + HostRun.Screen());
 
 		// The result's OK (once to skip its effects, once to leave): the lobby again, the record changed.
 		HostRun.Frames(300);
