@@ -3,8 +3,9 @@
 // (PlayAI, AIUserId) the match is made at once; else the stand-in waits a few seconds for another player
 // asking the same, and seats one of its computer players when none comes. The match is a room on the game
 // socket (Room.cs) that FROM_LOBBY names, with this machine's game socket. OUT_LOBBY takes the player out of
-// the queue (the code's cancel); a request the stand-in cannot match (a mode it doesn't play, no PvP stage
-// for the player's points in the tables) gets MATCHING_FAIL.
+// the queue (the code's cancel); a story or challenge request is matched by ModeMatching.cs; a request the
+// stand-in cannot match (a mode it doesn't play, no PvP stage for the player's points in the tables, no story
+// stage started, no challenge run joined) gets MATCHING_FAIL.
 using System;
 using System.Collections.Generic;
 using System.Linq;

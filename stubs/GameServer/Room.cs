@@ -57,7 +57,7 @@ namespace GameServer
 		public int Id;
 		/// <summary>The room's key that watchers name (RoomKey).</summary>
 		public string Key;
-		/// <summary>"PVP" (GameMode as the client names it).</summary>
+		/// <summary>"PVP", "STORY" or "CHALLENGE" (GameMode as the client names it).</summary>
 		public string GameMode = "PVP";
 		public string ChapterId = "CHAPTER_WORLDHERO";
 		/// <summary>The PvP stage row (PvpStage's StageIDX) and its map file (the SlotData/&lt;BoardFile&gt;_map and _setting tables).</summary>
