@@ -62,6 +62,38 @@ public static partial class Scenes
 		}, typeof(GameUI_DesertIsland));
 		Player.RegisterPrefab("SelectCancelPopup", go => TurnButton(go, "CancelButton", go.GetComponent<GameUI_SelectCancelPopup>(), "OnClickCancel"),
 			typeof(GameUI_SelectCancelPopup));
+		// A replay's buttons (pause and play, speed, again, exit) and its end's screen (again, exit).
+		Player.RegisterPrefab("UI_Buttons_RightSideReplay", go =>
+		{
+			UI_ButtonRightSideReplay buttons = go.GetComponent<UI_ButtonRightSideReplay>();
+			GameObject pause = new GameObject("Pause"), play = new GameObject("Play");
+			pause.transform.SetParent(go.transform, false);
+			play.transform.SetParent(go.transform, false);
+			Field(buttons, "togglePlayObject").SetValue(buttons, new[] { pause, play });
+			TurnButton(go, "ReplayPlayButton", buttons, "OnClickTogglePlay");
+			TurnButton(go, "ReplaySpeedUpButton", buttons, "OnClickSpeedUp");
+			TurnButton(go, "ReplaySpeedDownButton", buttons, "OnClickSpeedDown");
+			TurnButton(go, "ReplayAgainButton", buttons, "OnClickReplay");
+			TurnButton(go, "ReplayExitButton", buttons, "OnClickExit");
+		}, typeof(UI_ButtonRightSideReplay), typeof(UIPanel));
+		Player.RegisterPrefab("GameUI_ReplayResult", go =>
+		{
+			GameUI_ReplayResult result = go.GetComponent<GameUI_ReplayResult>();
+			result.ReplayObj.AddComponent<UIButton>().onClick.Add(new EventDelegate(result, "OnClickReplay"));
+			TurnButton(go, "ResultExitButton", result, "OnClickExit");
+		}, typeof(GameUI_ReplayResult), typeof(UIPanel));
+		// The rematch: the asking player's wait, and the asked player's question with its answers.
+		Player.RegisterPrefab("UI_RematchPopup", go =>
+		{
+			UI_Rematch popup = go.GetComponent<UI_Rematch>();
+			popup.FixedLabelList = new List<UILabel> { TurnPart<UILabel>(go, "FixedLabel") };
+		}, typeof(UI_Rematch), typeof(UIPanel));
+		Player.RegisterPrefab("UI_MatchPopup", go =>
+		{
+			UIRematchResponseDisplayInfo popup = go.GetComponent<UIRematchResponseDisplayInfo>();
+			TurnButton(go, "AcceptButton", popup, "OnClickAccept");
+			TurnButton(go, "DeclineButton", popup, "OnClickDeCline");
+		}, typeof(UIRematchResponseDisplayInfo), typeof(UIPanel));
 	}
 
 	// The game scene's auto button (GameController's m_AutoButton) carries UI_Auto, whose state every game packet

@@ -6,6 +6,7 @@
 // real key is known or made). Each replay is written as <battle>.replay in the replays folder (the file
 // the PvP menu's replay button opens), and served at the address /battle/replaydata gives.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -29,12 +30,16 @@ namespace GameServer
 		/// <summary>The folder the replay files are written to.</summary>
 		public static string Folder = Path.Combine(Path.GetTempPath(), "bluemarble-replays");
 
+		/// <summary>The rooms whose replay file this server wrote (a file of that name from an earlier run is another match).</summary>
+		static readonly HashSet<Room> written = new HashSet<Room>();
+
 		/// <summary>The replay file of a room's match (written when first asked for).</summary>
 		public static string File(Room room)
 		{
 			Directory.CreateDirectory(Folder);
 			string path = Path.Combine(Folder, "battle-" + room.BattleIdx + "-room-" + room.Id + ".replay");
-			if (!System.IO.File.Exists(path)) System.IO.File.WriteAllBytes(path, Encode(room));
+			lock (written)
+				if (written.Add(room)) System.IO.File.WriteAllBytes(path, Encode(room));
 			return path;
 		}
 

@@ -1,0 +1,86 @@
+// The jobs after a PvP match, through the host as a player takes them (HostRun: the stand-in in this process, the
+// host's scenes, the shipped tables): the match's replay file, picked in the PvP menu's file browser, played back
+// on the board; and the rematch asked on the result screen, which the stand-in's computer player accepts.
+using System.Linq;
+using dalmeTra.BlueMarbleM.Client;
+using UnityEngine;
+using Xunit;
+
+public class TurnJobTests : EngineTest
+{
+	static GameServer.Room Room()
+	{
+		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer));
+	}
+
+	static string Text(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		Assert.True(go != null, "no " + name + "\n" + HostRun.Screen());
+		return go.GetComponent<UILabel>().text;
+	}
+
+	// A new player's match against the computer from the PvP menu, played by the game's auto button to its result.
+	// The map's 30 rounds take some 10000 frames: the stand-in's room is held to its first two.
+	static GameServer.Room MatchToItsResult()
+	{
+		HostRun.ToLobby();
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
+		HostRun.Send("m_GameStartButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ui_Auto"), 6000), "the match never began\n" + HostRun.Screen());
+		GameServer.Room room = Room();
+		lock (GameServer.Account.Gate) room.TurnLimit = 2;
+		HostRun.Send("ui_Auto", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_PVPResult"), 6000), "no result\n" + HostRun.Screen());
+		Assert.True(room.Ended);
+		return room;
+	}
+
+	[Fact]
+	public void AMatchsReplayFile_PickedFromThePvpMenu_PlaysItsPacketsOnTheBoard_ToItsResult()
+	{
+		GameServer.Room room = MatchToItsResult();
+		HostRun.Frames(300);
+		HostRun.Send("(0)GameUI_PVPResult", "onClickOKButton");
+		HostRun.Frames(60);
+		HostRun.Send("(0)GameUI_PVPResult", "onClickOKButton");
+		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never came back\n" + HostRun.Screen());
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
+
+		// The file the stand-in wrote for the match, picked in the file browser: the menu asks to play it.
+		Crosstales.FB.FileBrowser.Picked = GameServer.Replays.File(room);
+		HostRun.Send("panel(lobby_ui_pvp_menu)(Clone)", "OnClickReplay");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the replay was never offered\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+
+		// The board plays the match's packets (no game socket) to its end: the result scene with the match's ranks.
+		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_ReplayResult"), 6000), "the replay never reached its end\n" + HostRun.Screen());
+		Assert.True(UnityHelper.MonoSingleton<GameClient>.Instance.ReplayMode);
+		GameServer.Seat winner = room.Seats.First(s => s.Rank == 1);
+		Assert.Equal(winner.Nickname, Text("ResultChar1/nickName"));
+
+		// Its exit: the lobby again.
+		HostRun.Send("ResultExitButton", "OnClick");
+		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never came back\n" + HostRun.Screen());
+	}
+
+	[Fact]
+	public void ARematchAskedOnTheResult_IsAcceptedByTheComputer_AndTheSameStageIsPlayedAgain()
+	{
+		GameServer.Room room = MatchToItsResult();
+		HostRun.Frames(300);
+		HostRun.Send("(0)GameUI_PVPResult", "OnClickRematch");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the rematch was never asked to confirm\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+
+		// The lobby socket's check and request, the computer's acceptance, a new room of the same players on the
+		// same stage, and the game scene again on it.
+		Assert.True(HostRun.Until(() => Room() != room, 3000), "no new match\n" + HostRun.Screen());
+		GameServer.Room again = Room();
+		Assert.Equal(room.StageIdx, again.StageIdx);
+		Assert.Equal(room.Seats.Select(s => s.UserId).OrderBy(id => id), again.Seats.Select(s => s.UserId).OrderBy(id => id));
+		Assert.True(HostRun.Until(() => again.Playing && HostRun.Shows("ui_Auto"), 6000), "the new match never began\n" + HostRun.Screen());
+	}
+}
