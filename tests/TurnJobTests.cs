@@ -49,6 +49,14 @@ public class TurnJobTests : EngineTest
 		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
 
+		// A picked file that is not a replay (not the client's cipher): the menu opens nothing.
+		string wrong = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "turns-not-a-replay.replay");
+		System.IO.File.WriteAllText(wrong, "not a replay");
+		Crosstales.FB.FileBrowser.Picked = wrong;
+		HostRun.Send("panel(lobby_ui_pvp_menu)(Clone)", "OnClickReplay");
+		HostRun.Frames(30);
+		Assert.False(HostRun.Shows("OkButton"), "a wrong file was offered\n" + HostRun.Screen());
+
 		// The file the stand-in wrote for the match, picked in the file browser: the menu asks to play it.
 		Crosstales.FB.FileBrowser.Picked = GameServer.Replays.File(room);
 		HostRun.Send("panel(lobby_ui_pvp_menu)(Clone)", "OnClickReplay");
@@ -62,6 +70,7 @@ public class TurnJobTests : EngineTest
 		Assert.Equal(winner.Nickname, Text("ResultChar1/nickName"));
 
 		// Its exit: the lobby again.
+		Assert.True(HostRun.Until(() => HostRun.Shows("ResultExitButton"), 300), "no exit\n" + HostRun.Screen());
 		HostRun.Send("ResultExitButton", "OnClick");
 		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never came back\n" + HostRun.Screen());
 	}

@@ -12,6 +12,16 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+	public static partial class Http
+	{
+		// The popups the rematch opens over the result screen (blank in the patch's pack): the question, the wait,
+		// the asked player's answer.
+		static void RegisterRematchBundles()
+		{
+			Bundle("ui/prefab/popup/ui_commonpopup", "ui/prefab/popup/ui_rematchpopup", "ui/prefab/popup/ui_matchpopup");
+		}
+	}
+
 	public static partial class LobbySocket
 	{
 		// ResponsePvpGameRematchCheck.State / ResponsePvpGameRematch.State; ResponsePvpGameRematchSelect.State.
