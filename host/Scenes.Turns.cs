@@ -94,6 +94,46 @@ public static partial class Scenes
 			TurnButton(go, "AcceptButton", popup, "OnClickAccept");
 			TurnButton(go, "DeclineButton", popup, "OnClickDeCline");
 		}, typeof(UIRematchResponseDisplayInfo), typeof(UIPanel));
+		// The hero challenge's selection before its turns: the hero's and the ooparts' screens, each with the two
+		// cards of a round (`send HeroCard1 OnClick` or `HeroCard2`; `OopartsCard1`, `OopartsCard2`) and the slots
+		// that show the players' picks.
+		Player.RegisterPrefab("GameUI_Select_Hero", go =>
+		{
+			GameUI_SelectHero select = go.GetComponent<GameUI_SelectHero>();
+			select.heroSkillList_Left = SelectSlots<UIHeroDisplayInfo>(select.rootObj_heroSkillList, "HeroLeft", 2);
+			select.heroSkillList_Right = SelectSlots<UIHeroDisplayInfo>(select.rootObj_heroSkillList, "HeroRight", 2);
+			select.heroSelectList = SelectCards<UIHeroDisplayInfo>(select.rootObj_heroSelectList, "HeroCard", select);
+		}, typeof(GameUI_SelectHero), typeof(UIPanel));
+		Player.RegisterPrefab("GameUI_Select_Ooparts", go =>
+		{
+			GameUI_SelectOoparts select = go.GetComponent<GameUI_SelectOoparts>();
+			select.oopartsSkillList_Left = SelectSlots<UIItemDisplayInfo>(select.rootObj_OopartsSkillList, "OopartsLeft", 2);
+			select.oopartsSkillList_Right = SelectSlots<UIItemDisplayInfo>(select.rootObj_OopartsSkillList, "OopartsRight", 2);
+			select.oopartsSelectList = SelectCards<UIItemDisplayInfo>(select.rootObj_oopartsSelectList, "OopartsCard", select);
+			// An oopart's card is a toggle too.
+			foreach (UIItemDisplayInfo card in select.oopartsSelectList) card.gameObject.AddComponent<UIToggle>();
+		}, typeof(GameUI_SelectOoparts), typeof(UIPanel));
+	}
+
+	static List<T> SelectSlots<T>(GameObject parent, string name, int count) where T : Component
+	{
+		List<T> slots = new List<T>();
+		for (int i = 1; i <= count; i++) slots.Add(TurnPart<T>(parent, name + i));
+		return slots;
+	}
+
+	// The two cards of a selection's round: a button each, whose click picks it (OnClickCard with the card).
+	static List<T> SelectCards<T>(GameObject parent, string name, MonoBehaviour screen) where T : Component
+	{
+		List<T> cards = SelectSlots<T>(parent, name, 2);
+		foreach (T card in cards)
+		{
+			card.gameObject.AddComponent<BoxCollider>();
+			EventDelegate pick = new EventDelegate(screen, "OnClickCard");
+			pick.parameters[0] = new EventDelegate.Parameter(card.gameObject, null);
+			card.gameObject.AddComponent<UIButton>().onClick.Add(pick);
+		}
+		return cards;
 	}
 
 	// The game scene's auto button (GameController's m_AutoButton) carries UI_Auto, whose state every game packet

@@ -1,7 +1,9 @@
 // The jobs after a PvP match, through the host as a player takes them (HostRun: the stand-in in this process, the
 // host's scenes, the shipped tables): the match's replay file, picked in the PvP menu's file browser, played back
-// on the board; and the rematch asked on the result screen, which the stand-in's computer player accepts.
+// on the board; the rematch asked on the result screen, which the stand-in's computer player accepts; and the
+// hero and oopart selection before the hero challenge's turns.
 using System.Linq;
+using System.Reflection;
 using dalmeTra.BlueMarbleM.Client;
 using UnityEngine;
 using Xunit;
@@ -91,5 +93,46 @@ public class TurnJobTests : EngineTest
 		Assert.Equal(room.StageIdx, again.StageIdx);
 		Assert.Equal(room.Seats.Select(s => s.UserId).OrderBy(id => id), again.Seats.Select(s => s.UserId).OrderBy(id => id));
 		Assert.True(HostRun.Until(() => again.Playing && HostRun.Shows("ui_Auto"), 6000), "the new match never began\n" + HostRun.Screen());
+	}
+
+	// A selection screen's round is on (its round count set; before it, the cards show the basic hero).
+	static bool Round<T>() where T : Component
+	{
+		T screen = Object.FindObjectOfType<T>();
+		return screen != null && (int)typeof(T).GetField("groupCnt", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen) >= 0;
+	}
+
+	[Fact]
+	public void TheHeroChallenge_AsksForAHeroAndAnOopart_ThePicksAreThePlayers_ThenItsTurnsBegin()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		HostRun.Send("LobbySceneController", "OnClickChallenge");
+		Assert.True(HostRun.Until(() => HostRun.Shows("HeroChallenge(Clone)"), 1500), "no challenge\n" + HostRun.Screen());
+		HostRun.Send("HeroChallenge(Clone)", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeEnterButton"), 1500), "no entry\n" + HostRun.Screen());
+		HostRun.Send("ChallengeEnterButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeStartButton"), 1500), "no start\n" + HostRun.Screen());
+		HostRun.Send("ChallengeStartButton", "OnClick");
+
+		// The round of two heroes (the CharHero table's first two; the screen first shows the challenge's basic hero),
+		// the second picked; then the ooparts' round.
+		Assert.True(HostRun.Until(() => Round<GameUI_SelectHero>() && HostRun.Shows("HeroCard2"), 6000), "no hero to pick\n" + HostRun.Screen());
+		GameServer.Room room = Room();
+		Assert.Equal("CHALL_HERO", room.ChallengeType);
+		int hero = (int)GameServer.Tables.Rows("CharHero")[1]["HeroIdx"];
+		HostRun.Send("HeroCard2", "OnClick");
+		Assert.True(HostRun.Until(() => Round<GameUI_SelectOoparts>() && HostRun.Shows("OopartsCard1"), 1500), "no oopart to pick\n" + HostRun.Screen());
+		int oopart = (int)GameServer.Tables.Rows("Ooparts")[0]["Idx"];
+		HostRun.Send("OopartsCard1", "OnClick");
+
+		// The picks are the player's (the client keeps the hero as the challenge's), and the turns begin.
+		System.Func<int, bool> sent = command => { lock (GameServer.Account.Gate) return room.Record.Any(p => p.Cmd == command); };
+		Assert.True(HostRun.Until(() => sent(330021), 1500), "the selection never finished\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("Btn_Dice/btnDice") || sent(304031), 3000), "the turns never began\n" + HostRun.Screen());
+		GameServer.Seat seat = room.SeatOf(player.UserId);
+		Assert.Equal(hero, (int)seat.State["Heros"][0]["Idx"]);
+		Assert.Equal(oopart, (int)seat.State["Oparts"][0]["Idx"]);
+		Assert.Equal(hero, SingletonGO<UserAccount>.Instance.CurrentChallengeInfo.SelectHeroIndex);
 	}
 }

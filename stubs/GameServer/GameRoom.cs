@@ -63,7 +63,7 @@ namespace GameServer
 			// STARTOBSERVER: the watcher's board is laid; nothing to answer, its packets come as they go.
 			On(300022, (session, body) => { });
 
-			// GAME_START: the player's board is laid; when every player's is, the turns begin.
+			// GAME_START: the player's board is laid; when every player's is, the selection where the mode asks for one (Select.cs), then the turns.
 			On(302010, (session, body) =>
 			{
 				Room room = Room.Of(session);
@@ -73,7 +73,7 @@ namespace GameServer
 				if (!room.Playing && room.Seats.All(s => s.Computer || s.Session == null || (bool?)s.State["GameStarted"] == true))
 				{
 					room.Playing = true;
-					Board.Start(room);
+					Selection.Begin(room);
 				}
 			});
 
@@ -230,7 +230,7 @@ namespace GameServer
 				["BoardBg"] = (string)Setting["RES_MapBG"] ?? "", ["ChallengeIdx"] = ChallengeIdx, ["ChallengeKind"] = ChallengeKind, ["ChallengeType"] = ChallengeType,
 				["CurStageLevel"] = (int?)Setting["StageNum"] ?? 0, ["UserStageLevel"] = (int?)Setting["StageNum"] ?? 0, ["Foothold"] = 0,
 				["MaxTurnCount"] = TurnLimit, ["MiddleTurn"] = 0, ["EndTurn"] = TurnLimit, ["TurnCount"] = TurnLimit,
-				["NeedSelectType"] = 0, ["PlayMode"] = 0, ["SubMode"] = 0, ["UserId"] = first.UserId,
+				["NeedSelectType"] = NeedSelectType, ["PlayMode"] = 0, ["SubMode"] = 0, ["UserId"] = first.UserId,
 				["FirstUserId"] = first.UserId, ["FirstUserTurn"] = first.Order, ["PlayersOrder"] = order, ["Maps"] = maps,
 				["Settings"] = new JArray(Setting.DeepClone()),
 				["AddChar"] = new JArray(), ["AddDice"] = new JArray(), ["AddHeros"] = new JArray(), ["AddCostume"] = new JArray(),
