@@ -94,6 +94,44 @@ public static partial class Scenes
 			TurnButton(go, "AcceptButton", popup, "OnClickAccept");
 			TurnButton(go, "DeclineButton", popup, "OnClickDeCline");
 		}, typeof(UIRematchResponseDisplayInfo), typeof(UIPanel));
+		// The match history (LobbyUI_Replay): its list's row, a match each (UIPopupReplay: the result, the two players'
+		// details, the replay's button `ReplayObj`, whose replay is downloaded from the stand-in).
+		Player.RegisterPrefab("panel(lobby_ui_replay)", go =>
+		{
+			UIRecycleListScroll list = go.GetComponent<LobbyUI_Replay>().m_ReplayRecycleListScroll;
+			UIPopupReplay row = TurnPart<UIPopupReplay>(list.gameObject, "ReplayRow");
+			row.PlayerInfoDetailList = new List<UIPopupReplay.PlayerInfoDetail>();
+			for (int i = 1; i <= 2; i++)
+			{
+				GameObject detail = TurnChild(row.gameObject, "PlayerDetail" + i);
+				row.PlayerInfoDetailList.Add(new UIPopupReplay.PlayerInfoDetail
+				{
+					NickName = TurnPart<UILabel>(detail, "NickName"), PvpPoint = TurnPart<UILabel>(detail, "PvpPoint"),
+					PointFallWidth = TurnPart<UILabel>(detail, "PointFallWidth"), WinIcon = TurnPart<UISprite>(detail, "WinIcon"),
+					CharDisplay = TurnPart<UICharacterDisplayInfo>(detail, "CharDisplay"),
+					OopartsList = SelectSlots<UIOopartsDisplayInfo>(detail, "Ooparts", 4), HeroList = SelectSlots<UIHeroIconDisplayInfo>(detail, "Hero", 3),
+				});
+			}
+			row.PlayerInfoList = new List<UIPopupReplay.PlayerInfo>();
+			for (int i = 1; i <= 4; i++)
+			{
+				GameObject player = TurnChild(row.gameObject, "Player" + i);
+				row.PlayerInfoList.Add(new UIPopupReplay.PlayerInfo
+				{
+					NickName = TurnPart<UILabel>(player, "NickName"), PvpPoint = TurnPart<UILabel>(player, "PvpPoint"),
+					PointFallWidth = TurnPart<UILabel>(player, "PointFallWidth"), WinIcon = TurnPart<UISprite>(player, "WinIcon"),
+					CharDisplay = TurnPart<UICharacterDisplayInfo>(player, "CharDisplay"),
+				});
+			}
+			row.ReplayObj.AddComponent<UIButton>().onClick.Add(new EventDelegate(row, "OnClickReplay"));
+			row.gameObject.SetActive(false);
+			if (list.m_Prefab != null) UnityEngine.Object.DestroyImmediate(list.m_Prefab.gameObject);
+			list.m_Prefab = row;
+			list.m_MaxCreateRow = 10;
+			list.m_MaxCreateCol = 1;
+			list.m_PrefabsWidth = 100;
+			list.m_PrefabsHeight = 100;
+		}, typeof(LobbyUI_Replay), typeof(UIPanel));
 		// The hero challenge's selection before its turns: the hero's and the ooparts' screens, each with the two
 		// cards of a round (`send HeroCard1 OnClick` or `HeroCard2`; `OopartsCard1`, `OopartsCard2`) and the slots
 		// that show the players' picks.
@@ -211,6 +249,13 @@ public static partial class Scenes
 		UIButton button = go.AddComponent<UIButton>();
 		button.onClick.Add(new EventDelegate(target, handler));
 		return button;
+	}
+
+	static GameObject TurnChild(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
 	}
 
 	static T TurnPart<T>(GameObject parent, string name) where T : Component

@@ -1,7 +1,7 @@
 // The jobs after a PvP match, through the host as a player takes them (HostRun: the stand-in in this process, the
-// host's scenes, the shipped tables): the match's replay file, picked in the PvP menu's file browser, played back
-// on the board; the rematch asked on the result screen, which the stand-in's computer player accepts; and the
-// hero and oopart selection before the hero challenge's turns.
+// host's scenes, the shipped tables): the match's replay file, picked in the PvP menu's file browser, and the same
+// match from the menu's match history, played back on the board; the rematch asked on the result screen, which
+// the stand-in's computer player accepts; and the hero and oopart selection before the hero challenge's turns.
 using System.Linq;
 using System.Reflection;
 using dalmeTra.BlueMarbleM.Client;
@@ -75,6 +75,18 @@ public class TurnJobTests : EngineTest
 		Assert.True(HostRun.Until(() => HostRun.Shows("ResultExitButton"), 300), "no exit\n" + HostRun.Screen());
 		HostRun.Send("ResultExitButton", "OnClick");
 		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never came back\n" + HostRun.Screen());
+
+		// The same match from the menu's match history (/battle/replay): its row's replay, downloaded from the
+		// address /battle/replaydata gives, plays to its end too.
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_pvp_menu)(Clone)", "OnClickMatchHistory");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ReplayObj"), 300), "no match in the history\n" + HostRun.Screen());
+		HostRun.Send("ReplayObj", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton"), 300), "the replay was never offered\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_ReplayResult"), 6000), "the downloaded replay never reached its end\n" + HostRun.Screen());
+		Assert.Equal(winner.Nickname, Text("ResultChar1/nickName"));
 	}
 
 	[Fact]

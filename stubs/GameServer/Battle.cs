@@ -237,6 +237,7 @@ namespace GameServer
 					["UserId"] = s.UserId, ["Nickname"] = s.Nickname ?? "", ["CharIdx"] = s.CharIdx, ["CharLevel"] = s.CharLevel, ["DiceIdx"] = s.DiceIdx,
 					["DiceLevel"] = 1, ["Team"] = s.Team, ["Rank"] = s.Rank, ["Capital"] = s.Money, ["Connected"] = 1,
 					["Crown"] = s.Player != null ? s.Player.BattlePoint : 0, ["GetCrown"] = Battles.Points(s.Rank, room.Seats.Count),
+					["Winner"] = s.Rank == 1 ? 1 : 0, ["CostumeIdx"] = 0, ["Heros"] = new JArray(), ["Oparts"] = new JArray(),
 				})),
 			};
 		}
