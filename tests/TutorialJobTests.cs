@@ -20,6 +20,69 @@ public class TutorialJobTests : EngineTest
 		Assert.True(HostRun.Until(() => HostRun.Shows(name), frames), name + " never showed\n" + HostRun.Screen());
 	}
 
+	// The in-game tutorial's twelve steps as a player takes them (README): S a page of the step's script (a touch
+	// ends its typing, the next goes on), A its action, D the dice button (pressed, held, released), H the
+	// hint's page after a missed destiny roll, W the board's own moves.
+	static readonly string[] InGameTutorialSteps =
+	{
+		"S S A A A S W S S S A D S S W S W", "S S A W", "S D W A S S A A W", "W S S", "A D W S", "W S S S", "W S A A S A W S S", "W S W",
+		"D W S A W D W S A W D W A S W", "W S W S W", "W S D W A W S S A S A W A D H D W", "W S",
+	};
+
+	// The host's lines for a step's letters.
+	static System.Collections.Generic.IEnumerable<string> InGameTutorialLines(string step)
+	{
+		foreach (string move in step.Split(' '))
+		{
+			switch (move)
+			{
+				case "S": yield return "send Script OnClick"; yield return "frames 10"; yield return "send Script OnClick"; break;
+				case "A": yield return "send Action OnClick"; break;
+				case "D": yield return "send diceButton OnPress"; yield return "frames 12"; yield return "send diceButton OnRelease"; break;
+				case "H": yield return "send dialog/script OnClick"; yield return "frames 10"; yield return "send dialog/script OnClick"; break;
+				case "W": yield return "frames 240"; continue;
+			}
+			yield return "frames 20";
+		}
+	}
+
+	static object Field(object owner, string name)
+	{
+		return owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(owner);
+	}
+
+	[Fact]
+	public void InGameTutorial_ANewPlayerPlaysItsTwelveStepsToTheResult_AMissedDestinyRollShowsTheHint_TheLobbyOpens()
+	{
+		HostRun.Title();
+		Do("DeviceLogin", "OnLogin");
+		Shown("policy");
+		Do("policy", "OnClickStart");
+		Shown("OkButton", 3000);
+		Do("OkButton");
+		Shown("DecisionButton", 6000);
+		Do("DecisionButton");
+		Shown("OkButton");
+		Do("OkButton");
+		Shown("Script", 3000);
+		TutorialStage stage = Object.FindObjectOfType<TutorialStage>();
+		for (int step = 0; step < InGameTutorialSteps.Length; step++)
+			foreach (string line in InGameTutorialLines(InGameTutorialSteps[step]))
+			{
+				string[] words = line.Split(' ');
+				if (words[0] == "frames") HostRun.Frames(int.Parse(words[1]));
+				else Assert.True(Program.Send(words[1], words[2], null), "step " + (step + 1) + ": " + line + " (panel " + Field(stage, "actionIndex") + ")\n" + HostRun.Screen());
+			}
+		// All twelve panels played; the destiny roll's miss (its press held too short) showed the hint (H) and the retry
+		// took 7; the players' money as the steps paid it (the rival's all gone); the result, then the lobby.
+		Assert.Equal(12, (int)Field(stage, "actionIndex"));
+		Assert.True((bool)Field(stage, "diceFail"));
+		Assert.Equal("3.15K", ((UILabel)Field(Field(stage, "myPlayerBar"), "currentMoneyLabel")).text);
+		Assert.Equal("0", ((UILabel)Field(Field(stage, "enemyPlayerBar"), "currentMoneyLabel")).text);
+		Assert.True(HostRun.Until(() => TutorialResource.Instance.ResultCharacter.gameObject.activeSelf, 300), "no result");
+		Assert.True(HostRun.Until(HostRun.InLobby, 3000), "the lobby never opened\n" + HostRun.Screen());
+	}
+
 	[Fact]
 	public void TutorialQuests_TheCharacterChoiceAchievesThem_ThePopupShowsTheReward_TheListGivesItOnce()
 	{

@@ -28,6 +28,11 @@ namespace GameServer
 			// A lobby screen's tutorial, on the player's first visit.
 			foreach (string screen in new[] { "story", "challenge", "adventure", "dice", "lobbychar", "lobbyooparts", "lobbyheromanage", "social", "pvp", "quest" })
 				Bundle("ui/prefab/tutorial/ui_tutorial_out_" + screen);
+			// The in-game tutorial's toll rises (its other effects and objects are the board's).
+			Bundle("effect/fx_toll_up");
+			// The landmarks its steps build on the map's blocks, in either player's colour.
+			foreach (JObject row in Tables.Rows("BlockData/Landmark"))
+				Bundle("blocklandmark/" + row.Value<string>("ImageName") + "_red", "blocklandmark/" + row.Value<string>("ImageName") + "_green");
 			// The tutorial quests' list and the screen that names the next quest after a reward.
 			Bundle("ui/prefab/lobby/panel(lobby_ui_quest_tutorial)", "ui/prefab/lobby/panel(lobby_ui_nexttutorialquest)");
 			On("/tutorial/start", r => r.Player == null ? Fail(110, "not logged in") : TutorialAnswer(r.Player));
