@@ -2,8 +2,9 @@
 // stages are the shipped StoryMode tables' (StoryChapter, StoryStage); a chapter is open when it is the first one or
 // the stage before it (by NextStageIDX) has a star, and each of its stages is listed with its best stars, so that
 // the client's own rule (a stage starts once the one before it has a star) shows which one opens next. /stage/start
-// takes a stage whose previous stage has a star; /stage/end with clear 1 gives the stars the turns reached (the
-// stage's ThreeStarTurns, TwoStarTurns, OneStarTurns) and the rewards of the stars newly earned, and names the next
+// takes a stage whose previous stage has a star (the story's matching then plays it: ModeMatching.cs); /stage/end
+// with clear 1 gives the stars of the turns the stage's game took, as its room ended it with the player first (the
+// stage's ThreeStarTurns, TwoStarTurns, OneStarTurns), and the rewards of the stars newly earned, and names the next
 // stage.
 using System;
 using System.Collections.Generic;
@@ -17,7 +18,11 @@ namespace GameServer
 		static void RegisterStage()
 		{
 			// The story's book screen.
-			Bundle("ui/prefab/lobby/panel(story_chapter)");
+			Bundle("ui/prefab/lobby/panel(story_chapter)", "ui/prefab/gameui_storyresult");
+			// The stages' maps (their settings' RES_MapBG), which a story game loads.
+			foreach (JObject stage in Tables.Rows("StoryStage").OfType<JObject>())
+				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
+					Bundle("map/story/" + (string)setting["RES_MapBG"]);
 
 			On("/stage/list", r => r.Player == null ? Fail(110, "not logged in") : r.Player.WithCommon(new JObject { ["story"] = Account.Current(StoryList(r.Player)) }));
 
@@ -30,6 +35,7 @@ namespace GameServer
 				JObject before = PreviousStage((int)stage["StageIDX"]);
 				if (before != null && p.Stars((int)before["StageIDX"]) < 1) return Fail(502, "the stage before is not cleared");
 				p.PlayingStage = (int)stage["StageIDX"];
+				p.StageStarted = DateTime.Now;
 				p.CurChapter = (int)stage["ChapterIDX"];
 				p.CurStage = (int)stage["StageIDX"];
 				return p.WithCommon(new JObject { ["Result"] = true });
@@ -44,13 +50,9 @@ namespace GameServer
 				int stageIdx = (int)stage["StageIDX"];
 				if (p.PlayingStage != stageIdx) return Fail(503, "this stage was not started");
 				p.PlayingStage = 0;
-				int turn = r.Get<int>("turn"), had = p.Stars(stageIdx), stars = 0;
-				if (r.Get<int>("clear") == 1)
-				{
-					if (turn <= (int)stage["ThreeStarTurns"]) stars = 3;
-					else if (turn <= (int)stage["TwoStarTurns"]) stars = 2;
-					else if (turn <= (int)stage["OneStarTurns"]) stars = 1;
-				}
+				// The stars of the stage's game as its room ended it (a give-up comes before the room's end: none).
+				BattleRecord game = p.Battles.LastOrDefault(b => b.Room.GameMode == "STORY" && b.Room.StageIdx == stageIdx && b.Room.Started >= p.StageStarted);
+				int had = p.Stars(stageIdx), stars = r.Get<int>("clear") == 1 && game != null && game.Win ? StoryStars(stage, game.Room.Turn) : 0;
 				JArray rewards = new JArray();
 				string[] levels = { "One", "Two", "Three" };
 				for (int s = had + 1; s <= stars; s++)
@@ -64,6 +66,22 @@ namespace GameServer
 					["story"] = Account.Current(StoryList(p)),
 				});
 			});
+		}
+
+		/// <summary>The stars a stage cleared at that turn gives (its ThreeStarTurns, TwoStarTurns, OneStarTurns).</summary>
+		static int StoryStars(JObject stage, int turn)
+		{
+			if (turn <= (int)stage["ThreeStarTurns"]) return 3;
+			if (turn <= (int)stage["TwoStarTurns"]) return 2;
+			return turn <= (int)stage["OneStarTurns"] ? 1 : 0;
+		}
+
+		/// <summary>The stars a seat of a story room won (0 in the other modes, or for a loss): the game's result as
+		/// /battle/reward names it.</summary>
+		static int StoryStars(Room room, Seat seat)
+		{
+			JObject stage = room.GameMode == "STORY" && seat.Rank == 1 ? Tables.Row("StoryStage", "StageIDX", room.StageIdx) : null;
+			return stage != null ? StoryStars(stage, room.Turn) : 0;
 		}
 
 		/// <summary>The stage whose NextStageIDX is this one, or null for a chapter's first.</summary>
