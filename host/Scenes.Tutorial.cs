@@ -177,13 +177,13 @@ public static partial class Scenes
 		Field(manager, "blocks").SetValue(manager, blocks);
 	}
 
-	// TutorialResource: the coins that fly for a payment (as many as MoneyMoveCnt's most), hidden until they fly;
+	// TutorialResource (the scene's, host/Scenes.Modes.cs): the coins that fly for a payment (as many as MoneyMoveCnt's most), hidden until they fly;
 	// what the steps show (the signs, buildings, tour tags, effects, the shuttle, the result) hidden until then;
 	// the Atlantis object's animation; its UI parts (the money balloons, the turn gauge, the order roll, the
 	// result) under the scene's UI root.
 	static void TutorialResources(Transform ui)
 	{
-		TutorialResource resources = new GameObject("TutorialResource").AddComponent<TutorialResource>();
+		TutorialResource resources = UnityEngine.Object.FindObjectOfType<TutorialResource>();
 		int coins = TableNames("MoneyMoveCnt", "MoneyCnt").Select(int.Parse).Max();
 		resources.InGameMoneyList = Enumerable.Range(0, coins).Select(i => { GameObject coin = Child(resources, "Money"); coin.SetActive(false); return coin; }).ToArray();
 		resources.Atlantis.AddComponent<Animation>();
