@@ -162,6 +162,34 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
+	public void NextQuest_EachTutorialQuestsRewardNamesTheQuestAfterIt_ItsNextClosesIt()
+	{
+		ToLobby();
+		HostRun.Send("m_LobbyUITopMenu", "OnClickTutorialQuest");
+		Assert.True(HostRun.Until(() => HostRun.Shows("TutorialQuestRow(Clone)") && !UICamera.ignoreAllEvents), "the tutorial quests never showed\n" + HostRun.Screen());
+		// The character choice achieved the first tutorial quests; the first's and the second's rewards taken in the
+		// list, each opens the screen naming the quest after it (Tutorial_Quest's AfterTutorialIdx) under its reward.
+		for (int quest = 1; quest <= 2; quest++)
+		{
+			HostRun.Send("TutorialQuestRow(Clone)#" + quest + "/ButtonSprite", "OnClick");
+			Assert.True(HostRun.Until(() => HostRun.Shows("m_EventTrigger") && !UICamera.ignoreAllEvents), "no reward came\n" + HostRun.Screen());
+			LobbyUI_NextQuest next = UnityEngine.Object.FindObjectOfType<LobbyUI_NextQuest>();
+			Assert.NotNull(next);
+			Assert.Equal(quest + 1, (int)typeof(LobbyUI_NextQuest).GetField("nextidx", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(next));
+			Assert.True(HostRun.Until(() =>
+			{
+				if (HostRun.Shows("m_EventTrigger")) HostRun.Send("m_EventTrigger", "OnClick");
+				return !HostRun.Shows("panel(lobby_ui_shop_gacha)(Clone)");
+			}, 600), "the reward never closed\n" + HostRun.Screen());
+			// Its one page read, the next quest's tutorial follows (not -1): the screen just closes.
+			Assert.True(HostRun.Shows("panel(lobby_ui_nexttutorialquest)(Clone)"));
+			HostRun.Send("panel(lobby_ui_nexttutorialquest)(Clone)", "OnClickNext");
+			Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_nexttutorialquest)(Clone)")), "the next quest's screen never closed\n" + HostRun.Screen());
+			Assert.True(HostRun.Shows("panel(lobby_ui_quest_tutorial)(Clone)"));
+		}
+	}
+
+	[Fact]
 	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
 	{
 		ToFriends();
