@@ -18,6 +18,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("Panel(lobby_ui_friend_list)", FriendList, typeof(LobbyUI_FriendList), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_friend_manage)", FriendManage, typeof(LobbyUI_FriendManage), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_friend_requestlist)", FriendRequests, typeof(LobbyUI_FriendRequestList), typeof(UIPanel));
+		Player.RegisterPrefab("Panel(lobby_ui_friend_invite_event)", InviteEvent, typeof(LobbyUI_InviteEvent), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_setting)", Setting, typeof(LobbyUI_Setting), typeof(UIPanel));
 		Player.RegisterPrefab("UI_ChangeNickPopup", NickNamePopup, typeof(UIPopupChangeNickName), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_friend_info)", PlayerInfo, typeof(LobbyUI_PlayerDeckInfo), typeof(UIPanel));
@@ -186,6 +187,25 @@ public static partial class Scenes
 		list.m_BatchLabelList = new List<UILabel>();
 		for (int i = 0; i < 4; i++) list.m_BatchLabelList.Add(Child<UILabel>(list, "Sort" + i));
 		List(list.m_RecycleFriendList, Row<UIFriendDisplayInfo>(list.m_RecycleFriendList, "FriendRow"), 5, 1);
+	}
+
+	// LobbyUI_InviteEvent (the friends' Facebook invite event): the three digits of its two counts, the gem label
+	// and the Facebook friends' list (m_InviteUI: its rows, InviteRow, the take-all button, whose click its
+	// collider lets through, and the Facebook button, whose click calls OnClickAppRequest). Its invitations' reward
+	// steps (m_RequestUI) show only after a step's reward, which needs a signed-in player: not here.
+	static void InviteEvent(GameObject go)
+	{
+		LobbyUI_InviteEvent invite = go.GetComponent<LobbyUI_InviteEvent>();
+		for (int i = 0; i < 3; i++)
+		{
+			invite.m_FriendEventMenuList.Add(Child<UILabel>(invite, "MenuDigit" + i));
+			invite.m_FriendEventCountList.Add(Child<UILabel>(invite, "CountDigit" + i));
+		}
+		invite.m_FriendEventMarbleGemLabelList.Add(Child<UILabel>(invite, "GemLabel"));
+		Views(invite, "m_InviteUI");
+		List(invite.m_InviteUI.SNSRecycleList, Row<UIFriendDisplayInfo>(invite.m_InviteUI.SNSRecycleList, "InviteRow"), 5, 1);
+		Click(invite.m_InviteUI.GetButtonCol, invite, "OnClickGetRewardItemAll");
+		Click(invite.m_InviteUI.FacebookButton.transform, invite, "OnClickAppRequest");
 	}
 
 	// LobbyUI_FriendManage: the nickname field (its label is the one the search reads; a change calls

@@ -406,6 +406,34 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
+	public void FacebookInviteEvent_NotSignedIn_ListsNoFriends_AndItsConnectNeverSignsIn()
+	{
+		ToFriends();
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickRequestEvent");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_invite_event)(Clone)") && !UICamera.ignoreAllEvents), "the invite event never opened\n" + HostRun.Screen());
+		// Not signed in to Facebook: no friends listed, the counts 0, the take-all button off, the Facebook button shown.
+		LobbyUI_InviteEvent invite = UnityEngine.Object.FindObjectOfType<LobbyUI_InviteEvent>();
+		Assert.False(HostRun.Shows("InviteRow(Clone)"));
+		Assert.Equal(new[] { "0", "0", "0" }, invite.m_FriendEventCountList.Select(l => l.text).ToArray());
+		Assert.False(invite.m_InviteUI.GetButtonCol.enabled);
+		Assert.True(invite.m_InviteUI.FacebookButton.activeSelf);
+		// The take-all button takes no click: nothing is sent, nothing opens.
+		HostRun.Send("GetButtonCol", "OnClick");
+		HostRun.Frames(10);
+		Assert.True(SingletonGO<NetworkMGR>.Instance.IsStateIdle);
+		Assert.False(HostRun.Shows("panel(main_ui_reward_item)(Clone)"));
+		// The Facebook button asks to connect; agreed, the project's Facebook manager is started and never answers.
+		HostRun.Send("FacebookButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the connect was never asked\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Frames(60);
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.False(FacebookManager.Instance.IsLoggedIn);
+		Assert.False(HostRun.Shows("InviteRow(Clone)"));
+		Assert.True(invite.m_InviteUI.FacebookButton.activeSelf);
+	}
+
+	[Fact]
 	public void AccountLink_GoogleChosenAndConfirmed_TheSignInNeverSignsIn()
 	{
 		ToLobby();

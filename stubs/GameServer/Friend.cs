@@ -6,7 +6,9 @@
 // request, deleting ends the friendship on both sides. A balloon goes to a friend once a day (the friend gets
 // one balloon); the list tells the seconds until the next (fTime). Each person is answered in the client's
 // Friend shape; the player's own or a friend's details (/sns/fdetailinfo) in WebResponseFriendDeckInfo's.
-// Facebook has no friends here: the client's sign-in never signs in, so its lists stay empty.
+// Facebook has no friends here: the client's sign-in never signs in, so its lists stay empty: the friends who
+// joined on the player's Facebook invitation (/sns/fbfriendevent, the invite event's list) are none, and so are
+// the invitations counted for its rewards (/sns/fbinviteevent).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +21,8 @@ namespace GameServer
 		static void RegisterFriend()
 		{
 			Bundle("ui/prefab/lobby/panel(lobby_ui_friend_list)", "ui/prefab/lobby/panel(lobby_ui_friend_manage)",
-				"ui/prefab/lobby/panel(lobby_ui_friend_requestlist)", "ui/prefab/lobby/panel(lobby_ui_friend_info)");
+				"ui/prefab/lobby/panel(lobby_ui_friend_requestlist)", "ui/prefab/lobby/panel(lobby_ui_friend_info)",
+				"ui/prefab/lobby/panel(lobby_ui_friend_invite_event)");
 			On("/sns/flist", r =>
 			{
 				if (r.Player == null) return Fail(110, "not logged in");
@@ -113,6 +116,14 @@ namespace GameServer
 				if (r.Player == null) return Fail(110, "not logged in");
 				List<long> sent = r.Player.Friends().Where(id => r.Player.SendBalloon(id)).ToList();
 				return r.Player.WithCommon(new JObject { ["friends_list"] = new JObject { ["updated"] = new JArray(sent.Select(id => r.Player.FriendJson(id))) } });
+			});
+			On("/sns/fbfriendevent", r => r.Player == null ? Fail(110, "not logged in") : new JObject
+			{
+				["fb_invite_friends"] = new JObject { ["current"] = new JArray() }, ["fb_today_count"] = 0,
+			});
+			On("/sns/fbinviteevent", r => r.Player == null ? Fail(110, "not logged in") : new JObject
+			{
+				["invite_count"] = 0, ["rewarded_event"] = new JObject { ["current"] = new JArray() },
 			});
 			On("/sns/fdetailinfo", r =>
 			{
