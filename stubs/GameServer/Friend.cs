@@ -6,9 +6,8 @@
 // request, deleting ends the friendship on both sides. A balloon goes to a friend once a day (the friend gets
 // one balloon); the list tells the seconds until the next (fTime). Each person is answered in the client's
 // Friend shape; the player's own or a friend's details (/sns/fdetailinfo) in WebResponseFriendDeckInfo's.
-// Facebook has no friends here: the client's sign-in never signs in, so its lists stay empty: the friends who
-// joined on the player's Facebook invitation (/sns/fbfriendevent, the invite event's list) are none, and so are
-// the invitations counted for its rewards (/sns/fbinviteevent).
+// Facebook has no friends here: the client's sign-in never signs in, so its lists stay empty, and so does the
+// invite event's list of the friends who joined on the player's Facebook invitation (/sns/fbfriendevent).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -120,10 +119,6 @@ namespace GameServer
 			On("/sns/fbfriendevent", r => r.Player == null ? Fail(110, "not logged in") : new JObject
 			{
 				["fb_invite_friends"] = new JObject { ["current"] = new JArray() }, ["fb_today_count"] = 0,
-			});
-			On("/sns/fbinviteevent", r => r.Player == null ? Fail(110, "not logged in") : new JObject
-			{
-				["invite_count"] = 0, ["rewarded_event"] = new JObject { ["current"] = new JArray() },
 			});
 			On("/sns/fdetailinfo", r =>
 			{
