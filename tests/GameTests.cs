@@ -378,7 +378,8 @@ public class GameTests : EngineTest
 		CActionBase move = Receive(typeof(CActionPvpPlayerMove), 500021, "{\"MoveResult\":[{\"AfterPos\":15,\"Step\":13,\"UserId\":1,\"WithStep\":0}]}");
 		Assert.True(Player.RunUntil(() => move.IsDone, 300));
 		Assert.Equal(15, On(me));
-		Assert.Equal(Vector3.one, me.transform.localScale);
+		// back to the characters' scale, a static setting that a game on a 9x9 map has raised (playerBar.Start)
+		Assert.Equal(Vector3.one * GameSettingsData.GameSettings.CHARICTER_SCALE_MIN, me.transform.localScale);
 	}
 
 	[Theory]

@@ -20,6 +20,8 @@ namespace GameServer
 		public int GetPoint;
 		public int GetGold;
 		public int GetExp;
+		/// <summary>The mystery keys the match gives (PvpStage's MysteryKey).</summary>
+		public int GetKey;
 		public bool Rewarded;
 		public DateTime Ended = DateTime.Now;
 	}
@@ -35,7 +37,7 @@ namespace GameServer
 		public int PvpMaxStreak;
 		public readonly List<BattleRecord> Battles = new List<BattleRecord>();
 
-		/// <summary>The room's result for this player: the record, the battle points and the gold it gives.</summary>
+		/// <summary>The room's result for this player: the record, the battle points, the gold and the keys it gives.</summary>
 		public void RecordBattle(Room room, Seat seat, int winType)
 		{
 			bool win = seat.Rank == 1;
@@ -64,7 +66,9 @@ namespace GameServer
 				PvpWinStreak = 0;
 			}
 			BattlePoint = Math.Max(0, BattlePoint + points);
-			Battles.Add(new BattleRecord { BattleIdx = room.BattleIdx, Room = room, UserId = UserId, Rank = seat.Rank, Win = win, WinType = winType, GetPoint = points, GetGold = gold, GetExp = win ? 20 : 10 });
+			JObject stage = Tables.Row("PvpStage", "StageIDX", room.StageIdx);
+			int keys = stage != null ? (int?)stage["MysteryKey"] ?? 0 : 0;
+			Battles.Add(new BattleRecord { BattleIdx = room.BattleIdx, Room = room, UserId = UserId, Rank = seat.Rank, Win = win, WinType = winType, GetPoint = points, GetGold = gold, GetExp = win ? 20 : 10, GetKey = keys });
 		}
 
 		public BattleRecord Battle(int battleIdx)

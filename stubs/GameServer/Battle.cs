@@ -64,7 +64,7 @@ namespace GameServer
 				return r.Player.WithCommon(new JObject { ["Result"] = Reward(r.Player, last), ["userPVPinfo"] = new JObject { ["current"] = new JArray(r.Player.PvpInfo()), ["updated"] = new JArray() } });
 			});
 
-			// The rewards of a match (the result screen): its gold and exp are given once.
+			// The rewards of a match (the result screen): its gold, exp and keys are given once.
 			On("/battle/reward", r =>
 			{
 				if (r.Player == null) return Fail(401, "unknown player");
@@ -75,6 +75,7 @@ namespace GameServer
 					battle.Rewarded = true;
 					r.Player.Gold += battle.GetGold;
 					r.Player.Exp += battle.GetExp;
+					r.Player.MysteryKey += battle.GetKey;
 				}
 				return r.Player.WithCommon(new JObject
 				{
@@ -219,6 +220,7 @@ namespace GameServer
 				{
 					["UserId"] = s.UserId, ["Ranking"] = s.Rank, ["RankPoint"] = s.Player != null ? s.Player.BattlePoint : 0,
 					["GetPoint"] = Battles.Points(s.Rank, room.Seats.Count), ["GetDefPoint"] = 0, ["GetStar"] = StoryStars(room, s), ["Team"] = s.Team, ["DetType"] = 0,
+					["GetMysteryKey"] = s.Player != null ? s.Player.Battle(battle.BattleIdx)?.GetKey ?? 0 : 0, ["CurMysteryKey"] = s.Player != null ? s.Player.MysteryKey : 0,
 				})),
 			};
 		}
