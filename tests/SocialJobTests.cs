@@ -162,6 +162,34 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
+	public void NextQuest_EachTutorialQuestsRewardNamesTheQuestAfterIt_ItsNextClosesIt()
+	{
+		ToLobby();
+		HostRun.Send("m_LobbyUITopMenu", "OnClickTutorialQuest");
+		Assert.True(HostRun.Until(() => HostRun.Shows("TutorialQuestRow(Clone)") && !UICamera.ignoreAllEvents), "the tutorial quests never showed\n" + HostRun.Screen());
+		// The character choice achieved the first tutorial quests; the first's and the second's rewards taken in the
+		// list, each opens the screen naming the quest after it (Tutorial_Quest's AfterTutorialIdx) under its reward.
+		for (int quest = 1; quest <= 2; quest++)
+		{
+			HostRun.Send("TutorialQuestRow(Clone)#" + quest + "/ButtonSprite", "OnClick");
+			Assert.True(HostRun.Until(() => HostRun.Shows("m_EventTrigger") && !UICamera.ignoreAllEvents), "no reward came\n" + HostRun.Screen());
+			LobbyUI_NextQuest next = UnityEngine.Object.FindObjectOfType<LobbyUI_NextQuest>();
+			Assert.NotNull(next);
+			Assert.Equal(quest + 1, (int)typeof(LobbyUI_NextQuest).GetField("nextidx", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(next));
+			Assert.True(HostRun.Until(() =>
+			{
+				if (HostRun.Shows("m_EventTrigger")) HostRun.Send("m_EventTrigger", "OnClick");
+				return !HostRun.Shows("panel(lobby_ui_shop_gacha)(Clone)");
+			}, 600), "the reward never closed\n" + HostRun.Screen());
+			// Its one page read, the next quest's tutorial follows (not -1): the screen just closes.
+			Assert.True(HostRun.Shows("panel(lobby_ui_nexttutorialquest)(Clone)"));
+			HostRun.Send("panel(lobby_ui_nexttutorialquest)(Clone)", "OnClickNext");
+			Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_nexttutorialquest)(Clone)")), "the next quest's screen never closed\n" + HostRun.Screen());
+			Assert.True(HostRun.Shows("panel(lobby_ui_quest_tutorial)(Clone)"));
+		}
+	}
+
+	[Fact]
 	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
 	{
 		ToFriends();
@@ -375,6 +403,34 @@ public class SocialJobTests : EngineTest
 		Assert.False(HostRun.Shows("OkButton"));
 		Assert.False(FacebookManager.Instance.IsLoggedIn);
 		Assert.True(HostRun.Shows("panel(lobby_ui_friend_list)(Clone)"));
+	}
+
+	[Fact]
+	public void FacebookInviteEvent_NotSignedIn_ListsNoFriends_AndItsConnectNeverSignsIn()
+	{
+		ToFriends();
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickRequestEvent");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_invite_event)(Clone)") && !UICamera.ignoreAllEvents), "the invite event never opened\n" + HostRun.Screen());
+		// Not signed in to Facebook: no friends listed, the counts 0, the take-all button off, the Facebook button shown.
+		LobbyUI_InviteEvent invite = UnityEngine.Object.FindObjectOfType<LobbyUI_InviteEvent>();
+		Assert.False(HostRun.Shows("InviteRow(Clone)"));
+		Assert.Equal(new[] { "0", "0", "0" }, invite.m_FriendEventCountList.Select(l => l.text).ToArray());
+		Assert.False(invite.m_InviteUI.GetButtonCol.enabled);
+		Assert.True(invite.m_InviteUI.FacebookButton.activeSelf);
+		// The take-all button takes no click: nothing is sent, nothing opens.
+		HostRun.Send("GetButtonCol", "OnClick");
+		HostRun.Frames(10);
+		Assert.True(SingletonGO<NetworkMGR>.Instance.IsStateIdle);
+		Assert.False(HostRun.Shows("panel(main_ui_reward_item)(Clone)"));
+		// The Facebook button asks to connect; agreed, the project's Facebook manager is started and never answers.
+		HostRun.Send("FacebookButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the connect was never asked\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Frames(60);
+		Assert.False(HostRun.Shows("OkButton"));
+		Assert.False(FacebookManager.Instance.IsLoggedIn);
+		Assert.False(HostRun.Shows("InviteRow(Clone)"));
+		Assert.True(invite.m_InviteUI.FacebookButton.activeSelf);
 	}
 
 	[Fact]
