@@ -209,13 +209,7 @@ public class AppTests : EngineTest
 		{
 			Config.GameTheme = 2;
 			if (bundleThere) LobbyScene.Prefab("lobby/theme", "LobbyTheme-Winter", typeof(LobbyTheme));
-			var themes = new Dictionary<string, string>
-			{
-				{ "Theme", "[{'ThemeIdx':0,'IsDefaultTheme':true,'BGM':'bgm_lobby','TitleImg':'title','Lobby':'Default','LoadingImg':'loading'}," +
-					"{'ThemeIdx':2,'IsDefaultTheme':false,'BGM':'bgm_winter','TitleImg':'title_winter','Lobby':'Winter','LoadingImg':'loading_winter'}]" },
-			};
-
-			LobbyScene.Enter(server, themes);
+			LobbyScene.Enter(server);
 
 			LobbyTheme lobby = Assert.Single(UnityEngine.Object.FindObjectsOfType<LobbyTheme>());
 			Assert.Equal(lobbyObject, lobby.name);

@@ -107,14 +107,13 @@ static class LobbyScene
 	}
 
 	/// <summary>Loads the shipped tables (src/Resources/XML/KR) as the patch window loads them, each table that the game
-	/// ships; a table named in otherRows gets those rows instead.</summary>
-	public static TableMGR LoadShippedTables(IDictionary<string, string> otherRows = null)
+	/// ships.</summary>
+	public static TableMGR LoadShippedTables()
 	{
 		TableMGR tables = SingletonGO<TableMGR>.Instance;
 		foreach (IResourceData table in (List<IResourceData>)typeof(TableMGR).GetField("Container", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tables))
 		{
-			string name = table.GetName(), rows;
-			if (otherRows != null && otherRows.TryGetValue(name.Substring(name.LastIndexOf('/') + 1), out rows)) table.SetData(name, rows.Replace('\'', '"'));
+			string name = table.GetName();
 			if (File.Exists(Path.Combine(Player.ResourcesFolder, "XML", "KR", name + ".json"))) table.Load();
 		}
 		return tables;
@@ -134,11 +133,11 @@ static class LobbyScene
 			zip.ExtractToDirectory(Path.Combine(Application.persistentDataPath, "AssetBundles"), true);
 	}
 
-	/// <summary>Loads the shipped tables (or the rows given for a table), makes the logged-in user, loads the Lobby
+	/// <summary>Loads the shipped tables, makes the logged-in user, loads the Lobby
 	/// scene as the host registers it and runs frames until the lobby has initialized.</summary>
-	public static LobbySceneController Enter(TestServer server, IDictionary<string, string> otherRows = null)
+	public static LobbySceneController Enter(TestServer server)
 	{
-		LoadShippedTables(otherRows);
+		LoadShippedTables();
 
 		server.Answer("/ads/lists", "{'result':'Y','ads':{'current':[]}}");
 		server.Answer("/chat/history", "{'result':'Y','messages':[]}");
