@@ -76,9 +76,12 @@ public static partial class Scenes
 				GameObject star = Child(result, "Star");
 				result.stars.Add(new GameUI_StageResult.UIStar { starImg = star, ani = star.AddComponent<Animation>() });
 				GameObject reward = Child(result.RewardWindow.transform, "StarReward");
+				// The stamp of a reward newly earned: its clip, whose length the screen waits.
+				Animation stamp = reward.AddComponent<Animation>();
+				stamp.clip = new AnimationClip { name = "stamp", length = 0.5f };
 				result.stageRewardList.Add(new GameUI_StageResult.UIStageReward
 				{
-					rootObj = reward, ani = reward.AddComponent<Animation>(), iconRewardItem = Child<UITexture>(reward.transform, "Icon"),
+					rootObj = reward, ani = stamp, iconRewardItem = Child<UITexture>(reward.transform, "Icon"),
 					iconOwned = Child<UISprite>(reward.transform, "Owned"), getCondition = Child<UILabel>(reward.transform, "Condition"),
 					turn = Child<UILabel>(reward.transform, "Turn"), itemName = Child<UILabel>(reward.transform, "ItemName"),
 					itemCount = Child<UILabel>(reward.transform, "ItemCount"),

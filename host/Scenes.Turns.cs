@@ -62,6 +62,116 @@ public static partial class Scenes
 		}, typeof(GameUI_DesertIsland));
 		Player.RegisterPrefab("SelectCancelPopup", go => TurnButton(go, "CancelButton", go.GetComponent<GameUI_SelectCancelPopup>(), "OnClickCancel"),
 			typeof(GameUI_SelectCancelPopup));
+		// A replay's buttons (pause and play, speed, again, exit) and its end's screen (again, exit).
+		Player.RegisterPrefab("UI_Buttons_RightSideReplay", go =>
+		{
+			UI_ButtonRightSideReplay buttons = go.GetComponent<UI_ButtonRightSideReplay>();
+			GameObject pause = new GameObject("Pause"), play = new GameObject("Play");
+			pause.transform.SetParent(go.transform, false);
+			play.transform.SetParent(go.transform, false);
+			Field(buttons, "togglePlayObject").SetValue(buttons, new[] { pause, play });
+			TurnButton(go, "ReplayPlayButton", buttons, "OnClickTogglePlay");
+			TurnButton(go, "ReplaySpeedUpButton", buttons, "OnClickSpeedUp");
+			TurnButton(go, "ReplaySpeedDownButton", buttons, "OnClickSpeedDown");
+			TurnButton(go, "ReplayAgainButton", buttons, "OnClickReplay");
+			TurnButton(go, "ReplayExitButton", buttons, "OnClickExit");
+		}, typeof(UI_ButtonRightSideReplay), typeof(UIPanel));
+		Player.RegisterPrefab("GameUI_ReplayResult", go =>
+		{
+			GameUI_ReplayResult result = go.GetComponent<GameUI_ReplayResult>();
+			result.ReplayObj.AddComponent<UIButton>().onClick.Add(new EventDelegate(result, "OnClickReplay"));
+			TurnButton(go, "ResultExitButton", result, "OnClickExit");
+		}, typeof(GameUI_ReplayResult), typeof(UIPanel));
+		// The rematch: the asking player's wait, and the asked player's question with its answers.
+		Player.RegisterPrefab("UI_RematchPopup", go =>
+		{
+			UI_Rematch popup = go.GetComponent<UI_Rematch>();
+			popup.FixedLabelList = new List<UILabel> { TurnPart<UILabel>(go, "FixedLabel") };
+		}, typeof(UI_Rematch), typeof(UIPanel));
+		Player.RegisterPrefab("UI_MatchPopup", go =>
+		{
+			UIRematchResponseDisplayInfo popup = go.GetComponent<UIRematchResponseDisplayInfo>();
+			TurnButton(go, "AcceptButton", popup, "OnClickAccept");
+			TurnButton(go, "DeclineButton", popup, "OnClickDeCline");
+		}, typeof(UIRematchResponseDisplayInfo), typeof(UIPanel));
+		// The match history (LobbyUI_Replay): its list's row, a match each (UIPopupReplay: the result, the two players'
+		// details, the replay's button `ReplayObj`, whose replay is downloaded from the stand-in).
+		Player.RegisterPrefab("panel(lobby_ui_replay)", go =>
+		{
+			UIRecycleListScroll list = go.GetComponent<LobbyUI_Replay>().m_ReplayRecycleListScroll;
+			UIPopupReplay row = TurnPart<UIPopupReplay>(list.gameObject, "ReplayRow");
+			row.PlayerInfoDetailList = new List<UIPopupReplay.PlayerInfoDetail>();
+			for (int i = 1; i <= 2; i++)
+			{
+				GameObject detail = TurnChild(row.gameObject, "PlayerDetail" + i);
+				row.PlayerInfoDetailList.Add(new UIPopupReplay.PlayerInfoDetail
+				{
+					NickName = TurnPart<UILabel>(detail, "NickName"), PvpPoint = TurnPart<UILabel>(detail, "PvpPoint"),
+					PointFallWidth = TurnPart<UILabel>(detail, "PointFallWidth"), WinIcon = TurnPart<UISprite>(detail, "WinIcon"),
+					CharDisplay = TurnPart<UICharacterDisplayInfo>(detail, "CharDisplay"),
+					OopartsList = SelectSlots<UIOopartsDisplayInfo>(detail, "Ooparts", 4), HeroList = SelectSlots<UIHeroIconDisplayInfo>(detail, "Hero", 3),
+				});
+			}
+			row.PlayerInfoList = new List<UIPopupReplay.PlayerInfo>();
+			for (int i = 1; i <= 4; i++)
+			{
+				GameObject player = TurnChild(row.gameObject, "Player" + i);
+				row.PlayerInfoList.Add(new UIPopupReplay.PlayerInfo
+				{
+					NickName = TurnPart<UILabel>(player, "NickName"), PvpPoint = TurnPart<UILabel>(player, "PvpPoint"),
+					PointFallWidth = TurnPart<UILabel>(player, "PointFallWidth"), WinIcon = TurnPart<UISprite>(player, "WinIcon"),
+					CharDisplay = TurnPart<UICharacterDisplayInfo>(player, "CharDisplay"),
+				});
+			}
+			row.ReplayObj.AddComponent<UIButton>().onClick.Add(new EventDelegate(row, "OnClickReplay"));
+			row.gameObject.SetActive(false);
+			if (list.m_Prefab != null) UnityEngine.Object.DestroyImmediate(list.m_Prefab.gameObject);
+			list.m_Prefab = row;
+			list.m_MaxCreateRow = 10;
+			list.m_MaxCreateCol = 1;
+			list.m_PrefabsWidth = 100;
+			list.m_PrefabsHeight = 100;
+		}, typeof(LobbyUI_Replay), typeof(UIPanel));
+		// The hero challenge's selection before its turns: the hero's and the ooparts' screens, each with the two
+		// cards of a round (`send HeroCard1 OnClick` or `HeroCard2`; `OopartsCard1`, `OopartsCard2`) and the slots
+		// that show the players' picks.
+		Player.RegisterPrefab("GameUI_Select_Hero", go =>
+		{
+			GameUI_SelectHero select = go.GetComponent<GameUI_SelectHero>();
+			select.heroSkillList_Left = SelectSlots<UIHeroDisplayInfo>(select.rootObj_heroSkillList, "HeroLeft", 2);
+			select.heroSkillList_Right = SelectSlots<UIHeroDisplayInfo>(select.rootObj_heroSkillList, "HeroRight", 2);
+			select.heroSelectList = SelectCards<UIHeroDisplayInfo>(select.rootObj_heroSelectList, "HeroCard", select);
+		}, typeof(GameUI_SelectHero), typeof(UIPanel));
+		Player.RegisterPrefab("GameUI_Select_Ooparts", go =>
+		{
+			GameUI_SelectOoparts select = go.GetComponent<GameUI_SelectOoparts>();
+			select.oopartsSkillList_Left = SelectSlots<UIItemDisplayInfo>(select.rootObj_OopartsSkillList, "OopartsLeft", 2);
+			select.oopartsSkillList_Right = SelectSlots<UIItemDisplayInfo>(select.rootObj_OopartsSkillList, "OopartsRight", 2);
+			select.oopartsSelectList = SelectCards<UIItemDisplayInfo>(select.rootObj_oopartsSelectList, "OopartsCard", select);
+			// An oopart's card is a toggle too.
+			foreach (UIItemDisplayInfo card in select.oopartsSelectList) card.gameObject.AddComponent<UIToggle>();
+		}, typeof(GameUI_SelectOoparts), typeof(UIPanel));
+	}
+
+	static List<T> SelectSlots<T>(GameObject parent, string name, int count) where T : Component
+	{
+		List<T> slots = new List<T>();
+		for (int i = 1; i <= count; i++) slots.Add(TurnPart<T>(parent, name + i));
+		return slots;
+	}
+
+	// The two cards of a selection's round: a button each, whose click picks it (OnClickCard with the card).
+	static List<T> SelectCards<T>(GameObject parent, string name, MonoBehaviour screen) where T : Component
+	{
+		List<T> cards = SelectSlots<T>(parent, name, 2);
+		foreach (T card in cards)
+		{
+			card.gameObject.AddComponent<BoxCollider>();
+			EventDelegate pick = new EventDelegate(screen, "OnClickCard");
+			pick.parameters[0] = new EventDelegate.Parameter(card.gameObject, null);
+			card.gameObject.AddComponent<UIButton>().onClick.Add(pick);
+		}
+		return cards;
 	}
 
 	// The game scene's auto button (GameController's m_AutoButton) carries UI_Auto, whose state every game packet
@@ -139,6 +249,13 @@ public static partial class Scenes
 		UIButton button = go.AddComponent<UIButton>();
 		button.onClick.Add(new EventDelegate(target, handler));
 		return button;
+	}
+
+	static GameObject TurnChild(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
 	}
 
 	static T TurnPart<T>(GameObject parent, string name) where T : Component
