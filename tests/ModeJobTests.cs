@@ -172,8 +172,9 @@ public class ModeJobTests : EngineTest
 		{
 			if (HostRun.Shows("ui_tutorial_out_quest(Clone)")) HostRun.Send("ui_tutorial_out_quest(Clone)", "BackButton");
 			if (HostRun.Shows("panel(lobby_ui_attence)(Clone)")) HostRun.Send("panel(lobby_ui_attence)(Clone)", "OnClickPopupClose");
+			if (HostRun.Shows("CloseButton")) HostRun.Send("CloseButton", "OnClick");
 			return SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
-		}), "the story never opened\n" + HostRun.Screen());
+		}, 6000), "the story never opened\n" + HostRun.Screen());
 		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
 		OpenStoryBook();
 		// The second stage while the first has no star: the code's own warning instead of the start.
