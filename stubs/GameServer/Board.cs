@@ -457,7 +457,7 @@ namespace GameServer
 	public static partial class Http
 	{
 		// The buildings the lands get (BuildingResName's ResName in each player's colour, as the board loads them),
-		// and the owner's tag a tour spot shows.
+		// the owner's tag a tour spot shows, and the landmarks (Landmark's ImageName in each player's colour).
 		static void RegisterBoardBuildings()
 		{
 			string[] colours = { "red", "blue", "green", "yellow", "orange", "mint", "navy" };
@@ -466,6 +466,9 @@ namespace GameServer
 					Bundle("blockbuilding/" + (string)row["ResName"] + colour);
 			foreach (string colour in colours)
 				Bundle("block/tag_" + colour);
+			foreach (JObject row in Tables.Rows("Landmark").OfType<JObject>())
+				foreach (string colour in colours)
+					Bundle("blocklandmark/" + (string)row["ImageName"] + "_" + colour);
 		}
 	}
 }
