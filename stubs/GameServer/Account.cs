@@ -52,6 +52,8 @@ namespace GameServer
 		public int CurStage;
 		public int InBattle;
 		public int UnReadMailCnt;
+		/// <summary>The Sequence of the player's last request handled (Http.Handle answers them in order).</summary>
+		[Newtonsoft.Json.JsonIgnore] public long LastSequence;
 
 		/// <summary>The tutorials done (UserAccount.Tutorials).</summary>
 		public List<int> Tutorials = new List<int>();

@@ -155,6 +155,15 @@ namespace GameServer
 			lock (Account.Gate)
 			{
 				request.Player = Account.Find(request.Header.Value<long?>("UserId") ?? 0, request.Header.Value<string>("UserSecretKey"));
+				// A player's requests are handled in the order the client numbered them (the header's Sequence): the
+				// client sends some at once (the lobby's mode openings), and each answer carries state that it reads
+				// back whole. One that never comes is waited for a second at most.
+				long sequence = request.Header.Value<long?>("Sequence") ?? 0;
+				DateTime until = DateTime.Now.AddSeconds(1);
+				while (request.Player != null && request.Player.LastSequence != 0 && sequence > request.Player.LastSequence + 1 && DateTime.Now < until)
+					System.Threading.Monitor.Wait(Account.Gate, until - DateTime.Now);
+				if (request.Player != null) request.Player.LastSequence = sequence;
+				System.Threading.Monitor.PulseAll(Account.Gate);
 				Func<Request, JObject> handler;
 				if (!handlers.TryGetValue(path, out handler))
 				{
