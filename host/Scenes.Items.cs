@@ -202,14 +202,7 @@ public static partial class Scenes
 	static void IllustratedBook(GameObject go)
 	{
 		LobbyUI_Illustrated_Book book = go.GetComponent<LobbyUI_Illustrated_Book>();
-		string[] tabs = { "BookTabCharacters", "BookTabOoparts" };
-		for (int i = 0; i < tabs.Length; i++)
-		{
-			UIToggle tab = Child<UIToggle>(book, tabs[i]);
-			tab.group = 42;
-			tab.onChange.Add(Tagged(tab, i, new EventDelegate(book, "OnClickToggle")));
-			book.m_ToggleList.Add(tab);
-		}
+		Tabs(book.m_ToggleList, book, 42, "OnClickToggle", "BookTabCharacters", "BookTabOoparts");
 		List(book.m_RecycleScroll, Cell<UIMailItemDisplayInfo>(book.m_RecycleScroll, "BookCell"), 2, 5);
 		Click(Child(book, "HaveOnlyButton").transform, book, "OnClickToggleHaveItem");
 		for (int i = 0; i < 5; i++)
@@ -242,13 +235,7 @@ public static partial class Scenes
 	static void CollaboExchange(GameObject go)
 	{
 		LobbyUI_Collabo_Exchange exchange = go.GetComponent<LobbyUI_Collabo_Exchange>();
-		for (int i = 0; i < 3; i++)
-		{
-			UIToggle tab = Child<UIToggle>(exchange, "CollaboTab" + i);
-			tab.group = 41;
-			tab.onChange.Add(Tagged(tab, i, new EventDelegate(exchange, "OnClickToggle")));
-			exchange.m_ToggleCollabo.Add(tab);
-		}
+		Tabs(exchange.m_ToggleCollabo, exchange, 41, "OnClickToggle", "CollaboTab0", "CollaboTab1", "CollaboTab2");
 		for (int i = 0; i < 6; i++) exchange.m_ToggleName.Add(Child<UILabel>(exchange, "TabName" + i));
 		Click(Child(exchange, "HaveOnlyButton").transform, exchange, "OnClickHaveList");
 		UIItemDisplayListInfo row = Cell<UIItemDisplayListInfo>(exchange.m_RecycleScroll, "CollaboCell");

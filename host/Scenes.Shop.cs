@@ -126,13 +126,7 @@ public static partial class Scenes
 	static void GachaResult(GameObject go)
 	{
 		MainUI_Gacha_Result result = go.GetComponent<MainUI_Gacha_Result>();
-		List<UIItemDisplayListInfo> slots = (List<UIItemDisplayListInfo>)Field(result, "rewardItemList").GetValue(result);
-		for (int i = 0; i < 10; i++)
-		{
-			UIItemDisplayListInfo slot = ShopChild<UIItemDisplayListInfo>(go.transform, "RewardSlot" + i);
-			ShopSlots(slot, 2, 4, 2, 0, 0);
-			slots.Add(slot);
-		}
+		RewardSlots(result, 10, 4, 2);
 		result.m_Atlas = ShopChildren<UIAtlas>(go.transform, "Atlas", 2);
 		result.m_EventTrigger.onClick.Add(new EventDelegate(result, "OnRewardComfirmClick"));
 	}
@@ -142,13 +136,7 @@ public static partial class Scenes
 	static void RewardItem(GameObject go)
 	{
 		MainUI_Reward_Item reward = go.GetComponent<MainUI_Reward_Item>();
-		List<UIItemDisplayListInfo> slots = (List<UIItemDisplayListInfo>)Field(reward, "rewardItemList").GetValue(reward);
-		for (int i = 0; i < 5; i++)
-		{
-			UIItemDisplayListInfo slot = ShopChild<UIItemDisplayListInfo>(go.transform, "RewardSlot" + i);
-			ShopSlots(slot, 2, 5, 3, 0, 0);
-			slots.Add(slot);
-		}
+		RewardSlots(reward, 5, 5, 3);
 		foreach (UIItemDisplayListInfo bonus in new[] { reward.m_RewardBonusItem, reward.m_RewardBonusChar })
 		{
 			ShopSlots(bonus, 2, 5, 3, 0, 0);
@@ -164,6 +152,18 @@ public static partial class Scenes
 		LobbyUI_GoldBarList list = go.GetComponent<LobbyUI_GoldBarList>();
 		UIItemDisplayListInfo row = ShopListRow<UIItemDisplayListInfo>(list.m_RecycleList, "GoldBarRow", 600, 150, 5, 1);
 		ShopSlots(row, 0, 0, 1, 1, 1);
+	}
+
+	// The screen's reward slots (its rewardItemList: RewardSlot0...), each with two labels and that many sprites and textures.
+	static void RewardSlots(Component screen, int count, int sprites, int textures)
+	{
+		List<UIItemDisplayListInfo> slots = (List<UIItemDisplayListInfo>)Field(screen, "rewardItemList").GetValue(screen);
+		for (int i = 0; i < count; i++)
+		{
+			UIItemDisplayListInfo slot = ShopChild<UIItemDisplayListInfo>(screen.transform, "RewardSlot" + i);
+			ShopSlots(slot, 2, sprites, textures, 0, 0);
+			slots.Add(slot);
+		}
 	}
 
 	// A recycled list's row template (hidden; the list clones it), its trigger and its data on the row itself.

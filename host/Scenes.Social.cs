@@ -176,13 +176,7 @@ public static partial class Scenes
 	{
 		LobbyUI_FriendList list = go.GetComponent<LobbyUI_FriendList>();
 		for (int i = 0; i < 2; i++) list.m_UILabelList.Add(Child<UILabel>(list, "Count" + i));
-		for (int i = 0; i < 2; i++)
-		{
-			UIToggle tab = Child<UIToggle>(list, "Tab" + i);
-			tab.group = 102;
-			tab.onChange.Add(Tagged(tab, i, new EventDelegate(list, "OnClickToggle")));
-			list.m_ToggleList.Add(tab);
-		}
+		Tabs(list.m_ToggleList, list, 102, "OnClickToggle", "Tab0", "Tab1");
 		for (int i = 0; i < 3; i++) list.m_FriendCountList.Add(Child<UILabel>(list, "EventDigit" + i));
 		list.m_BatchLabelList = new List<UILabel>();
 		for (int i = 0; i < 4; i++) list.m_BatchLabelList.Add(Child<UILabel>(list, "Sort" + i));
@@ -229,13 +223,7 @@ public static partial class Scenes
 	{
 		LobbyUI_FriendRequestList requests = go.GetComponent<LobbyUI_FriendRequestList>();
 		requests.m_ToggleList = new List<UIToggle>();
-		for (int i = 0; i < 2; i++)
-		{
-			UIToggle tab = Child<UIToggle>(requests, "Tab" + i);
-			tab.group = 103;
-			tab.onChange.Add(Tagged(tab, i, new EventDelegate(requests, "OnClickToggleSet")));
-			requests.m_ToggleList.Add(tab);
-		}
+		Tabs(requests.m_ToggleList, requests, 103, "OnClickToggleSet", "Tab0", "Tab1");
 		for (int i = 0; i < 4; i++) requests.UILabelList.Add(Child<UILabel>(requests, "Label" + i));
 		requests.m_NewLabelList = new List<UILabel>();
 		for (int i = 0; i < 2; i++) requests.m_NewLabelList.Add(Child<UILabel>(requests, "New" + i));
@@ -253,13 +241,7 @@ public static partial class Scenes
 	{
 		LobbyUI_MissionMenu menu = go.GetComponent<LobbyUI_MissionMenu>();
 		for (int i = 0; i < 11; i++) menu.m_LabelList.Add(Child<UILabel>(menu, "Label" + i));
-		for (int i = 0; i < 3; i++)
-		{
-			UIToggle tab = Child<UIToggle>(menu, "Tab" + i);
-			tab.group = 101;
-			tab.onChange.Add(Tagged(tab, i, new EventDelegate(menu, "OnClickToggleMission")));
-			menu.m_ToggleList.Add(tab);
-		}
+		Tabs(menu.m_ToggleList, menu, 101, "OnClickToggleMission", "Tab0", "Tab1", "Tab2");
 		menu.m_NewObj = new List<GameObject>();
 		for (int i = 0; i < 3; i++) menu.m_NewObj.Add(Child(menu, "New" + i));
 		menu.m_ClearMissionProgressbarDecoLine = new List<GameObject> { Child(menu.m_ClearMissionSlider, "DecoLine") };
@@ -275,5 +257,18 @@ public static partial class Scenes
 		data.m_Tag = tag;
 		d.parameters[0] = new EventDelegate.Parameter(data, "m_Tag") { expectedType = typeof(int) };
 		return d;
+	}
+
+	// The screen's tabs of one toggle group, children of those names added to its list of tabs in order; a tab's
+	// change calls the handler with the tab's index (Tagged).
+	static void Tabs(List<UIToggle> tabs, MonoBehaviour screen, int group, string handler, params string[] names)
+	{
+		for (int i = 0; i < names.Length; i++)
+		{
+			UIToggle tab = Child<UIToggle>(screen, names[i]);
+			tab.group = group;
+			tab.onChange.Add(Tagged(tab, i, new EventDelegate(screen, handler)));
+			tabs.Add(tab);
+		}
 	}
 }

@@ -27,17 +27,18 @@ public sealed class LobbyUI_ShopMenu_GameItem : ViewController
 		{
 			WebResponse.ResponseData resData = Intent["Response"] as WebResponse.ResponseData;
 			Intent.Remove("Response");
-			ShopListUserCallBack(resData);
+			BlackListCallBack(resData, false);
 		}
 		else
 		{
 			AllowBackKey = false;
 			UICamera.ignoreAllEvents = true;
-			WebRequest.ShopUserList(2, ShopListUserCallBack);
+			WebRequest.ShopUserList(2, response => BlackListCallBack(response, false));
 		}
 	}
 
-	private void ShopListUserCallBack(WebResponse.ResponseData response)
+	// The list's answer shows the black market's current products; a reload's answer, the ones it updated.
+	private void BlackListCallBack(WebResponse.ResponseData response, bool reloaded)
 	{
 		AllowBackKey = true;
 		UICamera.ignoreAllEvents = false;
@@ -45,8 +46,8 @@ public sealed class LobbyUI_ShopMenu_GameItem : ViewController
 		if (response.Success)
 		{
 			var responseData = WebResponseShopList.Create(response);
-			m_BlackShop = responseData.blackshop.current;
-			m_BlackList = responseData.blackshopproduct.current;
+			m_BlackShop = reloaded ? responseData.blackshop.updated : responseData.blackshop.current;
+			m_BlackList = reloaded ? responseData.blackshopproduct.updated : responseData.blackshopproduct.current;
 			SetBlackList();
 		}
 	}
@@ -111,21 +112,7 @@ public sealed class LobbyUI_ShopMenu_GameItem : ViewController
 	{
 		AllowBackKey = false;
 		UICamera.ignoreAllEvents = true;
-		WebRequest.ShopBlackRefreash(m_BlackShop.ShopIdx, ResponseBlackRefresh);
-	}
-
-	private void ResponseBlackRefresh(WebResponse.ResponseData response)
-	{
-		AllowBackKey = true;
-		UICamera.ignoreAllEvents = false;
-
-		if (response.Success)
-		{
-			var responseData = WebResponseShopList.Create(response);
-			m_BlackShop = responseData.blackshop.updated;
-			m_BlackList = responseData.blackshopproduct.updated;
-			SetBlackList();
-		}
+		WebRequest.ShopBlackRefreash(m_BlackShop.ShopIdx, response => BlackListCallBack(response, true));
 	}
 
 	/// <summary>

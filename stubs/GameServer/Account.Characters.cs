@@ -180,28 +180,27 @@ namespace GameServer
 		/// <summary>A deck in CUserDeck's shape: its character, and its heroes and ooparts each with the slot (1-based) it sits in.</summary>
 		public JObject DeckJson(Deck deck)
 		{
-			JArray heros = new JArray(), oparts = new JArray();
-			for (int i = 0; i < deck.Heros.Length; i++)
-			{
-				JObject h = deck.Heros[i] != 0 ? Hero(deck.Heros[i]) : null;
-				if (h == null) continue;
-				JObject copy = (JObject)h.DeepClone();
-				copy["SlotIdx"] = i + 1;
-				heros.Add(copy);
-			}
-			for (int i = 0; i < deck.Oparts.Length; i++)
-			{
-				JObject o = deck.Oparts[i] != 0 ? Opart(deck.Oparts[i]) : null;
-				if (o == null) continue;
-				JObject copy = (JObject)o.DeepClone();
-				copy["SlotIdx"] = i + 1;
-				oparts.Add(copy);
-			}
+			JArray heros = Slotted(deck.Heros, Hero), oparts = Slotted(deck.Oparts, Opart);
 			JObject c = Char(deck.UserCharIdx);
 			return new JObject
 			{
 				["DeckIdx"] = deck.DeckIdx, ["UserChar"] = c != null ? c.DeepClone() : new JObject(), ["UserHeros"] = heros, ["UserOparts"] = oparts,
 			};
+		}
+
+		// The heroes or ooparts in a deck's slots (their numbers, 0 an empty slot), each with the slot (1-based) it sits in.
+		static JArray Slotted(int[] slots, Func<int, JObject> find)
+		{
+			JArray list = new JArray();
+			for (int i = 0; i < slots.Length; i++)
+			{
+				JObject x = slots[i] != 0 ? find(slots[i]) : null;
+				if (x == null) continue;
+				JObject copy = (JObject)x.DeepClone();
+				copy["SlotIdx"] = i + 1;
+				list.Add(copy);
+			}
+			return list;
 		}
 
 		/// <summary>UserInfo.CurDeck: the deck in use.</summary>
