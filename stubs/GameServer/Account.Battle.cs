@@ -116,6 +116,8 @@ namespace GameServer
 
 		public static int Next()
 		{
+			// Past the battles that the kept players hold (a stand-in started again on its state file goes on from them).
+			nextIdx = Math.Max(nextIdx, Account.All.SelectMany(a => a.Battles).Select(b => b.BattleIdx).DefaultIfEmpty(0).Max() + 1);
 			return nextIdx++;
 		}
 

@@ -119,7 +119,7 @@ namespace GameServer
 		/// <summary>The player's finished challenge games not counted yet, each into its run: a win, or a loss.</summary>
 		static void CountChallengeGames(Account p)
 		{
-			foreach (BattleRecord game in p.Battles.Where(b => b.Room.GameMode == "CHALLENGE" && !p.ChallengeGamesCounted.Contains(b.BattleIdx)).ToList())
+			foreach (BattleRecord game in p.Battles.Where(b => b.Room != null && b.Room.GameMode == "CHALLENGE" && !p.ChallengeGamesCounted.Contains(b.BattleIdx)).ToList())
 			{
 				p.ChallengeGamesCounted.Add(game.BattleIdx);
 				JObject run = p.ChallengeRun(game.Room.ChallengeIdx);

@@ -51,7 +51,7 @@ namespace GameServer
 				if (p.PlayingStage != stageIdx) return Fail(503, "this stage was not started");
 				p.PlayingStage = 0;
 				// The stars of the stage's game as its room ended it (a give-up comes before the room's end: none).
-				BattleRecord game = p.Battles.LastOrDefault(b => b.Room.GameMode == "STORY" && b.Room.StageIdx == stageIdx && b.Room.Started >= p.StageStarted);
+				BattleRecord game = p.Battles.LastOrDefault(b => b.Room != null && b.Room.GameMode == "STORY" && b.Room.StageIdx == stageIdx && b.Room.Started >= p.StageStarted);
 				int had = p.Stars(stageIdx), stars = r.Get<int>("clear") == 1 && game != null && game.Win ? StoryStars(stage, game.Room.Turn) : 0;
 				JArray rewards = new JArray();
 				string[] levels = { "One", "Two", "Three" };
