@@ -243,6 +243,18 @@ public static partial class Scenes
 		// Where the dice menus' dice land, under the cameras that draw them.
 		foreach (GameObject dice in new[] { lobby.m_DiceModelRenderCameraRoot, lobby.m_DiceModelRenderCameraPopupRoot })
 			new GameObject("dice_effect_position").transform.SetParent(dice.transform, false);
+		// The challenge's map behind its start screen (LobbyUI_ChallengeStart): a stage's place for each win count of
+		// the ChallengeStage table (0 to its most), where the camera stands and moves after a game, and the bridge
+		// that a win lights between two.
+		int wins = TableNames("ChallengeStage", "WinCount").Select(int.Parse).DefaultIfEmpty(0).Max();
+		for (int win = 0; win <= wins; win++)
+		{
+			Transform stage = new GameObject("ChallengeStage" + win).transform;
+			stage.SetParent(lobby.transform, false);
+			stage.localPosition = new Vector3(win * 10, 0, 5);
+			lobby.m_StageTransform.Add(stage);
+			if (win > 0) lobby.m_FXBridge.Add(new GameObject("ChallengeBridge" + win));
+		}
 		Transform layer = new GameObject("UI_Layer").AddComponent<UIRoot>().transform;
 		Anchors(layer, "Bottom_Center_Panel");
 		// The top menu (the player's name, level and money) is drawn at the layer's top.

@@ -121,13 +121,14 @@ public class ModeJobTests : EngineTest
 	}
 
 	// The player's turns played until the named screen shows: the dice button (its press and release), a land bought
-	// when offered, a takeover declined, lands sold when short, the island's roll, the space trip stayed, the story's dialog skipped.
+	// when offered (or, not buying, declined), a takeover declined, lands sold when short, the island's roll, the space
+	// trip stayed, the story's dialog skipped.
 	static bool PlayUntil(string shown, int frames = 40000)
 	{
 		return PlayUntil(() => HostRun.Shows(shown), frames);
 	}
 
-	static bool PlayUntil(System.Func<bool> done, int frames = 40000)
+	static bool PlayUntil(System.Func<bool> done, int frames = 40000, bool buy = true)
 	{
 		for (int i = 0; i < frames && !done(); i += 20)
 		{
@@ -137,7 +138,7 @@ public class ModeJobTests : EngineTest
 				HostRun.Frames(10);
 				HostRun.Send("Btn_Dice/btnDice", "OnPress", "false");
 			}
-			foreach (string button in new[] { "BuyBtn", "CloseButton", "AutoSellButton", "m_btnDice", "CancelButton", "StorySkipButton" })
+			foreach (string button in new[] { buy ? "BuyBtn" : "CloseButton", "CloseButton", "AutoSellButton", "m_btnDice", "CancelButton", "StorySkipButton" })
 				if (HostRun.Shows(button)) HostRun.Send(button, "OnClick");
 			HostRun.Frames(20);
 		}
@@ -251,5 +252,42 @@ public class ModeJobTests : EngineTest
 		// The run's start screen again, with its count of wins.
 		string count = "m_ChallengeCount  \"" + (won ? 1 : 0) + "/3\"";
 		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeStartButton") && HostRun.Screen().Contains(count), 600), count + "\n" + HostRun.Screen());
+	}
+
+	[Fact]
+	public void Challenge_TheThirdLossEndsTheRun_ItsRetryPopupPaysTheGemsAndTheRunGoesOn()
+	{
+		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
+		Do("LobbySceneController", "OnClickChallenge");
+		Shown("HeroChallenge(Clone)");
+		Do("HeroChallenge(Clone)");
+		Shown("ChallengeEnterButton");
+		Do("ChallengeEnterButton");
+		Shown("ChallengeStartButton");
+		JObject run = Assert.Single(player.ChallengeRuns);
+		// Buying nothing, the player loses each game at its turn limit to the computer's lands (a rare win only counts
+		// on the way); the stand-in's run ends at the third loss, and the start screen opens the code's retry popup.
+		for (int game = 0; game < 6 && !HostRun.Shows("ui_challengeretry_popup(Clone)"); game++)
+		{
+			int played = player.Battles.Count;
+			Do("ChallengeStartButton");
+			Assert.True(PlayUntil(() => player.Battles.Count > played && HostRun.InLobby() && HostRun.Shows("ChallengeStartButton"), buy: false),
+				"the start screen never came back\n" + HostRun.Screen());
+			HostRun.Frames(60);
+		}
+		Assert.Equal(3, (int)run["CurLoseCount"]);
+		// The start screen back from the game on the challenge's map (the camera at its stage's place): the hero
+		// challenge's card with the run's losses.
+		Assert.True(HostRun.Shows("m_HeroObj"));
+		Assert.Contains("PriceLabel  \"30\"", HostRun.Screen());
+		Assert.True(HostRun.Shows("ChallengeRewardButton"));
+		// Its retry pays the 30 gems, clears the losses and gives the start back.
+		int seed = player.Seed;
+		Do("ui_challengeretry_popup(Clone)", "OnClickRetry");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("ui_challengeretry_popup(Clone)"), 600), "the popup never closed\n" + HostRun.Screen());
+		Assert.Equal(seed - 30, player.Seed);
+		Assert.Equal(0, (int)run["CurLoseCount"]);
+		Assert.False(HostRun.Shows("ChallengeRewardButton"));
 	}
 }
