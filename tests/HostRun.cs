@@ -50,6 +50,19 @@ public static class HostRun
 		Assert.True(Program.Send(name, method, argument), "no active object named " + name + "\n" + Screen());
 	}
 
+	/// <summary>The host's `send`, then the frames a player takes before the next touch.</summary>
+	public static void Do(string name, string method = "OnClick", string argument = null)
+	{
+		Send(name, method, argument);
+		Frames(10);
+	}
+
+	/// <summary>Frames until the object of that name shows (it must).</summary>
+	public static void Shown(string name, int frames = 3000)
+	{
+		Assert.True(Until(() => Shows(name), frames), name + " never showed\n" + Screen());
+	}
+
 	/// <summary>The host's `screen`.</summary>
 	public static string Screen() { return Program.Screen(); }
 
@@ -65,9 +78,9 @@ public static class HostRun
 		return LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
 	}
 
-	/// <summary>A new player from the title to the lobby home: the guest button, the terms agreed, the patch's
+	/// <summary>A new player from the title to its character choice: the guest button, the terms agreed, the patch's
 	/// download agreed (its message box's ok).</summary>
-	public static LobbySceneController ToLobby()
+	public static void ToCharacterChoice()
 	{
 		Title();
 		Send("DeviceLogin", "OnLogin");
@@ -75,9 +88,15 @@ public static class HostRun
 		Send("policy", "OnClickStart");
 		Assert.True(Until(() => Shows("OkButton")), "the patch never asked to download\n" + Screen());
 		Send("OkButton", "OnClick");
+		Assert.True(Until(() => Shows("DecisionButton"), 6000), "the character choice never opened\n" + Screen());
+	}
+
+	/// <summary>A new player from the title to the lobby home.</summary>
+	public static LobbySceneController ToLobby()
+	{
+		ToCharacterChoice();
 		// A new player chooses its character (the first one, selected as the choice opens) and agrees in the
 		// message box; the in-game tutorial opens, which the player skips (its skip popup's yes): the lobby.
-		Assert.True(Until(() => Shows("DecisionButton"), 6000), "the character choice never opened\n" + Screen());
 		Send("DecisionButton", "OnClick");
 		Assert.True(Until(() => Shows("OkButton")), "the choice was never asked to confirm\n" + Screen());
 		Send("OkButton", "OnClick");

@@ -5,32 +5,15 @@ using dalmeTra.BlueMarbleM.Client.UI;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class ModeJobTests : EngineTest
 {
-	// The host's `send`, then the frames a player takes before the next touch.
-	static void Do(string name, string method = "OnClick")
-	{
-		HostRun.Send(name, method);
-		HostRun.Frames(10);
-	}
-
-	static void Shown(string name, int frames = 1500)
-	{
-		Assert.True(HostRun.Until(() => HostRun.Shows(name), frames), name + " never showed\n" + HostRun.Screen());
-	}
-
 	[Fact]
 	public void NewPlayer_ChoosesItsCharacter_SkipsTheInGameTutorial_TheLobbyOpensItsModes()
 	{
-		HostRun.Title();
-		Do("DeviceLogin", "OnLogin");
-		Shown("policy");
-		Do("policy", "OnClickStart");
-		Shown("OkButton", 3000);
-		Do("OkButton");
 		// The title's own rule: tutorial 3 not done, so the character choice (InitCharChoice's three, the first selected).
-		Shown("DecisionButton", 6000);
+		HostRun.ToCharacterChoice();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		Assert.Equal(GameServer.Account.TutorialCount, player.Tutorials.Count(t => t == 0));
 		Do("Slot#2");
@@ -38,7 +21,7 @@ public class ModeJobTests : EngineTest
 		Shown("OkButton");
 		Do("OkButton");
 		// The second choice's deck is the one in use; the first tutorials are done; the tutorial scene opens.
-		Shown("SkipButton", 3000);
+		Shown("SkipButton");
 		Assert.Equal(2, player.DeckIdx);
 		Assert.Equal(new[] { 1, 1, 1, 1 }, player.Tutorials.Take(4));
 		// Its skip popup: no goes back to the tutorial, yes to the lobby.

@@ -5,21 +5,10 @@ using dalmeTra.BlueMarbleM.Client.UI;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class TutorialJobTests : EngineTest
 {
-	// The host's `send`, then the frames a player takes before the next touch.
-	static void Do(string name, string method = "OnClick")
-	{
-		HostRun.Send(name, method);
-		HostRun.Frames(10);
-	}
-
-	static void Shown(string name, int frames = 1500)
-	{
-		Assert.True(HostRun.Until(() => HostRun.Shows(name), frames), name + " never showed\n" + HostRun.Screen());
-	}
-
 	// The in-game tutorial's twelve steps as a player takes them (README): S a page of the step's script (a touch
 	// ends its typing, the next goes on), A its action, D the dice button (pressed, held, released), H the
 	// hint's page after a missed destiny roll, W the board's own moves.
@@ -54,17 +43,11 @@ public class TutorialJobTests : EngineTest
 	[Fact]
 	public void InGameTutorial_ANewPlayerPlaysItsTwelveStepsToTheResult_AMissedDestinyRollShowsTheHint_TheLobbyOpens()
 	{
-		HostRun.Title();
-		Do("DeviceLogin", "OnLogin");
-		Shown("policy");
-		Do("policy", "OnClickStart");
-		Shown("OkButton", 3000);
-		Do("OkButton");
-		Shown("DecisionButton", 6000);
+		HostRun.ToCharacterChoice();
 		Do("DecisionButton");
 		Shown("OkButton");
 		Do("OkButton");
-		Shown("Script", 3000);
+		Shown("Script");
 		TutorialStage stage = Object.FindObjectOfType<TutorialStage>();
 		for (int step = 0; step < InGameTutorialSteps.Length; step++)
 			foreach (string line in InGameTutorialLines(InGameTutorialSteps[step]))
