@@ -13,21 +13,10 @@ using System.Threading;
 using dalmeTra.BlueMarbleM.Client;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class BoardJobTests : EngineTest
 {
-	static string Text(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		Assert.True(go != null, "no " + name + "\n" + HostRun.Screen());
-		return go.GetComponent<UILabel>().text;
-	}
-
-	static GameServer.Room Room()
-	{
-		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer && GameServer.Account.All.Contains(s.Player)));
-	}
-
 	// The whole match runs on the engine's frames (about 10000 of them: some 40 seconds here); the tables' PvP
 	// maps all play 30 rounds, and a PvP player has no way out of a match of two (its exit button is a watcher's).
 	[Fact]

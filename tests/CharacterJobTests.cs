@@ -6,26 +6,13 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class CharacterJobTests : EngineTest
 {
-	static string Text(string name)
-	{
-		GameObject go = Program.FindTarget(name);
-		Assert.True(go != null, "no " + name + "\n" + HostRun.Screen());
-		return go.GetComponent<UILabel>().text;
-	}
-
 	static int Count(string name)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
-	}
-
-	// The host's `send` name (NAME#N: the N-th of a list's rows) shown on screen.
-	static bool Shows(string name)
-	{
-		GameObject go = Program.FindTarget(name);
-		return go != null && go.activeInHierarchy;
 	}
 
 	// The card a costume shop's character row shows (what its SetDisplay was given).
@@ -43,7 +30,7 @@ public class CharacterJobTests : EngineTest
 	static void Open(string button, string shows, string method = null)
 	{
 		HostRun.Send(button, method ?? "OnClick" + (button.StartsWith("menu") ? "Button" : ""));
-		Assert.True(HostRun.Until(() => HostRun.Shows(shows)), shows + " never showed\n" + HostRun.Screen());
+		Shown(shows);
 	}
 
 	[Fact]
@@ -182,10 +169,10 @@ public class CharacterJobTests : EngineTest
 		string first = GameObject.Find("m_DeckInfoGrade").GetComponent<UISprite>().spriteName;
 
 		HostRun.Send("Deck2", "OnClick");
-		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.True(HostRun.Until(() => SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && Idle()), HostRun.Screen());
 		Assert.Equal(2, player.DeckIdx);
 		HostRun.Send("Deck1", "OnClick");
-		Assert.True(HostRun.Until(() => player.DeckIdx == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.True(HostRun.Until(() => player.DeckIdx == 1 && Idle()), HostRun.Screen());
 
 		// A character in no deck, of another grade than the deck's: its detail's change button, confirmed.
 		string row = Enumerable.Range(1, 20).Select(n => "CharacterCell(Clone)#" + n).Where(r => Program.FindTarget(r) != null)
@@ -214,7 +201,7 @@ public class CharacterJobTests : EngineTest
 		Open("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)", "BlockOopartSlot1", "OnOopartsWearClick");
 		HostRun.Send("BlockOopartSlot1/Button0", "OnClick");
 
-		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == userOpartIdx && !HostRun.Shows("BlockOopartSlot1") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == userOpartIdx && !HostRun.Shows("BlockOopartSlot1") && Idle()), HostRun.Screen());
 		Assert.Equal(userOpartIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserOparts.Single().UserOpartIdx);
 		Assert.True(Shows("OopartSlot1/Texture0"), HostRun.Screen());
 	}
@@ -230,7 +217,7 @@ public class CharacterJobTests : EngineTest
 		int gems = player.Seed;
 		Open("CostumeGoods(Clone)#1/PurchaseButton", "PackagePurchaseButton"); // the shop's first pack: a costume every grade wears
 		HostRun.Send("PackagePurchaseButton", "OnClick");
-		Assert.True(HostRun.Until(() => player.CostumeList().Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.True(HostRun.Until(() => player.CostumeList().Count == 1 && Idle()), HostRun.Screen());
 		int costume = (int)player.CostumeList()[0]["CostumeIdx"];
 		Assert.True(player.Seed < gems);
 
@@ -261,7 +248,7 @@ public class CharacterJobTests : EngineTest
 		HostRun.Frames(10);
 		Assert.Equal(1, player.DeckIdx);
 		HostRun.Send("PvpDeck2", "OnClick");
-		Assert.True(HostRun.Until(() => player.DeckIdx == 2 && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), HostRun.Screen());
+		Assert.True(HostRun.Until(() => player.DeckIdx == 2 && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx == 2 && Idle()), HostRun.Screen());
 	}
 
 	[Fact]

@@ -5,6 +5,7 @@
 // and login, the server list, the patch's download agreed in its message box, the title's loading chain);
 // LogIn takes a player whose account this data folder saved back to the lobby with the title's touch.
 using System;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -66,16 +67,33 @@ public static class HostRun
 	/// <summary>The host's `screen`.</summary>
 	public static string Screen() { return Program.Screen(); }
 
+	/// <summary>The host's `send` name (NAME#N: the N-th of a list's rows) shown on screen.</summary>
 	public static bool Shows(string name)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = Program.FindTarget(name);
 		return go != null && go.activeInHierarchy;
+	}
+
+	/// <summary>The text of the label of that name (there must be one).</summary>
+	public static string Text(string name)
+	{
+		GameObject go = Program.FindTarget(name);
+		Assert.True(go != null, "no " + name + "\n" + Screen());
+		return go.GetComponent<UILabel>().text;
+	}
+
+	public static bool Idle() { return SingletonGO<NetworkMGR>.Instance.IsStateIdle; }
+
+	/// <summary>The stand-in's room of this test's player (the last one it played in).</summary>
+	public static GameServer.Room Room()
+	{
+		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer && GameServer.Account.All.Contains(s.Player)));
 	}
 
 	/// <summary>True once the lobby home is up and its first requests are answered.</summary>
 	public static bool InLobby()
 	{
-		return LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
+		return LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized && Idle();
 	}
 
 	/// <summary>A new player from the title to its character choice: the guest button, the terms agreed, the patch's
@@ -112,7 +130,7 @@ public static class HostRun
 	/// each shown on a card: closes them (their close button), back to the lobby home.</summary>
 	public static void CloseOpenedModes()
 	{
-		Until(() => TutorialManager.Instance.TutorialPopup.Count > 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 150);
+		Until(() => TutorialManager.Instance.TutorialPopup.Count > 0 && Idle(), 150);
 		while (Shows("CloseButton")) { Send("CloseButton", "OnClick"); Frames(5); }
 		Assert.True(Until(InLobby), "the lobby never came back\n" + Screen());
 	}

@@ -6,6 +6,7 @@ using dalmeTra.BlueMarbleM.Client;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class ItemJobTests : EngineTest
 {
@@ -17,15 +18,6 @@ public class ItemJobTests : EngineTest
 		while (HostRun.Shows("CancelButton")) Do("CancelButton", "OnClick");
 		return Assert.Single(GameServer.Account.All);
 	}
-
-	// The host's `send`, then the frames a player takes before the next touch.
-	static void Do(string name, string method, string argument = null)
-	{
-		HostRun.Send(name, method, argument);
-		HostRun.Frames(10);
-	}
-
-	static bool Idle() { return SingletonGO<NetworkMGR>.Instance.IsStateIdle; }
 
 	static void Answered() { Assert.True(HostRun.Until(Idle), "a request was never answered\n" + HostRun.Screen()); HostRun.Frames(5); }
 

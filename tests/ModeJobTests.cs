@@ -32,7 +32,7 @@ public class ModeJobTests : EngineTest
 		Do("SkipYesButton");
 		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never opened\n" + HostRun.Screen());
 		// The PvP count opens friends, story and challenge (and with it the adventure), each on its card.
-		Assert.True(HostRun.Until(() => player.Tutorials[8] == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 300), "the modes never opened");
+		Assert.True(HostRun.Until(() => player.Tutorials[8] == 1 && Idle(), 300), "the modes never opened");
 		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { 6, 8, 9, 18 }.Select(t => player.Tutorials[t - 1]));
 		Shown("CloseButton");
 		HostRun.CloseOpenedModes();
@@ -97,12 +97,6 @@ public class ModeJobTests : EngineTest
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
 	}
 
-	// The stand-in's room of this test's player (the last one it played in).
-	static GameServer.Room Room()
-	{
-		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer && GameServer.Account.All.Contains(s.Player)));
-	}
-
 	// The player's turns played until the named screen shows: the dice button (its press and release), a land bought
 	// when offered, a takeover declined, lands sold when short, the island's roll, the space trip stayed, the story's dialog skipped.
 	static bool PlayUntil(string shown, int frames = 40000)
@@ -156,7 +150,7 @@ public class ModeJobTests : EngineTest
 			if (HostRun.Shows("ui_tutorial_out_quest(Clone)")) HostRun.Send("ui_tutorial_out_quest(Clone)", "BackButton");
 			if (HostRun.Shows("panel(lobby_ui_attence)(Clone)")) HostRun.Send("panel(lobby_ui_attence)(Clone)", "OnClickPopupClose");
 			if (HostRun.Shows("CloseButton")) HostRun.Send("CloseButton", "OnClick");
-			return SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
+			return SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && Idle();
 		}, 6000), "the story never opened\n" + HostRun.Screen());
 		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
 		OpenStoryBook();

@@ -8,14 +8,13 @@ using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class ShopJobTests : EngineTest
 {
 	static UserInfo Info { get { return SingletonGO<UserAccount>.Instance.UserInfo; } }
 
 	static GameServer.Account Server { get { return GameServer.Account.FindById(Info.UserId); } }
-
-	static bool Idle() { return SingletonGO<NetworkMGR>.Instance.IsStateIdle; }
 
 	static void Wait(Func<bool> condition, string what)
 	{

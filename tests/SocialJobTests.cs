@@ -8,6 +8,7 @@ using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class SocialJobTests : EngineTest
 {
@@ -64,7 +65,7 @@ public class SocialJobTests : EngineTest
 		// The daily missions (MissionWork_Daily): the first asks one login and is satisfied, first in the list.
 		Assert.Contains("\"1 / 1\"", HostRun.Screen());
 		HostRun.Send("MissionRow(Clone)#1/onEventTrigger", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.Gold == gold + 100 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the daily reward never came\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.Gold == gold + 100 && Idle()), "the daily reward never came\n" + HostRun.Screen());
 		Assert.Equal(gold + 100, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
 
 		// The weekly tab: its one-login mission (the third row of MissionWork_Weekly) gives gems.
@@ -72,7 +73,7 @@ public class SocialJobTests : EngineTest
 		HostRun.Frames(5);
 		Assert.Contains("\"1 / 11\"", HostRun.Screen());
 		HostRun.Send("MissionRow(Clone)#1/onEventTrigger", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.Seed == gems + 10 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the weekly reward never came\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.Seed == gems + 10 && Idle()), "the weekly reward never came\n" + HostRun.Screen());
 		Assert.Equal(gems + 10, SingletonGO<UserAccount>.Instance.UserInfo.Seed);
 		// Rewarded, it goes last in the list with its done mark.
 		LobbyUI_MissionMenu menu = UnityEngine.Object.FindObjectOfType<LobbyUI_MissionMenu>();
@@ -144,14 +145,14 @@ public class SocialJobTests : EngineTest
 		for (int i = 1; i <= 3; i++)
 		{
 			HostRun.Send("MissionRow(Clone)#1/onEventTrigger", "OnClick");
-			Assert.True(HostRun.Until(() => Player1.MissionsRewarded.Count == i && HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "mission " + i + " was never rewarded\n" + HostRun.Screen());
+			Assert.True(HostRun.Until(() => Player1.MissionsRewarded.Count == i && HostRun.Shows("m_EventTrigger") && Idle()), "mission " + i + " was never rewarded\n" + HostRun.Screen());
 			HostRun.Send("m_EventTrigger", "OnClick");
 			Assert.True(HostRun.Until(() => !HostRun.Shows("m_EventTrigger")), "the reward never closed\n" + HostRun.Screen());
 		}
 		// All three rewarded: the gauge is full and the bonus waits; taken, it gives the gems and shows as received.
 		Assert.True(menu.m_AddRewardCollider.enabled);
 		HostRun.Send("m_AddRewardCollider", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.MissionBonuses.Count == 1 && HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the bonus never came\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.MissionBonuses.Count == 1 && HostRun.Shows("m_EventTrigger") && Idle()), "the bonus never came\n" + HostRun.Screen());
 		Assert.Equal(gems + GameServer.Account.MissionBonusGems, Player1.Seed);
 		Assert.False(menu.m_AddRewardCollider.enabled);
 		Assert.True(menu.m_AddRewardGetSprite.gameObject.activeSelf);
@@ -198,9 +199,9 @@ public class SocialJobTests : EngineTest
 		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
 		Assert.Contains("\"CPU-2\"", HostRun.Screen());
 		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the first request was never accepted\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && Idle()), "the first request was never accepted\n" + HostRun.Screen());
 		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second request was never accepted\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 2 && Idle()), "the second request was never accepted\n" + HostRun.Screen());
 		Assert.DoesNotContain("RequestRow(Clone)", HostRun.Screen());
 		HostRun.Send("panel(lobby_ui_friend_requestlist)(Clone)", "BackButton");
 		Assert.True(HostRun.Until(() => HostRun.Screen().Contains("\"CPU-3\"") && !UICamera.ignoreAllEvents), "the friends list never showed the new friends\n" + HostRun.Screen());
@@ -208,9 +209,9 @@ public class SocialJobTests : EngineTest
 
 		// A balloon to each: the friend's row shows it went, the second time the same day is refused.
 		HostRun.Send("FriendRow(Clone)#1/EventButton2", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "no balloon went\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 1 && Idle()), "no balloon went\n" + HostRun.Screen());
 		HostRun.Send("FriendRow(Clone)#2/EventButton2", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 2 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the second balloon never went\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 2 && Idle()), "the second balloon never went\n" + HostRun.Screen());
 	}
 
 	[Fact]
@@ -221,9 +222,9 @@ public class SocialJobTests : EngineTest
 		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
 		Assert.True(HostRun.Until(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
 		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request was never accepted\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 1 && Idle()), "the request was never accepted\n" + HostRun.Screen());
 		HostRun.Send("RequestRow(Clone)#1/EventButton2", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.RequestsGot().Count == 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request was never denied\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.RequestsGot().Count == 0 && Idle()), "the request was never denied\n" + HostRun.Screen());
 		Assert.Single(Player1.FriendIds);
 		Assert.DoesNotContain("RequestRow(Clone)", HostRun.Screen());
 		HostRun.Send("panel(lobby_ui_friend_requestlist)(Clone)", "BackButton");
@@ -231,24 +232,24 @@ public class SocialJobTests : EngineTest
 
 		// The management: a name no one has finds no one; the first computer player's name finds it, and it is asked.
 		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickManageFriends");
-		Assert.True(HostRun.Until(() => HostRun.Shows("ManageRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the management never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("ManageRow(Clone)") && Idle()), "the management never opened\n" + HostRun.Screen());
 		HostRun.Send("m_Input", "Insert", "nobody");
 		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickFriendSearch");
-		Assert.True(HostRun.Until(() => !HostRun.Shows("RecommendRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "a name no one has found someone\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => !HostRun.Shows("RecommendRow(Clone)") && Idle()), "a name no one has found someone\n" + HostRun.Screen());
 		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickSearchCancel");
 		HostRun.Send("m_Input", "Insert", "CPU-1");
 		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickFriendSearch");
-		Assert.True(HostRun.Until(() => HostRun.Shows("RecommendRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the search found no one\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("RecommendRow(Clone)") && Idle()), "the search found no one\n" + HostRun.Screen());
 		Assert.Contains("\"CPU-1\"", HostRun.Screen());
 		HostRun.Send("RecommendRow(Clone)#1/EventButton1", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.FriendRequestsSent.Count == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the request never went\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.FriendRequestsSent.Count == 1 && Idle()), "the request never went\n" + HostRun.Screen());
 		Assert.False(HostRun.Shows("RecommendRow(Clone)"));
 
 		// The friend deleted, once the message box is answered.
 		HostRun.Send("ManageRow(Clone)#1/EventButton1", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the delete was never asked\n" + HostRun.Screen());
 		HostRun.Send("OkButton", "OnClick");
-		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the friend was never deleted\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.FriendIds.Count == 0 && Idle()), "the friend was never deleted\n" + HostRun.Screen());
 		Assert.False(HostRun.Shows("ManageRow(Clone)"));
 	}
 
@@ -258,14 +259,14 @@ public class SocialJobTests : EngineTest
 		ToLobby();
 		Assert.Equal(1, (int)Player1.Settings["BGM"]);
 		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
-		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && Idle()), "the settings never opened\n" + HostRun.Screen());
 		HostRun.Frames(2);
 		HostRun.Send("BGMOff", "OnClick");
 		HostRun.Send("PushOff", "OnClick");
 		Assert.Equal(0, Config.BackgroundVolume);
 		Assert.Equal(0, Config.Push);
 		HostRun.Send("panel(lobby_ui_setting)(Clone)", "BackButton");
-		Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_setting)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never closed\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => !HostRun.Shows("panel(lobby_ui_setting)(Clone)") && Idle()), "the settings never closed\n" + HostRun.Screen());
 		Assert.Equal(0, (int)Player1.Settings["BGM"]);
 		Assert.Equal(0, (int)Player1.Settings["push"]);
 		Assert.Equal(0, SingletonGO<UserAccount>.Instance.UserGameSetting.BGM);
@@ -276,7 +277,7 @@ public class SocialJobTests : EngineTest
 	{
 		ToLobby();
 		HostRun.Send("m_LobbyUITopMenu", "OnClickPlayerInfo");
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_info)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the profile never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_info)(Clone)") && Idle()), "the profile never opened\n" + HostRun.Screen());
 		HostRun.Send("panel(lobby_ui_friend_info)(Clone)", "OnClickChangeNickName");
 		Assert.True(HostRun.Until(() => HostRun.Shows("NickNameInput")), "the nickname popup never opened\n" + HostRun.Screen());
 		// The BannedWords table's word in the name: the code refuses it with a toast, nothing is sent.
@@ -292,7 +293,7 @@ public class SocialJobTests : EngineTest
 		Assert.True(HostRun.Until(() => HostRun.Shows("NickNameInput")), "the nickname popup never opened again\n" + HostRun.Screen());
 		HostRun.Send("NickNameInput", "Insert", "Marble");
 		HostRun.Send("ui_changenickpopup(Clone)", "OnClickChangeNickName");
-		Assert.True(HostRun.Until(() => Player1.NickName == "Marble" && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the name was never changed\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => Player1.NickName == "Marble" && Idle()), "the name was never changed\n" + HostRun.Screen());
 		HostRun.Frames(10);
 		Assert.Equal("Marble", SingletonGO<UserAccount>.Instance.UserInfo.NickName);
 		Assert.Equal(1, SingletonGO<UserAccount>.Instance.UserInfo.nickNamechange);
@@ -306,7 +307,7 @@ public class SocialJobTests : EngineTest
 		HostRun.ToLobby();
 		// The lobby's alert chain counted today and opened the attendance screen: day 1 checked, its reward
 		// (the Attendance table's first row: 100 gold) in the profile.
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the attendance never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && Idle()), "the attendance never opened\n" + HostRun.Screen());
 		Assert.Equal(1, Player1.AttendDays);
 		Assert.Equal(GameServer.Account.NewPlayerGold + 100, Player1.Gold);
 		LobbyUI_Attence attendance = UnityEngine.Object.FindObjectOfType<LobbyUI_Attence>();
@@ -324,7 +325,7 @@ public class SocialJobTests : EngineTest
 		Assert.Equal(1, Player1.AttendDays);
 		Assert.False(HostRun.Shows("panel(lobby_ui_attence)(Clone)"));
 		HostRun.Send("m_LobbyUITopMenu", "OnClickAtenceButtonClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the attendance never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && Idle()), "the attendance never opened\n" + HostRun.Screen());
 		attendance = UnityEngine.Object.FindObjectOfType<LobbyUI_Attence>();
 		Assert.True(attendance.m_CheckList[0].gameObject.activeSelf);
 		Assert.False(attendance.m_CheckList[1].gameObject.activeSelf);
@@ -337,7 +338,7 @@ public class SocialJobTests : EngineTest
 		LobbyUI_TopMenu top = LobbySceneController.Instance.m_LobbyUITopMenu;
 		Assert.False(top.m_ChatRoom.activeSelf);
 		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
-		Assert.True(HostRun.Until(() => top.m_ChatRoom.activeSelf && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the chat room never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => top.m_ChatRoom.activeSelf && Idle()), "the chat room never opened\n" + HostRun.Screen());
 		Assert.Equal("", top.m_ChatNoticeLabel.text);
 		Assert.Empty(top.m_EventChat.OpenChatHistoryList);
 		HostRun.Send("m_ChatInput", "Insert", "hello");
@@ -355,15 +356,15 @@ public class SocialJobTests : EngineTest
 		ToLobby();
 		int gold = Player1.Gold, gems = Player1.Seed;
 		HostRun.Send("m_LobbyUITopMenu", "OnClickAcheievmentButtonClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("AchievementRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the achievements never showed\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("AchievementRow(Clone)") && Idle()), "the achievements never showed\n" + HostRun.Screen());
 		// The Achievement table's one-login rows (4: 10 gems, 5: 500 gold) are satisfied and claimable; the
 		// chained ones wait for their first.
 		for (int i = 0; i < 2; i++)
 		{
 			HostRun.Send("AchievementRow(Clone)#1/onEventTrigger", "OnClick");
-			Assert.True(HostRun.Until(() => HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "no reward showed\n" + HostRun.Screen());
+			Assert.True(HostRun.Until(() => HostRun.Shows("m_EventTrigger") && Idle()), "no reward showed\n" + HostRun.Screen());
 			HostRun.Send("m_EventTrigger", "OnClick");
-			Assert.True(HostRun.Until(() => !HostRun.Shows("m_EventTrigger") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the reward never closed\n" + HostRun.Screen());
+			Assert.True(HostRun.Until(() => !HostRun.Shows("m_EventTrigger") && Idle()), "the reward never closed\n" + HostRun.Screen());
 		}
 		Assert.Equal(gems + 10, Player1.Seed);
 		Assert.Equal(gold + 500, Player1.Gold);
@@ -376,7 +377,7 @@ public class SocialJobTests : EngineTest
 	{
 		ToLobby();
 		HostRun.Send("m_LobbyUITopMenu", "OnClickEventList");
-		Assert.True(HostRun.Until(() => HostRun.Shows("EventRow(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the events never showed\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("EventRow(Clone)") && Idle()), "the events never showed\n" + HostRun.Screen());
 		// The stand-in has no web events: the list is the check-in row and five blank ones.
 		LobbyUI_EventList list = UnityEngine.Object.FindObjectOfType<LobbyUI_EventList>();
 		UIEventDisplayInfo[] rows = list.EventRecycleScroll.GetComponentsInChildren<UIEventDisplayInfo>();
@@ -387,7 +388,7 @@ public class SocialJobTests : EngineTest
 		HostRun.Frames(10);
 		Assert.False(HostRun.Shows("panel(lobby_ui_attence)(Clone)"));
 		HostRun.Send("EventRow(Clone)#1", "OnClickObj");
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the check-in never opened the attendance\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && Idle()), "the check-in never opened the attendance\n" + HostRun.Screen());
 	}
 
 	[Fact]
@@ -420,7 +421,7 @@ public class SocialJobTests : EngineTest
 		// The take-all button takes no click: nothing is sent, nothing opens.
 		HostRun.Send("GetButtonCol", "OnClick");
 		HostRun.Frames(10);
-		Assert.True(SingletonGO<NetworkMGR>.Instance.IsStateIdle);
+		Assert.True(Idle());
 		Assert.False(HostRun.Shows("panel(main_ui_reward_item)(Clone)"));
 		// The Facebook button asks to connect; agreed, the project's Facebook manager is started and never answers.
 		HostRun.Send("FacebookButton", "OnClick");
@@ -438,7 +439,7 @@ public class SocialJobTests : EngineTest
 	{
 		ToLobby();
 		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
-		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && SingletonGO<NetworkMGR>.Instance.IsStateIdle), "the settings never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && Idle()), "the settings never opened\n" + HostRun.Screen());
 		HostRun.Send("panel(lobby_ui_setting)(Clone)", "OnClickChangeAccount", ((int)NetworkCommon.AccountType.GOOGLE).ToString());
 		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the link was never asked\n" + HostRun.Screen());
 		// Confirmed, the code blocks the input and asks Google's sign-in, which never signs in on this player:

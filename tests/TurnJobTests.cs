@@ -7,21 +7,10 @@ using System.Reflection;
 using dalmeTra.BlueMarbleM.Client;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class TurnJobTests : EngineTest
 {
-	static GameServer.Room Room()
-	{
-		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer));
-	}
-
-	static string Text(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		Assert.True(go != null, "no " + name + "\n" + HostRun.Screen());
-		return go.GetComponent<UILabel>().text;
-	}
-
 	// A new player's match against the computer from the PvP menu, played by the game's auto button to its result.
 	// The map's 30 rounds take some 10000 frames: the stand-in's room is held to its first two.
 	static GameServer.Room MatchToItsResult()

@@ -96,7 +96,7 @@ public class TutorialJobTests : EngineTest
 		Assert.Contains("CompleteSprite", HostRun.Screen().Split("TutorialQuestRow(Clone)")[1]);
 		Assert.DoesNotContain("CompleteSprite", HostRun.Screen().Split("TutorialQuestRow(Clone)")[2]);
 		Do("TutorialQuestRow(Clone)#1/ButtonSprite");
-		Assert.True(HostRun.Until(() => SingletonGO<NetworkMGR>.Instance.IsStateIdle, 100));
+		Assert.True(HostRun.Until(() => Idle(), 100));
 		Assert.Equal(gold + 100, player.Gold);
 		Assert.DoesNotContain(SingletonGO<ViewControllerMGR>.Instance.m_ActiveList, v => v is MainUI_Gacha_Result);
 	}
