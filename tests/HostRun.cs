@@ -5,6 +5,7 @@
 // and login, the server list, the patch's download agreed in its message box, the title's loading chain);
 // LogIn takes a player whose account this data folder saved back to the lobby with the title's touch.
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -42,6 +43,15 @@ public static class HostRun
 	public static bool Until(Func<bool> condition, int frames = 3000)
 	{
 		for (int i = 0; i < frames && !condition(); i++) { Player.RunFrames(1); Thread.Sleep(2); }
+		return condition();
+	}
+
+	/// <summary>Frames until the condition holds or that many seconds have passed (false then), for what waits on another
+	/// thread (the stand-in's answers, a bundle read on Task.Run): a loaded machine may run it late however many frames go by.</summary>
+	public static bool Within(Func<bool> condition, int seconds = 30)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition() && clock.Elapsed.TotalSeconds < seconds) { Player.RunFrames(1); Thread.Sleep(2); }
 		return condition();
 	}
 
@@ -106,7 +116,7 @@ public static class HostRun
 		Send("policy", "OnClickStart");
 		Assert.True(Until(() => Shows("OkButton")), "the patch never asked to download\n" + Screen());
 		Send("OkButton", "OnClick");
-		Assert.True(Until(() => Shows("DecisionButton"), 6000), "the character choice never opened\n" + Screen());
+		Assert.True(Within(() => Shows("DecisionButton"), 60), "the character choice never opened\n" + Screen());
 	}
 
 	/// <summary>A new player from the title to the lobby home.</summary>

@@ -163,7 +163,7 @@ public class ModeJobTests : EngineTest
 		Assert.False(HostRun.Shows("WarningStart"));
 		Do("StoryStartButton");
 		int first = (int)GameServer.Tables.Rows("StoryStage").OfType<JObject>().OrderBy(r => (int)r["StageIDX"]).First()["StageIDX"];
-		Assert.True(HostRun.Until(() => player.PlayingStage != 0, 300), "the stage never started");
+		Assert.True(HostRun.Within(() => player.PlayingStage != 0), "the stage never started");
 		Assert.Equal(first, player.PlayingStage);
 
 		// The stage's game: its map and its computer player (the stage's NPC), the story's dialog first (skipped).

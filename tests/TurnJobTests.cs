@@ -70,9 +70,9 @@ public class TurnJobTests : EngineTest
 		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
 		HostRun.Send("panel(lobby_ui_pvp_menu)(Clone)", "OnClickMatchHistory");
-		Assert.True(HostRun.Until(() => HostRun.Shows("ReplayObj"), 300), "no match in the history\n" + HostRun.Screen());
+		Assert.True(HostRun.Within(() => HostRun.Shows("ReplayObj")), "no match in the history\n" + HostRun.Screen());
 		HostRun.Send("ReplayObj", "OnClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton"), 300), "the replay was never offered\n" + HostRun.Screen());
+		Assert.True(HostRun.Within(() => HostRun.Shows("OkButton")), "the replay was never offered\n" + HostRun.Screen());
 		HostRun.Send("OkButton", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_ReplayResult"), 6000), "the downloaded replay never reached its end\n" + HostRun.Screen());
 		Assert.Equal(winner.Nickname, Text("ResultChar1/nickName"));

@@ -63,7 +63,7 @@ public class TutorialJobTests : EngineTest
 		Assert.Equal("3.15K", ((UILabel)Field(Field(stage, "myPlayerBar"), "currentMoneyLabel")).text);
 		Assert.Equal("0", ((UILabel)Field(Field(stage, "enemyPlayerBar"), "currentMoneyLabel")).text);
 		Assert.True(HostRun.Until(() => TutorialResource.Instance.ResultCharacter.gameObject.activeSelf, 300), "no result");
-		Assert.True(HostRun.Until(HostRun.InLobby, 3000), "the lobby never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Within(HostRun.InLobby, 60), "the lobby never opened\n" + HostRun.Screen());
 	}
 
 	[Fact]
