@@ -5,6 +5,8 @@
 // and login, the server list, the patch's download agreed in its message box, the title's loading chain);
 // LogIn takes a player whose account this data folder saved back to the lobby with the title's touch.
 using System;
+using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -44,30 +46,69 @@ public static class HostRun
 		return condition();
 	}
 
+	/// <summary>Frames until the condition holds or that many seconds have passed (false then), for what waits on another
+	/// thread (the stand-in's answers, a bundle read on Task.Run): a loaded machine may run it late however many frames go by.</summary>
+	public static bool Within(Func<bool> condition, int seconds = 30)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition() && clock.Elapsed.TotalSeconds < seconds) { Player.RunFrames(1); Thread.Sleep(2); }
+		return condition();
+	}
+
 	/// <summary>The host's `send OBJECT METHOD [ARG]` (a button's handler, as the scene's wiring would call it).</summary>
 	public static void Send(string name, string method, string argument = null)
 	{
 		Assert.True(Program.Send(name, method, argument), "no active object named " + name + "\n" + Screen());
 	}
 
+	/// <summary>The host's `send`, then the frames a player takes before the next touch.</summary>
+	public static void Do(string name, string method = "OnClick", string argument = null)
+	{
+		Send(name, method, argument);
+		Frames(10);
+	}
+
+	/// <summary>Frames until the object of that name shows (it must).</summary>
+	public static void Shown(string name, int frames = 3000)
+	{
+		Assert.True(Until(() => Shows(name), frames), name + " never showed\n" + Screen());
+	}
+
 	/// <summary>The host's `screen`.</summary>
 	public static string Screen() { return Program.Screen(); }
 
+	/// <summary>The host's `send` name (NAME#N: the N-th of a list's rows) shown on screen.</summary>
 	public static bool Shows(string name)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = Program.FindTarget(name);
 		return go != null && go.activeInHierarchy;
+	}
+
+	/// <summary>The text of the label of that name (there must be one).</summary>
+	public static string Text(string name)
+	{
+		GameObject go = Program.FindTarget(name);
+		Assert.True(go != null, "no " + name + "\n" + Screen());
+		return go.GetComponent<UILabel>().text;
+	}
+
+	public static bool Idle() { return SingletonGO<NetworkMGR>.Instance.IsStateIdle; }
+
+	/// <summary>The stand-in's room of this test's player (the last one it played in).</summary>
+	public static GameServer.Room Room()
+	{
+		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer && GameServer.Account.All.Contains(s.Player)));
 	}
 
 	/// <summary>True once the lobby home is up and its first requests are answered.</summary>
 	public static bool InLobby()
 	{
-		return LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
+		return LobbySceneController.Instance != null && LobbySceneController.Instance.IsInitialized && Idle();
 	}
 
-	/// <summary>A new player from the title to the lobby home: the guest button, the terms agreed, the patch's
+	/// <summary>A new player from the title to its character choice: the guest button, the terms agreed, the patch's
 	/// download agreed (its message box's ok).</summary>
-	public static LobbySceneController ToLobby()
+	public static void ToCharacterChoice()
 	{
 		Title();
 		Send("DeviceLogin", "OnLogin");
@@ -75,9 +116,15 @@ public static class HostRun
 		Send("policy", "OnClickStart");
 		Assert.True(Until(() => Shows("OkButton")), "the patch never asked to download\n" + Screen());
 		Send("OkButton", "OnClick");
+		Assert.True(Within(() => Shows("DecisionButton"), 60), "the character choice never opened\n" + Screen());
+	}
+
+	/// <summary>A new player from the title to the lobby home.</summary>
+	public static LobbySceneController ToLobby()
+	{
+		ToCharacterChoice();
 		// A new player chooses its character (the first one, selected as the choice opens) and agrees in the
 		// message box; the in-game tutorial opens, which the player skips (its skip popup's yes): the lobby.
-		Assert.True(Until(() => Shows("DecisionButton"), 6000), "the character choice never opened\n" + Screen());
 		Send("DecisionButton", "OnClick");
 		Assert.True(Until(() => Shows("OkButton")), "the choice was never asked to confirm\n" + Screen());
 		Send("OkButton", "OnClick");
@@ -93,7 +140,7 @@ public static class HostRun
 	/// each shown on a card: closes them (their close button), back to the lobby home.</summary>
 	public static void CloseOpenedModes()
 	{
-		Until(() => TutorialManager.Instance.TutorialPopup.Count > 0 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 150);
+		Until(() => TutorialManager.Instance.TutorialPopup.Count > 0 && Idle(), 150);
 		while (Shows("CloseButton")) { Send("CloseButton", "OnClick"); Frames(5); }
 		Assert.True(Until(InLobby), "the lobby never came back\n" + Screen());
 	}

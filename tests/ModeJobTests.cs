@@ -5,32 +5,15 @@ using dalmeTra.BlueMarbleM.Client.UI;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class ModeJobTests : EngineTest
 {
-	// The host's `send`, then the frames a player takes before the next touch.
-	static void Do(string name, string method = "OnClick")
-	{
-		HostRun.Send(name, method);
-		HostRun.Frames(10);
-	}
-
-	static void Shown(string name, int frames = 1500)
-	{
-		Assert.True(HostRun.Until(() => HostRun.Shows(name), frames), name + " never showed\n" + HostRun.Screen());
-	}
-
 	[Fact]
 	public void NewPlayer_ChoosesItsCharacter_SkipsTheInGameTutorial_TheLobbyOpensItsModes()
 	{
-		HostRun.Title();
-		Do("DeviceLogin", "OnLogin");
-		Shown("policy");
-		Do("policy", "OnClickStart");
-		Shown("OkButton", 3000);
-		Do("OkButton");
 		// The title's own rule: tutorial 3 not done, so the character choice (InitCharChoice's three, the first selected).
-		Shown("DecisionButton", 6000);
+		HostRun.ToCharacterChoice();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		Assert.Equal(GameServer.Account.TutorialCount, player.Tutorials.Count(t => t == 0));
 		Do("Slot#2");
@@ -38,7 +21,7 @@ public class ModeJobTests : EngineTest
 		Shown("OkButton");
 		Do("OkButton");
 		// The second choice's deck is the one in use; the first tutorials are done; the tutorial scene opens.
-		Shown("SkipButton", 3000);
+		Shown("SkipButton");
 		Assert.Equal(2, player.DeckIdx);
 		Assert.Equal(new[] { 1, 1, 1, 1 }, player.Tutorials.Take(4));
 		// Its skip popup: no goes back to the tutorial, yes to the lobby.
@@ -49,7 +32,7 @@ public class ModeJobTests : EngineTest
 		Do("SkipYesButton");
 		Assert.True(HostRun.Until(HostRun.InLobby, 6000), "the lobby never opened\n" + HostRun.Screen());
 		// The PvP count opens friends, story and challenge (and with it the adventure), each on its card.
-		Assert.True(HostRun.Until(() => player.Tutorials[8] == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle, 300), "the modes never opened");
+		Assert.True(HostRun.Until(() => player.Tutorials[8] == 1 && Idle(), 300), "the modes never opened");
 		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { 6, 8, 9, 18 }.Select(t => player.Tutorials[t - 1]));
 		Shown("CloseButton");
 		HostRun.CloseOpenedModes();
@@ -114,12 +97,6 @@ public class ModeJobTests : EngineTest
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
 	}
 
-	// The stand-in's room of this test's player (the last one it played in).
-	static GameServer.Room Room()
-	{
-		lock (GameServer.Account.Gate) return GameServer.Room.All.LastOrDefault(r => r.Seats.Any(s => !s.Computer && GameServer.Account.All.Contains(s.Player)));
-	}
-
 	// The player's turns played until the named screen shows: the dice button (its press and release), a land bought
 	// when offered (or, not buying, declined), a takeover declined, lands sold when short, the island's roll, the space
 	// trip stayed, the story's dialog skipped.
@@ -174,7 +151,7 @@ public class ModeJobTests : EngineTest
 			if (HostRun.Shows("ui_tutorial_out_quest(Clone)")) HostRun.Send("ui_tutorial_out_quest(Clone)", "BackButton");
 			if (HostRun.Shows("panel(lobby_ui_attence)(Clone)")) HostRun.Send("panel(lobby_ui_attence)(Clone)", "OnClickPopupClose");
 			if (HostRun.Shows("CloseButton")) HostRun.Send("CloseButton", "OnClick");
-			return SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && SingletonGO<NetworkMGR>.Instance.IsStateIdle;
+			return SingletonGO<UserAccount>.Instance.GetTutorial(0x12) == 1 && Idle();
 		}, 6000), "the story never opened\n" + HostRun.Screen());
 		// The book screen comes from its asset bundle, loaded asynchronously once the manifest is there.
 		OpenStoryBook();
@@ -187,7 +164,7 @@ public class ModeJobTests : EngineTest
 		Assert.False(HostRun.Shows("WarningStart"));
 		Do("StoryStartButton");
 		int first = (int)GameServer.Tables.Rows("StoryStage").OfType<JObject>().OrderBy(r => (int)r["StageIDX"]).First()["StageIDX"];
-		Assert.True(HostRun.Until(() => player.PlayingStage != 0, 300), "the stage never started");
+		Assert.True(HostRun.Within(() => player.PlayingStage != 0), "the stage never started");
 		Assert.Equal(first, player.PlayingStage);
 
 		// The stage's game: its map and its computer player (the stage's NPC), the story's dialog first (skipped).

@@ -5,21 +5,10 @@ using dalmeTra.BlueMarbleM.Client.UI;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 public class TutorialJobTests : EngineTest
 {
-	// The host's `send`, then the frames a player takes before the next touch.
-	static void Do(string name, string method = "OnClick")
-	{
-		HostRun.Send(name, method);
-		HostRun.Frames(10);
-	}
-
-	static void Shown(string name, int frames = 1500)
-	{
-		Assert.True(HostRun.Until(() => HostRun.Shows(name), frames), name + " never showed\n" + HostRun.Screen());
-	}
-
 	// The in-game tutorial's twelve steps as a player takes them (README): S a page of the step's script (a touch
 	// ends its typing, the next goes on), A its action, D the dice button (pressed, held, released), H the
 	// hint's page after a missed destiny roll, W the board's own moves.
@@ -54,17 +43,11 @@ public class TutorialJobTests : EngineTest
 	[Fact]
 	public void InGameTutorial_ANewPlayerPlaysItsTwelveStepsToTheResult_AMissedDestinyRollShowsTheHint_TheLobbyOpens()
 	{
-		HostRun.Title();
-		Do("DeviceLogin", "OnLogin");
-		Shown("policy");
-		Do("policy", "OnClickStart");
-		Shown("OkButton", 3000);
-		Do("OkButton");
-		Shown("DecisionButton", 6000);
+		HostRun.ToCharacterChoice();
 		Do("DecisionButton");
 		Shown("OkButton");
 		Do("OkButton");
-		Shown("Script", 3000);
+		Shown("Script");
 		TutorialStage stage = Object.FindObjectOfType<TutorialStage>();
 		for (int step = 0; step < InGameTutorialSteps.Length; step++)
 			foreach (string line in InGameTutorialLines(InGameTutorialSteps[step]))
@@ -80,7 +63,7 @@ public class TutorialJobTests : EngineTest
 		Assert.Equal("3.15K", ((UILabel)Field(Field(stage, "myPlayerBar"), "currentMoneyLabel")).text);
 		Assert.Equal("0", ((UILabel)Field(Field(stage, "enemyPlayerBar"), "currentMoneyLabel")).text);
 		Assert.True(HostRun.Until(() => TutorialResource.Instance.ResultCharacter.gameObject.activeSelf, 300), "no result");
-		Assert.True(HostRun.Until(HostRun.InLobby, 3000), "the lobby never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Within(HostRun.InLobby, 60), "the lobby never opened\n" + HostRun.Screen());
 	}
 
 	[Fact]
@@ -113,7 +96,7 @@ public class TutorialJobTests : EngineTest
 		Assert.Contains("CompleteSprite", HostRun.Screen().Split("TutorialQuestRow(Clone)")[1]);
 		Assert.DoesNotContain("CompleteSprite", HostRun.Screen().Split("TutorialQuestRow(Clone)")[2]);
 		Do("TutorialQuestRow(Clone)#1/ButtonSprite");
-		Assert.True(HostRun.Until(() => SingletonGO<NetworkMGR>.Instance.IsStateIdle, 100));
+		Assert.True(HostRun.Until(() => Idle(), 100));
 		Assert.Equal(gold + 100, player.Gold);
 		Assert.DoesNotContain(SingletonGO<ViewControllerMGR>.Instance.m_ActiveList, v => v is MainUI_Gacha_Result);
 	}
