@@ -1,8 +1,9 @@
 // The views of the board's turn screens, as their prefabs would give them (the prefab files are not here):
 // the dice button's collider, the buy popup's three levels, the takeover, the lack-of-money choice, the
-// island's choice and the space trip's cancel, and the game scene's auto button, each with the buttons that reach their handlers. Only what
-// the code looks up by name or binds. Called from the board's scenes (Scenes.Board.cs):
-// TurnScreens with the prefabs, TurnSceneButtons when the game scene is made.
+// island's choice and the space trip's cancel, a land's balloon and a block event's popup, and the game scene's
+// auto button, each with the buttons that reach their handlers. Only what the code looks up by name or binds.
+// Called from the board's scenes (Scenes.Board.cs): TurnScreens with the prefabs, TurnSceneButtons when the game
+// scene is made.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -16,7 +17,14 @@ public static partial class Scenes
 		// The balloons over the players and lands, the turn count's notice, the loan's description (by prefab name).
 		Player.RegisterPrefab("character_head_balloon", typeof(UI_CharacterHeadBalloon));
 		Player.RegisterPrefab("MoneyBalloon", typeof(UI_MoneyBalloon));
-		Player.RegisterPrefab("GameUI_LandBalloonMessage", typeof(UI_LandBalloonMessage));
+		// A land's balloon shows its view (`Texture`: the balloon's sprite and text) once it follows the land.
+		Player.RegisterPrefab("GameUI_LandBalloonMessage", go =>
+		{
+			UI_LandBalloonMessage balloon = go.GetComponent<UI_LandBalloonMessage>();
+			GameObject view = TurnChild(go, "Texture");
+			balloon.m_Balloon = TurnPart<UISprite>(view, "Balloon");
+			balloon.m_Text = TurnPart<UILabel>(view, "Text");
+		}, typeof(UI_LandBalloonMessage));
 		Player.RegisterPrefab("ui_notice_turn_count", typeof(UI_TurnCountToast));
 		Player.RegisterPrefab("GameUI_LoanDesc", typeof(GameUI_LoanDescPopup));
 		// The dice models the tables name: a clip a face ("dice3d_1".."dice3d_6") that the roll plays and times.
@@ -35,6 +43,8 @@ public static partial class Scenes
 		// The corner blocks' toasts (the island's escape, the space trip) and the gold key's card.
 		Player.RegisterPrefab("GameUI_CornerEventToast", typeof(GameUI_CornerEventToast));
 		Player.RegisterPrefab("GameUI_GoldKey", typeof(GameUI_GoldKey), typeof(UIPanel));
+		// A block's event as it acts (the historic site's): its name and short description.
+		Player.RegisterPrefab("GameUI_BlockEventInfoPopup", typeof(UI_BlockEventInfoPopup), typeof(UIPanel));
 		// The rolled number over the board.
 		Player.RegisterPrefab("ui_dice_num", typeof(UI_DiceNumber));
 		// The hero skills' tooltip the dice button opens under itself.

@@ -24,6 +24,7 @@ public class GameTests : EngineTest
 	const string MapFile = "PvpStage_1_9";
 	const int Lands = 32;
 	const int City = 3, OtherCity = 9;      // two of its cities (Type 1 blocks with four build levels)
+	const int Historic = 16;                // its historic site (the third corner)
 
 	static JArray Slots() { return GameServer.Tables.Rows("SlotData/" + MapFile + "_map"); }
 	static JObject Setting() { return (JObject)GameServer.Tables.Rows("SlotData/" + MapFile + "_setting")[0]; }
@@ -380,6 +381,31 @@ public class GameTests : EngineTest
 		Assert.Equal(15, On(me));
 		// back to the characters' scale, a static setting that a game on a 9x9 map has raised (playerBar.Start)
 		Assert.Equal(Vector3.one * GameSettingsData.GameSettings.CHARICTER_SCALE_MIN, me.transform.localScale);
+	}
+
+	[Fact]
+	public void TheHistoricSitesEventIsBuiltOnItsBlockAndActsOnThePlayerWhoStopsThere()
+	{
+		LandMGR board = Board();
+		Spawn(1, 1, Historic);
+		Player.RunFrames(2);
+		CBlock site = board.GetLandByBoardCoord(Historic);
+		Assert.True(site.BlockType(H_BLOCK.TYPE_HISTORICSITE));
+		int id = (int)GameServer.Tables.Rows("BlockEvent").First(r => (int)r["EventType"] == H_EVENT_TYPE.TYPE_HISTORICSITE)["EventIdx"];
+		string siteEvent = "{\"Idx\":1,\"Id\":" + id + ",\"Type\":2,\"CreateLandId\":" + Historic;
+
+		// the site's event as the turns begin: built on its block
+		CActionBase created = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Events\":{\"Created\":[" + siteEvent + "}]}}");
+		Assert.True(Player.RunUntil(() => created.IsDone, 120));
+		Assert.Equal(H_EVENT_TYPE.TYPE_HISTORICSITE, site.m_BlockInfoData.EventType);
+		Assert.Equal(id, site.m_BlockInfoData.EventId);
+		Assert.Equal(id, site.BlockEventObject.EventIdx);
+
+		// the player stops there: the event acts on him and its popup shows, then the state packet is played out
+		CActionBase acted = Receive(typeof(CActionPvpUpdateGameState), 500031, "{\"Events\":{\"Updated\":[" + siteEvent
+			+ ",\"Users\":[{\"Id\":1}],\"CurrentUser\":1}]}}");
+		Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<UI_BlockEventInfoPopup>() != null, 120));
+		Assert.True(Player.RunUntil(() => acted.IsDone, 300));
 	}
 
 	[Theory]

@@ -2,10 +2,11 @@
 // result. It answers the game socket's turn packets as the client's handlers read them (GameController's
 // listeners, the CActionPvp* actions, H_SERVERPACKET): the turn's progress (304011), the dice result (304031),
 // the move (500021) with the salary on passing the start block, the land's prompts and results (Board.Lands.cs),
-// the island, the space trip and the gold key, the turn pass (303051, then 303061 once the client has played it
-// out and sent 303050), and room.End with the ranks when one player is left (30) or after the map's turn limit
-// (32). The board is the map's slots (room.Slots) and their blocks' rows (BlockData/Block); a roll is two random
-// dice; the stand-in's computer players act at once. Money and ownership are kept on the room's seats and slots.
+// the island, the space trip, the gold key and the historic site's event, the turn pass (303051, then 303061 once
+// the client has played it out and sent 303050), and room.End with the ranks when one player is left (30) or
+// after the map's turn limit (32). The board is the map's slots (room.Slots) and their blocks' rows
+// (BlockData/Block); a roll is two random dice; the stand-in's computer players act at once. Money and ownership
+// are kept on the room's seats and slots.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,8 @@ namespace GameServer
 	{
 		// Block types (H_BLOCK.TYPE_*).
 		const int CITY = 1, TOUR = 3, GOLDKEY = 4, START = 5, HISTORIC = 6, ISLAND = 7, SPACETRIP = 8;
+		// The historic site's event type (H_EVENT_TYPE.TYPE_HISTORICSITE, BlockEvent's EventType).
+		const int HISTORIC_EVENT = 2;
 
 		/// <summary>What the turn waits for: the client's packet that moves it on.</summary>
 		enum Wait { None, Start, Dice, Buy, Toll, TakeOver, Sell, Target, Pass }
@@ -44,6 +47,7 @@ namespace GameServer
 			room.Playing = true;
 			if (room.TurnLimit <= 0) room.TurnLimit = Int(room.Setting, "LimitOfTurns");
 			if (room.Current == null) room.Current = room.Seats.OrderBy(s => s.Order).First();
+			SiteEvents(play);
 			StartTurn(play, room.Current);
 		}
 
@@ -211,6 +215,9 @@ namespace GameServer
 					seat.State["SpaceTrip"] = 1;
 					play.Double = false;
 					break;
+				case HISTORIC:
+					Historic(play, seat, land);
+					break;
 			}
 			EndAction(play, seat);
 		}
@@ -248,6 +255,47 @@ namespace GameServer
 			{
 				["EventType"] = 0, ["UserId"] = seat.UserId, ["UIParams"] = new JObject { ["PopupByCardId"] = card, ["HaveCardId"] = -1 },
 			});
+		}
+
+		/// <summary>
+		/// The historic site's event as the turns begin: on each historic-site block one of the map setting's event group
+		/// (BlockEventGroup of its EventGroupID, arising in the first phase) whose BlockEvent row is the historic site's,
+		/// drawn at random, which the client builds on the block (UPDATEGAMESTATE's Events.Created at CreateLandId: the
+		/// event's object and the block's balloon). The room keeps them for its config info.
+		/// </summary>
+		static void SiteEvents(Play play)
+		{
+			Room room = play.Room;
+			if (room.Events != null) return;
+			room.Events = new JArray();
+			int group = Int(room.Setting, "EventGroupID");
+			List<int> events = Tables.Rows("BlockEventGroup").OfType<JObject>()
+				.Where(r => Int(r, "GroupID") == group && Int(r, "ArisePhase") <= 1).Select(r => Int(r, "EventIndex"))
+				.Where(e => Int(Tables.Row("BlockEvent", "EventIdx", e), "EventType") == HISTORIC_EVENT).ToList();
+			if (events.Count == 0) return;
+			foreach (int land in Lands(room).Where(l => Type(room, l) == HISTORIC))
+				room.Events.Add(new JObject
+				{
+					["Idx"] = room.Events.Count + 1, ["Id"] = events[play.Dice.Next(events.Count)], ["Type"] = HISTORIC_EVENT,
+					["CreateLandId"] = land, ["Order"] = 0,
+				});
+			if (room.Events.Count > 0) room.Send(500031, new JObject { ["Events"] = new JObject { ["Created"] = room.Events.DeepClone() } });
+		}
+
+		/// <summary>
+		/// The historic site reached: its event acts on the player who arrived (Events.Updated, the player its target),
+		/// which the client plays out on the site with the event's popup (BlockEventObject.UpdateEventObject,
+		/// UI_BlockEventInfoPopup). What the event does to money or lands is no rule the messages or tables name.
+		/// </summary>
+		static void Historic(Play play, Seat seat, int land)
+		{
+			Room room = play.Room;
+			JObject site = room.Events == null ? null : room.Events.OfType<JObject>().FirstOrDefault(e => Int(e, "CreateLandId") == land);
+			if (site == null) return;
+			JObject update = (JObject)site.DeepClone();
+			update["Users"] = new JArray(new JObject { ["Id"] = seat.UserId });
+			update["CurrentUser"] = seat.UserId;
+			room.Send(500031, new JObject { ["Events"] = new JObject { ["Updated"] = new JArray(update) } });
 		}
 
 		/// <summary>The player's action is over: a double rolls again, else the turn passes (TC_RES_PASSTURN).</summary>

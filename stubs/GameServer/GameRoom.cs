@@ -199,7 +199,7 @@ namespace GameServer
 				["BuildMaxLevel"] = Setting["BuildMaxLevel"] ?? 0, ["BuildingStyle"] = Setting["BuildingStyle"] ?? 0, ["CapitalType"] = Setting["CapitalType"] ?? 0,
 				["BuildStepType"] = 0, ["UseChance"] = 0, ["RewardPt"] = 0, ["ClearCondition"] = "",
 				["Created"] = new JObject { ["Lands"] = lands, ["Users"] = users },
-				["Event"] = new JObject { ["Created"] = new JArray() },
+				["Event"] = new JObject { ["Created"] = Events != null ? Events.DeepClone() : new JArray() },
 			};
 		}
 

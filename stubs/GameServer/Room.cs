@@ -71,6 +71,8 @@ namespace GameServer
 		/// <summary>The owner (user id, 0 none) and build level of each slot, by SlotIndex: what the turns change.</summary>
 		public Dictionary<int, long> Owner = new Dictionary<int, long>();
 		public Dictionary<int, int> Level = new Dictionary<int, int>();
+		/// <summary>The events on the board's blocks (Board.cs: the historic site's), once the turns have begun.</summary>
+		public JArray Events;
 
 		public List<Seat> Seats = new List<Seat>();
 		/// <summary>Whose turn it is.</summary>
