@@ -148,19 +148,27 @@ public static partial class Scenes
 		Player.RegisterPrefab("GameUI_Select_Hero", go =>
 		{
 			GameUI_SelectHero select = go.GetComponent<GameUI_SelectHero>();
-			select.heroSkillList_Left = SelectSlots<UIHeroDisplayInfo>(select.rootObj_heroSkillList, "HeroLeft", 2);
-			select.heroSkillList_Right = SelectSlots<UIHeroDisplayInfo>(select.rootObj_heroSkillList, "HeroRight", 2);
-			select.heroSelectList = SelectCards<UIHeroDisplayInfo>(select.rootObj_heroSelectList, "HeroCard", select);
+			select.heroSelectList = SelectScreen(select.rootObj_heroSkillList, select.rootObj_heroSelectList, "Hero", select,
+				out select.heroSkillList_Left, out select.heroSkillList_Right);
 		}, typeof(GameUI_SelectHero), typeof(UIPanel));
 		Player.RegisterPrefab("GameUI_Select_Ooparts", go =>
 		{
 			GameUI_SelectOoparts select = go.GetComponent<GameUI_SelectOoparts>();
-			select.oopartsSkillList_Left = SelectSlots<UIItemDisplayInfo>(select.rootObj_OopartsSkillList, "OopartsLeft", 2);
-			select.oopartsSkillList_Right = SelectSlots<UIItemDisplayInfo>(select.rootObj_OopartsSkillList, "OopartsRight", 2);
-			select.oopartsSelectList = SelectCards<UIItemDisplayInfo>(select.rootObj_oopartsSelectList, "OopartsCard", select);
+			select.oopartsSelectList = SelectScreen(select.rootObj_OopartsSkillList, select.rootObj_oopartsSelectList, "Ooparts", select,
+				out select.oopartsSkillList_Left, out select.oopartsSkillList_Right);
 			// An oopart's card is a toggle too.
 			foreach (UIItemDisplayInfo card in select.oopartsSelectList) card.gameObject.AddComponent<UIToggle>();
 		}, typeof(GameUI_SelectOoparts), typeof(UIPanel));
+	}
+
+	// A selection's screen: the players' picks (NAMELeft1-2, NAMERight1-2 under the slots' root) and the round's two
+	// cards (NAMECard1-2 under the cards' root), which it returns.
+	static List<T> SelectScreen<T>(GameObject slots, GameObject cards, string name, MonoBehaviour screen, out List<T> left, out List<T> right)
+		where T : Component
+	{
+		left = SelectSlots<T>(slots, name + "Left", 2);
+		right = SelectSlots<T>(slots, name + "Right", 2);
+		return SelectCards<T>(cards, name + "Card", screen);
 	}
 
 	static List<T> SelectSlots<T>(GameObject parent, string name, int count) where T : Component
