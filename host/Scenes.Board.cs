@@ -189,6 +189,10 @@ public static partial class Scenes
 			BoardChild(row.btnFriend.gameObject, "Label").AddComponent<UILabel>();
 			result.rankList.Add(row);
 		}
+		// The question of a rematch that the other player asks, which the result screen shows itself (its ResponseObj, as
+		// the lobby's UI_MatchPopup): its answers.
+		TurnButton(result.ResponseObj.gameObject, "AcceptButton", result.ResponseObj, "OnClickAccept");
+		TurnButton(result.ResponseObj.gameObject, "DeclineButton", result.ResponseObj, "OnClickDeCline");
 	}
 
 	// A group of views the prefab wires in a [Serializable] class field of the screen: under an object named after

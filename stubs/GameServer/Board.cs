@@ -69,12 +69,19 @@ namespace GameServer
 
 		// ------------------------------------------------------------------ a turn
 
-		/// <summary>A turn begins: a player's client asks for it (START_TURN); a computer player plays it at once.</summary>
+		/// <summary>
+		/// A turn begins: a player's client asks for it (START_TURN), the first one maybe before the turns began; a
+		/// computer player plays it at once.
+		/// </summary>
 		static void StartTurn(Play play, Seat seat)
 		{
 			play.Room.Current = seat;
 			play.Double = false;
-			if (Acts(seat)) Progress(play, seat);
+			if (Acts(seat) || Int(seat.State, "TurnAsked") > 0)
+			{
+				seat.State["TurnAsked"] = 0;
+				Progress(play, seat);
+			}
 			else Await(play, seat, Wait.Start);
 		}
 
@@ -372,11 +379,20 @@ namespace GameServer
 
 		internal static void RegisterTurns()
 		{
-			// START_TURN: the player whose turn it is asks for its progress.
+			// START_TURN: the player whose turn it is asks for its progress. The first player's client asks as soon as its
+			// board is laid (GAME_START), which can be before the other players' boards are and the turns begin: the turn
+			// is given once they do.
 			GameSocket.On(303010, (session, body) =>
 			{
 				Play play = Awaiting(session, Wait.Start);
-				if (play != null) Progress(play, play.Seat);
+				if (play != null)
+				{
+					Progress(play, play.Seat);
+					return;
+				}
+				Room room = Room.Of(session);
+				Seat seat = room != null ? room.SeatOf(session) : null;
+				if (seat != null && !room.Ended && !plays.ContainsKey(room)) seat.State["TurnAsked"] = 1;
 			});
 			// TSA_DICEACTION: the dice button (its gauge value is not a rule here).
 			GameSocket.On(304020, (session, body) =>
