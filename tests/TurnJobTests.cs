@@ -57,8 +57,10 @@ public class TurnJobTests : EngineTest
 		// The board plays the match's packets (no game socket) to its end: the result scene with the match's ranks.
 		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_ReplayResult"), 6000), "the replay never reached its end\n" + HostRun.Screen());
 		Assert.True(UnityHelper.MonoSingleton<GameClient>.Instance.ReplayMode);
-		GameServer.Seat winner = room.Seats.First(s => s.Rank == 1);
-		Assert.Equal(winner.Nickname, Text("ResultChar1/nickName"));
+		// The result scene puts the player who watches first (Fx_GameResult), the other seat after.
+		GameServer.Seat mine = room.Seats.First(s => !s.Computer), other = room.Seats.First(s => s.Computer);
+		Assert.Equal(mine.Nickname, Text("ResultChar1/nickName"));
+		Assert.Equal(other.Nickname, Text("ResultChar2/nickName"));
 
 		// Its exit: the lobby again.
 		Assert.True(HostRun.Until(() => HostRun.Shows("ResultExitButton"), 300), "no exit\n" + HostRun.Screen());
@@ -75,7 +77,7 @@ public class TurnJobTests : EngineTest
 		Assert.True(HostRun.Within(() => HostRun.Shows("OkButton")), "the replay was never offered\n" + HostRun.Screen());
 		HostRun.Send("OkButton", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_ReplayResult"), 6000), "the downloaded replay never reached its end\n" + HostRun.Screen());
-		Assert.Equal(winner.Nickname, Text("ResultChar1/nickName"));
+		Assert.Equal(other.Nickname, Text("ResultChar2/nickName"));
 	}
 
 	[Fact]
