@@ -160,8 +160,9 @@ namespace GameServer
 				// back whole. One that never comes is waited for a second at most.
 				long sequence = request.Header.Value<long?>("Sequence") ?? 0;
 				DateTime until = DateTime.Now.AddSeconds(1);
-				while (request.Player != null && request.Player.LastSequence != 0 && sequence > request.Player.LastSequence + 1 && DateTime.Now < until)
-					System.Threading.Monitor.Wait(Account.Gate, until - DateTime.Now);
+				TimeSpan left;
+				while (request.Player != null && request.Player.LastSequence != 0 && sequence > request.Player.LastSequence + 1 && (left = until - DateTime.Now) > TimeSpan.Zero)
+					System.Threading.Monitor.Wait(Account.Gate, left);
 				if (request.Player != null) request.Player.LastSequence = sequence;
 				System.Threading.Monitor.PulseAll(Account.Gate);
 				Func<Request, JObject> handler;
