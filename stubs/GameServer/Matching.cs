@@ -139,13 +139,16 @@ namespace GameServer
 			room.BoardFile = stage != null ? (string)stage["StageFileName"] : null;
 			JObject map = Tables.Row("PvpStageMap", "StageIDX", stageIdx);
 			room.MapIdx = map != null ? (int?)map["StageMapIdx"] ?? 0 : 0;
-			if (room.BoardFile != null)
-			{
-				room.Slots = new JArray(Tables.Rows("SlotData/" + room.BoardFile + "_map").OfType<JObject>().OrderBy(s => (int)s["SlotIndex"]));
-				JObject setting = Tables.Rows("SlotData/" + room.BoardFile + "_setting").OfType<JObject>().FirstOrDefault();
-				if (setting != null) room.Setting = (JObject)setting.DeepClone();
-			}
+			if (room.BoardFile != null) LayMap(room);
 			return room;
+		}
+
+		/// <summary>The room's map file's slots and setting (SlotData tables).</summary>
+		static void LayMap(Room room)
+		{
+			room.Slots = new JArray(Tables.Rows("SlotData/" + room.BoardFile + "_map").OfType<JObject>().OrderBy(s => (int)s["SlotIndex"]));
+			JObject setting = Tables.Rows("SlotData/" + room.BoardFile + "_setting").OfType<JObject>().FirstOrDefault();
+			if (setting != null) room.Setting = (JObject)setting.DeepClone();
 		}
 
 		/// <summary>A client's seat: its deck's character and dice.</summary>

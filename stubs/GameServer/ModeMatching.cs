@@ -84,9 +84,7 @@ namespace GameServer
 			room.GameMode = mode;
 			room.StageIdx = stageIdx;
 			room.BoardFile = boardFile;
-			room.Slots = new JArray(Tables.Rows("SlotData/" + boardFile + "_map").OfType<JObject>().OrderBy(s => (int)s["SlotIndex"]));
-			JObject setting = Tables.Rows("SlotData/" + boardFile + "_setting").OfType<JObject>().FirstOrDefault();
-			if (setting != null) room.Setting = (JObject)setting.DeepClone();
+			LayMap(room);
 			return room;
 		}
 	}
