@@ -38,6 +38,8 @@ public static partial class Scenes
 		BoardScenes();
 		ModeScenes();
 		TutorialScenes();
+		FriendlyMatchScenes();
+		ChatScenes();
 	}
 
 	static partial void CharacterMenus();
@@ -47,6 +49,8 @@ public static partial class Scenes
 	static partial void BoardScenes();
 	static partial void ModeScenes();
 	static partial void TutorialScenes();
+	static partial void FriendlyMatchScenes();
+	static partial void ChatScenes();
 
 	// The prefabs the game loads by an asset name that names no class, with the components they carry: the
 	// lobby's theme and management menu, and each screen (its class and its UIPanel) that the title and the
