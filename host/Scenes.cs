@@ -263,8 +263,9 @@ public static partial class Scenes
 		Anchors(layer, "Bottom_Center_Panel");
 		// The top menu (the player's name, level and money) is drawn at the layer's top.
 		lobby.m_LobbyUITopMenu.transform.SetParent(layer.Find("Top_Center_Panel"), false);
-		// The event chat's room starts closed, as in the scene (its button opens it).
+		// The event chat's room starts closed, as in the scene (its button opens it); its views: host/Scenes.Chat.cs.
 		lobby.m_LobbyUITopMenu.m_ChatRoom.SetActive(false);
+		EventChat(lobby.m_LobbyUITopMenu);
 		// The layer the lobby puts its effects, message boxes and the mail box's popups on (the camera manager
 		// finds it as IndicateCamera2D/LayerDepth10 of the UI root) is drawn by the UI layer.
 		Transform indicate = new GameObject("IndicateCamera2D").transform;

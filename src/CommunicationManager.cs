@@ -121,6 +121,7 @@ public sealed class CommunicationManager : UnityHelper.MonoSingleton<Communicati
 
     void SetupCommunicationClientByVivox()
     {
+        CommunicationClient = new VivoxCommunicate();
         switch (Application.platform)
         {
             case RuntimePlatform.OSXEditor:

@@ -332,22 +332,38 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
-	public void Chat_TheRoomOpensWithTheStandInsNotices_ALineGoesNowhereWithTheVoiceServiceConnectedToNobody()
+	public void Chat_TheLobbyJoinsTheOpenChannel_ALineGoesToItsMembersTheSenderToo_AnEmptyOrBannedLineNowhere()
 	{
 		ToLobby();
 		LobbyUI_TopMenu top = LobbySceneController.Instance.m_LobbyUITopMenu;
-		Assert.False(top.m_ChatRoom.activeSelf);
+		Communicate chat = CommunicationManager.Instance.CommunicationClient;
+		Assert.True(Within(() => chat.LoginState == CommunicateLoginState.LoggedIn && chat.TextState == ChannelConnectionState.Connected && !UICamera.ignoreAllEvents),
+			"the chat never joined its channel\n" + HostRun.Screen());
+		// Another player in the same channel, through the chat service's client.
+		VivoxUnity.ChatService other = new VivoxUnity.ChatService();
+		System.Collections.Generic.List<string> heard = new System.Collections.Generic.List<string>();
+		other.Received = line => heard.Add(line.Name + ": " + line.Text);
+		bool joined = false;
+		other.Login(SingletonGO<UserAccount>.Instance.VivoxInfo.VivoxAPIEndPoint, "20002", ok => other.Join(SingletonGO<UserAccount>.Instance.ChannelName, j => joined = j));
+		Assert.True(Within(() => joined), "the other player never joined");
+
 		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
-		Assert.True(HostRun.Until(() => top.m_ChatRoom.activeSelf && Idle()), "the chat room never opened\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => top.m_ChatRoom.activeSelf && Idle() && !UICamera.ignoreAllEvents), "the chat room never opened\n" + HostRun.Screen());
 		Assert.Equal("", top.m_ChatNoticeLabel.text);
-		Assert.Empty(top.m_EventChat.OpenChatHistoryList);
 		HostRun.Send("m_ChatInput", "Insert", "hello");
 		HostRun.Send("m_LobbyUITopMenu", "OnSubmitOpenChannel");
-		HostRun.Frames(5);
-		Assert.Equal("hello", top.m_ChatInput.value);
-		Assert.Empty(top.m_EventChat.OpenChatHistoryList);
-		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
-		Assert.False(top.m_ChatRoom.activeSelf);
+		Assert.Equal("", top.m_ChatInput.value);
+		HostRun.Send("m_LobbyUITopMenu", "OnSubmitOpenChannel");
+		HostRun.Send("m_ChatInput", "Insert", "a badword here");
+		HostRun.Send("m_LobbyUITopMenu", "OnSubmitOpenChannel");
+		Assert.True(Within(() => heard.Count == 1), "the line never reached the other player");
+		other.Send(SingletonGO<UserAccount>.Instance.ChannelName, null, "Other", "", "hi");
+		Assert.True(Within(() => heard.Count == 2 && top.m_EventChat.OpenChatHistoryList.Count == 2), "the lines never came back\n" + HostRun.Screen());
+		Assert.Equal(new[] { Player1.NickName + ": hello", "Other: hi" }, heard);
+		Assert.Equal(new[] { Player1.NickName + " hello True", "Other hi False" }, top.m_EventChat.OpenChatHistoryList.Select(m => m.Nickname + " " + m.Message + " " + m.IsMe));
+		Assert.Equal("[5EC4FFFF]Other: [-]hi", top.m_PreviewChatLine.text);
+		Assert.Equal(2, top.m_ChatRecycleScroll.m_Panel.GetComponentsInChildren<UIPopupChatLine>().Length);
+		other.Logout();
 	}
 
 	[Fact]

@@ -46,7 +46,7 @@ namespace GameServer
 					ServerEntry(8, Server.Url + "page/help", 0)),
 				["voiceServer"] = new JObject
 				{
-					["VivoxAPIEndPoint"] = "", ["VivoxDomain"] = "",
+					["VivoxAPIEndPoint"] = Server.Url + "voice/", ["VivoxDomain"] = "",
 					["VivoxAPIKeys"] = new JObject { ["Issuer"] = "", ["SecretKey"] = "" },
 				},
 				["ThemeIdx"] = 0,

@@ -275,7 +275,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         }
                         else
                         {
-                            CommunicationManager.Instance.CommunicationClient.MuteOther(m_CPlayer.UID.ToString(), RootVoiceSprite.color.a == 1f);
+                            CommunicationManager.Instance.CommunicationClient.MuteOther(m_CPlayer.UID.ToString(), RootVoiceSprite.color.a != 1f);
                         }
                     }
                     break;
