@@ -1,7 +1,7 @@
 // The game server's plain stand-in: the lobby's event chat (/chat/history: the lines of what players got,
 // /chat/notice: the operator's notices). This stand-in has no operator and keeps no such lines, so both
-// lists are empty. A player's own chat lines go through the voice and text service (Vivox), which connects
-// to nobody here, so none reaches the server.
+// lists are empty. A player's own chat lines go through the voice and text service (Vivox), whose side is
+// Voice.cs.
 using System;
 using Newtonsoft.Json.Linq;
 
