@@ -150,7 +150,7 @@ public static partial class Scenes
 	static void GoldBarList(GameObject go)
 	{
 		LobbyUI_GoldBarList list = go.GetComponent<LobbyUI_GoldBarList>();
-		UIItemDisplayListInfo row = ShopListRow<UIItemDisplayListInfo>(list.m_RecycleList, "GoldBarRow", 600, 150, 5, 1);
+		UIItemDisplayListInfo row = ShopListRow<UIItemDisplayListInfo>(list.m_RecycleList, "GoldBarRow", 600, 150, 6, 1);
 		ShopSlots(row, 0, 0, 1, 1, 1);
 	}
 

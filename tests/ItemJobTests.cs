@@ -130,7 +130,7 @@ public class ItemJobTests : EngineTest
 	static int SellRows() { return HostRun.Screen().Split('\n').Count(l => l.Trim() == "SellCell(Clone)"); }
 
 	[Fact]
-	public void Ooparts_TheDetailsEnchantUsesTheChosenMaterial_AndEnchantingWithNoneChosenAsksNothing()
+	public void Ooparts_TheDetailsEnchantUsesTheChosenMaterial_SucceedingByTheTablesChance_AndEnchantingWithNoneChosenAsksNothing()
 	{
 		GameServer.Account player = OopartsTab();
 		string row = RowsAt("OopartCell(Clone)", 0)[0];
@@ -158,14 +158,17 @@ public class ItemJobTests : EngineTest
 		Do("m_EnchantButton", "OnClick");
 		Answered();
 
-		Assert.Equal(1, (int)player.Opart(target)["Level"]);
+		// OopartsEnhanceProb's chance decides the level (grade C on grade C at +0: 10%); the material and the price go either way.
+		int level = (int)player.Opart(target)["Level"];
+		Assert.InRange(level, 0, 1);
 		Assert.Null(player.Opart(material));
 		Assert.Equal(count - 1, player.Oparts.Count);
 		int price = (int)GameServer.Tables.Row("OopartsEnhancePrice", "Grade", 1)["Plus"][0];
 		Assert.Equal(gold - price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
-		Assert.Equal(1, SingletonGO<UserAccount>.Instance.OopartsInven.Slot.Find(o => o.UserOpartIdx == target).Level);
-		// The result's details show once its effect has played; then its close closes it.
+		Assert.Equal(level, SingletonGO<UserAccount>.Instance.OopartsInven.Slot.Find(o => o.UserOpartIdx == target).Level);
+		// The result, success or failure; its details show once its effect has played; then its close closes it.
 		Assert.True(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)(Clone)"), HostRun.Screen());
+		Assert.Equal(level == 1 ? "img_enhance_success" : "img_enhance_fail", Program.FindTarget("m_ResultTitle").GetComponent<UISprite>().spriteName);
 		Assert.True(HostRun.Until(() => HostRun.Shows("m_ResultInfoObj"), 300), "the result's details never showed\n" + HostRun.Screen());
 		Do("EnchantResultClose", "OnClick");
 		Assert.False(HostRun.Shows("panel(lobby_ui_character_menu_ooparts_enchant_result_popup)(Clone)"), HostRun.Screen());

@@ -39,7 +39,7 @@ public class ModeJobTests : EngineTest
 	}
 
 	[Fact]
-	public void Adventure_EachKindGoesOut_AndComesBackWithItsReward_TheGoldBarIsTaken_AndAStartWithNothingChosenIsRefused()
+	public void Adventure_EachKindGoesOut_AndComesBackWithItsReward_TheGoldBarsStepsAreTakenToTheLastAndReset_AndAStartWithNothingChosenIsRefused()
 	{
 		HostRun.ToLobby();
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
@@ -70,14 +70,15 @@ public class ModeJobTests : EngineTest
 			JObject adventure = player.Adventure(type);
 			Assert.NotNull(adventure);
 			Assert.All(adventure["UserCharIdxs"], i => Assert.Equal(1, (int)player.Char((int)i)["Adventure"]));
-			// Finishing it at once costs the gems that the menu counted from the time left.
+			// Finishing it at once costs the gems that the menu counted from the time left (FastComplete).
 			int gems = player.Seed, items = player.Items.Sum(i => (int)i["ItemCnt"]);
+			int quoted = int.Parse(Program.FindTarget(kind + "DirectButton/Price").GetComponent<UILabel>().text);
 			Do(kind + "DirectButton");
 			Shown("OkButton");
 			Do("OkButton");
 			Shown("m_EventTrigger");
 			Assert.Null(player.Adventure(type));
-			Assert.True(player.Seed < gems, "no gems paid");
+			Assert.Equal(gems - quoted, player.Seed);
 			Assert.True(player.Items.Sum(i => (int)i["ItemCnt"]) > items, "no reward in the inventory");
 			Assert.Contains("x ", HostRun.Screen());
 			Assert.All(adventure["UserCharIdxs"], i => Assert.Equal(0, (int)player.Char((int)i)["Adventure"]));
@@ -95,6 +96,23 @@ public class ModeJobTests : EngineTest
 			}
 		}
 		Assert.Equal(60 + 120 + 180, player.TotalTravelTime);
+		// The travel time reached each later step of GoldBarBonus: taken one after another, the list staying up to date.
+		int steps = SingletonGO<TableMGR>.Instance.GoldBarBonusInfoData.Value.Count;
+		for (int step = 2; step <= steps; step++)
+		{
+			Do("GoldBarButton");
+			Shown("m_EventTrigger");
+			Assert.Equal(step, player.GoldbarStep);
+			Do("m_EventTrigger");
+			Assert.True(HostRun.Until(() => !HostRun.Shows("m_EventTrigger") && Idle()), "the reward never closed\n" + HostRun.Screen());
+		}
+		// The last step taken: the button opens the steps' list, whose refresh, confirmed, starts the bar again.
+		Do("GoldBarButton");
+		Shown("GoldBarRow(Clone)");
+		Do("panel(lobby_ui_goldbar_rewardlist)(Clone)", "OnClickFreash");
+		Shown("OkButton");
+		Do("OkButton");
+		Assert.True(HostRun.Until(() => player.GoldbarStep == 0 && player.TotalTravelTime == 0 && Idle()), "the gold bar was never reset\n" + HostRun.Screen());
 	}
 
 	// The player's turns played until the named screen shows: the dice button (its press and release), a land bought

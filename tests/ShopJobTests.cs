@@ -159,7 +159,8 @@ public class ShopJobTests : EngineTest
 		Wait(() => UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>().Length == 1, "the missing gems were never told");
 		Assert.Equal(0, Info.Seed);
 		Assert.Equal(gold + 12000, Server.Gold);
-		HostRun.Send("CancelButton", "OnClick");
+		HostRun.Send("ui_commonpopup_out(Clone)/CancelButton", "OnClick");
+		Wait(() => UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>().Length == 0, "the message box never closed");
 
 		// The mileage list: the first step is reached and paid (1,000 gold and 10 gems), then marked.
 		HostRun.Send("panel(lobby_ui_shop_menu_gold)(Clone)", "OnClickGetMileage");
@@ -172,7 +173,7 @@ public class ShopJobTests : EngineTest
 	}
 
 	[Fact]
-	public void GemPack_StartsAPaymentThatTheStoreNeverPays()
+	public void GemPack_StartsAPaymentThatTheStoreNeverPays_AndAReceiptIsRefused()
 	{
 		HostRun.ToLobby();
 		int seed = Info.Seed;
@@ -188,6 +189,14 @@ public class ShopJobTests : EngineTest
 		Assert.Contains("Not initialized", warning);
 		Assert.Single(Server.Payments); // started, never completed: no receipt came
 		HostRun.Frames(30);
+		Assert.Equal(seed, Info.Seed);
+		Assert.Equal(seed, Server.Seed);
+
+		// A receipt (the test's own: no store gives one here) is refused, as no store can verify it: nothing is given.
+		WebResponse.ResponseData answer = null;
+		WebRequest.PaymentComplete(Server.Payments.Keys.Single(), "receipt", "signature", null, r => answer = r);
+		Wait(() => answer != null && Idle(), "the receipt was never answered");
+		Assert.False(answer.Success);
 		Assert.Equal(seed, Info.Seed);
 		Assert.Equal(seed, Server.Seed);
 	}

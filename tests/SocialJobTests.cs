@@ -191,7 +191,7 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
-	public void Friends_TheComputerPlayersRequestsAccepted_AndABalloonToEach()
+	public void Friends_TheComputerPlayersRequestsAccepted_ABalloonToEach_AndAComputerFriendsProfileOpens()
 	{
 		ToFriends();
 		// The computer players' two requests: both accepted, one after the other.
@@ -212,6 +212,15 @@ public class SocialJobTests : EngineTest
 		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 1 && Idle()), "no balloon went\n" + HostRun.Screen());
 		HostRun.Send("FriendRow(Clone)#2/EventButton2", "OnClick");
 		Assert.True(HostRun.Until(() => Player1.BalloonsSent.Count == 2 && Idle()), "the second balloon never went\n" + HostRun.Screen());
+
+		// A computer friend's profile: its name and its points, and the card its seat plays in its deck.
+		HostRun.Send("FriendRow(Clone)#2/EventButton3", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_info)(Clone)") && Idle()), "the profile never opened\n" + HostRun.Screen());
+		LobbyUI_PlayerDeckInfo profile = UnityEngine.Object.FindObjectOfType<LobbyUI_PlayerDeckInfo>();
+		GameServer.Computer computer = GameServer.Battles.Computers.Single(c => c.Nickname == profile.NickName.text);
+		Assert.Equal(computer.BattlePoint.ToString(), profile.m_ArenaInfo.ArenaScore.text);
+		int grade = (int)GameServer.Tables.Row("CharCard", "CardIdx", GameServer.Rooms.SeatOf(computer, null).CharIdx)["Grade"];
+		Assert.Equal("grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(grade).ToLower(), profile.m_CharacterInfo.Grade.spriteName);
 	}
 
 	[Fact]

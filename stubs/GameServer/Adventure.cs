@@ -2,8 +2,8 @@
 // as the shipped Adventure table lists them. The list (each kind's state: 1 to start, 2 under way with its time
 // left, 3 arrived; the travel time added up and the gold bar's step), the detail of one kind (its adventures and
 // whether one is under way), the start (three characters and a dice sent out: the client's own check; the
-// adventure's balloons, UseItemCnt, paid), the reward once arrived, or at once for the gems the client names
-// (Direct, UseZem), drawn from the kind's reward table (SpaceReward, HistoricReward, TimeReward: DropArea the
+// adventure's balloons, UseItemCnt, paid), the reward once arrived, or at once (Direct) for FastComplete's gems
+// for the time left, drawn from the kind's reward table (SpaceReward, HistoricReward, TimeReward: DropArea the
 // adventure) into the inventory, the characters and dice back home; the gold bar's step (GoldBarBonus) when the
 // travel time reached it.
 using System;
@@ -80,9 +80,10 @@ namespace GameServer
 				int remain = Account.RemainTime(adventure);
 				if (remain > 0)
 				{
-					// Finishing early: the gems the client counted from the time left (FastComplete).
-					int gems = r.Get<int>("UseZem");
-					if (r.Get<int>("Direct") != 1 || gems <= 0) return Fail(407, "the adventure has not arrived yet");
+					// Finishing early: FastComplete's gems (PayGoodsType 1) for the minutes left, as the menu prices it.
+					JObject fast = Tables.Rows("FastComplete").OfType<JObject>().FirstOrDefault(f => (int)f["PayGoodsType"] == 1);
+					if (r.Get<int>("Direct") != 1 || fast == null) return Fail(407, "the adventure has not arrived yet");
+					int gems = Math.Min((int)Math.Ceiling((remain + 59) / 60 * (double)(int)fast["GoodsCntByTimeUnit"] / (int)fast["TimeUnit"]), (int)fast["MaxGoodsCnt"]);
 					if (p.Seed < gems) return Fail(408, "not enough gems");
 					p.Seed -= gems;
 				}

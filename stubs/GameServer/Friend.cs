@@ -5,7 +5,8 @@
 // player's list, one to a computer player stays unanswered. Accepting makes both friends, denying drops the
 // request, deleting ends the friendship on both sides. A balloon goes to a friend once a day (the friend gets
 // one balloon); the list tells the seconds until the next (fTime). Each person is answered in the client's
-// Friend shape; the player's own or a friend's details (/sns/fdetailinfo) in WebResponseFriendDeckInfo's.
+// Friend shape; the details of the player, another player or a computer player (/sns/fdetailinfo) in
+// WebResponseFriendDeckInfo's.
 // Facebook has no friends here: the client's sign-in never signs in, so its lists stay empty, and so does the
 // invite event's list of the friends who joined on the player's Facebook invitation (/sns/fbfriendevent).
 using System;
@@ -125,13 +126,31 @@ namespace GameServer
 				if (r.Player == null) return Fail(110, "not logged in");
 				long target = r.Get<long>("targetUserId");
 				Account other = Account.FindById(target);
-				if (other == null) return Fail(150, "no such player");
+				Computer computer = other == null ? Battles.FindComputer(target) : null;
+				if (other == null && computer == null) return Fail(150, "no such player");
+				// A computer player shows what it plays with: its seat's card at its level in each deck, and its dice.
+				Seat seat = computer != null ? Rooms.SeatOf(computer, null) : null;
+				JObject card = seat != null ? Tables.Row("CharCard", "CardIdx", seat.CharIdx) : null;
+				JArray decks = new JArray();
+				for (int d = 1; seat != null && d <= 3; d++)
+					decks.Add(new JObject
+					{
+						["DeckIdx"] = d, ["UserHeros"] = new JArray(), ["UserOparts"] = new JArray(), ["UserChar"] = new JObject
+						{
+							["CharIdx"] = seat.CharIdx, ["Level"] = seat.CharLevel, ["CostumeIdx"] = card != null ? (int?)card["CostumeIdx"] ?? 0 : 0,
+						},
+					});
 				return new JObject
 				{
-					["sns_userinfo"] = other.UserInfo(),
-					["sns_PVPinfo"] = new JObject { ["current"] = new JArray(other.PvpInfo()) },
+					["sns_userinfo"] = other != null ? other.UserInfo() : Account.Current(new JObject
+					{
+						["UserId"] = target, ["NickName"] = computer.Nickname, ["Level"] = computer.Level, ["BattlePoint"] = computer.BattlePoint,
+						["Nation"] = "", ["CurDice"] = new JObject { ["DiceIdx"] = seat.DiceIdx, ["Level"] = 1 }, ["CurDeck"] = decks[0],
+					}),
+					["sns_PVPinfo"] = new JObject { ["current"] = new JArray(other != null ? other.PvpInfo()
+						: new JObject { ["ptBattle"] = computer.BattlePoint, ["chapterId"] = "CHAPTER_WORLDHERO" }) },
 					["sns_PVPinfo_10"] = new JObject { ["current"] = new JArray() },
-					["sns_Deck"] = other.DeckSection(),
+					["sns_Deck"] = other != null ? other.DeckSection() : Account.Current(decks),
 					["TotalRank"] = 0, ["AranaRank"] = 0,
 					["friend"] = r.Player.Friends().Contains(target) ? 1 : 0,
 					["friendInvite"] = r.Player.FriendRequestsSent.Contains(target) ? 1 : 0,

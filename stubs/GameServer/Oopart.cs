@@ -1,10 +1,10 @@
 // The game server's plain stand-in: the ooparts paths (/opart/list, /opart/buildup, /opart/compose, /opart/sell),
 // answered from the player's ooparts (Account.Items.cs) in the `oparts` section that WebResponseOpartsInfo and the
 // popups' parsers read, with the user info (money) after each change. What each costs or gives is the tables' as
-// the client shows it: an enchant costs OopartsEnhancePrice's Plus[level] of the target's grade and uses up the
-// material (the stand-in lets every enchant succeed); a compose uses up the ooparts sent and their rows' materials
-// (SynthItemOne/Two), costs the next grade's SynthReqMoney (OopartsGrowupInfo) and gives the first oopart of that
-// grade; a sale gives each grade's SalePrice.
+// the client shows it: an enchant costs OopartsEnhancePrice's Plus[level] of the target's grade, uses up the
+// material and succeeds by OopartsEnhanceProb's chance; a compose uses up the ooparts sent and their rows'
+// materials (SynthItemOne/Two), costs the next grade's SynthReqMoney (OopartsGrowupInfo) and gives the first
+// oopart of that grade; a sale gives each grade's SalePrice.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
@@ -14,6 +14,8 @@ namespace GameServer
 {
 	public static partial class Http
 	{
+		static readonly System.Random enchantRandom = new System.Random();
+
 		static void RegisterOopart()
 		{
 			foreach (string popup in new[] { "detail_info", "enchant", "enchant_result", "compose", "sell" })
@@ -35,12 +37,23 @@ namespace GameServer
 				if (p.Gold < price) return Fail(4, "not enough gold");
 				p.Gold -= price;
 				p.Oparts.Remove(material);
-				target["Level"] = level + 1;
-				target["LevelupCnt"] = (int)target["LevelupCnt"] + 1;
-				return p.WithCommon(new JObject
+				// The chance the popup quotes: the target grade's OopartsEnhanceProb row, its column of the material's grade
+				// (up to System's OOPARTS_GRADE_LIMIT), in hundredths of a percent, times 0.9 for each level of the target, and
+				// half again for a material of Type 3. A failed enchant uses up the material and the price all the same.
+				JObject prob = Tables.Row("OopartsEnhanceProb", "Grade", grade);
+				int limit = (int?)Tables.Row("System", "ID", "OOPARTS_GRADE_LIMIT")?["val"] ?? 6;
+				int matGrade = System.Math.Min(System.Math.Max(OpartGrade(material), 1), limit);
+				double chance = ((int?)prob?[new[] { "MatC", "MatB", "MatA", "MatS", "MatSS", "MatSSS" }[matGrade - 1]] ?? 0) * System.Math.Pow(0.9, level) / 100;
+				if ((int?)Tables.Row("Ooparts", "Idx", (int)material["OpartIdx"])?["Type"] == 3) chance *= 1.5;
+				bool success = enchantRandom.NextDouble() * 100 < chance;
+				if (success)
 				{
-					["oparts"] = new JObject { ["updated"] = new JArray(target.DeepClone()), ["deleted"] = new JArray((int)material["UserOpartIdx"]) },
-				});
+					target["Level"] = level + 1;
+					target["LevelupCnt"] = (int)target["LevelupCnt"] + 1;
+				}
+				JObject answer = success ? new JObject() : Fail(5, "the enchant failed");
+				answer["oparts"] = new JObject { ["updated"] = new JArray(target.DeepClone()), ["deleted"] = new JArray((int)material["UserOpartIdx"]) };
+				return p.WithCommon(answer);
 			});
 
 			On("/opart/compose", r =>

@@ -1,10 +1,12 @@
 // The game server's plain stand-in: the resource patch. /resource/last names the packs of this version for the
 // asset-bundle platform of the requesting device (the header's Device: Android, iOS, "Facebook" for the Windows
 // player, OSX), which the stand-in serves for download at /bundles/<platform>/<file>: the platform's manifest
-// bundle (named as the platform; the engine stand-in reads a blank AssetBundleManifest from it), three blank
-// packages the patch window fetches first (font, loadingtip, servicetarget) and a zip pack "assets" holding a
-// blank asset bundle file for each bundle the screens load (the art is not here: the engine stand-in gives a
-// blank placeholder for what a bundle holds). A device of no such platform gets a failure.
+// bundle (named as the platform; the engine stand-in reads a blank AssetBundleManifest from it), the three
+// packages the patch window fetches first (font and loadingtip blank; servicetarget a zip of the bundles under
+// its folder, the voices, as a blank file of its name would stand where that folder goes) and a zip pack
+// "assets" holding a blank asset bundle file for each other bundle the screens load (the art is not here: the
+// engine stand-in gives a blank placeholder for what a bundle holds). A device of no such platform gets a
+// failure.
 // A group whose screens load a bundle names it with Bundle("dir/name") in its Register method.
 // The game tables are not handed by the patch: the game reads its shipped copies.
 using System;
@@ -18,7 +20,8 @@ namespace GameServer
 {
 	public static partial class Http
 	{
-		static readonly string[] firstPackages = { "font", "loadingtip", "servicetarget" };
+		static readonly string[] firstPackages = { "font", "loadingtip" };
+		const string ServiceTarget = "servicetarget";
 		const int PackageSize = 256 * 1024;
 		static readonly SortedSet<string> bundles = new SortedSet<string>(StringComparer.Ordinal);
 
@@ -52,12 +55,20 @@ namespace GameServer
 			Bundle("scene/characterselect");
 			// The loading tips the patch window shows while it downloads.
 			Bundle("loadingtip/loadingtipguides-korea");
+			// The sounds the Sound tables name: music and effects under sound/, the voices under the Global service
+			// target's voice folders (English, and Korean when the player chooses it).
+			foreach (string table in new[] { "BGM", "FX", "Voice" })
+				foreach (JObject row in Tables.Rows("Sound/" + table))
+					foreach (string dir in table != "Voice" ? new[] { "sound/" + table }
+						: new[] { "servicetarget/common/language/english/sound/voice", "servicetarget/global/language/korean/sound/voice" })
+						Bundle(dir + "/" + row.Value<string>("FileName"));
 			foreach (string platform in bundlePlatforms.Values)
 			{
 				OnFile("/bundles/" + platform + "/" + platform, () => new byte[1]);
 				foreach (string name in firstPackages)
 					OnFile("/bundles/" + platform + "/" + name, () => new byte[PackageSize]);
-				OnFile("/bundles/" + platform + "/assets.zip", AssetsPack);
+				OnFile("/bundles/" + platform + "/" + ServiceTarget + ".zip", () => Pack(true));
+				OnFile("/bundles/" + platform + "/assets.zip", () => Pack(false));
 			}
 			On("/resource/last", r =>
 			{
@@ -67,11 +78,12 @@ namespace GameServer
 					return Fail(1, "no asset bundles for the device " + device);
 				JArray resources = new JArray();
 				// The manifest knows the bundles of the assets pack: it changes with it.
-				resources.Add(Resource(platform, platform, platform, AssetsVersion(), 1, false));
+				resources.Add(Resource(platform, platform, platform, Version(bundles), 1, false));
 				foreach (string name in firstPackages)
 					resources.Add(Resource(platform, name, name, 1, PackageSize, false));
-				// The pack's version follows its contents, so a player who has an older pack downloads the new one.
-				resources.Add(Resource(platform, "assets", "assets.zip", AssetsVersion(), AssetsPack().Length, true));
+				// A pack's version follows its contents, so a player who has an older pack downloads the new one.
+				resources.Add(Resource(platform, ServiceTarget, ServiceTarget + ".zip", Version(PackBundles(true)), Pack(true).Length, true));
+				resources.Add(Resource(platform, "assets", "assets.zip", Version(PackBundles(false)), Pack(false).Length, true));
 				return new JObject { ["lastResVer"] = 1, ["resources"] = resources };
 			});
 		}
@@ -91,20 +103,26 @@ namespace GameServer
 			};
 		}
 
-		static int AssetsVersion()
+		static int Version(IEnumerable<string> names)
 		{
 			int hash = 17;
-			foreach (char c in string.Join("\n", bundles)) hash = unchecked(hash * 31 + c);
+			foreach (char c in string.Join("\n", names)) hash = unchecked(hash * 31 + c);
 			return (hash & 0x7fffffff) % 1000000 + 1;
 		}
 
-		// A zip of one blank file for each bundle, at its path.
-		static byte[] AssetsPack()
+		// The bundles of a pack: the service target's (those under its folder), or the assets pack's (the others).
+		static IEnumerable<string> PackBundles(bool serviceTarget)
+		{
+			return bundles.Where(b => b.StartsWith(ServiceTarget + "/", StringComparison.Ordinal) == serviceTarget);
+		}
+
+		// A zip of one blank file for each bundle of the pack, at its path.
+		static byte[] Pack(bool serviceTarget)
 		{
 			using (MemoryStream stream = new MemoryStream())
 			{
 				using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
-					foreach (string name in bundles)
+					foreach (string name in PackBundles(serviceTarget))
 						using (Stream entry = zip.CreateEntry(name).Open()) entry.WriteByte(0);
 				return stream.ToArray();
 			}

@@ -4,8 +4,8 @@
 // ItemIdx, ItemCnt), its tab (TabType) and kind (SaleType), and its price (UseItemCnt of the goods UseItemIdx: gems, gold, or 100004, the store's money). A purchase with
 // game money takes the price from the player's goods and gives the product; gems spent count as use mileage,
 // whose steps (CashUseMileage) the player may then claim. A product sold for the store's money is bought only
-// through the store: /payment/start notes the purchase, /payment/complete gives the product once the store's
-// receipt comes (the billing stand-in pays nothing, so none comes). A monthly product (SaleType 5) gives its
+// through the store: /payment/start notes the purchase; /payment/complete refuses every receipt, as no store is
+// reachable to verify one, so nothing is given for real money. A monthly product (SaleType 5) gives its
 // ShopFixedItem rows: the one-off ones (GiveType 1) at once, the daily ones once a day by /shop/rewardMonthlyItems.
 using System;
 using System.Collections.Generic;
@@ -131,13 +131,8 @@ namespace GameServer
 			On("/payment/complete", r =>
 			{
 				if (r.Player == null) return Fail(1, "unknown user");
-				int paymentIdx = r.Get<int>("paymentIdx"), productIdx;
-				if (!r.Player.Payments.TryGetValue(paymentIdx, out productIdx)) return Fail(2, "no such payment");
-				if (string.IsNullOrEmpty(r.Get<string>("receipt"))) return Fail(3, "no receipt");
-				r.Player.Payments.Remove(paymentIdx);
-				JObject row = ProductRow(productIdx);
-				r.Player.ChargeMileageAmount += row.Value<int?>("UseItemCnt") ?? 0;
-				return Bought(r.Player, row);
+				if (!r.Player.Payments.ContainsKey(r.Get<int>("paymentIdx"))) return Fail(2, "no such payment");
+				return Fail(3, "the receipt cannot be verified: no store is reachable");
 			});
 		}
 
