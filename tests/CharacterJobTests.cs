@@ -46,9 +46,14 @@ public class CharacterJobTests : EngineTest
 		HostRun.Frames(10);
 		Assert.False(HostRun.Shows("OkButton"));
 
-		HostRun.Send("SellCell(Clone)#" + before, "OnClick"); // the last two: level 1, their grade's lowest
-		HostRun.Send("SellCell(Clone)#" + (before - 1), "OnClick");
-		Assert.Equal(2, Count("SellChosenCell(Clone)"));
+		// A leveled one (its level adds its grade's SaleAllow; the popup asks to confirm it) and the last, at level 1.
+		string leveled = Enumerable.Range(1, before).Select(n => "SellCell(Clone)#" + n).First(r =>
+			((Data_Character)Program.FindTarget(r).GetComponent<UIUserData>().GetValue("data_character")).m_Level > 1);
+		HostRun.Send(leveled, "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		HostRun.Send("SellCell(Clone)#" + before, "OnClick");
+		Assert.True(HostRun.Until(() => Count("SellChosenCell(Clone)") == 2), HostRun.Screen());
 		int price = int.Parse(Text("m_SellCharacterPrice").Replace(",", ""));
 		Assert.True(price > 0);
 		HostRun.Send("m_SellButton", "OnClick");
@@ -150,6 +155,7 @@ public class CharacterJobTests : EngineTest
 		Assert.Equal(count, player.Chars.Count);
 
 		HostRun.Send("ComposeCell(Clone)#1", "OnClick");
+		int price = int.Parse(Text("m_ComposeBtn/price").Replace(",", "")), items = player.Items.Sum(i => (int)i["ItemCnt"]);
 		HostRun.Send("m_ComposeBtn/button", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_character_menu_character_compose_result_popup)(Clone)/m_CharacterGrade")), HostRun.Screen());
 		JObject made = player.Chars.Last();
@@ -157,7 +163,10 @@ public class CharacterJobTests : EngineTest
 		Assert.Equal(2, (int)card["Grade"]);
 		Assert.Equal("grade_b", GameObject.Find("panel(lobby_ui_character_menu_character_compose_result_popup)(Clone)/m_CharacterGrade").GetComponent<UISprite>().spriteName);
 		Assert.Equal(count - 1, player.Chars.Count);
-		Assert.True(player.Gold < gold);
+		// The price the popup quoted (the next grade's), and both cards' compose items.
+		Assert.Equal(gold - price, player.Gold);
+		JObject used = GameServer.Tables.Row("CharCard", "CardIdx", (int)GameServer.Tables.Rows("InitCharChoice")[0]["CharIdx"]);
+		Assert.Equal(items - 2 * ((int)used["SynthItemOne_cnt"] + (int)used["SynthItemTwo_cnt"]), player.Items.Sum(i => (int)i["ItemCnt"]));
 	}
 
 	[Fact]
@@ -194,9 +203,13 @@ public class CharacterJobTests : EngineTest
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		Open("menuCharacter", "CharacterCell(Clone)");
 		Open("TabOoparts", "OopartCell(Clone)");
-		Assert.False(Shows("OopartSlot1/Texture0"));
-		int userOpartIdx = ((DataUI_Ooparts)Program.FindTarget("OopartCell(Clone)#1").GetComponent<UIUserData>().GetValue("data_ooparts")).m_UserOpartIdx;
-		HostRun.Send("OopartCell(Clone)#1", "OnClick");
+		int starter = player.CurrentDeck.Oparts[0]; // the deck's InitCharChoice row's oopart
+		Assert.True(starter != 0 && Shows("OopartSlot1/Texture0"), HostRun.Screen());
+		// The first listed in no deck (the decks' are listed first).
+		Func<string, int> userOpart = r => ((DataUI_Ooparts)Program.FindTarget(r).GetComponent<UIUserData>().GetValue("data_ooparts")).m_UserOpartIdx;
+		string row = Enumerable.Range(1, 20).Select(n => "OopartCell(Clone)#" + n).First(r => (int)player.Opart(userOpart(r))["Used"] == 0);
+		int userOpartIdx = userOpart(row);
+		HostRun.Send(row, "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)")), HostRun.Screen());
 		Open("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)", "BlockOopartSlot1", "OnOopartsWearClick");
 		HostRun.Send("BlockOopartSlot1/Button0", "OnClick");
@@ -204,6 +217,7 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == userOpartIdx && !HostRun.Shows("BlockOopartSlot1") && Idle()), HostRun.Screen());
 		Assert.Equal(userOpartIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserOparts.Single().UserOpartIdx);
 		Assert.True(Shows("OopartSlot1/Texture0"), HostRun.Screen());
+		Assert.Equal(0, (int)player.Opart(starter)["Used"]);
 	}
 
 	[Fact]
@@ -220,6 +234,14 @@ public class CharacterJobTests : EngineTest
 		Assert.True(HostRun.Until(() => player.CostumeList().Count == 1 && Idle()), HostRun.Screen());
 		int costume = (int)player.CostumeList()[0]["CostumeIdx"];
 		Assert.True(player.Seed < gems);
+		// The same pack again: the costume is the player's, so the stand-in refuses it (nothing paid, nothing given).
+		gems = player.Seed;
+		Open("CostumeGoods(Clone)#1/PurchaseButton", "PackagePurchaseButton");
+		HostRun.Send("PackagePurchaseButton", "OnClick");
+		Assert.True(HostRun.Until(() => Idle(), 100));
+		Assert.Equal(gems, player.Seed);
+		Assert.Single(player.CostumeList());
+		HostRun.Send("ui_costumepackagepopup(Clone)", "BackButton");
 
 		// The character of that costume (its first card): its costumes, the bought one (the list's last) worn.
 		int res = (int)GameServer.Tables.Row("Costume", "CostumeIdx", costume)["EquipChar"];

@@ -227,6 +227,8 @@ public class ItemJobTests : EngineTest
 	public void Bag_TheOopartsBagGrowsToItsNextStepForItsGems_AndTheNextStepBeyondTheGemsIsStopped()
 	{
 		GameServer.Account player = OopartsTab();
+		// A new player's bag is its step's own.
+		Assert.Contains("m_OopartsBagCount  \"" + player.Oparts.Count + " / " + GameServer.Tables.Row("OopartsInventory", "Step", player.OpartInvenLv)["Slot"] + "\"", HostRun.Screen());
 		JObject next = GameServer.Tables.Row("OopartsInventory", "Step", player.OpartInvenLv + 1);
 		int gems = player.Seed;
 		Do("InventoryPlusButton", "OnClick");

@@ -20,9 +20,15 @@ public class ModeJobTests : EngineTest
 		Do("DecisionButton");
 		Shown("OkButton");
 		Do("OkButton");
-		// The second choice's deck is the one in use; the first tutorials are done; the tutorial scene opens.
+		// The second choice's deck is the one in use, as its InitCharChoice row sets it; the first tutorials are done;
+		// the tutorial scene opens.
 		Shown("SkipButton");
 		Assert.Equal(2, player.DeckIdx);
+		JObject row = GameServer.Tables.Row("InitCharChoice", "Idx", 2);
+		Assert.Equal((int)row["CharIdx"], (int)player.Char(player.CurrentDeck.UserCharIdx)["CharIdx"]);
+		Assert.Equal((int)row["HeroOne"], (int)player.Hero(player.CurrentDeck.Heros[0])["HeroIdx"]);
+		Assert.Equal((int)row["OopartsOne"], (int)player.Opart(player.CurrentDeck.Oparts[0])["OpartIdx"]);
+		Assert.Equal((int)row["Dice"], (int)player.CurDice()["DiceIdx"]);
 		Assert.Equal(new[] { 1, 1, 1, 1 }, player.Tutorials.Take(4));
 		// Its skip popup: no goes back to the tutorial, yes to the lobby.
 		Do("SkipButton");

@@ -1,12 +1,12 @@
 // The game server's plain stand-in: a player's characters, heroes, decks and costumes while it runs, in the
 // client's own shapes (UserCharCard, CharHero, CUserDeck, CostumeListData), their numbering, and what the
 // client's common sections read of them (`chars`, `heros`, `decks`, UserInfo.CurDeck). A new player's first
-// ones come from the shipped tables: the character of the first InitCharChoice row in deck 1 with its hero
-// (its oopart stays in the bag: the tables' costumes share their skills' kind with it, which the lobby warns
-// of), the next cards' characters in decks 2 and 3, two more of the first card at level 1 and two at its
-// grade's top level (CharGrowupInfo.MaxLevel), two more of the second card, four of the first collaboration card
-// at its top level; one hero of each character of the
-// CharHero table, the first character's owned (its one-star row), the others not yet, each with pieces.
+// ones come from the shipped tables: deck N as the InitCharChoice row of Idx N sets it (the character choice's
+// slot N; /deck/Initialize uses it): its character at CharLv, its heroes (HeroOne to HeroThree) and its ooparts
+// (OopartsOne to OopartsFour, new ones at their Lv), or the next cards' characters where no row is; two more
+// of the first card at level 1 and two at its grade's top level (CharGrowupInfo.MaxLevel), two more of the
+// second card, four of the first collaboration card at its top level; one hero of each character of the
+// CharHero table, those the rows name owned (its one-star row), the others not yet, each with pieces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,14 +65,16 @@ namespace GameServer
 			heroes = new List<JObject>();
 			decks = new List<Deck>();
 			List<JObject> cards = Tables.Rows("CharCard").OfType<JObject>().ToList();
-			JObject choice = Tables.Rows("InitCharChoice").OfType<JObject>().FirstOrDefault();
+			List<JObject> choices = Tables.Rows("InitCharChoice").OfType<JObject>().ToList();
+			JObject choice = choices.FirstOrDefault(r => (int)r["Idx"] == 1);
 			int first = choice != null ? (int)choice["CharIdx"] : cards.Count > 0 ? (int)cards[0]["CardIdx"] : 0;
 			List<int> others = cards.Select(c => (int)c["CardIdx"]).Where(i => i != first).ToList();
+			string[] nth = { "One", "Two", "Three", "Four" };
 
 			foreach (IGrouping<int, JObject> hero in Tables.Rows("CharHero").OfType<JObject>().GroupBy(r => (int)r["charResIdx"]))
 			{
 				JObject one = hero.OrderBy(r => (int)r["Stars"]).First();
-				bool owned = choice != null && (int?)choice["HeroOne"] == (int)one["HeroIdx"];
+				bool owned = choices.Any(c => nth.Take(3).Any(n => (int?)c["Hero" + n] == (int)one["HeroIdx"]));
 				// Pieces enough for the next star of the owned one, and for the first star of the others.
 				JObject next = owned ? hero.FirstOrDefault(r => (int)r["Stars"] == (int)one["Stars"] + 1) : one;
 				heroes.Add(new JObject
@@ -85,14 +87,23 @@ namespace GameServer
 
 			for (int d = 1; d <= 3; d++)
 			{
-				int cardIdx = d == 1 || others.Count < d - 1 ? first : others[d - 2];
-				JObject c = AddChar(cardIdx, d == 1 && choice != null ? (int?)choice["CharLv"] ?? 1 : 1);
-				decks.Add(new Deck { DeckIdx = d, UserCharIdx = (int)c["UserCharIdx"] });
-			}
-			if (choice != null)
-			{
-				JObject hero = heroes.FirstOrDefault(h => (int)h["HeroIdx"] == (int?)choice["HeroOne"]);
-				if (hero != null) decks[0].Heros[0] = (int)hero["UserHeroIdx"];
+				JObject row = choices.FirstOrDefault(r => (int)r["Idx"] == d);
+				int cardIdx = row != null ? (int)row["CharIdx"] : d == 1 || others.Count < d - 1 ? first : others[d - 2];
+				Deck deck = new Deck { DeckIdx = d, UserCharIdx = (int)AddChar(cardIdx, row != null ? (int?)row["CharLv"] ?? 1 : 1)["UserCharIdx"] };
+				for (int i = 0; row != null && i < deck.Heros.Length; i++)
+				{
+					JObject hero = heroes.FirstOrDefault(h => (int)h["HeroIdx"] == ((int?)row["Hero" + nth[i]] ?? 0));
+					if (hero != null) deck.Heros[i] = (int)hero["UserHeroIdx"];
+				}
+				for (int i = 0; row != null && i < deck.Oparts.Length; i++)
+				{
+					int opartIdx = (int?)row["Ooparts" + nth[i]] ?? 0;
+					if (Tables.Row("Ooparts", "Idx", opartIdx) == null) continue;
+					JObject o = AddOpart(opartIdx);
+					o["Level"] = (int?)row["Ooparts" + nth[i] + "Lv"] ?? 0;
+					deck.Oparts[i] = (int)o["UserOpartIdx"];
+				}
+				decks.Add(deck);
 			}
 			DeckIdx = 1;
 			UserCharIdx = decks[0].UserCharIdx;

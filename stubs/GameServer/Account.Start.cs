@@ -21,15 +21,17 @@ namespace GameServer
 		/// <summary>A new player's gold: enough for a few of the lobby's jobs (an enchant with two materials costs 20,000).</summary>
 		public const int NewPlayerGold = 50000;
 
-		/// <summary>A newly registered player's first money and energy. Its tutorials' list starts empty (no state
-		/// for any tutorial: the client's GetTutorial gives -1, so the title takes it to the lobby rather than to
-		/// the character choice and the in-game tutorial that a 0 would start).</summary>
+		/// <summary>A newly registered player's first money and energy, and the bags of its steps (CharCardInventory
+		/// and OopartsInventory: the Slot of the step CharInvenLv and OpartInvenLv name). Its tutorials all start not
+		/// done (a 0 for each type), so the title takes it to the character choice and the in-game tutorial.</summary>
 		public void NewPlayer()
 		{
 			Gold = NewPlayerGold;
 			Seed = 100;
 			JObject energy = Tables.Row("System", "ID", "ENERGY_RECOVERY_LIMIT");
 			Clover = energy != null ? energy.Value<int>("val") : 0;
+			MaxCharCnt = (int?)Tables.Row("CharCardInventory", "Step", CharInvenLv)?["Slot"] ?? MaxCharCnt;
+			MaxOpartCnt = (int?)Tables.Row("OopartsInventory", "Step", OpartInvenLv)?["Slot"] ?? MaxOpartCnt;
 			for (int i = 0; i < TutorialCount; i++) Tutorials.Add(0);
 		}
 

@@ -2,9 +2,9 @@
 // sell, answered from the player's characters (Account.Characters.cs) and changing them as the request says:
 // an enchanted character gets the exp its materials give and the level that exp reaches (CharGrowupInfo,
 // CharLvUpExp, as the enchant popup's preview counts them) for the gold the popup shows; composed characters
-// are gone, with their grade's SynthReqMoney and the compose items their card names (SynthItemOne/Two), and a
-// character of the next grade is new; a sold character is gone and its grade's SalePrice is in the player's
-// gold.
+// are gone, with the next grade's SynthReqMoney and the compose items both their cards name (SynthItemOne/Two),
+// as the compose popup quotes them, and a character of the next grade is new; a sold character is gone and its
+// grade's SalePrice and SaleAllow for each level above 1 are in the player's gold, as the sell popup shows.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,20 +92,22 @@ namespace GameServer
 				if ((int)two["Grade"] != grade) return Fail(212, "not of the same grade");
 				foreach (JObject c in pair)
 					if ((int)c["Level"] < Account.MaxLevel((int)c["CharIdx"])) return Fail(213, "not at its top level");
-				JObject growup = Tables.Row("CharGrowupInfo", "Grade", grade);
+				// The grade made's row prices it (the popup's GetCharGrowupInfoByGrade(Grade + 1)).
+				JObject growup = Tables.Row("CharGrowupInfo", "Grade", grade + 1);
 				int price = growup != null ? (int?)growup["SynthReqMoney"] ?? 0 : 0;
 				if (a.Gold < price) return Fail(207, "not enough gold");
-				// The compose materials the first character's card names (SynthItemOne/Two: item and count), from the inventory.
+				// The compose materials both characters' cards name (SynthItemOne/Two: item and count), from the inventory.
 				List<Tuple<JObject, int>> materials = new List<Tuple<JObject, int>>();
-				foreach (string m in new[] { "SynthItemOne", "SynthItemTwo" })
-				{
-					int item = (int?)one[m + "_Idx"] ?? 0, need = (int?)one[m + "_cnt"] ?? 0;
-					if (item <= 0 || need <= 0) continue;
-					JObject held = a.Items.FirstOrDefault(i => (int)i["ItemIdx"] == item);
-					int taken = materials.Where(t => t.Item1 == held).Sum(t => t.Item2);
-					if (held == null || (int)held["ItemCnt"] - taken < need) return Fail(215, "not enough materials");
-					materials.Add(Tuple.Create(held, need));
-				}
+				foreach (JObject card in new[] { one, two })
+					foreach (string m in new[] { "SynthItemOne", "SynthItemTwo" })
+					{
+						int item = (int?)card[m + "_Idx"] ?? 0, need = (int?)card[m + "_cnt"] ?? 0;
+						if (item <= 0 || need <= 0) continue;
+						JObject held = a.Items.FirstOrDefault(i => (int)i["ItemIdx"] == item);
+						int taken = materials.Where(t => t.Item1 == held).Sum(t => t.Item2);
+						if (held == null || (int)held["ItemCnt"] - taken < need) return Fail(215, "not enough materials");
+						materials.Add(Tuple.Create(held, need));
+					}
 				// The next grade's card of the first character (the same character when the table has one).
 				List<JObject> higher = Tables.Rows("CharCard").OfType<JObject>().Where(c => (int)c["Grade"] == grade + 1).ToList();
 				JObject made = higher.FirstOrDefault(c => (int)c["ResIdx"] == (int)one["ResIdx"]) ?? higher.FirstOrDefault();
@@ -136,7 +138,7 @@ namespace GameServer
 				foreach (JObject c in sold)
 				{
 					JObject growup = Account.GradeRow("CharGrowupInfo", (int)c["CharIdx"]);
-					gold += growup != null ? (int?)growup["SalePrice"] ?? 0 : 0;
+					if (growup != null) gold += ((int?)growup["SalePrice"] ?? 0) + ((int)c["Level"] - 1) * ((int?)growup["SaleAllow"] ?? 0);
 				}
 				a.Gold += gold;
 				foreach (JObject c in sold) a.Chars.Remove(c);

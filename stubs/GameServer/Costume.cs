@@ -1,8 +1,9 @@
 // The game server's plain stand-in: the costume paths (/costume/*): the costume shop's products (the
 // ShopCostume table's rows, each the costume that its Item row's ItemVal names), the costumes the player has
 // (all, or one character's with that character's products), and a costume put on a character, answered from
-// the player's costumes and characters (Account.Characters.cs). A character can wear its card's own costume
-// or one the player has.
+// the player's costumes and characters (Account.Characters.cs). A product is bought once: its counts follow the
+// player's purchases, and a costume the player has is not purchasable (Shop.cs's UserProduct, which /shop/buy
+// checks). A character can wear its card's own costume or one the player has.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -16,7 +17,7 @@ namespace GameServer
 			// The costume screens.
 			Bundle("ui/prefab/lobby/panel(lobby_ui_costumeshop_menu)", "ui/prefab/lobby/panel(lobby_ui_charactercostume_menu)",
 				"ui/prefab/lobby/panel(lobby_ui_costume_detail_info_popup)", "ui/prefab/popup/ui_costumepackagepopup");
-			On("/costume/productlist", r => r.Player == null ? Fail(110, "not logged in") : new JObject { ["products"] = CostumeProducts(0) });
+			On("/costume/productlist", r => r.Player == null ? Fail(110, "not logged in") : new JObject { ["products"] = CostumeProducts(r.Player, 0) });
 
 			On("/costume/mylists", r => r.Player == null ? Fail(110, "not logged in") : new JObject { ["costumes"] = Account.Current(r.Player.CostumeList()) });
 
@@ -28,7 +29,7 @@ namespace GameServer
 				return new JObject
 				{
 					["costumes"] = Account.Current(new JArray(a.CostumeList().OfType<JObject>().Where(c => EquipChar((int)c["CostumeIdx"]) == resIdx))),
-					["products"] = CostumeProducts(resIdx),
+					["products"] = CostumeProducts(a, resIdx),
 				};
 			});
 
@@ -70,18 +71,19 @@ namespace GameServer
 		}
 
 		// The costume shop's products (of one character, or all for 0), in Product's shape.
-		static JArray CostumeProducts(int resIdx)
+		static JArray CostumeProducts(Account player, int resIdx)
 		{
 			JArray list = new JArray();
 			foreach (JObject row in Tables.Rows("ShopCostume").OfType<JObject>())
 			{
 				if (resIdx != 0 && EquipChar(CostumeOfProduct(row)) != resIdx) continue;
 				int price = (int?)row["UseItemCnt"] ?? 0;
+				JObject user = UserProduct(player, row);
 				list.Add(new JObject
 				{
 					["ProductIdx"] = row["ProductIdx"], ["ProductNameIdx"] = row["Product_Stridx"] ?? 0, ["ProductDescIdx"] = row["Product_Stridx"] ?? 0,
 					["ProductImg"] = "", ["ShopType"] = 0, ["TabType"] = 0, ["CollaboIdx"] = row["CollaboIdx"] ?? 0, ["SaleType"] = row["SaleType"] ?? 0,
-					["MaxBuyCnt"] = 1, ["CurBuyCnt"] = 0, ["Purchasable"] = 1, ["OpenTime"] = 0,
+					["MaxBuyCnt"] = 1, ["CurBuyCnt"] = user["BuyCnt"], ["Purchasable"] = user["Purchasable"], ["OpenTime"] = 0,
 					["ItemType"] = row["ItemType"], ["ItemIdx"] = row["ItemIdx"], ["ItemCnt"] = 1, ["ItemBonus"] = 0, ["ItemBonusCnt"] = 0,
 					["AddItemType"] = 0, ["AddItemIdx"] = 0, ["AddItemCnt"] = 0,
 					["Items"] = new JArray(new JObject { ["ItemType"] = row["ItemType"], ["ItemIdx"] = row["ItemIdx"], ["ItemCount"] = 1 }),

@@ -28,7 +28,8 @@ namespace GameServer
 				return DeckAnswer(a, deck);
 			});
 
-			// A new player's deck chosen at the character select: that deck in use.
+			// A new player's deck chosen at the character select (its slot's InitCharChoice row, which made the deck of that
+			// number): that deck in use, and the row's Dice in use (the player's from then on, at the row's DiceLv).
 			On("/deck/Initialize", r =>
 			{
 				Account a = r.Player;
@@ -37,6 +38,14 @@ namespace GameServer
 				if (deck == null) return Fail(301, "no such deck");
 				a.DeckIdx = deck.DeckIdx;
 				a.UserCharIdx = deck.UserCharIdx;
+				JObject row = Tables.Row("InitCharChoice", "Idx", deck.DeckIdx);
+				JObject dice = row != null ? a.Dices.FirstOrDefault(d => (int)d["DiceIdx"] == ((int?)row["Dice"] ?? 0)) : null;
+				if (dice != null)
+				{
+					if ((int)dice["UserDiceIdx"] == -1) a.OwnDice(dice)["Level"] = (int?)row["DiceLv"] ?? 1;
+					foreach (JObject d in a.Dices) d["Used"] = d == dice ? 1 : 0;
+					a.UserDiceIdx = (int)dice["UserDiceIdx"];
+				}
 				return DeckAnswer(a, deck);
 			});
 

@@ -4,10 +4,10 @@
 // Attendance table's last day, and the day's row (LoginCnt) is given: its item, of the type the Item table
 // names; isAttend is 1 on that check, which makes the lobby open the attendance screen; and the map of the
 // day, as /battle/currentMap gives it) and the alerts (/alert: the balloons and their charge time, the friend
-// requests waiting, the missions satisfied, the seconds left of the monthly products bought and whether
-// today's monthly items were taken, no mails, hot times, growth guides or social pop-ups). The
-// attendance events (/event/AttendanceList) are none; the attendance screen asks the season reward
-// (/user/getSeasonReward: rank -1, none).
+// requests waiting, the missions satisfied, the daily quests achieved and not yet rewarded (Quest.cs), the seconds
+// left of the monthly products bought and whether today's monthly items were taken, no mails, hot times, growth
+// guides or social pop-ups). The attendance events (/event/AttendanceList) are none; the attendance screen asks
+// the season reward (/user/getSeasonReward: rank -1, none).
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -46,7 +46,8 @@ namespace GameServer
 					}));
 				return new JObject
 				{
-					["achieved"] = achieved, ["achievedQuest"] = new JArray(), ["alertQuest"] = 0, ["ingQuestTutorial"] = 0,
+					["achieved"] = achieved, ["alertQuest"] = 0, ["ingQuestTutorial"] = 0,
+					["achievedQuest"] = new JArray(a.QuestSlots().Select(a.QuestJson).Where(q => q.Value<int>("State") == 1)),
 					["recvmail"] = a.UnReadMailCnt, ["recvnotice"] = 0, ["ChallengeCount"] = 0, ["PvpCount"] = 0, ["HeroUpgrade"] = 0,
 					["CompAdv"] = 0, ["OpenBlackShop"] = 0, ["waitFriends"] = a.RequestsGot().Count,
 					["buyMonthlyItem"] = ActiveMonthly(a).Select(p => (int)(p.Value - DateTime.Now).TotalSeconds).DefaultIfEmpty(0).Max(),

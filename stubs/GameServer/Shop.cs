@@ -180,15 +180,17 @@ namespace GameServer
 			};
 		}
 
-		// The player's state of a product (FlexibleProduct): bought how often, and whether it may be bought again.
+		// The player's state of a product (FlexibleProduct): bought how often, and whether it may be bought again (a
+		// costume the player has may not).
 		static JObject UserProduct(Account player, JObject row)
 		{
 			int productIdx = row.Value<int>("ProductIdx"), bought, max = row.Value<int?>("MaxBuyCnt") ?? 0;
 			player.BoughtProducts.TryGetValue(productIdx, out bought);
 			bool monthlyRunning = player.MonthlyProducts.ContainsKey(productIdx) && player.MonthlyProducts[productIdx] > DateTime.Now;
+			bool owned = row.Value<int?>("ItemType") == Account.CostumeType && player.HasCostume(CostumeOfProduct(row));
 			return new JObject
 			{
-				["ProductIdx"] = productIdx, ["Purchasable"] = (max > 0 && bought >= max) || monthlyRunning ? 0 : 1, ["OpenTime"] = 0, ["BuyCnt"] = bought,
+				["ProductIdx"] = productIdx, ["Purchasable"] = (max > 0 && bought >= max) || monthlyRunning || owned ? 0 : 1, ["OpenTime"] = 0, ["BuyCnt"] = bought,
 			};
 		}
 
