@@ -70,7 +70,8 @@ public class BoardJobTests : EngineTest
 	}
 
 	// The lobby socket's client closed while its receive is pending (leaving a game, logging out): the receive's
-	// end comes on a pool thread, where an exception would end this process.
+	// end comes on a pool thread, where an exception would end this process. That end has run (its callback marks
+	// the last event a receive again) and this process goes on; the client stays closed.
 	[Fact]
 	public void TheLobbySocketLeftDuringAReceive_EndsItsConnectionOnly()
 	{
@@ -82,6 +83,7 @@ public class BoardJobTests : EngineTest
 		{
 			Assert.True(client.Connected);
 			client.Disconnect();
+			Assert.True(SpinWait.SpinUntil(() => client.LastNetworkEventType == UnityHelper.Network.NetworkEventType.Receive, 5000), "the pending receive never ended");
 			Thread.Sleep(300);
 			Assert.False(client.Connected);
 		}

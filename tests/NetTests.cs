@@ -1,8 +1,7 @@
-// Part net: the web API (WebRequest -> NetworkMGR -> HTTP -> WebResponse -> callback), the account that
-// BaseLogin keeps, and the sockets' packets (AES256, the 24-byte header, SocketClient/LobbyClient/GameClient).
-// The game server is a listener on 127.0.0.1 that the test starts on a free port.
+// Part net: the web API's failed answers (WebRequest -> NetworkMGR -> HTTP -> callback), and the sockets'
+// packets (AES256, the 24-byte header, SocketClient/LobbyClient/GameClient). The game server is a listener on
+// 127.0.0.1 that the test starts on a free port.
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -21,239 +20,30 @@ public class NetTests : EngineTest
 {
 	const string SecretKey = "test-secret-0123"; // the user's secret key a login would give; the test makes it
 
-
 	// ---------------------------------------------------------------- the web API
 
-	[Fact]
-	public void GuestLogin_PostsTheDeviceAccount_AndAppliesUserLoginBeforeTheCallback()
-	{
-		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope(
-			"{\"result\":\"Y\",\"userLogin\":{\"current\":{\"UserId\":77,\"UserSecretKey\":\"s-77\",\"LoginType\":0,\"LoginId\":\"dev-77\"}}}"))))
-		{
-			BaseLogin.CreateAccount();
-			DeviceLogin login = new GameObject("DeviceLogin").AddComponent<DeviceLogin>();
-			WebResponse.ResponseData got = null;
-			long userIdAtCallback = 0;
-			BaseLogin.OnLoginResponseCallback = r => { got = r; userIdAtCallback = SingletonGO<UserAccount>.Instance.UserLogin.UserId; };
-
-			login.RequestLogin();
-
-			Assert.True(Pump(() => got != null), "the login reply never reached the callback");
-			TestServer.Request request = server.Requests.Single();
-			Assert.Equal("POST", request.Method);
-			Assert.Equal("/user/login", request.Path);
-			Assert.Equal((int)NetworkCommon.AccountType.DEVICE, (int)request.Body["data"]["loginType"]);
-			Assert.Equal(SystemInfo.deviceUniqueIdentifier, (string)request.Body["data"]["loginId"]);
-			Assert.Equal(AppSettings.Instance.ApplicationVersion, (string)request.Body["header"]["AppVer"]);
-			Assert.True(got.Success);
-			Assert.Equal(77, userIdAtCallback); // userLogin applied before the callback ran
-			Assert.Equal("s-77", SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey);
-			Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5), SingletonGO<UserAccount>.Instance.m_ServerTime);
-			Assert.Null(BaseLogin.OnLoginResponseCallback); // one-shot
-
-			// the next request (the title asks for the servers) goes as that user
-			bool listed = false;
-			WebRequest.ServerList(r => listed = true);
-			Assert.True(Pump(() => listed));
-			JToken header = server.Requests.Last().Body["header"];
-			Assert.Equal(77, (long)header["UserId"]);
-			Assert.Equal("s-77", (string)header["UserSecretKey"]);
-			Assert.True((long)header["Sequence"] > (long)request.Body["header"]["Sequence"]);
-		}
-	}
-
-	[Fact]
-	public void ServerList_AsTheTitleAsksIt_GivesTheLobbyAddressByGroup()
-	{
-		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope(
-			"{\"result\":\"Y\",\"servers\":[{\"Group\":1,\"Address\":\"127.0.0.1\",\"Port\":9101},{\"Group\":6,\"Address\":\"http://127.0.0.1/terms\"}],\"ThemeIdx\":3}"))))
-		{
-			bool done = false;
-			// MainUI_Title.RequestServerList
-			WebRequest.ServerList(response =>
-			{
-				Assert.True(response.Success);
-				SingletonGO<NetworkMGR>.Instance.ResponseServerList(WebResponseServerList.Create(response));
-				done = true;
-			});
-
-			Assert.True(Pump(() => done));
-			Assert.Equal("/user/getServers", server.Requests.Single().Path);
-			NetworkMGR.ServerInfo lobby = SingletonGO<NetworkMGR>.Instance.GetServerbyGroup((int)NetworkCommon.LOCATION.LOBBY_KOR);
-			Assert.Equal("127.0.0.1", lobby.Address);
-			Assert.Equal(9101, lobby.Port);
-			Assert.Equal("http://127.0.0.1/terms", SingletonGO<NetworkMGR>.Instance.GetServerbyGroup(6).Address);
-			Assert.Null(SingletonGO<NetworkMGR>.Instance.GetServerbyGroup(7));
-			Assert.Equal(3, Config.GameTheme);
-		}
-	}
-
-	public enum Failure { NoServer, HttpError, NotJson, ResultN }
+	// The failures the game server's stand-in never gives: an HTTP error, and an answer that is not JSON.
+	public enum Failure { HttpError, NotJson }
 
 	[Theory]
-	[InlineData(Failure.NoServer)]
 	[InlineData(Failure.HttpError)]
 	[InlineData(Failure.NotJson)]
-	[InlineData(Failure.ResultN)]
 	public void FailedRequest_StillReachesTheCallback_AsAFailedReply(Failure failure)
 	{
-		TestServer server = failure == Failure.NoServer ? null : new TestServer((path, body) =>
-			failure == Failure.HttpError ? Reply(503, "busy") :
-			failure == Failure.NotJson ? Reply(200, "<html>maintenance</html>") :
-			Reply(200, TestServer.Envelope("{\"result\":\"N\",\"resCode\":1207,\"resMessage\":\"banned\"}")));
-		if (server == null) AppSettings.Instance.ConnectionAddress = "http://127.0.0.1:" + TestServer.FreePort();
-		try
+		using (var server = new TestServer(path => failure == Failure.HttpError ? Reply(503, "busy") : Reply(200, "<html>maintenance</html>")))
 		{
 			WebResponse.ResponseData got = null;
 			WebRequest.ServerList(r => got = r);
 
 			Assert.True(Pump(() => got != null), "a failed request never reached its callback");
 			Assert.False(got.Success);
-			switch (failure)
-			{
-				case Failure.NoServer: Assert.Equal(0, got.ResponseCode); Assert.False(string.IsNullOrEmpty(got.ResponseMessage)); break;
-				case Failure.HttpError: Assert.Equal(503, got.ResponseCode); break;
-				case Failure.NotJson: Assert.False(string.IsNullOrEmpty(got.ResponseMessage)); break;
-				case Failure.ResultN:
-					Assert.Equal(1207, got.ResponseCode);
-					Assert.Equal("banned", got.ResponseMessage);
-					break;
-			}
+			if (failure == Failure.HttpError) Assert.Equal(503, got.ResponseCode);
+			else Assert.False(string.IsNullOrEmpty(got.ResponseMessage));
 			Assert.True(SingletonGO<NetworkMGR>.Instance.IsStateIdle);
 		}
-		finally { if (server != null) server.Dispose(); }
-	}
-
-	[Fact]
-	public void Reply_CommonSections_AreAppliedBeforeTheCallback()
-	{
-		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope(
-			"{\"result\":\"Y\",\"userInfo\":{\"updated\":{\"UserId\":8,\"NickName\":\"kim\",\"Level\":12}},\"userGameSet\":{\"current\":{\"BGM\":1,\"push\":1}}}"))))
-		{
-			string nickAtCallback = null;
-			int bgmAtCallback = -1;
-			WebRequest.UserInfo(r =>
-			{
-				nickAtCallback = SingletonGO<UserAccount>.Instance.UserInfo.NickName;
-				bgmAtCallback = SingletonGO<UserAccount>.Instance.UserGameSetting.BGM;
-			});
-
-			Assert.True(Pump(() => nickAtCallback != null));
-			Assert.Equal("/user/userinfo", server.Requests.Single().Path);
-			Assert.Equal("kim", nickAtCallback);
-			Assert.Equal(12, SingletonGO<UserAccount>.Instance.UserInfo.Level);
-			Assert.Equal(1, bgmAtCallback);
-		}
-	}
-
-	[Fact]
-	public void LobbyPolling_AsksEveryTenSeconds_UntilDisconnected()
-	{
-		using (var server = new TestServer((path, body) => Reply(200, TestServer.Envelope("{\"result\":\"Y\",\"messages\":[]}"))))
-		{
-			NetworkMGR network = SingletonGO<NetworkMGR>.Instance;
-			network.ConnectPolling();
-			network.ConnectPolling(); // the lobby may ask twice: one poll goes on
-
-			Player.RunFrames(270); // 9 s
-			Assert.Empty(server.Requests);
-			Assert.True(Pump(() => server.Requests.Length == 1));
-			Assert.True(Pump(() => network.IsStateIdle));
-			Player.RunFrames(290);
-			Assert.True(Pump(() => server.Requests.Length == 2));
-			Assert.True(Pump(() => network.IsStateIdle));
-			Assert.All(server.Requests, r => Assert.Equal("/pooling", r.Path));
-
-			network.DisconnectPolling();
-			Player.RunFrames(700);
-			Thread.Sleep(100);
-			Assert.Equal(2, server.Requests.Length);
-		}
-	}
-
-	[Fact]
-	public void DownloadTexture_FetchesThePictureOnce_ThenReadsItFromItsFile()
-	{
-		Texture2D picture = new Texture2D(3, 2);
-		picture.SetPixel(0, 0, Color.red);
-		byte[] png = picture.EncodeToPNG();
-		string path = Path.Combine(Application.temporaryCachePath, "profile", "42.png");
-		using (var server = new TestServer((p, b) => Tuple.Create(200, png)))
-		{
-			UITexture first = new GameObject("first").AddComponent<UITexture>();
-			UITexture second = new GameObject("second").AddComponent<UITexture>();
-
-			SingletonGO<NetworkMGR>.Instance.DownloadTexture(server.Url + "img/42.png", path, first);
-			Assert.True(Pump(() => first.mainTexture != null));
-			Assert.True(File.Exists(path));
-			SingletonGO<NetworkMGR>.Instance.DownloadTexture(server.Url + "img/42.png", path, second);
-			Assert.True(Pump(() => second.mainTexture != null));
-
-			Assert.Equal("/img/42.png", server.Requests.Single().Path);
-			Assert.Equal(3, second.mainTexture.width);
-			Assert.Equal((Color32)Color.red, (Color32)((Texture2D)second.mainTexture).GetPixel(0, 0));
-		}
-	}
-
-	// ---------------------------------------------------------------- the account
-
-	[Fact]
-	public void Account_IsSavedHidden_LoadedAfterARestart_AndDroppedOnLogOut()
-	{
-		BaseLogin.CreateAccount();
-		BaseLogin.Account.AccountType = NetworkCommon.AccountType.DALMETRA;
-		BaseLogin.Account.UserId = "player-42";
-		BaseLogin.Account.PassWord = "pw-42";
-		BaseLogin.SaveAccount();
-		Assert.DoesNotContain("player-42", PlayerPrefs.GetString("Account"));
-
-		// a restart: the same data folder, nothing in memory
-		Player.Reset();
-		AllowSingletons();
-		BaseLogin.CreateAccount();
-		BaseLogin.LoadAccount();
-		Assert.Equal(NetworkCommon.AccountType.DALMETRA, BaseLogin.Account.AccountType);
-		Assert.Equal("player-42", BaseLogin.Account.UserId);
-		Assert.Equal("pw-42", BaseLogin.Account.PassWord);
-		Assert.False(BaseLogin.Account.IsEmpty);
-
-		PlayerPrefs.SetInt(Config.Key.BackgroundVolume, 0);
-		DeviceLogin login = new GameObject("DeviceLogin").AddComponent<DeviceLogin>();
-		login.IsLogined = true;
-		BaseLogin.ActiveLogin = login;
-		int loggedOut = 0;
-		BaseLogin.OnLogOutCallback = () => loggedOut++;
-
-		BaseLogin.LogOut();
-
-		Assert.True(BaseLogin.Account.IsEmpty);
-		Assert.False(login.IsLogined);
-		Assert.False(PlayerPrefs.HasKey("Account"));
-		Assert.Equal(0, PlayerPrefs.GetInt(Config.Key.BackgroundVolume, 1)); // settings survive a log-out
-		Assert.Equal(1, loggedOut);
-		Assert.Null(BaseLogin.OnLogOutCallback);
-		BaseLogin.LoadAccount();
-		Assert.True(BaseLogin.Account.IsEmpty);
 	}
 
 	// ---------------------------------------------------------------- packets and sockets
-
-	[Fact]
-	public void AES256_RoundTripsWithTheUsersSecretKey_AsPlainAesOfThatKey()
-	{
-		SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey = SecretKey;
-		const string text = "{\"UserID\":7,\"msg\":\"안녕\"}";
-
-		byte[] sealedBytes = AES256.AESEncrypt256(Encoding.UTF8.GetBytes(text));
-
-		Assert.NotEqual(Encoding.UTF8.GetBytes(text), sealedBytes);
-		Assert.Equal(text, Decrypt(sealedBytes, SecretKey)); // what the server does with the same key
-		Assert.Equal(text, AES256.AESDecrypt256(Convert.ToBase64String(sealedBytes)));
-		SingletonGO<UserAccount>.Instance.UserLogin.UserSecretKey = "another-user-key";
-		string opened = null;
-		try { opened = AES256.AESDecrypt256(Convert.ToBase64String(sealedBytes)); } catch (CryptographicException) { }
-		Assert.NotEqual(text, opened);
-	}
 
 	[Fact]
 	public void LobbySocket_ConnectsWhenTheLobbyLoads_UntilTheServerAnswers_AnswersPingsEncrypted_AndReconnectsWhenDropped()

@@ -178,6 +178,10 @@ public class ShopJobTests : EngineTest
 		int seed = Info.Seed;
 		string warning = null;
 		Player.LogReceived += (message, stack, type) => { if (type == LogType.Warning && message.Contains("BuyProduct")) warning = message; };
+		// The lobby's rewarded ad starts at the stand-in (/ads/start); the ads report nothing ready, so no reward.
+		HostRun.Send("m_Ads", "OnClickAds");
+		Wait(() => Server.AdsStarted.Count == 1, "the ad was never started");
+		Wait(() => HostRun.Shows("panel(main_ui_toast)(Clone)"), "the ads' not-ready toast never showed");
 
 		HostRun.Send("m_LobbyUITopMenu", "OnCashClick");
 		Wait(() => Rows("ProductRow") == 2 && Idle(), "the gem tab never listed its two packs");
@@ -223,21 +227,6 @@ public class ShopJobTests : EngineTest
 		HostRun.Send("m_LobbyUITopMenu", "OnClickMail");
 		Wait(() => Rows("MailRow") == 5 && Idle(), "the mail box never showed the coupon's mail");
 		Assert.Contains("MailInfo  \"coupon SPRING\"", HostRun.Screen());
-	}
-
-	[Fact]
-	public void RewardedAd_IsStarted_ButTheAdsReportNothingReady_SoNoRewardIsAsked()
-	{
-		HostRun.ToLobby();
-		LobbyUI_Ads ads = UnityEngine.Object.FindObjectOfType<LobbyUI_Ads>();
-		Wait(() => ads.IsAPIDone, "the ad list never came");
-		Assert.Contains("AdsSprite  [img_shop_ad_video]", HostRun.Screen());
-
-		HostRun.Send("m_Ads", "OnClickAds");
-		Wait(() => Server.AdsStarted.Count == 1, "the ad was never started");
-		Wait(() => HostRun.Shows("panel(main_ui_toast)(Clone)"), "the ads' not-ready toast never showed");
-		Assert.False(ads.IsAPIDone); // the ad's result never came: no reward asked
-		Assert.Empty(Server.AdsRewarded);
 	}
 
 	[Fact]

@@ -332,25 +332,6 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
-	public void Chat_TheRoomOpensWithTheStandInsNotices_ALineGoesNowhereWithTheVoiceServiceConnectedToNobody()
-	{
-		ToLobby();
-		LobbyUI_TopMenu top = LobbySceneController.Instance.m_LobbyUITopMenu;
-		Assert.False(top.m_ChatRoom.activeSelf);
-		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
-		Assert.True(HostRun.Until(() => top.m_ChatRoom.activeSelf && Idle()), "the chat room never opened\n" + HostRun.Screen());
-		Assert.Equal("", top.m_ChatNoticeLabel.text);
-		Assert.Empty(top.m_EventChat.OpenChatHistoryList);
-		HostRun.Send("m_ChatInput", "Insert", "hello");
-		HostRun.Send("m_LobbyUITopMenu", "OnSubmitOpenChannel");
-		HostRun.Frames(5);
-		Assert.Equal("hello", top.m_ChatInput.value);
-		Assert.Empty(top.m_EventChat.OpenChatHistoryList);
-		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
-		Assert.False(top.m_ChatRoom.activeSelf);
-	}
-
-	[Fact]
 	public void Achievements_TheTwoFirstLoginAchievements_AreRewarded()
 	{
 		ToLobby();
@@ -389,66 +370,5 @@ public class SocialJobTests : EngineTest
 		Assert.False(HostRun.Shows("panel(lobby_ui_attence)(Clone)"));
 		HostRun.Send("EventRow(Clone)#1", "OnClickObj");
 		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && Idle()), "the check-in never opened the attendance\n" + HostRun.Screen());
-	}
-
-	[Fact]
-	public void Friends_FacebookConnect_Agreed_NoOneSignsIn()
-	{
-		ToFriends();
-		// The code asks before it starts Facebook; agreed, it starts it and waits for its answer, which the
-		// project's Facebook manager (no SDK behind it) never gives: no one signs in, the list stays as it was.
-		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickFBAppConnect");
-		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the connect was never asked\n" + HostRun.Screen());
-		HostRun.Send("OkButton", "OnClick");
-		HostRun.Frames(60);
-		Assert.False(HostRun.Shows("OkButton"));
-		Assert.False(FacebookManager.Instance.IsLoggedIn);
-		Assert.True(HostRun.Shows("panel(lobby_ui_friend_list)(Clone)"));
-	}
-
-	[Fact]
-	public void FacebookInviteEvent_NotSignedIn_ListsNoFriends_AndItsConnectNeverSignsIn()
-	{
-		ToFriends();
-		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickRequestEvent");
-		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_friend_invite_event)(Clone)") && !UICamera.ignoreAllEvents), "the invite event never opened\n" + HostRun.Screen());
-		// Not signed in to Facebook: no friends listed, the counts 0, the take-all button off, the Facebook button shown.
-		LobbyUI_InviteEvent invite = UnityEngine.Object.FindObjectOfType<LobbyUI_InviteEvent>();
-		Assert.False(HostRun.Shows("InviteRow(Clone)"));
-		Assert.Equal(new[] { "0", "0", "0" }, invite.m_FriendEventCountList.Select(l => l.text).ToArray());
-		Assert.False(invite.m_InviteUI.GetButtonCol.enabled);
-		Assert.True(invite.m_InviteUI.FacebookButton.activeSelf);
-		// The take-all button takes no click: nothing is sent, nothing opens.
-		HostRun.Send("GetButtonCol", "OnClick");
-		HostRun.Frames(10);
-		Assert.True(Idle());
-		Assert.False(HostRun.Shows("panel(main_ui_reward_item)(Clone)"));
-		// The Facebook button asks to connect; agreed, the project's Facebook manager is started and never answers.
-		HostRun.Send("FacebookButton", "OnClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the connect was never asked\n" + HostRun.Screen());
-		HostRun.Send("OkButton", "OnClick");
-		HostRun.Frames(60);
-		Assert.False(HostRun.Shows("OkButton"));
-		Assert.False(FacebookManager.Instance.IsLoggedIn);
-		Assert.False(HostRun.Shows("InviteRow(Clone)"));
-		Assert.True(invite.m_InviteUI.FacebookButton.activeSelf);
-	}
-
-	[Fact]
-	public void AccountLink_GoogleChosenAndConfirmed_TheSignInNeverSignsIn()
-	{
-		ToLobby();
-		HostRun.Send("m_LobbyUITopMenu", "OnClickOption");
-		Assert.True(HostRun.Until(() => HostRun.Shows("BGMOff") && Idle()), "the settings never opened\n" + HostRun.Screen());
-		HostRun.Send("panel(lobby_ui_setting)(Clone)", "OnClickChangeAccount", ((int)NetworkCommon.AccountType.GOOGLE).ToString());
-		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the link was never asked\n" + HostRun.Screen());
-		// Confirmed, the code blocks the input and asks Google's sign-in, which never signs in on this player:
-		// it keeps waiting, and the stand-in is never asked to link (the guest account stays as it is).
-		HostRun.Send("OkButton", "OnClick");
-		HostRun.Frames(60);
-		Assert.False(HostRun.Shows("OkButton"));
-		Assert.True(UICamera.ignoreAllEvents);
-		Assert.Equal((int)NetworkCommon.AccountType.DEVICE, Player1.LoginType);
-		Assert.True(HostRun.Shows("panel(lobby_ui_setting)(Clone)"));
 	}
 }

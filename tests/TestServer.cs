@@ -1,10 +1,10 @@
-// The game server's web side for a test: an HttpListener on 127.0.0.1 (a free port) that the settings point
-// at. It answers each POST with what the test says: a function of the path and body, or else the data given
-// for the path (a plain success when none is) in NetworkMGR's envelope; it keeps what came, and can hold
-// its answers back.
+// The game server's web side for a test of what the game server's stand-in never gives (an HTTP error, an
+// answer that is not JSON, an answer held back): an HttpListener on 127.0.0.1 (a free port) that the settings
+// point at until it is disposed. It answers each POST with what the test says: a function of the path and body,
+// or else the data given for the path (a plain success when none is) in NetworkMGR's envelope; it keeps the
+// paths asked, and can hold its answers back.
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -12,32 +12,27 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using dalmeTra.BlueMarbleM.Client;
-using Newtonsoft.Json.Linq;
 
 sealed class TestServer : IDisposable
 {
-	public sealed class Request { public string Method, Path; public JObject Body; }
-
 	readonly HttpListener listener = new HttpListener();
-	readonly ConcurrentQueue<Request> requests = new ConcurrentQueue<Request>();
+	readonly ConcurrentQueue<string> paths = new ConcurrentQueue<string>();
 	readonly ConcurrentDictionary<string, string> answers = new ConcurrentDictionary<string, string>();
 	readonly ManualResetEventSlim open = new ManualResetEventSlim(true);
-	readonly Func<string, JObject, Tuple<int, byte[]>> answer;
+	readonly Func<string, Tuple<int, byte[]>> answer;
+	readonly string before = AppSettings.Instance.ConnectionAddress;
 
-	public TestServer(Func<string, JObject, Tuple<int, byte[]>> answer = null)
+	public TestServer(Func<string, Tuple<int, byte[]>> answer = null)
 	{
 		this.answer = answer;
-		Url = "http://127.0.0.1:" + FreePort() + "/";
-		listener.Prefixes.Add(Url);
+		string url = "http://127.0.0.1:" + FreePort() + "/";
+		listener.Prefixes.Add(url);
 		listener.Start();
-		AppSettings.Instance.ConnectionAddress = Url;
+		AppSettings.Instance.ConnectionAddress = url;
 		Task.Run(Serve);
 	}
 
-	public readonly string Url;
-	public Request[] Requests { get { return requests.ToArray(); } }
-	public string[] Paths { get { return Requests.Select(r => r.Path).ToArray(); } }
-	public bool Has(string path) { return Paths.Contains(path); }
+	public string[] Paths { get { return paths.ToArray(); } }
 
 	/// <summary>The data object (JSON, ' for ") the server answers on that path from now on.</summary>
 	public void Answer(string path, string data) { answers[path] = data.Replace('\'', '"'); }
@@ -55,31 +50,22 @@ sealed class TestServer : IDisposable
 		return port;
 	}
 
-	/// <summary>A reply in NetworkMGR's envelope around the data object.</summary>
-	public static string Envelope(string data)
-	{
-		return "{\"success\":\"Y\",\"sequence\":1,\"resCode\":0,\"resMessage\":\"\",\"currentDate\":\"2030-01-02 03:04:05\",\"data\":" + data + "}";
-	}
-
 	async Task Serve()
 	{
 		while (listener.IsListening)
 		{
 			HttpListenerContext c;
 			try { c = await listener.GetContextAsync(); } catch (Exception) { return; }
-			string text;
-			using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) text = r.ReadToEnd();
-			JObject body = null;
-			try { body = JObject.Parse(text); } catch (Exception) { }
+			c.Request.InputStream.CopyTo(System.IO.Stream.Null);
 			string path = c.Request.Url.AbsolutePath;
-			requests.Enqueue(new Request { Method = c.Request.HttpMethod, Path = path, Body = body });
+			paths.Enqueue(path);
 			await Task.Run(() => open.Wait());
-			Tuple<int, byte[]> reply = answer != null ? answer(path, body) : null;
+			Tuple<int, byte[]> reply = answer != null ? answer(path) : null;
 			if (reply == null)
 			{
 				string data;
 				if (!answers.TryGetValue(path, out data)) data = "{\"result\":\"Y\"}";
-				reply = Tuple.Create(200, Encoding.UTF8.GetBytes(Envelope(data)));
+				reply = Tuple.Create(200, Encoding.UTF8.GetBytes("{\"success\":\"Y\",\"sequence\":1,\"resCode\":0,\"resMessage\":\"\",\"currentDate\":\"2030-01-02 03:04:05\",\"data\":" + data + "}"));
 			}
 			c.Response.StatusCode = reply.Item1;
 			c.Response.ContentType = "application/json";
@@ -88,5 +74,10 @@ sealed class TestServer : IDisposable
 		}
 	}
 
-	public void Dispose() { open.Set(); try { listener.Stop(); listener.Close(); } catch (Exception) { } }
+	public void Dispose()
+	{
+		open.Set();
+		try { listener.Stop(); listener.Close(); } catch (Exception) { }
+		AppSettings.Instance.ConnectionAddress = before;
+	}
 }
