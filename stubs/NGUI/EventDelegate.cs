@@ -1,6 +1,7 @@
 // Stands in for NGUI (EventDelegate): a call kept in a widget's event list, either a C# callback or a method
-// named on a MonoBehaviour with parameters (a value, or a field of an object as a prefab wires them; the method found by name when first run, as NGUI does, so that a clone of
-// the component still calls it). Execute(list) runs every entry, logging what throws, and drops one-shots.
+// named on a MonoBehaviour with its parameters (a value, or a field of an object as a prefab wires them). The
+// method is looked up by its name when the call runs, so that a clone of the component calls its own.
+// Execute(list) runs every entry, logging what throws, and drops one-shots.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -17,10 +18,10 @@ public class EventDelegate
 		public UnityEngine.Object obj;
 		public string field;
 		[NonSerialized] public Type expectedType = typeof(void);
-		[NonSerialized] object mValue;
+		[NonSerialized] object given;
 
 		public Parameter() { }
-		public Parameter(object val) { mValue = val; }
+		public Parameter(object val) { given = val; }
 		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
 
 		/// <summary>The value set, else obj's field or property of that name (as a prefab wires an argument), else obj
@@ -29,7 +30,7 @@ public class EventDelegate
 		{
 			get
 			{
-				if (mValue != null) return mValue;
+				if (given != null) return given;
 				if (obj != null && !string.IsNullOrEmpty(this.field))
 				{
 					FieldInfo f = obj.GetType().GetField(this.field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -40,144 +41,81 @@ public class EventDelegate
 				if (obj != null) return obj;
 				return null;
 			}
-			set { mValue = value; }
+			set { given = value; }
 		}
 	}
 
-	[SerializeField] MonoBehaviour mTarget;
-	[SerializeField] string mMethodName;
-	[SerializeField] Parameter[] mParameters;
+	[SerializeField] MonoBehaviour owner;
+	[SerializeField] string method;
+	[SerializeField] Parameter[] arguments;
 	public bool oneShot;
-
-	[NonSerialized] Callback mCachedCallback;
-	[NonSerialized] bool mRawDelegate;
-	[NonSerialized] bool mCached;
-	[NonSerialized] MethodInfo mMethod;
+	[NonSerialized] Callback call; // a callback on no MonoBehaviour, run as it is
 
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { Set(call); }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
-	/// <summary>The method's parameters, one each (made when first asked), for the caller to fill.</summary>
+	/// <summary>The named method's parameters, one each, for the caller to fill.</summary>
 	public Parameter[] parameters
 	{
 		get
 		{
-			if (!mCached) Cache();
-			return mParameters;
+			MethodInfo m = Method();
+			int count = m == null ? 0 : m.GetParameters().Length;
+			if (arguments == null || arguments.Length != count)
+			{
+				arguments = new Parameter[count];
+				for (int i = 0; i < count; i++) arguments[i] = new Parameter();
+			}
+			return arguments;
 		}
 	}
 
-	public bool isValid
+	/// <summary>A callback on a MonoBehaviour is kept as that component and its method's name; any other as it is.</summary>
+	void Set(Callback call)
 	{
-		get
-		{
-			if (!mCached) Cache();
-			return (mRawDelegate && mCachedCallback != null) || (mTarget != null && !string.IsNullOrEmpty(mMethodName));
-		}
-	}
-
-	public void Set(Callback call)
-	{
-		Clear();
-		if (call == null) return;
-		mTarget = call.Target as MonoBehaviour;
-		if (ReferenceEquals(mTarget, null))
-		{
-			mRawDelegate = true;
-			mCachedCallback = call;
-			mMethodName = null;
-		}
-		else
-		{
-			mMethodName = call.Method.Name;
-			mRawDelegate = false;
-		}
+		MonoBehaviour target = call == null ? null : call.Target as MonoBehaviour;
+		Set(target, ReferenceEquals(target, null) ? null : call.Method.Name);
+		if (ReferenceEquals(target, null)) this.call = call;
 	}
 
 	public void Set(MonoBehaviour target, string methodName)
 	{
-		Clear();
-		mTarget = target;
-		mMethodName = methodName;
+		owner = target;
+		method = methodName;
+		arguments = null;
+		call = null;
 	}
 
-	public void Clear()
+	MethodInfo Method()
 	{
-		mTarget = null;
-		mMethodName = null;
-		mRawDelegate = false;
-		mCachedCallback = null;
-		mParameters = null;
-		mCached = false;
-		mMethod = null;
+		if (call != null || owner == null || string.IsNullOrEmpty(method)) return null;
+		MethodInfo m = Player.FindMethod(owner.GetType(), method, -1);
+		if (m == null) Debug.LogError("Could not find method '" + method + "' on " + owner.GetType());
+		return m;
 	}
 
-	// Finds the named method; a method without parameters becomes the cached callback.
-	void Cache()
+	void Execute()
 	{
-		mCached = true;
-		if (mRawDelegate || mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
-		mMethod = Player.FindMethod(mTarget.GetType(), mMethodName, -1);
-		if (mMethod == null)
+		if (call != null)
 		{
-			Debug.LogError("Could not find method '" + mMethodName + "' on " + mTarget.GetType());
+			call();
 			return;
 		}
-		ParameterInfo[] info = mMethod.GetParameters();
-		if (info.Length == 0)
-		{
-			mCachedCallback = () => mMethod.Invoke(mTarget, null);
-			mParameters = null;
-			return;
-		}
-		mCachedCallback = null;
-		if (mParameters == null || mParameters.Length != info.Length)
-		{
-			mParameters = new Parameter[info.Length];
-			for (int i = 0; i < info.Length; i++) mParameters[i] = new Parameter();
-		}
-		for (int i = 0; i < info.Length; i++) mParameters[i].expectedType = info[i].ParameterType;
+		MethodInfo m = Method();
+		if (m == null) return;
+		Parameter[] p = parameters;
+		object[] args = new object[p.Length];
+		for (int i = 0; i < args.Length; i++) args[i] = p[i] != null ? p[i].value : null;
+		m.Invoke(owner, args);
 	}
 
-	public bool Execute()
+	// Whether both make the same call (the same callback, or the same component's method of the same name).
+	bool Same(EventDelegate other)
 	{
-		if (!mCached) Cache();
-		if (mCachedCallback != null)
-		{
-			mCachedCallback();
-			return true;
-		}
-		if (mMethod == null) return false;
-		object[] args = new object[mParameters.Length];
-		for (int i = 0; i < args.Length; i++) args[i] = mParameters[i] != null ? mParameters[i].value : null;
-		mMethod.Invoke(mTarget, args);
-		return true;
+		if (call != null || other.call != null) return Equals(call, other.call);
+		return owner == other.owner && method == other.method;
 	}
-
-	public override bool Equals(object obj)
-	{
-		if (obj == null) return !isValid;
-		Callback callback = obj as Callback;
-		if (callback != null)
-		{
-			if (callback.Equals(mCachedCallback)) return true;
-			MonoBehaviour mb = callback.Target as MonoBehaviour;
-			return !ReferenceEquals(mb, null) && mTarget == mb && string.Equals(mMethodName, callback.Method.Name);
-		}
-		EventDelegate del = obj as EventDelegate;
-		if (del != null)
-		{
-			if (mRawDelegate || del.mRawDelegate) return mRawDelegate == del.mRawDelegate && Equals(mCachedCallback, del.mCachedCallback);
-			return mTarget == del.mTarget && string.Equals(mMethodName, del.mMethodName);
-		}
-		return false;
-	}
-
-	public override int GetHashCode() { return 0; }
 
 	// ------------------------------------------------------------------ event lists
 
@@ -200,22 +138,7 @@ public class EventDelegate
 		}
 	}
 
-	public static bool IsValid(List<EventDelegate> list)
-	{
-		if (list == null) return false;
-		foreach (EventDelegate del in list)
-			if (del != null && del.isValid) return true;
-		return false;
-	}
-
-	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return null;
-		EventDelegate del = new EventDelegate(callback);
-		list.Clear();
-		list.Add(del);
-		return del;
-	}
+	public static void Set(List<EventDelegate> list, Callback callback) { Set(list, new EventDelegate(callback)); }
 
 	public static void Set(List<EventDelegate> list, EventDelegate del)
 	{
@@ -224,51 +147,19 @@ public class EventDelegate
 		list.Add(del);
 	}
 
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot = false)
+	{
+		EventDelegate del = new EventDelegate(callback) { oneShot = oneShot };
+		return Add(list, del);
+	}
 
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+	/// <summary>Adds the entry unless the list already makes the same call (then that one is given).</summary>
+	public static EventDelegate Add(List<EventDelegate> list, EventDelegate del)
 	{
 		if (list == null) return null;
 		foreach (EventDelegate d in list)
-			if (d != null && d.Equals(callback)) return d;
-		EventDelegate del = new EventDelegate(callback);
-		del.oneShot = oneShot;
+			if (d != null && d.Same(del)) return d;
 		list.Add(del);
 		return del;
-	}
-
-	public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
-
-	/// <summary>Adds a copy of ev (its parameters shared), unless the list already calls the same.</summary>
-	public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-	{
-		if (ev.mRawDelegate || ev.target == null || string.IsNullOrEmpty(ev.methodName))
-		{
-			Add(list, ev.mCachedCallback, oneShot);
-			return;
-		}
-		if (list == null) return;
-		foreach (EventDelegate d in list)
-			if (d != null && d.Equals(ev)) return;
-		EventDelegate copy = new EventDelegate(ev.target, ev.methodName);
-		copy.oneShot = oneShot;
-		if (ev.mParameters != null && ev.mParameters.Length > 0) copy.mParameters = (Parameter[])ev.mParameters.Clone();
-		list.Add(copy);
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; i++)
-			if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-		return false;
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; i++)
-			if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
-		return false;
 	}
 }

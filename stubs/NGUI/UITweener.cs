@@ -87,7 +87,7 @@ public abstract class UITweener : MonoBehaviour
 				onFinished = new List<EventDelegate>();
 				EventDelegate.Execute(mTemp);
 				foreach (EventDelegate ed in mTemp)
-					if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed, ed.oneShot);
+					if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed);
 				mTemp = null;
 				current = before;
 			}
