@@ -311,10 +311,12 @@ namespace UnityHelper.Network
             {
                 StateObject stateObject = result.AsyncState as StateObject;
                 TcpClient tcp = this.client;
-                // Disconnect closed the socket while this receive was pending: nothing more comes.
-                if (tcp == null)
+                Socket socket = tcp != null ? tcp.Client : null;
+                // Disconnect closed the socket while this receive was pending (the client, or its closed socket, is
+                // gone): nothing more comes.
+                if (socket == null)
                     return;
-                int bytesRead = tcp.Client.EndReceive(result);
+                int bytesRead = socket.EndReceive(result);
                 if (bytesRead > 0)
                 {
                     lock (this.lockObject)
