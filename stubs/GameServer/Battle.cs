@@ -216,7 +216,7 @@ namespace GameServer
 				["Ranking"] = battle.Rank, ["RankPoint"] = player.BattlePoint, ["GetPoint"] = battle.GetPoint, ["GetDefPoint"] = 0, ["PtDefCnt"] = 0, ["DefType"] = 0,
 				["GetGold"] = battle.GetGold, ["BasicGold"] = stage != null ? (int?)stage["BasicGold"] ?? 0 : 0,
 				["WinGold"] = battle.Win && stage != null ? (int?)stage["WinGold"] ?? 0 : 0, ["WinsBonus"] = 0, ["GetExp"] = battle.GetExp,
-				["WinsCount"] = player.PvpWinStreak, ["FriendBattleCnt"] = 0, ["AiBattleUseCnt"] = 0, ["Reward"] = new JArray(),
+				["WinsCount"] = player.PvpWinStreak, ["FriendBattleCnt"] = player.FriendBattles(), ["AiBattleUseCnt"] = 0, ["Reward"] = new JArray(),
 				["Users"] = new JArray(room.Seats.OrderBy(s => s.Rank).Select(s => new JObject
 				{
 					["UserId"] = s.UserId, ["Ranking"] = s.Rank, ["RankPoint"] = s.Player != null ? s.Player.BattlePoint : 0,

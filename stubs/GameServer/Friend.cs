@@ -242,7 +242,7 @@ namespace GameServer
 				["uId"] = id, ["nickname"] = a != null ? a.NickName : c != null ? c.Nickname : "", ["Nation"] = a != null ? a.Nation ?? "" : "",
 				["pfImg"] = "", ["sType"] = 1,
 				["fTime"] = balloonSent ? (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds : 0,
-				["on"] = 0, ["battle"] = 0, ["battlePoint"] = a != null ? a.BattlePoint : c != null ? c.BattlePoint : 0,
+				["on"] = Online(id) ? 1 : 0, ["battle"] = InGame(id) ? 1 : 0, ["battlePoint"] = a != null ? a.BattlePoint : c != null ? c.BattlePoint : 0,
 				["charIdx"] = card != null ? card.Value<int>("CardIdx") : 0,
 				["logindate"] = 0, ["friendPvp"] = 1,
 				["friendInvate"] = Meets(id) ? 1 : 0, ["friendRequest"] = RequestsGot().Contains(id) ? 1 : 0,

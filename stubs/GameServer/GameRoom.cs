@@ -24,7 +24,7 @@ namespace GameServer
 				if (session.Player == null) session.Player = Account.FindById(userId);
 				Room room = Room.Find(body.Value<int?>("RoomIdx") ?? -1);
 				Seat seat = room != null && !room.Ended ? room.SeatOf(userId) : null;
-				if (seat == null || seat.Computer)
+				if (seat == null || seat.Computer || !room.Admits(seat, body.Value<string>("RoomKey")))
 				{
 					session.Send(300011, new JObject { ["Result"] = 0, ["UserId"] = userId });
 					return;
@@ -36,7 +36,8 @@ namespace GameServer
 				session.Tag = room;
 				session.Send(300011, new JObject { ["Result"] = 1, ["UserId"] = userId, ["RoomIdx"] = room.Id });
 				session.Send(300021, room.JoinInfo(userId));
-				if (room.Seats.All(s => s.Computer || s.Session != null)) room.Open();
+				if (room.Friendly != null) room.SendRoomInfo();
+				else if (room.Seats.All(s => s.Computer || s.Session != null)) room.Open();
 			});
 
 			// JOIN_OBSERVER: a watcher of a room in play (the play list names them) gets its state and its packets.
@@ -96,6 +97,7 @@ namespace GameServer
 					seat.Bankrupt = true;
 					if (room.Seats.Count(s => !s.Bankrupt) <= 1) room.End(30);
 				}
+				else if (room.Friendly != null && !room.Playing && !room.Ended) room.Friendly.Leave(room, seat);
 				else if (!room.Playing && !room.Ended)
 				{
 					room.Ended = true;
@@ -115,6 +117,7 @@ namespace GameServer
 				["Result"] = 1, ["UserId"] = userId, ["RoomIdx"] = Id, ["RoomKey"] = Key, ["ServerId"] = 1, ["GameMode"] = GameMode,
 				["Mode"] = GameMode, ["UserCnt"] = Seats.Count, ["LandSize"] = (int?)Setting["MapSize"] ?? 0, ["StageIdx"] = StageIdx,
 				["PlayMode"] = 0, ["SubMode"] = 0, ["UseChance"] = 0,
+				["FriendBattleCnt"] = Account.FriendBattles(userId),
 			};
 		}
 

@@ -19,6 +19,7 @@ namespace GameServer
 		static bool MatchMode(Session session, Account player, string mode, JObject body)
 		{
 			if (player == null) return false;
+			if (mode == "FRIENDLY") return FriendlyLobby(session, player, body);
 			Room room;
 			if (mode == "STORY") room = StoryRoom(player);
 			else if (mode == "CHALLENGE") room = ChallengeRoom(player, body.Value<int?>("ChallengeIdx") ?? -1);
