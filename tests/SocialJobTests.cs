@@ -253,6 +253,40 @@ public class SocialJobTests : EngineTest
 		Assert.False(HostRun.Shows("ManageRow(Clone)"));
 	}
 
+	// The friendly match (issue 27): CPU-2's request accepted, CPU-2 invited from its row of the friends list. The
+	// room opens with both players (the computer ready at once) and the day's friendly matches left; the master's
+	// start plays the match on the board (held to its first two rounds) to the friendly result, whose count of
+	// rewarded matches left is one less; back in the lobby the stand-in counts the match.
+	[Fact]
+	public void FriendlyMatch_CPU2InvitedFromTheFriendsList_ItsGameIsPlayedToTheResult_AndCounted()
+	{
+		ToFriends();
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickBeFriendRequest");
+		Assert.True(HostRun.Within(() => HostRun.Shows("RequestRow(Clone)") && !UICamera.ignoreAllEvents), "the requests never showed\n" + HostRun.Screen());
+		HostRun.Send("RequestRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Within(() => Player1.FriendIds.Count == 1 && Idle()), "the request was never accepted\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_requestlist)(Clone)", "BackButton");
+		Assert.True(HostRun.Within(() => HostRun.Shows("FriendRow(Clone)") && !UICamera.ignoreAllEvents), "the friends never came back\n" + HostRun.Screen());
+		Assert.Equal("img_friend_contact_on", Program.FindTarget("FriendRow(Clone)#1/LogOnOffSprite").GetComponent<UISprite>().spriteName);
+
+		HostRun.Send("FriendRow(Clone)#1/EventButton1", "OnClick");
+		Assert.True(HostRun.Within(() => HostRun.Shows("OkButton")), "the match was never offered\n" + HostRun.Screen());
+		HostRun.Send("OkButton", "OnClick");
+		Assert.True(HostRun.Within(() => HostRun.Shows("Player1/nameLabel") && Text("Player1/nameLabel") == "CPU-2"), "CPU-2 never took its seat\n" + HostRun.Screen());
+		Assert.Equal("(10/10)", Text("m_FriendlyMatchLeftCount"));
+		HostRun.Send("StartButton", "OnClick");
+		Assert.True(HostRun.Within(() => HostRun.Shows("ui_Auto"), 120), "the match never began\n" + HostRun.Screen());
+		GameServer.Room room = Room();
+		Assert.Equal("FRIENDLY", room.GameMode);
+		lock (GameServer.Account.Gate) room.TurnLimit = 2;
+		HostRun.Send("ui_Auto", "OnClick");
+		Assert.True(HostRun.Within(() => HostRun.Shows("(0)GameUI_FriendResult"), 180), "no result\n" + HostRun.Screen());
+		Assert.Equal("4 / 5", Text("FriendBattleCnt"));
+		HostRun.Send("(0)GameUI_FriendResult", "onClickOKButton");
+		Assert.True(HostRun.Within(HostRun.InLobby, 120), "the lobby never came back\n" + HostRun.Screen());
+		Assert.Equal(1, Player1.FriendBattles());
+	}
+
 	[Fact]
 	public void Settings_TheMusicAndThePushTurnedOff_AreKeptByTheServerWhenTheSettingsClose()
 	{
