@@ -1,7 +1,7 @@
 // The views of the friendly match, as their prefabs would give them (the prefab files are not here): the friendly
 // room (LobbyUI_FriendlyMatch), its invitation list (LobbyUI_FriendlyMatchList) and the friendly result
-// (GameUI_FriendResult). The invitation the friend gets is the
-// lobby's UI_MatchPopup (host/Scenes.Turns.cs: its AcceptButton and DeclineButton). Only what the code looks up or binds.
+// (GameUI_FriendResult). The invitation the friend gets is the lobby's UI_MatchPopup (host/Scenes.Turns.cs: its
+// AcceptButton and DeclineButton). Only what the code looks up or binds.
 using System.Collections.Generic;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
@@ -24,10 +24,11 @@ public static partial class Scenes
 		}, typeof(LobbyUI_FriendlyMatchList), typeof(UIPanel));
 	}
 
-	// LobbyUI_FriendlyMatch: a slot a player (Player0..3: its name, points, ready mark, and its uiEventTrigger, shown on
-	// the player's own slot, whose click calls OnClickDeckSetting with the slot's index); the master's part (MasterMenu: StartButton
-	// and InviteButton, whose colliders the room turns on and off), the guest's part (GuestMenu: ReadyButton, whose
-	// click calls OnClickReady with its Pressed mark) and a part a slot (SlotMenu0..3: KickButton, OnClickKickUser);
+	// LobbyUI_FriendlyMatch: a slot a player (Player0..3: its name, points, ready mark, and its uiEventTrigger, shown
+	// on the player's own slot, whose click calls OnClickDeckSetting with the slot's index); the master's part
+	// (MasterMenu: StartButton and InviteButton, whose colliders the room turns on and off), the guest's part
+	// (GuestMenu: ReadyButton, whose click calls OnClickReady with its Pressed mark) and a part a slot (SlotMenu0..3:
+	// KickButton, OnClickKickUser);
 	// the players' counts and the map sizes, each chosen (Players2..4, MapSize7 and 9, the sizes under the map size's
 	// part) or not (the same names with Off: a click chooses it, while the room lets the player), and the map's arrows.
 	static void FriendlyRoom(GameObject go)
