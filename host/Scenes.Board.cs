@@ -190,9 +190,10 @@ public static partial class Scenes
 			result.rankList.Add(row);
 		}
 		// The question of a rematch that the other player asks, which the result screen shows itself (its ResponseObj, as
-		// the lobby's UI_MatchPopup): its answers.
+		// the lobby's UI_MatchPopup): its answers. It starts hidden; the question opens it.
 		TurnButton(result.ResponseObj.gameObject, "AcceptButton", result.ResponseObj, "OnClickAccept");
 		TurnButton(result.ResponseObj.gameObject, "DeclineButton", result.ResponseObj, "OnClickDeCline");
+		result.ResponseObj.gameObject.SetActive(false);
 	}
 
 	// A group of views the prefab wires in a [Serializable] class field of the screen: under an object named after

@@ -16,9 +16,7 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_dice_menu)", DiceMenu, typeof(LobbyUI_DiceMenu), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_dice_menu_detail_popup)", DiceDetail, typeof(LobbyUI_DiceMenu_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_dice_menu_enchant_popup)", DiceEnchant, typeof(LobbyUI_DiceMenu_Enchant_Popup), typeof(UIPanel));
-		// The dice the menus roll (RES_Dice's models): the drop animation and the body the effects sit on.
-		foreach (JObject row in Rows("RES_Dice"))
-			Player.RegisterPrefab((string)row["DiceModelPrefab"], go => new GameObject("dice").transform.SetParent(go.transform, false), typeof(UIStoryDisplayInfo));
+		// The dice the menus roll (RES_Dice's models) are the board's (Scenes.Turns.cs, DiceModel).
 
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_detail_info_popup)", OopartDetail, typeof(LobbyUI_CharacterMenu_Oopart_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_ooparts_enchant_popup)", OopartEnchant, typeof(LobbyUI_CharacterMenu_Ooparts_Enchant_Popup), typeof(UIPanel));
@@ -204,7 +202,8 @@ public static partial class Scenes
 		LobbyUI_Illustrated_Book book = go.GetComponent<LobbyUI_Illustrated_Book>();
 		Tabs(book.m_ToggleList, book, 42, "OnClickToggle", "BookTabCharacters", "BookTabOoparts");
 		List(book.m_RecycleScroll, Cell<UIMailItemDisplayInfo>(book.m_RecycleScroll, "BookCell"), 2, 5);
-		Click(Child(book, "HaveOnlyButton").transform, book, "OnClickToggleHaveItem");
+		// The owned-only switch is a toggle: its change calls the handler, which reads the toggle's value.
+		Child<UIToggle>(book, "HaveOnlyButton").onChange.Add(new EventDelegate(book, "OnClickToggleHaveItem"));
 		for (int i = 0; i < 5; i++)
 		{
 			book.m_ButtonList.Add(Child(book, "SortButton" + i));
@@ -244,10 +243,11 @@ public static partial class Scenes
 		List(exchange.m_RecycleScroll, row, 2, 5);
 	}
 
-	// LobbyUI_Collabo_Get_Popup: the close button.
+	// LobbyUI_Collabo_Get_Popup: the stats' scroll view and the close button.
 	static void CollaboGet(GameObject go)
 	{
 		LobbyUI_Collabo_Get_Popup popup = go.GetComponent<LobbyUI_Collabo_Get_Popup>();
+		popup.m_CharacterStatInfoScrollView.gameObject.AddComponent<UIScrollView>();
 		Click(Child(popup, "CloseButton").transform, popup, "OnClickCloseViewController");
 	}
 

@@ -27,9 +27,10 @@ public static partial class Scenes
 		}, typeof(UI_LandBalloonMessage));
 		Player.RegisterPrefab("ui_notice_turn_count", typeof(UI_TurnCountToast));
 		Player.RegisterPrefab("GameUI_LoanDesc", typeof(GameUI_LoanDescPopup));
-		// The dice models the tables name: a clip a face ("dice3d_1".."dice3d_6") that the roll plays and times.
+		// The dice models the tables name, which the board and the lobby's dice menus both roll: a clip a face
+		// ("dice3d_1".."dice3d_6") that the roll plays and times.
 		foreach (string model in TableNames("RES_Dice", "DiceModelPrefab"))
-			Player.RegisterPrefab(model, DiceModel, typeof(Animation));
+			Player.RegisterPrefab(model, DiceModel, typeof(UIStoryDisplayInfo));
 		// The right side's buttons when the game makes them: the auto button carries UI_Auto.
 		Player.RegisterPrefab("UI_Buttons_RightSideNew", go =>
 		{
@@ -204,7 +205,9 @@ public static partial class Scenes
 	}
 
 	// The dice button (Btn_Dice) holds the collider the player presses and lets go of: `send Btn_Dice/btnDice OnPress true`,
-	// then `send Btn_Dice/btnDice OnPress false` (the gauge's value is where it stood).
+	// then `send Btn_Dice/btnDice OnPress false` (the gauge's value is where it stood). Its hero skills' buttons in their
+	// grid: a slot for each of the deck's three heroes and one for a hero won on the board; none is the chosen one
+	// (uiSelectedHeroSkill) until a skill is readied.
 	static void DiceButton(GameObject go)
 	{
 		GameUI_DiceButton dice = go.GetComponent<GameUI_DiceButton>();
@@ -213,6 +216,25 @@ public static partial class Scenes
 		UIEventTrigger trigger = press.AddComponent<UIEventTrigger>();
 		trigger.onPress.Add(new EventDelegate(dice, "OnPress"));
 		trigger.onRelease.Add(new EventDelegate(dice, "OnRelease"));
+		UnityEngine.Object.DestroyImmediate(dice.uiSelectedHeroSkill.gameObject);
+		dice.uiSelectedHeroSkill = null;
+		for (int slot = 1; slot <= 4; slot++) dice.uiSkillList.Add(HeroSkillButton(dice, "HeroSkill" + slot));
+	}
+
+	// A hero skill's button: the dice panel it belongs to, and its dice critical's rate (a widget that fades in and out,
+	// and the rate's display).
+	static ItemUI_HeroSkillBtn HeroSkillButton(GameUI_DiceButton dice, string name)
+	{
+		ItemUI_HeroSkillBtn button = TurnPart<ItemUI_HeroSkillBtn>(dice.hereSkillBtnGrid.gameObject, name);
+		UnityEngine.Object.DestroyImmediate(((Component)Serialized(button, "uiDicePanel")).gameObject);
+		Field(button, "uiDicePanel").SetValue(button, dice);
+		ItemUI_HeroSkillBtn.DiceCritical critical = new ItemUI_HeroSkillBtn.DiceCritical(button);
+		UIWidget widget = TurnPart<UIWidget>(button.gameObject, "DiceCritical");
+		widget.gameObject.AddComponent<TweenAlpha>();
+		Field(critical, "uiWidgetDiceCritical").SetValue(critical, widget);
+		Field(critical, "uiDisplayDiceCritical").SetValue(critical, TurnPart<GameUI_DisplayDiceCritical>(widget.gameObject, "CriticalRate"));
+		Field(button, "diceCritical").SetValue(button, critical);
+		return button;
 	}
 
 	static void LandBlock(GameObject go)
@@ -224,18 +246,21 @@ public static partial class Scenes
 			animation.AddClip(new AnimationClip { length = 0.5f }, clip);
 	}
 
-	// A die: its clips, and the mesh's child ("dice") that carries the roll's effect.
+	// A die: its moving part ("dice_root", the dice menus' moveObj) with the clips, and under it the mesh's child
+	// ("dice") that carries the roll's effect.
 	static void DiceModel(GameObject go)
 	{
-		new GameObject("dice").transform.SetParent(go.transform, false);
-		Animation animation = go.GetComponent<Animation>();
+		Animation animation = go.GetComponent<UIStoryDisplayInfo>().moveObj;
+		animation.name = "dice_root";
+		new GameObject("dice").transform.SetParent(animation.transform, false);
 		for (int face = 1; face <= 6; face++)
 			animation.AddClip(new AnimationClip { length = 1f }, "dice3d_" + face);
 		animation.clip = animation.GetClip("dice3d_1");
 	}
 
-	// The buy popup: a slot a build level (house, condominium, landmark: UIUserData's tag 1 to 3), each with the
-	// parts the card finds by name and a button of the slot's own name; the buy and close buttons.
+	// The buy popup: a slot a build level (house, condominium, landmark: UIUserData's tag 1 to 3) under the city's
+	// part (BlockCity, which a tour spot hides), each with the parts the card finds by name and a button of the slot's
+	// own name; the buy and close buttons.
 	static void OwnerCard(GameObject go)
 	{
 		GameUI_OwnerCard card = go.GetComponent<GameUI_OwnerCard>();
@@ -243,7 +268,7 @@ public static partial class Scenes
 		for (int level = 1; level <= 3; level++)
 		{
 			GameObject slot = new GameObject("Level" + level);
-			slot.transform.SetParent(go.transform, false);
+			slot.transform.SetParent(card.BlockCity.transform, false);
 			slot.AddComponent<UIUserData>().m_Tag = level;
 			// The slot's button picks its level (OnClickBuild with the slot), unless the card locks it.
 			EventDelegate pick = new EventDelegate(card, "OnClickBuild");
@@ -258,6 +283,9 @@ public static partial class Scenes
 		}
 		card.BuyBtn.onClick.Add(new EventDelegate(card, "OnClickBuyComplete"));
 		TurnButton(go, "CloseButton", card, "OnClickClose");
+		// Kept hidden: the game fills its pool while the lobby still stands (before the game's scene), and a spawn
+		// shows it.
+		go.SetActive(false);
 	}
 
 	static UIButton TurnButton(GameObject parent, string name, MonoBehaviour target, string handler)
