@@ -200,7 +200,7 @@ public class ItemJobTests : EngineTest
 	}
 
 	[Fact]
-	public void Book_ListsTheTablesOopartsWithThoseHeld_ThenTheCharacters_AndTheOpenTabAgainAsksNothing()
+	public void Book_ListsTheTablesOopartsWithThoseHeld_OrOnlyThoseHeld_ThenTheCharacters_AndTheOpenTabAgainAsksNothing()
 	{
 		GameServer.Account player = OopartsTab();
 		Do("BookButton", "OnClick");
@@ -215,6 +215,12 @@ public class ItemJobTests : EngineTest
 		Do("BookTabOoparts", "OnClick"); // the tab already open: nothing asked, nothing changed
 		Assert.True(Idle());
 		Assert.Equal(screen, HostRun.Screen());
+
+		// The owned-only switch (a toggle): the held ones alone, a row an oopart held; again, the whole table.
+		Do("HaveOnlyButton", "OnClick");
+		Assert.Equal(player.Oparts.Count, HostRun.Screen().Split('\n').Count(l => l.Trim() == "BookCell(Clone)"));
+		Do("HaveOnlyButton", "OnClick");
+		Assert.Equal(kinds, HostRun.Screen().Split('\n').Count(l => l.Trim() == "BookCell(Clone)"));
 
 		Do("BookTabCharacters", "OnClick");
 		Answered();
