@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
@@ -187,6 +188,9 @@ public static partial class Scenes
 				f.SetValue(row, icon);
 			}
 			BoardChild(row.btnFriend.gameObject, "Label").AddComponent<UILabel>();
+			// Its views under its rootObj, which the screen hides for a seat no player took.
+			foreach (Transform part in row.transform.Cast<Transform>().Where(t => t.gameObject != row.rootObj).ToList())
+				part.SetParent(row.rootObj.transform, false);
 			result.rankList.Add(row);
 		}
 		// The question of a rematch that the other player asks, which the result screen shows itself (its ResponseObj, as
