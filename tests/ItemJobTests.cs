@@ -220,10 +220,11 @@ public class ItemJobTests : EngineTest
 		Assert.Equal(screen, HostRun.Screen());
 
 		// The owned-only switch (a toggle): the held ones alone, a row an oopart held; again, the whole table.
+		UIRecycleListScroll list = UnityEngine.Object.FindObjectOfType<LobbyUI_Illustrated_Book>().m_RecycleScroll;
 		Do("HaveOnlyButton", "OnClick");
-		Assert.Equal(player.Oparts.Count, HostRun.Screen().Split('\n').Count(l => l.Trim() == "BookCell(Clone)"));
+		Assert.Equal(player.Oparts.Count, list.m_TotalCount);
 		Do("HaveOnlyButton", "OnClick");
-		Assert.Equal(kinds, HostRun.Screen().Split('\n').Count(l => l.Trim() == "BookCell(Clone)"));
+		Assert.Equal(kinds, list.m_TotalCount);
 
 		Do("BookTabCharacters", "OnClick");
 		Answered();
