@@ -77,6 +77,8 @@ public static partial class Scenes
 		List(menu.m_EndlessScroll_Char, Row<UICharacterDisplayInfo>(menu.m_EndlessScroll_Char, "CharacterCell"), 2, 10);
 		List(menu.m_EndlessScroll_OOparts, Row<UIOopartsDisplayInfo>(menu.m_EndlessScroll_OOparts, "OopartCell"), 2, 10);
 		List(menu.m_EndlessScroll_HeroSkill, Row<UIHeroDisplayInfo>(menu.m_EndlessScroll_HeroSkill, "HeroCell"), 2, 10);
+		// The overlay that a tap on the disabled hero toggle shows for three seconds starts hidden.
+		menu.m_DisableObj.SetActive(false);
 	}
 
 	// LobbyUI_CharacterMenu_Detail_Popup: the chosen and the deck's character's views, and the chosen one's

@@ -70,8 +70,8 @@ public class ViewController : MonoBehaviour
 
     private GameObject m_RootView;
     /// <summary>
-    /// The object that is shown and hidden with the screen and whose UIPanel carries its depth: the
-    /// one set, else the screen's own object when it is a panel. A controller that is no panel and
+    /// The object that the stack shows and hides with the screen and whose UIPanel carries its depth:
+    /// the one set, else the screen's own object when it is a panel. A controller that is no panel and
     /// has none set (a scene's controller) has none, and the stack leaves it shown.
     /// </summary>
     public GameObject RootView
@@ -123,10 +123,15 @@ public class ViewController : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Hides the contents set apart from the screen's object (the lobby's Center_Panel, beside the
+    /// screens' Center). A screen that is its own root view stays as it is: the popups it opens lie
+    /// under it, and the stack hides it beneath a Unique top.
+    /// </summary>
     public virtual void HideContents()
     {
-        if (RootView != null)
-            RootView.SetActive(false);
+        if (m_RootView != null)
+            m_RootView.SetActive(false);
     }
 
     public virtual void DestroyContents()

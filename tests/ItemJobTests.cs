@@ -39,6 +39,8 @@ public class ItemJobTests : EngineTest
 
 		// The owned die not in use is put in use.
 		Do(DiceRow(icon), "OnClick");
+		// The detail, under the menu it covers, runs its opening: its gauges fill.
+		Assert.True(HostRun.Until(() => Program.FindTarget("m_PopupDiceStat01").GetComponent<UISlider>().value > 0), "the detail's gauges never filled\n" + HostRun.Screen());
 		Do("m_OwnDiceButtonChange", "OnClick");
 		Do("OkButton", "OnClick");
 		Answered();
