@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Text;
@@ -169,14 +170,29 @@ public static class Program
 	}
 
 	/// <summary>The `send` command: SendMessage on the active object of that name, as a button wired in the
-	/// scene would (the argument read as an int, float, bool or string); false when no such object is active.</summary>
+	/// scene would (the argument read as an int, float, bool or string, or as it was typed when no receiver takes
+	/// the type read: a number typed into an input); false when no such object is active.</summary>
 	public static bool Send(string name, string method, string argument = null)
 	{
 		GameObject target = FindTarget(name);
 		if (target == null) return false;
-		if (argument != null) target.SendMessage(method, Argument(argument));
+		object value = argument != null ? Argument(argument) : null;
+		if (value != null && !(value is string) && !Takes(target, method, value)) value = argument;
+		if (argument != null) target.SendMessage(method, value);
 		else target.SendMessage(method);
 		return true;
+	}
+
+	// Whether a component of the object (its class or a base's) has a method of that name taking one argument of the
+	// value's type.
+	static bool Takes(GameObject target, string method, object value)
+	{
+		const BindingFlags all = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+			for (Type t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(all))
+					if (m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) return true;
+		return false;
 	}
 
 	static object Argument(string word)

@@ -54,6 +54,37 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_EventWarning", typeof(UI_EventWarning));
 		foreach (string result in new[] { "ui_game_result_character2", "ui_game_result_character3", "ui_game_result_character4", "ui_game_result_character_chall" })
 			Player.RegisterPrefab(result, BoardResultScene, typeof(Fx_GameResult));
+		// The chest tutorial (the first reward chest's, UITutorialLobbyChest): its pages (a TypeA one, three screenshots, four
+		// TypeC ones pointing at the chest or its popup) and its mask's material; `send NextButton OnClick` turns a page,
+		// `send ActionButton OnClick` (on a TypeC page) does what it points at.
+		Player.RegisterPrefab("ui_tutorial_out_chest", go =>
+		{
+			UITutorialLobbyChest tutorial = go.GetComponent<UITutorialLobbyChest>();
+			tutorial.TypeAObj.Add(BoardChild(tutorial.TypeA, "Page"));
+			for (int i = 0; i < 3; i++) tutorial.TypeBTipGuideScreenshots.Add(BoardChild(tutorial.TypeB, "Screenshot" + i).AddComponent<UILoadingTipGuide>());
+			for (int i = 0; i < 4; i++) tutorial.TypeCObj.Add(BoardChild(tutorial.TypeC, "Page" + i));
+			tutorial.AlphaMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+			BoardClick(BoardChild(go, "NextButton"), tutorial, "NextStep");
+			BoardClick(BoardChild(tutorial.TypeC, "ActionButton"), tutorial, "OnClickAction");
+		}, typeof(UITutorialLobbyChest), typeof(UIPanel));
+		// A chest's popup (UIPopupRewardBox): its key and gem buttons' places and views (background, icon, text, price
+		// icon, price). `send UI_RewardBox_popup(Clone) OnClickUnLock 1` opens a waiting chest, or takes an opened or
+		// locked one's reward for gems (`... OnClickUnLock 2` for keys).
+		Player.RegisterPrefab("UI_RewardBox_popup", go =>
+		{
+			UIPopupRewardBox popup = go.GetComponent<UIPopupRewardBox>();
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject button = BoardChild(go, i == 0 ? "KeyButton" : "GemButton");
+				popup.BtnTransformArray[i] = button.transform;
+				popup.BtnDataArray[i] = new UIPopupRewardBox.BtnClass
+				{
+					BGSprite = BoardChild(button, "BGSprite").AddComponent<UISprite>(), IconSprite = BoardChild(button, "IconSprite").AddComponent<UISprite>(),
+					DescLabel = BoardChild(button, "DescLabel").AddComponent<UILabel>(), GoodSprite = BoardChild(button, "GoodSprite").AddComponent<UISprite>(),
+					GoodLabel = BoardChild(button, "GoodLabel").AddComponent<UILabel>(),
+				};
+			}
+		}, typeof(UIPopupRewardBox), typeof(UIPanel));
 		// The PvP result's screen: its rank marks, reward panels and players' rows.
 		Player.RegisterPrefab("GameUI_PVPResult", PvpResult, typeof(GameUI_PVPResult), typeof(UIPanel));
 		// The scene change's cover, made under the persistent UI when a match ends.
@@ -76,11 +107,20 @@ public static partial class Scenes
 		BoardFill(menu, "HeroDisplayArray", 3);
 		BoardFill(menu, "RewardBoxInfo", 5);
 		BoardFill(menu, "m_SelectPeoplesSpriteArray", 4);
+		// The start items' toggles (`send StartItem1 OnClick`), each tagged with its StartItem row, whose change calls
+		// OnClickStartItemToggle with the toggle.
 		for (int i = 1; i <= 3; i++)
 		{
-			UIToggle toggle = BoardChild(go, "StartItem" + i).AddComponent<UIToggle>();
+			GameObject item = BoardChild(go, "StartItem" + i);
+			UIToggle toggle = item.AddComponent<UIToggle>();
+			item.AddComponent<UIUserData>().m_Tag = 100000 + i;
+			EventDelegate change = new EventDelegate(menu, "OnClickStartItemToggle");
+			change.parameters[0] = new EventDelegate.Parameter(item, null) { expectedType = typeof(GameObject) };
+			toggle.onChange.Add(change);
 			menu.m_ToggleStartItemButtonRoot.Add(toggle);
 		}
+		// The room number's field starts hidden (OnClickWatchingList shows it).
+		menu.WatchingInput.gameObject.SetActive(false);
 		// The three chapters' maps, each with its chapter's data.
 		menu.m_EconomyWarMap.AddComponent<DataUI_Pvp_Chapter>();
 		menu.m_WorldWarMap.AddComponent<DataUI_Pvp_Chapter>();

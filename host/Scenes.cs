@@ -79,7 +79,7 @@ public static partial class Scenes
 			{ "panel(lobby_ui_shop_menu_Gold)", typeof(LobbyUI_ShopMenu_GoldItem) }, { "panel(lobby_ui_shop_menu_Item)", typeof(LobbyUI_ShopMenu_GameItem) },
 			{ "UI_ShopGuide", typeof(UIPopupShopGuide) }, { "UI_PackagePopup", typeof(UI_PackageListPopup) },
 			{ "UI_ShopPopup", typeof(UIShopPopUpDisplayInfo) }, { "UI_ShopLimitPopup", typeof(UIShopPopUpDisplayInfo) },
-			{ "UI_Mileage_List_Popup", typeof(LobbyUI_MileageList) }, { "UI_RewardBox_popup", typeof(UIPopupRewardBox) },
+			{ "UI_Mileage_List_Popup", typeof(LobbyUI_MileageList) },
 			{ "gameui_result_chest", typeof(GameUI_ResultChest) }, { "UI_LackMaterialPurchase_Popup", typeof(UIPopupLackMaterialPurchase) },
 			{ "panel(lobby_ui_shop_gacha)", typeof(MainUI_Gacha_Result) }, { "Panel(gacha_open)", typeof(MainUI_Gacha_Open) },
 			{ "ooparts_gacha_scene", typeof(MainUI_Ooparts_Gacha) }, { "gameui_growupguide", typeof(GameUI_GrowUpGuide) },

@@ -2509,6 +2509,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             if (menu != null)
             {
                 menu.m_CancelBtn.gameObject.SetActive(false);
+                menu.WaitCompleteGameStart();
             }
         }
 

@@ -44,10 +44,11 @@ public class ViewController : MonoBehaviour
     public Dictionary<string, object> Intent { get; set; }
 
     /// <summary>
-    /// Set by the screen before it closes; passed to OnIntentResultCallBack and down to the screen
-    /// revealed beneath.
+    /// Set by the screen before it closes (empty until then: a popup adds its result to it, and its
+    /// caller looks its keys up); passed to OnIntentResultCallBack and down to the screen revealed
+    /// beneath.
     /// </summary>
-    public Dictionary<string, object> IntentReturn { get; set; }
+    public Dictionary<string, object> IntentReturn { get; set; } = new Dictionary<string, object>();
 
     public OnIntentCallBack OnIntentResultCallBack { get; set; }
 

@@ -1,6 +1,7 @@
-// The game server's plain stand-in: a player's PvP record while the stand-in runs (the matches it played
-// through the game socket's rooms: wins by kind, losses, streaks, the battle points they gave, the rewards
-// claimed), and the stand-in's own computer players, whom the PvP matching seats against a player.
+// The game server's plain stand-in: a player's PvP record (the matches it played through the game socket's rooms,
+// each with its room, which a kept one keeps what its replay, reward and end read of: Account.State.cs; wins by
+// kind, losses, streaks, the battle points they gave, the rewards claimed), and the stand-in's own computer
+// players, whom the PvP matching seats against a player.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,8 +21,13 @@ namespace GameServer
 		public int GetPoint;
 		public int GetGold;
 		public int GetExp;
-		/// <summary>The mystery keys the match gives (PvpStage's MysteryKey).</summary>
+		/// <summary>The mystery keys the match gives (PvpStage's MysteryKey, and a run of wins' MysteryKeyBonus).</summary>
 		public int GetKey;
+		/// <summary>A win's run of wins so far (WinsCount) and the gold that run adds (WinsBonus, in GetGold).</summary>
+		public int WinsCount;
+		public int WinsBonus;
+		/// <summary>The result's Reward list: a won match's chest (Account.Chests.cs), if a slot was free.</summary>
+		public JArray Reward = new JArray();
 		public bool Rewarded;
 		public DateTime Ended = DateTime.Now;
 	}
@@ -68,7 +74,41 @@ namespace GameServer
 			BattlePoint = Math.Max(0, BattlePoint + points);
 			JObject stage = Tables.Row("PvpStage", "StageIDX", room.StageIdx);
 			int keys = stage != null ? (int?)stage["MysteryKey"] ?? 0 : 0;
-			Battles.Add(new BattleRecord { BattleIdx = room.BattleIdx, Room = room, UserId = UserId, Rank = seat.Rank, Win = win, WinType = winType, GetPoint = points, GetGold = gold, GetExp = win ? 20 : 10, GetKey = keys });
+			// A win's run of wins: the SuccessiveWinGold row of the most wins it has reached adds its GoldRatio (percent) of
+			// the match's gold and its MysteryKeyBonus.
+			JObject run = win ? Tables.Rows("SuccessiveWinGold").OfType<JObject>().Where(w => (int)w["WinCnt"] <= PvpWinStreak).OrderBy(w => (int)w["WinCnt"]).LastOrDefault() : null;
+			int bonus = run != null ? gold * ((int)run["GoldRatio"] - 100) / 100 : 0;
+			keys += run != null ? (int)run["MysteryKeyBonus"] : 0;
+			Battles.Add(new BattleRecord
+			{
+				BattleIdx = room.BattleIdx, Room = room, UserId = UserId, Rank = seat.Rank, Win = win, WinType = winType, GetPoint = points,
+				GetGold = gold + bonus, GetExp = win ? 20 : 10, GetKey = keys, WinsCount = win ? PvpWinStreak : 0, WinsBonus = bonus,
+				Reward = win ? GiveChest(room.StageIdx) : new JArray(),
+			});
+		}
+
+		/// <summary>When the balloon now charging began (null while the balloons are at their limit).</summary>
+		public DateTime? BalloonCharging;
+
+		/// <summary>The balloons a PvP match takes come back one every ENERGY_RECOVERY_PERIOD_MINUTE while below
+		/// ENERGY_RECOVERY_LIMIT (System): those due are given; the seconds to the next (CloverChargeTime), 0 at the limit.</summary>
+		public int BalloonChargeTime()
+		{
+			JObject limitRow = Tables.Row("System", "ID", "ENERGY_RECOVERY_LIMIT"), periodRow = Tables.Row("System", "ID", "ENERGY_RECOVERY_PERIOD_MINUTE");
+			int limit = limitRow != null ? (int)limitRow["val"] : 0, period = periodRow != null ? (int)periodRow["val"] * 60 : 0;
+			if (Clover < limit && period > 0)
+			{
+				DateTime since = BalloonCharging ?? DateTime.Now;
+				int due = Math.Min(limit - Clover, (int)(DateTime.Now - since).TotalSeconds / period);
+				Clover += due;
+				BalloonCharging = since.AddSeconds(due * period);
+			}
+			if (Clover >= limit || period <= 0)
+			{
+				BalloonCharging = null;
+				return 0;
+			}
+			return Math.Max(1, period - (int)(DateTime.Now - BalloonCharging.Value).TotalSeconds);
 		}
 
 		public BattleRecord Battle(int battleIdx)

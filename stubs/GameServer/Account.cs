@@ -130,6 +130,7 @@ namespace GameServer
 		public JObject UserInfoFields()
 		{
 			JObject deck = CurDeck(); // first: a new player's decks and characters are made then (Account.Characters.cs)
+			int charge = BalloonChargeTime(); // first: the balloons due are given then (Account.Battle.cs)
 			return new JObject
 			{
 				["UserId"] = UserId, ["NickName"] = NickName ?? "", ["ProfileImage"] = "", ["VipGrade"] = VipGrade, ["VipExp"] = VipExp,
@@ -138,7 +139,7 @@ namespace GameServer
 				["LastStage"] = CurStage, ["LastChapter"] = CurChapter, ["UserCharIdx"] = UserCharIdx, ["UserDiceIdx"] = UserDiceIdx,
 				["DeckIdx"] = DeckIdx, ["UserCharInfo"] = 0, ["UserDiceInfo"] = 0, ["LoginCnt"] = LoginCount, ["LoginDate"] = 0,
 				["PushAll"] = 1, ["PushGame"] = 1, ["PushNotice"] = 1, ["PushNight"] = 0, ["Language"] = 0,
-				["Clover"] = Clover, ["CloverChargeTime"] = 0, ["Seed"] = Seed, ["Gold"] = Gold, ["MysteryKey"] = MysteryKey,
+				["Clover"] = Clover, ["CloverChargeTime"] = charge, ["Seed"] = Seed, ["Gold"] = Gold, ["MysteryKey"] = MysteryKey,
 				["BattlePoint"] = BattlePoint, ["GiftPoint"] = GiftPoint, ["MaxFriendCnt"] = MaxFriendCnt, ["CharInvenLv"] = CharInvenLv,
 				["MaxCharCnt"] = MaxCharCnt, ["OpartInvenLv"] = OpartInvenLv, ["MaxOpartCnt"] = MaxOpartCnt, ["Wins"] = 0,
 				["MaxChapter"] = CurChapter, ["Tutorial"] = Tutorial, ["Cash"] = Cash, ["nickNamechange"] = NickNameChanges > 0 ? 1 : 0,

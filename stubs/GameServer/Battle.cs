@@ -2,7 +2,7 @@
 // (/battle/pvpstartinfo), the map of the day (/battle/currentMap), the start items (/battle/ableitem,
 // /battle/useitem), a match's start and its result and rewards (/battle/start, /battle/end, /battle/reward:
 // from the room the game socket played), the reward chests (/battle/chestready, chestreward, chestopen:
-// none are kept, the stand-in gives no chests), the stand-in's computer players and their ranking
+// Account.Chests.cs), the stand-in's computer players and their ranking
 // (/battle/aicount, aiList, aichampion, aichampionlist, aideck), the season rewards (/battle/seasonReward:
 // none are kept), a player's past matches and their replays (/battle/replay, /battle/replaydata), and the
 // matches the stand-in is running (/battle/playlist, /battle/playwatch, /battle/matchup).
@@ -45,13 +45,16 @@ namespace GameServer
 				};
 			});
 
-			// No start item is kept by the stand-in's players: asking for one fails, none is fine.
-			On("/battle/ableitem", r => StartItems(r).Count == 0 ? new JObject() : Fail(1, "no such start item"));
-			On("/battle/useitem", r => StartItems(r).Count == 0 ? new JObject() : Fail(1, "no such start item"));
+			// The start items (StartItem rows, each paid with PayItemCnt of the goods PayItemIdx): the player's goods must
+			// cover them (/battle/ableitem), and /battle/useitem takes their price (not again for a reconnect).
+			On("/battle/ableitem", r => StartItems(r, false));
+			On("/battle/useitem", r => StartItems(r, r.Get<string>("Reconnect", "0") != "1"));
 
+			// A match's start: a PvP match takes its balloon (not again for a reconnect).
 			On("/battle/start", r =>
 			{
 				if (r.Player == null) return Fail(401, "unknown player");
+				if (string.Equals(r.Get<string>("GameMode", ""), "PVP", StringComparison.OrdinalIgnoreCase) && r.Get<string>("Reconnect", "0") != "1" && r.Player.Clover > 0) r.Player.Clover--;
 				return r.Player.WithCommon(new JObject { ["GameMode"] = r.Get<string>("GameMode", ""), ["StageIdx"] = r.Get<int>("StageIdx") });
 			});
 
@@ -84,13 +87,38 @@ namespace GameServer
 				});
 			});
 
-			// Reward chests: the stand-in keeps none.
-			On("/battle/chestready", r => new JObject
+			// Reward chests (Account.Chests.cs): the player's slots; one opened (its time starts, one chest at a time); its
+			// reward taken (ComplateType 0 once its time is over, 1 for gems, else for keys, the time left paid).
+			On("/battle/chestready", r => r.Player == null ? Fail(401, "unknown player") : r.Player.ChestReady(null, null));
+			On("/battle/chestopen", r =>
 			{
-				["chestready"] = new JObject { ["current"] = new JArray(), ["updated"] = new JArray() }, ["rewards"] = new JArray(), ["chestRewardCnt"] = 0,
+				if (r.Player == null) return Fail(401, "unknown player");
+				Chest chest = r.Player.FindChest(r.Get<int>("uChestIdx"));
+				if (chest == null) return Fail(1, "no such chest");
+				if (chest.Opened != null || r.Player.Chests.Any(c => c.Opened != null && Account.ChestTimeLeft(c) > 0)) return Fail(2, "a chest is opening");
+				chest.Opened = DateTime.Now;
+				return r.Player.WithCommon(r.Player.ChestReady(new JArray(Account.ChestJson(chest)), null));
 			});
-			On("/battle/chestreward", r => Fail(1, "no such chest"));
-			On("/battle/chestopen", r => Fail(1, "no such chest"));
+			On("/battle/chestreward", r =>
+			{
+				if (r.Player == null) return Fail(401, "unknown player");
+				Chest chest = r.Player.FindChest(r.Get<int>("uChestIdx"));
+				if (chest == null) return Fail(1, "no such chest");
+				int way = r.Get<int>("ComplateType");
+				int goods = way == 1 ? Account.Gem : Account.Key, price = way == 0 ? 0 : Account.ChestPrice(chest, goods);
+				if (way == 0 && (chest.Opened == null || Account.ChestTimeLeft(chest) > 0)) return Fail(2, "the chest's time is not over");
+				if (r.Player.Goods(goods) < price) return Fail(3, "not enough to open the chest");
+				r.Player.Reward(Account.GoodsType, goods, -price);
+				r.Player.Chests.Remove(chest);
+				JArray rewards = new JArray();
+				foreach (JObject row in Tables.Rows("RewardChest").OfType<JObject>().Where(c => (int)c["ChestIdx"] == chest.ChestIdx))
+				{
+					if (chestRandom.Next(100) >= ((int?)row["ResultItemEProb"] ?? 100)) continue;
+					r.Player.Reward((int)row["ResultItemType"], (int)row["ResultItemIdx"], (int)row["ResultItemCnt"]);
+					rewards.Add(new JObject { ["ItemIdx"] = row["ResultItemIdx"], ["ItemCnt"] = row["ResultItemCnt"], ["ItemType"] = row["ResultItemType"] });
+				}
+				return r.Player.WithGoods(r.Player.ChestReady(new JArray(Account.ChestJson(chest, true)), rewards));
+			});
 
 			// The stand-in's computer players, ranked by their points with the players among them.
 			On("/battle/aicount", r => new JObject
@@ -138,8 +166,10 @@ namespace GameServer
 			On("/battle/playwatch", r =>
 			{
 				string number = r.Get<string>("RoomNumber", "");
-				// A room's key or number names that room; none names every room in play.
-				return new JObject { ["Battles"] = new JArray(Watchable().Where(room => number == "" || room.Key == number || room.Id.ToString() == number).Select(PlayListEntry)) };
+				// A room's key or number names that room (a number naming none fails); none names every room in play.
+				List<Room> rooms = Watchable().Where(room => number == "" || room.Key == number || room.Id.ToString() == number).ToList();
+				if (rooms.Count == 0) return Fail(1, "no room " + number + " in play");
+				return new JObject { ["Battles"] = new JArray(rooms.Select(PlayListEntry)) };
 			});
 			On("/battle/matchup", r =>
 			{
@@ -148,17 +178,17 @@ namespace GameServer
 			});
 		}
 
-		// The bundles the PvP menu and a match load (blank in the patch's pack): the menu and its map icons, the
-		// loading screens, the characters' models, the PvP maps (their settings' RES_MapBG), the blocks' models and
+		// The bundles the PvP menu and a match load (blank in the patch's pack): the menu and its map icons, its chests'
+		// popup and tutorial, the loading screens, the characters' models, the PvP maps (their settings' RES_MapBG), the blocks' models and
 		// colours, the land cards and the board's objects and effects, the game's screens and atlas, the sounds.
 		static void RegisterBoardBundles()
 		{
 			Bundle("ui/prefab/lobby/panel(lobby_ui_pvp_menu)", "ui/prefab/lobby/panel(lobby_ui_ai_ranking_menu)", "ui/prefab/lobby/panel(lobby_ui_replay)", "ui/prefab/lobby/panel(lobby_ui_watching)", "ui/prefab/popup/ui_seasonrewardinfopopup", "ui/prefab/ui_game_result_character2", "ui/prefab/etc/uichangescene", "ui/prefab/etc/uisceneloadingtodaysmap", "ui/prefab/etc/uisceneloading",
-				"ui/prefab/etc/panel(main_ui_toast)", "ui/prefab/game", "ui/landmarkicon", "ui/opartsicon", "atlas/ingame/ingame", "common/color_info_manager",
+				"ui/prefab/etc/panel(main_ui_toast)", "ui/prefab/popup/ui_rewardbox_popup", "ui/prefab/tutorial/ui_tutorial_out_chest", "ui/prefab/game", "ui/landmarkicon", "ui/opartsicon", "atlas/ingame/ingame", "common/color_info_manager",
 				"ui/prefab/etc/goods_7x7", "ui/prefab/etc/money_7x7", "ui/prefab/etc/goods_9x9", "ui/prefab/etc/money_9x9",
 				"block/blockinfo", "block/blockinfo_corner", "block/ani_corner", "block/ani_normal", "blockbuilding/construction_zone",
 				"blockobject/board_object_island", "blockobject/board_obj_columbiast_fbx", "blockobject/board_obj_ballooning_fbx",
-				"dice3d/dice3d_444", "dice3d/dice3d_999", "sound/bgm/bgm_ingame", "sound/fx/dice_btn_critical");
+				"dice3d/dice3d_444", "dice3d/dice3d_999", "sound/bgm/bgm_ingame", "sound/fx/dice_btn_critical", "sound/fx/get_reward");
 			foreach (string fx in new[] { "board_effect_00_prefab", "board_effect_01_prefab", "board_obj_cursor1_0_prefab", "board_obj_cursor1_1_prefab",
 				"fx_18_support_money", "fx_hero_icon_get", "fx_heroskill_activate", "fx_island_effect", "fx_landmark_finish", "fx_line_color_block",
 				"fx_me_sign", "fx_oopats_activate", "fx_siren_l", "fx_skill_area_corner", "fx_skill_area_nomal", "fx_team_skill1", "fx_tour_up",
@@ -175,10 +205,27 @@ namespace GameServer
 					Bundle("map/pvp/" + (string)setting["RES_MapBG"]);
 		}
 
-		static JArray StartItems(Request r)
+		static readonly Random chestRandom = new Random();
+
+		/// <summary>The start items' price checked against the player's goods, and taken when asked to pay.</summary>
+		static JObject StartItems(Request r, bool pay)
 		{
+			if (r.Player == null) return Fail(401, "unknown player");
+			JArray items;
 			string text = r.Get<string>("startItems", "[]");
-			try { return JArray.Parse(string.IsNullOrEmpty(text) ? "[]" : text); } catch (Exception) { return new JArray(); }
+			try { items = JArray.Parse(string.IsNullOrEmpty(text) ? "[]" : text); } catch (Exception) { return Fail(1, "no such start item"); }
+			Dictionary<int, int> price = new Dictionary<int, int>();
+			foreach (JToken idx in items)
+			{
+				JObject row = Tables.Row("StartItem", "Idx", (int)idx);
+				if (row == null) return Fail(1, "no such start item");
+				int goods = (int)row["PayItemIdx"];
+				price[goods] = (price.ContainsKey(goods) ? price[goods] : 0) + (int)row["PayItemCnt"];
+			}
+			if (price.Any(p => r.Player.Goods(p.Key) < p.Value)) return Fail(2, "not enough to pay the start items");
+			if (pay)
+				foreach (KeyValuePair<int, int> p in price) r.Player.Reward(Account.GoodsType, p.Key, -p.Value);
+			return r.Player.WithCommon(new JObject());
 		}
 
 		/// <summary>The player's rank among the players and computer players, by battle points.</summary>
@@ -215,8 +262,8 @@ namespace GameServer
 				["PlayTime"] = (int)(battle.Ended - room.Started).TotalSeconds, ["LastTurn"] = room.Turn, ["UserId"] = player.UserId,
 				["Ranking"] = battle.Rank, ["RankPoint"] = player.BattlePoint, ["GetPoint"] = battle.GetPoint, ["GetDefPoint"] = 0, ["PtDefCnt"] = 0, ["DefType"] = 0,
 				["GetGold"] = battle.GetGold, ["BasicGold"] = stage != null ? (int?)stage["BasicGold"] ?? 0 : 0,
-				["WinGold"] = battle.Win && stage != null ? (int?)stage["WinGold"] ?? 0 : 0, ["WinsBonus"] = 0, ["GetExp"] = battle.GetExp,
-				["WinsCount"] = player.PvpWinStreak, ["FriendBattleCnt"] = 0, ["AiBattleUseCnt"] = 0, ["Reward"] = new JArray(),
+				["WinGold"] = battle.Win && stage != null ? (int?)stage["WinGold"] ?? 0 : 0, ["WinsBonus"] = battle.WinsBonus, ["GetExp"] = battle.GetExp,
+				["WinsCount"] = battle.WinsCount, ["FriendBattleCnt"] = 0, ["AiBattleUseCnt"] = 0, ["Reward"] = battle.Reward.DeepClone(),
 				["Users"] = new JArray(room.Seats.OrderBy(s => s.Rank).Select(s => new JObject
 				{
 					["UserId"] = s.UserId, ["Ranking"] = s.Rank, ["RankPoint"] = s.Player != null ? s.Player.BattlePoint : 0,

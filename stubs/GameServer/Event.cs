@@ -51,7 +51,7 @@ namespace GameServer
 					["CompAdv"] = 0, ["OpenBlackShop"] = 0, ["waitFriends"] = a.RequestsGot().Count,
 					["buyMonthlyItem"] = ActiveMonthly(a).Select(p => (int)(p.Value - DateTime.Now).TotalSeconds).DefaultIfEmpty(0).Max(),
 					["receiveMonthlyItem"] = a.MonthlyRewardDay == DateTime.Today ? 1 : 0, ["freeGacha"] = 0, ["mileage"] = 0, ["facebookEvent"] = 0,
-					["balloon"] = a.Clover, ["balloonTime"] = 0, ["CollaboCombination"] = 0, ["DailySpecialMission"] = a.MissionBonus(101) == 1 ? 1 : 0,
+					["balloonTime"] = a.BalloonChargeTime(), ["balloon"] = a.Clover, ["CollaboCombination"] = 0, ["DailySpecialMission"] = a.MissionBonus(101) == 1 ? 1 : 0,
 					["WeeklySpecialMission"] = a.MissionBonus(102) == 1 ? 1 : 0, ["PopUpFriends"] = new JObject { ["current"] = new JArray() },
 					["Growdata"] = new JArray(), ["EventHotTimes"] = new JArray(),
 					["costumes"] = new JObject { ["current"] = new JArray(), ["deleted"] = new JArray() },

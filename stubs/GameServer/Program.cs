@@ -1,6 +1,6 @@
 // The game server's plain stand-in, run alone: `dotnet run --project stubs/GameServer [-- --port N]`
 // (default 8080, the settings' address). It serves until it is stopped (Ctrl+C). With `--state FILE` it keeps
-// its players in that file between runs (Account.State.cs).
+// its players in that file between runs (Account.State.cs), and writes the replay files beside it (Replay.cs).
 using System;
 using System.IO;
 using System.Threading;
@@ -15,7 +15,12 @@ namespace GameServer
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out port)) { i++; continue; }
-				if (args[i] == "--state" && i + 1 < args.Length) { Account.StateFile = Path.GetFullPath(args[++i]); continue; }
+				if (args[i] == "--state" && i + 1 < args.Length)
+				{
+					Account.StateFile = Path.GetFullPath(args[++i]);
+					Replays.Folder = Path.GetDirectoryName(Account.StateFile);
+					continue;
+				}
 				Console.Error.WriteLine("usage: GameServer [--port N] [--state FILE]");
 				return 2;
 			}

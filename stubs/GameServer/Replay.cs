@@ -27,7 +27,7 @@ namespace GameServer
 		static HttpListener listener;
 		static int port;
 
-		/// <summary>The folder the replay files are written to.</summary>
+		/// <summary>The folder the replay files are written to: beside the state file (Program.cs), else the temporary one.</summary>
 		public static string Folder = Path.Combine(Path.GetTempPath(), "bluemarble-replays");
 
 		/// <summary>The rooms whose replay file this server wrote (a file of that name from an earlier run is another match).</summary>
