@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
@@ -54,15 +55,17 @@ public static partial class Scenes
 		Player.RegisterPrefab("UI_EventWarning", typeof(UI_EventWarning));
 		foreach (string result in new[] { "ui_game_result_character2", "ui_game_result_character3", "ui_game_result_character4", "ui_game_result_character_chall" })
 			Player.RegisterPrefab(result, BoardResultScene, typeof(Fx_GameResult));
-		// The chest tutorial (the first reward chest's, UITutorialLobbyChest): its pages (a TypeA one, three screenshots, four
-		// TypeC ones pointing at the chest or its popup) and its mask's material; `send NextButton OnClick` turns a page,
-		// `send ActionButton OnClick` (on a TypeC page) does what it points at.
+		// The chest tutorial (the first reward chest's, UITutorialLobbyChest): its pages, hidden until their step shows them
+		// (a TypeA one, three screenshots, four TypeC ones pointing at the chest or its popup), and its mask's material;
+		// `send NextButton OnClick` turns a page, `send ActionButton OnClick` (on a TypeC page) does what it points at.
 		Player.RegisterPrefab("ui_tutorial_out_chest", go =>
 		{
 			UITutorialLobbyChest tutorial = go.GetComponent<UITutorialLobbyChest>();
 			tutorial.TypeAObj.Add(BoardChild(tutorial.TypeA, "Page"));
 			for (int i = 0; i < 3; i++) tutorial.TypeBTipGuideScreenshots.Add(BoardChild(tutorial.TypeB, "Screenshot" + i).AddComponent<UILoadingTipGuide>());
 			for (int i = 0; i < 4; i++) tutorial.TypeCObj.Add(BoardChild(tutorial.TypeC, "Page" + i));
+			foreach (GameObject page in tutorial.TypeAObj.Concat(tutorial.TypeBTipGuideScreenshots.Select(s => s.gameObject)).Concat(tutorial.TypeCObj))
+				page.SetActive(false);
 			tutorial.AlphaMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
 			BoardClick(BoardChild(go, "NextButton"), tutorial, "NextStep");
 			BoardClick(BoardChild(tutorial.TypeC, "ActionButton"), tutorial, "OnClickAction");

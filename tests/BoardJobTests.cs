@@ -1,9 +1,10 @@
 // The board job from the lobby, as a player runs it through the host: a new player (HostRun.ToLobby: the
-// stand-in in this process, the host's scenes, the shipped tables), the PvP menu's start asking the lobby
-// socket for a match (once cancelled while the stand-in waits for another player), the match against the
-// stand-in's computer player on the game socket, the dice button pressed on the player's first turn and then the
-// game's auto button playing on to the map's turn limit (30 rounds, as the table gives it), the result screen
-// with its rewards, and the lobby again with the record changed. And the lobby socket's client left during a
+// stand-in in this process, the host's scenes, the shipped tables), a start item ticked and the PvP menu's start
+// asking the lobby socket for a match (once cancelled while the stand-in waits for another player), the match
+// against the stand-in's computer player on the game socket, the dice button pressed on the player's first turn and
+// then the game's auto button playing on to the map's turn limit (30 rounds, as the table gives it), the result
+// screen with its rewards (the balloon and the start item paid, a win's chest), the lobby again with the record
+// changed, and a won chest opened and taken for gems. And the lobby socket's client left during a
 // pending receive, which must not end the program.
 using System;
 using System.Linq;
@@ -26,6 +27,10 @@ public class BoardJobTests : EngineTest
 		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
 		string balloons = Text("m_Balloon");
+		GameServer.Account player = GameServer.Account.All.Single();
+		int gold = player.Gold, clover = player.Clover;
+		// A start item ticked (StartItem 100001, 500 gold).
+		HostRun.Do("StartItem1");
 
 		// The start asks for a match; cancelled while the stand-in waits for another player, the balloon comes back.
 		HostRun.Send("m_GameStartButton", "OnClick");
@@ -57,6 +62,11 @@ public class BoardJobTests : EngineTest
 		string basic = "+" + GameServer.Tables.Row("PvpStage", "StageIDX", room.StageIdx)["BasicGold"];
 		Assert.True(HostRun.Until(() => HostRun.Shows("basicGold") && Text("basicGold") == basic, 3000),
 			"no rewards: " + (HostRun.Shows("basicGold") ? Text("basicGold") : "none shown") + "\n" + HostRun.Screen());
+		// The match took its balloon, the start item its price; a win gives the stage's chest, which the result shows.
+		Assert.Equal(clover - 1, player.Clover);
+		Assert.Equal(gold - 500 + battle.GetGold, player.Gold);
+		Assert.Equal(battle.Win ? 1 : 0, player.Chests.Count);
+		Assert.Equal(battle.Win, HostRun.Shows("boxIcon"));
 
 		// The result's OK (once to skip its effects, once to leave): the lobby again, the record changed.
 		HostRun.Frames(300);
@@ -67,6 +77,20 @@ public class BoardJobTests : EngineTest
 		Assert.Equal(me.Player.BattlePoint.ToString(), Text("m_ArenaPoint"));
 		Assert.Equal(battle.Win ? 1 : 0, SingletonGO<UserAccount>.Instance.UserPvpInfo[0].winCnt);
 		Assert.Equal(battle.Win ? 0 : 1, SingletonGO<UserAccount>.Instance.UserPvpInfo[0].failCnt);
+		if (!battle.Win) return;
+
+		// The won chest in the PvP menu's first slot: opened (its time starts), then taken for the gems its time left costs.
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Within(() => HostRun.Shows("RewardBoxInfo1/BG") && Program.FindTarget("RewardBoxInfo1/BG").GetComponent<UISprite>().spriteName == "box_chest_on"), "no chest\n" + HostRun.Screen());
+		int gems = player.Seed;
+		HostRun.Send("RewardBoxInfo1", "OnClickBox");
+		HostRun.Send("ui_rewardbox_popup(Clone)", "OnClickUnLock", "1");
+		Assert.True(HostRun.Within(() => player.Chests[0].Opened != null && !HostRun.Shows("ui_rewardbox_popup(Clone)")), "the chest never opened");
+		HostRun.Send("RewardBoxInfo1", "OnClickBox");
+		HostRun.Send("ui_rewardbox_popup(Clone)", "OnClickUnLock", "1");
+		Assert.True(HostRun.Within(() => HostRun.Shows("gameui_result_chest(Clone)")), "the chest's reward never showed\n" + HostRun.Screen());
+		Assert.Empty(player.Chests);
+		Assert.True(player.Seed < gems);
 	}
 
 	// The lobby socket's client closed while its receive is pending (leaving a game, logging out): the receive's

@@ -50,11 +50,12 @@ namespace GameServer
 			On("/battle/ableitem", r => StartItems(r, false));
 			On("/battle/useitem", r => StartItems(r, r.Get<string>("Reconnect", "0") != "1"));
 
-			// A match's start: a PvP match takes its balloon (not again for a reconnect).
+			// A match's start: a PvP match the player has a seat in (not one watched) takes its balloon (not again for a reconnect).
 			On("/battle/start", r =>
 			{
 				if (r.Player == null) return Fail(401, "unknown player");
-				if (string.Equals(r.Get<string>("GameMode", ""), "PVP", StringComparison.OrdinalIgnoreCase) && r.Get<string>("Reconnect", "0") != "1" && r.Player.Clover > 0) r.Player.Clover--;
+				bool seated = Room.All.Any(room => !room.Ended && room.GameMode == "PVP" && room.SeatOf(r.Player.UserId) != null);
+				if (seated && r.Get<string>("Reconnect", "0") != "1" && r.Player.Clover > 0) r.Player.Clover--;
 				return r.Player.WithCommon(new JObject { ["GameMode"] = r.Get<string>("GameMode", ""), ["StageIdx"] = r.Get<int>("StageIdx") });
 			});
 
