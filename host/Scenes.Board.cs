@@ -70,9 +70,9 @@ public static partial class Scenes
 			BoardClick(BoardChild(go, "NextButton"), tutorial, "NextStep");
 			BoardClick(BoardChild(tutorial.TypeC, "ActionButton"), tutorial, "OnClickAction");
 		}, typeof(UITutorialLobbyChest), typeof(UIPanel));
-		// A chest's popup (UIPopupRewardBox): its key and gem buttons' places and views (background, icon, text, price
-		// icon, price). `send UI_RewardBox_popup(Clone) OnClickUnLock 1` opens a waiting chest, or takes an opened or
-		// locked one's reward for gems (`... OnClickUnLock 2` for keys).
+		// A chest's popup (UIPopupRewardBox, `ui_rewardbox_popup(Clone)` as its bundle names it): its key and gem buttons'
+		// places and views (background, icon, text, price icon, price). `send ui_rewardbox_popup(Clone) OnClickUnLock 1`
+		// opens a waiting chest, or takes an opened or locked one's reward for gems (`... OnClickUnLock 2` for keys).
 		Player.RegisterPrefab("UI_RewardBox_popup", go =>
 		{
 			UIPopupRewardBox popup = go.GetComponent<UIPopupRewardBox>();

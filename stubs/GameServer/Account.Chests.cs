@@ -52,6 +52,21 @@ namespace GameServer
 			return Chests.FirstOrDefault(c => c.UserChestIdx == userChestIdx);
 		}
 
+		/// <summary>The chest's reward given (the RewardChest rows of its index, each by its ResultItemEProb percent) and its
+		/// slot freed; the rewards in IngameResultRewardItem's shape.</summary>
+		public JArray TakeChest(Chest chest)
+		{
+			Chests.Remove(chest);
+			JArray rewards = new JArray();
+			foreach (JObject row in Tables.Rows("RewardChest").OfType<JObject>().Where(c => (int)c["ChestIdx"] == chest.ChestIdx))
+			{
+				if (chestRandom.Next(100) >= ((int?)row["ResultItemEProb"] ?? 100)) continue;
+				Reward((int)row["ResultItemType"], (int)row["ResultItemIdx"], (int)row["ResultItemCnt"]);
+				rewards.Add(new JObject { ["ItemIdx"] = row["ResultItemIdx"], ["ItemCnt"] = row["ResultItemCnt"], ["ItemType"] = row["ResultItemType"] });
+			}
+			return rewards;
+		}
+
 		/// <summary>The seconds the chest has still to wait: its whole UnlockTimeM until it is opened, 0 once its time is over.</summary>
 		public static int ChestTimeLeft(Chest chest)
 		{

@@ -110,14 +110,7 @@ namespace GameServer
 				if (way == 0 && (chest.Opened == null || Account.ChestTimeLeft(chest) > 0)) return Fail(2, "the chest's time is not over");
 				if (r.Player.Goods(goods) < price) return Fail(3, "not enough to open the chest");
 				r.Player.Reward(Account.GoodsType, goods, -price);
-				r.Player.Chests.Remove(chest);
-				JArray rewards = new JArray();
-				foreach (JObject row in Tables.Rows("RewardChest").OfType<JObject>().Where(c => (int)c["ChestIdx"] == chest.ChestIdx))
-				{
-					if (chestRandom.Next(100) >= ((int?)row["ResultItemEProb"] ?? 100)) continue;
-					r.Player.Reward((int)row["ResultItemType"], (int)row["ResultItemIdx"], (int)row["ResultItemCnt"]);
-					rewards.Add(new JObject { ["ItemIdx"] = row["ResultItemIdx"], ["ItemCnt"] = row["ResultItemCnt"], ["ItemType"] = row["ResultItemType"] });
-				}
+				JArray rewards = r.Player.TakeChest(chest);
 				return r.Player.WithGoods(r.Player.ChestReady(new JArray(Account.ChestJson(chest, true)), rewards));
 			});
 
@@ -180,8 +173,9 @@ namespace GameServer
 		}
 
 		// The bundles the PvP menu and a match load (blank in the patch's pack): the menu and its map icons, its chests'
-		// popup and tutorial, the loading screens, the characters' models, the PvP maps (their settings' RES_MapBG), the blocks' models and
-		// colours, the land cards and the board's objects and effects, the game's screens and atlas, the sounds.
+		// popup and tutorial, the loading screens, the characters' models, the PvP maps (their settings' RES_MapBG), the
+		// blocks' models and colours, the land cards and the board's objects and effects, the game's screens and atlas,
+		// the sounds.
 		static void RegisterBoardBundles()
 		{
 			Bundle("ui/prefab/lobby/panel(lobby_ui_pvp_menu)", "ui/prefab/lobby/panel(lobby_ui_ai_ranking_menu)", "ui/prefab/lobby/panel(lobby_ui_replay)", "ui/prefab/lobby/panel(lobby_ui_watching)", "ui/prefab/popup/ui_seasonrewardinfopopup", "ui/prefab/ui_game_result_character2", "ui/prefab/etc/uichangescene", "ui/prefab/etc/uisceneloadingtodaysmap", "ui/prefab/etc/uisceneloading",
@@ -205,8 +199,6 @@ namespace GameServer
 				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
 					Bundle("map/pvp/" + (string)setting["RES_MapBG"]);
 		}
-
-		static readonly Random chestRandom = new Random();
 
 		/// <summary>The start items' price checked against the player's goods, and taken when asked to pay.</summary>
 		static JObject StartItems(Request r, bool pay)
