@@ -195,9 +195,7 @@ namespace GameServer
 			foreach (JObject row in Tables.Rows("RES_BlockModel").OfType<JObject>()) Bundle("block/" + (string)row["BlockModel"]);
 			foreach (JObject row in Tables.Rows("RES_SlotColor").OfType<JObject>()) Bundle("block/" + (string)row["BlockModel"]);
 			foreach (JObject row in Tables.Rows("RES_ObjectAni").OfType<JObject>()) Bundle("blockobject/" + (string)row["ObjectName"]);
-			foreach (JObject stage in Tables.Rows("PvpStage").OfType<JObject>())
-				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
-					Bundle("map/pvp/" + (string)setting["RES_MapBG"]);
+			MapBundles("PvpStage", "pvp");
 		}
 
 		/// <summary>The start items' price checked against the player's goods, and taken when asked to pay.</summary>

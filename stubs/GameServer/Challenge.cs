@@ -24,9 +24,7 @@ namespace GameServer
 			Bundle("ui/prefab/lobby/panel(challenge)", "ui/prefab/lobby/panel(challengedetailpopup)", "ui/prefab/lobby/panel(challengestart)",
 				"ui/prefab/popup/ui_challengeretry_popup");
 			// The stages' maps (their settings' RES_MapBG), which a challenge game loads.
-			foreach (JObject stage in Tables.Rows("ChallengeStage").OfType<JObject>())
-				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
-					Bundle("map/challenge/" + (string)setting["RES_MapBG"]);
+			MapBundles("ChallengeStage", "challenge");
 			On("/challenge/list", r =>
 			{
 				Account p = r.Player;

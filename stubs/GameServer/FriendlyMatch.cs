@@ -29,9 +29,7 @@ namespace GameServer
 			// The friendly room's screen and its invitation list, and the friendly maps (the SocialMap rows' settings'
 			// RES_MapBG), blank in the patch's pack.
 			Bundle("ui/prefab/lobby/panel(lobby_ui_friendlymatch_menu)", "ui/prefab/lobby/panel(lobby_ui_friendlist_popup)");
-			foreach (JObject map in Tables.Rows("SocialMap").OfType<JObject>())
-				foreach (JObject setting in Tables.Rows("SlotData/" + (string)map["StageFileName"] + "_setting").OfType<JObject>())
-					Bundle("map/pvp/" + (string)setting["RES_MapBG"]);
+			MapBundles("SocialMap", "pvp");
 
 			// The friends the room's master may invite (WebResponseFriendlyMatchInviteList: FriendlyMatchFriendList's shape).
 			On("/battle/playerList", r => r.Player == null ? Fail(110, "not logged in") : new JObject

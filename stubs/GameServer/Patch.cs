@@ -32,6 +32,14 @@ namespace GameServer
 			foreach (string name in names) bundles.Add(name.ToLowerInvariant());
 		}
 
+		/// <summary>The maps of a stage table's rows (their boards' settings' RES_MapBG), in that folder of map/.</summary>
+		static void MapBundles(string stages, string folder)
+		{
+			foreach (JObject stage in Tables.Rows(stages).OfType<JObject>())
+				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
+					Bundle("map/" + folder + "/" + (string)setting["RES_MapBG"]);
+		}
+
 		static void RegisterPatch()
 		{
 			// What the lobby loads on entry: its theme, its management menu, the character's model and shadow.

@@ -20,9 +20,7 @@ namespace GameServer
 			// The story's book screen.
 			Bundle("ui/prefab/lobby/panel(story_chapter)", "ui/prefab/gameui_storyresult");
 			// The stages' maps (their settings' RES_MapBG), which a story game loads.
-			foreach (JObject stage in Tables.Rows("StoryStage").OfType<JObject>())
-				foreach (JObject setting in Tables.Rows("SlotData/" + (string)stage["StageFileName"] + "_setting").OfType<JObject>())
-					Bundle("map/story/" + (string)setting["RES_MapBG"]);
+			MapBundles("StoryStage", "story");
 
 			On("/stage/list", r => r.Player == null ? Fail(110, "not logged in") : r.Player.WithCommon(new JObject { ["story"] = Account.Current(StoryList(r.Player)) }));
 
