@@ -40,8 +40,10 @@ public class BoardJobTests : EngineTest
 		Assert.True(HostRun.Until(() => Text("m_Balloon") == balloons, 300), "the balloon never came back: " + Text("m_Balloon"));
 		Assert.Null(Room());
 
-		// Matched against the computer: the game scene opens on the stand-in's room; the player rolls on its turn.
+		// Matched against the computer: the game scene opens on the stand-in's room; the player rolls on its turn. The
+		// frames go at the engine's pace until the client is in the room (its matching limit counts them).
 		HostRun.Send("m_GameStartButton", "OnClick");
+		HostRun.Paced(() => UnityHelper.MonoSingleton<GameClient>.Instance.ReadyToGo);
 		Assert.True(HostRun.Until(() => HostRun.Shows("Btn_Dice/btnDice"), 6000), "the player's turn never came\n" + HostRun.Screen());
 		GameServer.Room room = Room();
 		Assert.Equal(2, room.Seats.Count);

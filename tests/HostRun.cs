@@ -55,6 +55,17 @@ public static class HostRun
 		return condition();
 	}
 
+	/// <summary>Frames at the engine's own pace (a frame, then Player.FrameTime of the wall clock, as the host runs them) until the
+	/// condition holds or that many seconds have passed (false then), for an answer that the stand-in gives after a wait of its own
+	/// clock while the client counts its own limit for it in frames: the matching (the stand-in waits 1.5 to 2 seconds for another
+	/// player; AppMGR's 30 seconds of matching are 900 frames, which Until's quick frames run through in about 2 seconds).</summary>
+	public static bool Paced(Func<bool> condition, int seconds = 30)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition() && clock.Elapsed.TotalSeconds < seconds) { Player.RunFrames(1); Thread.Sleep(TimeSpan.FromSeconds(Player.FrameTime)); }
+		return condition();
+	}
+
 	/// <summary>The host's `send OBJECT METHOD [ARG]` (a button's handler, as the scene's wiring would call it).</summary>
 	public static void Send(string name, string method, string argument = null)
 	{

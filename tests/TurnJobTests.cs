@@ -19,6 +19,8 @@ public class TurnJobTests : EngineTest
 		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("m_GameStartButton")), "the PvP menu never opened\n" + HostRun.Screen());
 		HostRun.Send("m_GameStartButton", "OnClick");
+		// The frames go at the engine's pace until the client is in the stand-in's room (its matching limit counts them).
+		HostRun.Paced(() => UnityHelper.MonoSingleton<GameClient>.Instance.ReadyToGo);
 		Assert.True(HostRun.Until(() => HostRun.Shows("ui_Auto"), 6000), "the match never began\n" + HostRun.Screen());
 		GameServer.Room room = Room();
 		lock (GameServer.Account.Gate) room.TurnLimit = 2;
