@@ -289,7 +289,8 @@ public class SocialJobTests : EngineTest
 		Assert.Equal("FRIENDLY", room.GameMode);
 		lock (GameServer.Account.Gate) room.TurnLimit = 2;
 		HostRun.Send("ui_Auto", "OnClick");
-		Assert.True(HostRun.Within(() => HostRun.Shows("(0)GameUI_FriendResult"), 180), "no result\n" + HostRun.Screen());
+		Assert.True(HostRun.Within(() => HostRun.Shows("(0)GameUI_FriendResult"), 180),
+			"no result (the room's round " + room.Turn + " of " + room.TurnLimit + (room.Ended ? ", ended" : "") + ")\n" + HostRun.Screen());
 		Assert.Equal("4 / 5", Text("FriendBattleCnt"));
 		HostRun.Send("(0)GameUI_FriendResult", "onClickOKButton");
 		Assert.True(HostRun.Within(HostRun.InLobby, 120), "the lobby never came back\n" + HostRun.Screen());
