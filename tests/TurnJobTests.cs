@@ -56,8 +56,9 @@ public class TurnJobTests : EngineTest
 		Assert.True(HostRun.Until(() => HostRun.Shows("OkButton")), "the replay was never offered\n" + HostRun.Screen());
 		HostRun.Send("OkButton", "OnClick");
 
-		// The board plays the match's packets (no game socket) to its end: the result scene with the match's ranks.
-		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_ReplayResult"), 6000), "the replay never reached its end\n" + HostRun.Screen());
+		// The board plays the match's packets (no game socket) to its end: the result scene with the match's ranks (waited by
+		// the clock: the game scene's bundles are read on other threads).
+		Assert.True(HostRun.Within(() => HostRun.Shows("(0)GameUI_ReplayResult"), 180), "the replay never reached its end\n" + HostRun.Screen());
 		Assert.True(UnityHelper.MonoSingleton<GameClient>.Instance.ReplayMode);
 		// The result scene puts the player who watches first (Fx_GameResult), the other seat after.
 		GameServer.Seat mine = room.Seats.First(s => !s.Computer), other = room.Seats.First(s => s.Computer);
@@ -78,7 +79,7 @@ public class TurnJobTests : EngineTest
 		HostRun.Send("ReplayObj", "OnClick");
 		Assert.True(HostRun.Within(() => HostRun.Shows("OkButton")), "the replay was never offered\n" + HostRun.Screen());
 		HostRun.Send("OkButton", "OnClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_ReplayResult"), 6000), "the downloaded replay never reached its end\n" + HostRun.Screen());
+		Assert.True(HostRun.Within(() => HostRun.Shows("(0)GameUI_ReplayResult"), 180), "the downloaded replay never reached its end\n" + HostRun.Screen());
 		Assert.Equal(other.Nickname, Text("ResultChar2/nickName"));
 	}
 
