@@ -207,39 +207,43 @@ public static partial class Scenes
 		Field(fx, "resultAnimation").SetValue(fx, animation);
 	}
 
-	// GameUI_PVPResult: the rank marks (one a player), the win and lose panels with their gold and key labels, the
-	// defence's labels, and a row a player (ItemUI_PvpResultRank, its nickname, points and their icons).
+	// GameUI_PVPResult: the rank marks and rows (ResultRanks), the win and lose panels with their gold and key labels,
+	// and the defence's labels.
 	static void PvpResult(GameObject go)
 	{
 		GameUI_PVPResult result = go.GetComponent<GameUI_PVPResult>();
-		object rank = BoardViews(result, "rankUI");
-		List<UISprite> marks = (List<UISprite>)rank.GetType().GetField("rankUIList").GetValue(rank);
-		for (int i = 0; i < 4; i++) marks.Add(BoardChild(go, "RankMark" + (i + 1)).AddComponent<UISprite>());
+		ResultRanks(result, result.rankList);
 		BoardViews(result, "winReward");
 		BoardViews(result, "loseReward");
 		BoardViews(result, "defIcon");
-		for (int i = 0; i < 4; i++)
-		{
-			ItemUI_PvpResultRank row = BoardChild(go, "RankRow" + (i + 1)).AddComponent<ItemUI_PvpResultRank>();
-			foreach (string fx in new[] { "pvpIconFx_Up", "pvpIconFx_Down" })
-			{
-				FieldInfo f = row.GetType().GetField(fx);
-				ItemUI_PvpResultRank.PvpIconFx icon = new ItemUI_PvpResultRank.PvpIconFx();
-				icon.rootObj = BoardChild(row.gameObject, fx);
-				icon.varPoint = BoardChild(icon.rootObj, "varPoint").AddComponent<UILabel>();
-				f.SetValue(row, icon);
-			}
-			BoardChild(row.btnFriend.gameObject, "Label").AddComponent<UILabel>();
-			// Its views under its rootObj, which the screen hides for a seat no player took.
-			foreach (Transform part in row.transform.Cast<Transform>().Where(t => t.gameObject != row.rootObj).ToList())
-				part.SetParent(row.rootObj.transform, false);
-			result.rankList.Add(row);
-		}
 		// The question of a rematch that the other player asks, which the result screen shows itself (its ResponseObj, as
 		// the lobby's UI_MatchPopup): its answers. It starts hidden; the question opens it.
 		TurnButton(result.ResponseObj.gameObject, "AcceptButton", result.ResponseObj, "OnClickAccept");
 		TurnButton(result.ResponseObj.gameObject, "DeclineButton", result.ResponseObj, "OnClickDeCline");
 		result.ResponseObj.gameObject.SetActive(false);
+	}
+
+	// A result screen's rank marks (its rankUI's, one a player) and a row a player (ItemUI_PvpResultRank, its nickname,
+	// points and their icons), the row's views under its rootObj, which the screen hides for a seat no player took.
+	static void ResultRanks(Component result, List<ItemUI_PvpResultRank> rows)
+	{
+		object rank = BoardViews(result, "rankUI");
+		List<UISprite> marks = (List<UISprite>)rank.GetType().GetField("rankUIList").GetValue(rank);
+		for (int i = 0; i < 4; i++)
+		{
+			marks.Add(BoardChild(result.gameObject, "RankMark" + (i + 1)).AddComponent<UISprite>());
+			ItemUI_PvpResultRank row = BoardChild(result.gameObject, "RankRow" + (i + 1)).AddComponent<ItemUI_PvpResultRank>();
+			foreach (string fx in new[] { "pvpIconFx_Up", "pvpIconFx_Down" })
+			{
+				ItemUI_PvpResultRank.PvpIconFx icon = new ItemUI_PvpResultRank.PvpIconFx { rootObj = BoardChild(row.gameObject, fx) };
+				icon.varPoint = BoardChild(icon.rootObj, "varPoint").AddComponent<UILabel>();
+				row.GetType().GetField(fx).SetValue(row, icon);
+			}
+			BoardChild(row.btnFriend.gameObject, "Label").AddComponent<UILabel>();
+			foreach (Transform part in row.transform.Cast<Transform>().Where(t => t.gameObject != row.rootObj).ToList())
+				part.SetParent(row.rootObj.transform, false);
+			rows.Add(row);
+		}
 	}
 
 	// A group of views the prefab wires in a [Serializable] class field of the screen: under an object named after

@@ -2,7 +2,6 @@
 // room (LobbyUI_FriendlyMatch), its invitation list (LobbyUI_FriendlyMatchList) and the friendly result
 // (GameUI_FriendResult). The invitation the friend gets is the lobby's UI_MatchPopup (host/Scenes.Turns.cs: its
 // AcceptButton and DeclineButton). Only what the code looks up or binds.
-using System.Collections.Generic;
 using UnityEngine;
 using dalmeTra.BlueMarbleM.Client;
 using dalmeTra.BlueMarbleM.Client.UI;
@@ -77,26 +76,11 @@ public static partial class Scenes
 		collider.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(room, handler));
 	}
 
-	// GameUI_FriendResult: the rank marks (one a player), the friendly part, and a row a player (ItemUI_PvpResultRank,
-	// its nickname, points and their icons).
+	// GameUI_FriendResult: the rank marks and rows (ResultRanks, host/Scenes.Board.cs).
 	static void FriendResult(GameObject go)
 	{
 		GameUI_FriendResult result = go.GetComponent<GameUI_FriendResult>();
-		object rank = BoardViews(result, "rankUI");
-		List<UISprite> marks = (List<UISprite>)rank.GetType().GetField("rankUIList").GetValue(rank);
-		for (int i = 0; i < 4; i++)
-		{
-			marks.Add(BoardChild(go, "RankMark" + (i + 1)).AddComponent<UISprite>());
-			ItemUI_PvpResultRank row = BoardChild(go, "RankRow" + (i + 1)).AddComponent<ItemUI_PvpResultRank>();
-			foreach (string fx in new[] { "pvpIconFx_Up", "pvpIconFx_Down" })
-			{
-				ItemUI_PvpResultRank.PvpIconFx icon = new ItemUI_PvpResultRank.PvpIconFx { rootObj = BoardChild(row.gameObject, fx) };
-				icon.varPoint = BoardChild(icon.rootObj, "varPoint").AddComponent<UILabel>();
-				row.GetType().GetField(fx).SetValue(row, icon);
-			}
-			BoardChild(row.btnFriend.gameObject, "Label").AddComponent<UILabel>();
-			result.rankList.Add(row);
-		}
+		ResultRanks(result, result.rankList);
 		// The ranking's part shows only in a match against the computer's ranking (simulation).
 		result.RankingRootObj.SetActive(false);
 	}

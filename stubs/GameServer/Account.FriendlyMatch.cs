@@ -33,12 +33,18 @@ namespace GameServer
 
 		public static bool Online(long id)
 		{
-			return GameServer.Battles.FindComputer(id) != null || LobbySocket.Sessions.Any(s => s.Connected && s.Player != null && s.Player.UserId == id);
+			return GameServer.Battles.FindComputer(id) != null || LobbySocket.LobbyOf(id) != null;
 		}
 
 		public static bool InGame(long id)
 		{
-			return Room.All.Any(r => !r.Ended && r.Seats.Any(s => s.UserId == id && s.Session != null));
+			return SeatedIn(id) != null;
+		}
+
+		/// <summary>The room not ended where that player sits connected (a game, or a friendly room before its start), or null.</summary>
+		public static Room SeatedIn(long id)
+		{
+			return Room.All.FirstOrDefault(r => !r.Ended && r.Seats.Any(s => s.UserId == id && s.Session != null));
 		}
 	}
 }

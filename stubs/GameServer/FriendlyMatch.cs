@@ -115,7 +115,7 @@ namespace GameServer
 			if (Battles.FindComputer(id) != null) return FriendBattle.POSSIBLE;
 			Account friend = Account.FindById(id);
 			if (friend == null || LobbyOf(id) == null) return FriendBattle.DISCONNECTED;
-			Room room = Room.All.FirstOrDefault(r => !r.Ended && r.Seats.Any(s => s.UserId == id && s.Session != null));
+			Room room = Account.SeatedIn(id);
 			if (room != null) return room.Playing ? FriendBattle.PLAYING : FriendBattle.MATCHING;
 			if (queue.Any(w => w.Player != null && w.Player.UserId == id)) return FriendBattle.MATCHING;
 			if ((int?)friend.Settings["friendPvp"] == 0) return FriendBattle.DENIED;

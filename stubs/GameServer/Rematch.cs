@@ -66,7 +66,7 @@ namespace GameServer
 		}
 
 		/// <summary>The connected lobby socket of that player, or null.</summary>
-		static Session LobbyOf(long userId)
+		internal static Session LobbyOf(long userId)
 		{
 			return Sessions.LastOrDefault(s => s.Connected && s.Player != null && s.Player.UserId == userId);
 		}
