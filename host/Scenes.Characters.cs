@@ -23,12 +23,8 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_compose_result_popup)", ComposeResult, typeof(LobbyUI_CharacterMenu_Compose_Result_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_character_sell_popup)", CharacterSell, typeof(LobbyUI_CharacterMenu_Character_Sell_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_hero_skill_star_up_popup)", HeroStarUp, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup), typeof(UIPanel));
-		Player.RegisterPrefab("hero_levelup_popup", go =>
-		{
-			LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result result = go.GetComponent<LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result>();
-			Views(result, "m_GradeList", 5);
-			Views(result, "m_GradeBGList", 5);
-		}, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result), typeof(UIPanel));
+		Player.RegisterPrefab("hero_levelup_popup", HeroResult, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result), typeof(UIPanel));
+		Player.RegisterPrefab("hero_upgrade_popup", HeroResult, typeof(LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_character_menu_block_popup)", DeckSlots, typeof(LobbyUI_CharacterMenu_Block_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_pvp_menu_character_deck_info_popup)", PvpDeck, typeof(LobbyUI_PvpMenu_Character_Deck_Info_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("panel(lobby_ui_costumeshop_menu)", CostumeShop, typeof(LobbyUI_CostumeShopMenu), typeof(UIPanel));
@@ -174,6 +170,15 @@ public static partial class Scenes
 			"m_NextSkillLabelArray", "m_NextSkillDescArray", "m_StarUpMaterialList" })
 			Views(popup, views);
 		Click(Child(popup, "StarUpButton").transform, popup, "OnHeroSkillStarUpClick");
+	}
+
+	// LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result (a hero's level up, hero_levelup_popup, and its star up,
+	// hero_upgrade_popup): the grade stars and their backgrounds that it lays out.
+	static void HeroResult(GameObject go)
+	{
+		LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result result = go.GetComponent<LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result>();
+		Views(result, "m_GradeList", 5);
+		Views(result, "m_GradeBGList", 5);
 	}
 
 	// LobbyUI_CharacterMenu_Block_Popup (a hero or an oopart put in the deck): the deck's four oopart and three

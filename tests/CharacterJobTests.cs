@@ -274,9 +274,10 @@ public class CharacterJobTests : EngineTest
 	}
 
 	[Fact]
-	public void AHerosStarUpPopup_ShowsItsStarTheNextAndThePrice()
+	public void AHerosStarUp_ShowsItsStarTheNextAndThePrice_AndItsResultClosesBackToTheHeroesWithThePricePaid()
 	{
 		HostRun.ToLobby();
+		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		Open("menuHero", "HeroCard(Clone)");
 		HostRun.Send("HeroCard(Clone)#2", "OnClick"); // the hero the player started with
 		Open("m_DetailPopup", "StarUpButton", "OnClickHeroSKillUp");
@@ -285,5 +286,13 @@ public class CharacterJobTests : EngineTest
 		JObject first = GameServer.Tables.Row("CharHero", "HeroIdx", (int)GameServer.Tables.Rows("InitCharChoice")[0]["HeroOne"]);
 		JObject next = GameServer.Tables.Rows("CharHero").OfType<JObject>().First(r => (int)r["charResIdx"] == (int)first["charResIdx"] && (int)r["Stars"] == (int)first["Stars"] + 1);
 		Assert.Equal(((int)next["UpgradePrice"]).ToString("N0"), Text("m_StarUpPrice"));
+
+		int gold = player.Gold;
+		Open("StarUpButton", "OkButton");
+		Open("OkButton", "hero_upgrade_popup(Clone)/m_HeroSkilDetail");
+		Assert.Equal("img_gradeup_result", Program.FindTarget("hero_upgrade_popup(Clone)/m_title").GetComponent<UISprite>().spriteName);
+		HostRun.Send("hero_upgrade_popup(Clone)", "OnClickCloseViewController");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("hero_upgrade_popup(Clone)") && !HostRun.Shows("StarUpButton") && HostRun.Shows("HeroCard(Clone)")), HostRun.Screen());
+		Assert.True(HostRun.Until(() => Gold() == gold - (int)next["UpgradePrice"]), "gold " + Gold() + ", not " + (gold - (int)next["UpgradePrice"]));
 	}
 }

@@ -15,7 +15,7 @@ namespace GameServer
 		{
 			// The hero screens, and the heroes' models that the tables name (RES_CharHero).
 			Bundle("ui/prefab/lobby/panel(lobby_ui_hero_manage)", "ui/prefab/lobby/panel(lobby_ui_hero_get_popup)", "ui/prefab/popup/hero_levelup_popup",
-				"ui/prefab/popup/ui_heroskillinfopopup", "ui/prefab/popup/ui_herocombopopup");
+				"ui/prefab/popup/hero_upgrade_popup", "ui/prefab/popup/ui_heroskillinfopopup", "ui/prefab/popup/ui_herocombopopup");
 			foreach (JObject row in Tables.Rows("RES_CharHero"))
 				if (row["Model"] != null) Bundle("character/" + row.Value<string>("Model"));
 			// The heroes the player has, and (listall) every hero of the table with the ones not got yet.
