@@ -376,19 +376,21 @@ public class SocialJobTests : EngineTest
 	}
 
 	[Fact]
-	public void Chat_TheLobbyJoinsTheOpenChannel_ALineGoesToItsMembersTheSenderToo_AnEmptyOrBannedLineNowhere()
+	public void Chat_TheLobbyJoinsTheOpenChannel_ALineGoesToItsMembersTheSenderToo_AnEmptyOrBannedLineNowhere_ALinesPlayerOpensItsInfo()
 	{
 		ToLobby();
 		LobbyUI_TopMenu top = LobbySceneController.Instance.m_LobbyUITopMenu;
 		Communicate chat = CommunicationManager.Instance.CommunicationClient;
 		Assert.True(Within(() => chat.LoginState == CommunicateLoginState.LoggedIn && chat.TextState == ChannelConnectionState.Connected && !UICamera.ignoreAllEvents),
 			"the chat never joined its channel\n" + HostRun.Screen());
-		// Another player in the same channel, through the chat service's client.
+		// Another player in the same channel, through the chat service's client: a computer player, whom the
+		// stand-in knows.
+		GameServer.Computer cpu = GameServer.Battles.Computers[0];
 		VivoxUnity.ChatService other = new VivoxUnity.ChatService();
 		System.Collections.Generic.List<string> heard = new System.Collections.Generic.List<string>();
-		other.Received = line => heard.Add(line.Name + ": " + line.Text);
+		other.Received = line => heard.Add((line.Channel == null ? "direct " : "") + line.Name + ": " + line.Text);
 		bool joined = false;
-		other.Login(SingletonGO<UserAccount>.Instance.VivoxInfo.VivoxAPIEndPoint, "20002", ok => other.Join(SingletonGO<UserAccount>.Instance.ChannelName, j => joined = j));
+		other.Login(SingletonGO<UserAccount>.Instance.VivoxInfo.VivoxAPIEndPoint, cpu.UserId.ToString(), ok => other.Join(SingletonGO<UserAccount>.Instance.ChannelName, j => joined = j));
 		Assert.True(Within(() => joined), "the other player never joined");
 
 		HostRun.Send("m_LobbyUITopMenu", "OnClickOpenChatRoom");
@@ -407,6 +409,18 @@ public class SocialJobTests : EngineTest
 		Assert.Equal(new[] { Player1.NickName + " hello True", "Other hi False" }, top.m_EventChat.OpenChatHistoryList.Select(m => m.Nickname + " " + m.Message + " " + m.IsMe));
 		Assert.Equal("[5EC4FFFF]Other: [-]hi", top.m_PreviewChatLine.text);
 		Assert.Equal(2, top.m_ChatRecycleScroll.m_Panel.GetComponentsInChildren<UIPopupChatLine>().Length);
+
+		// The player's own line opens nothing; the other's opens that player's info, whose direct message (no text)
+		// goes to that player alone.
+		HostRun.Send("ChatLine(Clone)#1", "OnClickUserInfo");
+		HostRun.Frames(10);
+		Assert.False(HostRun.Shows("ui_friendsimpleinfo_popup(Clone)"));
+		HostRun.Send("ChatLine(Clone)#2", "OnClickUserInfo");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ui_friendsimpleinfo_popup(Clone)") && Idle()), "the player's info never opened\n" + HostRun.Screen());
+		Assert.Equal(cpu.Nickname, UnityEngine.Object.FindObjectOfType<UI_FriendSimpleInfoPopup>().NickNameLabel.text);
+		HostRun.Send("ui_friendsimpleinfo_popup(Clone)", "OnClickDirectMessage");
+		Assert.True(Within(() => heard.Count == 3), "the direct message never reached the other player");
+		Assert.Equal("direct " + Player1.NickName + ": ", heard[2]);
 		other.Logout();
 	}
 
