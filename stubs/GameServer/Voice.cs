@@ -2,8 +2,7 @@
 // the service's end point (voiceServer's VivoxAPIEndPoint) and the service's client stand-in (stubs/Vivox) calls.
 // It keeps who is logged in (a user's last login is its session; the calls of an earlier one are refused), the
 // members of each channel and the lines waiting for each user: a line sent to a channel goes to every member, the
-// sender too; one sent to a user goes to that user alone, when logged in. There is no audio: a channel's voice
-// passes nothing.
+// sender too; one sent to a user goes to that user alone. There is no audio: a channel's voice passes nothing.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -67,7 +66,7 @@ namespace GameServer
 				foreach (string receiver in to != null ? new HashSet<string> { to } : voiceChannels[channel])
 					if (voiceWaiting.ContainsKey(receiver)) voiceWaiting[receiver].Add(line);
 				Monitor.PulseAll(Account.Gate);
-				Server.Log("voice: " + user + " to " + (to ?? channel) + (to != null && !voiceWaiting.ContainsKey(to) ? " (not logged in)" : "") + ": " + line.Value<string>("Text"));
+				Server.Log("voice: " + user + " to " + (to ?? channel) + ": " + line.Value<string>("Text"));
 				return new JObject();
 			});
 			// The lines waiting for that session; when none is, the answer waits up to ten seconds for one.
