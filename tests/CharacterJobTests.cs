@@ -228,12 +228,14 @@ public class CharacterJobTests : EngineTest
 		Open("menuCostume", "CostumeCharacterCard(Clone)");
 		HostRun.Send("TabCostumePacks", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("CostumeGoods(Clone)")), HostRun.Screen());
-		int gems = player.Seed;
+		// Each pack shows its price (a product without its RES_Product row shows none).
+		Assert.All(Enumerable.Range(1, Count("CostumeGoods(Clone)")), n => Assert.NotEqual("", Text("CostumeGoods(Clone)#" + n + "/ExpLabel")));
+		int gems = player.Seed, price = int.Parse(Text("CostumeGoods(Clone)#1/ExpLabel"));
 		Open("CostumeGoods(Clone)#1/PurchaseButton", "PackagePurchaseButton"); // the shop's first pack: a costume every grade wears
 		HostRun.Send("PackagePurchaseButton", "OnClick");
 		Assert.True(HostRun.Until(() => player.CostumeList().Count == 1 && Idle()), HostRun.Screen());
 		int costume = (int)player.CostumeList()[0]["CostumeIdx"];
-		Assert.True(player.Seed < gems);
+		Assert.Equal(gems - price, player.Seed);
 		// The same pack again: the costume is the player's, so the stand-in refuses it (nothing paid, nothing given).
 		gems = player.Seed;
 		Open("CostumeGoods(Clone)#1/PurchaseButton", "PackagePurchaseButton");
