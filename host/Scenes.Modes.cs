@@ -47,8 +47,9 @@ public static partial class Scenes
 				UITutorial popup = go.GetComponent<UITutorial>();
 				Child<UIButton>(popup, "NextButton").onClick.Add(new EventDelegate(popup, "NextStep"));
 				if (popup is UITutorialLobbyPvp) Child<UIButton>(popup, "StartButton").onClick.Add(new EventDelegate(popup, "OnClickStart"));
-				// the PvP one's three pages, each pointing at its mode (TypeC)
+				// the PvP one's three pages, each pointing at its mode (TypeC), hidden until its step shows it
 				if (popup is UITutorialLobbyPvp) for (int page = 0; page < 3; page++) popup.TypeCObj.Add(Child(popup.TypeC.transform, "Page" + page));
+				if (popup is UITutorialLobbyPvp) foreach (GameObject page in popup.TypeCObj) page.SetActive(false);
 			}, tutorial.Value, typeof(UIPanel));
 		AdventureScreens();
 		StoryScreens();
