@@ -33,7 +33,7 @@ public static partial class Scenes
 			Player.RegisterPrefab(map, BoardMap);
 		foreach (string size in new[] { "7x7", "9x9" })
 		{
-			Player.RegisterPrefab("goods_" + size, typeof(Goods));
+			Player.RegisterPrefab("goods_" + size, BoardGoods, typeof(Goods));
 			Player.RegisterPrefab("money_" + size, typeof(MoveMoney));
 		}
 		// The objects of the island, the space trip and the balloon blocks, which play their animations.
@@ -282,6 +282,18 @@ public static partial class Scenes
 			int edge = i / side, k = i % side;
 			Vector3 p = edge == 0 ? new Vector3(k, 0, 0) : edge == 1 ? new Vector3(side, 0, k) : edge == 2 ? new Vector3(side - k, 0, side) : new Vector3(0, 0, side - k);
 			BoardChild(lands.gameObject, i.ToString()).transform.localPosition = p * 6f;
+		}
+	}
+
+	// The goods board: a player's corner a banner (`goods_1p` to `goods_4p`), with the slots PlayerUI3d shows that
+	// player's bonus cards and heroes in.
+	static void BoardGoods(GameObject go)
+	{
+		for (int p = 1; p <= 4; p++)
+		{
+			GameObject corner = BoardChild(go, "goods_" + p + "p");
+			for (int i = 1; i <= PlayerUI3d.TotalCardCnt; i++) BoardChild(corner, "my_card" + i);
+			for (int i = 1; i <= PlayerUI3d.TotalHeroCnt; i++) BoardChild(corner, "hero" + i);
 		}
 	}
 

@@ -239,13 +239,17 @@ public class ModeJobTests : EngineTest
 		Assert.Contains("m_ChallengeCount  \"0/3\"", HostRun.Screen());
 		Assert.False(HostRun.Shows("ChallengeEnterButton"));
 		// The start is answered and the lobby socket's matching plays the run's next stage (the first win's map)
-		// against a computer player, to its result; /challenge/end, and the challenges' list again.
+		// against a computer player, to its result (logging no exception, the ones the code catches and logs too);
+		// /challenge/end, and the challenges' list again.
+		string logged = null;
+		Player.LogReceived += (message, stack, type) => { if (type == LogType.Exception || message.Contains("StackTrace")) logged = logged ?? message; };
 		Do("ChallengeStartButton");
 		Assert.True(HostRun.Until(() => Room() != null, 600), "no game for the start");
 		GameServer.Room room = Room();
 		Assert.Equal("CHALLENGE", room.GameMode);
 		Assert.Equal((string)GameServer.Tables.Rows("ChallengeStage").OfType<JObject>().First(r => (int)r["WinCount"] == 1)["StageFileName"], room.BoardFile);
 		Assert.True(PlayUntil(() => room.Ended && HostRun.InLobby() && HostRun.Shows("HeroChallenge(Clone)")), "the challenges never came back\n" + HostRun.Screen());
+		Assert.Null(logged);
 		bool won = room.SeatOf(player.UserId).Rank == 1;
 		Assert.Equal(won ? 1 : 0, (int)run["CurWinCount"]);
 		Assert.Equal(won ? 0 : 1, (int)run["CurLoseCount"]);
