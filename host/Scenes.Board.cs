@@ -189,6 +189,9 @@ public static partial class Scenes
 		menu.m_RankingList.m_MaxCreateCol = 1;
 		menu.m_RankingList.m_PrefabsWidth = 100;
 		menu.m_RankingList.m_PrefabsHeight = 100;
+		// The matching's wait popup and its cancel button start hidden, as the PvP menu's.
+		menu.m_CancelBtn.SetActive(false);
+		menu.m_WaitPopup.SetActive(false);
 	}
 
 	// The players' result scene: a character a player, and its animation, whose event at its end (2 seconds)
