@@ -4,7 +4,7 @@
 // OnApplicationPause/Focus/Quit) in Unity's order, runs coroutines and Invoke, destroys objects at the end
 // of the frame, clones objects for Instantiate, fills the null serialized references of components from a
 // scene or a prefab with blank objects and gives null serialized strings, arrays, lists and [Serializable]
-// class fields what Unity's deserializer gives.
+// class fields of those, of clones and of ScriptableObjects what Unity's deserializer gives.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -372,7 +372,7 @@ namespace UnityEngine
 			if (c == null) return null;
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
-			FillReferences(c, fill);
+			if (fill) { Deserialize(c); FillReferences(c); }
 			ComponentAdded(c);
 			return c;
 		}
@@ -759,26 +759,21 @@ namespace UnityEngine
 		internal const int MaxFillDepth = 3;
 
 		// Whether a component added to that object comes from a scene or a prefab (the host's scene builds,
-		// a prefab asset and its build), whose serialized references the missing files would have wired; a
-		// component the code adds at run time to an object of its own gets none, as in Unity.
+		// a prefab asset and its build), which is deserialized and whose serialized references the missing
+		// files would have wired; a component the code adds at run time to an object of its own gets neither:
+		// it keeps what its constructor and field initializers give, as in Unity.
 		internal static bool FromSceneOrPrefab(GameObject go) { return go.m_IsAsset || SceneManager.Building; }
 
-		// A component's serialized fields, as Unity's deserializer gives them to a new component (Deserialized)
-		// and, with references (one from a scene or prefab), as the scene or prefab would have wired them: a
+		// A component's serialized references as the scene or prefab it comes from would have wired them: a
 		// null field of GameObject or component type gets a blank child object (named after the field)
 		// carrying that component.
-		static void FillReferences(Component c, bool references)
+		static void FillReferences(Component c)
 		{
 			GameObject go = c.m_GameObject;
 			foreach (FieldInfo f in SerializedFields(c.GetType(), false))
 			{
 				Type ft = f.FieldType;
-				if (!typeof(Object).IsAssignableFrom(ft))
-				{
-					if (NeedsDeserializing(ft)) f.SetValue(c, Deserialized(ft, f.GetValue(c), 0));
-					continue;
-				}
-				if (!references || go.m_FillDepth >= MaxFillDepth) continue;
+				if (!typeof(Object).IsAssignableFrom(ft) || go.m_FillDepth >= MaxFillDepth) continue;
 				bool isGo = ft == typeof(GameObject);
 				if (!isGo && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour))) continue;
 				if (!ReferenceEquals(f.GetValue(c), null)) continue;
@@ -789,6 +784,14 @@ namespace UnityEngine
 				object value = isGo ? (object)child : ft == typeof(Transform) ? child.m_Transform : AddComponent(child, ft, true);
 				if (value != null) f.SetValue(c, value);
 			}
+		}
+
+		// The serialized fields of a component from a scene or a prefab, of a clone or of a ScriptableObject as
+		// Unity's deserializer gives them (Deserialized).
+		static void Deserialize(object o)
+		{
+			foreach (FieldInfo f in SerializedFields(o.GetType(), false))
+				if (NeedsDeserializing(f.FieldType)) f.SetValue(o, Deserialized(f.FieldType, f.GetValue(o), 0));
 		}
 
 		// Unity's serializer never leaves a serialized string, array, List<> or [Serializable] class null: it
@@ -872,7 +875,7 @@ namespace UnityEngine
 				else { rt.position = src.position; rt.rotation = src.rotation; }
 				if (hasPose) { rt.position = position; rt.rotation = rotation; }
 				foreach (KeyValuePair<Object, Object> pair in map)
-					if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, true);
+					if (pair.Key is Component && !(pair.Key is Transform)) { CopyFields(pair.Key, pair.Value, map, true); Deserialize(pair.Value); }
 			}
 			finally { Resume(); }
 			Object result;
@@ -948,11 +951,10 @@ namespace UnityEngine
 
 		// ---------------------------------------------------------------- ScriptableObject messages
 
-		// Its serialized fields as Unity's deserializer gives them (Deserialized), then Awake and OnEnable.
+		// Its serialized fields as Unity's deserializer gives them (Deserialize), then Awake and OnEnable.
 		internal static void ScriptableCreated(ScriptableObject so)
 		{
-			foreach (FieldInfo f in SerializedFields(so.GetType(), false))
-				if (NeedsDeserializing(f.FieldType)) f.SetValue(so, Deserialized(f.FieldType, f.GetValue(so), 0));
+			Deserialize(so);
 			Call(so, MessagesOf(so).Awake, null);
 			Call(so, MessagesOf(so).OnEnable, null);
 		}
