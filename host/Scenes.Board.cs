@@ -40,6 +40,10 @@ public static partial class Scenes
 		foreach (string obj in new[] { "Board_Object_Island", "board_obj_columbiast_fbx", "board_obj_Ballooning_fbx" })
 			Player.RegisterPrefab(obj, typeof(CBoardObjInfo));
 		Player.RegisterPrefab("ui_stepcounter", typeof(UI_LandStepCounter));
+		// The owner's tag a tour spot shows, in each player's colour, with its controller (the board and the tutorial's
+		// blocks add one only where the tag has none).
+		foreach (string colour in new[] { "red", "blue", "green", "yellow", "orange", "mint", "navy" })
+			Player.RegisterPrefab("tag_" + colour, typeof(LandOwnerTagController));
 		// The game's screens loaded by names that name no class: the start banner, the players' bars.
 		Player.RegisterPrefab("ui_game_start", typeof(UI_GameStart));
 		Player.RegisterPrefab("ui_firstselect", typeof(Animation));
