@@ -373,6 +373,19 @@ public class SocialJobTests : EngineTest
 		attendance = UnityEngine.Object.FindObjectOfType<LobbyUI_Attence>();
 		Assert.True(attendance.m_CheckList[0].gameObject.activeSelf);
 		Assert.False(attendance.m_CheckList[1].gameObject.activeSelf);
+
+		// The next day's login, no tutorial quest newly achieved: the attendance opens, then the PvP menu, and no
+		// tutorial quests' popup with them (the account's achieved list stays null).
+		lock (GameServer.Account.Gate) Player1.LastAttendDay = DateTime.Today.AddDays(-1);
+		HostRun.LogIn();
+		string exception = null;
+		Player.LogReceived += (message, stack, type) => { if (type == LogType.Exception) exception = message + stack; };
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_attence)(Clone)") && Idle()), "the attendance never opened\n" + HostRun.Screen());
+		CloseAttendance();
+		HostRun.Send("LobbySceneController", "OnPvpMenuClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("panel(lobby_ui_pvp_menu)(Clone)") && Idle()), "the PvP menu never opened\n" + HostRun.Screen());
+		Assert.False(HostRun.Shows("ui_tutorial_out_quest(Clone)"));
+		Assert.Null(exception);
 	}
 
 	[Fact]
