@@ -37,6 +37,8 @@ public static partial class Scenes
 			GameObject auto = go.GetComponent<UI_ButtonsRightSide>().ui_Auto;
 			auto.AddComponent<UIButton>().onClick.Add(new EventDelegate(auto.AddComponent<UI_Auto>(), "OnClickAuto"));
 		}, typeof(UI_ButtonsRightSide));
+		// The auto play's notice, which UI_Auto shows while it plays: its `Texture` button switches auto play off.
+		Player.RegisterPrefab("UI_AutoAlarm", go => TurnPart<UIButton>(go, "Texture"));
 		// The land blocks' models the tables name: a collider, the step counter's place, and the clips a land plays when it is chosen (the
 		// lands to sell, the space trip's destination).
 		foreach (string model in TableNames("BlockData/RES_BlockModel", "BlockModel").Concat(TableNames("BlockData/RES_SlotColor", "BlockModel")))

@@ -60,6 +60,10 @@ public static partial class Scenes
 		Player.RegisterPrefab("lobbytheme-default", typeof(LobbyTheme));
 		Player.RegisterPrefab("uilobbymanagementmenu-default", typeof(UILobbyManagementMenu));
 		Player.RegisterPrefab("character_gacha_scene", typeof(MainUI_Character_Gacha));
+		// The lobby's effects of money gained (LobbySceneController.performanceAdd*), which fly to the top menu.
+		Player.RegisterPrefab("fx_ui_add_coin", typeof(EffectAddCoin));
+		Player.RegisterPrefab("fx_ui_add_jewel", typeof(EffectAddCoin));
+		Player.RegisterPrefab("fx_ui_add_goldbar", typeof(EffectAddGoldbar));
 		// The characters' models (the lobby home and the board play their animations), by the names the shipped
 		// tables give them.
 		foreach (string model in TableNames("RES_Char", "Model").Concat(TableNames("RES_Costume", "Model_C", "Model_B", "Model_A", "Model_S", "Model_SS")))

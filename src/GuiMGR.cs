@@ -97,12 +97,12 @@ public sealed class GuiMGR : SingletonGO<GuiMGR>
     }
 
     /// <summary>
-    /// Loads a game UI prefab under parent, names the object, and keeps it as the active UI.
+    /// Loads a game UI prefab (of the game UI's bundle, as the other game screens) under parent, names the object,
+    /// and keeps it as the active UI.
     /// </summary>
     public GameObject LoadGameUI(string assetName, string objectName, Transform parent)
     {
-        var path = Utility.CombinePath(AssetBundlePathes.Ui_Prefab_Game, assetName);
-        GameObject ui = AssetBundleManagerExtensions.LoadAndInstantiate(path, assetName, parent);
+        GameObject ui = AssetBundleManagerExtensions.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Game, assetName, parent);
         if (ui != null)
         {
             if (!string.IsNullOrEmpty(objectName))
@@ -115,12 +115,12 @@ public sealed class GuiMGR : SingletonGO<GuiMGR>
     }
 
     /// <summary>
-    /// Loads a UI prefab without waiting, places it under parent and hands it to callback.
+    /// Loads a UI prefab of a bundle that groups several (as ViewControllerMGR's LoadAndInstantiateGroup) without
+    /// waiting, places it under parent and hands it to callback.
     /// </summary>
     public void LoadAndInstantiateGroup(string assetBundleName, string assetName, Transform parent, Vector3 position, Vector3 scale, UnityAction<GameObject> callback)
     {
-        var path = Utility.CombinePath(assetBundleName, assetName);
-        AssetBundleManagerExtensions.LoadAndInstantiate(path, assetName, parent, (GameObject instance) =>
+        AssetBundleManagerExtensions.LoadAndInstantiate(assetBundleName, assetName, parent, (GameObject instance) =>
         {
             if (instance != null)
             {

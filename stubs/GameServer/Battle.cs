@@ -174,12 +174,13 @@ namespace GameServer
 
 		// The bundles the PvP menu and a match load (blank in the patch's pack): the menu and its map icons, its chests'
 		// popup and tutorial, the loading screens, the characters' models, the PvP maps (their settings' RES_MapBG), the
-		// blocks' models and colours, the land cards and the board's objects and effects, the game's screens and atlas,
-		// the sounds.
+		// blocks' models and colours, the land cards, the blocks' event icons and the board's objects and effects, the
+		// game's screens and atlas, the sounds, and the voices the board plays by their names (SoundManager.OnBlockEnter:
+		// the historic site's, the start block's).
 		static void RegisterBoardBundles()
 		{
 			Bundle("ui/prefab/lobby/panel(lobby_ui_pvp_menu)", "ui/prefab/lobby/panel(lobby_ui_ai_ranking_menu)", "ui/prefab/lobby/panel(lobby_ui_replay)", "ui/prefab/lobby/panel(lobby_ui_watching)", "ui/prefab/popup/ui_seasonrewardinfopopup", "ui/prefab/ui_game_result_character2", "ui/prefab/etc/uichangescene", "ui/prefab/etc/uisceneloadingtodaysmap", "ui/prefab/etc/uisceneloading",
-				"ui/prefab/etc/panel(main_ui_toast)", "ui/prefab/popup/ui_rewardbox_popup", "ui/prefab/tutorial/ui_tutorial_out_chest", "ui/prefab/game", "ui/landmarkicon", "ui/opartsicon", "atlas/ingame/ingame", "common/color_info_manager",
+				"ui/prefab/etc/panel(main_ui_toast)", "ui/prefab/popup/ui_rewardbox_popup", "ui/prefab/tutorial/ui_tutorial_out_chest", "ui/prefab/game", "ui/landmarkicon", "ui/eventicon", "ui/opartsicon", "atlas/ingame/ingame", "common/color_info_manager",
 				"ui/prefab/etc/goods_7x7", "ui/prefab/etc/money_7x7", "ui/prefab/etc/goods_9x9", "ui/prefab/etc/money_9x9",
 				"block/blockinfo", "block/blockinfo_corner", "block/ani_corner", "block/ani_normal", "blockbuilding/construction_zone",
 				"blockobject/board_object_island", "blockobject/board_obj_columbiast_fbx", "blockobject/board_obj_ballooning_fbx",
@@ -189,6 +190,7 @@ namespace GameServer
 				"fx_me_sign", "fx_oopats_activate", "fx_siren_l", "fx_skill_area_corner", "fx_skill_area_nomal", "fx_team_skill1", "fx_tour_up",
 				"fx_tourist_bless", "fx_tourist_gain", "ingame_money3d" })
 				Bundle("effect/" + fx);
+			foreach (string dir in voiceFolders) Bundle(dir + "/Historic_site", dir + "/Start_point");
 			foreach (JObject row in Tables.Rows("RES_Char").OfType<JObject>()) Bundle("character/" + (string)row["Model"]);
 			foreach (JObject row in Tables.Rows("PvpStageRes").OfType<JObject>()) Bundle("ui/pvpmapicon/" + (string)row["MapFileName"]);
 			foreach (JObject row in Tables.Rows("PvpMapRes").OfType<JObject>()) Bundle("ui/pvpmapicon/" + (string)row["MapFileName"]);

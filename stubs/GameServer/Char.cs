@@ -16,11 +16,11 @@ namespace GameServer
 	{
 		static void RegisterChar()
 		{
-			// The character menu's screens, the characters' icons and the skill icons they show.
+			// The character menu's screens, the characters' icons and the skill and costume icons they show.
 			foreach (string screen in new[] { "", "_detail_info_popup", "_ability_detail_info", "_character_enchant_popup", "_character_enchant_result_popup",
 				"_character_compose_popup", "_character_compose_result_popup", "_character_sell_popup", "_character_promotion", "_hero_skill_star_up_popup" })
 				Bundle("ui/prefab/lobby/panel(lobby_ui_character_menu" + screen + ")");
-			Bundle("ui/charactericon", "ui/skillicon");
+			Bundle("ui/charactericon", "ui/skillicon", "ui/costumeicon");
 			On("/char/list", r => r.Player == null ? Fail(110, "not logged in") : new JObject { ["chars"] = r.Player.CharSection() });
 
 			On("/char/buildup", r =>

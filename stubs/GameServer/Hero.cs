@@ -17,7 +17,11 @@ namespace GameServer
 			Bundle("ui/prefab/lobby/panel(lobby_ui_hero_manage)", "ui/prefab/lobby/panel(lobby_ui_hero_get_popup)", "ui/prefab/popup/hero_levelup_popup",
 				"ui/prefab/popup/ui_heroskillinfopopup", "ui/prefab/popup/ui_herocombopopup");
 			foreach (JObject row in Tables.Rows("RES_CharHero"))
+			{
 				if (row["Model"] != null) Bundle("character/" + row.Value<string>("Model"));
+				// and their pictures, which the hero's detail shows.
+				if (row["ImagePrefab"] != null) Bundle("character2d/" + row.Value<string>("ImagePrefab"));
+			}
 			// The heroes the player has, and (listall) every hero of the table with the ones not got yet.
 			On("/hero/list", r => r.Player == null ? Fail(110, "not logged in") : new JObject
 			{

@@ -24,6 +24,8 @@ namespace GameServer
 		const string ServiceTarget = "servicetarget";
 		const int PackageSize = 256 * 1024;
 		static readonly SortedSet<string> bundles = new SortedSet<string>(StringComparer.Ordinal);
+		// The Global service target's voice folders: English, and Korean when the player chooses it.
+		static readonly string[] voiceFolders = { "servicetarget/common/language/english/sound/voice", "servicetarget/global/language/korean/sound/voice" };
 
 		/// <summary>Puts a blank asset bundle of that name (its path under the client's AssetBundles folder,
 		/// lower case as the client loads it) into the patch's "assets" pack.</summary>
@@ -42,8 +44,10 @@ namespace GameServer
 
 		static void RegisterPatch()
 		{
-			// What the lobby loads on entry: its theme, its management menu, the character's model and shadow.
-			Bundle("lobby/theme/lobbytheme-default", "ui/prefab/lobby/uilobbymanagementmenu-default", "character/char_lobby", "effect/fx_character_shadow");
+			// What the lobby loads on entry: its theme, its management menu, the character's model and shadow, the banner's
+			// default picture (the banner shows in Korean); the effects of the money gained and spent (LobbySceneController).
+			Bundle("lobby/theme/lobbytheme-default", "ui/prefab/lobby/uilobbymanagementmenu-default", "character/char_lobby", "effect/fx_character_shadow",
+				"ui/texture/common/defaultimage", "effect/fx_ui_add_coin", "effect/fx_ui_subtract_coin", "effect/fx_ui_add_jewel", "effect/fx_ui_add_goldbar");
 			// The characters' models that the tables name (RES_Char, RES_Costume), which the lobby home shows,
 			// and their whole-body pictures (ImagePrefab), which the character choice loads.
 			foreach (JObject row in Tables.Rows("RES_Char"))
@@ -63,12 +67,10 @@ namespace GameServer
 			Bundle("scene/characterselect");
 			// The loading tips the patch window shows while it downloads.
 			Bundle("loadingtip/loadingtipguides-korea");
-			// The sounds the Sound tables name: music and effects under sound/, the voices under the Global service
-			// target's voice folders (English, and Korean when the player chooses it).
+			// The sounds the Sound tables name: music and effects under sound/, the voices under the voice folders.
 			foreach (string table in new[] { "BGM", "FX", "Voice" })
 				foreach (JObject row in Tables.Rows("Sound/" + table))
-					foreach (string dir in table != "Voice" ? new[] { "sound/" + table }
-						: new[] { "servicetarget/common/language/english/sound/voice", "servicetarget/global/language/korean/sound/voice" })
+					foreach (string dir in table != "Voice" ? new[] { "sound/" + table } : voiceFolders)
 						Bundle(dir + "/" + row.Value<string>("FileName"));
 			foreach (string platform in bundlePlatforms.Values)
 			{

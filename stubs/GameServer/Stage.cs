@@ -17,8 +17,8 @@ namespace GameServer
 	{
 		static void RegisterStage()
 		{
-			// The story's book screen.
-			Bundle("ui/prefab/lobby/panel(story_chapter)", "ui/prefab/gameui_storyresult");
+			// The story's book screen, and the effects a story game loads besides the board's (AppMGR.PreloadResource).
+			Bundle("ui/prefab/lobby/panel(story_chapter)", "ui/prefab/gameui_storyresult", "effect/fx_duel", "effect/fx_troops_down", "effect/fx_troops_up");
 			// The stages' maps (their settings' RES_MapBG), which a story game loads.
 			MapBundles("StoryStage", "story");
 
