@@ -172,11 +172,11 @@ namespace GameServer
 			});
 		}
 
-		// The bundles the PvP menu and a match load (blank in the patch's pack): the menu and its map icons, its chests'
-		// popup and tutorial, the loading screens, the characters' models, the PvP maps (their settings' RES_MapBG), the
-		// blocks' models and colours, the land cards, the blocks' event icons and the board's objects and effects, the
-		// game's screens and atlas, the sounds, and the voices the board plays by their names (SoundManager.OnBlockEnter:
-		// the historic site's, the start block's).
+		// The bundles the PvP menu and a match load (blank in the patch's pack): the menu and its map icons and the replays',
+		// its chests' popup and tutorial, the loading screens, the characters' models, the PvP maps (their settings'
+		// RES_MapBG), the blocks' models and colours, the land cards, the blocks' event icons and the board's objects and
+		// effects, the game's screens and atlas, the sounds, and the voices the board plays by their names
+		// (SoundManager.OnBlockEnter: the historic site's, the start block's).
 		static void RegisterBoardBundles()
 		{
 			Bundle("ui/prefab/lobby/panel(lobby_ui_pvp_menu)", "ui/prefab/lobby/panel(lobby_ui_ai_ranking_menu)", "ui/prefab/lobby/panel(lobby_ui_replay)", "ui/prefab/lobby/panel(lobby_ui_watching)", "ui/prefab/popup/ui_seasonrewardinfopopup", "ui/prefab/ui_game_result_character2", "ui/prefab/etc/uichangescene", "ui/prefab/etc/uisceneloadingtodaysmap", "ui/prefab/etc/uisceneloading",
@@ -192,8 +192,10 @@ namespace GameServer
 				Bundle("effect/" + fx);
 			foreach (string dir in voiceFolders) Bundle(dir + "/Historic_site", dir + "/Start_point");
 			foreach (JObject row in Tables.Rows("RES_Char").OfType<JObject>()) Bundle("character/" + (string)row["Model"]);
-			foreach (JObject row in Tables.Rows("PvpStageRes").OfType<JObject>()) Bundle("ui/pvpmapicon/" + (string)row["MapFileName"]);
-			foreach (JObject row in Tables.Rows("PvpMapRes").OfType<JObject>()) Bundle("ui/pvpmapicon/" + (string)row["MapFileName"]);
+			foreach (string table in new[] { "PvpStageRes", "PvpMapRes" })
+				foreach (JObject row in Tables.Rows(table).OfType<JObject>())
+					foreach (string icon in new[] { "MapFileName", "ReplayMapFileName" })
+						if (row[icon] != null) Bundle("ui/pvpmapicon/" + (string)row[icon]);
 			foreach (JObject row in Tables.Rows("RES_BlockModel").OfType<JObject>()) Bundle("block/" + (string)row["BlockModel"]);
 			foreach (JObject row in Tables.Rows("RES_SlotColor").OfType<JObject>()) Bundle("block/" + (string)row["BlockModel"]);
 			foreach (JObject row in Tables.Rows("RES_ObjectAni").OfType<JObject>()) Bundle("blockobject/" + (string)row["ObjectName"]);
