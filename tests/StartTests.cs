@@ -20,7 +20,11 @@ public class StartTests : EngineTest
 	{
 		// The stand-in keeps its players in the data folder, as the host starts it.
 		GameServer.Account.StateFile = System.IO.Path.Combine(Player.DataFolder, "game-server-stand-in.json");
+		// The first start reads the asset bundles' manifest shipped in StreamingAssets, later the patch's: none fails.
+		string failed = null;
+		Player.LogReceived += (message, stack, type) => { if (message.Contains("Asset is not loaded yet")) failed = failed ?? message; };
 		HostRun.ToLobby();
+		Assert.True(failed == null, failed);
 
 		GameServer.Account player = Assert.Single(GameServer.Account.All);
 		UserInfo info = SingletonGO<UserAccount>.Instance.UserInfo;

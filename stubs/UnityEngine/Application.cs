@@ -1,8 +1,9 @@
 // Stands in for the Unity engine (UnityEngine.Application, RuntimePlatform, SystemLanguage,
 // NetworkReachability, SystemInfo): a desktop player of this game (not the editor, not Android or iOS) whose
-// data folders lie under Player.DataFolder, which the host can set. The game builds asset bundles for the
-// Windows player ("Facebook") and the OSX player only, so the platform is OSXPlayer on macOS and WindowsPlayer
-// on Windows and on Linux (a Linux player would have no bundles to load).
+// data folders lie under Player.DataFolder, which the host can set, and whose StreamingAssets (read-only, the
+// build's own files) lie beside the program: the project's src/StreamingAssets. The game builds asset bundles
+// for the Windows player ("Facebook") and the OSX player only, so the platform is OSXPlayer on macOS and
+// WindowsPlayer on Windows and on Linux (a Linux player would have no bundles to load).
 using System;
 using System.Globalization;
 using System.IO;
@@ -46,7 +47,7 @@ namespace UnityEngine
 		static string Folder(params string[] parts) { return Path.Combine(Player.DataFolder, Path.Combine(parts)).Replace('\\', '/'); }
 		static string Made(string path) { Directory.CreateDirectory(path); return path; }
 		public static string dataPath { get { return Folder("Data"); } }
-		public static string streamingAssetsPath { get { return Folder("Data", "StreamingAssets"); } }
+		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets").Replace('\\', '/'); } }
 		public static string persistentDataPath { get { return Made(Folder("persistent")); } }
 		public static string temporaryCachePath { get { return Made(Folder("cache")); } }
 
