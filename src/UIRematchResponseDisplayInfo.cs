@@ -33,9 +33,10 @@ public sealed class UIRematchResponseDisplayInfo : UIItemDisplayInfo
         }
         IsTouchBlock = true;
 
-        // The topmost active view is marked so that it does not rebuild its contents, since a
-        // match is about to start.
-        SingletonGO<ViewControllerMGR>.Instance.m_ActiveList[SingletonGO<ViewControllerMGR>.Instance.m_ActiveList.Count - 1].IsDontCreateContents = true;
+        // The view that this popup's removal reveals (the top, or the one under this popup when it
+        // was pushed) is marked so that it does not rebuild its contents, since a match is about to start.
+        var activeList = SingletonGO<ViewControllerMGR>.Instance.m_ActiveList;
+        activeList[activeList.Count - (activeList[activeList.Count - 1] == this ? 2 : 1)].IsDontCreateContents = true;
 
         // The popup is removed before the reply is sent. The second argument is true outside the
         // Lobby scene.
