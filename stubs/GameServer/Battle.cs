@@ -218,8 +218,11 @@ namespace GameServer
 				price[goods] = (price.ContainsKey(goods) ? price[goods] : 0) + (int)row["PayItemCnt"];
 			}
 			if (price.Any(p => r.Player.Goods(p.Key) < p.Value)) return Fail(2, "not enough to pay the start items");
-			if (pay)
-				foreach (KeyValuePair<int, int> p in price) r.Player.Reward(Account.GoodsType, p.Key, -p.Value);
+			// A check (or a reconnect's use, paid before) changes nothing, and its answer carries no user info: the menu has
+			// already taken the match's balloon and the items' price on its side, and gives them back itself when the wait
+			// is cancelled.
+			if (!pay) return new JObject();
+			foreach (KeyValuePair<int, int> p in price) r.Player.Reward(Account.GoodsType, p.Key, -p.Value);
 			return r.Player.WithCommon(new JObject());
 		}
 
