@@ -218,6 +218,14 @@ public class CharacterJobTests : EngineTest
 		Assert.Equal(userOpartIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserOparts.Single().UserOpartIdx);
 		Assert.True(Shows("OopartSlot1/Texture0"), HostRun.Screen());
 		Assert.Equal(0, (int)player.Opart(starter)["Used"]);
+
+		// Taken out again from its detail (its unuse, confirmed): the slot is empty.
+		row = Enumerable.Range(1, 20).Select(n => "OopartCell(Clone)#" + n).First(r => userOpart(r) == userOpartIdx);
+		Open(row, "panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)");
+		Open("panel(lobby_ui_character_menu_ooparts_detail_info_popup)(Clone)", "OkButton", "OnOopartsUnuseClick");
+		HostRun.Send("OkButton", "OnClick");
+		Assert.True(HostRun.Until(() => player.CurrentDeck.Oparts[0] == 0 && !Shows("OopartSlot1/Texture0") && Idle()), HostRun.Screen());
+		Assert.Equal(0, (int)player.Opart(userOpartIdx)["Used"]);
 	}
 
 	[Fact]
