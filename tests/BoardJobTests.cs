@@ -53,6 +53,8 @@ public class BoardJobTests : EngineTest
 		HostRun.Frames(10);
 		HostRun.Send("Btn_Dice/btnDice", "OnPress", "false");
 		Assert.True(HostRun.Until(() => { lock (GameServer.Account.Gate) return me.Pos != 0; }, 3000), "the dice never moved the player");
+		// The match took its balloon (checked now: a match played past the balloons' charge period gets it back).
+		Assert.Equal(clover - 1, player.Clover);
 
 		// The game's auto button plays the player's turns on until the result.
 		HostRun.Send("ui_Auto", "OnClick");
@@ -64,8 +66,7 @@ public class BoardJobTests : EngineTest
 		string basic = "+" + GameServer.Tables.Row("PvpStage", "StageIDX", room.StageIdx)["BasicGold"];
 		Assert.True(HostRun.Until(() => HostRun.Shows("basicGold") && Text("basicGold") == basic, 3000),
 			"no rewards: " + (HostRun.Shows("basicGold") ? Text("basicGold") : "none shown") + "\n" + HostRun.Screen());
-		// The match took its balloon, the start item its price; a win gives the stage's chest, which the result shows.
-		Assert.Equal(clover - 1, player.Clover);
+		// The start item took its price; a win gives the stage's chest, which the result shows.
 		Assert.Equal(gold - 500 + battle.GetGold, player.Gold);
 		Assert.Equal(battle.Win ? 1 : 0, player.Chests.Count);
 		Assert.Equal(battle.Win, HostRun.Shows("boxIcon"));
