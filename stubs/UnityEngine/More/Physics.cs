@@ -34,7 +34,8 @@ namespace UnityEngine
         internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
         internal virtual Vector3 LocalSize { get { return Vector3.zero; } }
 
-        internal bool Live { get { return this && enabled && gameObject != null && gameObject.activeInHierarchy; } }
+        // A prefab or bundle asset's collider is outside every scene: no ray hits it and it touches nothing.
+        internal bool Live { get { return this && enabled && gameObject != null && !gameObject.m_IsAsset && gameObject.activeInHierarchy; } }
 
         // The world-space box around the collider.
         internal Bounds bounds
