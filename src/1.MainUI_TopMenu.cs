@@ -39,17 +39,18 @@ public class MainUI_TopMenu : ViewController {
     void Update() {
         if( m_bUpdate ) {
             _nCloverChargeTime = SingletonGO<UserAccount>.Instance.UserInfo.CloverChargeTime;
+            _fCloverTime = 0f;
             
             // Only five icons exist, Icon1 to Icon5, so a count above five stops at the fifth.
             // Each child named IconN must exist, because Find returns null and the next line would
             // throw.
-            for( int i = 0; i < SingletonGO<UserAccount>.Instance.UserInfo.Clover; i++ ) {
+            for( int i = 0; i < 5; i++ ) {
 
                 if( i >= 5 ) {
                     break;
                 }
 
-                m_goClover.transform.Find( "Icon" + ( i + 1 ) ).gameObject.SetActive( true );
+                m_goClover.transform.Find( "Icon" + ( i + 1 ) ).gameObject.SetActive( i < SingletonGO<UserAccount>.Instance.UserInfo.Clover );
             }
 
             m_lblGold.text = SingletonGO<GuiMGR>.Instance.NumberToStrComma( SingletonGO<UserAccount>.Instance.UserInfo.Gold );
