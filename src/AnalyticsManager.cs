@@ -1509,7 +1509,7 @@ public sealed class AnalyticsManager : MonoSingleton<AnalyticsManager>
             return;
         }
 
-        MonoSingleton<UnityAnalyticsManager>.Instance.CustomEvent("HeroGet", new Dictionary<string, object>()
+        MonoSingleton<UnityAnalyticsManager>.Instance.CustomEvent("HeroLevelup", new Dictionary<string, object>()
             {
                 { "HeroName", SingletonGO<StrMGR>.Instance.GetString(tempCharInfo.CharNameStrIdx) },
                 { "Level", level }
@@ -1538,7 +1538,7 @@ public sealed class AnalyticsManager : MonoSingleton<AnalyticsManager>
             return;
         }
 
-        MonoSingleton<UnityAnalyticsManager>.Instance.CustomEvent("HeroGet", new Dictionary<string, object>()
+        MonoSingleton<UnityAnalyticsManager>.Instance.CustomEvent("HeroUpgrade", new Dictionary<string, object>()
             {
                 { "HeroName", SingletonGO<StrMGR>.Instance.GetString(tempCharInfo.CharNameStrIdx) },
                 { "Grade", tempHeroInfo.Stars }
