@@ -46,7 +46,7 @@ public class AnimationTimeScale : MonoBehaviour
 
         AnimationState state = animation[clipName];
         // Play enables the state, and each frame the loop sets time manually and calls Sample.
-        animation.Play();
+        animation.Play(clipName);
 
         while (isSample)
         {
