@@ -2482,12 +2482,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             return true;
         }
 
-        if (SingletonGO<UserAccount>.Instance.MarbleFriendList.Count == 0)
-        {
-            return false;
-        }
-
-        if (SingletonGO<UserAccount>.Instance.SNSFriendList.Count == 0)
+        if (SingletonGO<UserAccount>.Instance.MarbleFriendList.Count == 0
+            && SingletonGO<UserAccount>.Instance.SNSFriendList.Count == 0)
         {
             return false;
         }
@@ -3256,13 +3252,20 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             UIChangeScene.Instance.Close();
         }
 
-        LobbySceneController.Instance.FadeIn(0.25f,
-        () =>
+        if (LobbySceneController.Instance != null)
         {
-            // The in-game scene only activates once the lobby fade-in has finished. The screen is
-            // covered before the scene swaps.
+            LobbySceneController.Instance.FadeIn(0.25f,
+            () =>
+            {
+                // The in-game scene only activates once the lobby fade-in has finished. The screen is
+                // covered before the scene swaps.
+                operation.allowSceneActivation = true;
+            });
+        }
+        else
+        {
             operation.allowSceneActivation = true;
-        });
+        }
     }
 
     IEnumerator ReLoadSceneIngame()
