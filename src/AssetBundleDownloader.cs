@@ -770,7 +770,7 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
     void AddDownloadAssetBundle(string remoteURL, string localURL, UnityHelper.AssetBundles.AssetBundleVersion remoteAssetBundleVersion)
     {
         var downloadInfo = new AssetBundleDownload();
-        downloadInfo.RemoteURL = remoteURL;
+        downloadInfo.RemoteURL = string.Equals(remoteURL, remoteAssetBundleVersion.Url) ? remoteURL : Utility.CombinePath(remoteURL, remoteAssetBundleVersion.Name);
         // The bundle name is the last segment of the URL, so the local file name follows the
         // server URL, not the version entry's Name.
         downloadInfo.BundleName = Path.GetFileName(remoteAssetBundleVersion.Url);
@@ -848,10 +848,10 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
                     // branch below matches the bare name, so the same package name matches in
                     // either mode.
                     var firstDownloadFilePackageInfo = firstDownloadFilePackageInfos.FirstOrDefault(target => download.BundleName.Equals(target.filePackageName + ".zip"));
-                    if (firstDownloadFilePackageInfo != null)
+                    if (success && firstDownloadFilePackageInfo != null)
                     {
-                        // The package is marked downloaded and its callback invoked even when
-                        // extraction reported failure, because this runs on both outcomes of Save.
+                        // The package is marked downloaded and its callback invoked only when
+                        // extraction reported success.
                         firstDownloadFilePackageInfo.isDownloaded = true;
                         firstDownloadFilePackageInfo.callback?.Invoke();
                     }
