@@ -39,7 +39,7 @@ public class BundleLoaderForNGUI : MonoBehaviour
 	{
 		// Throws if there is no parent or the parent has no UIAtlas, and the coroutine below never
 		// starts.
-		transform.parent.GetComponent<UIAtlas>().gameObject.SetActive(false);
+		transform.parent.GetComponent<UIAtlas>().enabled = false;
 		Debug.Log("BundleLoaderForNGUI !!!!!!!!!!!!!");
 		StartCoroutine(LoadBundle());
 	}
