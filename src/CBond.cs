@@ -77,11 +77,11 @@ public class CBond
 
 	public virtual bool Update(float _deltaTime)
 	{
-		// The creditor amounts are taken off Dept on every call, so Create's total drops to zero
-		// after the first Update.
+		// The creditor amounts are summed into Dept again on every call, matching Create's total.
+		Dept = 0;
 		foreach (stBond creaditor in stCreaditorList)
 		{
-			Dept -= creaditor.dept;
+			Dept += creaditor.dept;
 		}
 
 		if (Dept > 0 && stDeptorList != null && stDeptorList.Count > 0)
