@@ -41,7 +41,10 @@ public class CCardBase
             return null;
 
         // Assumes BaseInfo is a CCardNewInfo. Any other type gives null here.
-        int[] param = (BaseInfo as CCardNewInfo).Aparam;
+        CCardNewInfo newInfo = BaseInfo as CCardNewInfo;
+        if (newInfo == null)
+            return null;
+        int[] param = newInfo.Aparam;
 
         string desc = SingletonGO<StrMGR>.Instance.GetString(BaseInfo.DescDetailStrId);
 
