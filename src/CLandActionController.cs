@@ -45,7 +45,7 @@ public class CLandActionController
 		{
 			functions = FunctionsByDepth[phase];
 			functions.Add(del);
-			// Only the first function in each phase list is ever invoked by DoUpdate.
+			// Every function in each phase list is invoked by DoUpdate, in order.
 			FunctionsByDepth[phase] = functions;
 		}
 	}
@@ -68,9 +68,12 @@ public class CLandActionController
 				List<CBlock.fnLandAction> functions = FunctionsByDepth[Step];
 				if(functions != null && functions.Count > 0)
 				{
-					if(!functions[0].Invoke(m_Block, m_PlayerTriggered))
+					for(int i = 0; i < functions.Count; ++i)
 					{
-						return true;
+						if(!functions[i].Invoke(m_Block, m_PlayerTriggered))
+						{
+							return true;
+						}
 					}
 				}
 			}
