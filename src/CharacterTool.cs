@@ -144,10 +144,10 @@ public sealed class CharacterTool : MonoBehaviour
                 //Kill all active tweens in all scenes:
                 DOTween.KillAll();
 
-                // DOLookAt takes a world position to look at, so passing a normalized direction
-                // turns the character toward a point near the origin.
+                // DOLookAt takes a world position to look at, so the direction is offset from the
+                // character's own position.
                 Vector3 dir = (hit.point - instance.transform.position).normalized;
-                instance.transform.DOLookAt(dir, rotateSpeed).SetEase(Ease.Linear);
+                instance.transform.DOLookAt(instance.transform.position + dir, rotateSpeed).SetEase(Ease.Linear);
                 // Assumes the Animation has clips named "move" and "idle".
                 animation.CrossFade("move", 0.2f);
                 instance.transform.DOMove(hit.point, moveSpeed)
@@ -247,11 +247,11 @@ public sealed class CharacterTool : MonoBehaviour
         }
         GUILayout.EndVertical();
 
-        if (showEvent)
+        if (showEvent && animation.clip != null)
         {
             Rect rect = new Rect(Screen.width - 505, 5, 500, Screen.height);
             GUILayout.BeginArea(rect);
-            // animation.clip is not null-checked here, unlike the info box above.
+            // animation.clip is null-checked above, like the info box.
             foreach (AnimationEvent evt in animation.clip.events)
             {
                 GUILayout.BeginHorizontal();
@@ -290,7 +290,7 @@ public sealed class CharacterTool : MonoBehaviour
                 waitTime = 0;
                 Vector3 point = new Vector3(UnityEngine.Random.Range(-5f, 5f), instance.transform.position.y, UnityEngine.Random.Range(-5f, 10f));
                 Vector3 dir = (point - instance.transform.position).normalized;
-                instance.transform.DOLookAt(dir, 0.5f);
+                instance.transform.DOLookAt(instance.transform.position + dir, 0.5f);
                 animation.CrossFade("move", 0.2f);
                 instance.transform.DOMove(point, 3f)
                               .SetEase(Ease.Linear)
