@@ -3543,7 +3543,7 @@ public abstract class ComUtils
                     {
                         if(mainTexture as UITexture)
                         {
-                            mainTexture.mainTexture = AssetBundles.GetOpartsIcon<Texture>(resItem.IconSpriteName);
+                            mainTexture.mainTexture = AssetBundles.GetItemIcon<Texture>(resItem.IconSpriteName);
                         }
                         else
                         {
