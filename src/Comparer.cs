@@ -282,11 +282,11 @@ public class sortHeroSkillAssendingHelper : IComparer<CharHero>
                 // 둘 다 덱이 미장착 상태일때 
                 if (a.HeroIdx < 0)
                 {
-                    return -1;
+                    return b.HeroIdx < 0 ? 0 : -1;
                 }
                 if (b.HeroIdx < 0)
                 {
-                    return -1;
+                    return 1;
                 }
                 // 스타등급순, 아이디순 정렬
                 if (starsA < starsB)
