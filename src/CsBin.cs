@@ -56,9 +56,9 @@ public class WebResponseFriendInviteEvent {
             }
         }
         // fb_invite_friends
-        else if (source.Value.ContainsKey("fb_invite_friends")) {
-            // Reached only when rewarded_event is absent, so a reply carrying both keys never
-            // fills Value.
+        if (source.Value.ContainsKey("fb_invite_friends")) {
+            // Read whether or not rewarded_event is present, so a reply carrying both keys fills
+            // Value too.
             var tempData = (IDictionary<string, Newtonsoft.Json.Linq.JToken>)source.Value["fb_invite_friends"];
             if (WebResponse.IsCurrent(tempData)) {
                 data.Value = JsonUtility.FromJson<SocialEventReward>(tempData.ToString());
