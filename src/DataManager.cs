@@ -65,19 +65,21 @@ public class DataManager
                 }
                 else
                 {
+                    m_ReSet = false;
                     for (int n = 0; n < LobbyEvents.Count; n++)
                     {
+                        bool found = false;
                         for (int m = 0; m < response.eventList.Count; m++)
                         {
                             if(LobbyEvents[n].Index == response.eventList[m].idx)
                             {
-                                m_ReSet = tReSet;
+                                found = true;
                                 break;
                             }
-                            else
-                            {
-                                m_ReSet = false;
-                            }
+                        }
+                        if (found == false)
+                        {
+                            m_ReSet = tReSet;
                         }
                     }
                 }
