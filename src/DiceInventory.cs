@@ -75,8 +75,7 @@ public class DiceInventory : Inventory<Inven, UserDice>
 	}
 
 	/// <summary>
-	/// When no dice matches, this returns a new empty UserDice rather than null, so callers cannot
-	/// test the result for null.
+	/// When no dice matches, this returns null.
 	/// </summary>
 	public UserDice GetSlotByUserIndex(int _userIndex)
 	{
@@ -85,7 +84,7 @@ public class DiceInventory : Inventory<Inven, UserDice>
 			return null;
 		}
 
-		UserDice instance = new UserDice();
+		UserDice instance = null;
 
 		for (int i = 0; i < Slot.Count; i++)
 		{
