@@ -115,7 +115,7 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
             }));
 
             // This wait ends only when CreateDice hands back an instance. If none is free,
-            // cachingDice stays null and the coroutine never finishes.
+            // CreateDice adds one, so the wait always finishes.
             yield return new WaitWhile(() => cachingDice == null);
         }
     }
@@ -296,9 +296,9 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
 
             cacheDiceDict.Add(assetName, diceList);
 
-            // Each model name is cached once with exactly two instances, enough for a two-dice
+            // Each model name is cached once, starting with two instances, enough for a two-dice
             // roll. A roll that needs a third die of the same model finds no inactive entry and
-            // passes null to the callback.
+            // adds a further instance below.
             var go = AssetBundleManagerExtensions.LoadAndInstantiate(Utility.CombinePath(assetBundleName, assetName), assetName, null, true);
 
             CachingDice newDice = new CachingDice();
@@ -331,8 +331,21 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
             }
         }
 
+        if (cachingDice == null)
+        {
+            var extraGo = AssetBundleManagerExtensions.LoadAndInstantiate(Utility.CombinePath(assetBundleName, assetName), assetName, null, true);
+
+            cachingDice = new CachingDice();
+            cachingDice.Instance = extraGo;
+            cachingDice.Animation = cachingDice.Instance.GetComponentInChildren<Animation>(true);
+            cachingDice.AudioSourceControl = cachingDice.Instance.GetComponentInChildren<AudioSourceControl>();
+            cachingDice.Instance.SetActive(false);
+
+            diceList.Add(cachingDice);
+        }
+
         // The callback runs synchronously inside this coroutine's first step, so callers see their
-        // variable set before the next frame. If both instances are in use, it is set to null.
+        // variable set before the next frame.
         if (callback != null)
         {
             callback(cachingDice);
@@ -427,8 +440,8 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
                 cachingDice = instance;
             }));
 
-            // If CreateDice returned null because no instance was free, this loop waits forever
-            // and the roll animation stalls.
+            // CreateDice adds an instance when none is free, so this loop ends once the callback
+            // has run.
             while (cachingDice == null)
                 yield return null;
 
