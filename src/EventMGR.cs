@@ -93,6 +93,9 @@ public sealed class EventMGR : SingletonGO<EventMGR>
                     for (int i = 0; i < temp.Count; i++)
                     {
                         //초기화 이펙트 연출
+                        if (temp[i] == null)
+                            continue;
+
                         temp[i].rootObj.SetActive(true);
                         temp[i].ani.Play("board_obj_columbiast_respawn");
                         temp[i].PlayQueued("board_obj_columbiast_idle");
