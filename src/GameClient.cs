@@ -801,18 +801,22 @@ public sealed class GameClient : MonoSingleton<GameClient>
     {
         Debug.LogFormat("GameClient.ReceiveFromLobby() : Connect ==> Address: {0}, Port: {1}", hostAddress, port);
 
-        // ConnectTimeout is cleared here, so the timed BeginConnect branch never runs and the
-        // blocking Connect below is always used.
-        ConnectTimeout = TimeSpan.Zero;
+        // ConnectTimeout takes the given timeout, so a positive value uses the timed BeginConnect
+        // branch below.
+        ConnectTimeout = TimeSpan.FromMilliseconds(millisecondsTimeout);
         if (connection != null)
         {
             connection.Close();
             connection = null;
         }
+        lock (LockObject)
+        {
+            buffer = null;
+        }
         try
         {
-            // Tries each resolved address until one connects. Failures only record the exception,
-            // so Update raises the last one through OnErrorEvent.
+            // Tries each resolved address until one connects. Failures record the exception, which
+            // is cleared once an address connects; otherwise Update raises the last one through OnErrorEvent.
             IPAddress[] addresses = Dns.GetHostAddresses(hostAddress);
             for (int i = 0; i < addresses.Length; i++)
             {
@@ -851,8 +855,10 @@ public sealed class GameClient : MonoSingleton<GameClient>
                             client.EndConnect(async);
 
                             connection = client;
+                            this.exception = null;
                             OnConnect();
                             this.Receive();
+                            break;
                         }
                         else
                         {
@@ -875,6 +881,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
                         client.Connect(hostAddress, port);
                         active = true;
                         connection = client;
+                        this.exception = null;
                         OnConnect();
                         this.Receive();
                         break;
