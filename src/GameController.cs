@@ -446,6 +446,11 @@ public sealed class GameController : ViewController
     private void OnDestroy()
     {
         StopAllCoroutines();
+
+        if (UnityHelper.MonoSingleton<CommunicationManager>.Instance != null && UnityHelper.MonoSingleton<CommunicationManager>.Instance.CommunicationClient != null)
+        {
+            UnityHelper.MonoSingleton<CommunicationManager>.Instance.CommunicationClient.onAfterValueUpdatedMethod -= IsSpeakDisplay;
+        }
     }
 
     private void Awake()
@@ -2609,11 +2614,18 @@ public sealed class GameController : ViewController
         if (resultUserInfos.Count > 0 && this.Mode != GameMode.Story)
         {
             Fx_GameResult fx_Result = this.LoadFxResult(resultUserInfos.Count);
-            fx_Result.OnResultCallback += () =>
+            if (fx_Result != null)
             {
-                this.ShowResultUI(fx_Result, response);
-            };
-            fx_Result.Init(resultUserInfos);
+                fx_Result.OnResultCallback += () =>
+                {
+                    this.ShowResultUI(fx_Result, response);
+                };
+                fx_Result.Init(resultUserInfos);
+            }
+            else
+            {
+                this.ShowResultUI(null, response);
+            }
         }
         else
         {
@@ -2831,7 +2843,8 @@ public sealed class GameController : ViewController
             {
                 m_PvPResult.Init(resultInfo, new System.Action(() =>
                 {
-                    fx_Result.playerCharRoot.SetActive(false); // 연출 정지화면.
+                    if (fx_Result != null)
+                        fx_Result.playerCharRoot.SetActive(false); // 연출 정지화면.
                 }));
             }
         }
