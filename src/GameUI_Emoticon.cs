@@ -131,7 +131,7 @@ public sealed class GameUI_Emoticon : MonoBehaviour
 
         if (targetTween != null)
         {
-            yield return new WaitUntil(() => targetTween.IsPlaying());
+            yield return new WaitUntil(() => !targetTween.IsPlaying());
         }
 
         if (targetPanel != null)
