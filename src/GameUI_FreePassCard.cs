@@ -19,6 +19,7 @@ public class GameUI_FreePassCard : GameUIPopupWithAuto
 
     private CBlock m_Land;
     private CPlayer m_Player;
+    private bool m_bClosing;
     
 
 
@@ -33,6 +34,7 @@ public class GameUI_FreePassCard : GameUIPopupWithAuto
         gameObject.SetActive(true);
         this.m_Land = _land;
         this.m_Player = _p;
+        this.m_bClosing = false;
 
         this.transform.SetLocalScale(Vector3.one);
         startAni.DORestart(false);
@@ -71,6 +73,8 @@ public class GameUI_FreePassCard : GameUIPopupWithAuto
     /// </summary>
     public void OnOkClick()
     {
+        if (m_bClosing) return;
+        m_bClosing = true;
         Tween tw = this.transform.DOScale(0, 0.2f);
         tw.SetEase(Ease.Linear);
         tw.OnComplete(() =>
@@ -83,6 +87,8 @@ public class GameUI_FreePassCard : GameUIPopupWithAuto
 
     public void OnCancelClick()
     {
+        if (m_bClosing) return;
+        m_bClosing = true;
         Tween tw = this.transform.DOScale(0, 0.2f);
         tw.SetEase(Ease.Linear);
         tw.OnComplete(() =>
