@@ -498,7 +498,7 @@ public sealed class GameUI_SelectHero : ViewController
             // round.
             sendHeroIdx.Add(userData.m_Tag == 1 ? leftHeroIdx : rightHeroIdx);
 
-            int selectedIdx = userData.m_Tag == 1 ? 1 : 0;
+            int selectedIdx = userData.m_Tag == 1 ? 0 : 1;
             heroSelectList[selectedIdx].spriteSelect.gameObject.SetActive(true);
             
             // Only the last round's pick goes to the server, and it is also saved as the
