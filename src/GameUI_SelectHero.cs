@@ -474,7 +474,7 @@ public sealed class GameUI_SelectHero : ViewController
 
     public void OnClickCard(GameObject obj)
     {
-        if( obj != null )
+        if( obj != null && !userSelected )
         {
             if(coTimeCountDown != null)
             {

@@ -382,7 +382,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 	/// </summary>
 	public void OnClickCard(GameObject obj)
 	{
-		if (!(obj != null))
+		if (!(obj != null) || userSelected)
 		{
 			return;
 		}
