@@ -57,6 +57,7 @@ public class GameUI_SelectPassCard : GameUIPopupWithAuto
 
 	public void OnClickChange()
 	{
+		if (isSelectDone) return;
 		Tween tween = tweenTgt.DOScale(0f, 0.2f).SetEase(Ease.Linear);
 		// Marked done at once, while the packet is sent and the popup recycled only after the
 		// shrink tween ends.
@@ -70,6 +71,7 @@ public class GameUI_SelectPassCard : GameUIPopupWithAuto
 
 	public void OnClickDrop()
 	{
+		if (isSelectDone) return;
 		Tween tween = tweenTgt.DOScale(0f, 0.2f).SetEase(Ease.Linear);
 		isSelectDone = true;
 		tween.OnComplete(delegate
