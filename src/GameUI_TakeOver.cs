@@ -61,7 +61,7 @@ public sealed class GameUI_TakeOver : GameUIPopupWithAuto
 			return false;
 		}
 
-		if (NewOwner.CurrentMoney < m_nPrice)
+		if (NewOwner.CurrentMoney < m_nPrice - m_nDcPrice)
 		{
 			string _str = SingletonGO<StrMGR>.Instance.GetString(14, 44);
 			SingletonGO<ViewControllerMGR>.Instance.ShowToast(_str);
@@ -107,10 +107,12 @@ public sealed class GameUI_TakeOver : GameUIPopupWithAuto
 
 		isDone = false;
 
-		// A bankrupt owner closes at once, but setup below still runs on the recycled object.
+		// A bankrupt owner closes at once for this land, and setup below is skipped.
 		if (_newOwner.IsBankrupted)
 		{
+			LandToBeTaken = _land;
 			OnClickClose();
+			return;
 		}
 
 		LandToBeTaken = _land;
@@ -163,8 +165,8 @@ public sealed class GameUI_TakeOver : GameUIPopupWithAuto
 		TakeOver.text = SingletonGO<StrMGR>.Instance.GetString(14, 94);
 		NotTakeOver.text = SingletonGO<StrMGR>.Instance.GetString(14, 96);
 
-		// Auto-close compares money with the full price, ignoring the discount.
-		if (NewOwner.CurrentMoney < m_nPrice)
+		// Auto-close compares money with the discounted price.
+		if (NewOwner.CurrentMoney < m_nPrice - m_nDcPrice)
 		{
 			OnClickClose();
 		}
