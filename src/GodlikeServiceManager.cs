@@ -94,6 +94,7 @@ public sealed class GodlikeServiceManager : MonoSingleton<GodlikeServiceManager>
             if (hasAccount)
             {
                 UnityEngine.Debug.Log("GodlikeServiceManager.Login() : Login information is .\n[AccountId] = " + AccountUserInfo.account_id + "\n[UserName] = " + savedAccountInfo.username + "\n[AuthorizedToken] = " + MaskSecret(savedAccountInfo.tocken));
+                TryCount = 0;
 
                 ComUtils.SavePlayerPrefs("GodLike", savedAccountInfo, true);
                 OnAuthenticateCallback.Invoke(true, "AuthState Success");
@@ -105,6 +106,7 @@ public sealed class GodlikeServiceManager : MonoSingleton<GodlikeServiceManager>
                 if (RequestLoginCount > 0)
                 {
                     RequestLoginCount = 0;
+                    TryCount = 0;
 
                     ComUtils.SavePlayerPrefs("GodLike", savedAccountInfo, true);
                     OnAuthenticateCallback.Invoke(true, "AuthState Success");
@@ -132,7 +134,7 @@ public sealed class GodlikeServiceManager : MonoSingleton<GodlikeServiceManager>
         yield return null;
     }
 
-    void FinalFail() {
+    void FinalFail(bool retry = true) {
         
         AccountUserInfo = null;
 
@@ -141,7 +143,11 @@ public sealed class GodlikeServiceManager : MonoSingleton<GodlikeServiceManager>
 
         UnityHelper.MonoSingleton<AnalyticsManager>.Instance.GodLikeLoginFail();
         UnityHelper.MonoSingleton<AnalyticsManager>.Instance.GodLikeLoginFail(AppSettings.Instance.currentBuildSettings.MarketCodeName);
-        this.GodLikeLogin();
+        // A forced final fail (an expired token) logs in afresh; a page that failed to load ends the login.
+        if (retry)
+            this.GodLikeLogin();
+        else
+            OnAuthenticateCallback.Invoke(false, string.Empty);
 
     }
 
@@ -199,7 +205,7 @@ public sealed class GodlikeServiceManager : MonoSingleton<GodlikeServiceManager>
                 {
                     UnityEngine.Debug.LogError("Loading failed: " + errorMessage);
 
-                    FinalFail();
+                    FinalFail(false);
                 }
             };
 
