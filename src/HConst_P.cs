@@ -307,10 +307,10 @@ public class H_EFFECTPOINT {
 
 public class H_EVENT {
     /// <summary>
-    /// This mask is the single bit 1&lt;&lt;9 (512), equal to PROPERTY_ACTIVATE_BY_HERO, so masking
-    /// a flag word with it keeps only the hero bit and drops the other activate bits 0 through 10.
+    /// This mask covers all activate bits 0 through 10, so masking a flag word with it keeps every
+    /// activate property and drops the other bits.
     /// </summary>
-    public const int MASK_PROPERTY_ACTIVATE					    = (0x00000001<<9);			// 발동속성
+    public const int MASK_PROPERTY_ACTIVATE					    = PROPERTY_ACTIVATE_RANDOM | PROPERTY_ACTIVATE_FROM_START | PROPERTY_ACTIVATE_BY_ITEM | PROPERTY_ACTIVATE_BY_CHANCECARD | PROPERTY_ACTIVATE_BY_DANGER | PROPERTY_ACTIVATE_BY_STARTPOINT | PROPERTY_ACTIVATE_BY_SPACE | PROPERTY_ACTIVATE_BY_ISLAND | PROPERTY_ACTIVATE_BY_HISTORIC | PROPERTY_ACTIVATE_BY_HERO | PROPERTY_ACTIVATE_BY_STORY;			// 발동속성
 
 	public const int PROPERTY_ACTIVATE_RANDOM					= (0x00000001<<0);			// 모든곳
 	public const int PROPERTY_ACTIVATE_FROM_START				= (0x00000001<<1);			// 시작점통과[시작점,무인륙지,청계천,황금열쇠]
