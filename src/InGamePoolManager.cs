@@ -291,12 +291,12 @@ public class InGamePoolManager : MonoBehaviour
 				// free count by more than one.
 				if(poolSize > pool.FreeCount())
                 {
-					pool.Create();
+					pool.Recycle(pool.Create());
 				}
             }
 			else
             {
-				Instance.CreatePool(prefab, name, type);
+				Instance.Recycle(Instance.CreatePool(prefab, name, type));
 			}
         }
 
