@@ -75,6 +75,7 @@ public sealed class ItemCommon : MonoBehaviour
 
                 if (opartsInfo != null)
                 {
+                    itemIcon.uvRect = new Rect(0f, 0f, 1f, 1f);
                     var resParts = SingletonGO<TableMGR>.Instance.GetOopartsResourceInfoByResIdx(opartsInfo.ResIdx);
                     if (resParts != null)
                     {
@@ -82,7 +83,7 @@ public sealed class ItemCommon : MonoBehaviour
                     }
                     else
                     {
-                        // The option case never resets uvRect, so a pooled slot can keep the
+                        // The option case resets uvRect above, so a pooled slot drops the
                         // character crop.
                         var resItem = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(itemIndex);
                         if (resItem != null)
@@ -109,6 +110,7 @@ public sealed class ItemCommon : MonoBehaviour
                 CResAdventureItemInfo adventureResInfo = SingletonGO<TableMGR>.Instance.GetResAdventureItemInfoByResIdx(itemIndex);
                 if (adventureResInfo != null)
                 {
+                    itemIcon.uvRect = new Rect(0f, 0f, 1f, 1f);
                     itemIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(adventureResInfo.IconSpriteName);
                 }
                 break;
@@ -116,6 +118,7 @@ public sealed class ItemCommon : MonoBehaviour
                 CResItemInfo resItemInfo = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(itemIndex);
                 if (resItemInfo != null)
                 {
+                    itemIcon.uvRect = new Rect(0f, 0f, 1f, 1f);
                     itemIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture2D>(resItemInfo);
                 }
 
