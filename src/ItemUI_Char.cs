@@ -60,7 +60,8 @@ public class ItemUI_Char : MonoBehaviour
                             ComUtils.AssetBundles.LoadAssetAsyncCharacterIcon<Texture>(idx_File, asset =>
                             {
                                 // The slot may be destroyed before the async load finishes.
-                                if(icon_Char != null)
+                                // A load for a previous character must not replace the current icon.
+                                if(icon_Char != null && this.data == data)
                                 icon_Char.mainTexture = asset;
                             });
                         }
