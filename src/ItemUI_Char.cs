@@ -71,8 +71,8 @@ public class ItemUI_Char : MonoBehaviour
         }
         else
         {
-            // Only the icon is cleared for null data, and this.data stays, so passing the same
-            // index again will not redraw.
+            // Null data clears the icon and the stored data, so the next data is drawn again.
+            this.data = null;
             icon_Char.mainTexture = null;
         }
         // Callbacks are replaced on every call, including with null, which disables them.

@@ -117,6 +117,7 @@ public class ItemUI_HeroSkill : MonoBehaviour
         }
         else
         {
+            this.data   =   null;
             icon_Hero.mainTexture   =   null;
             stars.spriteName        =   string.Empty;
 

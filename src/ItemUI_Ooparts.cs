@@ -110,6 +110,7 @@ public class ItemUI_Ooparts : MonoBehaviour
         }
         else
         {
+            this.data = null;
             icon_Ooparts.mainTexture = null;
             bg_Grade.spriteName = string.Empty;
             bg_Outline.spriteName = "img_item_frame";
