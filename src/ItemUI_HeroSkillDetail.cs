@@ -97,8 +97,7 @@ public class ItemUI_HeroSkillDetail : ItemUI_HeroSkill
         }
 
         tr.SetParent(tgt.transform);
-        // Set after reparenting, so the target's own local position is added in the target's
-        // space.
-        tr.localPosition = tgt.transform.localPosition + new Vector3(_x, _y, 0);
+        // Set after reparenting, so the offset is applied in the target's own space.
+        tr.localPosition = new Vector3(_x, _y, 0);
     }
 }
