@@ -42,10 +42,10 @@ public class ItemUI_MudoCard : MonoBehaviour
         SetNameBGColor(uiChar.charName.text);
 
         for (int i = 0; i < uiOoparts.Count; i++)
-            uiOoparts[i].Init(i < oopartsDataList.Count ? oopartsDataList[i] : new DataUI_Ooparts());
+            uiOoparts[i].Init(i < oopartsDataList.Count ? oopartsDataList[i] : new DataUI_Ooparts(), CharLevel: charData.m_Level);
 
         for (int i = 0; i < uiHeroSkills.Count; i++)
-            uiHeroSkills[i].Init(i < heroSkillDataList.Count ? heroSkillDataList[i] : new DataUI_HeroSkill());
+            uiHeroSkills[i].Init(i < heroSkillDataList.Count ? heroSkillDataList[i] : new DataUI_HeroSkill(), charCardLevel: charData.m_Level);
     }
 
     protected void ParseData(DeckInfo deckInfo, out Data_Character charData, out List<DataUI_Ooparts> opartsDataList, out List<DataUI_HeroSkill> heroSkillDataList)

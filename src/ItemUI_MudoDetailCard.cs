@@ -48,12 +48,12 @@ public class ItemUI_MudoDetailCard : ItemUI_MudoCard
         // slot left over from a previous deck is repainted as empty.
         for (int i = 0; i < uiOoparts.Count; i++)
         {
-            uiOoparts[i].Init(i < uiOopartsDataList.Count ? uiOopartsDataList[i] : new DataUI_Ooparts());
+            uiOoparts[i].Init(i < uiOopartsDataList.Count ? uiOopartsDataList[i] : new DataUI_Ooparts(), CharLevel: uiCharData.m_Level);
         }
 
         for (int i = 0; i < uiHeroSkills.Count; i++)
         {
-            uiHeroSkills[i].Init(i < uiHeroSkillDataList.Count ? uiHeroSkillDataList[i] : new DataUI_HeroSkill());
+            uiHeroSkills[i].Init(i < uiHeroSkillDataList.Count ? uiHeroSkillDataList[i] : new DataUI_HeroSkill(), charCardLevel: uiCharData.m_Level);
         }
 
         // 부족정보 - 오파츠
