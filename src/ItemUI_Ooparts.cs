@@ -62,7 +62,7 @@ public class ItemUI_Ooparts : MonoBehaviour
                         level.text = (data.m_Level > 0) ? "+" + data.m_Level.ToString() : string.Empty;
 
                     CCharOopartsGrowupInfo oopartsGrowup = SingletonGO<TableMGR>.Instance.GetCharOopartsGrowupInfoByGrade(opartsBasicInfo.grade);
-                    if (oopartsGrowup != null)
+                    if (oopartsGrowup != null && level != null)
                     {
                         // At or above the grade's enhance cap the level text takes the grade
                         // colour; below it, white.
