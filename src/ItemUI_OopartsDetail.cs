@@ -70,6 +70,11 @@ public class ItemUI_OopartsDetail : ItemUI_Ooparts
         if(OopartsType != null)
         {
             OopartsType.gameObject.SetActive(false);
+            if (RentalLabel != null)
+            {
+                RentalLabel.gameObject.SetActive(false);
+                OverObj.SetActive(false);
+            }
 
             if(opartsBasicInfo.Type == H_OOPARTS_TYPE.TYPE_LIMIT)
             {
@@ -122,8 +127,7 @@ public class ItemUI_OopartsDetail : ItemUI_Ooparts
                 break;
         }
         tglocalPos.SetParent(tgt.transform);
-        // The target's own local position is added after reparenting, so the result is correct
-        // only when tgt sits at its parent's origin.
-        tglocalPos.localPosition = tgt.transform.localPosition + new Vector3(width, height, 0);
+        // After reparenting, the offset is relative to the target itself.
+        tglocalPos.localPosition = new Vector3(width, height, 0);
     }
 }
