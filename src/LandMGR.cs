@@ -766,10 +766,11 @@ public sealed class LandMGR : SingletonGO<LandMGR>
         for (int i = 0; i < lands.Count; i++)
         {
             CBlock b = lands[i];
-            // index is overwritten by every matching block nearer than 12, so the last one in list
-            // order wins, not the nearest.
-            if (lands[i].BlockType(_blockType) && GetDistanceBetweenLands(_start, lands[i]) < dist)
+            // The nearest matching block closer than 12 wins.
+            int d = GetDistanceBetweenLands(_start, lands[i]);
+            if (lands[i].BlockType(_blockType) && d < dist)
             {
+                dist = d;
                 index = i;
             }
         }
@@ -821,7 +822,9 @@ public sealed class LandMGR : SingletonGO<LandMGR>
         {
             if (list[i].CurCnt < list[i].ClearCnt)
             {
-                availLands.AddRange(GetAllMissionLands(_p, list[i]));
+                List<CBlock> missionLands = GetAllMissionLands(_p, list[i]);
+                if (missionLands != null)
+                    availLands.AddRange(missionLands);
             }
         }
 
@@ -868,7 +871,7 @@ public sealed class LandMGR : SingletonGO<LandMGR>
                 }
             }
 
-            if (dest == null && land.MoneyCollect() > 0)
+            if (dest == null && land != null && land.MoneyCollect() > 0)
             {
                 dest = land;
             }
@@ -1248,9 +1251,9 @@ public sealed class LandMGR : SingletonGO<LandMGR>
 
         int count = 0;
         CBlock start = GetLandByPlayerLocatedOn(_p);
-        // The start offset is taken from the block's info Idx, not its board coord, and added to
-        // each of the 12 forward steps.
-        int coord = start.GetBaseInfo().Idx;
+        // The start offset is taken from the block's board coord and added to each of the 12
+        // forward steps.
+        int coord = start.BoardCoord;
 
         for (int i = 1; i <= 12; ++i)
         {
