@@ -38,7 +38,7 @@ public sealed class LandOwnerTag : MonoBehaviour {
 	/// </summary>
 	public void SetNumber(int number)
 	{
-		int count = 1;
+		int count = 0;
 		while (number > 0)
 		{
 			int rest = number % 10;
@@ -48,7 +48,7 @@ public sealed class LandOwnerTag : MonoBehaviour {
 			Texture texture = UnityHelper.ResourceManager.Load<Texture>(path, false, string.Empty);
 
 			// Each digit is written to every renderer from its slot to the end, so a later, higher
-			// digit overwrites the lower slots. For 42: slots 1 and up get "2", then slots 2 and
+			// digit overwrites the lower slots. For 42: slots 0 and up get "2", then slots 1 and
 			// up get "4".
 			for (int rendererIndex = count; rendererIndex < renderers.Length; rendererIndex++)
 			{
