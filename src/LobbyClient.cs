@@ -193,7 +193,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
     {
         Debug.LogFormat("Connect ==> Address: {0}, Port: {1}", hostAddress, port);
 
-        ConnectTimeout = TimeSpan.Zero;
+        ConnectTimeout = TimeSpan.FromMilliseconds(millisecondsTimeout);
 
         if (connection != null)
         {
@@ -242,8 +242,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
                         ManualResetEvent ready = new ManualResetEvent(false);
                         IAsyncResult result = client.BeginConnect(remoteEP, (res) => { ready.Set(); }, null);
                         // Waits up to ConnectTimeout for the asynchronous connect. ConnectTimeout
-                        // is reset to zero at the top of this method, so this branch is reached
-                        // only if it is set between that reset and this check.
+                        // is set from millisecondsTimeout at the top of this method.
                         active = ready.WaitOne(ConnectTimeout);
                         if (active)
                         {
@@ -253,6 +252,8 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
                             OnConnect();
 
                             Receive();
+
+                            return true;
                         }
                         else
                         {
@@ -356,8 +357,8 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
         {
             StateObject state = (StateObject)result.AsyncState;
             int read = state.workSocket.EndReceive(result);
-            // A read of 0 means the peer closed the stream. No further receive is posted, and no
-            // close or error flag is set here.
+            // A read of 0 means the peer closed the stream. No further receive is posted, the
+            // socket is closed and the close flag is set.
             if (read > 0)
             {
                 lock (LockObject)
@@ -368,6 +369,11 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
 
                     Receive();
                 }
+            }
+            else
+            {
+                state.workSocket.Close();
+                OnClose();
             }
         }
         catch (Exception e)
