@@ -990,7 +990,7 @@ public sealed class LobbySceneController : ViewController
 
         List<int> removeListIndex = RemoveOopartsSetting();
 
-        for (int i = 0; i < removeListIndex.Count; ++i)
+        for (int i = removeListIndex.Count - 1; i >= 0; --i)
         {
             RemoveOopartList.RemoveAt(removeListIndex[i]);
             DeckIdxList.RemoveAt(removeListIndex[i]);
@@ -1964,6 +1964,10 @@ public sealed class LobbySceneController : ViewController
             }
             SetLeftMenuAinmationMainCamera();
         }
+        else
+        {
+            SetMainMenuButtonBlock(true);
+        }
     }
 
     private  void SetLeftMenuAinmationMainCamera()
@@ -2694,7 +2698,7 @@ public sealed class LobbySceneController : ViewController
 
             SetCameraFriendList(new Vector3(-3.46f, 0.84f, -3f));           
 		}
-		else
+		else if (FacebookManager.Instance.IsLoggedIn)
         {
             FBLogOut();
         }
@@ -2832,9 +2836,6 @@ public sealed class LobbySceneController : ViewController
                     ChangeWindow();
                 }
                 SetMainMenuButtonBlock(true);
-
-                // 중복 들어온 경우 제거
-                m_Dic.Clear();
             }
         }
         else
@@ -2846,6 +2847,9 @@ public sealed class LobbySceneController : ViewController
     private void ShowShopMenuCreate()
     {
         viewControllerMgr.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_menu_Item)", GameCommon.m_UiCenter, m_Dic);
+
+        // 중복 들어온 경우 제거
+        m_Dic.Clear();
     }
 
     public void OnClickEventInfo()
@@ -3008,6 +3012,10 @@ public sealed class LobbySceneController : ViewController
 				m_VoidMethod = CreateCollaboList;
 				ChangeWindow();
 			}
+		}
+		else
+		{
+			SetMainMenuButtonBlock(true);
 		}
 	}
 
