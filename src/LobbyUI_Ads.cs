@@ -252,7 +252,7 @@ public sealed class LobbyUI_Ads : MonoBehaviour
             var tUpdateds = tdata.ads.updated;
             // Updated entries replace local entries with the same AdIdx, and each replacement
             // restarts the cooldown from its new RemindTime.
-            if (AdsInfoList.Count > 0)
+            if (AdsInfoList != null && AdsInfoList.Count > 0)
             {
                 var tfind = false;
                 for (int i = 0; i < tUpdateds.Count; ++i)
