@@ -67,7 +67,8 @@ public class LobbyUI_AdventureItem_Sell : ViewController
         AllowBackKey = true;
 		// Moves the count from zero to one, the starting sale quantity; when the slider already
 		// sits at 1 it is skipped and the count stays zero.
-		OnClickPlus();
+		if (m_Data_Item != null)
+			OnClickPlus();
 	}
 
 	public override void DestroyContents()
@@ -148,6 +149,7 @@ public class LobbyUI_AdventureItem_Sell : ViewController
 	public void OnClickSellButton()
 	{
 		//콜백으로 서버갔다 오기
+		OkBtnCol.enabled = false;
 		WebRequest.ItemSell(m_Data_Item.InvenIdx, m_SellCnt, ResponseItemSell);
 	}
 
@@ -168,6 +170,10 @@ public class LobbyUI_AdventureItem_Sell : ViewController
 			ViewControllerMGR.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(LOBBY_STR_TABLE, 134), 0, ToastType.toast_default, 1f);
 
             StartCoroutine(DelayClose());
+        }
+        else
+        {
+            OkBtnCol.enabled = true;
         }
     }
 
