@@ -237,6 +237,10 @@ public class LobbyUI_AdventureMenu_Select_Dice_Popup : ViewController
                     m_AdventureTimeTxtList.Add(componentDice.ExpLabel);
                     m_AdventureTimeList.Add(tAdvantureTime);
                 }
+                else
+                {
+                    m_AdventureTimeList[m_AdventureTimeTxtList.IndexOf(componentDice.ExpLabel)] = tAdvantureTime;
+                }
                 m_ListCount = m_AdventureTimeList.Count;
             }
 
@@ -339,6 +343,10 @@ public class LobbyUI_AdventureMenu_Select_Dice_Popup : ViewController
                 {
                     m_AdventureTimeTxtList.Add(go.LimitLabel);
                     m_AdventureTimeList.Add(tAdvantureTime);
+                }
+                else
+                {
+                    m_AdventureTimeList[m_AdventureTimeTxtList.IndexOf(go.LimitLabel)] = tAdvantureTime;
                 }
 
                 m_ListCount = m_AdventureTimeList.Count;
