@@ -1861,6 +1861,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 		m_CharacterMenuType = CharacterMenuType.character;
 
 		m_EndlessScroll_Char.onInitializeItem = null;
+		this.dataCharacter.Clear();
 
 		m_CharTabNewObj.gameObject.SetActive(false);
 
@@ -2030,6 +2031,8 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 			dataCharacter.m_CollaboIdx = charCardInfo.CollaboIdx;
 			dataCharacter.m_Type = charCardInfo.Type;
 			uiUserData.SetValue("data_character", dataCharacter);
+			while(this.dataCharacter.Count <= seq) this.dataCharacter.Add(null);
+			this.dataCharacter[seq] = dataCharacter;
 
 			EventDelegate ed = new EventDelegate(this, "OnCharacterObjectListClick");
 			EventDelegate.Parameter epGameObjecteParameter = new EventDelegate.Parameter();
