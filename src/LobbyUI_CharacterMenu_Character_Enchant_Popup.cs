@@ -368,11 +368,21 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             List<UserCharCard> updatedCard = data.chars.updated;
 
             // 강화 대상 변수 설정
-            Data_Character beforeData = m_Data_Char_EnchantTgt;
+            Data_Character beforeData = new Data_Character();
+            beforeData.m_UserCharIdx = m_Data_Char_EnchantTgt.m_UserCharIdx;
+            beforeData.m_Used = m_Data_Char_EnchantTgt.m_Used;
+            beforeData.m_Level = m_Data_Char_EnchantTgt.m_Level;
+            beforeData.m_CharIdx = m_Data_Char_EnchantTgt.m_CharIdx;
+            beforeData.m_Exp = m_Data_Char_EnchantTgt.m_Exp;
+            beforeData.m_Adventure = m_Data_Char_EnchantTgt.m_Adventure;
+            beforeData.m_CostumeIdx = m_Data_Char_EnchantTgt.m_CostumeIdx;
+            beforeData.m_CollaboIdx = m_Data_Char_EnchantTgt.m_CollaboIdx;
+            beforeData.m_grade = m_Data_Char_EnchantTgt.m_grade;
+            beforeData.m_Type = m_Data_Char_EnchantTgt.m_Type;
+            beforeData.isSelected = m_Data_Char_EnchantTgt.isSelected;
 
-            // Only the first updated card is treated as the target. beforeData refers to the same
-            // object, so after these writes it holds the new values and is not a copy of the old
-            // state.
+            // Only the first updated card is treated as the target. beforeData is a copy taken
+            // before these writes, so it keeps the old state.
             if (updatedCard.Count > 0)
             {
                 m_Data_Char_EnchantTgt.m_UserCharIdx = updatedCard[0].UserCharIdx;
