@@ -34,6 +34,7 @@ public sealed class LobbyUI_CharacterMenu_Enchant_Result_Popup : ViewController 
     bool m_IsResultLevelUp = false;
     bool m_IsResultMaxLevel = false;
     bool m_Delay = false;
+    private Coroutine m_EffectCoroutine;
 
     private void Start()
     {
@@ -175,7 +176,7 @@ public sealed class LobbyUI_CharacterMenu_Enchant_Result_Popup : ViewController 
 
                 Animation charAni = model.GetComponent<Animation>();
 
-                StartCoroutine(ShowEnchantResultEffect(charAni));
+                m_EffectCoroutine = StartCoroutine(ShowEnchantResultEffect(charAni));
             }
         }
     }
@@ -610,6 +611,10 @@ public sealed class LobbyUI_CharacterMenu_Enchant_Result_Popup : ViewController 
         // The first tap skips the opening effect and shows stats at once. Later taps close the
         // popup only after m_Delay is set, and closing triggers the gold-spending animation.
         if (m_StatInfoRoot.activeSelf == false) {
+            if (m_EffectCoroutine != null) {
+                StopCoroutine(m_EffectCoroutine);
+                m_EffectCoroutine = null;
+            }
             m_ResultFx.SetActive(false);
 
             m_StatInfoRoot.SetActive(true);
