@@ -162,7 +162,6 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
         m_DataUI_Ooparts_Select = null;
         m_EnchantProbValue.text = "-";
         m_EnchantBonusValue.text = "+0%";
-        isCheckEnChanting = false;
     }
 
     void SetEnchantLimitInfo()
