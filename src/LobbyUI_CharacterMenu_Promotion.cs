@@ -151,6 +151,18 @@ public sealed class LobbyUI_CharacterMenu_Promotion : ViewController
 				go.ExpLabel.gameObject.SetActive(false);
 				go.wearSprite.gameObject.SetActive(false);
 
+				// 선택 체크 스프라이트를 현재 캐릭터의 선택 상태에 맞춤
+				bool t_isSelected = false;
+				for (int i = 0; i < m_SelectSpriteCheck.Length; ++i)
+				{
+					if (m_SelectUserCharIdx[i] != 0 && m_SelectUserCharIdx[i] == CharacterDataList[seq].m_UserCharIdx)
+					{
+						t_isSelected = true;
+						m_SelectSpriteCheck[i] = go.spriteSelect.gameObject;
+					}
+				}
+				go.spriteSelect.gameObject.SetActive(t_isSelected);
+
 				// 캐릭터 목록에 해당하는 UI 세팅
 				if (CharacterDataList[seq].m_Type == 5)
 				{
