@@ -122,7 +122,7 @@ public class LobbyUI_Event_Attendance : ViewController
 
     /// <summary>
     /// Input stays locked until every reward icon's download callback has run, counted by
-    /// DownloadCnt. An empty reward list never unlocks.
+    /// DownloadCnt. An empty reward list unlocks at once.
     /// </summary>
     void SetItem()
     {
@@ -173,6 +173,12 @@ public class LobbyUI_Event_Attendance : ViewController
                 ItemList[i].CompleteIconSprite.gameObject.SetActive(false);
                 SetItemType(ItemList[i], EventItemInfoList[i]);
             }
+        }
+
+        if (EventItemInfoList.Count == 0)
+        {
+            UICamera.ignoreAllEvents = false;
+            AllowBackKey = true;
         }
     }
 
