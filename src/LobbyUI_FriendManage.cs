@@ -28,6 +28,8 @@ public sealed class LobbyUI_FriendManage : ViewController
 
     // おすすめフレンド情報
     private List<Friend> m_RecommendList = new List<Friend>();
+    // The recommendations as the server gave them, shown again when a search is cancelled.
+    private List<Friend> m_AdviceList = new List<Friend>();
     // フレンドリスト
     private List<Friend> m_MarbleFriendList = new List<Friend>();
     // フレンド追加ID
@@ -131,6 +133,7 @@ public sealed class LobbyUI_FriendManage : ViewController
             List<Friend> current = friendRecommnadlist.Value.current;
 
             SetRecommendList(current);
+            m_AdviceList = current;
         }
 
         // The refresh collider is re-enabled even when the request fails, so the user can retry;
@@ -292,6 +295,8 @@ public sealed class LobbyUI_FriendManage : ViewController
                     friendObject.NationSprite.spriteName = info.IconName;
                 }
             }
+
+            friendObject.EventButton1.onClick.Clear();
 
             //MARBLEフレンドの場合、削除できるようにする
             if (FriendList[seq].sType != (int)Global.FriendType.SNS)
@@ -574,7 +579,7 @@ public sealed class LobbyUI_FriendManage : ViewController
         m_SearchSprite.color = new Color32(100, 100, 100, 255);
         m_SearchCol.enabled = false;
         m_InputLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_USER_SEARCH_NICKNAME);
-        SetRecommendList(m_RecommendList);
+        SetRecommendList(m_AdviceList);
     }
 
     public void OnClickFriendSearch()
@@ -593,9 +598,8 @@ public sealed class LobbyUI_FriendManage : ViewController
             List<Friend> current = friendSearchlist.Value.current;
 
             
-            // Search results are shown through SetRecommendList but are not stored in
-            // m_RecommendList. An invite from a search result therefore finds no match in
-            // m_RecommendList, and the toast gets an empty name.
+            // Search results are shown through SetRecommendList, which stores them in
+            // m_RecommendList for the invite; the recommendations stay in m_AdviceList.
             SetRecommendList(current);
         }
 
@@ -615,7 +619,7 @@ public sealed class LobbyUI_FriendManage : ViewController
             m_SearchCol.enabled = false;
             m_InputLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, TXOUTGAMEUI.OUT_SOCIAL_USER_SEARCH_NICKNAME);
 
-            SetRecommendList(m_RecommendList);
+            SetRecommendList(m_AdviceList);
         }
         else
         {
