@@ -614,8 +614,8 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
 
         // A tween is already running for this user, so the gauge resumes instead of restarting.
         // For example, with 3.4 s elapsed, time is 6.6, the slider starts at 0.66, and the new
-        // tween is moved to position 3.4, so it runs the remaining 6.6 s. Only the first tween
-        // carries the user id, so later lookups by id still find that original tween.
+        // tween is moved to position 3.4, so it runs the remaining 6.6 s. The new tween carries
+        // the user id as well, so Kill by id reaches every cooldown tween for this user.
         if (DOTween.IsTweening(userID, false))
         {
             tween = DOTween.TweensById(userID, false)[0];
@@ -624,6 +624,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
             var time = 10 - tween.fullPosition;
             slider.value = time / 10f;
             tween = DOTween.To(()=> slider.value, value => slider.value = value, 0f, 10f).SetEase(Ease.Linear);
+            tween.SetId(userID);
             tween.fullPosition = 10 - time;
         }
         else
@@ -640,15 +641,17 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
 
         tween.OnComplete( () =>
         {
-            // The index was captured when the gauge started. Setting InviteState to -1 moves the
-            // entry out of the cooldown state, so the next rebuild shows the invite row with its
-            // collider enabled.
-            m_List[index].InviteState = -1;
+            // The entry is found by user id. Setting InviteState to -1 moves the entry out of the
+            // cooldown state, so the next rebuild shows the invite row with its collider enabled.
+            // An entry marked 10 or 99 keeps its state and its disabled collider.
+            var entry = m_List.Find((item) => item.UserId == userID);
+            bool keep = entry != null && (entry.InviteState == 10 || entry.InviteState == 99);
+            if (entry != null && !keep) entry.InviteState = -1;
             OffObj.SetActive(true);
             OffLabelObj.SetActive(true);
             slider.gameObject.SetActive(false);
             Onobj.SetActive(false);
-            collider.enabled = true;
+            if (!keep) collider.enabled = true;
         });
 
         tween.OnUpdate( () =>
