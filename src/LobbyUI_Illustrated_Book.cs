@@ -180,7 +180,10 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
                             if (m_OopartInfolist[j].Idx == havelist[i].OpartIdx)
                             {
                                 m_OopartInfolist[j].IllustrateUsed = 2;
-                                m_OopartInfoHavelist.Add(m_OopartInfolist[j]);
+                                if (!m_OopartInfoHavelist.Contains(m_OopartInfolist[j]))
+                                {
+                                    m_OopartInfoHavelist.Add(m_OopartInfolist[j]);
+                                }
                             }
                         }
                     }
@@ -1235,8 +1238,8 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
     }
 
     /// <summary>
-    /// Lower grade comes first. On a grade tie the lower CardIdx comes first, so this method does
-    /// not return 0.
+    /// Lower grade comes first. On a grade tie the lower CardIdx comes first, so this method
+    /// returns 0 only for the same CardIdx.
     /// </summary>
     private int CharGradeDownMethod(CCharCardInfo CharA, CCharCardInfo CharB)
     {
@@ -1254,10 +1257,11 @@ public sealed class LobbyUI_Illustrated_Book : ViewController
             {
                 return -1;
             }
-            else
+            else if (CharA.CardIdx > CharB.CardIdx)
             {
                 return 1;
             }
+            return 0;
         }
     }
 

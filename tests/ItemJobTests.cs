@@ -211,20 +211,21 @@ public class ItemJobTests : EngineTest
 		Do("BookButton", "OnClick");
 		Answered();
 		Answered();
-		// The ooparts' tab (the menu's own): every oopart of the table, and the count the code makes of the held ones.
+		// The ooparts' tab (the menu's own): every oopart of the table, and the count of the kinds held.
 		int kinds = GameServer.Tables.Rows("Ooparts").Count;
+		int held = player.Oparts.Select(o => (int)o["OpartIdx"]).Distinct().Count();
 		string screen = HostRun.Screen();
 		Assert.Equal(kinds, screen.Split('\n').Count(l => l.Trim() == "BookCell(Clone)"));
-		Assert.Contains("m_CountLabel  \"" + player.Oparts.Count + "/" + kinds + "\"", screen);
+		Assert.Contains("m_CountLabel  \"" + held + "/" + kinds + "\"", screen);
 
 		Do("BookTabOoparts", "OnClick"); // the tab already open: nothing asked, nothing changed
 		Assert.True(Idle());
 		Assert.Equal(screen, HostRun.Screen());
 
-		// The owned-only switch (a toggle): the held ones alone, a row an oopart held; again, the whole table.
+		// The owned-only switch (a toggle): the held ones alone, a row a kind held; again, the whole table.
 		UIRecycleListScroll list = UnityEngine.Object.FindObjectOfType<LobbyUI_Illustrated_Book>().m_RecycleScroll;
 		Do("HaveOnlyButton", "OnClick");
-		Assert.Equal(player.Oparts.Count, list.m_TotalCount);
+		Assert.Equal(held, list.m_TotalCount);
 		Do("HaveOnlyButton", "OnClick");
 		Assert.Equal(kinds, list.m_TotalCount);
 
