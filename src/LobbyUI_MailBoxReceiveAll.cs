@@ -138,8 +138,11 @@ public sealed class LobbyUI_MailBoxReceiveAll : ViewController
                            
                     }
 
-                    str.gradeSpriteBg.spriteName = "img_ooparts_back_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(ItemAD_Info.Grade).ToLower();
-                    str.gradeSpriteLine.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(ItemAD_Info.Grade).ToLower();
+                    if (ItemAD_Info != null)
+                    {
+                        str.gradeSpriteBg.spriteName = "img_ooparts_back_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(ItemAD_Info.Grade).ToLower();
+                        str.gradeSpriteLine.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(ItemAD_Info.Grade).ToLower();
+                    }
 			         
 		            break;
                 case 1071 :
@@ -292,6 +295,8 @@ public sealed class LobbyUI_MailBoxReceiveAll : ViewController
                         tBalloonList.Add(tMailList[i]);
                     else if (tMailList[i].ItemIdx == 100005)
                         tKeyList.Add(tMailList[i]);
+                    else
+                        tItemList.Add(tMailList[i]);
 
                     break;
 
