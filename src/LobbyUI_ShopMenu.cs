@@ -28,7 +28,7 @@ public sealed class LobbyUI_ShopMenu : ViewController
 			// Refreshed first so the top bar reflects the new balance before the draw scene covers
 			// the lobby.
 			SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.CreateContents();
-			LobbySceneController lobbySceneController = (LobbySceneController)SingletonGO<ViewControllerMGR>.Instance.GetBackRootViewController();
+			LobbySceneController lobbySceneController = SingletonGO<ViewControllerMGR>.Instance.GetBackRootViewController() as LobbySceneController;
 			
 			// The back root may not be a lobby scene controller, so the globe dimming is skipped
 			// when it is null.
