@@ -23,6 +23,9 @@ public class LocalizeAtlas : MonoBehaviour
                 atlases[i].spriteMaterial = UnityHelper.MonoSingleton<LocalizeMaterialManager>.Instance.GetMaterial(atlases[i].name);
             }
 
+            if (atlases[i].spriteMaterial == null)
+                continue;
+
             UIAtlas atlasAll = UnityHelper.MonoSingleton<LocalizeMaterialManager>.Instance.GetAtlas(atlases[i].spriteMaterial.name);
             if (atlasAll == null)
                 continue;
