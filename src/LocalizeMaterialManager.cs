@@ -195,7 +195,7 @@ public sealed class LocalizeMaterialManager : UnityHelper.MonoSingleton<Localize
                     else
                     {
                         GameObject atlasObj = UnityHelper.AssetBundles.AssetBundleManagerExtensions.LoadAsset<GameObject>(languageMaterial.AtlasAssetBundleName, languageMaterial.AtlasAssetName);
-                        UIAtlas atlas = atlasObj.GetComponent<UIAtlas>();
+                        UIAtlas atlas = atlasObj != null ? atlasObj.GetComponent<UIAtlas>() : null;
 
                         if (atlas != null)
                         {
