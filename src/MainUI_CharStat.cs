@@ -71,10 +71,10 @@ public class MainUI_CharStat : MonoBehaviour
 		Skill2Text.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(tempSkill[1]), skillRate[1]);
 
 		// 부모를 인형으로 바꾸고, 스케일을 조절한 후 초기화
-		gameObject.transform.parent = _target.transform;
+		gameObject.transform.parent = m_Target.transform;
 		gameObject.transform.localScale = Vector3.one;
 		// The offset is added to the target's world position, but the result is assigned as a
 		// local position.
-		transform.localPosition = new Vector3(_target.transform.position.x+x, _target.transform.position.y+y, 0);
+		transform.localPosition = new Vector3(m_Target.transform.position.x+x, m_Target.transform.position.y+y, 0);
 	}
 }
