@@ -106,6 +106,7 @@ public sealed class MainUI_Story : ViewController
             m_BookListScroll.gameObject.SetActive(value: true);
             GO_ChapterBookPopUP.SetActive(value: false);
             m_ActiveChapterIdx.Clear();
+            m_ActiveObj.Clear();
             SetUserStageList();
         }
 
@@ -127,6 +128,7 @@ public sealed class MainUI_Story : ViewController
             WebResponseStory story = WebResponseStory.Create(response);
             m_StoryActive = story.story.current;
             m_ActiveChapterIdx.Clear();
+            m_ActiveObj.Clear();
             SetUserStageList();
         }
     }
@@ -192,6 +194,11 @@ public sealed class MainUI_Story : ViewController
                 }
 
                 int storyChapterIdx = seq + 1;
+                if (uIStoryDisplayInfo.eventTrigger != null)
+                {
+                    uIStoryDisplayInfo.eventTrigger.onClick.Clear();
+                }
+
                 // Only opened chapters get click handlers, star rows and a DicStarCount entry.
                 // OnBookClick and coBookOpen depend on that entry, so locked books cannot open.
                 if (m_StoryActive[num].Opened == 1)
@@ -225,9 +232,11 @@ public sealed class MainUI_Story : ViewController
                            
                             eventDelegate2.Set(this, "SetBookOpen");
                             eventDelegate2.parameters[0] = parameter2;
+                            uIStoryDisplayInfo.chapters[j].onChange.Clear();
                             uIStoryDisplayInfo.chapters[j].onChange.Add(eventDelegate2);
                             EventDelegate eventDelegate3 =
                                 new EventDelegate(this, "PlaySoundBookOpen");
+                            uIStoryDisplayInfo.chaptersTrigger[j].onClick.Clear();
                             uIStoryDisplayInfo.chaptersTrigger[j].onClick.Add(eventDelegate3);
                         }
                     }
@@ -315,9 +324,9 @@ public sealed class MainUI_Story : ViewController
                         }
                     }
 
-                    // Dictionary.Add throws on a duplicate key, which is why DicStarCount is
+                    // A slot initialized again replaces the chapter's row; DicStarCount is also
                     // cleared before each list build.
-                    DicStarCount.Add(m_StoryActive[num].ChapterIdx, list);
+                    DicStarCount[m_StoryActive[num].ChapterIdx] = list;
                     // Only the chapter marked playing sets LastChapter/LastStage. When several are
                     // marked, the last one initialized wins.
                     if (m_StoryActive[num].Playing == 1)
