@@ -61,6 +61,8 @@ public class MoneyAction
 
 			go.Recycle();
 		}
+
+		instanceList.Clear();
 	}
 
 	/// <summary>
