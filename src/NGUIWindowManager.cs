@@ -127,7 +127,7 @@ public sealed class NGUIWindowManager : MonoSingleton<NGUIWindowManager>
 			LastDepth -= LastActivateWindow.MaxDepth;
 
             int index = (OpenWindows.Count > 0)? OpenWindows.Count - 1 : -1;
-            if (index > 0)
+            if (index >= 0)
             {
                 OpenWindows.RemoveAt(index);
             }
@@ -219,6 +219,9 @@ public sealed class NGUIWindowManager : MonoSingleton<NGUIWindowManager>
 
 		window.CachedGameObject.SetActive(false);
 		LastDepth -= window.MaxDepth;
+
+		if (LastActivateWindow == window)
+			LastActivateWindow = null;
 
 		for (int i = 0; i < OpenWindows.Count; i++)
 		{
