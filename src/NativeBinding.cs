@@ -102,11 +102,11 @@ public class NativeBinding
     public static void MJLogout()
     {
         Debug.Log("NativeBinding Called MJLogout");
-        // The native logout is sent only while the flag is false; with a native session active
+        // The native logout is sent only while the flag is true; without a native session active
         // this returns without calling the SDK.
-        if (NativeBinding.IsNativeLogin == true)
+        if (NativeBinding.IsNativeLogin == false)
         {
-            Debug.Log("NativeBinding Called MJLogout IsNativeLogin is true");
+            Debug.Log("NativeBinding Called MJLogout IsNativeLogin is False");
             return;
         }
 
