@@ -15,6 +15,7 @@ public class ObjectFader : MonoBehaviour
     private const float	ALPHA_ACC_IN = 0.05f;
     private const float	ALPHA_ACC_OUT = -0.05f;
     private float		m_fAcc;
+    private Coroutine	m_Fade;
 
     private bool DoChangeAlpha()
     {
@@ -54,19 +55,23 @@ public class ObjectFader : MonoBehaviour
         foreach( UIWidget _Widget in Widgets )
             _Widget.alpha = 0f;
 
-        StartCoroutine( ProcFade( ALPHA_ACC_IN, false ) );
+        if( m_Fade != null )
+            StopCoroutine( m_Fade );
+        m_Fade = StartCoroutine( ProcFade( ALPHA_ACC_IN, false ) );
     }
 
 
     protected void FadeOut()
     {
-        StartCoroutine( ProcFade( ALPHA_ACC_OUT, true ) );
+        if( m_Fade != null )
+            StopCoroutine( m_Fade );
+        m_Fade = StartCoroutine( ProcFade( ALPHA_ACC_OUT, true ) );
     }
 
 
     /// <summary>
-    /// Both fades write the shared m_fAcc, so starting one while the other runs reverses both
-    /// loops; the fade-out coroutine then ends at zero and destroys the object.
+    /// Both fades write the shared m_fAcc, so starting one stops the fade still running and
+    /// only the latest fade drives the widgets and decides whether the object is destroyed.
     /// </summary>
     private IEnumerator ProcFade( float _acc, bool _bDestroy )
     {
