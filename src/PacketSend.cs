@@ -78,7 +78,7 @@ public class PacketSend
     {
         PacketEvent packet = null;
 
-        if (buffer != null)
+        if (buffer != null && buffer.Length >= HEADER_SIZE_CONTENTS_SIZE)
         {
             int len = BitConverter.ToInt32(buffer, 0);
             int totalSize = HEADER_SIZE_PACKET_ALL + len;
@@ -95,7 +95,7 @@ public class PacketSend
                 // data를 쓰도록 한다.
                 string data = string.Empty;
 
-                if (GetPacketData(buffer, out command, out data) == true)
+                if (GetPacketData(temp, out command, out data) == true)
                 {
                     packet = new PacketEvent(command, data);
                 }
