@@ -147,9 +147,12 @@ public sealed class PlayerUI3d : MonoBehaviour
             Debug.LogWarningFormat("<color=#DC143C>Init ==> {0}</color>", totalPlayer);
         }
 
-        // Only the active list is reset here; cardList, cardPosList and m_RootHeros are appended
-        // to on each call, so the first entries stay those of the first Init.
+        // The active list and the slot lists are reset here, so each call fills cardList,
+        // cardPosList and m_RootHeros from this Init's goods root only.
         activeCardList = new List<Card>();
+        cardList.Clear();
+        cardPosList.Clear();
+        m_RootHeros.Clear();
 
         if (hero3dModel != null && hero3dModel.Count > 0)
         {
@@ -261,6 +264,9 @@ public sealed class PlayerUI3d : MonoBehaviour
 
 							// The tag holds the hero index so RemoveHero, AddHero and UpdateHero
 							// can find this slot later; a slot without UIUserData counts as empty.
+							UIUserData oldUserData = m_RootHeros[i].GetComponent<UIUserData>();
+							if (oldUserData != null)
+								DestroyImmediate(oldUserData);
 							UIUserData userData = m_RootHeros[i].AddComponent<UIUserData>();
 							userData.m_Tag = playerInfo.HeroIdx[i];
 							var effSpawnScript = acquireHero.Instance.GetComponentInChildren<EffectSpawnByAnimation>(true);
