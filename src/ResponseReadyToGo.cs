@@ -38,7 +38,7 @@ public class ResponseReadyToGo
     public List<CharData> AddChar;
     public List<DiceData> AddDice;
     public List<HeroData> AddHeros;
-    public List<HeroData> AddCostume;
+    public List<CostumeData> AddCostume;
 
     public long FirstUserId;
     public int FirstUserTurn;
