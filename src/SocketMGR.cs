@@ -32,13 +32,13 @@ public class SocketMGR : MonoBehaviour
     public const int HEADER_SIZE_PACKET_IDX = 4;
     public const int HEADER_SIZE_PACKET_RESERVE = 10;
     /// <summary>
-    /// Fixed header of every packet, 22 bytes: contents size (4), command (4), compress flag and
-    /// key bytes plus 2 unused bytes (4), packet index (4), reserve (10). A 100-byte body makes a
-    /// 122-byte packet.
+    /// Fixed header of every packet, 24 bytes: contents size (4), command (4), compress flag (1),
+    /// key byte (1), packet index (4), reserve (10). A 100-byte body makes a 124-byte packet.
     /// </summary>
     public const int HEADER_SIZE_PACKET_ALL =
         HEADER_SIZE_CONTENTS_SIZE +
         HEADER_SIZE_PACKET_COMMON +
+        sizeof(byte) + sizeof(byte) +
         HEADER_SIZE_PACKET_IDX +
         HEADER_SIZE_PACKET_RESERVE;
 
@@ -615,8 +615,7 @@ public class SocketMGR : MonoBehaviour
         offset += commandBytes.Length;
 
         sendBuff[offset++] = compressType;
-        // This byte is the key byte, always sent as 0. Together with the two bytes before it, it
-        // fills only 2 of the 4 command-common bytes that the receive side skips.
+        // This byte is the key byte, always sent as 0.
         sendBuff[offset++] = 0;
 
         // [4byte : PacketIdx]
@@ -1076,8 +1075,6 @@ public class SocketMGR : MonoBehaviour
 
         //command
         command = BitConverter.ToInt32(buff, offset);
-        // Steps past 4 bytes, but only 2 of them are read after this. The two bytes in between are
-        // still inside the common block's range.
         offset += HEADER_SIZE_PACKET_COMMON;
 
         //body compress
@@ -1093,8 +1090,6 @@ public class SocketMGR : MonoBehaviour
         {
             LastPacketIndex = nPacketIdx;
         }
-        // The offset moves relative to the compress and key reads, so it is only correct because
-        // the two bytes after the key are never read.
         offset += HEADER_SIZE_PACKET_IDX;
 
         //reserve
