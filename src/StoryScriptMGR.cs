@@ -592,8 +592,14 @@ public sealed class StoryScriptMGR : SingletonGO<StoryScriptMGR>
 
         if (currentStoryType == StoryType.Intro)
         {
-           JumpChangeHero(currentStoryType);
-           StoryPlay();
+           if (JumpChangeHero(currentStoryType))
+           {
+               scriptIndex = int.MaxValue;
+           }
+           else
+           {
+               StoryPlay();
+           }
         }
         else if(currentStoryType == StoryType.ResultWin || currentStoryType == StoryType.ResultLose)
         {
