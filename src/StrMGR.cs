@@ -113,8 +113,7 @@ public sealed class StrMGR : SingletonGO<StrMGR> {
 					{
                         if (AppSettings.Instance.resourceLoadEditor)
                         {
-                            TextAsset text = Resources.Load<TextAsset>(f);
-                            string str = text.text;
+                            string str = File.ReadAllText(f);
                             JsonReader reader = new JsonReader(str);
                             reader.AllowComments = true;
                             reader.AllowSingleQuotedStrings = false;
