@@ -184,7 +184,10 @@ public sealed class TutorialDice : MonoBehaviour
         if(index == 0)
         {
             CreateImageEffect();
-            SoundManager.Instance.PlaySound(resDiceInfo.Sound, SoundInfoData.SoundType.FX);
+            if (resDiceInfo != null)
+            {
+                SoundManager.Instance.PlaySound(resDiceInfo.Sound, SoundInfoData.SoundType.FX);
+            }
         }
 
         CreateEffect(index);
