@@ -67,6 +67,8 @@ public sealed class TutorialPicture : TutorialBase
             label.text = text;
         }
 
+        this.finished = false;
+
         if (typeWriter != null)
         {
             typeWriter.ResetToBeginning();
@@ -130,8 +132,8 @@ public sealed class TutorialPicture : TutorialBase
         }
         else
         {
-            // The finished flag is not reset for the new page; it becomes false again only by the
-            // Update check on the typewriter.
+            // The finished flag is reset for the new page by SetText; it becomes true again once the
+            // typewriter stops or a tap finishes it.
             if (!NextScript())
             {
                 this.ClickCallback?.Invoke();
