@@ -260,8 +260,7 @@ public sealed class TutorialStage : MonoBehaviour
 			cloudAnimator.gameObject.SetActive(false);
 		}));
 		yield return new WaitForSeconds(1f);
-		// Falls back to a fixed character when there is no deck. Note that DiceChoice and
-		// Action_Step11 still read CurDeck directly.
+		// Falls back to a fixed character when there is no deck.
 		if (SingletonGO<UserAccount>.Instance.UserInfo != null && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck != null)
 		{
 			yield return StartCoroutine(CreatePlayer(SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx));
@@ -391,9 +390,16 @@ public sealed class TutorialStage : MonoBehaviour
 		myPlayerBar.gameObject.SetActive(true);
 		enemyPlayerBar.gameObject.SetActive(true);
 		MonoSingleton<SoundManager>.Instance.PlaySound("IN_PROFILE_APPEAR", SoundInfoData.SoundType.FX);
-		// Reads CurDeck without a null check, unlike Start.
-		myPlayerBar.SetCharacter(SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx);
-		myPlayerBar.Level = SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.Level;
+		// Uses the same fallback character as Start when there is no deck.
+		if (SingletonGO<UserAccount>.Instance.UserInfo != null && SingletonGO<UserAccount>.Instance.UserInfo.CurDeck != null)
+		{
+			myPlayerBar.SetCharacter(SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx);
+			myPlayerBar.Level = SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.Level;
+		}
+		else
+		{
+			myPlayerBar.SetCharacter(10104);
+		}
 		myPlayerBar.Name = SingletonGO<UserAccount>.Instance.UserInfo.NickName;
 		myPlayerBar.SetMoney(2000L);
 		enemyPlayerBar.SetCharacter(10404);
@@ -1817,7 +1823,7 @@ public sealed class TutorialStage : MonoBehaviour
 						MonoSingleton<TutorialResource>.Instance.CreateTollUp(MonoSingleton<TutorialBlockManager>.Instance[5].TollRateUp());
 						StartCoroutine(WaitNextStep(1f, delegate
 						{
-							myPlayerBar.SetCharacter(SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx);
+							myPlayerBar.SetCharacter((SingletonGO<UserAccount>.Instance.UserInfo.CurDeck != null) ? SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx : 10104);
 							myPlayerBar.HideHeroSkillInfo();
 							activePlayer = player;
 							summons.gameObject.SetActive(false);
