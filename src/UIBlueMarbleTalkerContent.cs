@@ -32,7 +32,10 @@ public sealed class UIBlueMarbleTalkerContent : MonoBehaviour
 
     private void Start()
     {
-        Reset();
+        if (this.activeContent == null)
+        {
+            Reset();
+        }
     }
 
     private void Reset()
