@@ -310,7 +310,7 @@ public sealed class UICharacterSelect : MonoBehaviour
 		// the related local flags are set to 1 after success.
 		if (SingletonGO<UserAccount>.Instance.GetTutorial((int)CurrentTutorial) == 0)
 		{
-			// Input stays blocked for the rest of the flow. On failure nothing re-enables it.
+			// Input stays blocked for the rest of the flow. On failure it is re-enabled.
 			UICamera.ignoreAllEvents = true;
 			
 			MonoSingleton<TutorialManager>.Instance.TutorialEnd((int)CurrentTutorial, (data) => {
@@ -323,6 +323,11 @@ public sealed class UICharacterSelect : MonoBehaviour
 					SingletonGO<UserAccount>.Instance.SetTutorial((int)CurrentTutorial, 1);
 					
 					WebRequest.UserInfo(ResponseUserInfoCallBack);
+				}
+				else
+				{
+					launching = false;
+					UICamera.ignoreAllEvents = false;
 				}
 			});
 		}
