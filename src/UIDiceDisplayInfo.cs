@@ -87,8 +87,11 @@ public sealed class UIDiceDisplayInfo : UIItemDisplayInfo
         else if (diceType == 2)
         {
             nameLabel.color = new Color32(0, 235, 0, 255);
-            DiceTypeBG.gameObject.SetActive(true);
-            DiceTypeBG.color = new Color32(0, 235, 0, 255);
+            if (DiceTypeBG != null)
+            {
+                DiceTypeBG.gameObject.SetActive(true);
+                DiceTypeBG.color = new Color32(0, 235, 0, 255);
+            }
             FXCollaboObj.gameObject.SetActive(true);
 
             iconTexture.mainTexture = ComUtils.AssetBundles.GetSkillIcon<Texture>("icon_skill_" + DiceInfo.DiceLinkHero + "_n");
