@@ -84,6 +84,8 @@ public sealed class UIOopartsDisplayInfo : UIItemDisplayInfo
         // The wear marker is hidden first, so a cell reused from a type 2 relic does not keep
         // showing it.
         wearSprite.gameObject.SetActive(false);
+        if (OverObj != null)
+            OverObj.SetActive(false);
         if (OopartsInfo.Type == 2)
         {
             wearSprite.gameObject.SetActive(true);

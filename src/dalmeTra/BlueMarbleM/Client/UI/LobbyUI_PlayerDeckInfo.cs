@@ -1014,6 +1014,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                         m_OopartsInfo[oopartsIdx].LockLabel.gameObject.SetActive(false);
                         m_OopartsInfo[oopartsIdx].RentalLabel.gameObject.SetActive(false);
+                        m_OopartsInfo[oopartsIdx].OverObj.SetActive(false);
                         m_OopartsInfo[oopartsIdx].PlusIcon.gameObject.SetActive(false);
                         m_OopartsInfo[oopartsIdx].Type.gameObject.SetActive(false);
 
