@@ -35,12 +35,11 @@ public class UIPopupGrowGuide : ViewController
 
     bool SetTextDialogue()
     {
-        m_DialogueText.text = SingletonGO<StrMGR>.Instance.GetString(m_TextIdx);
-
         // The popup closes on the tap after the last line; with a count of 2 that is three texts
         // and three taps.
-        if (m_ClickCnt < m_TextCnt)
+        if (m_ClickCnt <= m_TextCnt)
         {
+            m_DialogueText.text = SingletonGO<StrMGR>.Instance.GetString(m_TextIdx);
             m_ClickCnt++;
             m_TextIdx++;
             return false;
