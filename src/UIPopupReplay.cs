@@ -78,6 +78,8 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
         // Clearing the spectate action makes OnClickReplay request a replay instead of opening a
         // live match, in case this popup was last used for spectating.
         WatchingAction = null;
+        MatchResultSprite.enabled = true;
+        MatchResultLabel.gameObject.SetActive(true);
 
         TargetId = targetId;
         ReplayInfo = replayInfo;
@@ -312,6 +314,7 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
         // icon where one is wired up.
         if (index == 0)
         {
+            PlayerInfoDetailList[index].PointFallWidth.gameObject.SetActive(true);
             if (UserInfoData.GetCrown > 0)
                 PlayerInfoDetailList[index].PointFallWidth.text = string.Format("[00A8FFFF]+{0}[-]", UserInfoData.GetCrown);
             else
@@ -398,6 +401,7 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
         // icon.
         if (index == 0)
         {
+            PlayerInfoList[index].PointFallWidth.gameObject.SetActive(true);
             if (UserInfoData.GetCrown > 0)
                 PlayerInfoList[index].PointFallWidth.text = string.Format("[00A8FFFF]+{0}[-]", UserInfoData.GetCrown);
             else
