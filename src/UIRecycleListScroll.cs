@@ -70,7 +70,7 @@ public class UIRecycleListScroll : MonoBehaviour
     BoundX -= m_PrefabsWidth * 0.5f;
     BoundY -= m_PrefabsHeight * 0.5f;
 
-    BoundX += m_PaddingX;
+    BoundX -= m_PaddingX;
     BoundY -= m_PaddingY;
 
     // First fill: views are created only up to one page, columns times rows, or up to the item
@@ -550,6 +550,7 @@ public class UIRecycleListScroll : MonoBehaviour
       {
         if (m_PreObjectList.Contains(m_ObjectList) == false)
         {
+          m_PrefabList.Add(m_Prefab);
           m_PreObjectList.Add(m_ObjectList);
           m_ObjectList = new List<UIItemDisplayInfo>();
         }
@@ -577,18 +578,18 @@ public class UIRecycleListScroll : MonoBehaviour
       }
       else
       {
-        m_PrefabList.Add(Prefab);
-        m_Prefab = Prefab;
-
         // An empty list is not stored, so a new prefab keeps filling the current list.
-        if (m_ObjectList.Count > 0)
+        if (m_PreObjectList.Contains(m_ObjectList))
         {
-          if (m_PreObjectList.Contains(m_ObjectList) == false)
-          {
-            m_PreObjectList.Add(m_ObjectList);
-            m_ObjectList = new List<UIItemDisplayInfo>();
-          }
+          m_ObjectList = new List<UIItemDisplayInfo>();
         }
+        else if (m_ObjectList.Count > 0)
+        {
+          m_PrefabList.Add(m_Prefab);
+          m_PreObjectList.Add(m_ObjectList);
+          m_ObjectList = new List<UIItemDisplayInfo>();
+        }
+        m_Prefab = Prefab;
       }
     }
   }
