@@ -101,7 +101,7 @@ public class UISelectItemDisplayInfo : UIItemDisplayInfo
 
 					gradeSpriteBg.spriteName = "img_ooparts_back_" + TableMGR.Instance.CharacterGradeConverter(oopartsinfo.grade).ToLower();
 					gradeSpriteLine.spriteName = "img_ooparts_frame_grade_" +TableMGR.Instance.CharacterGradeConverter(oopartsinfo.grade).ToLower();
-					gradeSprite.spriteName = "oopart_grade_" + TableMGR.Instance.CharacterGradeConverter(oopartsinfo.grade).ToLower();
+					OopartGradeSprite.spriteName = "oopart_grade_" + TableMGR.Instance.CharacterGradeConverter(oopartsinfo.grade).ToLower();
 					
 					iconTexture.mainTexture = ComUtils.AssetBundles.GetOpartsIcon<Texture>(oopartsresourceinfo.IconSpriteName);
 
