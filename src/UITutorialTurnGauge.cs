@@ -92,11 +92,11 @@ public sealed class UITutorialTurnGauge : MonoBehaviour
         SetTopGauge(CurrentTurn);
         SetBottomGauge1(CurrentTurn);
 
-        // This adds the current turn number, not 1, so the total grows by 2, 3, 4 and so on. The
-        // needle and the label both follow this total.
-        TotalTurn += CurrentTurn;
+        // The total counts the turns played, 1 each turn. The needle and the label show the turn
+        // after them, as SetPhase does: 1, then 2, 3 and so on.
+        TotalTurn += 1;
 
-        SetNeedle(TotalTurn);
-        TurnCount = TotalTurn;
+        SetNeedle(TotalTurn + 1);
+        TurnCount = TotalTurn + 1;
     }
 }
