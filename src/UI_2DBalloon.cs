@@ -32,8 +32,8 @@ public class UI_2DBalloon : MonoBehaviour
         gameObject.transform.parent = _target.transform;
         gameObject.transform.localScale = Vector3.one;
 
-        // The target's world x and y are used as a local offset under the target itself, with z
+        // x and y are used as a local offset under the target itself, with z
         // fixed at 1.
-        transform.localPosition = new Vector3(_target.transform.position.x + x, _target.transform.position.y + y, 1);
+        transform.localPosition = new Vector3(x, y, 1);
     }
 }
