@@ -80,6 +80,11 @@ public sealed class UI_ChallegeRetryPopup : ViewController
 
         // Only these two item ids are checked; any other currency leaves the owned count at 0, so
         // a positive price opens the shop prompt.
+        if(RetryData == null)
+        {
+            return;
+        }
+
         if(RetryData.ItemIdx == 100002)
         {
 			HasOfTotalCount = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
