@@ -43,7 +43,7 @@ public class UI_CharacterHeadBalloon : MonoBehaviour
 
 		_uiCam = SingletonGO<CamMGR>.Instance.GetCurrentUiCam();
 
-		if( transform.parent != _uiCam.transform )
+		if( _uiCam != null && transform.parent != _uiCam.transform )
 		{
 			transform.parent = _uiCam.transform;
 			transform.localScale = Vector3.one;
