@@ -37,9 +37,9 @@ public sealed class UI_EventWarning : MonoBehaviour
     public void PvPInit(bool isFirst, int type, CPlayer player, List<int> slotIndices = null, int colorIndex = -1, bool isWin = false)
     {
         isDone = false;
+        m_WarningLands.Clear();
         if (slotIndices != null && slotIndices.Count > 0)
         {
-            m_WarningLands.Clear();
             for (int i = 0; i < slotIndices.Count; i++)
             {
                 CBlock landByBoardIdx = LandMGR.Instance.GetLnadbyRoomIdx(slotIndices[i]);
@@ -107,8 +107,8 @@ public sealed class UI_EventWarning : MonoBehaviour
                 resName = "ui_notice_warnning_color";
                 SoundManager.Instance.PlaySound("Color_warning", SoundInfoData.SoundType.VOICE);
                 SoundManager.Instance.PlaySound("IN_WARNING_COLOR", SoundInfoData.SoundType.FX);
-                // player is cast without a null check here and in cases 20 and 21.
-                if (((CNetPlayer)player).IsUserPlayer)
+                // player may be null here and in cases 20 and 21.
+                if (player != null && ((CNetPlayer)player).IsUserPlayer)
                 {
                     Config.GetVibrate();
                 }
@@ -148,14 +148,14 @@ public sealed class UI_EventWarning : MonoBehaviour
                 SoundManager.Instance.PlaySound("Toursite_warning", SoundInfoData.SoundType.VOICE);
                 SoundManager.Instance.PlaySound("IN_WARNING_TOURIST", SoundInfoData.SoundType.FX);
 
-                if (((CNetPlayer)player).IsUserPlayer)
+                if (player != null && ((CNetPlayer)player).IsUserPlayer)
                 {
                     Config.GetVibrate();
                 }
                 break;
             case 21: //"사용자 혹은 상대방이 관광지 이벤트를 완성했을때" 
                 resName = "ui_notice_tourist_complete";
-                if (((CNetPlayer)player).IsUserPlayer)
+                if (player != null && ((CNetPlayer)player).IsUserPlayer)
                 {
                     Config.GetVibrate();
                 }
@@ -314,6 +314,7 @@ public sealed class UI_EventWarning : MonoBehaviour
 
     public void Init(eWarningType _type, CPlayer _p = null, CClearConditionInfo mission = null)
 	{
+		m_WarningLands.Clear();
 		// A mission warning already shown for this player is skipped. _p must not be null whenever
 		// mission is given.
 		if (mission != null && _p.MissionInfo.Find(_item => _item.Index == mission.Index).IsShowWarning)
@@ -346,7 +347,7 @@ public sealed class UI_EventWarning : MonoBehaviour
 		if(_p != null && mission != null)
         {
 			// For mission warnings the land list is cleared, so coEventStart spawns no sirens.
-			m_WarningLands = null;
+			m_WarningLands.Clear();
         }
 
 		if(mission != null)
