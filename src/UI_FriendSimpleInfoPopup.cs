@@ -26,8 +26,7 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
 
     /// <summary>
     /// Copies the friend state from the response and builds the intent handed to the detailed
-    /// profile view. It expects at least one PVP info entry, since userPvpInfo is read at 125 and
-    /// 135 without a null check.
+    /// profile view. When there is no PVP info entry, the arena and score labels are left empty.
     /// </summary>
     public void init(WebResponseFriendDeckInfo DeckInfoList)
     {
@@ -74,7 +73,6 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
             PvpinfoIntent.Add("UserPvpInfo", userPvpInfo);
 
         CPvpChaperInfo cPvpChaperInfo = SingletonGO<TableMGR>.Instance.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
-        CPvpStageInfo cPvpStageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(cPvpChaperInfo.ChapterID, userPvpInfo.ptBattle);
 
         CharacterDisplayInfo.SetDisplay(
             userInfo.CurDeck.UserChar.CharIdx,
@@ -83,8 +81,17 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
             );
 
         NickNameLabel.text = userInfo.NickName;
-        ArenaLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 459), cPvpStageInfo.StageLV.ToString());
-        ScoreLabel.text = userPvpInfo.ptBattle.ToString();
+        if (userPvpInfo != null)
+        {
+            CPvpStageInfo cPvpStageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(cPvpChaperInfo.ChapterID, userPvpInfo.ptBattle);
+            ArenaLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 459), cPvpStageInfo.StageLV.ToString());
+            ScoreLabel.text = userPvpInfo.ptBattle.ToString();
+        }
+        else
+        {
+            ArenaLabel.text = string.Empty;
+            ScoreLabel.text = string.Empty;
+        }
 
         SetFriendRequest();
     }    
