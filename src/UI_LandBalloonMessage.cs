@@ -25,7 +25,9 @@ public sealed class UI_LandBalloonMessage : MonoBehaviour
     /***********************************/
 
     [Space]
-    private Vector3 prevHeight = Vector3.zero;
+    // No height equals NaN, so Update places the balloon on every frame, at any height, and it
+    // follows its land as the camera moves.
+    private Vector3 prevHeight = new Vector3(float.NaN, float.NaN, float.NaN);
 
     private int landBlockEventType = -1;
 	private GameObject objView = null;
