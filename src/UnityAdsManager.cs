@@ -210,7 +210,7 @@ public sealed class UnityAdsManager : MonoSingleton<UnityAdsManager>
 
 	public void Show(string placementId, UnityAction<ShowResult> showResultCallback)
 	{
-		if (IsReady() == false)
+		if (IsReady(placementId) == false)
 		{
 			return;
 		}
