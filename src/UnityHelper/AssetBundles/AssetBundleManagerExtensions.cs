@@ -608,16 +608,27 @@ namespace UnityHelper.AssetBundles
 
 				Debug.LogError(builder.ToString());
 
+				List<string> remainRemoveKeys = new List<string>();
 				foreach (var item in AssetBundleManager.Instance.loadedAssetBundles)
 				{
 					var key = item.Key;
 					var value = item.Value;
 
+					if (value == null)
+						continue;
 
-					// The second pass again decrements only one reference and does not remove
-					// entries from the dictionary.
-					UnloadAssetBundle(value, unloadAllLoadedObjects);
+					// The second pass again decrements only one reference. Entries that reach
+					// zero are removed from the dictionary after iterating.
+					if (UnloadAssetBundle(value, unloadAllLoadedObjects) <= 0)
+					{
+						remainRemoveKeys.Add(key);
+					}
 
+				}
+
+				for (int i = 0; i < remainRemoveKeys.Count; i++)
+				{
+					AssetBundleManager.Instance.loadedAssetBundles.Remove(remainRemoveKeys[i]);
 				}
 			}
 
