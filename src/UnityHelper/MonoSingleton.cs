@@ -128,8 +128,11 @@ namespace UnityHelper
 
         protected virtual void OnDestroy()
         {
-            instantiated = false;
-            instance = null;
+            if( instance == this )
+            {
+                instantiated = false;
+                instance = null;
+            }
 
             // Destroying a persistent singleton is treated as shutdown, and Instance returns null
             // from then on.
