@@ -160,7 +160,7 @@ namespace UnityHelper
 				yield return null;
 			}
 
-			callback((T)request.asset);
+			callback(request.asset as T);
 		}
 		#endregion
 	}
