@@ -201,7 +201,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
             }
             else
             {
-                isAddStack = true;
+                m_ActiveList.Add(viewController);
             }
             
             viewController.CreateContents();
@@ -597,10 +597,10 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
                     TopViewController = viewController;
                 }
 
-                // The caller's callback runs even when the instance has no ViewController, and
-                // here viewController can be null.
+                // The caller's callback runs even when the instance has no ViewController, so the
+                // component is taken from the instance itself.
                 if (callback != null)
-                    callback(viewController.GetComponent<T>());
+                    callback(instance.GetComponent<T>());
             }
         });
     }
@@ -635,11 +635,14 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
 
         if(content == null)
         {
-            // A parked instance is reused here without being removed from m_DeActiveList,
-            // reparented or reactivated. LoadAndInstantiate does those three steps.
+            // A parked instance is removed from m_DeActiveList, reparented and reactivated before
+            // reuse, as LoadAndInstantiate does.
             if(m_LobbyUITopMenu != null && m_LobbyUITopMenu.m_DeActiveList.ContainsKey(assetName))
             {
                 content = m_LobbyUITopMenu.m_DeActiveList[assetName].gameObject;                  
+                m_LobbyUITopMenu.m_DeActiveList.Remove(assetName);
+                content.transform.SetParent(parent);
+                content.SetActive(true);
             }
             else
             {
