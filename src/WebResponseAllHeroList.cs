@@ -144,10 +144,17 @@ public static class WebResponseAllHeroList
                     }
                 }
                 // A hero not found by its user index is matched by ResIdx instead, and the slot is
-                // still replaced in place.
+                // still replaced in place; a hero matched by neither is added.
                 idx = slot.FindIndex(v => v.ResIdx == item.ResIdx);
-                SingletonGO<UserAccount>.Instance.HeroSkillInven.Slot.RemoveAt(idx);
-                SingletonGO<UserAccount>.Instance.HeroSkillInven.Slot.Insert(idx, item);
+                if (idx != -1)
+                {
+                    SingletonGO<UserAccount>.Instance.HeroSkillInven.Slot.RemoveAt(idx);
+                    SingletonGO<UserAccount>.Instance.HeroSkillInven.Slot.Insert(idx, item);
+                }
+                else
+                {
+                    SingletonGO<UserAccount>.Instance.HeroSkillInven.Add(item);
+                }
             }
         }
         UnityHelper.MonoSingleton<AnalyticsManager>.Instance.UserPropertyHeroMaxGrade(SingletonGO<UserAccount>.Instance.HeroSkillInven.GetMaximumGrade());
