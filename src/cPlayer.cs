@@ -638,14 +638,16 @@ public class CPlayer : CTurnObject
             // player appears only once.
             CPlayer nextPlayer = _byWhom;
             totalPlayers.Remove(nextPlayer);
+            distributionList.Add(nextPlayer);
+            int cursor = GameController.Instance.GetPlayerIndex(nextPlayer);
             while (totalPlayers.Count > 0)
             {
-                if (!distributionList.Contains(nextPlayer))
+                cursor = (cursor + 1) % playerCount;
+                nextPlayer = GameController.Instance.GetPlayerByIndex(cursor);
+                if (totalPlayers.Remove(nextPlayer) && !distributionList.Contains(nextPlayer))
                 {
                     distributionList.Add(nextPlayer);
                 }
-                nextPlayer = GameController.Instance.GetPlayerByIndex(GameController.Instance.GetPlayerIndex(nextPlayer) % playerCount);
-                totalPlayers.Remove(nextPlayer);
             }
 
             // Lands are split only when there is more than one recipient. With a single recipient
@@ -755,7 +757,7 @@ public class CPlayer : CTurnObject
                 return false;
             }
 
-            List<CPlayer> bankruptedPlayers = entries.FindAll((CPlayer target) => target.IsBankrupted);
+            List<CPlayer> bankruptedPlayers = entries.FindAll((CPlayer target) => target != null && target.IsBankrupted);
             if (null == bankruptedPlayers || bankruptedPlayers.Count < 0)
             {
                 return false;
@@ -1846,7 +1848,7 @@ public class CPlayer : CTurnObject
         }
     }
 
-    protected void HeroActivateSkill_Udpate()
+    protected void HeroActivateSkill_Update()
     {
         if (this.GO_CharChangeByNPC != null)
         {

@@ -73,7 +73,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
             // FindAll never returns null and Count is never below zero, so the check after this
             // never returns.
-            List<CPlayer> myBankrupts = _players.FindAll(target => target.IsBankrupted);
+            List<CPlayer> myBankrupts = _players.FindAll(target => target != null && target.IsBankrupted);
             if (myBankrupts == null || myBankrupts.Count < 0)
                 return;
 
