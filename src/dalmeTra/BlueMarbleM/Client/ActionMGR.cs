@@ -162,13 +162,12 @@ namespace dalmeTra.BlueMarbleM.Client
                 {
                     CPlayer curPlayer = GameController.Instance.CurrentPlayer;
                     if (curPlayer == null)
-                        continue;
+                        break;
                     if (curPlayer.IsActionCompleted == false)
-                        continue;
+                        break;
                     // An action that waits for the active player blocks every later reserved
                     // action in this pass, which keeps the reserved order. The pass moves on only
                     // once the current player exists and has finished acting.
-                    break;
                 }
 
                 // While 문을 사용하면서 Foreach 형태로 코딩이 되어 있으므로 안전하게 사용하기 위해 별도 리스트에 보류 처리 한다.
