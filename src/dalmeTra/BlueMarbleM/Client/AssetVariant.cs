@@ -20,9 +20,11 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public void Setup<ConditionClass, VariantClass>() where ConditionClass : IVariantCondition where VariantClass : IVariantObject
         {
-            // CurrentCondition must not be null here, because Dictionary.TryGetValue throws
+            // A null CurrentCondition is skipped, because Dictionary.TryGetValue throws
             // ArgumentNullException for a null key.
-            VariantClass variantClass = Get<ConditionClass, VariantClass>((ConditionClass)CurrentCondition);
+            IVariantCondition condition = CurrentCondition;
+            if (condition == null) return;
+            VariantClass variantClass = Get<ConditionClass, VariantClass>((ConditionClass)condition);
             // When no variant matches, current keeps its previous value and Apply is not called.
             if (variantClass == null) return;
             current = variantClass;
