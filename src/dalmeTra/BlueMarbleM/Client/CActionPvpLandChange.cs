@@ -338,8 +338,9 @@ namespace dalmeTra.BlueMarbleM.Client
 
 			bool isOwnerChange = false;
 			// An OwnerId of 0 or less never counts as a change of owner. With a positive id, a
-			// null owner or one that is not a CNetPlayer throws here.
-			if (landData.OwnerId > 0 && (landBlock.Owner as CNetPlayer).UID != landData.OwnerId)
+			// null owner or one that is not a CNetPlayer counts as a change of owner.
+			CNetPlayer currentOwner = landBlock.Owner as CNetPlayer;
+			if (landData.OwnerId > 0 && (currentOwner == null || currentOwner.UID != landData.OwnerId))
 			{
 				isOwnerChange = true;
 			}
@@ -367,6 +368,7 @@ namespace dalmeTra.BlueMarbleM.Client
 		private void IncreaseActionCount()
 		{
 			++actionCount;
+			finished = false;
 		}
 
 		private void DecreaseActionCount()
