@@ -206,7 +206,7 @@ namespace dalmeTra.BlueMarbleM.Client
                 // moveAction is a field and is never reset inside the loop. For a Step 0 entry it
                 // can still hold the previous entry's action, and Update waits only on the last
                 // one assigned.
-                if (moveAction != null)
+                if (moveData.Step != 0 && moveAction != null)
                 {
                     targetPlayer.Move(null);
                     targetPlayer.ShowBalloon(CPlayer.eBaloonType.NONE, force: true);
