@@ -43,7 +43,7 @@ namespace dalmeTra.BlueMarbleM.Client
             }
 
             //본인 차례가 아니라면 여기서 return
-            if (((CNetPlayer)targetPlayer).IsUserPlayer == false)
+            if (targetPlayer == null || ((CNetPlayer)targetPlayer).IsUserPlayer == false)
                 return true;
 
             switch (response.SelectType)
