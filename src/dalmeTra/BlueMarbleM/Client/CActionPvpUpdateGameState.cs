@@ -116,15 +116,15 @@ namespace dalmeTra.BlueMarbleM.Client
                 UpdateDataQueues();
             }
 
-            // When the packet carries a MoveResult, the action is done exactly when the spawned
-            // move action is done, whatever is still queued. Queued entries are processed on the
-            // same frames while the move runs.
-            if (moveResultAction != null)
+            // When the packet carries a MoveResult, the action is not done while the spawned
+            // move action is still running. Queued entries are processed on the same frames while
+            // the move runs.
+            if (moveResultAction != null && !moveResultAction.IsDone)
             {
-                return moveResultAction.IsDone;
+                return false;
             }
 
-            // Without a move action, the action finishes only after every queued entry has been
+            // In either case, the action finishes only after every queued entry has been
             // removed. An entry that is still waiting on a callback counts as pending.
             if (m_PriorityDataQueues.Count > 0)
             {
@@ -1630,7 +1630,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
             CPlayer updatingUser = null;
             // A CurrentUser of 0 or below leaves updatingUser null. In that case the type 6, 11
-            // and 5 branches do nothing, and no completion path runs.
+            // and 5 entries fall through to the plain completion path.
             if (userTurn > 0)
             {
                 GameController gameCTL = GameController.Instance;
@@ -1666,7 +1666,7 @@ namespace dalmeTra.BlueMarbleM.Client
                     EventUpdateCompleteCallBack(null, null, null);
                 }
             }
-            else if (Type == 6)
+            else if (Type == 6 && updatingUser is CNetPlayer)
             {
                 // 히어로 이벤트 치유 동기에 대한 이벤트
                 if (updatingUser != null && updatingUser is CNetPlayer)
@@ -1676,7 +1676,7 @@ namespace dalmeTra.BlueMarbleM.Client
                     netPlayer.UpdateHeroSkill(HolderId, EventId_2, Order, Range, CharacterAni, bufferedPlayers, completeCallBack);
                 }
             }
-            else if (Type == 11)
+            else if (Type == 11 && updatingUser is CNetPlayer)
             {
                 // 아바타 코스튬 이벤트 치유 동기에 대한 이벤트
                 if (updatingUser != null && updatingUser is CNetPlayer)
@@ -1686,7 +1686,7 @@ namespace dalmeTra.BlueMarbleM.Client
                     netPlayer.UpdateCostumes(HolderId, EventId_2, CharacterAni, bufferedPlayers, completeCallBack);
                 }
             }
-            else if (Type == 5)
+            else if (Type == 5 && updatingUser is CNetPlayer)
             {
                 // ==========   우파루파 변신 이벤트 관련 업데이트 동기화 입니다.
                 if (updatingUser != null && updatingUser is CNetPlayer)
@@ -1735,8 +1735,9 @@ namespace dalmeTra.BlueMarbleM.Client
             }
 
             // The start callback runs after the event has been dispatched, and only when there is
-            // at least one target. It passes HolderId as the event id.
-            if (bufferedPlayers != null && bufferedPlayers.Count > 0)
+            // at least one target and the completion has not already run. It passes HolderId as
+            // the event id.
+            if (isWaitCallBack && bufferedPlayers != null && bufferedPlayers.Count > 0)
             {
                 if (startCallBack != null)
                 {
