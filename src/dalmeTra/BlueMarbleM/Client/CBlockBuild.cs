@@ -400,7 +400,9 @@ namespace dalmeTra.BlueMarbleM.Client
             {
                 Debug.LogWarningFormat("CBlockBuild.ConstructBuilding() ==> Owner: {0}, Block: {1}, Level: {2}",p, OwnerBlock, level);
 
-                Buildings.Add(GetBuilding(p, level));
+                CBuildingBase newBuilding = GetBuilding(p, level);
+                if (newBuilding != null)
+                    Buildings.Add(newBuilding);
                 m_bBuild = true;
 
                 m_bNeedToRearrangeBuildingPrefabs = true;
@@ -784,7 +786,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
 								building = CBuildingBase.Create<CLandmarkReady>(basement_fileName);
 
-                                string landmarkBundleName = basement_fileName;
+                                string landmarkBundleName = string.Format("{0}_{1}", basement_fileName, player.TeamColorKey);
 
                                 if(landmarkPrefab != null)
                                 {
