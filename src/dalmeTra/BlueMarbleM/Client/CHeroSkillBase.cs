@@ -381,9 +381,13 @@ namespace dalmeTra.BlueMarbleM.Client
 				{
 					int hero_turn = 0;
 					IDictionary<string, JToken> heroInfo = (IDictionary<string, JToken>)user_data["Hero"];
-					// The check looks for leftTurn but the read uses lifeTurn, so the lookup
-					// throws unless both keys exist.
+					// The turn count is read from leftTurn, or from lifeTurn when leftTurn is
+					// absent.
 					if (heroInfo.ContainsKey("leftTurn"))
+					{
+						hero_turn = Convert.ToInt32(heroInfo["leftTurn"]);
+					}
+					else if (heroInfo.ContainsKey("lifeTurn"))
 					{
 						hero_turn = Convert.ToInt32(heroInfo["lifeTurn"]);
 					}
