@@ -33,12 +33,16 @@ namespace dalmeTra.BlueMarbleM.Client
                 if (blockLand != null)
                 {
                     // Only a target index of -1 starts the land change. For an existing block with
-                    // any other index, the method returns without marking Enter done.
+                    // any other index, Enter is marked done at once.
                     if (landData.SpecialAngelAndDevil.TagetBlockIndex == -1)
                     {
                         UnityHelper.MonoSingleton<UnityHelper.CoroutineManager>.Instance.StartCoroutine(
                             this.ChangeLand(ifIsFirstChange, landData)
                         );
+                    }
+                    else
+                    {
+                        isEnterDone = true;
                     }
                     return;
                 }
@@ -51,13 +55,12 @@ namespace dalmeTra.BlueMarbleM.Client
             // Waits one frame before changing the land.
             yield return null;
 
-            // isEnterDone is set only when the flag is 1, so any other value leaves Enter
-            // unfinished.
+            // The land is changed only when the flag is 1; Enter is finished either way.
             if (isFirstChange == 1)
             {
                 SingletonGO<LandMGR>.Instance.ChangeLand(landData.LandId, landData.BlockIdx, true, true, false);
-                isEnterDone = true;
             }
+            isEnterDone = true;
         }
 
         IEnumerator Action(ResponseLandChange.LandData landData, CBlock block)
