@@ -717,6 +717,7 @@ namespace dalmeTra.BlueMarbleM.Client
             else
             {
                 m_IsAlertDone = true;
+                UICamera.ignoreAllEvents = false;
             }
         }
 
@@ -815,6 +816,7 @@ namespace dalmeTra.BlueMarbleM.Client
             else
             {
                 m_IsAlertDone = true;
+                UICamera.ignoreAllEvents = false;
             }
 
         }
@@ -842,8 +844,8 @@ namespace dalmeTra.BlueMarbleM.Client
                         m_Enddate = string.Format("{0}{1} {2}", endDate.Month, monthText, eday);
 
                         int eventId = 0;
-                        // The last event with Period 7 wins. If none matches, the chain stops here
-                        // and neither m_IsAlertDone nor the input block is cleared.
+                        // The last event with Period 7 wins. If none matches, the chain goes on to
+                        // the hourly alert.
                         for (int i = 0; i < dataEvent.Count; ++i)
                         {
                             if (dataEvent[i].Period == 7)
@@ -854,6 +856,8 @@ namespace dalmeTra.BlueMarbleM.Client
 
                         if (eventId > 0)
                             WebRequest.AttendanceEvent(eventId, ResponseAttendanceEvent);
+                        else
+                            WebRequest.HourlyAlert(ResponseHourlyAlert);
                     }
                     else
                     {
@@ -864,13 +868,14 @@ namespace dalmeTra.BlueMarbleM.Client
             else
             {
                 m_IsAlertDone = true;
+                UICamera.ignoreAllEvents = false;
             }
         }
 
         /// <summary>
         /// Hourly alert step. It updates map, costumes, challenges and limited offers, then always
-        /// chains to WebRequest.Alert. On failure the chain stops here without setting
-        /// m_IsAlertDone.
+        /// chains to WebRequest.Alert. On failure the chain stops here, sets m_IsAlertDone and
+        /// lifts the input block.
         /// </summary>
         private void ResponseHourlyAlert(WebResponse.ResponseData response)
         {
@@ -1078,6 +1083,11 @@ namespace dalmeTra.BlueMarbleM.Client
                     WebRequest.Alert(ResponseAlert);
                 }
             }
+            else
+            {
+                m_IsAlertDone = true;
+                UICamera.ignoreAllEvents = false;
+            }
         }
 
         /// <summary>
@@ -1172,6 +1182,7 @@ namespace dalmeTra.BlueMarbleM.Client
             else
             {
                 m_IsAlertDone = true;
+                UICamera.ignoreAllEvents = false;
             }
 
         }
@@ -1817,9 +1828,17 @@ namespace dalmeTra.BlueMarbleM.Client
                     {
                         Challenge.RemoveAt(i);
                         TextureList.RemoveAt(i);
+                        if (i < idx)
+                        {
+                            idx--;
+                        }
                         i--;
-                        idx--;
                     }
+                }
+
+                if (idx >= Challenge.Count)
+                {
+                    idx = 0;
                 }
 
                 // Example: with three challenges, idx moves 0 to 1 to 2 to 0, each held for 5
@@ -1896,6 +1915,7 @@ namespace dalmeTra.BlueMarbleM.Client
                 }
                 m_Time -= 1;
                 m_Growdata.difftime--;
+                m_Growdata.NowTime = m_Growdata.NowTime.AddSeconds(1);
                 if (m_Growdata.difftime < 0)
                 {
                     m_GrowdataList.Remove(m_Growdata);
@@ -2316,10 +2336,11 @@ namespace dalmeTra.BlueMarbleM.Client
                 for (int i = 0; i < m_GrowdataList.Count; ++i)
                 {
                     // Elapsed wall-clock seconds since the server stamped NowTime are taken off
-                    // the stored difftime. This change is written back into the list, so calling
-                    // this twice subtracts the elapsed time twice.
+                    // the stored difftime. NowTime is moved to now as well, so a later call only
+                    // subtracts the time elapsed since this one.
                     double difftime = (now - m_GrowdataList[i].NowTime).TotalSeconds;
                     m_GrowdataList[i].difftime -= (int)difftime;
+                    m_GrowdataList[i].NowTime = now;
                     if (m_GrowdataList[i].difftime < 0)
                     {
                         // The index is stepped back so the element that moves into slot i is still
