@@ -29,10 +29,17 @@ namespace dalmeTra.BlueMarbleM.Client.Theme {
 
 			if (success == true) {
 				// Enum.Parse is case-sensitive here and throws when the name is not a Category
-				// member, so a bad category throws instead of returning a failed Result.
-				Category category = (Category)System.Enum.Parse(typeof(Category), textCategory);
-				textMessage = SingletonGO<StrMGR>.Instance.GetString(category, textKey);
-				changeTextArgument.uiLabel.text = textMessage;
+				// member, so a bad category is reported as a failed Result.
+				Category category = default(Category);
+				try {
+					category = (Category)System.Enum.Parse(typeof(Category), textCategory);
+				} catch (System.ArgumentException) {
+					success = false;
+				}
+				if (success == true) {
+					textMessage = SingletonGO<StrMGR>.Instance.GetString(category, textKey);
+					changeTextArgument.uiLabel.text = textMessage;
+				}
 			}
 
 			return new Result(success, changeTextArgument, textMessage);
