@@ -103,7 +103,13 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
                 this.gameTheme = theme;
 
                 GameThemeItem[] themeItems = theme.Get("LobbyTheme");
-                if (themeItems == null) return false;
+                if (themeItems == null)
+                {
+                    this.Default();
+                    this.gameTheme = null;
+
+                    return false;
+                }
 
                 List<GameThemeAction.Argument> arguments = new List<GameThemeAction.Argument>();
 
@@ -122,6 +128,7 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
             else
             {
                 this.Default();
+                this.gameTheme = null;
 
                 return false;
             }
@@ -250,8 +257,8 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
 
             if (this.gameTheme == theme) return true;
 
-            // The current menu is destroyed even when the theme has no "LobbyManagementMenu" item,
-            // which leaves no menu at all after a false return.
+            // The current menu is destroyed even when the theme has no "LobbyManagementMenu" item;
+            // the default menu is then loaded in its place.
             this.Release();
 
             if (theme != null && theme.isDefaultTheme == false)
@@ -259,7 +266,13 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
                 this.gameTheme = theme;
 
                 GameThemeItem[] themeItems = theme.Get("LobbyManagementMenu");
-                if (themeItems == null) return false;
+                if (themeItems == null)
+                {
+                    this.Default();
+                    this.gameTheme = null;
+
+                    return false;
+                }
 
                 List<GameThemeAction.Argument> arguments = new List<GameThemeAction.Argument>();
 
@@ -278,6 +291,7 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
             else
             {
                 this.Default();
+                this.gameTheme = null;
 
                 return false;
             }
@@ -404,11 +418,17 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
             {
                 this.gameTheme = theme;
                 // The default art is hidden before the item lookup, so a theme with no title item
-                // leaves neither default nor themed art showing.
+                // falls back to Default to show it again.
                 this.uiMainTitleTheme.themeDefault.gameObject.SetActive(false);
 
                 GameThemeItem[] themeItems = theme.Get("MainTitleBackgroundTexture");
-                if (themeItems == null) return false;
+                if (themeItems == null)
+                {
+                    this.Default();
+                    this.gameTheme = null;
+
+                    return false;
+                }
 
                 List<GameThemeAction.Argument> arguments = new List<GameThemeAction.Argument>();
 
@@ -427,6 +447,7 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
             else
             {
                 this.Default();
+                this.gameTheme = null;
 
                 return false;
             }
@@ -551,6 +572,7 @@ namespace dalmeTra.BlueMarbleM.Client.Theme
             else
             {
                 this.Default();
+                this.gameTheme = null;
 
                 return false;
             }
