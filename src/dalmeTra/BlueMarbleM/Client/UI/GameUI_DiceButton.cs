@@ -1099,6 +1099,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
 			// Puts the revived hero back at its original HeroIdx position when it is known;
 			// otherwise it goes to the end. The NPC hero always ends up last.
 			if (possessionHerosIdx.Count > 0 && targetIndex != -1) {
+				targetIndex = Math.Min(targetIndex, possessionHerosIdx.Count);
 				possessionHerosIdx.Insert(targetIndex, heroIndex);
 				possessionHerosLevel.Insert(targetIndex, heroLevel);
 			} else {
@@ -1279,6 +1280,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
 				if (IsBtnActive) 
 				{
 					heroSkill.SetState(SKILLSTATE.READY);
+					uiSelectedHeroSkill = heroSkill;
 
 					if (inputController != null) {
 						inputController.SetCriticalRate(heroSkill);
