@@ -172,14 +172,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             this.state = state;
 
-            // USED and HERO_STATE_LIMITED_AT_THIS_TURN hide the whole button and return early, so
-            // the HERO_STATE_LIMITED_AT_THIS_TURN case in the switch below is never reached.
-            bool enable = !(state == SKILLSTATE.USED || state == SKILLSTATE.HERO_STATE_LIMITED_AT_THIS_TURN);
+            // USED hides the whole button and returns early; HERO_STATE_LIMITED_AT_THIS_TURN is
+            // handled by the switch below.
+            bool enable = state != SKILLSTATE.USED;
 
             if (gameObject.activeSelf != enable)
                 gameObject.SetActive(enable);
 
-            if (state == SKILLSTATE.USED || state == SKILLSTATE.HERO_STATE_LIMITED_AT_THIS_TURN)
+            if (state == SKILLSTATE.USED)
                 return;
 
             // Colours are reset to white before each visible state because the limited-turn look
