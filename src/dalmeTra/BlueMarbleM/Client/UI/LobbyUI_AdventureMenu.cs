@@ -255,6 +255,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 case 3:
                     TimeClick();
                     break;
+                default:
+                    m_AdventureIdx = 0;
+                    AllowBackKey = true;
+                    break;
             }
         }
 
@@ -504,9 +508,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_RootMenuList[i].m_IngRemainTime.text = ComUtils.GetFormatTime(m_RootMenuList[i].m_RemainTimeSec);
                         
                         // This is the same pricing formula as SetAdventureInfo, so the shown price
-                        // and the m_DirectMoney charged must stay in sync. m_DirectMoney is not
-                        // refreshed here, so the confirm popup charges the price computed at the
-                        // last list response.
+                        // and the m_DirectMoney charged must stay in sync. m_DirectMoney is
+                        // refreshed here too, so the confirm popup charges the price shown.
                         float UpdatedTime = (float)Math.Ceiling((double)m_RootMenuList[i].m_RemainTimeSec / 60);
 
                         int ItemCount = Mathf.CeilToInt(UpdatedTime * GoodsCntByTimeUnit / TimeUnit);
@@ -515,6 +518,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             ItemCount = MaxGoodsCnt;
                         }
                         m_RootMenuList[i].m_IngPrice.text = ItemCount.ToString();
+                        m_RootMenuList[i].m_DirectMoney = ItemCount;
 
                         // When the countdown reaches zero, updating stops before the list is
                         // re-requested. The response then switches the slot to its finished state,
@@ -644,8 +648,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         #region 탐험 상세 조회
         /// <summary>
         /// The detail, character list and dice list requests are chained so the adventure screen
-        /// opens only after all three succeed. A failure at any step re-enables the back key but
-        /// leaves ignoreAllEvents set.
+        /// opens only after all three succeed. A failure at any step re-enables the back key and
+        /// clears ignoreAllEvents.
         /// </summary>
         private void ResponseUserAdventureDetail(WebResponse.ResponseData response)
         {
@@ -656,6 +660,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             else
             {
                 AllowBackKey = true;
+                UICamera.ignoreAllEvents = false;
             }
         }
 
@@ -668,6 +673,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             else
             {
                 AllowBackKey = true;
+                UICamera.ignoreAllEvents = false;
             }
         }
 
@@ -680,6 +686,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             else
             {
                 AllowBackKey = true;
+                UICamera.ignoreAllEvents = false;
             }
         }
 
@@ -749,7 +756,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             StageIntent.Add("go_adventure_StageIdx", m_AdventureIdx);
             SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby,
                                                                   "panel(lobby_ui_adventure_menu_space)",
-                                                                  GameCommon.m_UiCenter, null, CheckReturnCallBack);
+                                                                  GameCommon.m_UiCenter, StageIntent, CheckReturnCallBack);
             m_AdventureIdx = 0;
         }
 
@@ -904,7 +911,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 {
                     LobbySceneController.Instance.m_IsDirect = true;
                     // A direct value of 1 marks an early finish, and the price charged is the one
-                    // captured at the last list refresh.
+                    // last shown by the countdown.
                     RequestUserAdventureReward(1, 1, m_RootMenuList[0].m_DirectMoney);
 
                 };
