@@ -246,7 +246,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 								tIconReplaceSprite.gameObject.SetActive(true);
 
 								m_FXSpaceObjList[i].SetActive(false);
-								tIconSprite.gameObject.SetActive(true);
+								tIconSprite.gameObject.SetActive(false);
 								m_FXIconObjList[i].SetActive(false);
 								m_FXIconReplaceObjList[i].SetActive(true);
 
