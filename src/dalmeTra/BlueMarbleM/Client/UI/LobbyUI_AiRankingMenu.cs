@@ -611,7 +611,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			else
 			{
 				// Releases the input lock when the start is refused. The clover spent in StartGame
-				// is not returned on this path.
+				// is returned on this path.
+				SingletonGO<UserAccount>.Instance.UserInfo.Clover += 1;
+				LobbySceneController.Instance.m_LobbyUITopMenu.PerformanceBalloon();
 				UICamera.ignoreAllEvents = false;
 				AllowBackKey = true;
 				yield return null;

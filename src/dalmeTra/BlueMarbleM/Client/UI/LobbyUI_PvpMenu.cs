@@ -1685,7 +1685,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    else
 		    {
 			    // On a shortage every start-item toggle is unticked and input is handed back. The
-			    // balloon already taken in StartGame is not returned here.
+			    // balloon already taken in StartGame is returned here.
+			    SingletonGO<UserAccount>.Instance.UserInfo.Clover++;
+			    LobbySceneController.Instance.m_LobbyUITopMenu.PerformanceBalloon();
 			    for (int i = 0; i < m_ToggleStartItemButtonRoot.Count; i++)
 			    {
 				    m_ToggleStartItemButtonRoot[i].value = false;
