@@ -46,6 +46,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// </summary>
 		private float m_LeftTime = 0f; //1초마다 시간 갱신
 		private ResultGame m_ResultInfo = new ResultGame();
+		private int? m_SavedCullingMask; //변경 전 카메라 컬링 마스크
 		private void Start()
 		{
 			// In Korean, a further text is added to the challenge name before it fills the
@@ -107,13 +108,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			UnityHelper.MonoSingleton<TutorialManager>.Instance.EnterChallenge();
 		}
 		/// <summary>
-		/// Undoes the camera setup made for the hero model. The culling mask of one UI layer bit is
-		/// increased by one, and the quad and main camera come back.
+		/// Undoes the camera setup made for the hero model. The culling mask saved before it was
+		/// changed is restored, and the quad and main camera come back.
 		/// </summary>
 		public override void DestroyContents()
 		{
 			NGUITools.DestroyChildren(LobbySceneController.Instance.m_DetailModelRoot);
-			LobbySceneController.Instance.CharModelCamera.cullingMask++;
+			if (m_SavedCullingMask != null)
+			{
+				LobbySceneController.Instance.CharModelCamera.cullingMask = m_SavedCullingMask.Value;
+				m_SavedCullingMask = null;
+			}
 			LobbySceneController.Instance.m_DetailModelCameraRoot.SetActive(false);
 			LobbySceneController.Instance.m_CharModelQuad.SetActive(true);
 			LobbySceneController.Instance.MainCamera.enabled = true;
@@ -771,6 +776,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						LobbySceneController.Instance.CharModelCamera.targetTexture = m_HeroChallenge.m_renderTexture;
 						LobbySceneController.Instance.m_CharModelQuad.SetActive(false);
 						LobbySceneController.Instance.m_DetailModelCameraRoot.SetActive(true);
+						if (m_SavedCullingMask == null)
+							m_SavedCullingMask = LobbySceneController.Instance.CharModelCamera.cullingMask;
 						LobbySceneController.Instance.CharModelCamera.cullingMask = 1 << 5; //UI 레이어만 표시
 
 						NGUITools.DestroyChildren(LobbySceneController.Instance.m_DetailModelRoot);
@@ -874,6 +881,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_ResultInfo.IsWin = false;
 						LobbySceneController.Instance.m_CharModelQuad.SetActive(false);
 						LobbySceneController.Instance.m_DetailModelCameraRoot.SetActive(true);
+						if (m_SavedCullingMask == null)
+							m_SavedCullingMask = LobbySceneController.Instance.CharModelCamera.cullingMask;
 						LobbySceneController.Instance.CharModelCamera.cullingMask = 1 << 5; //UI 레이어만 표시
 						// Leaves the hero model in place when the hero card uses the shared model
 						// root.
