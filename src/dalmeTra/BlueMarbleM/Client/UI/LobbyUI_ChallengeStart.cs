@@ -1076,6 +1076,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                UnityHelper.MonoSingleton<SoundManager>.Instance.PlaySound("PVP_START", SoundInfoData.SoundType.FX);
                SingletonGO<AppMGR>.Instance.OnGameStart(GameController.GameMode.Challenge, null, heroIdx, true, 9, 2, m_recInfo.ChallengeIdx, challengekindidx: m_recInfo.ChallengeKindIdx);
                m_StartBtn.SetActive(false);
+               m_CancelBtn.SetActive(true);
                m_CurReward.gameObject.SetActive(false);
                m_NextReward.gameObject.SetActive(false);
                m_AlwaysCurReward.gameObject.SetActive(false);
