@@ -1001,7 +1001,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         private void SelectedCostumeList()
         {
             // PreIdx is zero-based and GradeIdx starts at C = 1. An index with no case, such as
-            // SSS, keeps the previously selected list.
+            // SSS, keeps the previously selected list, or an empty list when none was selected.
             switch ((Global.GradeIdx)(PreIdx + 1))
             {
                 case Global.GradeIdx.C:
@@ -1018,6 +1018,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     break;
                 case Global.GradeIdx.SS:
                     SelectCostumeList = SSCostumeList;
+                    break;
+                default:
+                    if (SelectCostumeList == null)
+                    {
+                        SelectCostumeList = new List<CostumeDataList>();
+                    }
                     break;
             }
 
@@ -1704,8 +1710,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (costumeDataInfo == null)
                 return;
 
-            // Previewing the costume the grade already wears does nothing more. The default model
-            // stays visible and the return button stays hidden.
+            // Previewing the costume the grade already wears shows the default model again and
+            // hides the return button.
             if (UserCharCardList[PreIdx].CostumeIdx != costumeidx)
             {
                 UnityEngine.Animation defaultChar = CharAniList[PreIdx];
@@ -1733,6 +1739,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // The return button lets the player go back from a preview to the costume actually
                 // worn.
                 this.ReturnObj.SetActive(true);
+            }
+            else
+            {
+                ShowPreviewCharacterModel(CharAniList[PreIdx].gameObject);
+                this.ReturnObj.SetActive(false);
             }
         }
 
@@ -1968,14 +1979,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // the return button then show the worn costume.
             CharAniList[PreIdx] = animationCharacter.GetComponent<UnityEngine.Animation>();
 
-            // CostumeObj also points at the new default model, so the next ShowCostume or
-            // DestroyObjAll destroys that model too.
-            this.CostumeObj = animationCharacter;
+            // CostumeObj holds only preview models, so the new default model is not kept there
+            // and the next ShowCostume does not destroy it.
+            this.CostumeObj = null;
 
             // update load model on renderer display.
             if (this.displayCharacterModel != null)
             {
-                if (this.displayCharacterModel.Equals(this.CostumeObj))
+                if (this.displayCharacterModel.Equals(animationCharacter))
                 {
                     // rendering display model is same with changed.
                     return;
@@ -1987,7 +1998,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
             }
 
-            this.displayCharacterModel = this.CostumeObj;
+            this.displayCharacterModel = animationCharacter;
         }
 
         private CCharCardInfo SelectCCharCardInfo;
