@@ -343,10 +343,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					// shows three slots.
 					if (this.m_SelectCharacterMaterialIdx[j] == num3)
 					{
-						// This adds into index j of the merged list. That only lines up with the
-						// target's slot j while neither of the target's materials was dropped for
-						// having an index of 0.
-						list2[j] += num4;
+						// This adds into the merged entry of the target's slot j. Its position is j
+						// less the target slots before it that were dropped for having an index of 0.
+						int pos = 0;
+						for (int k2 = 0; k2 < j; k2++)
+						{
+							if (this.m_SelectCharacterMaterialIdx[k2] > 0)
+							{
+								pos++;
+							}
+						}
+						list2[pos] += num4;
 					}
 					else
 					{
