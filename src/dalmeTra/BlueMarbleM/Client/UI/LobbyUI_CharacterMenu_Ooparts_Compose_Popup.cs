@@ -393,11 +393,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
             }
 
-            // Merges the picked relic's materials by position. When slot j uses the same item as
-            // the first relic's slot j, the counts are added, for example 3 + 5 gives one slot
-            // needing 8. Any other item gets a new slot, even if it matches the first relic's
-            // other slot. Index j into selectBoardMaterialCount only lines up when the first
-            // relic's earlier slots were all valid.
+            // Merges the picked relic's materials into the board. When an item is already on the
+            // board, the counts are added, for example 3 + 5 gives one slot needing 8. Any other
+            // item gets a new slot.
             for (int j = 0; j < m_SelectComposeOopartsMaterialIdx.Count; j++)
             {
                 int selectItemIdx = m_SelectComposeOopartsMaterialIdx[j];
@@ -405,9 +403,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 if (selectItemIdx > 0)
                 {
-                    if (m_SelectOopartsMaterialIdx[j] == selectItemIdx)
+                    int boardPos = selectBoardMaterial.IndexOf(selectItemIdx);
+                    if (boardPos >= 0)
                     {
-                        selectBoardMaterialCount[j] = selectBoardMaterialCount[j] + selectNeedCount;
+                        selectBoardMaterialCount[boardPos] = selectBoardMaterialCount[boardPos] + selectNeedCount;
                     }
                     else
                     {
@@ -1158,10 +1157,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     go.uiEventTrigger.onClick.Add(evDele);
                 };
 
-                // The delegate is set only once. It captures the list from the first build, so on
-                // later builds showUserOopartsList is not the list the rows read.
-                if (m_UIListScroll.onInitializeItem == null)
-                    m_UIListScroll.onInitializeItem = OnSetOopartsComposeList;
+                // The delegate is set on every build so the rows read the current list.
+                m_UIListScroll.onInitializeItem = OnSetOopartsComposeList;
 
                 m_UIListScroll.Init(showUserOopartsList.Count, true);
             }
