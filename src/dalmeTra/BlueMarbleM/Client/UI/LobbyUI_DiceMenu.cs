@@ -441,9 +441,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					int t_PriceStringType = t_diceinfo.BuyGoldMission_StrIdx;
 					int t_aparam = t_diceinfo.Aparam;
 
-					// When the filter is set to owned only, m_IsBuyDiceShow is false and nothing
-					// is instantiated at all. The grid is left empty.
-					if(m_IsBuyDiceShow == true)
+					// When the filter is set to owned only, m_IsBuyDiceShow is false and only
+					// owned dice (UserDiceIdx other than -1) are instantiated.
+					if(m_IsBuyDiceShow == true || t_userdiceidx != -1)
                     {
 						var t_objret = Instantiate(m_DiceListPrefab, m_DiceListGrid.transform);
 						UILabel wearLbl = t_objret.wearLabel;
