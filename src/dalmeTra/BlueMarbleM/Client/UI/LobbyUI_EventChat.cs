@@ -56,7 +56,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         CharacterInfo characterInfo;
         /// <summary>
         /// Width multiplier for the line limit, set in ConnectChat from integer division of the
-        /// screen width by 1280. Widths under 1280 give 0, so the limit is also 0.
+        /// screen width by 1280, never below 1.
         /// </summary>
         int LimitInterpol = 1;
         /// <summary>
@@ -78,7 +78,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             
             // Integer division: 1920 / 1280 = 1, 2560 / 1280 = 2.
-            LimitInterpol = Screen.width / 1280;
+            LimitInterpol = Mathf.Max(1, Screen.width / 1280);
             MeUserId = SingletonGO<UserAccount>.Instance.UserInfo.UserId.ToString();
             UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.Lobby.EMERGENCY_NOTICE, OnEmergencyNotice);
             UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.EMERGENCY_NOTICE, OnEmergencyNotice);
@@ -371,8 +371,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 message1.UserId = id;
             }
             bool Isme = MeUserId.Equals(userid);
-            // Substring(0, 2) throws for nicknames shorter than two characters.
-            bool IsCM = nickname.Substring(0, 2) == "CM" ? true : false;
+            // Nicknames shorter than two characters are never CM.
+            bool IsCM = nickname.StartsWith("CM", StringComparison.Ordinal) ? true : false;
             message1.IsMe = Isme;
             message1.IsCM = IsCM;
             OpenChatHistoryList.Add(message1);
@@ -390,8 +390,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             if (!string.IsNullOrEmpty(message))
             {
-                var sp = nickname.Substring(0,2);
-                if(sp == "CM")
+                if(nickname.StartsWith("CM", StringComparison.Ordinal))
                 {
                     //CM 색상
                     return string.Format("[A566FFFF]{0}: [-][D1B2FF]{1}[-]", nickname, message);
