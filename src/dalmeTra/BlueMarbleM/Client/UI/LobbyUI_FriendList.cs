@@ -679,6 +679,8 @@ public sealed class LobbyUI_FriendList : ViewController
 					{
 						m_BalloonDisableList.Add(Friend.Adventure.gameObject);
 						m_BalloonLeftTimeCheckList.Add(Friend.spriteSelect.gameObject);
+						m_BalloonLeftTimeSpriteBGList.Add(Friend.SendBalloonSprite.gameObject);
+						m_BalloonLeftTimeArrowList.Add(Friend.spriteNew.gameObject);
 						// m_BalloonLeftTime keeps the smallest positive cooldown among listed
 						// rows. For example, rows with fTime 300 and 120 leave it at 120, so all
 						// rows unlock when the shortest one ends.
