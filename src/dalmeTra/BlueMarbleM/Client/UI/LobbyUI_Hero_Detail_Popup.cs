@@ -339,9 +339,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		}
 
 		/// <summary>
-		/// Calls itself with no frame yield until at least one pooled item is active. It only
-		/// returns once WrapContent has turned on an item, so if none ever become active it never
-		/// stops.
+		/// Runs again on the next frame until at least one pooled item is active. OnAllItem is only
+		/// called once WrapContent has turned on an item.
 		/// </summary>
 		private void WaitFrame()
 		{
@@ -362,12 +361,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// 다 열릴 때까지 요청합니다.
 			if (!isEnable)
 			{
-				WaitFrame();
+				StartCoroutine(WaitFrameNext());
 				return;
 			}
 
 			// 아이템이 표시되는 순간을 이벤트로 획득합니다.
 			this.m_RecycleListScroll.OnAllItem();
+		}
+
+		private System.Collections.IEnumerator WaitFrameNext()
+		{
+			yield return null;
+			WaitFrame();
 		}
 
 		private void SetSelectInfo(int star, int level, Transform selectTransform)
