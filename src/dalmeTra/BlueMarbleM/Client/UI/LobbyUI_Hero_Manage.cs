@@ -191,13 +191,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		/// <summary>
 		/// The hero list reply is chained into the adventure detail request; only that second reply
-		/// rebuilds the list and lifts the input block.
+		/// rebuilds the list. A failed hero list reply lifts the input block at once.
 		/// </summary>
 		void ResponseAllHeroList(WebResponse.ResponseData response)
 		{
             if (response.Success)
             {
                 WebRequest.UserAdventureDetail(3, ResponseUserHeroAdventureDetail);
+            }
+            else
+            {
+                UICamera.ignoreAllEvents = false;
+                AllowBackKey = true;
             }
         }
 
@@ -613,10 +618,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
 
 			string clipName = string.Empty;
-			m_DetailModelAnimation.Stop();
 
 			if (m_DetailModelAnimation != null)
 			{
+				m_DetailModelAnimation.Stop();
 				switch (playClipCount)
 				{
 				case 0:
