@@ -701,7 +701,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_FBSuccess = true;
                 // Marks the flow as a fresh connection so SNSInviteEventCallBack shows the
                 // connected toast once.
-                WebRequest.SNSFriendEvent(this.SNSFriendEventCallBack, FacebookManager.Instance.UserInfo.Id);
+                WebRequest.SNSInviteEvent(this.SNSInviteEventCallBack, FacebookManager.Instance.UserInfo.Id);
             }
             else
             {
