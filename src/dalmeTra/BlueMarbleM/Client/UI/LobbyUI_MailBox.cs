@@ -704,7 +704,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // changed while it is being searched.
                 List<UserMail> deletedList = new List<UserMail>();
 
-                for (int i = 0; i < mCurrentMailList.Count; i++)
+                for (int i = 0; Response.mailbox.deleted != null && i < mCurrentMailList.Count; i++)
                 {
                     for (int j = 0; j < Response.mailbox.deleted.Count; j++)
                     {
@@ -882,6 +882,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 RefreshNewMark();
             }
+            else
+            {
+                UI_CommonPopup.DelOk del = () =>
+                {
+                    return;
+                };
+
+                SingletonGO<ViewControllerMGR>.Instance.NotifyMessageBox(response.ResponseMessage, del);
+
+                UICamera.ignoreAllEvents = false;
+                AllowBackKey = true;
+            }
         }
 
         private string mail_language(string mess)
@@ -984,6 +996,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
 
                 RefreshNewMark();
+            }
+            else
+            {
+                UI_CommonPopup.DelOk del = () =>
+                {
+                    return;
+                };
+
+                SingletonGO<ViewControllerMGR>.Instance.NotifyMessageBox(response.ResponseMessage, del);
+
+                UICamera.ignoreAllEvents = false;
+                AllowBackKey = true;
             }
         }
 
@@ -1410,6 +1434,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_MailListScroll.Init(mTextMailList.Count, false);
             }
 
+            UICamera.ignoreAllEvents = false;
             AllowBackKey = true;
         }
 
