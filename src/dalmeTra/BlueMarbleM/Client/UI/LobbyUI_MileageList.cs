@@ -24,6 +24,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         private string m_MileageStepString;
 
         private GameObject m_CompleteObj = null;
+        private Dictionary<Transform, GameObject> m_CharImageDict = new Dictionary<Transform, GameObject>();
       
         #region VIRTUAL_FUNCTION
         public override void CreateContents()
@@ -127,6 +128,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 UIItemDisplayListInfo sc = go as UIItemDisplayListInfo;
                 sc.Index = seq;
+                ClearCharImage( sc.SpriteList[ 0 ].transform );
+                ClearCharImage( sc.SpriteList[ 4 ].transform );
 
                 int step    = seq + 1;
                 // seq is the 0-based row index into the table list, and step is the 1-based number
@@ -195,6 +198,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             // one depth above it at a fixed 110 by 183 size, so it sits inside the
                             // frame.
                             GameObject imageGO = SingletonGO<GuiMGR>.Instance.LoadUI( "character2d", cardResInfo.ImagePrefab, sc.SpriteList[ 0 ].transform, Vector3.zero, Vector3.one, "model_2d" );
+                            m_CharImageDict[ sc.SpriteList[ 0 ].transform ] = imageGO;
                             UI2DSprite sprite = imageGO.GetComponent<UI2DSprite>();
                             if ( sprite != null )
                             {
@@ -308,6 +312,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                 sc.SpriteList[ 5 ].spriteName                   = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter( cardInfo.Grade ).ToLower();                               
                                 sc.SpriteList[ 7 ].spriteName                   = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter( cardInfo.Grade ).ToLower();
                                 GameObject imageGO                              = SingletonGO<GuiMGR>.Instance.LoadUI( "character2d", cardResInfo.ImagePrefab, sc.SpriteList[ 4 ].transform, Vector3.zero, Vector3.one, "model_2d" );
+                                m_CharImageDict[ sc.SpriteList[ 4 ].transform ] = imageGO;
                                 UI2DSprite sprite = imageGO.GetComponent<UI2DSprite>();
                                 if ( sprite != null )
                                 {
@@ -465,6 +470,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 SetList();
                 m_CompleteObj.SetActive( true );
                 m_CompleteObj              = null;
+            }
+        }
+
+        private void ClearCharImage( Transform parent )
+        {
+            GameObject old;
+            if ( m_CharImageDict.TryGetValue( parent, out old ) )
+            {
+                if ( old != null )
+                    UnityEngine.Object.Destroy( old );
+                m_CharImageDict.Remove( parent );
             }
         }
 
