@@ -150,6 +150,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				WebRequest.MissionAchievementList((int)MissionType.Weekly, WeeklyResponseMissionList);
 			}
+			else
+			{
+				AllowBackKey = true;
+				UICamera.ignoreAllEvents = false;
+			}
 		}
 
 		public void WeeklyResponseMissionList(WebResponse.ResponseData response)
@@ -197,6 +202,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				UICamera.ignoreAllEvents = true;
 
 				WebRequest.MissionAchievementList((int)MissionType.Event, EventResponseMissionList);
+			}
+			else
+			{
+				AllowBackKey = true;
+				UICamera.ignoreAllEvents = false;
 			}
 		}
 
@@ -351,12 +361,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					{
 						m_LeftTimeList[i]--;
 						m_LeftTimeLabel[i].text = EventLeftTime(m_LeftTimeList[i]);
-						if(m_LeftTimeList[i] <= 0)
+						if(m_LeftTimeList[i] == 0)
 						{
 							// Setting the event toggle off and on again fires
 							// OnClickToggleMission, which rebuilds the tab once an event mission
-							// expires. This happens on every tick while any entry stays at or
-							// below zero.
+							// expires. This happens once, on the tick an entry reaches zero.
 							m_ToggleList[2].Set(false);
 							m_ToggleList[2].Set(true);
 						}
@@ -669,14 +678,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		/// <summary>
 		/// Clears and nulls all three lists before refetching so that WaitResponse, started below,
-		/// waits for the new event list and not the old one. The lists must be non-null here,
-		/// because Clear is called on each.
+		/// waits for the new event list and not the old one. Lists not yet loaded are skipped
+		/// when clearing.
 		/// </summary>
 		private void RefreashList(int index)
 		{
-			m_DailyMissionList.Clear();
-			m_WeeklyMissionList.Clear();
-			m_EventMissionList.Clear();
+			if(m_DailyMissionList != null) m_DailyMissionList.Clear();
+			if(m_WeeklyMissionList != null) m_WeeklyMissionList.Clear();
+			if(m_EventMissionList != null) m_EventMissionList.Clear();
 			m_DailyMissionList = null;
 			m_WeeklyMissionList = null;
 			m_EventMissionList = null;
@@ -824,12 +833,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 					info.LimitLabel.text = EventLeftTime(LeftTime);
 
-					// A recycled label is registered only once. It keeps the time from the first
-					// row it showed.
-					if(!m_LeftTimeLabel.Contains(info.LimitLabel))
+					// A recycled label is registered only once. Its time is replaced with that of
+					// the row it now shows.
+					int labelIndex = m_LeftTimeLabel.IndexOf(info.LimitLabel);
+					if(labelIndex < 0)
 					{
 						m_LeftTimeLabel.Add(info.LimitLabel);
 						m_LeftTimeList.Add(LeftTime);
+					}
+					else
+					{
+						m_LeftTimeList[labelIndex] = LeftTime;
 					}
 
 					info.MissionInfo.color = new Color32(131, 42, 3, 255);
