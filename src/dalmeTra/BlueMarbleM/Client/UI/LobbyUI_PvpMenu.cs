@@ -769,8 +769,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    {
 				WebResponseCurrentMap map = WebResponseCurrentMap.Create(response);
 			    m_CurrentMapIdx = map.CurrentMapIdx;
-			    m_RemainTime = map.NextMapIdx;
-			    m_NextMapIdx = map.RemainTime;
+			    m_RemainTime = map.RemainTime;
+			    m_NextMapIdx = map.NextMapIdx;
 			    
 			    SetMapListObjectEconomy();
 				
@@ -800,6 +800,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 	    /// </summary>
 	    IEnumerator CheckLeftTime(List<double> LeftTimeList)
 	    {
+		    List<int> eventIdxList = new List<int>();
+		    for (int k = 0; k < LeftTimeList.Count; k++)
+		    {
+			    eventIdxList.Add(k);
+		    }
 		    while (LeftTimeList.Count > 0)
 		    {
 			    for (int i = 0; i < LeftTimeList.Count; i++)
@@ -808,9 +813,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				    LeftTimeList[i]--;
 				    if (LeftTimeList[i] <= 0)
 				    {
-					    m_EventObjList[i].gameObject.SetActive(false);
+					    m_EventObjList[eventIdxList[i]].gameObject.SetActive(false);
 					    m_EventGrid.Reposition();
 					    LeftTimeList.RemoveAt(i);
+					    eventIdxList.RemoveAt(i);
 					    m_ActiveTweenList.RemoveAt(i);
 					    i--;
 				    }
@@ -849,12 +855,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		    // The frame expands from 180 to 330 in 10-pixel steps per frame. Clicks while the
 		    // height is between 180 and 330 are ignored, so an animation cannot be restarted
 		    // halfway.
-		    if (m_FrameSprite.localSize.y < 180)
+		    if (m_FrameSprite.localSize.y <= 180)
 		    {
 			    m_RankObj.SetActive(false);
 			    StartCoroutine(SizeupCor(true));
 		    }
-		    else if (m_FrameSprite.localSize.y > 330)
+		    else if (m_FrameSprite.localSize.y >= 330)
 		    {
 			    m_BankruptcyCount.gameObject.SetActive(false);
 			    StartCoroutine(SizeupCor(false));
@@ -1668,7 +1674,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			    // This waits for the balloon particle effect to finish. If the object was not
 			    // activated because the VERSUSAI tutorial is running, the wait ends immediately.
-			    yield return new WaitWhile(() => m_FXSubtractBalloon.GetComponentInChildren<ParticleSystem>().isPlaying);
+			    yield return new WaitWhile(() => m_FXSubtractBalloon.activeSelf && m_FXSubtractBalloon.GetComponentInChildren<ParticleSystem>().isPlaying);
 
 			    m_FXSubtractBalloon.SetActive(false);
 			    m_blockCol.enabled = false;
