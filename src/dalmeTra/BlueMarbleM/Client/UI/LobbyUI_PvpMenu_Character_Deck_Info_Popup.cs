@@ -480,11 +480,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 										iconSpriteGrade.spriteName = "oopart_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(checkOopartsInfo.grade).ToLower();
 										iconSpriteGradeLine.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(checkOopartsInfo.grade).ToLower();
 									}
-									if (checkOopartsInfo.Type == 2)
+									if (checkOopartsInfo != null && checkOopartsInfo.Type == 2)
 									{
 										iconCollaboEffect.gameObject.SetActive( true );
 									}	
-									else if ( checkOopartsInfo.Type == 5 )
+									else if ( checkOopartsInfo != null && checkOopartsInfo.Type == 5 )
 									{
 										iconCollaboLimitLabel.gameObject.SetActive(true);
 
