@@ -806,10 +806,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		// 캐릭터 보상 꾸미기
 		private void SetRewardChar(List<CCharCardInfo> charCardInfoList)
 		{
-			// The pool of display items only grows. Items are shown or hidden only when the pool
-			// is already large enough, so newly created ones are left as the prefab made them.
+			// The pool of display items only grows. When it grows, existing items are shown
+			// again, and newly created ones are left as the prefab made them.
 			if(m_RewardInfo.CharacterList.Count < charCardInfoList.Count)
 			{
+				foreach( UICharacterDisplayInfo item in m_RewardInfo.CharacterList )
+					if ( item != null ) item.gameObject.SetActive( true );
 				int cnt = charCardInfoList.Count - m_RewardInfo.CharacterList.Count;
 				for(int i = 0;i < cnt; ++i)
 				{
@@ -889,6 +891,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			if(m_RewardInfo.OopartsList.Count < oopartInfoList.Count)
 			{
+				foreach( UIOopartsDisplayInfo item in m_RewardInfo.OopartsList )
+					item.gameObject.SetActive( true );
 				int cnt = oopartInfoList.Count - m_RewardInfo.OopartsList.Count;
 				for(int i = 0;i < cnt; ++i)
 				{
@@ -951,6 +955,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			if(m_RewardInfo.HeroPieceList.Count < heropieceInfoList.Count)
 			{
+				foreach( UIItemDisplayInfo item in m_RewardInfo.HeroPieceList )
+					item.gameObject.SetActive( true );
 				int cnt = heropieceInfoList.Count - m_RewardInfo.HeroPieceList.Count;
 				for(int i = 0; i < cnt; ++i)
 				{
@@ -1220,6 +1226,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			// When there are no heroes, the empty label is drawn one depth above the list. In
 			// today's-map mode the whole hero section is also hidden.
+			this.m_HeroEventRootTransform.gameObject.SetActive(true);
 			if(HeroGroup.Count > 0)
 				m_EmptyHeroLabel.gameObject.SetActive(false);
 			else
