@@ -61,6 +61,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					var response = Intent["response"] as WebResponse.ResponseData;
 					QuestCurrentListCallBack(response);
 				}
+				else
+				{
+					WebRequest.QuestCurrentList(QuestCurrentListCallBack);
+				}
 				Intent = null;
 			}
 			else
