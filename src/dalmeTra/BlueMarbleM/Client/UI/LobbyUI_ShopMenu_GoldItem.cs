@@ -194,6 +194,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_LimitGoldItem = responseData.products.Find(item => item.ShopType == 1 && item.TabType == 3 && (item.SaleType == 3 || item.SaleType == 7));
                 m_LimitBalloonItem = responseData.products.Find(item => item.ShopType == 1 && item.TabType == 4 && (item.SaleType == 3 || item.SaleType == 7));
             }
+            else
+            {
+                m_MonthlyList = new List<Product>();
+                m_BalloonList = new List<Product>();
+            }
 
             AllowBackKey = true;
             UICamera.ignoreAllEvents = false;
@@ -960,11 +965,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     /// 시드 , 골드 상점 이동하는 UI원으로 이동하기
                     if (Goods == 100001)
                     {
-                        OnTopMenuAccess(2, 0);
+                        OnTopMenuAccess(2, 1);
                     }
                     else if (Goods == 100002)
                     {
-                        OnTopMenuAccess(3, 1);
+                        OnTopMenuAccess(3, 2);
                     }
 
 
