@@ -81,7 +81,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             EventDelegate evnetDelegateSkip = new EventDelegate();
             evnetDelegateSkip.Set(this, "OnClickSkip");
             m_GachaOpen.m_skip.onClick.Add(evnetDelegateSkip);
-            m_GachaOpen.m_skip.gameObject.SetActive(true);
+            m_GachaOpen.m_skip.gameObject.SetActive(response.Success == true);
 
             EventDelegate eventDelegateOpenAll = new EventDelegate();
             eventDelegateOpenAll.Set(this, "OnClickOpenAll");
