@@ -487,7 +487,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 var collaboInventory = SingletonGO<UserAccount>.Instance.m_OwnCollaboInventory;
                 m_Inventoryfull.gameObject.SetActive(false);
 
-                //콜라보조각이 2페이지로 넘어갈때 같은조각으로 채우는 리스트
+                //콜라보조각이 2페이지로 넘어갈때 1페이지에 표시된 조각을 채우는 리스트
                 List<RewardItem> m_OverPageReward = new List<RewardItem>();
 
                 for (int i = 0; i < m_RewardCommonItemList.Count; i++)
@@ -517,14 +517,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         }
                         else if (IsOverPage == false)
                         {
-                            // This runs when the pieces outnumber collaboPieceList. The current
-                            // entry is added once per slot to m_OverPageReward, and the loop
-                            // stops. Example: 6 slots and 8 pieces. Slots 0–5 are filled, then
-                            // entry 6 is queued 6 times. Removing those later takes out copies
-                            // equal to entry 6, never entries 0–5.
+                            // This runs when the pieces outnumber collaboPieceList. The entries
+                            // already shown are added to m_OverPageReward, and the loop stops.
+                            // Example: 6 slots and 8 pieces. Slots 0–5 are filled, then entries
+                            // 0–5 are queued. Removing those later leaves entries 6 and 7.
                             IsOverPage = true;
                             for (int x = 0; x < collaboPieceList.Count; x++)
-                                m_OverPageReward.Add(m_RewardCommonItemList[i]);
+                                m_OverPageReward.Add(m_RewardCommonItemList[x]);
 
                             break;
                         }
