@@ -644,6 +644,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 					RequestResourceLast();
 				}
+				else
+				{
+					StopRequestIndicator();
+
+					string defaultTitle = SingletonGO<StrMGR>.Instance.GetString(STRING.COMMON_ERROR);
+					string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, defaultTitle);
+					CreateCommonPopupOut(title, response.ResponseMessage, OnClickTouch);
+				}
 			});
 		}
 
