@@ -86,9 +86,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				// This clears the background field on the stored display info entry itself, not
-				// only the texture that is on screen.
-				currentDisplayInfo.uiSpriteBackground = null;
+				// This clears only the texture that is on screen, not the background field on the
+				// stored display info entry.
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = null;
@@ -132,7 +132,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			// If the requested language has no entry, English for the same region is used. This
@@ -154,7 +154,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = GetDisplayInfoByServiceTargetAndLanguage(AppSettings.eServiceTarget.China_Licensed, languageCode);
@@ -174,7 +174,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = GetDisplayInfoByServiceTargetAndLanguage(AppSettings.eServiceTarget.China_NoLicensed, languageCode);
