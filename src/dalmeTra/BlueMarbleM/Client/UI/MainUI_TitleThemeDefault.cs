@@ -95,7 +95,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = null;
@@ -142,7 +142,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = GetDisplayInfoByServiceTargetAndLanguage(AppSettings.eServiceTarget.Korea, languageCode);
@@ -163,7 +163,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = GetDisplayInfoByServiceTargetAndLanguage(AppSettings.eServiceTarget.Thailand, languageCode);
@@ -184,7 +184,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = GetDisplayInfoByServiceTargetAndLanguage(AppSettings.eServiceTarget.China_Licensed, languageCode);
@@ -207,7 +207,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				currentDisplayInfo.logo.SetActive(false);
 
-				currentDisplayInfo.uiSpriteBackground = null;
+				uiTextureBackground.mainTexture = null;
 			}
 
 			MainUI_Title.DisplayInfoByLanguage displayInfo = GetDisplayInfoByServiceTargetAndLanguage(AppSettings.eServiceTarget.China_NoLicensed, languageCode);
