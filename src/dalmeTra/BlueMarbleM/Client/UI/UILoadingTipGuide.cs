@@ -181,7 +181,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// </summary>
 		private void Start()
 		{
-			// The list is rebuilt from the components attached to this object every time Start
+			// The components attached to this object are collected into the list every time Start
 			// runs.
 			this.RefreshComponents();
 		}
@@ -191,10 +191,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// </summary>
 		private void RefreshComponents()
 		{
-			// RefreshComponents calls ClearUiComponents, which destroys the registered components
-			// before they are collected again; anything added through AddUiComponent before Start
-			// is destroyed here.
-			this.ClearUiComponents();
+			// RefreshComponents drops entries that were destroyed and keeps the registered
+			// components; anything added through AddUiComponent before Start stays in the list.
+			this.components.RemoveAll(target => null == target);
 
 			var targetComponents = this.GetComponents<UILoadingTipGuideComponent>();
 			if (null == targetComponents)
