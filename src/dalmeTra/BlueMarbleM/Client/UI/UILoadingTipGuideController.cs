@@ -114,11 +114,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			this.playState = ePlayState.Stopped;
 
+			this.Hide();
+
 			// With no guides, currentIndex becomes -1, so Current returns null.
 			if (null != loadingTipGuides)
 				currentIndex = (loadingTipGuides.Length > 0) ? 0 : -1;
 			else
 				currentIndex = -1;
+
+			this.Show();
 
 			// Unlike the null check above, this loop throws if loadingTipGuides is null.
 			foreach (var loadingTipGuide in loadingTipGuides)
@@ -384,6 +388,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// Each cycle waits waitingTimeSeconds, then switches, then waits for the new
 				// guide's displayTimeSeconds.
 				yield return new WaitForSeconds(waitingTimeSeconds);
+
+				while (this.playState != ePlayState.Playing)
+					yield return null;
 
 				float currentTime = Time.time;
 				// Time.time never goes backwards and only the current time is stored, so this
