@@ -39,6 +39,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// </summary>
         private float savedSoundVolume;
 
+        /// <summary>
+        /// 뮤트 상태 여부
+        /// </summary>
+        private bool isMuted;
+
 
         /// <summary>
         /// 정지
@@ -46,7 +51,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         public override void Stop()
         {
             // Stopping also mutes the sound and remembers the volume, so a later Play can restore
-            // it; calling Stop twice would save the muted 0 and overwrite the remembered level.
+            // it; while already muted the remembered level is kept.
             if (this.videoPlayer != null && this.videoPlayer.isPlaying == true)
             {
                 this.videoPlayer.Stop();
@@ -54,8 +59,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             if (this.videoSound != null)
             {
-                this.savedSoundVolume = this.Volume;
+                if (this.isMuted == false)
+                {
+                    this.savedSoundVolume = this.Volume;
+                }
                 this.Volume = 0.0f;
+                this.isMuted = true;
             }
         }
         /// <summary>
@@ -75,6 +84,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // Restores the level saved by Stop or OnDisable; before either has run, this is
                 // the volume read in Awake.
                 this.Volume = this.savedSoundVolume;
+                this.isMuted = false;
             }
         }
         /// <summary>
@@ -138,6 +148,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (this.videoSound != null)
             {
                 this.Volume = this.savedSoundVolume;
+                this.isMuted = false;
             }
         }
         /// <summary>
@@ -149,8 +160,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 // Saves then mutes, the same order as Stop, so enable and disable pair up as
                 // restore and mute.
-                this.savedSoundVolume = this.Volume;
+                if (this.isMuted == false)
+                {
+                    this.savedSoundVolume = this.Volume;
+                }
                 this.Volume = 0.0f;
+                this.isMuted = true;
             }
         }
     }
