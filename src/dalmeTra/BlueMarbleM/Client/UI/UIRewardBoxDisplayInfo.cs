@@ -264,6 +264,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				popup.OnClickPopUpClose();
 			}
 
+			State = ChestState.Compelete;
 			CompleteBox();
 		}
 
