@@ -25,13 +25,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         int m_TutorialStep = 0;
 
         /// <summary>
-        /// The label lists are rebuilt on every call. AStep and BStep are not reset, though, so a
-        /// second run reads past the two entries.
+        /// The label lists are rebuilt and AStep and BStep restart from the first entry on every
+        /// call.
         /// </summary>
         public override void SetType(List<int> CurrentTutorialType, int Step)
         {
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 0));
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 1));
 
@@ -339,7 +341,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             else
             {
                 Finish();
-                StartCoroutine(CancelWaitActiveFalse());
+                LobbySceneController.Instance.StartCoroutine(CancelWaitActiveFalse());
             }
         }
 
