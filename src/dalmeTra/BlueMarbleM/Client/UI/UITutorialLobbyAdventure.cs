@@ -10,8 +10,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
     public class UITutorialLobbyAdventure : UITutorial
     {
         /// <summary>
-        /// ALabelList holds one TypeA caption per TypeA step; AStep is its read cursor and is never
-        /// reset, so a second pass through SetContent reads past the end.
+        /// ALabelList holds one TypeA caption per TypeA step; AStep is its read cursor, reset by
+        /// SetType.
         /// </summary>
         private List<string> ALabelList = new List<string>();
         private List<string> BLabelList = new List<string>();
@@ -29,6 +29,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // appending duplicate strings.
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
 
             //전투훈련
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString((int)eTEXTID.NOTICE, (int)eTEXTID.DUEL));

@@ -11,7 +11,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
     {
         /// <summary>
         /// Same layout as the other lobby tutorials: one TypeA caption and two TypeB comments, each
-        /// read with its own never-reset cursor.
+        /// read with its own cursor, reset by SetType.
         /// </summary>
         private List<string> ALabelList = new List<string>();
         private List<string> BLabelList = new List<string>();
@@ -29,6 +29,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Clearing first keeps repeated SetType calls from doubling the label lists.
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
 
             //챌린지
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString((int)eTEXTID.NOTICE, (int)eTEXTID.CHALLENGE_PVE));

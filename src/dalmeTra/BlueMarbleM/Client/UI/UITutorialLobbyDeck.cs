@@ -11,7 +11,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
     {
         /// <summary>
         /// One TypeA caption and six TypeB comments; AStep and BStep index these lists and are
-        /// never reset.
+        /// reset by SetType.
         /// </summary>
         private List<string> ALabelList = new List<string>();
         private List<string> BLabelList = new List<string>();
@@ -28,6 +28,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Clearing first prevents repeated SetType calls from stacking duplicate labels.
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
 
             //덱 설정
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString((int)eTEXTID.NOTICE, (int)eTEXTID.TUTO_LOBBY_DECK_01));

@@ -28,6 +28,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Clearing first prevents duplicate entries when SetType is called again.
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
 
             //주사위
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString((int)eTEXTID.NOTICE, (int)eTEXTID.TUTO_LOBBY_DICE_01));

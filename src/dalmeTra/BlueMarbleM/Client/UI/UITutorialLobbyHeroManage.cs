@@ -10,8 +10,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
     public sealed class UITutorialLobbyHeroManage : UITutorial
     {
         /// <summary>
-        /// One TypeA caption and four TypeB comments, each consumed in order by its own never-reset
-        /// cursor.
+        /// One TypeA caption and four TypeB comments, each consumed in order by its own cursor,
+        /// reset by SetType.
         /// </summary>
         private List<string> ALabelList = new List<string>();
         private List<string> BLabelList = new List<string>();
@@ -28,6 +28,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Clearing first keeps repeated SetType calls from duplicating labels.
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
 
             //영웅 관리
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString((int)eTEXTID.NOTICE, (int)eTEXTID.HERO_MANAGE));

@@ -25,6 +25,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             // Clearing first avoids duplicated comments on a repeated SetType.
             BLabelList.Clear();
+            BStep = 0;
             
             BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString((int)eTEXTID.NOTICE, (int)eTEXTID.OOPARTS_COMMENT));
             BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString((int)eTEXTID.NOTICE,(int)eTEXTID.OOPARTS_COMMENT_02));

@@ -24,6 +24,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Cleared first so calling SetType again does not duplicate the entries.
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 43));
             BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 47));
             BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 48));

@@ -21,6 +21,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             ALabelList.Clear();
             BLabelList.Clear();
+            AStep = 0;
+            BStep = 0;
             ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 40));
             BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 41));
             BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 42));
