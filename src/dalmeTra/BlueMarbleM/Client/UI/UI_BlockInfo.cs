@@ -155,6 +155,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         public void Init(IDictionary<string, JToken> jsonData)
         {
+            m_RecData = new stRecData();
             int.TryParse(jsonData["LandId"].ToString(), out m_RecData.SlotId);
             if (m_RecData.SlotId > -1)
             {
