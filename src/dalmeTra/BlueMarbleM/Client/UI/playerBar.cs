@@ -845,7 +845,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         }
         /// <summary>
         /// Here an increase pairs with the pinkish colour and the increase arrow. UpdateMoneyUpDown
-        /// uses the opposite mapping for the same direction.
+        /// uses the same mapping for the same direction.
         /// </summary>
         private void Set_MoneyUpDown(long _money)
         {
@@ -872,8 +872,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         private IEnumerator coChangeMoney(long _money, bool bStart = false)
         {
             // Colours and arrow come from dirtyMoney, which Set_Money sets before starting this
-            // coroutine. A value of -1 (money went down) picks the "arrow_increase" sprite and the
-            // pinkish colour, and +1 picks the opposite. That is the reverse of the pairing in
+            // coroutine. A value of +1 (money went up) picks the "arrow_increase" sprite and the
+            // pinkish colour, and -1 picks the opposite. That matches the pairing in
             // Set_MoneyUpDown.
             UpdateMoneyUpDown();
 
@@ -939,12 +939,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         private void UpdateMoneyUpDown()
         {
-            if (dirtyMoney == -1)
+            if (dirtyMoney == 1)
             {
                 m_MoneyChange.color = new Color(1, 58f / 255f, 176f / 255f);
                 m_MoneyUpDown.spriteName = "arrow_increase";
             }
-            else if (dirtyMoney == 1)
+            else if (dirtyMoney == -1)
             {
                 m_MoneyChange.color = new Color(58f / 255f, 165f / 255f, 1);
                 m_MoneyUpDown.spriteName = "arrow_decrease";
