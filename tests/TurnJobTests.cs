@@ -141,4 +141,36 @@ public class TurnJobTests : EngineTest
 		Assert.Equal(oopart, (int)seat.State["Oparts"][0]["Idx"]);
 		Assert.Equal(hero, SingletonGO<UserAccount>.Instance.CurrentChallengeInfo.SelectHeroIndex);
 	}
+
+	[Fact]
+	public void TheHeroChallengesCards_TappedTwiceInARound_MarkAndSendTheFirstPickOnly()
+	{
+		HostRun.ToLobby();
+		HostRun.Send("LobbySceneController", "OnClickChallenge");
+		Assert.True(HostRun.Until(() => HostRun.Shows("HeroChallenge(Clone)"), 1500), "no challenge\n" + HostRun.Screen());
+		HostRun.Send("HeroChallenge(Clone)", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeEnterButton"), 1500), "no entry\n" + HostRun.Screen());
+		HostRun.Send("ChallengeEnterButton", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeStartButton"), 1500), "no start\n" + HostRun.Screen());
+		HostRun.Send("ChallengeStartButton", "OnClick");
+
+		// The second card, then the first in the same moment: the mark is on the second only.
+		Assert.True(HostRun.Until(() => Round<GameUI_SelectHero>() && HostRun.Shows("HeroCard2"), 6000), "no hero to pick\n" + HostRun.Screen());
+		HostRun.Send("HeroCard2", "OnClick");
+		HostRun.Send("HeroCard1", "OnClick");
+		GameUI_SelectHero heroes = Object.FindObjectOfType<GameUI_SelectHero>();
+		Assert.True(heroes.heroSelectList[1].spriteSelect.gameObject.activeSelf, "the picked hero is not marked");
+		Assert.False(heroes.heroSelectList[0].spriteSelect.gameObject.activeSelf, "the other hero is marked");
+
+		// The first oopart, then the second: one pick is sent.
+		Assert.True(HostRun.Until(() => Round<GameUI_SelectOoparts>() && HostRun.Shows("OopartsCard1"), 1500), "no oopart to pick\n" + HostRun.Screen());
+		HostRun.Send("OopartsCard1", "OnClick");
+		HostRun.Send("OopartsCard2", "OnClick");
+		GameServer.Room room = Room();
+		System.Func<int, bool> sent = command => { lock (GameServer.Account.Gate) return room.Record.Any(p => p.Cmd == command); };
+		Assert.True(HostRun.Until(() => sent(330021), 1500), "the selection never finished\n" + HostRun.Screen());
+		GameServer.Seat seat = room.SeatOf(Assert.Single(GameServer.Account.All).UserId);
+		Assert.Single(seat.State["Oparts"]);
+		Assert.Equal((int)GameServer.Tables.Rows("Ooparts")[0]["Idx"], (int)seat.State["Oparts"][0]["Idx"]);
+	}
 }
