@@ -262,6 +262,22 @@ public class SocialJobTests : EngineTest
 		Assert.False(HostRun.Shows("ManageRow(Clone)"));
 	}
 
+	// A search shows its finds in place of the recommendations (a new player's: CPU-1, whom no one asked); cancelled, it
+	// shows the recommendations again.
+	[Fact]
+	public void Friends_ASearchCancelled_TheRecommendationsShowAgain()
+	{
+		ToFriends();
+		HostRun.Send("panel(lobby_ui_friend_list)(Clone)", "OnClickManageFriends");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RecommendRow(Clone)") && Idle()), "no one was recommended\n" + HostRun.Screen());
+		HostRun.Send("m_Input", "Insert", "nobody");
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickFriendSearch");
+		Assert.True(HostRun.Until(() => !HostRun.Shows("RecommendRow(Clone)") && Idle()), "a name no one has found someone\n" + HostRun.Screen());
+		HostRun.Send("panel(lobby_ui_friend_manage)(Clone)", "OnClickSearchCancel");
+		Assert.True(HostRun.Until(() => HostRun.Shows("RecommendRow(Clone)")), "the recommendations never came back\n" + HostRun.Screen());
+		Assert.Contains("\"CPU-1\"", HostRun.Screen());
+	}
+
 	// The friendly match (issue 27): CPU-2's request accepted, CPU-2 invited from its row of the friends list. The
 	// room opens with both players (the computer ready at once) and the day's friendly matches left; the master's
 	// start plays the match on the board (held to its first two rounds) to the friendly result, whose count of
