@@ -236,6 +236,11 @@ public class CharacterJobTests : EngineTest
 		Open("menuCostume", "CostumeCharacterCard(Clone)");
 		HostRun.Send("TabCostumePacks", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("CostumeGoods(Clone)")), HostRun.Screen());
+		// Back to the characters and to the packs again: each tab gets its own rows back.
+		HostRun.Send("TabCostumeCharacters", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("CostumeCharacterCard(Clone)") && !HostRun.Shows("CostumeGoods(Clone)")), HostRun.Screen());
+		HostRun.Send("TabCostumePacks", "OnClick");
+		Assert.True(HostRun.Until(() => HostRun.Shows("CostumeGoods(Clone)") && !HostRun.Shows("CostumeCharacterCard(Clone)")), HostRun.Screen());
 		// Each pack shows its price (a product without its RES_Product row shows none).
 		Assert.All(Enumerable.Range(1, Count("CostumeGoods(Clone)")), n => Assert.NotEqual("", Text("CostumeGoods(Clone)#" + n + "/ExpLabel")));
 		int gems = player.Seed, price = int.Parse(Text("CostumeGoods(Clone)#1/ExpLabel"));
