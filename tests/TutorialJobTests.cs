@@ -62,6 +62,8 @@ public class TutorialJobTests : EngineTest
 		Assert.True((bool)Field(stage, "diceFail"));
 		Assert.Equal("3.15K", ((UILabel)Field(Field(stage, "myPlayerBar"), "currentMoneyLabel")).text);
 		Assert.Equal("0", ((UILabel)Field(Field(stage, "enemyPlayerBar"), "currentMoneyLabel")).text);
+		// Its turn gauge counts the three turns: 1, 2, 3.
+		Assert.Equal("3", ((UILabel)Field(TutorialResource.Instance.TurnGauge, "countLabel")).text);
 		Assert.True(HostRun.Until(() => TutorialResource.Instance.ResultCharacter.gameObject.activeSelf, 300), "no result");
 		Assert.True(HostRun.Within(HostRun.InLobby, 60), "the lobby never opened\n" + HostRun.Screen());
 	}
