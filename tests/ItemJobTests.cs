@@ -28,12 +28,20 @@ public class ItemJobTests : EngineTest
 			.First(r => Program.FindTarget(r) != null && Program.FindTarget(r).GetComponent<UIDiceDisplayInfo>().DiceIcon.spriteName == icon);
 	}
 
+	static int DiceRows() { return HostRun.Screen().Split('\n').Count(l => l.Trim() == "DiceCell(Clone)"); }
+
 	[Fact]
 	public void Dice_TheSecondDieIsPutInUse_ThenEnchanted_AndAGemPurchaseBeyondTheGemsIsStopped()
 	{
 		GameServer.Account player = Lobby();
 		Do("menuDice", "OnClickButton");
 		Assert.True(HostRun.Until(() => HostRun.Shows("DiceCell(Clone)")), "the dice menu never opened\n" + HostRun.Screen());
+		// The list's filter: the owned dice only, then all again.
+		int listed = DiceRows();
+		Do("panel(lobby_ui_dice_menu)(Clone)", "OnListUpOwnClick");
+		Assert.Equal(player.Dices.Count(d => (int)d["UserDiceIdx"] > 0), DiceRows());
+		Do("panel(lobby_ui_dice_menu)(Clone)", "OnListUpAllClick");
+		Assert.Equal(listed, DiceRows());
 		JObject second = player.Dices.Where(d => (int)d["UserDiceIdx"] > 0).Last();
 		string icon = (string)GameServer.Tables.Row("RES_Dice", "ResIdx", (int)second["ResIdx"])["DiceImageFile"];
 
