@@ -161,6 +161,13 @@ public class ShopJobTests : EngineTest
 		Assert.Equal(gold + 12000, Server.Gold);
 		HostRun.Send("ui_commonpopup_out(Clone)/CancelButton", "OnClick");
 		Wait(() => UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>().Length == 0, "the message box never closed");
+		// Its ok instead goes to the gem tab (the gem packs), not the daily pack tab.
+		HostRun.Send("BuyTrigger", "OnClick");
+		Wait(() => UnityEngine.Object.FindObjectsOfType<UI_CommonPopup>().Length == 1, "the missing gems were never told again");
+		HostRun.Send("ui_commonpopup_out(Clone)/OkButton", "OnClick");
+		Wait(() => Rows("ProductRow") == 2 && Idle(), "the gem tab never listed its two packs");
+		Assert.True(UnityEngine.Object.FindObjectOfType<LobbyUI_ShopMenu_GoldItem>().m_ToggleList[1].value);
+		Assert.Equal(0, Rows("MonthlyRow"));
 
 		// The mileage list: the first step is reached and paid (1,000 gold and 10 gems), then marked.
 		HostRun.Send("panel(lobby_ui_shop_menu_gold)(Clone)", "OnClickGetMileage");
