@@ -49,6 +49,9 @@ public class BoardJobTests : EngineTest
 		Assert.Equal(2, room.Seats.Count);
 		Assert.Contains(room.Seats, s => s.Computer);
 		GameServer.Seat me = room.Seats.First(s => !s.Computer);
+		dalmeTra.BlueMarbleM.Client.UI.playerBar bar = UnityEngine.Object.FindObjectsOfType<dalmeTra.BlueMarbleM.Client.UI.playerBar>().Single(b => b.Player != null && b.Player.IsUserPlayer);
+		long money = bar.Player.CurrentMoney;
+		Assert.True(string.IsNullOrEmpty(bar.m_MoneyUpDown.spriteName));
 		HostRun.Send("Btn_Dice/btnDice", "OnPress", "true");
 		HostRun.Frames(10);
 		HostRun.Send("Btn_Dice/btnDice", "OnPress", "false");
@@ -58,6 +61,9 @@ public class BoardJobTests : EngineTest
 
 		// The game's auto button plays the player's turns on until the result.
 		HostRun.Send("ui_Auto", "OnClick");
+		// The player's bar shows its money's first change with the arrow of its way (a loss the decrease arrow).
+		Assert.True(HostRun.Until(() => !string.IsNullOrEmpty(bar.m_MoneyUpDown.spriteName), 10000), "the player's money never changed\n" + HostRun.Screen());
+		Assert.Equal(bar.Player.CurrentMoney < money ? "arrow_decrease" : "arrow_increase", bar.m_MoneyUpDown.spriteName);
 		Assert.True(HostRun.Until(() => HostRun.Shows("(0)GameUI_PVPResult"), 20000), "no result\n" + HostRun.Screen());
 		Assert.True(room.Ended);
 		Assert.Equal(1, me.Player.Battles.Count);
