@@ -68,4 +68,3 @@ public class H_EVENT_LIST {
 	public const int	EV_HI_DISEASE					= 2202;	// 질병확산
 	public const int	EV_HI_SHOOT						= 2203;	// 타계의탄생
 };
-
