@@ -1,7 +1,3 @@
-using dalmeTra.BlueMarbleM.Client;
-using System;
-using UnityEngine;
-
 /// <summary>
 /// Every value is a position in one shared text list, numbered without gaps from 0 to 330.
 /// Inserting or renumbering a constant in the middle shifts every later index, so new entries go at
