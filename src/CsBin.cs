@@ -93,63 +93,6 @@ public class WebResponseFriendInviteEvent {
 
     }
 }
-[System.Serializable]
-public class ads {
-    public int AdIdx;
-    public int RewardCnt;
-    public int RemindTime;
-}
-
-public class WebResponseAdsList {
-    /// <summary>
-    /// The list reply reads ads.current, while the reward reply reads ads.updated from the same
-    /// "ads" key.
-    /// </summary>
-    public adsList ads;
-    [System.Serializable]
-    public class adsList {
-        public List<ads> current;
-    }
-
-    public static WebResponseAdsList Create(WebResponse.ResponseData source) {
-        return JsonUtility.FromJson<WebResponseAdsList>(source.Value.ToString());
-    }
-}
-
-public class WebResponseAdsStart {
-    public int AdKey;
-
-    public static WebResponseAdsStart Create(WebResponse.ResponseData source) {
-        return JsonUtility.FromJson<WebResponseAdsStart>(source.Value.ToString());
-    }
-}
-
-public class WebResponseAdsReward {
-    public adsList ads;
-    [System.Serializable]
-    public class adsList {
-        public List<ads> updated;
-    }
-    public List<Item> rewards;
-    /// <summary>
-    /// long, because JsonUtility would not load a value beyond int range into an int field.
-    /// </summary>
-    public long currentTime;
-
-    public static WebResponseAdsReward Create(WebResponse.ResponseData source) {
-        return JsonUtility.FromJson<WebResponseAdsReward>(source.Value.ToString());
-    }
-}
-
-public class WebResponseInviteURL {
-    public string InviteMessage;
-    public string InviteUrl;
-
-    public static WebResponseInviteURL Create(WebResponse.ResponseData source) {
-        return JsonUtility.FromJson<WebResponseInviteURL>(source.Value.ToString());
-    }
-}
-
 public class WebResponseWebEventList {
     public List<WebEventListData> wEvents;
 
