@@ -77,7 +77,7 @@ namespace UnityEngine
         private static readonly List<Animation> s_Waiting = new List<Animation>(); // not yet played on their own
         private bool m_AutoPlayed;
 
-        static Animation() { MoreFrames.AnimationStep += Tick; }
+        static Animation() { Player.AnimationStep += Tick; }
         public Animation() { s_Waiting.Add(this); }
 
         public AnimationClip clip { get; set; }

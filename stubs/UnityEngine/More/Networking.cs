@@ -261,7 +261,7 @@ namespace UnityEngine.Networking
             catch (IOException) { failure = "Cannot connect to destination host"; }
             catch (UnauthorizedAccessException) { failure = "Cannot connect to destination host"; }
 
-            MoreFrames.Post(() => Finish(code, body, failure));
+            Player.Post(() => Finish(code, body, failure));
         }
 
         // On the main thread, at the start of a frame.

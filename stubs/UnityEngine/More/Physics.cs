@@ -141,7 +141,7 @@ namespace UnityEngine
         {
             if (s_Running) return;
             s_Running = true;
-            MoreFrames.PhysicsStep += Step;
+            Player.PhysicsStep += Step;
         }
 
         private static void Step()

@@ -128,7 +128,7 @@ namespace UnityEngine
         private Vector3 m_Last;
         private bool m_HasLast;
 
-        static TrailRenderer() { MoreFrames.AnimationStep += Step; }
+        static TrailRenderer() { Player.AnimationStep += Step; }
         public TrailRenderer() { s_All.Add(this); }
 
         /// <summary>Seconds a point of the trail lasts.</summary>
