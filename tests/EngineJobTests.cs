@@ -1,4 +1,4 @@
-// The settings' language change (issue 18) through the host's scenes and the game server's stand-in: the
+// The settings' language change through the host's scenes and the game server's stand-in: the
 // game restarts from its Entry scene (RootManager's cleanup of the shared objects and their rebuilding) and
 // comes back to the title in the language chosen.
 using dalmeTra.BlueMarbleM.Client;

@@ -1,4 +1,4 @@
-// The items' jobs (issue 17: dice, ooparts, inventory, illustrated book, collabo) through the host's scenes, the
+// The items' jobs (dice, ooparts, inventory, illustrated book, collabo) through the host's scenes, the
 // shipped tables and the game server's stand-in, from the lobby as a player takes them (HostRun), with the
 // screen showing what the code made of the stand-in's answers.
 using System.Linq;

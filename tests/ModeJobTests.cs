@@ -1,4 +1,4 @@
-// The other ways to play (issue 20: the tutorials, adventure, story, challenge) through the host's scenes, the shipped
+// The other ways to play (the tutorials, adventure, story, challenge) through the host's scenes, the shipped
 // tables and the game server's stand-in, from the lobby as a player takes them (HostRun).
 using System.Linq;
 using dalmeTra.BlueMarbleM.Client.UI;

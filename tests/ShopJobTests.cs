@@ -1,4 +1,4 @@
-// The shop's, mail box's, coupon's and ads' jobs (issue 18) through the host's scenes, the shipped tables and the
+// The shop's, mail box's, coupon's and ads' jobs through the host's scenes, the shipped tables and the
 // game server's stand-in, driven as a player drives them: the lobby's own buttons, the rows of the screens'
 // lists, their buttons; what the code computed from the stand-in's answers is read on the screen and in the
 // player's account.

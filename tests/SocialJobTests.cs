@@ -1,4 +1,4 @@
-// The social jobs (issue 18: missions, quests, achievements, attendance, friends, chat, settings) through the
+// The social jobs (missions, quests, achievements, attendance, friends, chat, settings) through the
 // host's scenes, the shipped tables and the game server's stand-in, a new player each: the lobby's own button
 // opens the menu, the player acts on its rows as the host's `send` does, and the screen shows what the code made
 // of the stand-in's answers.
@@ -278,7 +278,7 @@ public class SocialJobTests : EngineTest
 		Assert.Contains("\"CPU-1\"", HostRun.Screen());
 	}
 
-	// The friendly match (issue 27): CPU-2's request accepted, CPU-2 invited from its row of the friends list. The
+	// The friendly match: CPU-2's request accepted, CPU-2 invited from its row of the friends list. The
 	// room opens with both players (the computer ready at once) and the day's friendly matches left; the master's
 	// start plays the match on the board (held to its first two rounds) to the friendly result, whose count of
 	// rewarded matches left is one less; back in the lobby the stand-in counts the match.

@@ -1,4 +1,4 @@
-// The start (issue 15) through the host's scenes and the game server's stand-in: a new player from the title
+// The start through the host's scenes and the game server's stand-in: a new player from the title
 // to the lobby home, the same data folder logging in again without the terms, and a closed port's message box.
 using System;
 using System.Net;

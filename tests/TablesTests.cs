@@ -1,4 +1,4 @@
-// The game tables (issue 16) as the game ships them (src/Resources/XML/KR): a new player through the host's
+// The game tables as the game ships them (src/Resources/XML/KR): a new player through the host's
 // scenes and the stand-in, whose patch window loads TableMGR's tables, to the lobby home, which shows the
 // character card the stand-in gave from the same rows.
 using System.Collections.Generic;

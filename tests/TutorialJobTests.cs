@@ -1,4 +1,4 @@
-// The tutorials (issue 20: the new player's in-game tutorial, the tutorial quests, the growth guide's reward)
+// The tutorials (the new player's in-game tutorial, the tutorial quests, the growth guide's reward)
 // through the host's scenes, the shipped tables and the game server's stand-in, as a player takes them (HostRun).
 using System.Linq;
 using dalmeTra.BlueMarbleM.Client.UI;
