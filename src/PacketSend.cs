@@ -261,7 +261,7 @@ public class PacketSend
                 string RoomKey = "", int MatchType = 0, int playAI = 0, long aIUserId = 0, int challengekindIdx= -1) // 친선전에서 쓰임
 	{
 
-        // 09.30 start - 게임 종료 시 캐릭터별 패킷을 보낼 때 보내는 정보가 달라 생기는 이슈
+        // 게임 종료 시 캐릭터별 패킷을 보낼 때 보내는 정보가 달라 생기는 이슈
         // 게임시작 패킷에 10판전 승 10판전 승률 정보를 한 번 더 넘기도록 개편
         UserPvpInfo pvpInfo = new UserPvpInfo();
         if (SingletonGO<UserAccount>.Instance.UserPvpInfo10 != null && SingletonGO<UserAccount>.Instance.UserPvpInfo10.Count > 0)
@@ -274,7 +274,6 @@ public class PacketSend
         var winMono10 = pvpInfo.monopoly;
         var lose10 = pvpInfo.failCnt;
         var contWin10 = pvpInfo.streak;
-        // 09.30 end
 
         Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("Mode", mode);

@@ -119,8 +119,8 @@ namespace dalmeTra.BlueMarbleM.Client
             public ResultData ActionResult; // Param["ActionResult"]
             public ParamData Params; // Param["Param"]
 
-            // 사용하지 않음. #5153, #5249 #5280 이슈 참고
-            [Obsolete("Not using. Let you refer to issue #5153, #5249 #5280")]
+            // 사용하지 않음.
+            [Obsolete("Not using.")]
             public int TargetLandId; // Param["LandId"] 이동한 후 위치한 타일 보드 번호
 
             [Serializable]
