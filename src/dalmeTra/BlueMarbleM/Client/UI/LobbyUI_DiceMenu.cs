@@ -515,8 +515,6 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 								BuyGemSprite.gameObject.SetActive(true);
 							}
 
-							int issueCheck = SingletonGO<UserAccount>.Instance.UserInfo.Level;
-
 							if (t_buygold == -1)
 							{
 								selectSprite.gameObject.SetActive(false);
