@@ -343,7 +343,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         }
 
         string data = Facebook.MiniJSON.Json.Serialize(param);
-        if (command == (int)RequestPacketDefine.PING)
+        if (command == RequestPacketDefine.PING)
         {
             Debug.Log(string.Format("<color=red>GameClient.Send() : Ping SendData ==> Command: {0}, Raw: {1}</color>", command, data));
         }
@@ -363,7 +363,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         byte encType = 1;
         // These three commands go as plain UTF-8. Every other command goes through
         // PacketSend.GetEncryptedData.
-        if (command == (int)RequestPacketDefine.JOIN_GAME || command == (int)RequestPacketDefine.UNSEND || command == (int)RequestPacketDefine.JOIN_OBSERVER)
+        if (command == RequestPacketDefine.JOIN_GAME || command == RequestPacketDefine.UNSEND || command == RequestPacketDefine.JOIN_OBSERVER)
         {
             //암호화 여부
             encType = 0;
@@ -538,7 +538,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         if (UnityEngine.Debug.unityLogger.logEnabled)
         {
             string message = string.Empty;
-            if (command != (int)RequestPacketDefine.PING)
+            if (command != RequestPacketDefine.PING)
             {
                 string prettyData = AppSettings.Instance.IsLive ? data : UnityHelper.Utility.ConvertJsonPrettify(data);
                 message = string.Format("<color=#0000FF>GameClient.GetPacketData() : Receive Protocol ==> [Command] = {0}</color>" + Environment.NewLine +
@@ -1093,13 +1093,13 @@ public sealed class GameClient : MonoSingleton<GameClient>
         exiting = true;
         // Drops every packet handler, so only the room-out reply is handled while leaving.
         OnPacketEvent.Clear();
-        AddPacketEventListener((int)ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
+        AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
         PacketSend.GameRoomOut(GameMode.ToString().ToUpper());
     }
 
     private void ReceiveGameRoomOut(PacketEvent packetEvent)
     {
-        RemovePacketEventListener((int)ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
+        RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
         OnCloseEvent.AddListener(ReceiveClose);
         Close();
     }
@@ -1145,7 +1145,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         ReadyToGo = true;
         elapsedTime = 0;
         OnErrorEvent.AddListener(OnGameError);
-        AddPacketEventListener((int)ResponsePacketDefine.PING, OnReceivePing);
+        AddPacketEventListener(ResponsePacketDefine.PING, OnReceivePing);
     }
 
     /// <summary>
@@ -1178,7 +1178,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
         if (State == RequestState.ReConnect)
         {
-            RemovePacketEventListener((int)ResponsePacketDefine.UNSEND, ReceiveUnSend);
+            RemovePacketEventListener(ResponsePacketDefine.UNSEND, ReceiveUnSend);
             OnConnectEvent.RemoveListener(ReceiveReConnect);
             State = RequestState.Disconnect;
             RequestReconnect();
@@ -1191,7 +1191,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
                 {
                     if (State == RequestState.Disconnect)
                     {
-                        RemovePacketEventListener((int)ResponsePacketDefine.UNSEND, ReceiveUnSend);
+                        RemovePacketEventListener(ResponsePacketDefine.UNSEND, ReceiveUnSend);
                         OnConnectEvent.RemoveListener(ReceiveReConnect);
                         State = RequestState.Disconnect;
                         RequestReconnect();
@@ -1201,7 +1201,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
             if (exiting)
             {
-                RemovePacketEventListener((int)ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
+                RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
                 OnErrorEvent.RemoveAllListeners();
                 OnCloseEvent.RemoveListener(ReceiveClose);
                 if (!IsResult)
@@ -1220,8 +1220,8 @@ public sealed class GameClient : MonoSingleton<GameClient>
     {
         ReceiveReconnectComplete();
         OnConnectEvent.RemoveListener(ReceiveReConnect);
-        AddPacketEventListener((int)ResponsePacketDefine.UNSEND, ReceiveUnSend);
-        AddPacketEventListener((int)ResponsePacketDefine.ERROR_RECONNECT, ReceiveReconnectError);
+        AddPacketEventListener(ResponsePacketDefine.UNSEND, ReceiveUnSend);
+        AddPacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, ReceiveReconnectError);
         PacketSend.ReqUnSendPacket(RoomIndex, LastPacketIndex, SpectorMode ? 1 : 0);
         Debug.LogWarning("GameClient.ReceiveReConnect() : UnSendPacket ==> " + LastPacketIndex);
     }
@@ -1376,7 +1376,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
         UICamera.ignoreAllEvents = false;
         IsEnterGame = false;
-        RemovePacketEventListener((int)ResponsePacketDefine.ERROR_RECONNECT, ReceiveReconnectError);
+        RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, ReceiveReconnectError);
         int errorCode = packetEvent.ErrorCode;
         // A non-negative code marks the reconnect error as final, so later socket errors stop
         // starting retries.

@@ -305,7 +305,7 @@ public class PacketSend
         userData.Add("MaxUserCnt", LobbyClient.Instance.MaxUserCnt);
 		userData.Add("MatchedUserIds", LobbyClient.Instance.MatchedUserIds);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.JOIN_GAME, userData);
+		GameClient.Instance.Send(RequestPacketDefine.JOIN_GAME, userData);
 	}
 
 	/// <summary>
@@ -319,7 +319,7 @@ public class PacketSend
 		userData.Add("RoomIdx", RoomIdx);
 		userData.Add("RoomKey", RoomKey);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.JOIN_OBSERVER, userData);
+		GameClient.Instance.Send(RequestPacketDefine.JOIN_OBSERVER, userData);
 	}
 
 	/// <summary>
@@ -330,7 +330,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("GameMode", gameMode);
-		GameClient.Instance.Send((int)RequestPacketDefine.GAME_ROOM_OUT, userData);
+		GameClient.Instance.Send(RequestPacketDefine.GAME_ROOM_OUT, userData);
 	}
 
 	#endregion GameOption Packets
@@ -346,7 +346,7 @@ public class PacketSend
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("RoomIdx", roomId);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.GAME_INFO, userData);
+		GameClient.Instance.Send(RequestPacketDefine.GAME_INFO, userData);
 	}
 
 	/// <summary>
@@ -360,7 +360,7 @@ public class PacketSend
 		userData.Add("RoomIdx", roomId);
 		userData.Add("CharIdx", charIdx);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.GAME_START, userData);
+		GameClient.Instance.Send(RequestPacketDefine.GAME_START, userData);
 	}
 
     /// <summary>
@@ -370,7 +370,7 @@ public class PacketSend
     {
         Dictionary<string, object> userData = CreateDefaultUserData();
 
-        GameClient.Instance.Send((int)RequestPacketDefine.DECIDE_FIRST_TURN_END, userData);
+        GameClient.Instance.Send(RequestPacketDefine.DECIDE_FIRST_TURN_END, userData);
     }
 
 	/// <summary>
@@ -380,7 +380,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)RequestPacketDefine.WHO_PLAY, userData);
+		GameClient.Instance.Send(RequestPacketDefine.WHO_PLAY, userData);
 	}
 
 	/// <summary>
@@ -390,7 +390,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)RequestPacketDefine.START_TURN, userData);
+		GameClient.Instance.Send(RequestPacketDefine.START_TURN, userData);
 	}
 
 	/// <summary>
@@ -401,7 +401,7 @@ public class PacketSend
 
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.TC_PASSTURNACTION_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.TC_PASSTURNACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -413,7 +413,7 @@ public class PacketSend
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("PowerGage", powerGage);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.TSA_DICEACTION_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.TSA_DICEACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -427,7 +427,7 @@ public class PacketSend
 		userData.Add("LandId", landId);
 		userData.Add("DoTakeOver", isTakeOver ? 1 : 0);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.VA_TAKEOVERACTION_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.VA_TAKEOVERACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -441,7 +441,7 @@ public class PacketSend
 		userData.Add("LandId", landId);
 		userData.Add("BuyLevel", level);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.VA_LANDBUYACTION_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.VA_LANDBUYACTION_C2S, userData);
 	}
 
 	/// <summary>
@@ -456,7 +456,7 @@ public class PacketSend
 		if (param != null)
 			userData.Add("SellList", param);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.VA_LANDSELL_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.VA_LANDSELL_C2S, userData);
 	}
 
     /// <summary>
@@ -470,7 +470,7 @@ public class PacketSend
         userData.Add("SelectType", type);
         userData.Add("SelectValue", id);  // 캐릭터 RoomIdx
         
-        GameClient.Instance.Send((int)H_SERVERPACKET.GA_SELECT_TARGET_C2S, userData);
+        GameClient.Instance.Send(H_SERVERPACKET.GA_SELECT_TARGET_C2S, userData);
     }
 
 	/// <summary>
@@ -484,7 +484,7 @@ public class PacketSend
 		if (action > 0)
 			userData.Add("Action", action);
 
-        GameClient.Instance.Send((int)H_SERVERPACKET.VA_PAYTOLLFEEACTION_C2S, userData);
+        GameClient.Instance.Send(H_SERVERPACKET.VA_PAYTOLLFEEACTION_C2S, userData);
 	}
 
     /// <summary>
@@ -503,7 +503,7 @@ public class PacketSend
         tripUserData.Add("DestLandId", destLandId);
         userData.Add("Param", tripUserData);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.TSA_SPACETRIP_ACTION_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.TSA_SPACETRIP_ACTION_C2S, userData);
     }
 
     /// <summary>
@@ -515,7 +515,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("Action", actionType);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.TSA_PRISON_ACTION_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.TSA_PRISON_ACTION_C2S, userData);
     }
 
 	/// <summary>
@@ -529,7 +529,7 @@ public class PacketSend
         userData.Add("Type", type);
 		userData.Add("HeroIdx", heroIdx);
 
-        GameClient.Instance.Send((int)H_SERVERPACKET.CA_USE_C2S, userData);
+        GameClient.Instance.Send(H_SERVERPACKET.CA_USE_C2S, userData);
     }
 
     /// <summary>
@@ -539,7 +539,7 @@ public class PacketSend
 	public static void AutoPlay()
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
-		GameClient.Instance.Send((int)RequestPacketDefine.AUTO_PLAY, userData);
+		GameClient.Instance.Send(RequestPacketDefine.AUTO_PLAY, userData);
 	}
 
 	/// <summary>
@@ -555,7 +555,7 @@ public class PacketSend
 		userData.Add(AppVersion, 	AppSettings.Instance.ApplicationVersion);
 		userData.Add(Marekt, 		AppSettings.Instance.currentBuildSettings.MarketCodeName);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.AUTO_PLAY, userData);
+		GameClient.Instance.Send(RequestPacketDefine.AUTO_PLAY, userData);
     }
 
     /// <summary>
@@ -567,7 +567,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("LandId", landId);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.GA_SELECT_LANDINFO_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.GA_SELECT_LANDINFO_C2S, userData);
     }
 
     /// <summary>
@@ -579,7 +579,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("SelectCardId", goldkeyId);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.VA_EVENTACTION_C2S, userData);
+		GameClient.Instance.Send(RequestPacketDefine.VA_EVENTACTION_C2S, userData);
     }
 
     public static void Emoticon(int emoticonIdx, string chatmessage, int teamIdx)
@@ -589,7 +589,7 @@ public class PacketSend
 		userData.Add("EmoticonIdx", emoticonIdx);
 		userData.Add("Message", chatmessage);
 
-        GameClient.Instance.Send((int)H_SERVERPACKET.GA_EMOTICON_C2S, userData);
+        GameClient.Instance.Send(H_SERVERPACKET.GA_EMOTICON_C2S, userData);
     }
 
 	//채팅창 -> 모든 패킷
@@ -598,7 +598,7 @@ public class PacketSend
 		Dictionary<string, object> userData = CreateDefaultUserData();
 		userData.Add("CheatName", command);
 
-		GameClient.Instance.Send((int)H_SERVERPACKET.GM_CHEAT_C2S, userData);
+		GameClient.Instance.Send(H_SERVERPACKET.GM_CHEAT_C2S, userData);
 	}
 
 	/// <summary>
@@ -613,7 +613,7 @@ public class PacketSend
 		userData.Add("LastPacketIdx", lastPacketIdx);
         userData.Add("IsObserver", IsObserver); //0:플레이어 , 1:관전자
 
-		GameClient.Instance.Send((int)RequestPacketDefine.UNSEND, userData);
+		GameClient.Instance.Send(RequestPacketDefine.UNSEND, userData);
 	}
 
 	/// <summary>
@@ -637,7 +637,7 @@ public class PacketSend
 		if (EvtHistorics != null)
 			userData.Add("EvtHistorics", EvtHistorics);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_CHAR_SKILL, userData);
+		GameClient.Instance.Send(RequestPacketDefine.SELECT_CHAR_SKILL, userData);
 	}
 
 	/// <summary>
@@ -653,7 +653,7 @@ public class PacketSend
         userData.Add("Auto", 1);
         userData.Add("SelectType", selectType);
 
-        GameClient.Instance.Send((int)RequestPacketDefine.SELECT_CHAR_SKILL, userData);
+        GameClient.Instance.Send(RequestPacketDefine.SELECT_CHAR_SKILL, userData);
     }
 
 	/// <summary>
@@ -663,7 +663,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_CHAR_SKILL_FINISH_END, userData);
+		GameClient.Instance.Send(RequestPacketDefine.SELECT_CHAR_SKILL_FINISH_END, userData);
 	}
 
     /// <summary>
@@ -674,7 +674,7 @@ public class PacketSend
         Dictionary<string, object> userData = CreateDefaultUserData();
         userData.Add("DeckIdx", deckIdx);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_MUDOCHAR, userData);
+		GameClient.Instance.Send(RequestPacketDefine.SELECT_MUDOCHAR, userData);
     }
 
     /// <summary>
@@ -690,7 +690,7 @@ public class PacketSend
         userData.Add("Auto", 1);
         userData.Add("SelectType", selectType);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_MUDOCHAR, userData);
+		GameClient.Instance.Send(RequestPacketDefine.SELECT_MUDOCHAR, userData);
     }
 
 	/// <summary>
@@ -699,7 +699,7 @@ public class PacketSend
 	public static void ReqSelectMudoCharFinish()
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
-		GameClient.Instance.Send((int)RequestPacketDefine.SELECT_MUDO_CHAR_FINISH_END, userData);
+		GameClient.Instance.Send(RequestPacketDefine.SELECT_MUDO_CHAR_FINISH_END, userData);
 	}
 
     #endregion Game Packets
@@ -727,7 +727,7 @@ public class PacketSend
         userData.Add("MapSize", MapSize);
         userData.Add("UserCnt", UserCnt);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.FRIENDLYROOMINFO, userData);
+		GameClient.Instance.Send(RequestPacketDefine.FRIENDLYROOMINFO, userData);
     }
 
     /// <summary>
@@ -740,7 +740,7 @@ public class PacketSend
 
         userData.Add("OutUserId", OutUserId);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.FRIEND_KICK, userData);
+		GameClient.Instance.Send(RequestPacketDefine.FRIEND_KICK, userData);
     }
 
     /// <summary>
@@ -761,7 +761,7 @@ public class PacketSend
         userData.Add("MapSize", MapSize);
         userData.Add("UserCnt", UserCnt);
 
-		GameClient.Instance.Send((int)RequestPacketDefine.FRIENDLYMATCHSTART, userData);
+		GameClient.Instance.Send(RequestPacketDefine.FRIENDLYMATCHSTART, userData);
     }
 
     /// <summary>
@@ -771,7 +771,7 @@ public class PacketSend
     {
         Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send((int)RequestPacketDefine.GL_RES_AREYOUREADY_C2S, userData);
+		GameClient.Instance.Send(RequestPacketDefine.GL_RES_AREYOUREADY_C2S, userData);
     }
 
     #endregion Friendly Packet
@@ -786,7 +786,7 @@ public class PacketSend
 
         userData.Add("UserId", UserAccount.Instance.UserInfo.UserId);
 
-        GameClient.Instance.Send((int)RequestPacketDefine.STARTOBSERVER, userData);
+        GameClient.Instance.Send(RequestPacketDefine.STARTOBSERVER, userData);
     }
     #endregion ObserverPacket
 }

@@ -148,11 +148,11 @@ public class NetTests : EngineTest
 			using (TcpClient peer = accept.Result)
 			{
 				NetworkStream stream = peer.GetStream();
-				game.Send((int)RequestPacketDefine.JOIN_GAME, new Dictionary<string, object> { { "RoomIdx", 12 } });
+				game.Send(RequestPacketDefine.JOIN_GAME, new Dictionary<string, object> { { "RoomIdx", 12 } });
 				game.Send(300104, new Dictionary<string, object> { { "Dice", 6 } });
 
 				Frame join = Frame.Read(stream);
-				Assert.Equal((int)RequestPacketDefine.JOIN_GAME, join.Command);
+				Assert.Equal(RequestPacketDefine.JOIN_GAME, join.Command);
 				Assert.Equal(0, join.Encrypt);
 				Assert.Equal(12, (int)JObject.Parse(Encoding.UTF8.GetString(join.Body))["RoomIdx"]);
 				Frame move = Frame.Read(stream);

@@ -38,7 +38,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             } //end while
 
             //내비두면, 시간 지나서 서버랑 통신오류 날 수 있으니 리무브.
-            UnityHelper.MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener((ushort)ResponsePacketDefine.PVPTEAMINVITESEL, SingletonGO<AppMGR>.Instance.ResponsePvpTeamInviteSEL);
+            UnityHelper.MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, SingletonGO<AppMGR>.Instance.ResponsePvpTeamInviteSEL);
 
             // The fail callback runs at most once and is then cleared, so a later path cannot fire
             // it again.
