@@ -99,15 +99,15 @@ public sealed class LobbyUI_Collabo_Upgrade_Popup : ViewController
             MaterialList[i].CharIcon.mainTexture= AssetBundles.GetCharacterIcon(costumeResIcon);
 
             switch (m_Data_Character.m_CollaboIdx) {
-                case (int)H_SHOP_COLLABO.COLLABO_MUDO:
+                case H_SHOP_COLLABO.COLLABO_MUDO:
                         MaterialList[i].CollaboIcon.spriteName   = "icon_collabo_character_mudo";
                     break;
 
-                case (int)H_SHOP_COLLABO.COLLABO_YULGANG:
+                case H_SHOP_COLLABO.COLLABO_YULGANG:
                         MaterialList[i].CollaboIcon.spriteName   = "icon_collabo_yulgang_s";
                     break;
 
-                case (int)H_SHOP_COLLABO.COLLABO_RAPPER:
+                case H_SHOP_COLLABO.COLLABO_RAPPER:
                         MaterialList[i].CollaboIcon.spriteName   = "icon_collabo_character_rapper";
                     break;
             }
