@@ -84,11 +84,11 @@ public class ItemUI_Ooparts : MonoBehaviour
                     {
                         icon_Plus.gameObject.SetActive(false);
                         icon_Lock.gameObject.SetActive(true);
-                        string _name = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)(int)EnStr_ETC.STRIDX_SLOT_LOCK)
+                        string _name = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)EnStr_ETC.STRIDX_SLOT_LOCK)
                             ,SingletonGO<TableMGR>.Instance.CharacterGradeConverter(data.m_SlotIdx + 1));
                         // The level shown is slot index times 5, e.g. slot 2 reads level 10; it is
                         // not read from m_SlotOpenType.
-                        string _level = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)(int)EnStr_ETC.STRIDX_SLOT_LOCK_LV), data.m_SlotIdx*5);
+                        string _level = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, (int)EnStr_ETC.STRIDX_SLOT_LOCK_LV), data.m_SlotIdx*5);
                         icon_Lock.text = string.Format("{0}\n{1}", _name,_level);
                     }
                     else if(_slotOpenType <= CharLevel)
