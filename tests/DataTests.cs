@@ -35,6 +35,6 @@ public class DataTests : EngineTest
 	{
 		string path = Path.Combine(ComUtils.GetResourceDirectory(), name + ".json.txt");
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
-		File.WriteAllText(path, ComUtils.AESEncrypt256((object)JsonMapper.ToObject(json)));
+		File.WriteAllText(path, ComUtils.AESEncrypt256(JsonMapper.ToObject(json)));
 	}
 }
