@@ -75,7 +75,7 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
             // A closed popup without a purchase reports return_cancel to the caller instead of the
             // toast.
             Dictionary<string, object> Result = new Dictionary<string, object>();
-            Result.Add("return_cancel", (bool)true);
+            Result.Add("return_cancel", true);
             IntentReturn = Result;
         }
     }

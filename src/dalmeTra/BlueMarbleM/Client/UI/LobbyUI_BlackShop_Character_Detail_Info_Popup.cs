@@ -867,7 +867,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
                 Mesh HexMesh = m_SelectMeshFilter.mesh;
                 HexMesh = SetMesh(hexagonStatValues, HexMesh);
-                m_SelectMeshRender.material.color = (Color32)(new Color32(38, 171, 240, 180));
+                m_SelectMeshRender.material.color = new Color32(38, 171, 240, 180);
                 m_SelectMeshFilter.mesh = HexMesh;
             }
         }
