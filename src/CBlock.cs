@@ -172,7 +172,7 @@ public class CBlock : CTurnObject
 
         var assetBundleName = blockModel;
         var blockAssetPath = Utility.CombinePath("block", assetBundleName);
-        goBlock = AssetBundleManagerExtensions.LoadAndInstantiate(blockAssetPath, assetBundleName, (Transform)null, true);
+        goBlock = AssetBundleManagerExtensions.LoadAndInstantiate(blockAssetPath, assetBundleName, null, true);
 
         if (bIsAtCorner)
         {
@@ -1905,7 +1905,7 @@ public class CBlock : CTurnObject
             {
                 string assetBundleName = string.Format("{0}_Prefab", ((isCorner) ? ComUtils.BoardCornerEffectName : ComUtils.BoardNormalEffectName));
                 var assetPath = Utility.CombinePath("effect", assetBundleName);
-                obj = PoolManager.Spawn(assetPath, assetBundleName, (Transform)null, true, 1, PoolManager.PoolMode.Once);
+                obj = PoolManager.Spawn(assetPath, assetBundleName, null, true, 1, PoolManager.PoolMode.Once);
             }
 
             if (obj != null)
