@@ -49,7 +49,7 @@ public class ObjectFader : MonoBehaviour
 
     protected void FadeIn()
     {
-        Widgets = new List<UIWidget>() { (UIWidget)Title, (UIWidget)Description, (UIWidget)Icon };
+        Widgets = new List<UIWidget>() { Title, Description, Icon };
         // Unassigned fields are dropped so the loop never touches a null widget.
         Widgets.RemoveAll( (UIWidget _item) => _item == null );
         foreach( UIWidget _Widget in Widgets )
