@@ -32,7 +32,7 @@ public class UITutorialInGameStep2 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// A tap only finishes the step once the script has gone inactive.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -43,7 +43,7 @@ public class UITutorialInGameStep2 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -55,7 +55,7 @@ public class UITutorialInGameStep2 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

@@ -33,7 +33,7 @@ public class UITutorialInGameStep3 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// Only a tap after the script turns inactive finishes the step.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -44,7 +44,7 @@ public class UITutorialInGameStep3 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -56,7 +56,7 @@ public class UITutorialInGameStep3 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

@@ -32,7 +32,7 @@ public class UITutorialInGameStep4 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// Taps while the script is active are ignored.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -43,7 +43,7 @@ public class UITutorialInGameStep4 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -55,7 +55,7 @@ public class UITutorialInGameStep4 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

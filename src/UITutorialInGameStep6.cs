@@ -33,7 +33,7 @@ public class UITutorialInGameStep6 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// A tap only counts once the script is inactive.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -44,7 +44,7 @@ public class UITutorialInGameStep6 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -56,7 +56,7 @@ public class UITutorialInGameStep6 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
