@@ -38,7 +38,7 @@ public class UITutorialInGameStep10 : UITutorialInGameBase
 		}
 		// A tap while the script is still active does nothing, so finishing needs a tap after it
 		// goes inactive.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -49,7 +49,7 @@ public class UITutorialInGameStep10 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -61,7 +61,7 @@ public class UITutorialInGameStep10 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

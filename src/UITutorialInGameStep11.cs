@@ -59,7 +59,7 @@ public class UITutorialInGameStep11 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// Taps only count once the script reports it is no longer active.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -70,7 +70,7 @@ public class UITutorialInGameStep11 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -82,7 +82,7 @@ public class UITutorialInGameStep11 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

@@ -28,7 +28,7 @@ public class UITutorialInGameStep12 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// Ignores taps while the script is still active.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -39,7 +39,7 @@ public class UITutorialInGameStep12 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -51,7 +51,7 @@ public class UITutorialInGameStep12 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

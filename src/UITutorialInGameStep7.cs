@@ -40,7 +40,7 @@ public class UITutorialInGameStep7 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// Taps during an active script are ignored.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -51,7 +51,7 @@ public class UITutorialInGameStep7 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -63,7 +63,7 @@ public class UITutorialInGameStep7 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

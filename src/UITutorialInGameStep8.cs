@@ -28,7 +28,7 @@ public class UITutorialInGameStep8 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// The step finishes only on a tap after the script goes inactive.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -39,7 +39,7 @@ public class UITutorialInGameStep8 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -51,7 +51,7 @@ public class UITutorialInGameStep8 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{

@@ -36,7 +36,7 @@ public class UITutorialInGameStep9 : UITutorialInGameBase
 			target.SetScript(scriptTextList[base.Step]);
 		}
 		// Ignores taps until the script is inactive.
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
@@ -47,7 +47,7 @@ public class UITutorialInGameStep9 : UITutorialInGameBase
 
 	protected override void ExecuteAction(TutorialAction target)
 	{
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			StepFinished();
 		};
@@ -59,7 +59,7 @@ public class UITutorialInGameStep9 : UITutorialInGameBase
 		{
 			target.SetScript(scriptTextList[base.Step]);
 		}
-		target.ClickCallback = (UnityAction)delegate
+		target.ClickCallback = delegate
 		{
 			if (!target.IsActive)
 			{
