@@ -261,7 +261,7 @@ public class LobbyUI_Adventure_Inventory : ViewController
             // 9999 is drawn in a gold colour to mark a full stack; any other count uses white.
             if (AdventureItemCount == 9999)
             {
-                go.levelLabel.color = new Color32((byte)242, (byte)176, (byte)7, (byte)255);
+                go.levelLabel.color = new Color32(242, 176, 7, 255);
             }
             else
             {

@@ -755,7 +755,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     if (m_FriendRequest != 1)
                     {
                         m_FriendBG.spriteName = "btn_friend_ask";
-                        m_FriendLabel.effectColor = new Color32((byte)156, (byte)66, (byte)17, (byte)255);
+                        m_FriendLabel.effectColor = new Color32(156, 66, 17, 255);
                         m_FriendLabel.transform.localPosition = Vector3.zero;
                         m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
                         m_FriendLabel.fontSize = 24;
@@ -763,7 +763,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     else
                     {
                         m_FriendBG.spriteName = "btn_friend_rejection";
-                        m_FriendLabel.effectColor = new Color32((byte)122, (byte)28, (byte)34, (byte)255);
+                        m_FriendLabel.effectColor = new Color32(122, 28, 34, 255);
                         m_FriendLabel.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
                         m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
                         m_FriendLabel.fontSize = 24;
@@ -780,7 +780,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     m_FriendBG.width = 104;
                     m_FriendBG.height = 104;
                     
-                    m_FriendLabel.effectColor = new Color32((byte)163, (byte)10, (byte)58, (byte)255);
+                    m_FriendLabel.effectColor = new Color32(163, 10, 58, 255);
                     m_FriendLabel.transform.localPosition = Vector3.zero;
                     m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 897);
                 }
@@ -788,7 +788,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             else if (m_Friend == 1)
             {
                 m_FriendBG.spriteName = "btn_replay";
-                m_FriendLabel.effectColor = new Color32((byte)0, (byte)0, (byte)0, (byte)255);
+                m_FriendLabel.effectColor = new Color32(0, 0, 0, 255);
                 m_FriendLabel.transform.localPosition = Vector3.down * 30.0f;
                 m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 91);
                 m_FriendLabel.fontSize = 19;
@@ -930,7 +930,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_FriendRequest = 1;
 
                 m_FriendBG.spriteName = "btn_friend_rejection";
-                m_FriendLabel.effectColor = new Color32((byte)122, (byte)28, (byte)34, (byte)255);
+                m_FriendLabel.effectColor = new Color32(122, 28, 34, 255);
                 m_FriendLabel.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
                 m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
 
@@ -977,7 +977,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_FriendRequest = 0;
 
                 m_FriendBG.spriteName = "btn_friend_ask";
-                m_FriendLabel.effectColor = new Color32((byte)156, (byte)66, (byte)17, (byte)255);
+                m_FriendLabel.effectColor = new Color32(156, 66, 17, 255);
                 m_FriendLabel.transform.localPosition = Vector3.zero;
                 m_FriendLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
 
