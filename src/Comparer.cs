@@ -112,8 +112,8 @@ public class sortAllBuildingValuableAscendingHelper : IComparer<CBlock>
     {
         // Building cost is truncated to int before comparing, so costs differing only in fractions
         // tie.
-        var val1 = (int)a.GetAllBuildingCost();
-        var val2 = (int)b.GetAllBuildingCost();
+        var val1 = a.GetAllBuildingCost();
+        var val2 = b.GetAllBuildingCost();
         return val1.CompareTo(val2);
     }
 }
@@ -122,8 +122,8 @@ public class sortAllBuildingValuableDescendingHelper : IComparer<CBlock>
 {
     public int Compare(CBlock a, CBlock b)
     {
-        var val1 = (int)a.GetAllBuildingCost();
-        var val2 = (int)b.GetAllBuildingCost();
+        var val1 = a.GetAllBuildingCost();
+        var val2 = b.GetAllBuildingCost();
 
         if (val1 < val2)
         {
