@@ -303,7 +303,7 @@ public sealed class LobbyUI_Ads : MonoBehaviour
 
             // Only the first reward is looked up; the toast text depends only on whether there is
             // more than one reward.
-            var tItemNewInfo = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx((int)tdata.rewards[0].ItemIdx);
+            var tItemNewInfo = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(tdata.rewards[0].ItemIdx);
             if (tdata.rewards.Count > 1)
             {
                 string tstr = SingletonGO<StrMGR>.Instance.GetString(15, 359);

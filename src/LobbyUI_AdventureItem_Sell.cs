@@ -90,14 +90,14 @@ public class LobbyUI_AdventureItem_Sell : ViewController
 		CResItemInfo CurrencyInfo = TableMGR.Instance.GetResItemInfoByResIdx(ItemInfo.SellGoodsType);
 
 		m_ItemCnt = m_Data_Item.ItemCnt;
-		m_GoldCnt = (int)ItemInfo.SellPrice;
+		m_GoldCnt = ItemInfo.SellPrice;
 		m_ItemCurrencyIcon.spriteName = CurrencyInfo.IconSpriteName;
 		// Slot 3 holds the hero star and is shown only for type 301.
 		ItemInfoSprite[3].gameObject.SetActive(false);
 
 		if (ItemInfo != null)
 		{
-			m_ItemInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)ItemInfo.NameStrIdx);
+			m_ItemInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(ItemInfo.NameStrIdx);
 			m_ItemCntLabel.text = "X" + m_ItemCnt.ToString();
 			m_ItemSellCntLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(LOBBY_STR_TABLE, 135), "1");
 			m_ItemSellGoldLabel.text = ComUtils.GetComma(m_GoldCnt);
@@ -198,7 +198,7 @@ public class LobbyUI_AdventureItem_Sell : ViewController
 			m_IsButtonClick = true;
 			// Clamped to 1..owned count, so minus never goes below one. Example: 5 owned, at 2,
 			// gives 1 and slider 0.2.
-			m_SellCnt = (int)(Mathf.Clamp(m_SellCnt - 1, 1, m_Data_Item.ItemCnt));
+			m_SellCnt = Mathf.Clamp(m_SellCnt - 1, 1, m_Data_Item.ItemCnt);
 			// Setting the slider fires SetSellCnt; the click flag makes that call skip, so the
 			// exact button count is not overwritten by the rounded slider value.
 			m_SellSlider.value = (float)m_SellCnt / m_ItemCnt;
@@ -216,7 +216,7 @@ public class LobbyUI_AdventureItem_Sell : ViewController
 		if (eleCntValue < 1f)
 		{
 			m_IsButtonClick = true;
-			m_SellCnt = (int)(Mathf.Clamp(m_SellCnt + 1, 1, m_Data_Item.ItemCnt));
+			m_SellCnt = Mathf.Clamp(m_SellCnt + 1, 1, m_Data_Item.ItemCnt);
 			m_SellSlider.value = (float)m_SellCnt / m_ItemCnt;
 			m_ItemSellCntLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(LOBBY_STR_TABLE, 135), m_SellCnt.ToString());
 			m_ItemSellGoldLabel.text = ComUtils.GetComma(m_SellCnt * m_GoldCnt);
