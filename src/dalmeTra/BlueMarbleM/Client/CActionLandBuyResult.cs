@@ -13,7 +13,7 @@ namespace dalmeTra.BlueMarbleM.Client
         public CActionLandBuyResult()
             : base()
         {
-            Command = (int)GlobalDefine.Net.Command.Server.Play.BuyResult;
+            Command = GlobalDefine.Net.Command.Server.Play.BuyResult;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

@@ -17,7 +17,7 @@ namespace dalmeTra.BlueMarbleM.Client
         public CActionPvpDiceResult()
             : base()
         {
-            Command = (int)GlobalDefine.Net.Command.Server.Play.DiceResult;
+            Command = GlobalDefine.Net.Command.Server.Play.DiceResult;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

@@ -12,7 +12,7 @@ namespace dalmeTra.BlueMarbleM.Client
             // 서버 이벤트 핸들러(MultInGame::OnGameMessage())에 의해 
             // Command는 "810001"로 PacketEvent에서 처리됨
             // ----------------------------------------------------------------------------
-            Command = (int)GlobalDefine.Net.Command.Server.Play.InGameMessage;
+            Command = GlobalDefine.Net.Command.Server.Play.InGameMessage;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

@@ -20,7 +20,7 @@ namespace dalmeTra.BlueMarbleM.Client
 		#region Constructor
 		public CActionPvpLandChange() : base()
 		{
-			Command = (int)GlobalDefine.Net.Command.Server.Play.LandChange;
+			Command = GlobalDefine.Net.Command.Server.Play.LandChange;
 			Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
 		}
         #endregion

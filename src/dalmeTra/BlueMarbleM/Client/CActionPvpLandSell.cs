@@ -10,7 +10,7 @@ namespace dalmeTra.BlueMarbleM.Client
     {
         public CActionPvpLandSell() : base()
         {
-            Command = (int)GlobalDefine.Net.Command.Server.Play.LandSell;
+            Command = GlobalDefine.Net.Command.Server.Play.LandSell;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

@@ -81,11 +81,11 @@ namespace dalmeTra.BlueMarbleM.Client
             if (_players.Count >= 4)
             {
                 // With four or more players, more bankrupts than the team size shows nothing.
-                if (myBankrupts.Count > (int)GlobalDefine.TeamMGR.NumberOfTeamMembers)
+                if (myBankrupts.Count > GlobalDefine.TeamMGR.NumberOfTeamMembers)
                 {
                     return;
                 }
-                else if (myBankrupts.Count >= (int)GlobalDefine.TeamMGR.NumberOfTeamMembers)
+                else if (myBankrupts.Count >= GlobalDefine.TeamMGR.NumberOfTeamMembers)
                 {
                     // (4인 팀전) 파산한 두 유저가 같은 팀인 경우 출력하지 않음
                     CPlayer myBankrupt1 = myBankrupts[0];
@@ -103,7 +103,7 @@ namespace dalmeTra.BlueMarbleM.Client
             {
                 // Three players: the toast is skipped when bankrupts exceed the last-opponent
                 // limit.
-                if (myBankrupts.Count > (int)GlobalDefine.TeamMGR.NumberOfLastOpponentLimit_LandMortgage)
+                if (myBankrupts.Count > GlobalDefine.TeamMGR.NumberOfLastOpponentLimit_LandMortgage)
                 {
                     return;
                 }
