@@ -98,13 +98,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             CurrentTutorial = (int)UnityHelper.MonoSingleton<TutorialManager>.Instance.CurrentTutorial;
             // Completion is saved locally and the screen is closed only when the server reports
             // success; on failure the tutorial stays open and nothing is recorded.
-            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd((int)CurrentTutorial, (response) =>
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd(CurrentTutorial, (response) =>
             {
                 if (response.Success)
                 {
                     // SetTutorial runs before Finished(true), so the completion flag is already
                     // set when the manager reacts.
-                    SingletonGO<UserAccount>.Instance.SetTutorial((int)CurrentTutorial, 1);
+                    SingletonGO<UserAccount>.Instance.SetTutorial(CurrentTutorial, 1);
                     TypeA.SetActive(false);
                     TypeB.SetActive(false);
                     TypeC.SetActive(false);

@@ -93,11 +93,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             CurrentTutorial = (int)UnityHelper.MonoSingleton<TutorialManager>.Instance.CurrentTutorial;
             // The local flag and the closing of the view wait for a successful server response; a
             // failed response leaves the tutorial on screen.
-            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd((int)CurrentTutorial, (response) => 
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd(CurrentTutorial, (response) => 
             {
                 if (response.Success)
                 {
-                    SingletonGO<UserAccount>.Instance.SetTutorial((int)CurrentTutorial, 1);
+                    SingletonGO<UserAccount>.Instance.SetTutorial(CurrentTutorial, 1);
                     TypeA.SetActive(false);
                     TypeB.SetActive(false);
                     TypeC.SetActive(false);

@@ -89,11 +89,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             CurrentTutorial = (int)UnityHelper.MonoSingleton<TutorialManager>.Instance.CurrentTutorial;
             // Completion is recorded and the view closed only after the server confirms; on
             // failure the view stays open.
-            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd((int)CurrentTutorial, (response) =>
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd(CurrentTutorial, (response) =>
             {
                 if (response.Success)
                 {
-                    SingletonGO<UserAccount>.Instance.SetTutorial((int)CurrentTutorial, 1);
+                    SingletonGO<UserAccount>.Instance.SetTutorial(CurrentTutorial, 1);
                     TypeA.SetActive(false);
                     TypeB.SetActive(false);
                     TypeC.SetActive(false);

@@ -91,11 +91,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             CurrentTutorial = (int)UnityHelper.MonoSingleton<TutorialManager>.Instance.CurrentTutorial;
             // The local flag and the view removal are both gated on the server's success response.
-            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd((int)CurrentTutorial, (response) =>
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd(CurrentTutorial, (response) =>
             {
                 if (response.Success)
                 {
-                    SingletonGO<UserAccount>.Instance.SetTutorial((int)CurrentTutorial, 1);
+                    SingletonGO<UserAccount>.Instance.SetTutorial(CurrentTutorial, 1);
                     TypeA.SetActive(false);
                     TypeB.SetActive(false);
                     TypeC.SetActive(false);

@@ -82,11 +82,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             CurrentTutorial = (int)UnityHelper.MonoSingleton<TutorialManager>.Instance.CurrentTutorial;
             // Completion is saved and the view removed only after a successful server reply.
-            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd((int)CurrentTutorial, (response) =>
+            UnityHelper.MonoSingleton<TutorialManager>.Instance.TutorialEnd(CurrentTutorial, (response) =>
             {
                 if (response.Success)
                 {
-                    SingletonGO<UserAccount>.Instance.SetTutorial((int)CurrentTutorial, 1);
+                    SingletonGO<UserAccount>.Instance.SetTutorial(CurrentTutorial, 1);
                     TypeA.SetActive(false);
                     TypeB.SetActive(false);
                     TypeC.SetActive(false);
