@@ -171,7 +171,7 @@ public class MoneyAction
 			// 지불계정의 이펙트 뛰움 start
 			if (deptorList[i].player != null)
 			{
-				int idx = (int)payType;
+				int idx = payType;
 				int strDid = ComUtils.ConvertPayTypeToStrId(idx, true);
 				deptorList[i].player.ShowMoneyBalloon(-deptorList[i].dept, strDid);
 			}
@@ -247,7 +247,7 @@ public class MoneyAction
 		{
 			if (creaditorList[i].player != null)
 			{
-				int idx = (int)payType;
+				int idx = payType;
 				int strDid = ComUtils.ConvertPayTypeToStrId(idx, false);
 				creaditorList[i].player.ShowMoneyBalloon(creaditorList[i].dept, strDid);
 			}
@@ -415,7 +415,7 @@ public class MoneyAction
 		for (int i = 0; i < data.Count; i++)
 		{
 			// Integer scaling to MAX_MOVE_COUNT rounds down. Counts of 30 and 70 become 15 and 35.
-			data[i].moveCnt = (int)(MAX_MOVE_COUNT * data[i].moveCnt / totalCnt);
+			data[i].moveCnt = MAX_MOVE_COUNT * data[i].moveCnt / totalCnt;
 			
 			remainingTotalCnt += data[i].moveCnt;
 		}

@@ -342,7 +342,7 @@ namespace dalmeTra.BlueMarbleM.Client
                         if (parameters != null && parameters.Length > 0)
                         {
                             int player_index = (int)parameters[0];
-                            objectFound = GameController.Instance.GetPlayerByIndex((int)player_index);
+                            objectFound = GameController.Instance.GetPlayerByIndex(player_index);
                         }
                         else
                         {
