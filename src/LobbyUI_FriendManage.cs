@@ -350,7 +350,7 @@ public sealed class LobbyUI_FriendManage : ViewController
                     CostumeDataInfo costumeInfo = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(charCardInfo.CostumeIdx);
                     if (costumeInfo != null)
                     {
-                        string iconPath = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade((int)costumeInfo.CostumeResIdx, (Global.GradeIdx)costumeInfo.EquipGrade, costumeInfo.EquipType, (Global.GradeIdx)charCardInfo.Grade);
+                        string iconPath = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeInfo.CostumeResIdx, (Global.GradeIdx)costumeInfo.EquipGrade, costumeInfo.EquipType, (Global.GradeIdx)charCardInfo.Grade);
 
                         FriendObject.iconTexture.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(iconPath);
                     }

@@ -261,7 +261,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
          // Stage rows are looked up by win count, so the current row is for CurWinCount and the
          // next row for CurWinCount + 1. At full wins the next row is only read when CurWinCount <
          // MaxWinCount, so a missing row past the last stage is never touched.
-         CChallengeStageInfo challengeStageInfo = SingletonGO<TableMGR>.Instance.GetChallengeStageInfoByChallengeKindIdx(m_recInfo.ChallengeKindIdx, (int)m_recInfo.CurWinCount);
+         CChallengeStageInfo challengeStageInfo = SingletonGO<TableMGR>.Instance.GetChallengeStageInfoByChallengeKindIdx(m_recInfo.ChallengeKindIdx, m_recInfo.CurWinCount);
          CChallengeStageInfo nextStageInfo = SingletonGO<TableMGR>.Instance.GetChallengeStageInfoByChallengeKindIdx(m_recInfo.ChallengeKindIdx, m_recInfo.CurWinCount + 1);
          List<CChallengeStageInfo> challengeInfoList = SingletonGO<TableMGR>.Instance.GetChallengeWinRewardInfoByChallengeKindIdx(m_recInfo.ChallengeKindIdx);
 

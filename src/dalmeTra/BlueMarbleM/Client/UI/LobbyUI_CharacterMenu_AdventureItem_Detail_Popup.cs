@@ -340,7 +340,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 MaterialName.text = SingletonGO<StrMGR>.Instance.GetString(infoItem.NameStrIdx);
                 info.text = SingletonGO<StrMGR>.Instance.GetString(infoItem.DecStrIdx);
-                type.text = ComUtils.ConvertAdItemTypeToStr((int)infoItem.ItemType);
+                type.text = ComUtils.ConvertAdItemTypeToStr(infoItem.ItemType);
                 area.text = SingletonGO<StrMGR>.Instance.GetString(adInfo.AdventureTypeStrIdx) + "-" + SingletonGO<StrMGR>.Instance.GetString(adInfo.NameStrIdx);
 
                 // An OpenDay array of 7 entries means open every day. Only slot 0 is shown, and
