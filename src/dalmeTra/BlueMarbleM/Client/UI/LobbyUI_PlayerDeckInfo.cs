@@ -1066,7 +1066,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                         // takes the grade colour. Otherwise it is white.
                                         if(oopartsGrowUpInfo.MaxEnhance <= oopartsLevel)
                                         {
-                                            m_OopartsInfo[oopartsIdx].Level.color = ComUtils.OopartsGradeColorConverter((int)oopartsInfoByIdx.grade);
+                                            m_OopartsInfo[oopartsIdx].Level.color = ComUtils.OopartsGradeColorConverter(oopartsInfoByIdx.grade);
                                         }
                                         else
                                         {

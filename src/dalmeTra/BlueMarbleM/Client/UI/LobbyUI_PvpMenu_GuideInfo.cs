@@ -993,7 +993,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				var onClick = new EventDelegate(this, "OnClickHeroItemInfo");
 				EventDelegate.Parameter p0 = new EventDelegate.Parameter();
-				p0.value = (int)heropieceInfoList[i].Idx;
+				p0.value = heropieceInfoList[i].Idx;
 				p0.expectedType = typeof(int);
 				onClick.parameters[0] = p0;
 

@@ -107,7 +107,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                     SpriteList[1].gameObject.SetActive(true);
                                     // This type shows a star sprite numbered by the raw grade
                                     // value instead of the grade name.
-                                    SpriteList[1].spriteName = "img_hero_star_" + (int)AdventureItem.Grade;
+                                    SpriteList[1].spriteName = "img_hero_star_" + AdventureItem.Grade;
                                     gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(AdventureItem.Grade).ToLower();
                                     gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(AdventureItem.Grade).ToLower();
                                 }

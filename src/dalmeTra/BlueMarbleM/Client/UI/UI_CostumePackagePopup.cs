@@ -87,7 +87,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     go.gradeSpriteBg.gameObject.SetActive(false);
 
                 // Rows whose type matches no case keep whatever text the recycled row last showed.
-                switch ((int)ItemList[seq].ItemType)
+                switch (ItemList[seq].ItemType)
                 {
                     case Item.ITEM_TYPE_GEM:
                     case Item.ITEM_TYPE_GEM_3X:
