@@ -178,13 +178,13 @@ namespace dalmeTra.BlueMarbleM.Client {
 			if (buildSetting == null) {
 				return;
 			}
-			this.ApplicationVersion = (string)buildSetting.version;
-			this.ServiceTarget = (eServiceTarget)buildSetting.serviceTarget;
-			this.MarketKind = (eMarketKind)buildSetting.market;
-			this.TargetPlatform = (ePlatformTarget)buildSetting.targetPlatform;
+			this.ApplicationVersion = buildSetting.version;
+			this.ServiceTarget = buildSetting.serviceTarget;
+			this.MarketKind = buildSetting.market;
+			this.TargetPlatform = buildSetting.targetPlatform;
 			this.SetConnectionInfo(new ConnectionInfo(buildSetting.serviceTarget, buildSetting.Addresses));
 			this.DefaultLanguage = buildSetting.defaultLanguage;
-			this.ApplicationVersion = (string)buildSetting.version;
+			this.ApplicationVersion = buildSetting.version;
 		}
 
 		public void DeleteAssetForBuild(string pasteAssetbundleFolderPath, string copyAssetbundleFolderPath, bool IsCopy) {
