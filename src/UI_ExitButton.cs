@@ -89,7 +89,7 @@ public sealed class UI_ExitButton : MonoBehaviour
 		{
 			case GameController.GameMode.Story:
 				{
-					CGameModeInfoBase gameModeInfoCG = AppMGR.Instance.ModeInfo as CGameModeInfoBase;
+					CGameModeInfoBase gameModeInfoCG = AppMGR.Instance.ModeInfo;
 				}
 				break;
 		}

@@ -55,7 +55,7 @@ public sealed class UI_LandTollInfo : MonoBehaviour
             i.gameObject.SetActive(false);
         }
 
-        long toll = Owner.GetTollFee(GameController.Instance.CurrentPlayer as CPlayer);
+        long toll = Owner.GetTollFee(GameController.Instance.CurrentPlayer);
 
         float SumOfWidth = 0f;
 

@@ -1281,7 +1281,7 @@ public class CPlayer : CTurnObject
                     break;
             }
 
-            ret = ComUtils.CopyComponent(prevT, gameObj) as T;
+            ret = ComUtils.CopyComponent(prevT, gameObj);
             ret.CopyData(prevT);
             ret.m_PlayerBarIconName = iconRes;
             ret.Initialize();

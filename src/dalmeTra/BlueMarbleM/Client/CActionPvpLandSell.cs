@@ -72,7 +72,7 @@ namespace dalmeTra.BlueMarbleM.Client
                         // blocks, loan, sell, need, charge. AbleLoan comes before AbleSell here.
                         SingletonGO<ActionMGR>.Instance.RequestAction(typeof(CActionTollLackChoice),
                         new object[] { LackOfMoney, _list, response.AbleLoan, response.AbleSell, response.NeedGold, response.ChargeMoney },
-                        player as CNetPlayer, null, ActionQueueType.ByOrder);
+                        player, null, ActionQueueType.ByOrder);
                     }
                     else
                     {

@@ -59,7 +59,7 @@ namespace dalmeTra.BlueMarbleM.Client
                             newComponent.LandBlock = landBlock;
                             component = newComponent;
                         }
-                        return component as LandBlockComponentNoticeFx;
+                        return component;
                     }
             }
 
