@@ -898,7 +898,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 								// Dice Model Creation
 								string assetName = diceModelPrefabName;
 								var dice = AssetBundleManagerExtensions.LoadAndInstantiate(Utility.CombinePath("dice3d", assetName), assetName, null, true).GetComponent<UIStoryDisplayInfo>();
-								Animation ani = dice.moveObj as Animation;
+								Animation ani = dice.moveObj;
 
 								// The effects below are attached to dice.moveObj so they follow the drop motion played by the animation.
 								if (string.IsNullOrEmpty(diceEff) == false)

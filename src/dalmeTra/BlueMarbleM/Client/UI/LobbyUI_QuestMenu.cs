@@ -311,7 +311,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				var obj = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiateGroup(Global.AssetBundlePathes.Ui_Prefab_Game, "gameui_result_chest", GameCommon.m_UiCenter) as GameUI_ResultChest;
 				if (obj != null)
 				{
-					var popup = obj as GameUI_ResultChest;
+					var popup = obj;
 					if (popup != null)
 					{
 						var box数 = prev_stage_lv;
