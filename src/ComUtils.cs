@@ -384,7 +384,7 @@ public abstract class ComUtils
             return false;
         }
 
-        IDictionary d = (IDictionary)_data;
+        IDictionary d = _data;
         if (d == null)
         {
             return false;

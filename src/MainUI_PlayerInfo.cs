@@ -454,7 +454,7 @@ public sealed class MainUI_PlayerInfo : ViewController
 		ComUtils.AssetBundles.LoadAssetAsyncCharacterIcon<Texture>(assetName, (asset) => {
 			if (target != null)
 			{
-				target.mainTexture = (Texture) asset;
+				target.mainTexture = asset;
 			}
         });
 	}

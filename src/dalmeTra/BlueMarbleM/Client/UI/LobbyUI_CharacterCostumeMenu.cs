@@ -1508,7 +1508,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             Vector3 destpos = new Vector3(OnOffTransform.localPosition.x, destY, 0);
             // Moves at a fixed 360 units per second in the direction of the target, then snaps
             // exactly to the target when the loop ends.
-            Vector3 forcePos = ((Vector3)destpos - OnOffTransform.localPosition).normalized * 360;
+            Vector3 forcePos = (destpos - OnOffTransform.localPosition).normalized * 360;
 
             if (isUp)
             {
