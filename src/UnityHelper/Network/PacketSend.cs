@@ -57,7 +57,7 @@ namespace UnityHelper.Network
             Buffer.BlockCopy(bsCommand, 0, data, dataidx, bsCommand.Length);
             dataidx += bsCommand.Length;
             //Encoding
-            data[dataidx++] = (byte)packet.Encryption;
+            data[dataidx++] = packet.Encryption;
             //CompressEncoding
             data[dataidx++] = 0;
             //Seq
