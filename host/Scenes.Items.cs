@@ -92,7 +92,7 @@ public static partial class Scenes
 	static void OopartEnchant(GameObject go)
 	{
 		LobbyUI_CharacterMenu_Ooparts_Enchant_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Enchant_Popup>();
-		List(popup.m_UIListScroll, Cell<UIOopartsDisplayInfo>(popup.m_UIListScroll, "MaterialCell"), 2, 5);
+		List(popup.m_UIListScroll, Row<UIOopartsDisplayInfo>(popup.m_UIListScroll, "MaterialCell"), 2, 5);
 		EventDelegate.Add(popup.m_EnchantButton.onClick, new EventDelegate(popup, "OnEnchantClick"));
 		Click(Child(popup, "OopartEnchantClose").transform, popup, "OnOopartsEnchantPopupCloseClick");
 	}
@@ -112,7 +112,7 @@ public static partial class Scenes
 	{
 		LobbyUI_CharacterMenu_Ooparts_Compose_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Compose_Popup>();
 		for (int i = 0; i < 2; i++) popup.m_ComposeMaterialList.Add(Slot(popup, "Material" + i, 4, 3, 1, 1));
-		List(popup.m_UIListScroll, Cell<UIOopartsDisplayInfo>(popup.m_UIListScroll, "ComposeCell"), 2, 5);
+		List(popup.m_UIListScroll, Row<UIOopartsDisplayInfo>(popup.m_UIListScroll, "ComposeCell"), 2, 5);
 		EventDelegate.Add(popup.m_ComposeButton.onClick, new EventDelegate(popup, "OnOopartsComposeClick"));
 		Click(Child(popup, "OopartComposeClose").transform, popup, "OnOopartsComposePopupCloseClick");
 	}
@@ -130,8 +130,8 @@ public static partial class Scenes
 	static void OopartSell(GameObject go)
 	{
 		LobbyUI_CharacterMenu_Ooparts_Sell_Popup popup = go.GetComponent<LobbyUI_CharacterMenu_Ooparts_Sell_Popup>();
-		List(popup.m_UIListScroll, Cell<UIOopartsDisplayInfo>(popup.m_UIListScroll, "SellCell"), 2, 5);
-		List(popup.m_UIListScrollSelect, Cell<UIOopartsDisplayInfo>(popup.m_UIListScrollSelect, "ChosenCell"), 1, 10);
+		List(popup.m_UIListScroll, Row<UIOopartsDisplayInfo>(popup.m_UIListScroll, "SellCell"), 2, 5);
+		List(popup.m_UIListScrollSelect, Row<UIOopartsDisplayInfo>(popup.m_UIListScrollSelect, "ChosenCell"), 1, 10);
 		LobbyUI_CharacterMenu_Ooparts_Sell_Popup.OopartsListUp sort = popup.m_OopartsListUp;
 		sort.rootObj = Child(popup, "SortMenu");
 		sort.gradeUp = Child<UILabel>(sort.rootObj.transform, "GradeUp");
@@ -201,7 +201,7 @@ public static partial class Scenes
 	{
 		LobbyUI_Illustrated_Book book = go.GetComponent<LobbyUI_Illustrated_Book>();
 		Tabs(book.m_ToggleList, book, 42, "OnClickToggle", "BookTabCharacters", "BookTabOoparts");
-		List(book.m_RecycleScroll, Cell<UIMailItemDisplayInfo>(book.m_RecycleScroll, "BookCell"), 2, 5);
+		List(book.m_RecycleScroll, Row<UIMailItemDisplayInfo>(book.m_RecycleScroll, "BookCell"), 2, 5);
 		// The owned-only switch is a toggle: its change calls the handler, which reads the toggle's value.
 		Child<UIToggle>(book, "HaveOnlyButton").onChange.Add(new EventDelegate(book, "OnClickToggleHaveItem"));
 		for (int i = 0; i < 5; i++)
@@ -237,7 +237,7 @@ public static partial class Scenes
 		Tabs(exchange.m_ToggleCollabo, exchange, 41, "OnClickToggle", "CollaboTab0", "CollaboTab1", "CollaboTab2");
 		for (int i = 0; i < 6; i++) exchange.m_ToggleName.Add(Child<UILabel>(exchange, "TabName" + i));
 		Click(Child(exchange, "HaveOnlyButton").transform, exchange, "OnClickHaveList");
-		UIItemDisplayListInfo row = Cell<UIItemDisplayListInfo>(exchange.m_RecycleScroll, "CollaboCell");
+		UIItemDisplayListInfo row = Row<UIItemDisplayListInfo>(exchange.m_RecycleScroll, "CollaboCell");
 		for (int i = 0; i < 11; i++) row.SpriteList.Add(Child<UISprite>(row, "Piece" + i));
 		row.PanelList.Add(Child<UIPanel>(row, "Panel"));
 		List(exchange.m_RecycleScroll, row, 2, 5);
@@ -289,14 +289,6 @@ public static partial class Scenes
 		Object.DestroyImmediate(popup.m_CloseCol.gameObject);
 		popup.m_CloseCol = Child<BoxCollider>(popup, "UpgradeClose");
 		Click(popup.m_CloseCol, popup, "OnClickCloseViewController");
-	}
-
-	// A list's template row whose data (its UIUserData) is on the row itself, as the code that adds the data to the
-	// row's object and the code that reads the row's uIUserData both find it.
-	static T Cell<T>(Component list, string name) where T : UIItemDisplayInfo
-	{
-		T row = Row<T>(list, name); // Row gives the row its own UIUserData too
-		return row;
 	}
 
 	// The template of a list whose code makes its rows with Instantiate under a grid and shows them as they come:
