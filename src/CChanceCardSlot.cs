@@ -13,9 +13,7 @@ public class CChanceCardSlot : CMixableSlot
     /// </summary>
     public static T Create<T>(int _id) where T : CChanceCardSlot
     {
-		T rs = (T)((object)null);
-
-        return rs;
+        return null;
     }
 
     /// <summary>

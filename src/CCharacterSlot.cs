@@ -14,8 +14,7 @@ public class CCharacterSlot : CMixableSlot
 	/// </summary>
 	public static T Create<T>(int _id) where T : CCharacterSlot
 	{
-		T t = (T)((object)null);
-		return t;
+		return null;
 	}
 
 	/// <summary>
