@@ -794,7 +794,7 @@ public sealed class LandMGR : SingletonGO<LandMGR>
 
     public List<CBlock> GetCornerBlockList()
     {
-        List<CBlock> resultList = CopiedLands.FindAll(item => { bool b = true; return item.m_IsAtCorner == b; });
+        List<CBlock> resultList = CopiedLands.FindAll(item => item.m_IsAtCorner);
         return resultList;
     }
 
