@@ -234,9 +234,7 @@ public sealed class StrMGR : SingletonGO<StrMGR> {
         int tabId = _index >> 10;
 		int strId = _index & 0x3FF;
 
-        string testLog = GetString(tabId, strId);
-
-        return testLog;
+        return GetString(tabId, strId);
     }
 
 	public string GetRandomText(Category category)
