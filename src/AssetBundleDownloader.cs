@@ -90,7 +90,7 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
     {
         get
         {
-            string assetBundlePatchFilePath = Utility.CombinePath(AssetBundlesLocalPath, AssetBundlePatchFileName);;
+            string assetBundlePatchFilePath = Utility.CombinePath(AssetBundlesLocalPath, AssetBundlePatchFileName);
             return assetBundlePatchFilePath;
         }
     }
@@ -99,7 +99,7 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
     {
         get
         {
-            string assetBundlePatchFilePath = Utility.CombinePath(AssetBundlesLocalPath, AssetBundlePatchTempFileName);;
+            string assetBundlePatchFilePath = Utility.CombinePath(AssetBundlesLocalPath, AssetBundlePatchTempFileName);
             return assetBundlePatchFilePath;
         }
     }

@@ -27,7 +27,7 @@ public class MainUI_CharToolTip : MonoBehaviour
         }
        
         // 헤로 스킬을 구함.
-        CCharHeroSkillInfo skillInfo = SingletonGO<TableMGR>.Instance.GetCharHeroSkillInfoBySkillIdx(heroInfo.Skill[0]);;
+        CCharHeroSkillInfo skillInfo = SingletonGO<TableMGR>.Instance.GetCharHeroSkillInfoBySkillIdx(heroInfo.Skill[0]);
         
         // 스킬 아이콘 이미지를 구함
         UITexture skillIcon = ComUtils.GetComponentInChildren<UITexture>(this.gameObject, "SkillIcon");
