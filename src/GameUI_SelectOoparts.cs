@@ -119,12 +119,12 @@ public sealed class GameUI_SelectOoparts : ViewController
 	public void Init(IDictionary<string, JToken> param)
 	{
 		Finished = false;
-		List<CPlayer> list = new List<CPlayer>();
-		list.AddRange(GameController.Instance.Players);
+		List<CPlayer> otherPlayers = new List<CPlayer>();
+		otherPlayers.AddRange(GameController.Instance.Players);
 		long userId = SingletonGO<UserAccount>.Instance.UserInfo.UserId;
-		list.Remove(GameController.Instance.GetPlayerByTurn(userId));
+		otherPlayers.Remove(GameController.Instance.GetPlayerByTurn(userId));
 		player_user = GameController.Instance.GetPlayerByTurn(userId);
-		player_enemy = list[0];
+		player_enemy = otherPlayers[0];
 		userSelected = false;
 		nextCardInfo_Left = null;
 		nextCardInfo_Right = null;
@@ -149,28 +149,28 @@ public sealed class GameUI_SelectOoparts : ViewController
 		{
 			return;
 		}
-		IList list = (IList)param["Oparts"];
-		if (list.Count <= 0)
+		IList groups = (IList)param["Oparts"];
+		if (groups.Count <= 0)
 		{
 			return;
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < groups.Count; i++)
 		{
-			IDictionary<string, JToken> dictionary = (IDictionary<string, JToken>)list[i];
-			oopartsLevel = Convert.ToInt32(dictionary["Level"]);
+			IDictionary<string, JToken> groupEntry = (IDictionary<string, JToken>)groups[i];
+			oopartsLevel = Convert.ToInt32(groupEntry["Level"]);
 			OopartsGroup oopartsGroup;
-			oopartsGroup.groupIdx = Convert.ToInt32(dictionary["GrpIdx"]);
+			oopartsGroup.groupIdx = Convert.ToInt32(groupEntry["GrpIdx"]);
 			oopartsGroup.ooparts = new List<int>();
 			// Each group should hold at least two entries; coStart reads indices 0 and 1 without
 			// checking.
-			IList list2 = (IList)dictionary["Oparts"];
-			if (list2.Count > 0)
+			IList groupOoparts = (IList)groupEntry["Oparts"];
+			if (groupOoparts.Count > 0)
 			{
-				for (int j = 0; j < list2.Count; j++)
+				for (int j = 0; j < groupOoparts.Count; j++)
 				{
-					IDictionary<string, JToken> dictionary2 = (IDictionary<string, JToken>)list2[j];
-					int item = Convert.ToInt32(dictionary2["OpartsIdx"]);
-					oopartsGroup.ooparts.Add(item);
+					IDictionary<string, JToken> oopartsEntry = (IDictionary<string, JToken>)groupOoparts[j];
+					int oopartsIdx = Convert.ToInt32(oopartsEntry["OpartsIdx"]);
+					oopartsGroup.ooparts.Add(oopartsIdx);
 				}
 			}
 			oopartsGroupList.Add(oopartsGroup);
@@ -197,8 +197,8 @@ public sealed class GameUI_SelectOoparts : ViewController
 		{
 			// The tag is 1 for the left card and 2 for the right; OnClickCard depends on this
 			// mapping.
-			UIUserData uIUserData = ComUtils.AddComponent<UIUserData>(oopartsSelectList[k].gameObject);
-			uIUserData.m_Tag = k + 1;
+			UIUserData userData = ComUtils.AddComponent<UIUserData>(oopartsSelectList[k].gameObject);
+			userData.m_Tag = k + 1;
 			oopartsSelectList[k].spriteSelect.gameObject.SetActive(false);
 		}
 		coStartSelectCard = coStart();
@@ -311,14 +311,14 @@ public sealed class GameUI_SelectOoparts : ViewController
 				{
 					// Probability drops by SProbANum for each missing level. Example: Sprob 80,
 					// gap 3, SProbANum 5 gives 65.
-					int num = oopartsSkillInfoByIdx.Sprob - (charOopartsGrowupInfoByGrade.MaxEnhance - oopartsLevel) * oopartsSkillInfoByIdx.SProbANum;
+					int prob = oopartsSkillInfoByIdx.Sprob - (charOopartsGrowupInfoByGrade.MaxEnhance - oopartsLevel) * oopartsSkillInfoByIdx.SProbANum;
 					UILabel wearLabel = uiOopartsSelect.wearLabel;
-					wearLabel.text = wearLabel.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), num) + "[-]";
+					wearLabel.text = wearLabel.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), prob) + "[-]";
 				}
 				else if (oopartsSkillInfoByIdx.Sprob < 100)
 				{
-					UILabel wearLabel2 = uiOopartsSelect.wearLabel;
-					wearLabel2.text = wearLabel2.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), oopartsSkillInfoByIdx.Sprob) + "[-]";
+					UILabel wearLabel = uiOopartsSelect.wearLabel;
+					wearLabel.text = wearLabel.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), oopartsSkillInfoByIdx.Sprob) + "[-]";
 				}
 			}
 		}
@@ -339,9 +339,9 @@ public sealed class GameUI_SelectOoparts : ViewController
 		{
 			CPlayer player = ((side == CARD_SIDE.LEFT) ? player_user : player_enemy);
 			Color challengeModeItemNameColorByPlayer = ComUtils.GetChallengeModeItemNameColorByPlayer(player);
-			string nguiLabelColorCode = UnityHelper.Utility.ToNguiLabelColorCode(challengeModeItemNameColorByPlayer);
+			string nameColorCode = UnityHelper.Utility.ToNguiLabelColorCode(challengeModeItemNameColorByPlayer);
 			Color challengeModeItemDescColorByPlayer = ComUtils.GetChallengeModeItemDescColorByPlayer(player);
-			string nguiLabelColorCode2 = UnityHelper.Utility.ToNguiLabelColorCode(challengeModeItemDescColorByPlayer);
+			string descColorCode = UnityHelper.Utility.ToNguiLabelColorCode(challengeModeItemDescColorByPlayer);
 			uiOopartsSkillInfo.gradeSprite.spriteName = "oopart_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsInfo.grade).ToLower();
 			uiOopartsSkillInfo.gradeSpriteBg.spriteName = "img_ooparts_back_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsInfo.grade).ToLower();
 			uiOopartsSkillInfo.gradeSpriteLine.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsInfo.grade).ToLower();
@@ -350,27 +350,27 @@ public sealed class GameUI_SelectOoparts : ViewController
 			{
 				uiOopartsSkillInfo.iconTexture.mainTexture = ComUtils.AssetBundles.GetOpartsIcon<Texture>(oopartsResourceInfoByResIdx.IconSpriteName);
 			}
-			uiOopartsSkillInfo.nameLabel.text = nguiLabelColorCode + SingletonGO<StrMGR>.Instance.GetString(oopartsInfo.NameStrIdx) + "[-]";
+			uiOopartsSkillInfo.nameLabel.text = nameColorCode + SingletonGO<StrMGR>.Instance.GetString(oopartsInfo.NameStrIdx) + "[-]";
 			CCharOopartsSkillInfo oopartsSkillInfoByIdx = SingletonGO<TableMGR>.Instance.GetOopartsSkillInfoByIdx(oopartsInfo.Skill[0]);
 			// Unlike the select slot, the grow-up info is not null-checked here before MaxEnhance
 			// is read.
 			CCharOopartsGrowupInfo charOopartsGrowupInfoByGrade = SingletonGO<TableMGR>.Instance.GetCharOopartsGrowupInfoByGrade(oopartsInfo.grade);
 			if (oopartsSkillInfoByIdx != null)
 			{
-				string @string = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfoByIdx.ConditionStrIdx);
-				string text = SetOopartsSkillText(oopartsSkillInfoByIdx, charOopartsGrowupInfoByGrade.MaxEnhance - oopartsLevel);
-				string text2 = $"{@string}\n + {nguiLabelColorCode2}{text}[-]";
-				uiOopartsSkillInfo.wearLabel.text = text2;
+				string conditionText = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfoByIdx.ConditionStrIdx);
+				string skillText = SetOopartsSkillText(oopartsSkillInfoByIdx, charOopartsGrowupInfoByGrade.MaxEnhance - oopartsLevel);
+				string wearText = $"{conditionText}\n + {descColorCode}{skillText}[-]";
+				uiOopartsSkillInfo.wearLabel.text = wearText;
 				if (oopartsSkillInfoByIdx.SProbANum > 0)
 				{
-					int num = oopartsSkillInfoByIdx.Sprob - (charOopartsGrowupInfoByGrade.MaxEnhance - oopartsLevel) * oopartsSkillInfoByIdx.SProbANum;
+					int prob = oopartsSkillInfoByIdx.Sprob - (charOopartsGrowupInfoByGrade.MaxEnhance - oopartsLevel) * oopartsSkillInfoByIdx.SProbANum;
 					UILabel wearLabel = uiOopartsSkillInfo.wearLabel;
-					wearLabel.text = wearLabel.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), num) + "[-]";
+					wearLabel.text = wearLabel.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), prob) + "[-]";
 				}
 				else if (oopartsSkillInfoByIdx.Sprob < 100)
 				{
-					UILabel wearLabel2 = uiOopartsSkillInfo.wearLabel;
-					wearLabel2.text = wearLabel2.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), oopartsSkillInfoByIdx.Sprob) + "[-]";
+					UILabel wearLabel = uiOopartsSkillInfo.wearLabel;
+					wearLabel.text = wearLabel.text + "[E18E1BFF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), oopartsSkillInfoByIdx.Sprob) + "[-]";
 				}
 			}
 		}
@@ -392,17 +392,17 @@ public sealed class GameUI_SelectOoparts : ViewController
 			coTimeCountDown = null;
 			rootObj_TimeCountDown.gameObject.SetActive(false);
 		}
-		UIUserData component = obj.GetComponent<UIUserData>();
+		UIUserData userData = obj.GetComponent<UIUserData>();
 		obj.GetComponent<UIButton>().isEnabled = false;
-		int idx = cardInfo_Left.Idx;
-		int idx2 = cardInfo_Right.Idx;
-		sendOopartsIdx.Add((component.m_Tag == 1) ? idx : idx2);
+		int leftIdx = cardInfo_Left.Idx;
+		int rightIdx = cardInfo_Right.Idx;
+		sendOopartsIdx.Add((userData.m_Tag == 1) ? leftIdx : rightIdx);
 		// The indices are oopartsSelectList positions: the "select" marker goes on index 1 when
 		// tag 1 was clicked, and "new" goes on the other slot.
-		int num = ((component.m_Tag == 1) ? 1 : 0);
-		int num2 = ((component.m_Tag == 1) ? 0 : 1);
-		oopartsSelectList[num].spriteSelect.gameObject.SetActive(true);
-		oopartsSelectList[num2].spriteNew.gameObject.SetActive(true);
+		int selectSlot = ((userData.m_Tag == 1) ? 1 : 0);
+		int newSlot = ((userData.m_Tag == 1) ? 0 : 1);
+		oopartsSelectList[selectSlot].spriteSelect.gameObject.SetActive(true);
+		oopartsSelectList[newSlot].spriteNew.gameObject.SetActive(true);
 		userSelected = true;
 		// The picks are sent only after the last round, with one index per round in round order.
 		if (groupCnt == oopartsGroupList.Count - 1)
@@ -425,39 +425,39 @@ public sealed class GameUI_SelectOoparts : ViewController
 		MonoSingleton<GameClient>.Instance.RemovePacketEventListener(330011, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
 		whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 132);
 		IDictionary<string, JToken> param = packetEvent.Param;
-		IList list = (IList)param["Users"];
-		if (list.Count == 0)
+		IList users = (IList)param["Users"];
+		if (users.Count == 0)
 		{
 			return;
 		}
-		int num = -1;
-		int num2 = -1;
+		int userOopartsIdx = -1;
+		int enemyOopartsIdx = -1;
 		long userId = SingletonGO<UserAccount>.Instance.UserInfo.UserId;
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < users.Count; i++)
 		{
-			IDictionary<string, JToken> dictionary = (IDictionary<string, JToken>)list[i];
+			IDictionary<string, JToken> userEntry = (IDictionary<string, JToken>)users[i];
 			// An entry whose UserId matches the local user fills the left list; every other entry
 			// fills the right.
-			long num3 = (long)dictionary["UserId"];
-			IList list2 = (IList)dictionary["Oparts"];
-			if (list2.Count <= 0)
+			long entryUserId = (long)userEntry["UserId"];
+			IList oopartsList = (IList)userEntry["Oparts"];
+			if (oopartsList.Count <= 0)
 			{
 				continue;
 			}
-			for (int j = 0; j < list2.Count; j++)
+			for (int j = 0; j < oopartsList.Count; j++)
 			{
-				IDictionary<string, JToken> dictionary2 = (IDictionary<string, JToken>)list2[j];
-				int num4 = Convert.ToInt32(dictionary2["Idx"]);
-				if (num3 == userId)
+				IDictionary<string, JToken> oopartsEntry = (IDictionary<string, JToken>)oopartsList[j];
+				int oopartsIdx = Convert.ToInt32(oopartsEntry["Idx"]);
+				if (entryUserId == userId)
 				{
-					num = num4;
-					nextCardInfo_Left = SingletonGO<TableMGR>.Instance.GetOopartsInfoByIdx(num, true);
+					userOopartsIdx = oopartsIdx;
+					nextCardInfo_Left = SingletonGO<TableMGR>.Instance.GetOopartsInfoByIdx(userOopartsIdx, true);
 					cardInfoList_Left.Add(nextCardInfo_Left);
 				}
 				else
 				{
-					num2 = num4;
-					nextCardInfo_Right = SingletonGO<TableMGR>.Instance.GetOopartsInfoByIdx(num2, true);
+					enemyOopartsIdx = oopartsIdx;
+					nextCardInfo_Right = SingletonGO<TableMGR>.Instance.GetOopartsInfoByIdx(enemyOopartsIdx, true);
 					cardInfoList_Right.Add(nextCardInfo_Right);
 				}
 			}
@@ -516,42 +516,42 @@ public sealed class GameUI_SelectOoparts : ViewController
 	private string SetOopartsSkillText(CCharOopartsSkillInfo oopartsSkillInfo, int levelGab)
 	{
 		string result = string.Empty;
-		int num = oopartsSkillInfo.Aparam[0];
-		int num2 = oopartsSkillInfo.Aparam[1];
-		int num3 = oopartsSkillInfo.Aparam[2];
-		int num4 = oopartsSkillInfo.aNumP[0];
-		int num5 = oopartsSkillInfo.aNumP[1];
-		int num6 = oopartsSkillInfo.aNumP[2];
-		int num7 = num;
-		int num8 = num2;
-		int num9 = num3;
-		if (num4 != -1)
+		int param0 = oopartsSkillInfo.Aparam[0];
+		int param1 = oopartsSkillInfo.Aparam[1];
+		int param2 = oopartsSkillInfo.Aparam[2];
+		int param0Step = oopartsSkillInfo.aNumP[0];
+		int param1Step = oopartsSkillInfo.aNumP[1];
+		int param2Step = oopartsSkillInfo.aNumP[2];
+		int addParam0 = param0;
+		int addParam1 = param1;
+		int addParam2 = param2;
+		if (param0Step != -1)
 		{
-			num7 = num - levelGab * num4;
+			addParam0 = param0 - levelGab * param0Step;
 		}
-		if (num5 != -1)
+		if (param1Step != -1)
 		{
-			num8 = num2 - levelGab * num5;
+			addParam1 = param1 - levelGab * param1Step;
 		}
-		if (num6 != -1)
+		if (param2Step != -1)
 		{
-			num9 = num3 - levelGab * num6;
+			addParam2 = param2 - levelGab * param2Step;
 		}
-		if (num == -1)
+		if (param0 == -1)
 		{
 			result = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx);
 		}
-		else if (num != -1 && num2 == -1)
+		else if (param0 != -1 && param1 == -1)
 		{
-			result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num7);
+			result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), addParam0);
 		}
-		else if (num2 != -1 && num3 == -1)
+		else if (param1 != -1 && param2 == -1)
 		{
-			result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num7, num8);
+			result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), addParam0, addParam1);
 		}
-		else if (num3 != -1)
+		else if (param2 != -1)
 		{
-			result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num7, num8, num9);
+			result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), addParam0, addParam1, addParam2);
 		}
 		return result;
 	}
