@@ -97,11 +97,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					if (dic.ContainsKey("adventure_direct_detail_popup"))
 					{
-						bool flag = (bool)dic["adventure_direct_detail_popup"];
+						bool isDirect = (bool)dic["adventure_direct_detail_popup"];
 						this.m_AdventureIdx = (int)dic["return_adventureItem_detail_popup"];
 						CAdventureInfo adventureInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureInfoByIdx(this.m_AdventureIdx);
 						this.m_AdventureType = adventureInfoByIdx.AdventureType;
-						if (flag)
+						if (isDirect)
 						{
 							this.m_IsAdventureDirect = true;
 							this.OnCharacterComposePopupCloseClick();
@@ -139,24 +139,24 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// </summary>
 		public override void DestroyContents()
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("character_compose_popup", true);
+			Dictionary<string, object> intentReturn = new Dictionary<string, object>();
+			intentReturn.Add("character_compose_popup", true);
 			if (this.m_IsCheckCompose)
 			{
 				this.m_IsCheckCompose = false;
-				dictionary.Add("character_compose", true);
-				dictionary.Add("data_character_compose_result", this.m_Data_Char_ComposeResult);
-				dictionary.Add("data_character_compose_target", this.m_Data_Char_ComposeTgt);
-				dictionary.Add("data_character_compose_selected", this.m_Data_Char_SelectedCompose);
+				intentReturn.Add("character_compose", true);
+				intentReturn.Add("data_character_compose_result", this.m_Data_Char_ComposeResult);
+				intentReturn.Add("data_character_compose_target", this.m_Data_Char_ComposeTgt);
+				intentReturn.Add("data_character_compose_selected", this.m_Data_Char_SelectedCompose);
 			}
 			if (this.m_IsAdventureDirect)
 			{
-				dictionary.Add("return_adventure_Go_StageIdx", this.m_AdventureIdx);
-				dictionary.Add("return_adventure_Go_StageType", this.m_AdventureType);
-				dictionary.Add("return_adventure_direct_charCompose", true);
+				intentReturn.Add("return_adventure_Go_StageIdx", this.m_AdventureIdx);
+				intentReturn.Add("return_adventure_Go_StageType", this.m_AdventureType);
+				intentReturn.Add("return_adventure_direct_charCompose", true);
 				this.m_IsAdventureDirect = false;
 			}
-			base.IntentReturn = dictionary;
+			base.IntentReturn = intentReturn;
 		}
 
 		/// <summary>
@@ -172,10 +172,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				if (base.Intent.ContainsKey("data_ui_character_compose"))
 				{
 					this.InitDataCharList();
-					Data_Character data_Character = (Data_Character)base.Intent["data_ui_character_compose"];
-					if (data_Character != null)
+					Data_Character intentTarget = (Data_Character)base.Intent["data_ui_character_compose"];
+					if (intentTarget != null)
 					{
-						Data_Character target = data_Character;
+						Data_Character target = intentTarget;
 						List<Data_Character> data_CharList = this.m_Data_CharList.FindAll((Data_Character item) => item.m_grade == target.m_grade);
 						this.m_Data_CharList = data_CharList;
 						this.m_Data_Char_ComposeTgt = target;
@@ -239,8 +239,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					CostumeDataInfo costumeDataInfo = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(charCardInfoByIdx.CostumeIdx);
 					if (costumeDataInfo != null)
 					{
-						string text = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeDataInfo.CostumeResIdx, (Global.GradeIdx)costumeDataInfo.EquipGrade, costumeDataInfo.EquipType, (Global.GradeIdx)charCardInfoByIdx.Grade);
-						this.m_SelectChar.icon.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(text);
+						string iconName = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeDataInfo.CostumeResIdx, (Global.GradeIdx)costumeDataInfo.EquipGrade, costumeDataInfo.EquipType, (Global.GradeIdx)charCardInfoByIdx.Grade);
+						this.m_SelectChar.icon.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(iconName);
 						this.m_SelectCharacterMaterialIdx.Clear();
 						this.m_SelectCharacterMaterialCount.Clear();
 						int synthItemOne_Idx = charCardInfoByIdx.SynthItemOne_Idx;
@@ -282,7 +282,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			this.m_SelectComposeCharacterMaterialIdx.Clear();
 			this.m_SelectComposeCharacterMaterialCount.Clear();
 			bool result = false;
-			bool flag = true;
+			bool allOwned = true;
 			if (this.m_Data_Char_ComposeTgt != null)
 			{
 				int charIdx = this.m_Data_Char_ComposeTgt.m_CharIdx;
@@ -301,39 +301,39 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			}
 			if (this.m_Data_Char_SelectedCompose != null)
 			{
-				int charIdx2 = this.m_Data_Char_SelectedCompose.m_CharIdx;
-				CCharCardInfo charCardInfoByIdx2 = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(charIdx2, true);
-				if (charCardInfoByIdx2 != null)
+				int charIdx = this.m_Data_Char_SelectedCompose.m_CharIdx;
+				CCharCardInfo charCardInfoByIdx = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(charIdx, true);
+				if (charCardInfoByIdx != null)
 				{
-					int synthItemOne_Idx2 = charCardInfoByIdx2.SynthItemOne_Idx;
-					int synthItemTwo_Idx2 = charCardInfoByIdx2.SynthItemTwo_Idx;
-					int synthItemOne_cnt2 = charCardInfoByIdx2.SynthItemOne_cnt;
-					int synthItemTwo_cnt2 = charCardInfoByIdx2.SynthItemTwo_cnt;
-					this.m_SelectComposeCharacterMaterialIdx.Add(synthItemOne_Idx2);
-					this.m_SelectComposeCharacterMaterialIdx.Add(synthItemTwo_Idx2);
-					this.m_SelectComposeCharacterMaterialCount.Add(synthItemOne_cnt2);
-					this.m_SelectComposeCharacterMaterialCount.Add(synthItemTwo_cnt2);
+					int synthItemOne_Idx = charCardInfoByIdx.SynthItemOne_Idx;
+					int synthItemTwo_Idx = charCardInfoByIdx.SynthItemTwo_Idx;
+					int synthItemOne_cnt = charCardInfoByIdx.SynthItemOne_cnt;
+					int synthItemTwo_cnt = charCardInfoByIdx.SynthItemTwo_cnt;
+					this.m_SelectComposeCharacterMaterialIdx.Add(synthItemOne_Idx);
+					this.m_SelectComposeCharacterMaterialIdx.Add(synthItemTwo_Idx);
+					this.m_SelectComposeCharacterMaterialCount.Add(synthItemOne_cnt);
+					this.m_SelectComposeCharacterMaterialCount.Add(synthItemTwo_cnt);
 				}
 			}
-			List<int> list = new List<int>();
-			List<int> list2 = new List<int>();
+			List<int> matIdxList = new List<int>();
+			List<int> matCntList = new List<int>();
 			// Item indexes of 0 or below mean an unused slot and are left out. Index and count
 			// stay at the same position in both lists.
 			for (int i = 0; i < this.m_SelectCharacterMaterialIdx.Count; i++)
 			{
-				int num = this.m_SelectCharacterMaterialIdx[i];
-				int num2 = this.m_SelectCharacterMaterialCount[i];
-				if (num > 0)
+				int matIdx = this.m_SelectCharacterMaterialIdx[i];
+				int matCnt = this.m_SelectCharacterMaterialCount[i];
+				if (matIdx > 0)
 				{
-					list.Add(num);
-					list2.Add(num2);
+					matIdxList.Add(matIdx);
+					matCntList.Add(matCnt);
 				}
 			}
 			for (int j = 0; j < this.m_SelectComposeCharacterMaterialIdx.Count; j++)
 			{
-				int num3 = this.m_SelectComposeCharacterMaterialIdx[j];
-				int num4 = this.m_SelectComposeCharacterMaterialCount[j];
-				if (num3 > 0)
+				int partnerMatIdx = this.m_SelectComposeCharacterMaterialIdx[j];
+				int partnerMatCnt = this.m_SelectComposeCharacterMaterialCount[j];
+				if (partnerMatIdx > 0)
 				{
 					// Materials are merged slot by slot, not by item. If the selected character's
 					// slot j holds the same item as the target's slot j, the counts are added into
@@ -341,7 +341,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					// the target's other slot. Example: the target needs A×3 and B×2, and the
 					// selected character needs A×1 and C×4. The result is A×4, B×2, C×4, which
 					// shows three slots.
-					if (this.m_SelectCharacterMaterialIdx[j] == num3)
+					if (this.m_SelectCharacterMaterialIdx[j] == partnerMatIdx)
 					{
 						// This adds into the merged entry of the target's slot j. Its position is j
 						// less the target slots before it that were dropped for having an index of 0.
@@ -353,37 +353,37 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 								pos++;
 							}
 						}
-						list2[pos] += num4;
+						matCntList[pos] += partnerMatCnt;
 					}
 					else
 					{
-						list.Add(num3);
-						list2.Add(num4);
+						matIdxList.Add(partnerMatIdx);
+						matCntList.Add(partnerMatCnt);
 					}
 				}
 			}
-			List<UIItemDisplayListInfo> list4 = new List<UIItemDisplayListInfo>();
-			list4 = this.m_ComposeMat.matList04;
-			for (int k = 0; k < list4.Count; k++)
+			List<UIItemDisplayListInfo> matCells = new List<UIItemDisplayListInfo>();
+			matCells = this.m_ComposeMat.matList04;
+			for (int k = 0; k < matCells.Count; k++)
 			{
-				if (k < list.Count)
+				if (k < matIdxList.Count)
 				{
-					list4[k].gameObject.SetActive(true);
+					matCells[k].gameObject.SetActive(true);
 				}
 				else
 				{
-					list4[k].gameObject.SetActive(false);
+					matCells[k].gameObject.SetActive(false);
 				}
 			}
 			// The cell width depends on how many materials are shown: 4 gives 100, 2 or 3 gives
 			// 127, and 1 gives 0 so the single cell sits centred. Any other count keeps the width
 			// from the previous call.
-			int num5 = list.Count;
-			if (num5 != 4)
+			int shownCount = matIdxList.Count;
+			if (shownCount != 4)
 			{
-				if (num5 != 2 && num5 != 3)
+				if (shownCount != 2 && shownCount != 3)
 				{
-					if (num5 == 1)
+					if (shownCount == 1)
 					{
 						this.m_ComposeMat.rootObj04.cellWidth = 0f;
 					}
@@ -404,68 +404,68 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			}
 			// The lack state is rebuilt from scratch on every call, so materials bought or
 			// gathered since the last refresh stop counting as missing.
-			if (list4.Count > 0)
+			if (matCells.Count > 0)
 			{
 				this.m_IsLack = false;
 				this.LackMaterialList.Clear();
 				this.LackMaterialNeedCntList.Clear();
-				for (int m = 0; m < list.Count; m++)
+				for (int m = 0; m < matIdxList.Count; m++)
 				{
-					int num6 = list[m];
-					int num7 = list2[m];
-					UILabel uilabel = list4[m].LabelList[0];
-					UITexture uitexture = list4[m].TextureList[0];
-					UILabel uilabel2 = list4[m].LabelList[1];
-					UILabel uilabel3 = list4[m].LabelList[2];
-					UISprite uisprite = list4[m].SpriteList[0];
-					UISprite uisprite2 = list4[m].SpriteList[1];
-					UISprite uisprite3 = list4[m].SpriteList[2];
-					UISprite uisprite4 = list4[m].SpriteList[3];
-					GameObject fxhaveObj = list4[m].FXHaveObj;
-					CAdventureItemInfo adventureItemInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureItemInfoByIdx(num6, true);
+					int matIdx = matIdxList[m];
+					int needCnt = matCntList[m];
+					UILabel nameLabel = matCells[m].LabelList[0];
+					UITexture iconTexture = matCells[m].TextureList[0];
+					UILabel ownedLabel = matCells[m].LabelList[1];
+					UILabel needLabel = matCells[m].LabelList[2];
+					UISprite frameSprite = matCells[m].SpriteList[0];
+					UISprite bgSprite = matCells[m].SpriteList[1];
+					UISprite gradeSprite = matCells[m].SpriteList[2];
+					UISprite lackSprite = matCells[m].SpriteList[3];
+					GameObject fxhaveObj = matCells[m].FXHaveObj;
+					CAdventureItemInfo adventureItemInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureItemInfoByIdx(matIdx, true);
 					if (adventureItemInfoByIdx != null)
 					{
-						uilabel.text = SingletonGO<StrMGR>.Instance.GetString(adventureItemInfoByIdx.NameStrIdx);
+						nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(adventureItemInfoByIdx.NameStrIdx);
 					}
-					CResAdventureItemInfo resAdventureItemInfoByResIdx = SingletonGO<TableMGR>.Instance.GetResAdventureItemInfoByResIdx(num6);
+					CResAdventureItemInfo resAdventureItemInfoByResIdx = SingletonGO<TableMGR>.Instance.GetResAdventureItemInfoByResIdx(matIdx);
 					if (resAdventureItemInfoByResIdx != null)
 					{
-						uitexture.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resAdventureItemInfoByResIdx.IconSpriteName);
+						iconTexture.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resAdventureItemInfoByResIdx.IconSpriteName);
 					}
-					uisprite3.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
-					uisprite2.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
-					uisprite.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
+					gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
+					bgSprite.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
+					frameSprite.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
 					OwnAdventureInven ownAdventureInventory = SingletonGO<UserAccount>.Instance.m_OwnAdventureInventory;
-					List<CUserAdventureInventory> list5 = ownAdventureInventory.Slot.ConvertAll<CUserAdventureInventory>((CUserAdventureInventory item) => item);
-					CUserAdventureInventory cuserAdventureInventory = new CUserAdventureInventory();
-					cuserAdventureInventory.ItemIdx = num6;
-					int num8 = 0;
+					List<CUserAdventureInventory> inventorySlots = ownAdventureInventory.Slot.ConvertAll<CUserAdventureInventory>((CUserAdventureInventory item) => item);
+					CUserAdventureInventory itemData = new CUserAdventureInventory();
+					itemData.ItemIdx = matIdx;
+					int ownedCnt = 0;
 					// Only the first inventory slot holding this item is counted. An item the
 					// player does not own keeps a count of 0 and an inventory index of 0.
-					for (int n = 0; n < list5.Count; n++)
+					for (int n = 0; n < inventorySlots.Count; n++)
 					{
-						int itemIdx = list5[n].ItemIdx;
-						int itemCnt = list5[n].ItemCnt;
-						int invenIdx = list5[n].InvenIdx;
-						if (num6 == itemIdx)
+						int itemIdx = inventorySlots[n].ItemIdx;
+						int itemCnt = inventorySlots[n].ItemCnt;
+						int invenIdx = inventorySlots[n].InvenIdx;
+						if (matIdx == itemIdx)
 						{
-							num8 = itemCnt;
-							cuserAdventureInventory.InvenIdx = invenIdx;
+							ownedCnt = itemCnt;
+							itemData.InvenIdx = invenIdx;
 							break;
 						}
 					}
-					cuserAdventureInventory.ItemCnt = num8;
-					int num9 = SingletonGO<TableMGR>.Instance.AdventureSpaceRewardInfoData.FindDropAreaFromIndex(num6);
-					CAdventureInfo adventureInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureInfoByIdx(num9);
+					itemData.ItemCnt = ownedCnt;
+					int dropAdventureIdx = SingletonGO<TableMGR>.Instance.AdventureSpaceRewardInfoData.FindDropAreaFromIndex(matIdx);
+					CAdventureInfo adventureInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureInfoByIdx(dropAdventureIdx);
 					List<AdventureDetail> adventureDetailList = SingletonGO<UserAccount>.Instance.m_AdventureDetailList;
 					// The glow object is lit only when the adventure area that drops this item has
 					// state 1. Lit objects are remembered in FXLineList so they can be hidden
 					// while a detail popup is open and shown again afterwards.
-					for (int num10 = 0; num10 < adventureDetailList.Count; num10++)
+					for (int d = 0; d < adventureDetailList.Count; d++)
 					{
-						if (adventureDetailList[num10].AdventureIdx == adventureInfoByIdx.Idx)
+						if (adventureDetailList[d].AdventureIdx == adventureInfoByIdx.Idx)
 						{
-							if (adventureDetailList[num10].State == 1)
+							if (adventureDetailList[d].State == 1)
 							{
 								fxhaveObj.SetActive(true);
 								if (!this.FXLineList.Contains(fxhaveObj))
@@ -478,30 +478,30 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							break;
 						}
 					}
-					uilabel3.text = "/ " + num7.ToString();
-					uilabel2.text = num8.ToString();
+					needLabel.text = "/ " + needCnt.ToString();
+					ownedLabel.text = ownedCnt.ToString();
 					// The flag stays true only if every listed material is owned in full. It
 					// becomes the return value together with a selected partner.
-					if (flag && num8 < num7)
+					if (allOwned && ownedCnt < needCnt)
 					{
-						flag = false;
+						allOwned = false;
 					}
-					if (num8 < num7)
+					if (ownedCnt < needCnt)
 					{
-						uilabel3.color = Color.red;
-						uilabel2.color = Color.red;
+						needLabel.color = Color.red;
+						ownedLabel.color = Color.red;
 						this.m_IsLack = true;
-						this.m_LackName = uilabel.text;
+						this.m_LackName = nameLabel.text;
 						this.m_LackTextureName = resAdventureItemInfoByResIdx.IconSpriteName;
 						this.m_LackAdventureItemInfo = adventureItemInfoByIdx;
-						uisprite4.gameObject.SetActive(true);
-						this.LackMaterialList.Add(list4[m]);
-						this.LackMaterialNeedCntList.Add(num7);
+						lackSprite.gameObject.SetActive(true);
+						this.LackMaterialList.Add(matCells[m]);
+						this.LackMaterialNeedCntList.Add(needCnt);
 					}
 					else
 					{
-						uilabel3.color = Color.white;
-						uilabel2.color = Color.white;
+						needLabel.color = Color.white;
+						ownedLabel.color = Color.white;
 						// Once any earlier material was short, a later sufficient one must not
 						// clear the remembered lacking item. The last short material in list order
 						// is the one kept.
@@ -511,38 +511,38 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							this.m_LackTextureName = string.Empty;
 							this.m_LackAdventureItemInfo = null;
 						}
-						uisprite4.gameObject.SetActive(false);
+						lackSprite.gameObject.SetActive(false);
 					}
-					UIUserData userData = list4[m].UserData;
-					userData.SetValue("data_adventure_item", cuserAdventureInventory);
-					UIEventTrigger uieventTrigger = list4[m].EventTriggerList[0];
+					UIUserData userData = matCells[m].UserData;
+					userData.SetValue("data_adventure_item", itemData);
+					UIEventTrigger eventTrigger = matCells[m].EventTriggerList[0];
 					// The handlers are cleared before they are re-added, because this method runs
 					// again after every selection, purchase and inventory refresh. Without the
 					// clear, each click would fire stacked handlers.
-					uieventTrigger.onClick.Clear();
+					eventTrigger.onClick.Clear();
 					EventDelegate eventDelegate = new EventDelegate(this, "ButtonTweenScale");
 					EventDelegate.Parameter parameter = new EventDelegate.Parameter();
-					parameter.obj = list4[m].transform;
+					parameter.obj = matCells[m].transform;
 					parameter.expectedType = typeof(Transform);
 					eventDelegate.parameters[0] = parameter;
-					uieventTrigger.onClick.Add(eventDelegate);
+					eventTrigger.onClick.Add(eventDelegate);
 					// A lacking material opens the purchase flow. An owned one opens the item
 					// detail popup for its inventory entry.
-					if (uisprite4.gameObject.activeSelf)
+					if (lackSprite.gameObject.activeSelf)
 					{
-						EventDelegate item = new EventDelegate(this, "OnClickLackMaterial");
-						uieventTrigger.onClick.Add(item);
+						EventDelegate lackDelegate = new EventDelegate(this, "OnClickLackMaterial");
+						eventTrigger.onClick.Add(lackDelegate);
 					}
 					else
 					{
-						EventDelegate eventDelegate2 = new EventDelegate(this, "OnClickAdventureItem");
-						EventDelegate.Parameter parameter2 = ViewController.setParamater(list4[m].UserData, typeof(UIUserData));
-						eventDelegate2.parameters[0] = parameter2;
-						uieventTrigger.onClick.Add(eventDelegate2);
+						EventDelegate detailDelegate = new EventDelegate(this, "OnClickAdventureItem");
+						EventDelegate.Parameter detailParameter = ViewController.setParamater(matCells[m].UserData, typeof(UIUserData));
+						detailDelegate.parameters[0] = detailParameter;
+						eventTrigger.onClick.Add(detailDelegate);
 					}
 				}
 			}
-			if (this.m_Data_Char_SelectedCompose != null && flag)
+			if (this.m_Data_Char_SelectedCompose != null && allOwned)
 			{
 				result = true;
 			}
@@ -555,25 +555,25 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		public void OnClickLackMaterial()
 		{
-			List<int> list = new List<int>();
+			List<int> charIdxList = new List<int>();
 			// Both character indexes are sent so the server can report the materials needed for
 			// this pair. A partner index of 0 means no partner is chosen, and that index is left
 			// out.
 			if (this.m_Data_Char_ComposeTgt.m_CharIdx != 0)
 			{
-				list.Add(this.m_Data_Char_ComposeTgt.m_CharIdx);
+				charIdxList.Add(this.m_Data_Char_ComposeTgt.m_CharIdx);
 			}
 			if (this.m_SelectComposeCharIdx != 0)
 			{
-				list.Add(this.m_SelectComposeCharIdx);
+				charIdxList.Add(this.m_SelectComposeCharIdx);
 			}
-			if (list.Count > 0)
+			if (charIdxList.Count > 0)
 			{
 				// Input and the back key stay blocked until the response arrives, so the request
 				// cannot be sent twice. Every response path turns them back on.
 				UICamera.ignoreAllEvents = true;
 				base.AllowBackKey = false;
-				WebRequest.SearchNeedSynthItem(list, 101, new UnityEngine.Events.UnityAction<WebResponse.ResponseData>(this.ResponseSearchNeedSynthItem));
+				WebRequest.SearchNeedSynthItem(charIdxList, 101, new UnityEngine.Events.UnityAction<WebResponse.ResponseData>(this.ResponseSearchNeedSynthItem));
 			}
 		}
 
@@ -584,17 +584,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			if (response.Success)
 			{
 				WebResponseSearchNeedSynthItem webResponseSearchNeedSynthItem = WebResponseSearchNeedSynthItem.Create(response);
-				List<int> list = new List<int>();
+				List<int> charIdxList = new List<int>();
 				if (this.m_Data_Char_ComposeTgt.m_CharIdx != 0)
 				{
-					list.Add(this.m_Data_Char_ComposeTgt.m_CharIdx);
+					charIdxList.Add(this.m_Data_Char_ComposeTgt.m_CharIdx);
 				}
 				if (this.m_SelectComposeCharIdx != 0)
 				{
-					list.Add(this.m_SelectComposeCharIdx);
+					charIdxList.Add(this.m_SelectComposeCharIdx);
 				}
-				UIPopupLackMaterialPurchase uipopupLackMaterialPurchase = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Popup, "UI_LackMaterialPurchase_Popup", SingletonGO<CamMGR>.Instance.GetDepth100(), null, new ViewController.OnIntentCallBack(this.CheckReturnLackMaterialPopupCallBack), null, false) as UIPopupLackMaterialPurchase;
-				uipopupLackMaterialPurchase.Init(this.LackMaterialList, webResponseSearchNeedSynthItem.AdvNeedItem, list);
+				UIPopupLackMaterialPurchase lackPopup = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Popup, "UI_LackMaterialPurchase_Popup", SingletonGO<CamMGR>.Instance.GetDepth100(), null, new ViewController.OnIntentCallBack(this.CheckReturnLackMaterialPopupCallBack), null, false) as UIPopupLackMaterialPurchase;
+				lackPopup.Init(this.LackMaterialList, webResponseSearchNeedSynthItem.AdvNeedItem, charIdxList);
 			}
 			else
 			{
@@ -625,16 +625,16 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				this.FXLineList[i].SetActive(false);
 			}
-			UIUserData uiuserData = UserData;
+			UIUserData userData = UserData;
 			CUserAdventureInventory itemData = new CUserAdventureInventory();
-			if (uiuserData != null)
+			if (userData != null)
 			{
-				itemData = (uiuserData.GetValue("data_adventure_item") as CUserAdventureInventory);
+				itemData = (userData.GetValue("data_adventure_item") as CUserAdventureInventory);
 			}
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("parent", this);
-			dictionary.Add("data_adventureItem", itemData);
-			SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_adventureItem_detail_info_popup)", base.transform, dictionary, new ViewController.OnIntentCallBack(this.CheckReturnCallBack), null, false);
+			Dictionary<string, object> intent = new Dictionary<string, object>();
+			intent.Add("parent", this);
+			intent.Add("data_adventureItem", itemData);
+			SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_adventureItem_detail_info_popup)", base.transform, intent, new ViewController.OnIntentCallBack(this.CheckReturnCallBack), null, false);
 		}
 
 		/// <summary>
@@ -666,28 +666,28 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				UI_CommonPopup.DelOk delOk = delegate
 				{
-					Dictionary<string, object> dictionary = new Dictionary<string, object>();
-					dictionary.Add("category", "gold");
-					SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_menu_Gold)", GameCommon.m_UiCenter, dictionary, null, null, false);
+					Dictionary<string, object> intent = new Dictionary<string, object>();
+					intent.Add("category", "gold");
+					SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_menu_Gold)", GameCommon.m_UiCenter, intent, null, null, false);
 				};
 				UI_CommonPopup.DelCancel delCancel = delegate
 				{
 				};
-				string text = string.Empty;
-				text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
-				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, text, delOk, delCancel, null, null, null, string.Empty, string.Empty);
+				string message = string.Empty;
+				message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
+				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, message, delOk, delCancel, null, null, null, string.Empty, string.Empty);
 				// The lobby top menu is pushed below this popup again so the gold prompt and this
 				// popup keep their stacking.
 				LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(base.RootView.GetComponent<UIPanel>().depth - 2);
 			}
 			else if (this.m_SelectComposeUserCharIdx != 0)
 			{
-				List<int> list = new List<int>();
-				list.Add(this.m_Data_Char_ComposeTgt.m_UserCharIdx);
-				list.Add(this.m_SelectComposeUserCharIdx);
-				if (list.Count > 1)
+				List<int> userCharIdxList = new List<int>();
+				userCharIdxList.Add(this.m_Data_Char_ComposeTgt.m_UserCharIdx);
+				userCharIdxList.Add(this.m_SelectComposeUserCharIdx);
+				if (userCharIdxList.Count > 1)
 				{
-					WebRequest.UserCharacterCompose(list, new UnityEngine.Events.UnityAction<WebResponse.ResponseData>(this.ResponseUserCharacterCompose));
+					WebRequest.UserCharacterCompose(userCharIdxList, new UnityEngine.Events.UnityAction<WebResponse.ResponseData>(this.ResponseUserCharacterCompose));
 				}
 			}
 		}
@@ -719,14 +719,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				this.m_Data_Char_ComposeResult = new Data_Character();
 				if (created.Count > 0)
 				{
-					Data_Character data_Character = new Data_Character();
-					data_Character.m_UserCharIdx = created[0].UserCharIdx;
-					data_Character.m_CharIdx = created[0].CharIdx;
-					data_Character.m_Used = created[0].Used;
-					data_Character.m_Level = created[0].Level;
-					data_Character.m_Exp = created[0].Exp;
-					data_Character.m_Adventure = created[0].Adventure;
-					this.m_Data_Char_ComposeResult = data_Character;
+					Data_Character composed = new Data_Character();
+					composed.m_UserCharIdx = created[0].UserCharIdx;
+					composed.m_CharIdx = created[0].CharIdx;
+					composed.m_Used = created[0].Used;
+					composed.m_Level = created[0].Level;
+					composed.m_Exp = created[0].Exp;
+					composed.m_Adventure = created[0].Adventure;
+					this.m_Data_Char_ComposeResult = composed;
 					this.m_IsCheckCompose = true;
 					this.OnCharacterComposePopupCloseClick();
 				}
@@ -760,8 +760,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					CostumeDataInfo costumeDataInfo = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(charCardInfoByIdx.CostumeIdx);
 					if (costumeDataInfo != null)
 					{
-						string text = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeDataInfo.CostumeResIdx, (Global.GradeIdx)costumeDataInfo.EquipGrade, costumeDataInfo.EquipType, (Global.GradeIdx)charCardInfoByIdx.Grade);
-						this.m_SelectCompose.icon.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(text);
+						string iconName = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeDataInfo.CostumeResIdx, (Global.GradeIdx)costumeDataInfo.EquipGrade, costumeDataInfo.EquipType, (Global.GradeIdx)charCardInfoByIdx.Grade);
+						this.m_SelectCompose.icon.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(iconName);
 					}
 				}
 				bool flag = this.SetComposeMaterial();
@@ -779,34 +779,34 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// </summary>
 		private void InitDataCharList()
 		{
-			List<UserCharCard> list = new List<UserCharCard>(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot);
+			List<UserCharCard> slots = new List<UserCharCard>(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot);
 			this.m_Data_CharList = new List<Data_Character>();
-			if (list.Count > 0)
+			if (slots.Count > 0)
 			{
-				for (int i = 0; i < list.Count; i++)
+				for (int i = 0; i < slots.Count; i++)
 				{
-					int userCharIdx = list[i].UserCharIdx;
-					int used = list[i].Used;
-					int level = list[i].Level;
-					int charIdx = list[i].CharIdx;
-					int exp = list[i].Exp;
-					int adventure = list[i].Adventure;
+					int userCharIdx = slots[i].UserCharIdx;
+					int used = slots[i].Used;
+					int level = slots[i].Level;
+					int charIdx = slots[i].CharIdx;
+					int exp = slots[i].Exp;
+					int adventure = slots[i].Adventure;
 					CCharCardInfo charCardInfoByIdx = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(charIdx, true);
 					CCharGrowupInfo charGrowupInfoByGrade = SingletonGO<TableMGR>.Instance.GetCharGrowupInfoByGrade(charCardInfoByIdx.Grade);
 					// A character qualifies as a merge candidate only at or above its grade's max
 					// level, while not on an adventure, and while its used flag is not 1.
 					if (charCardInfoByIdx != null && charGrowupInfoByGrade != null && level >= charGrowupInfoByGrade.MaxLevel && adventure == 0 && used != 1)
 					{
-						Data_Character data_Character = new Data_Character();
-						data_Character.m_UserCharIdx = userCharIdx;
-						data_Character.m_Used = used;
-						data_Character.m_Level = level;
-						data_Character.m_CharIdx = charIdx;
-						data_Character.m_Exp = exp;
-						data_Character.m_Adventure = adventure;
-						data_Character.m_grade = charCardInfoByIdx.Grade;
-						data_Character.isSelected = false;
-						this.m_Data_CharList.Add(data_Character);
+						Data_Character candidate = new Data_Character();
+						candidate.m_UserCharIdx = userCharIdx;
+						candidate.m_Used = used;
+						candidate.m_Level = level;
+						candidate.m_CharIdx = charIdx;
+						candidate.m_Exp = exp;
+						candidate.m_Adventure = adventure;
+						candidate.m_grade = charCardInfoByIdx.Grade;
+						candidate.isSelected = false;
+						this.m_Data_CharList.Add(candidate);
 					}
 				}
 			}
@@ -819,12 +819,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		private void SetCharacterComposeList(int selectUserCharIdx)
 		{
 			this.m_CharacterListEmptyLabel.gameObject.SetActive(false);
-			int num = 0;
+			int charCount = 0;
 			for (int i = 0; i < this.m_Data_CharList.Count; i++)
 			{
-				num++;
+				charCount++;
 			}
-			if (num <= 0)
+			if (charCount <= 0)
 			{
 				this.m_UIListScroll.Init(0, true);
 				this.m_CharacterListEmptyLabel.gameObject.SetActive(true);
@@ -859,12 +859,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						CostumeDataInfo costumeDataInfo = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(charCardInfoByIdx.CostumeIdx);
 						if (costumeDataInfo != null)
 						{
-							string text = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeDataInfo.CostumeResIdx, (Global.GradeIdx)costumeDataInfo.EquipGrade, costumeDataInfo.EquipType, (Global.GradeIdx)charCardInfoByIdx.Grade);
-							go.iconTexture.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(text);
+							string iconName = SingletonGO<TableMGR>.Instance.ResCostumeData.FindCharIconStrFromResCostumeIdxnGrade(costumeDataInfo.CostumeResIdx, (Global.GradeIdx)costumeDataInfo.EquipGrade, costumeDataInfo.EquipType, (Global.GradeIdx)charCardInfoByIdx.Grade);
+							go.iconTexture.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(iconName);
 						}
 					}
-					UIUserData uiuserData = go.uIUserData;
-					uiuserData.SetValue("data_character", this.m_Data_CharList[seq]);
+					UIUserData userData = go.uIUserData;
+					userData.SetValue("data_character", this.m_Data_CharList[seq]);
 					EventDelegate eventDelegate = new EventDelegate(this, "OnCharacterListComposeObjClick");
 					EventDelegate.Parameter parameter = ViewController.setParamater(go, typeof(UIItemDisplayInfo));
 					eventDelegate.parameters[0] = parameter;
@@ -878,7 +878,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					this.m_UIListScroll.onInitializeItem = onInitializeItem;
 				}
-				this.m_UIListScroll.Init(num, true);
+				this.m_UIListScroll.Init(charCount, true);
 			}
 		}
 
@@ -893,10 +893,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// </summary>
 		public void OnCharacterListComposeObjClick(UIItemDisplayInfo ItemDisplayInfo)
 		{
-			UIUserData uiuserData = ItemDisplayInfo.uIUserData;
-			Data_Character data_Character = uiuserData.GetValue("data_character") as Data_Character;
+			UIUserData userData = ItemDisplayInfo.uIUserData;
+			Data_Character clicked = userData.GetValue("data_character") as Data_Character;
 			Data_Character selectedCompose = this.m_Data_Char_SelectedCompose;
-			if (data_Character == null)
+			if (clicked == null)
 			{
 				UnUse.Debugger.LogError("OnCharacterListComposeObjClick :: data == null");
 			}
@@ -909,34 +909,34 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					iconTexture.color = Color.gray;
 				}
 				spriteSelect.gameObject.SetActive(true);
-				this.ReplaceSelectedComposeChar(data_Character, ItemDisplayInfo);
+				this.ReplaceSelectedComposeChar(clicked, ItemDisplayInfo);
 			}
 			else
 			{
 				// The previous partner's row is restored to normal before the branch is chosen, so
 				// the highlight is never left on two rows at once.
-				UISprite spriteSelect2 = this.m_Obj_Char_SelectedCompose.spriteSelect;
-				UITexture iconTexture2 = this.m_Obj_Char_SelectedCompose.iconTexture;
-				if (iconTexture2 != null)
+				UISprite prevSpriteSelect = this.m_Obj_Char_SelectedCompose.spriteSelect;
+				UITexture prevIconTexture = this.m_Obj_Char_SelectedCompose.iconTexture;
+				if (prevIconTexture != null)
 				{
-					iconTexture2.color = Color.white;
+					prevIconTexture.color = Color.white;
 				}
-				spriteSelect2.gameObject.SetActive(false);
-				if (selectedCompose.m_UserCharIdx == data_Character.m_UserCharIdx)
+				prevSpriteSelect.gameObject.SetActive(false);
+				if (selectedCompose.m_UserCharIdx == clicked.m_UserCharIdx)
 				{
 					this.m_Obj_Char_SelectedCompose = null;
 					this.SetSelectCancel();
 				}
 				else
 				{
-					UISprite spriteSelect3 = ItemDisplayInfo.spriteSelect;
-					UITexture iconTexture3 = ItemDisplayInfo.iconTexture;
-					if (iconTexture3 != null)
+					UISprite spriteSelect = ItemDisplayInfo.spriteSelect;
+					UITexture iconTexture = ItemDisplayInfo.iconTexture;
+					if (iconTexture != null)
 					{
-						iconTexture3.color = Color.gray;
+						iconTexture.color = Color.gray;
 					}
-					spriteSelect3.gameObject.SetActive(true);
-					this.ReplaceSelectedComposeChar(data_Character, ItemDisplayInfo);
+					spriteSelect.gameObject.SetActive(true);
+					this.ReplaceSelectedComposeChar(clicked, ItemDisplayInfo);
 				}
 			}
 		}
