@@ -764,7 +764,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						this.m_SelectCompose.icon.mainTexture = ComUtils.AssetBundles.GetCharacterIcon(iconName);
 					}
 				}
-				bool flag = this.SetComposeMaterial();
+				this.SetComposeMaterial();
 			}
 		}
 
