@@ -480,7 +480,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					}
 					needLabel.text = "/ " + needCnt.ToString();
 					ownedLabel.text = ownedCnt.ToString();
-					// The flag stays true only if every listed material is owned in full. It
+					// allOwned stays true only if every listed material is owned in full. It
 					// becomes the return value together with a selected partner.
 					if (allOwned && ownedCnt < needCnt)
 					{
