@@ -97,14 +97,14 @@ public sealed class MainUI_Story : ViewController
         waitAnimationCount = 0;
         animationStart = false;
         SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.UpdateToggleTopMenu(on: true);
-        m_DisableWhileAniPlaying.gameObject.SetActive(value: true);
+        m_DisableWhileAniPlaying.gameObject.SetActive(true);
         m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 71);
         // Builds the list only when no book is open; reopening with a book open just shows the
         // saved book again.
         if (IsEnterFromLobby && !IsBookOpen)
         {
-            m_BookListScroll.gameObject.SetActive(value: true);
-            GO_ChapterBookPopUP.SetActive(value: false);
+            m_BookListScroll.gameObject.SetActive(true);
+            GO_ChapterBookPopUP.SetActive(false);
             m_ActiveChapterIdx.Clear();
             m_ActiveObj.Clear();
             SetUserStageList();
@@ -114,10 +114,10 @@ public sealed class MainUI_Story : ViewController
         {
             if (m_SelectBook != null && !m_SelectBook.gameObject.activeSelf)
             {
-                m_SelectBook.gameObject.SetActive(value: true);
+                m_SelectBook.gameObject.SetActive(true);
             }
 
-            m_DisableWhileAniPlaying.gameObject.SetActive(value: false);
+            m_DisableWhileAniPlaying.gameObject.SetActive(false);
         }
     }
 
@@ -137,14 +137,14 @@ public sealed class MainUI_Story : ViewController
     {
         if (response.Success)
         {
-            startButton.gameObject.SetActive(value: false);
+            startButton.gameObject.SetActive(false);
             WebResponseStory story = WebResponseStory.Create(response);
             m_StoryActive = story.story.current;
             // The first open from outside the lobby hides the list and plays the lobby transition;
             // the list is built later.
             if (!IsEnterFromLobby)
             {
-                m_BookListScroll.gameObject.SetActive(value: false);
+                m_BookListScroll.gameObject.SetActive(false);
                 IsEnterFromLobby = true;
                 LobbySceneController.Instance.ActionStoryTween(null);
             }
@@ -157,7 +157,7 @@ public sealed class MainUI_Story : ViewController
             .Instance.m_LobbyUITopMenu.m_RootPanel.depth);
         // Hides itself when another view is on top, so enabling it underneath does not show it.
         if (SingletonGO<ViewControllerMGR>.Instance.GetTopViewController().GetType() != typeof(MainUI_Story))
-            gameObject.SetActive(value: false);
+            gameObject.SetActive(false);
     }
 
     private void SetUserStageList()
@@ -170,7 +170,7 @@ public sealed class MainUI_Story : ViewController
             var uIStoryDisplayInfo = go as UIStoryDisplayInfo;
             uIStoryDisplayInfo.Index = seq;
             UIUserData uIUserData = uIStoryDisplayInfo.uIUserData;
-            uIStoryDisplayInfo.bookMark.SetActive(value: false);
+            uIStoryDisplayInfo.bookMark.SetActive(false);
             CStoryChapterInfo cStoryChapterInfo = SingletonGO<TableMGR>.Instance.StoryChapterInfoData.Value[seq];
             // Stays 0 when no active entry matches the chapter, so such a chapter shows the state
             // of the first entry in m_StoryActive.
@@ -331,7 +331,7 @@ public sealed class MainUI_Story : ViewController
                     // marked, the last one initialized wins.
                     if (m_StoryActive[num].Playing == 1)
                     {
-                        uIStoryDisplayInfo.bookMark.SetActive(value: true);
+                        uIStoryDisplayInfo.bookMark.SetActive(true);
                         for (int num6 = 0; num6 < m_StoryActive[num].Stages.Count; num6++)
                         {
                             if (m_StoryActive[num].Stages[num6].Playing == 1)
@@ -351,7 +351,7 @@ public sealed class MainUI_Story : ViewController
                     {
                         uIStoryDisplayInfo.spriteSelect.spriteName = storyResourceInfoByResIdx2.HeroImageOff;
                         uIStoryDisplayInfo.SetMaterial(storyResourceInfoByResIdx2.BookBgOff + "_img");
-                        uIStoryDisplayInfo.wearSprite.gameObject.SetActive(value: true);
+                        uIStoryDisplayInfo.wearSprite.gameObject.SetActive(true);
                         uIStoryDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(cStoryChapterInfo.OpenMissionIDX), cStoryChapterInfo.Aparam.ToString()) + "\n" + string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 2), m_StoryActive[num].MissionCount);
                     }
 
@@ -437,7 +437,7 @@ public sealed class MainUI_Story : ViewController
         if (go.moveObj != null)
         {
             IsListEnd = false;
-            m_DisableWhileAniPlaying.gameObject.SetActive(value: true);
+            m_DisableWhileAniPlaying.gameObject.SetActive(true);
             if (go.transform.childCount > 0)
             {
                 for (int i = 0; i < go.colliders.Length;i++)
@@ -507,7 +507,7 @@ public sealed class MainUI_Story : ViewController
             // toggle above fires SetBookOpen through onChange, and that sets IsListEnd; without it
             // the book would leave the scroll view with stale labels.
             yield return new WaitUntil(() => IsListEnd);
-            m_BookListScroll.gameObject.SetActive(value: false);
+            m_BookListScroll.gameObject.SetActive(false);
             // Reparenting takes the book out of the scroll panel so the scroll view stops clipping
             // and moving it; the old local position is kept in m_SelectBookPos so coBookClose can
             // move it back.
@@ -522,8 +522,8 @@ public sealed class MainUI_Story : ViewController
                 ani.Play("book_open");
             }
 
-            GO_ChapterBookPopUP.SetActive(value: true);
-            closeButton.SetActive(value: false);
+            GO_ChapterBookPopUP.SetActive(true);
+            closeButton.SetActive(false);
             IsBookOpen = true;
             yield return StartCoroutine(WhileAniPlayingDisable(ani));
         }
@@ -592,19 +592,19 @@ public sealed class MainUI_Story : ViewController
                 list3.Add(completeBackground3);
                 for (int i = 0; i < list2.Count; i++)
                 {
-                    list2[i].gameObject.SetActive(value: false);
+                    list2[i].gameObject.SetActive(false);
                 }
 
-                WarningStart.SetActive(value: false);
+                WarningStart.SetActive(false);
                 int chapterIdx = uIUserData.m_Tag;
                 // Stars earned on this stage, 0..3, from the padded DicStarCount row.
                 int num = DicStarCount[chapterIdx][order];
-                StoryInfo.ConditionStars[0].gameObject.SetActive(value: true);
-                StoryInfo.ConditionStars[1].gameObject.SetActive(value: true);
-                StoryInfo.ConditionStars[2].gameObject.SetActive(value: true);
-                StoryInfo.ConditionStars[3].gameObject.SetActive(value: false);
-                StoryInfo.ConditionStars[4].gameObject.SetActive(value: false);
-                StoryInfo.ConditionStars[5].gameObject.SetActive(value: false);
+                StoryInfo.ConditionStars[0].gameObject.SetActive(true);
+                StoryInfo.ConditionStars[1].gameObject.SetActive(true);
+                StoryInfo.ConditionStars[2].gameObject.SetActive(true);
+                StoryInfo.ConditionStars[3].gameObject.SetActive(false);
+                StoryInfo.ConditionStars[4].gameObject.SetActive(false);
+                StoryInfo.ConditionStars[5].gameObject.SetActive(false);
                 // ConditionStars holds three empty stars (0..2) and three filled stars (3..5);
                 // each earned star swaps one empty star for a filled one. Because j < num,
                 // indexing stays within 0..2 + 3.
@@ -612,8 +612,8 @@ public sealed class MainUI_Story : ViewController
                 {
                     if (j < num)
                     {
-                        StoryInfo.ConditionStars[j + 3].gameObject.SetActive(value: true);
-                        StoryInfo.ConditionStars[j].gameObject.SetActive(value: false);
+                        StoryInfo.ConditionStars[j + 3].gameObject.SetActive(true);
+                        StoryInfo.ConditionStars[j].gameObject.SetActive(false);
                     }
                 }
 
@@ -674,7 +674,7 @@ public sealed class MainUI_Story : ViewController
                     {
                         for (int l = 0; l < list2.Count; l++)
                         {
-                            list3[l].gameObject.SetActive(value: true);
+                            list3[l].gameObject.SetActive(true);
                         }
                     }
                     else if (stageStar_lastTime < num)
@@ -685,11 +685,11 @@ public sealed class MainUI_Story : ViewController
                         {
                             if (stageStar_lastTime < m)
                             {
-                                list3[m - 1].gameObject.SetActive(value: false);
+                                list3[m - 1].gameObject.SetActive(false);
                             }
                             else
                             {
-                                list3[m - 1].gameObject.SetActive(value: true);
+                                list3[m - 1].gameObject.SetActive(true);
                             }
                         }
                     }
@@ -698,7 +698,7 @@ public sealed class MainUI_Story : ViewController
                 {
                     for (int n = 0; n < list2.Count; n++)
                     {
-                        list3[n].gameObject.SetActive(value: true);
+                        list3[n].gameObject.SetActive(true);
                     }
                 }
 
@@ -708,7 +708,7 @@ public sealed class MainUI_Story : ViewController
                     if (num2 < num)
                     {
                         list[num2].spriteName = "img_storymode_reward_list_dark";
-                        list2[num2].gameObject.SetActive(value: true);
+                        list2[num2].gameObject.SetActive(true);
                     }
                     else
                     {
@@ -716,7 +716,7 @@ public sealed class MainUI_Story : ViewController
                     }
                 }
 
-                startButton.SetActive(value: true);
+                startButton.SetActive(true);
                 int num3 = 0;
                 // If several entries share the chapter id, the last match wins for both the stage
                 // count and the stage list.
@@ -758,8 +758,8 @@ public sealed class MainUI_Story : ViewController
                 // plain message. Otherwise the start button stays visible.
                 if (stage == null || (stage != null && stage.Opened == 0))
                 {
-                    startButton.SetActive(value: false);
-                    WarningStart.SetActive(value: true);
+                    startButton.SetActive(false);
+                    WarningStart.SetActive(true);
                     m_warningLabel.color = new Color32(byte.MaxValue, 227, 0, byte.MaxValue);
                     m_warningLabel.effectStyle = UILabel.Effect.Outline;
                     m_warningLabel.effectColor = new Color32(96, 46, 0, byte.MaxValue);
@@ -768,8 +768,8 @@ public sealed class MainUI_Story : ViewController
                 }
                 else if (num3 < order + 1 || (stage2 != null && stage2.StarCount < 1))
                 {
-                    startButton.SetActive(value: false);
-                    WarningStart.SetActive(value: true);
+                    startButton.SetActive(false);
+                    WarningStart.SetActive(true);
                     m_warningLabel.color = Color.white;
                     m_warningLabel.effectStyle = UILabel.Effect.None;
                     m_warningLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 372);
@@ -777,8 +777,8 @@ public sealed class MainUI_Story : ViewController
 
                 // Toggling the book off and on makes the widgets under it refresh after the label
                 // and sprite changes.
-                m_SelectBook.gameObject.SetActive(value: false);
-                m_SelectBook.gameObject.SetActive(value: true);
+                m_SelectBook.gameObject.SetActive(false);
+                m_SelectBook.gameObject.SetActive(true);
                 IsListEnd = true;
                 if (SelectModeInfo != null)
                 {
@@ -817,10 +817,10 @@ public sealed class MainUI_Story : ViewController
 
     public void onClickBookClose()
     {
-        m_BookListScroll.gameObject.SetActive(value: true);
-        GO_ChapterBookPopUP.SetActive(value: false);
-        closeButton.SetActive(value: true);
-        WarningStart.SetActive(value: false);
+        m_BookListScroll.gameObject.SetActive(true);
+        GO_ChapterBookPopUP.SetActive(false);
+        closeButton.SetActive(true);
+        WarningStart.SetActive(false);
         m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 71);
         StartCoroutine("coBookClose");
     }
@@ -836,7 +836,7 @@ public sealed class MainUI_Story : ViewController
         {
             AllowBackKey = false;
             UICamera.ignoreAllEvents = true;
-            m_DisableWhileAniPlaying.gameObject.SetActive(value: true);
+            m_DisableWhileAniPlaying.gameObject.SetActive(true);
             Animation ani = m_SelectBook.moveObj;
             UIDragScrollView DragScrollView = m_SelectBook.DragScrollView;
             m_SelectBook.transform.parent = m_BookListScroll.m_Panel.transform;
@@ -870,11 +870,11 @@ public sealed class MainUI_Story : ViewController
                 m_SelectBook.rootCollider.enabled = true;
             }
 
-            m_SelectBook.gameObject.SetActive(value: false);
-            m_SelectBook.gameObject.SetActive(value: true);
+            m_SelectBook.gameObject.SetActive(false);
+            m_SelectBook.gameObject.SetActive(true);
             m_SelectBook = null;
             IsBookOpen = false;
-            m_DisableWhileAniPlaying.gameObject.SetActive(value: false);
+            m_DisableWhileAniPlaying.gameObject.SetActive(false);
             // -1 means none recorded; SetBookOpen checks stageStar_lastTime against -1.
             SingletonGO<AppMGR>.Instance.LastChpterIdx = -1;
             SingletonGO<AppMGR>.Instance.LastStageNum = -1;
@@ -894,10 +894,10 @@ public sealed class MainUI_Story : ViewController
     {
         AllowBackKey = false;
         UICamera.ignoreAllEvents = true;
-        m_SelectBook.gameObject.SetActive(value: false);
+        m_SelectBook.gameObject.SetActive(false);
         if (startButton != null)
         {
-            startButton.SetActive(value: false);
+            startButton.SetActive(false);
         }
 
         int chpter = SelectModeInfo.ChapterIDX;
@@ -923,10 +923,10 @@ public sealed class MainUI_Story : ViewController
             {
                 if (startButton != null)
                 {
-                    startButton.SetActive(value: true);
+                    startButton.SetActive(true);
                 }
 
-                m_SelectBook.gameObject.SetActive(value: true);
+                m_SelectBook.gameObject.SetActive(true);
             };
             SingletonGO<ViewControllerMGR>.Instance.NotifyMessageBox(response.ResponseMessage, okDelegate);
         }
@@ -938,10 +938,10 @@ public sealed class MainUI_Story : ViewController
         {
             if (startButton != null)
             {
-                startButton.SetActive(value: true);
+                startButton.SetActive(true);
             }
 
-            m_SelectBook.gameObject.SetActive(value: true);
+            m_SelectBook.gameObject.SetActive(true);
         }
     }
 
@@ -988,7 +988,7 @@ public sealed class MainUI_Story : ViewController
         waitAnimationCount++;
         animationStart = true;
         yield return new WaitWhile(() => Ani.isPlaying);
-        m_DisableWhileAniPlaying.gameObject.SetActive(value: false);
+        m_DisableWhileAniPlaying.gameObject.SetActive(false);
         waitAnimationCount--;
     }
 
