@@ -167,102 +167,102 @@ public sealed class MainUI_Story : ViewController
         // displayed chapter number minus one, e.g. seq 2 shows "3".
         UIRecycleListScroll.OnInitializeItem onInitializeItem = delegate(UIItemDisplayInfo go, int seq)
         {
-            var uIStoryDisplayInfo = go as UIStoryDisplayInfo;
-            uIStoryDisplayInfo.Index = seq;
-            UIUserData uIUserData = uIStoryDisplayInfo.uIUserData;
-            uIStoryDisplayInfo.bookMark.SetActive(false);
-            CStoryChapterInfo cStoryChapterInfo = SingletonGO<TableMGR>.Instance.StoryChapterInfoData.Value[seq];
+            var book = go as UIStoryDisplayInfo;
+            book.Index = seq;
+            UIUserData userData = book.uIUserData;
+            book.bookMark.SetActive(false);
+            CStoryChapterInfo chapterInfo = SingletonGO<TableMGR>.Instance.StoryChapterInfoData.Value[seq];
             // Stays 0 when no active entry matches the chapter, so such a chapter shows the state
             // of the first entry in m_StoryActive.
-            int num = 0;
-            if (cStoryChapterInfo != null)
+            int activeIdx = 0;
+            if (chapterInfo != null)
             {
                 for (int i = 0; i < m_StoryActive.Count; i++)
                 {
-                    if (m_StoryActive[i].ChapterIdx == cStoryChapterInfo.ChapterIDX)
+                    if (m_StoryActive[i].ChapterIdx == chapterInfo.ChapterIDX)
                     {
-                        num = i;
+                        activeIdx = i;
                         break;
                     }
                 }
 
-                if (uIUserData != null)
+                if (userData != null)
                 {
-                    uIUserData.m_Tag = cStoryChapterInfo.ChapterIDX;
-                    uIUserData.SetValue("story_info",
-                        SingletonGO<TableMGR>.Instance.GetStoryModeInfoByChapterIdx(cStoryChapterInfo.ChapterIDX));
+                    userData.m_Tag = chapterInfo.ChapterIDX;
+                    userData.SetValue("story_info",
+                        SingletonGO<TableMGR>.Instance.GetStoryModeInfoByChapterIdx(chapterInfo.ChapterIDX));
                 }
 
                 int storyChapterIdx = seq + 1;
-                if (uIStoryDisplayInfo.eventTrigger != null)
+                if (book.eventTrigger != null)
                 {
-                    uIStoryDisplayInfo.eventTrigger.onClick.Clear();
+                    book.eventTrigger.onClick.Clear();
                 }
 
                 // Only opened chapters get click handlers, star rows and a DicStarCount entry.
                 // OnBookClick and coBookOpen depend on that entry, so locked books cannot open.
-                if (m_StoryActive[num].Opened == 1)
+                if (m_StoryActive[activeIdx].Opened == 1)
                 {
                     // m_ActiveChapterIdx and m_ActiveObj are appended together, so a position in
                     // one names the same book in the other; OnBookClick relies on that pairing.
-                    m_ActiveChapterIdx.Add(uIUserData.m_Tag);
-                    m_ActiveObj.Add(uIStoryDisplayInfo);
-                    if (uIStoryDisplayInfo.eventTrigger != null)
+                    m_ActiveChapterIdx.Add(userData.m_Tag);
+                    m_ActiveObj.Add(book);
+                    if (book.eventTrigger != null)
                     {
                         EventDelegate eventDelegate = new EventDelegate();
                         EventDelegate.Parameter parameter = new EventDelegate.Parameter();
                         eventDelegate.Set(this, "OnBookClick");
-                        parameter.value = uIUserData.m_Tag;
+                        parameter.value = userData.m_Tag;
                         parameter.expectedType = typeof(int);
                         eventDelegate.parameters[0] = parameter;
-                        uIStoryDisplayInfo.eventTrigger.onClick.Add(eventDelegate);
+                        book.eventTrigger.onClick.Add(eventDelegate);
                     }
 
                     // Each book has five stage toggles grouped by chapter id, so choosing one
                     // stage clears the others in the same book.
                     for (int j = 0; j < 5; j++)
                     {
-                        if (uIStoryDisplayInfo.chapters[j] != null)
+                        if (book.chapters[j] != null)
                         {
-                            uIStoryDisplayInfo.chapters[j].group = cStoryChapterInfo.ChapterIDX;
-                            EventDelegate eventDelegate2 = new EventDelegate();
-                            EventDelegate.Parameter parameter2 = new EventDelegate.Parameter();
-                            parameter2.value = j;
-                            parameter2.expectedType = typeof(int);
+                            book.chapters[j].group = chapterInfo.ChapterIDX;
+                            EventDelegate stageDelegate = new EventDelegate();
+                            EventDelegate.Parameter stageParameter = new EventDelegate.Parameter();
+                            stageParameter.value = j;
+                            stageParameter.expectedType = typeof(int);
                            
-                            eventDelegate2.Set(this, "SetBookOpen");
-                            eventDelegate2.parameters[0] = parameter2;
-                            uIStoryDisplayInfo.chapters[j].onChange.Clear();
-                            uIStoryDisplayInfo.chapters[j].onChange.Add(eventDelegate2);
-                            EventDelegate eventDelegate3 =
+                            stageDelegate.Set(this, "SetBookOpen");
+                            stageDelegate.parameters[0] = stageParameter;
+                            book.chapters[j].onChange.Clear();
+                            book.chapters[j].onChange.Add(stageDelegate);
+                            EventDelegate soundDelegate =
                                 new EventDelegate(this, "PlaySoundBookOpen");
-                            uIStoryDisplayInfo.chaptersTrigger[j].onClick.Clear();
-                            uIStoryDisplayInfo.chaptersTrigger[j].onClick.Add(eventDelegate3);
+                            book.chaptersTrigger[j].onClick.Clear();
+                            book.chaptersTrigger[j].onClick.Add(soundDelegate);
                         }
                     }
 
                     CStoryChapterResourceInfo storyResourceInfoByResIdx = SingletonGO<TableMGR>.Instance
-                        .GetStoryResourceInfoByResIdx(cStoryChapterInfo.ResChapterIdxs);
+                        .GetStoryResourceInfoByResIdx(chapterInfo.ResChapterIdxs);
                     if (storyResourceInfoByResIdx != null)
                     {
-                        uIStoryDisplayInfo.spriteSelect.spriteName = storyResourceInfoByResIdx.HeroImageOn;
-                        uIStoryDisplayInfo.SetMaterial(storyResourceInfoByResIdx.BookBgOn + "_img");
+                        book.spriteSelect.spriteName = storyResourceInfoByResIdx.HeroImageOn;
+                        book.SetMaterial(storyResourceInfoByResIdx.BookBgOn + "_img");
                     }
 
-                    if (uIStoryDisplayInfo.nameLabel != null)
+                    if (book.nameLabel != null)
                     {
-                        uIStoryDisplayInfo.nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(cStoryChapterInfo.ChapterNameStrIdx);
+                        book.nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(chapterInfo.ChapterNameStrIdx);
                     }
 
-                    if (uIStoryDisplayInfo.levelLabel != null)
+                    if (book.levelLabel != null)
                     {
-                        uIStoryDisplayInfo.levelLabel.text = storyChapterIdx.ToString();
+                        book.levelLabel.text = storyChapterIdx.ToString();
                     }
 
-                    List<int> list = new List<int>();
-                    for (int k = 0; k < m_StoryActive[num].Stages.Count; k++)
+                    List<int> starCounts = new List<int>();
+                    for (int k = 0; k < m_StoryActive[activeIdx].Stages.Count; k++)
                     {
-                        list.Add(m_StoryActive[num].Stages[k].StarCount);
+                        starCounts.Add(m_StoryActive[activeIdx].Stages[k].StarCount);
                         
                         // Each stage star row holds six sprites: index s and s + 3 both light for
                         // star s. A StarCount of 2 lights sprites 0, 1, 3 and 4.
@@ -270,42 +270,42 @@ public sealed class MainUI_Story : ViewController
                         {
                             case 0:
                    
-                                for (int l = 0;l < m_StoryActive[num].Stages[k].StarCount; l++)
+                                for (int s = 0;s < m_StoryActive[activeIdx].Stages[k].StarCount; s++)
                                 {
-                                    uIStoryDisplayInfo.Chapter1Stars[l].spriteName = "icon_story_victory_reward_star";
-                                    uIStoryDisplayInfo.Chapter1Stars[l + 3].spriteName ="icon_story_victory_reward_star";
+                                    book.Chapter1Stars[s].spriteName = "icon_story_victory_reward_star";
+                                    book.Chapter1Stars[s + 3].spriteName ="icon_story_victory_reward_star";
                                 }
                                 break;
                             case 1:
-                                for (int m = 0; m < m_StoryActive[num].Stages[k].StarCount; m++)
+                                for (int s = 0; s < m_StoryActive[activeIdx].Stages[k].StarCount; s++)
                                 {
-                                    uIStoryDisplayInfo.Chapter2Stars[m].spriteName = "icon_story_victory_reward_star";
-                                    uIStoryDisplayInfo.Chapter2Stars[m + 3].spriteName ="icon_story_victory_reward_star";
+                                    book.Chapter2Stars[s].spriteName = "icon_story_victory_reward_star";
+                                    book.Chapter2Stars[s + 3].spriteName ="icon_story_victory_reward_star";
                                 }
                                 break;
                             case 2:
-                                for (int n = 0;n < m_StoryActive[num].Stages[k].StarCount; n++)
+                                for (int s = 0;s < m_StoryActive[activeIdx].Stages[k].StarCount; s++)
                                 {
-                                    uIStoryDisplayInfo.Chapter3Stars[n].spriteName = "icon_story_victory_reward_star";
-                                    uIStoryDisplayInfo.Chapter3Stars[n + 3].spriteName ="icon_story_victory_reward_star";
+                                    book.Chapter3Stars[s].spriteName = "icon_story_victory_reward_star";
+                                    book.Chapter3Stars[s + 3].spriteName ="icon_story_victory_reward_star";
                                 }
                                 break;
                             case 3:
                  
-                                for (int num2 = 0; num2 < m_StoryActive[num].Stages[k].StarCount; num2++)
+                                for (int s = 0; s < m_StoryActive[activeIdx].Stages[k].StarCount; s++)
                                 {
-                                    uIStoryDisplayInfo.Chapter4Stars[num2].spriteName = "icon_story_victory_reward_star";
-                                    uIStoryDisplayInfo.Chapter4Stars[num2 + 3].spriteName =
+                                    book.Chapter4Stars[s].spriteName = "icon_story_victory_reward_star";
+                                    book.Chapter4Stars[s + 3].spriteName =
                                         "icon_story_victory_reward_star";
                                 }
 
                                 break;
                             case 4:
           
-                                for (int num3 = 0; num3 < m_StoryActive[num].Stages[k].StarCount; num3++)
+                                for (int s = 0; s < m_StoryActive[activeIdx].Stages[k].StarCount; s++)
                                 {
-                                    uIStoryDisplayInfo.Chapter5Stars[num3].spriteName = "icon_story_victory_reward_star";
-                                    uIStoryDisplayInfo.Chapter5Stars[num3 + 3].spriteName =
+                                    book.Chapter5Stars[s].spriteName = "icon_story_victory_reward_star";
+                                    book.Chapter5Stars[s + 3].spriteName =
                                         "icon_story_victory_reward_star";
                                 }
 
@@ -315,84 +315,84 @@ public sealed class MainUI_Story : ViewController
 
                     // Pads to five counts so later code can read any stage index; a chapter
                     // reporting 3 stages becomes, e.g., [3,1,0,0,0].
-                    if (list.Count < 5)
+                    if (starCounts.Count < 5)
                     {
-                        int num4 = 5 - list.Count;
-                        for (int num5 = 0; num5 < num4; num5++)
+                        int padCount = 5 - starCounts.Count;
+                        for (int i = 0; i < padCount; i++)
                         {
-                            list.Add(0);
+                            starCounts.Add(0);
                         }
                     }
 
                     // A slot initialized again replaces the chapter's row; DicStarCount is also
                     // cleared before each list build.
-                    DicStarCount[m_StoryActive[num].ChapterIdx] = list;
+                    DicStarCount[m_StoryActive[activeIdx].ChapterIdx] = starCounts;
                     // Only the chapter marked playing sets LastChapter/LastStage. When several are
                     // marked, the last one initialized wins.
-                    if (m_StoryActive[num].Playing == 1)
+                    if (m_StoryActive[activeIdx].Playing == 1)
                     {
-                        uIStoryDisplayInfo.bookMark.SetActive(true);
-                        for (int num6 = 0; num6 < m_StoryActive[num].Stages.Count; num6++)
+                        book.bookMark.SetActive(true);
+                        for (int stagePos = 0; stagePos < m_StoryActive[activeIdx].Stages.Count; stagePos++)
                         {
-                            if (m_StoryActive[num].Stages[num6].Playing == 1)
+                            if (m_StoryActive[activeIdx].Stages[stagePos].Playing == 1)
                             {
-                                LastStage = num6;
+                                LastStage = stagePos;
                                 break;
                             }
                         }
 
-                        LastChapter = m_StoryActive[num].ChapterIdx;
+                        LastChapter = m_StoryActive[activeIdx].ChapterIdx;
                     }
                 }
                 else
                 {
-                    CStoryChapterResourceInfo storyResourceInfoByResIdx2 = SingletonGO<TableMGR>.Instance.GetStoryResourceInfoByResIdx(cStoryChapterInfo.ResChapterIdxs);
-                    if (storyResourceInfoByResIdx2 != null)
+                    CStoryChapterResourceInfo storyResourceInfoByResIdx = SingletonGO<TableMGR>.Instance.GetStoryResourceInfoByResIdx(chapterInfo.ResChapterIdxs);
+                    if (storyResourceInfoByResIdx != null)
                     {
-                        uIStoryDisplayInfo.spriteSelect.spriteName = storyResourceInfoByResIdx2.HeroImageOff;
-                        uIStoryDisplayInfo.SetMaterial(storyResourceInfoByResIdx2.BookBgOff + "_img");
-                        uIStoryDisplayInfo.wearSprite.gameObject.SetActive(true);
-                        uIStoryDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(cStoryChapterInfo.OpenMissionIDX), cStoryChapterInfo.Aparam.ToString()) + "\n" + string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 2), m_StoryActive[num].MissionCount);
+                        book.spriteSelect.spriteName = storyResourceInfoByResIdx.HeroImageOff;
+                        book.SetMaterial(storyResourceInfoByResIdx.BookBgOff + "_img");
+                        book.wearSprite.gameObject.SetActive(true);
+                        book.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(chapterInfo.OpenMissionIDX), chapterInfo.Aparam.ToString()) + "\n" + string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 2), m_StoryActive[activeIdx].MissionCount);
                     }
 
-                    if (uIStoryDisplayInfo.nameLabel != null)
+                    if (book.nameLabel != null)
                     {
-                        uIStoryDisplayInfo.nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(cStoryChapterInfo.ChapterNameStrIdx);
-                        uIStoryDisplayInfo.nameLabel.color = Color.gray;
+                        book.nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(chapterInfo.ChapterNameStrIdx);
+                        book.nameLabel.color = Color.gray;
                     }
 
-                    if (uIStoryDisplayInfo.levelLabel != null)
+                    if (book.levelLabel != null)
                     {
-                        uIStoryDisplayInfo.levelLabel.bitmapFont = uIStoryDisplayInfo.m_FontGray;
-                        uIStoryDisplayInfo.levelLabel.text = storyChapterIdx.ToString();
+                        book.levelLabel.bitmapFont = book.m_FontGray;
+                        book.levelLabel.text = storyChapterIdx.ToString();
                     }
                 }
 
                 // While a book sits in the list only its root collider takes clicks; the inner
                 // stage colliders are switched on in coBookOpen.
-                if (uIStoryDisplayInfo.transform.childCount > 0)
+                if (book.transform.childCount > 0)
                 {
-                    for (int num7 = 0; num7 < uIStoryDisplayInfo.colliders.Length;num7++)
+                    for (int i = 0; i < book.colliders.Length;i++)
                     {
-                        uIStoryDisplayInfo.colliders[num7].enabled = false;
+                        book.colliders[i].enabled = false;
                     }
-                    uIStoryDisplayInfo.rootCollider.enabled = true;
+                    book.rootCollider.enabled = true;
                 }
 
-                uIStoryDisplayInfo.moveObj.Play("book_spawn");
+                book.moveObj.Play("book_spawn");
                 // Each spawn animation adds to waitAnimationCount; Update re-enables input once
                 // every one of them has finished.
-                StartCoroutine(WhileAniPlayingDisable(uIStoryDisplayInfo.moveObj));
+                StartCoroutine(WhileAniPlayingDisable(book.moveObj));
             }
         };
         m_BookListScroll.onInitializeItem = onInitializeItem;
         // The scroll count uses only chapters switched on for this service target, yet items index
         // the full table by seq. The two line up only while the enabled chapters come first in the
         // table.
-        List<CStoryChapterInfo> users = SingletonGO<TableMGR>.Instance.StoryChapterInfoData.Value
+        List<CStoryChapterInfo> enabledChapters = SingletonGO<TableMGR>.Instance.StoryChapterInfoData.Value
             .FindAll((CStoryChapterInfo item) => item.GetOnOff(AppSettings.Instance.ServiceTarget)
             );
-        m_BookListScroll.Init(users.Count, true);
+        m_BookListScroll.Init(enabledChapters.Count, true);
         UnityHelper.MonoSingleton<TutorialManager>.Instance.EnterStory();
         UnityHelper.MonoSingleton<IGAWorksManager>.Instance.ShowPopUp(IGAWorksManager.LiveOperation.LinkStory);
     }
@@ -412,21 +412,21 @@ public sealed class MainUI_Story : ViewController
             return;
         }
 
-        int num = 0;
+        int i = 0;
         // Ignores clicks while the input blocker is active, so a second book cannot start opening
         // during an animation.
-        while (num < m_ActiveChapterIdx.Count)
+        while (i < m_ActiveChapterIdx.Count)
         {
-            if (m_ActiveChapterIdx[num] != Idx || m_DisableWhileAniPlaying.gameObject.activeSelf)
+            if (m_ActiveChapterIdx[i] != Idx || m_DisableWhileAniPlaying.gameObject.activeSelf)
             {
-                num++;
+                i++;
                 continue;
             }
 
             AllowBackKey = false;
             UICamera.ignoreAllEvents = true;
             m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 72);
-            StartCoroutine("coBookOpen", m_ActiveObj[num]);
+            StartCoroutine("coBookOpen", m_ActiveObj[i]);
             UnityHelper.MonoSingleton<AnalyticsManager>.Instance.StoryBook();
             break;
         }
@@ -533,8 +533,8 @@ public sealed class MainUI_Story : ViewController
 
     public void OpenChapter(int order)
     {
-        UIStoryDisplayInfo uIStoryDisplayInfo = m_SelectBook;
-        uIStoryDisplayInfo.chapters[order].value = true;
+        UIStoryDisplayInfo book = m_SelectBook;
+        book.chapters[order].value = true;
     }
 
     /// <summary>
