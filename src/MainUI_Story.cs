@@ -546,8 +546,8 @@ public sealed class MainUI_Story : ViewController
         if (m_SelectBook != null)
         {
             UnityHelper.MonoSingleton<AnalyticsManager>.Instance.StoryChapter();
-            UIUserData uIUserData = m_SelectBook.uIUserData;
-            if (uIUserData != null)
+            UIUserData userData = m_SelectBook.uIUserData;
+            if (userData != null)
             {
                 UILabel adventureLabel = m_SelectBook.AdventureLabel;
                 UILabel expLabel = m_SelectBook.ExpLabel;
@@ -578,27 +578,27 @@ public sealed class MainUI_Story : ViewController
                 UISprite completeBackground3 = m_SelectBook.complete_bgC;
                 UILabel nextTx = m_SelectBook.BottomLabel;
                 UIStoryDisplayInfo StoryInfo = m_SelectBook;
-                List<UISprite> list = new List<UISprite>();
-                List<UISprite> list2 = new List<UISprite>();
-                List<UISprite> list3 = new List<UISprite>();
-                list.Add(spriteStar);
-                list.Add(spriteStar2);
-                list.Add(spriteStar3);
-                list2.Add(stampComplete);
-                list2.Add(stampComplete2);
-                list2.Add(stampComplete3);
-                list3.Add(completeBackground);
-                list3.Add(completeBackground2);
-                list3.Add(completeBackground3);
-                for (int i = 0; i < list2.Count; i++)
+                List<UISprite> rewardListSprites = new List<UISprite>();
+                List<UISprite> stamps = new List<UISprite>();
+                List<UISprite> completeBgs = new List<UISprite>();
+                rewardListSprites.Add(spriteStar);
+                rewardListSprites.Add(spriteStar2);
+                rewardListSprites.Add(spriteStar3);
+                stamps.Add(stampComplete);
+                stamps.Add(stampComplete2);
+                stamps.Add(stampComplete3);
+                completeBgs.Add(completeBackground);
+                completeBgs.Add(completeBackground2);
+                completeBgs.Add(completeBackground3);
+                for (int i = 0; i < stamps.Count; i++)
                 {
-                    list2[i].gameObject.SetActive(false);
+                    stamps[i].gameObject.SetActive(false);
                 }
 
                 WarningStart.SetActive(false);
-                int chapterIdx = uIUserData.m_Tag;
+                int chapterIdx = userData.m_Tag;
                 // Stars earned on this stage, 0..3, from the padded DicStarCount row.
-                int num = DicStarCount[chapterIdx][order];
+                int stars = DicStarCount[chapterIdx][order];
                 StoryInfo.ConditionStars[0].gameObject.SetActive(true);
                 StoryInfo.ConditionStars[1].gameObject.SetActive(true);
                 StoryInfo.ConditionStars[2].gameObject.SetActive(true);
@@ -606,11 +606,11 @@ public sealed class MainUI_Story : ViewController
                 StoryInfo.ConditionStars[4].gameObject.SetActive(false);
                 StoryInfo.ConditionStars[5].gameObject.SetActive(false);
                 // ConditionStars holds three empty stars (0..2) and three filled stars (3..5);
-                // each earned star swaps one empty star for a filled one. Because j < num,
+                // each earned star swaps one empty star for a filled one. Because j < stars,
                 // indexing stays within 0..2 + 3.
                 for (int j = 0; j < StoryInfo.ConditionStars.Length; j++)
                 {
-                    if (j < num)
+                    if (j < stars)
                     {
                         StoryInfo.ConditionStars[j + 3].gameObject.SetActive(true);
                         StoryInfo.ConditionStars[j].gameObject.SetActive(false);
@@ -619,26 +619,26 @@ public sealed class MainUI_Story : ViewController
 
                 for (int k = 0; k < 5; k++)
                 {
-                    UISprite uISprite = m_SelectBook.CheckmarkList[k];
-                    UISprite uISprite2 = m_SelectBook.BackgroundList[k];
-                    uISprite.gameObject.SetActive((order == k) ? true : false);
-                    uISprite2.gameObject.SetActive((order == k) ? false : true);
+                    UISprite checkmark = m_SelectBook.CheckmarkList[k];
+                    UISprite background = m_SelectBook.BackgroundList[k];
+                    checkmark.gameObject.SetActive((order == k) ? true : false);
+                    background.gameObject.SetActive((order == k) ? false : true);
                 }
 
-                List<CStoryModeInfo> list4 =
-                    uIUserData.GetValue("story_info") as List<CStoryModeInfo>;
-                string empty;
+                List<CStoryModeInfo> stageInfos =
+                    userData.GetValue("story_info") as List<CStoryModeInfo>;
+                string bottomText;
                 // The last stage of a chapter gets a different bottom text from the others.
-                if (list4.Count - 1 == order)
+                if (stageInfos.Count - 1 == order)
                 {
-                    empty = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 347);
+                    bottomText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 347);
                 }
                 else
                 {
-                    empty = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 346);
+                    bottomText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 346);
                 }
-                nextTx.text = empty;
-                SelectModeInfo = list4[order];
+                nextTx.text = bottomText;
+                SelectModeInfo = stageInfos[order];
                 adventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(SelectModeInfo.StageNameStrIdx);
                 expLabel.text = SingletonGO<StrMGR>.Instance.GetString(SelectModeInfo.DescDetailStrIdx);
                 stageNum.text = (order + 1).ToString();
@@ -672,83 +672,83 @@ public sealed class MainUI_Story : ViewController
                     int stageStar_lastTime = SingletonGO<AppMGR>.Instance.stageStar_lastTime;
                     if (stageStar_lastTime == -1)
                     {
-                        for (int l = 0; l < list2.Count; l++)
+                        for (int l = 0; l < stamps.Count; l++)
                         {
-                            list3[l].gameObject.SetActive(true);
+                            completeBgs[l].gameObject.SetActive(true);
                         }
                     }
-                    else if (stageStar_lastTime < num)
+                    else if (stageStar_lastTime < stars)
                     {
                         // For example, a last result of 1 with 3 stars now shows background 0 and
                         // hides backgrounds 1 and 2.
-                        for (int m = 1; m <= num; m++)
+                        for (int m = 1; m <= stars; m++)
                         {
                             if (stageStar_lastTime < m)
                             {
-                                list3[m - 1].gameObject.SetActive(false);
+                                completeBgs[m - 1].gameObject.SetActive(false);
                             }
                             else
                             {
-                                list3[m - 1].gameObject.SetActive(true);
+                                completeBgs[m - 1].gameObject.SetActive(true);
                             }
                         }
                     }
                 }
                 else
                 {
-                    for (int n = 0; n < list2.Count; n++)
+                    for (int n = 0; n < stamps.Count; n++)
                     {
-                        list3[n].gameObject.SetActive(true);
+                        completeBgs[n].gameObject.SetActive(true);
                     }
                 }
 
                 // Rewards for earned stars get the dark list sprite and the complete stamp.
-                for (int num2 = 0; num2 < 3; num2++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num2 < num)
+                    if (i < stars)
                     {
-                        list[num2].spriteName = "img_storymode_reward_list_dark";
-                        list2[num2].gameObject.SetActive(true);
+                        rewardListSprites[i].spriteName = "img_storymode_reward_list_dark";
+                        stamps[i].gameObject.SetActive(true);
                     }
                     else
                     {
-                        list[num2].spriteName = "img_storymode_reward_list";
+                        rewardListSprites[i].spriteName = "img_storymode_reward_list";
                     }
                 }
 
                 startButton.SetActive(true);
-                int num3 = 0;
+                int stageCount = 0;
                 // If several entries share the chapter id, the last match wins for both the stage
                 // count and the stage list.
-                for (int num4 = 0; num4 < m_StoryActive.Count; num4++)
+                for (int i = 0; i < m_StoryActive.Count; i++)
                 {
-                    if (m_StoryActive[num4].ChapterIdx == chapterIdx)
+                    if (m_StoryActive[i].ChapterIdx == chapterIdx)
                     {
-                        num3 = m_StoryActive[num4].Stages.Count;
+                        stageCount = m_StoryActive[i].Stages.Count;
                     }
                 }
 
-                List<Stage> list5 = null;
+                List<Stage> stages = null;
                 Stage stage = null;
-                Stage stage2 = null;
-                for (int num5 = 0; num5 < m_StoryActive.Count; num5++)
+                Stage prevStage = null;
+                for (int i = 0; i < m_StoryActive.Count; i++)
                 {
-                    if (m_StoryActive[num5].ChapterIdx == chapterIdx)
+                    if (m_StoryActive[i].ChapterIdx == chapterIdx)
                     {
-                        list5 = m_StoryActive[num5].Stages;
+                        stages = m_StoryActive[i].Stages;
                     }
                 }
 
-                // stage2 is the stage just before the selected one; it needs at least one star
+                // prevStage is the stage just before the selected one; it needs at least one star
                 // before the selected stage can start.
-                for (int num6 = 0; num6 < list5.Count; num6++)
+                for (int i = 0; i < stages.Count; i++)
                 {
-                    if (list5[num6].StageIdx == SelectModeInfo.StageIDX)
+                    if (stages[i].StageIdx == SelectModeInfo.StageIDX)
                     {
-                        stage = list5[num6];
-                        if (num6 != 0)
+                        stage = stages[i];
+                        if (i != 0)
                         {
-                            stage2 = list5[num6 - 1];
+                            prevStage = stages[i - 1];
                         }
                     }
                 }
@@ -766,7 +766,7 @@ public sealed class MainUI_Story : ViewController
                     CMissionKindsInfo cMissionKindsInfo = SingletonGO<TableMGR>.Instance.MissionKindsInfoData.FindFromIndex(SelectModeInfo.StgOpenMission);
                     m_warningLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(cMissionKindsInfo.MissionWorkDetail), SelectModeInfo.Aparam);
                 }
-                else if (num3 < order + 1 || (stage2 != null && stage2.StarCount < 1))
+                else if (stageCount < order + 1 || (prevStage != null && prevStage.StarCount < 1))
                 {
                     startButton.SetActive(false);
                     WarningStart.SetActive(true);
@@ -900,10 +900,10 @@ public sealed class MainUI_Story : ViewController
             startButton.SetActive(false);
         }
 
-        int chpter = SelectModeInfo.ChapterIDX;
+        int chapter = SelectModeInfo.ChapterIDX;
         int stage = SelectModeInfo.StageIDX;
         // Sends the stage's current star count along with the request.
-        WebRequest.StoryStageStart(chpter, stage, GetStageStarCount(chpter, stage), ResponseStoryStageStart);
+        WebRequest.StoryStageStart(chapter, stage, GetStageStarCount(chapter, stage), ResponseStoryStageStart);
     }
 
     private void ResponseStoryStageStart(WebResponse.ResponseData response)
@@ -968,10 +968,10 @@ public sealed class MainUI_Story : ViewController
             StoryActive storyActive = m_StoryActive.Find((StoryActive item) => item.ChapterIdx == chapter);
             if (storyActive != null && storyActive.Stages != null && storyActive.Stages.Count > 0)
             {
-                var stage2 = storyActive.Stages.Find((Stage item) => item.StageIdx == stage);
-                if (stage2 != null)
+                var activeStage = storyActive.Stages.Find((Stage item) => item.StageIdx == stage);
+                if (activeStage != null)
                 {
-                    result = stage2.StarCount;
+                    result = activeStage.StarCount;
                 }
             }
         }
