@@ -114,7 +114,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 	}
 
 	/// <summary>
-	/// Assumes exactly two players: after removing the user, list[0] is taken as the enemy.
+	/// Assumes exactly two players: after removing the user, otherPlayers[0] is taken as the enemy.
 	/// </summary>
 	public void Init(IDictionary<string, JToken> param)
 	{
