@@ -206,47 +206,47 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		/// </summary>
 		public override void DestroyContents()
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
+			Dictionary<string, object> intentReturn = new Dictionary<string, object>();
 			if (m_IsAdventureDirect)
 			{
-				dictionary.Add("ooparts_compose_popup", true);
-				dictionary.Add("return_adventure_Go_StageIdx", m_AdventureIdx);
-				dictionary.Add("return_adventure_Go_StageType", m_AdventureType);
-				dictionary.Add("return_adventure_direct_oopartsCompose", true);
+				intentReturn.Add("ooparts_compose_popup", true);
+				intentReturn.Add("return_adventure_Go_StageIdx", m_AdventureIdx);
+				intentReturn.Add("return_adventure_Go_StageType", m_AdventureType);
+				intentReturn.Add("return_adventure_direct_oopartsCompose", true);
 				// This is cleared so that a later close without a new adventure request does not
 				// send the player back to the adventure again.
 				m_IsAdventureDirect = false;
 			}
 			else
 			{
-				dictionary.Add("ooparts_detail_info_popup", true);
+				intentReturn.Add("ooparts_detail_info_popup", true);
 				if (m_IsCheckOopartsChange)
 				{
-					dictionary.Add("return_ooparts_change", true);
-					dictionary.Add("data_ui_ooparts_change", m_DataUI_Ooparts);
+					intentReturn.Add("return_ooparts_change", true);
+					intentReturn.Add("data_ui_ooparts_change", m_DataUI_Ooparts);
 				}
 				else if (m_IsCheckOopartsEnchant)
 				{
-					dictionary.Add("return_ooparts_enchant", true);
-					dictionary.Add("data_ui_ooparts_enchant", m_DataUI_Ooparts);
+					intentReturn.Add("return_ooparts_enchant", true);
+					intentReturn.Add("data_ui_ooparts_enchant", m_DataUI_Ooparts);
 				}
 				else if (m_IsCheckOopartsCompose)
 				{
-					dictionary.Add("return_ooparts_compose", true);
-					dictionary.Add("data_ui_ooparts_compose", m_DataUI_Ooparts);
+					intentReturn.Add("return_ooparts_compose", true);
+					intentReturn.Add("data_ui_ooparts_compose", m_DataUI_Ooparts);
 				}
 				else if (m_IsCheckOopartsUnuse)
 				{
-					dictionary.Add("return_ooparts_unuse", true);
+					intentReturn.Add("return_ooparts_unuse", true);
 				}
 				else if (m_IsCheckOopartsShop)
 				{
-					dictionary.Add("go_shop_Oopartsmenu", true);
+					intentReturn.Add("go_shop_Oopartsmenu", true);
 				}
 			}
 			// If no action flag was set, the result still holds the popup marker key, so the
 			// caller can tell a plain close apart.
-			IntentReturn = dictionary;
+			IntentReturn = intentReturn;
 		}
 
 		public override void OnResume()
@@ -534,7 +534,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					CUserDeck curDeck = SingletonGO<UserAccount>.Instance.UserInfo.CurDeck;
 					Oopart[] userOparts = curDeck.UserOparts;
-					bool flag = true;
+					bool notInDeck = true;
 					// The artifact is only looked up in the current deck. Change (equip) is
 					// offered when it is not worn there, and Confirm when it already is.
 					for (int i = 0; i < userOparts.Length; i++)
@@ -542,11 +542,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						int userOpartIdx2 = userOparts[i].UserOpartIdx;
 						if (userOpartIdx == userOpartIdx2)
 						{
-							flag = false;
+							notInDeck = false;
 							break;
 						}
 					}
-					if (flag)
+					if (notInDeck)
 					{
 						m_SelectChangeButton.gameObject.SetActive(true);
 					}
@@ -563,17 +563,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							// This converts seconds to whole days. For example, 90000 s gives 1
 							// day, so the text is green. Anything under 86400 s gives 0 days, so
 							// the text turns red as an expiry warning.
-							int num = m_DataUI_Ooparts.m_UsageLimitTime / 60 / 60 / 24;
-							string text = string.Empty;
-							if (num > 0)
+							int days = m_DataUI_Ooparts.m_UsageLimitTime / 60 / 60 / 24;
+							string usageLimitText = string.Empty;
+							if (days > 0)
 							{
-								text = $"[B0E926FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
+								usageLimitText = $"[B0E926FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
 							}
 							else
 							{
-								text = $"[EB2937FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
+								usageLimitText = $"[EB2937FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
 							}
-							m_SelectRentalLabel.text = $"{SingletonGO<StrMGR>.Instance.GetString(29, 190)} {text}";
+							m_SelectRentalLabel.text = $"{SingletonGO<StrMGR>.Instance.GetString(29, 190)} {usageLimitText}";
 						}
 						else
 						{
@@ -753,14 +753,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					{
 						m_SynthItem1.levelLabel.gameObject.SetActive(true);
 						m_SynthItem2.levelLabel.gameObject.SetActive(true);
-						string text2 = m_Synth1Count.ToString();
-						string text3 = m_Synth2Count.ToString();
+						string synth1CountText = m_Synth1Count.ToString();
+						string synth2CountText = m_Synth2Count.ToString();
 						// A material count is green when it meets the required amount and red when
 						// it falls short.
-						text2 = ((m_Synth1Count >= cCharOopartsInfo.SynthItemOne_cnt) ? ("[00FF00FF]" + text2 + "[-]") : ("[FF0000FF]" + text2 + "[-]"));
-						text3 = ((m_Synth2Count >= cCharOopartsInfo.SynthItemTwo_cnt) ? ("[00FF00FF]" + text3 + "[-]") : ("[FF0000FF]" + text3 + "[-]"));
-						m_SynthItem1.levelLabel.text = $"{text2} / {cCharOopartsInfo.SynthItemOne_cnt.ToString()}";
-						m_SynthItem2.levelLabel.text = $"{text3} / {cCharOopartsInfo.SynthItemTwo_cnt.ToString()}";
+						synth1CountText = ((m_Synth1Count >= cCharOopartsInfo.SynthItemOne_cnt) ? ("[00FF00FF]" + synth1CountText + "[-]") : ("[FF0000FF]" + synth1CountText + "[-]"));
+						synth2CountText = ((m_Synth2Count >= cCharOopartsInfo.SynthItemTwo_cnt) ? ("[00FF00FF]" + synth2CountText + "[-]") : ("[FF0000FF]" + synth2CountText + "[-]"));
+						m_SynthItem1.levelLabel.text = $"{synth1CountText} / {cCharOopartsInfo.SynthItemOne_cnt.ToString()}";
+						m_SynthItem2.levelLabel.text = $"{synth2CountText} / {cCharOopartsInfo.SynthItemTwo_cnt.ToString()}";
 					}
 				}
 				else
@@ -812,16 +812,16 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				cUserAdventureInventory.ItemCnt = m_Synth2Count;
 				cUserAdventureInventory.InvenIdx = m_Synth2InvenIdx;
 			}
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("parent", this);
+			Dictionary<string, object> intent = new Dictionary<string, object>();
+			intent.Add("parent", this);
 			if (BlackProduct != null)
 			{
 				BlackShopProduct blackShopProduct = new BlackShopProduct();
 				blackShopProduct.ItemIdx = cUserAdventureInventory.ItemIdx;
 				blackShopProduct.ItemType = 201;
 				blackShopProduct.ItemCnt = cUserAdventureInventory.ItemCnt;
-				dictionary.Add("data_BlackProduct", blackShopProduct);
-				dictionary.Add("data_Shop", ShopGameItem);
+				intent.Add("data_BlackProduct", blackShopProduct);
+				intent.Add("data_Shop", ShopGameItem);
 			}
 			else if (m_IsReplay)
 			{
@@ -829,20 +829,20 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				blackShopProduct2.ItemIdx = cUserAdventureInventory.ItemIdx;
 				blackShopProduct2.ItemType = 201;
 				blackShopProduct2.ItemCnt = cUserAdventureInventory.ItemCnt;
-				dictionary.Add("data_BlackProduct", blackShopProduct2);
-				dictionary.Add("data_Shop", ShopGameItem);
-				dictionary.Add("IsHistory", m_IsReplay);
+				intent.Add("data_BlackProduct", blackShopProduct2);
+				intent.Add("data_Shop", ShopGameItem);
+				intent.Add("IsHistory", m_IsReplay);
 			}
 			else
 			{
-				dictionary.Add("data_adventureItem", cUserAdventureInventory);
-				dictionary.Add("GetReward", value);
+				intent.Add("data_adventureItem", cUserAdventureInventory);
+				intent.Add("GetReward", value);
 			}
 			// Highlight effects are turned off before the child popup opens; they are only
 			// restored when the callback refreshes this view.
 			m_SynthItem1.FXCollaboObj.SetActive(false);
 			m_SynthItem2.FXCollaboObj.SetActive(false);
-			ViewController viewController = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_adventureItem_detail_info_popup)", GameCommon.m_UiCenter, dictionary, CheckReturnCallBack, null, false);
+			ViewController viewController = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_adventureItem_detail_info_popup)", GameCommon.m_UiCenter, intent, CheckReturnCallBack, null, false);
 			if (m_IsReplay)
 			{
 				viewController.GetComponent<UIPanel>().useSortingOrder = m_IsReplay;
@@ -857,13 +857,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					if (dic.ContainsKey("adventure_direct_detail_popup"))
 					{
-						bool flag = (bool)dic["adventure_direct_detail_popup"];
+						bool isDirect = (bool)dic["adventure_direct_detail_popup"];
 						// The returned value is the adventure index the player chose to go to. The
 						// popup closes only when the direct flag is true.
 						m_AdventureIdx = (int)dic["return_adventureItem_detail_popup"];
 						CAdventureInfo adventureInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureInfoByIdx(m_AdventureIdx);
 						m_AdventureType = adventureInfoByIdx.AdventureType;
-						if (flag)
+						if (isDirect)
 						{
 							m_IsAdventureDirect = true;
 							OnOopartsDetailInfoPopupCloseClick();
@@ -932,29 +932,29 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					return;
 				}
 				DeckInventory deckInventory = SingletonGO<UserAccount>.Instance.m_DeckInventory;
-				List<CUserDeck> list = deckInventory.Slot.ConvertAll((CUserSlotBaseForCard item) => (CUserDeck)item);
-				bool flag = true;
-				int num = 0;
-				for (int i = 0; i < list.Count; i++)
+				List<CUserDeck> decks = deckInventory.Slot.ConvertAll((CUserSlotBaseForCard item) => (CUserDeck)item);
+				bool notWorn = true;
+				int wornDeckIdx = 0;
+				for (int i = 0; i < decks.Count; i++)
 				{
-					Oopart[] userOparts = list[i].UserOparts;
+					Oopart[] userOparts = decks[i].UserOparts;
 					for (int j = 0; j < userOparts.Length; j++)
 					{
 						if (userOparts[j].UserOpartIdx == userOpartIdx)
 						{
-							flag = false;
+							notWorn = false;
 							break;
 						}
 					}
-					if (!flag)
+					if (!notWorn)
 					{
-						num = list[i].DeckIdx;
+						wornDeckIdx = decks[i].DeckIdx;
 						break;
 					}
 				}
-				if (!flag)
+				if (!notWorn)
 				{
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 298), num), 0, Global.ToastType.toast_default, 1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 298), wornDeckIdx), 0, Global.ToastType.toast_default, 1f);
 					return;
 				}
 				m_IsCheckOopartsCompose = true;
@@ -1042,15 +1042,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		private void WearOopart(CCharSlotInfo charSlotInfo)
 		{
 			int[] oopartsSlot = charSlotInfo.OopartsSlot;
-			int num = 0;
+			int openSlotCount = 0;
 			for (int i = 0; i < oopartsSlot.Length; i++)
 			{
 				if (oopartsSlot[i] != -1)
 				{
-					num++;
+					openSlotCount++;
 				}
 			}
-			if (num <= 0)
+			if (openSlotCount <= 0)
 			{
 				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 309), 0, Global.ToastType.toast_default, 1f);
 				return;
@@ -1113,26 +1113,26 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		private bool Setdisplay(int Goods, int FinalItemCnt)
 		{
 			string value = string.Empty;
-			int num = 0;
+			int balance = 0;
 			// This local shadows the Intent property. It only carries the shop category to the
 			// gold shop panel.
 			Dictionary<string, object> Intent = new Dictionary<string, object>();
 			if (Goods == 100001)
 			{
-				num = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
+				balance = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
 				value = SingletonGO<StrMGR>.Instance.GetString(15, 57);
 				Intent.Add("category", "gem");
 			}
 			else if (Goods == 100002)
 			{
-				num = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
+				balance = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
 				value = SingletonGO<StrMGR>.Instance.GetString(15, 56);
 				Intent.Add("category", "gold");
 			}
-			// Only gem and gold are checked against a balance. For any other currency num stays 0,
+			// Only gem and gold are checked against a balance. For any other currency balance stays 0,
 			// so the shortage popup opens whenever the price is above 0, unless the currency is
 			// 100004, which is always let through.
-			if (num < FinalItemCnt && Goods != 100004)
+			if (balance < FinalItemCnt && Goods != 100004)
 			{
 				UI_CommonPopup.DelOk confirmCallBack = delegate
 				{
