@@ -58,14 +58,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// either target key is absent.
 				if (Intent.ContainsKey("data_UI_Ooparts_Result"))
 				{
-					DataUI_Ooparts dataUI_Ooparts = (DataUI_Ooparts)Intent["data_UI_Ooparts_Result"];
-					DataUI_Ooparts dataUI_Ooparts2 = (DataUI_Ooparts)Intent["data_UI_Ooparts_Targetmain"];
-					DataUI_Ooparts dataUI_Ooparts3 = (DataUI_Ooparts)Intent["data_UI_Ooparts_Target"];
-					if (dataUI_Ooparts != null)
+					DataUI_Ooparts resultOoparts = (DataUI_Ooparts)Intent["data_UI_Ooparts_Result"];
+					DataUI_Ooparts targetmainOoparts = (DataUI_Ooparts)Intent["data_UI_Ooparts_Targetmain"];
+					DataUI_Ooparts targetOoparts = (DataUI_Ooparts)Intent["data_UI_Ooparts_Target"];
+					if (resultOoparts != null)
 					{
-						m_DataUI_Result_Ooparts = dataUI_Ooparts;
-						m_DataUI_Targetmain_Ooparts = dataUI_Ooparts2;
-						m_DataUI_Target_Ooparts = dataUI_Ooparts3;
+						m_DataUI_Result_Ooparts = resultOoparts;
+						m_DataUI_Targetmain_Ooparts = targetmainOoparts;
+						m_DataUI_Target_Ooparts = targetOoparts;
 						Setinfo();
 					}
 				}
@@ -115,17 +115,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			CCharOopartsResourceInfo oopartsResourceInfoByResIdx = SingletonGO<TableMGR>.Instance.GetOopartsResourceInfoByResIdx(oopartsInfoByIdx.ResIdx);
 			// Skill values are shown at the result's current level, so the gap to MaxEnhance is
 			// passed in and subtracted from the max-level parameters.
-			string text = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfoByIdx.ConditionStrIdx) + "[9BC1FFFF]" + SetOopartsSkillText(oopartsSkillInfoByIdx, charOopartsGrowupInfoByGrade.MaxEnhance - m_DataUI_Result_Ooparts.m_Level) + "[-]";
+			string skillText = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfoByIdx.ConditionStrIdx) + "[9BC1FFFF]" + SetOopartsSkillText(oopartsSkillInfoByIdx, charOopartsGrowupInfoByGrade.MaxEnhance - m_DataUI_Result_Ooparts.m_Level) + "[-]";
 			if (oopartsSkillInfoByIdx.SProbANum > 0)
 			{
 				// Proc chance falls by SProbANum per missing enhance level, e.g. Sprob 50,
 				// SProbANum 2, MaxEnhance 10, level 7 gives 50 - 3*2 = 44.
-				int num = oopartsSkillInfoByIdx.Sprob - (charOopartsGrowupInfoByGrade.MaxEnhance - m_DataUI_Result_Ooparts.m_Level) * oopartsSkillInfoByIdx.SProbANum;
-				text = text + "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), num) + "[-]";
+				int procChance = oopartsSkillInfoByIdx.Sprob - (charOopartsGrowupInfoByGrade.MaxEnhance - m_DataUI_Result_Ooparts.m_Level) * oopartsSkillInfoByIdx.SProbANum;
+				skillText = skillText + "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), procChance) + "[-]";
 			}
 			else if (oopartsSkillInfoByIdx.Sprob < 100)
 			{
-				text = text + "\n[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), oopartsSkillInfoByIdx.Sprob) + "[-]";
+				skillText = skillText + "\n[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(811), oopartsSkillInfoByIdx.Sprob) + "[-]";
 			}
 			m_ResultItemBg.spriteName = "img_ooparts_back_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsInfoByIdx.grade).ToLower();
 			m_ResultItemLineBg.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsInfoByIdx.grade).ToLower();
@@ -134,7 +134,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// frame use the table grade of the item.
 			m_ResultItemGrade.spriteName = "oopart_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(m_DataUI_Result_Ooparts.m_Grade).ToLower();
 			m_ResultItemName.text = "[659FFFFF]" + SingletonGO<StrMGR>.Instance.GetString(oopartsInfoByIdx.NameStrIdx) + "[-]";
-			m_ResultItemInfo.text = text;
+			m_ResultItemInfo.text = skillText;
 			m_Title.spriteName = "img_combine_result";
 			m_OkBtn.text = SingletonGO<StrMGR>.Instance.GetString(15, 13);
 		}
@@ -160,45 +160,45 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		private string SetOopartsSkillText(CCharOopartsSkillInfo oopartsSkillInfo, int levelGab)
 		{
 			string result = string.Empty;
-			int num = oopartsSkillInfo.Aparam[0];
-			int num2 = oopartsSkillInfo.Aparam[1];
-			int num3 = oopartsSkillInfo.Aparam[2];
-			int num4 = oopartsSkillInfo.aNumP[0];
-			int num5 = oopartsSkillInfo.aNumP[1];
-			int num6 = oopartsSkillInfo.aNumP[2];
-			int num7 = num;
-			int num8 = num2;
-			int num9 = num3;
-			if (num4 != -1)
+			int param0 = oopartsSkillInfo.Aparam[0];
+			int param1 = oopartsSkillInfo.Aparam[1];
+			int param2 = oopartsSkillInfo.Aparam[2];
+			int param0Step = oopartsSkillInfo.aNumP[0];
+			int param1Step = oopartsSkillInfo.aNumP[1];
+			int param2Step = oopartsSkillInfo.aNumP[2];
+			int addParam0 = param0;
+			int addParam1 = param1;
+			int addParam2 = param2;
+			if (param0Step != -1)
 			{
 				// Each value drops by levelGab times its per-level step, e.g. Aparam 30, step 2,
 				// gap 5 gives 20; a step of -1 keeps the value fixed.
-				num7 = num - levelGab * num4;
+				addParam0 = param0 - levelGab * param0Step;
 			}
-			if (num5 != -1)
+			if (param1Step != -1)
 			{
-				num8 = num2 - levelGab * num5;
+				addParam1 = param1 - levelGab * param1Step;
 			}
-			if (num6 != -1)
+			if (param2Step != -1)
 			{
-				num9 = num3 - levelGab * num6;
+				addParam2 = param2 - levelGab * param2Step;
 			}
 			// When the first parameter is -1 the action string is shown without formatting.
-			if (num == -1)
+			if (param0 == -1)
 			{
 				result = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx);
 			}
-			else if (num != -1 && num2 == -1)
+			else if (param0 != -1 && param1 == -1)
 			{
-				result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num7);
+				result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), addParam0);
 			}
-			else if (num2 != -1 && num3 == -1)
+			else if (param1 != -1 && param2 == -1)
 			{
-				result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num7, num8);
+				result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), addParam0, addParam1);
 			}
-			else if (num3 != -1)
+			else if (param2 != -1)
 			{
-				result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num7, num8, num9);
+				result = string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), addParam0, addParam1, addParam2);
 			}
 			return result;
 		}
