@@ -183,16 +183,16 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 				// FriendBattleCnt counts matches already used out of 10; the label shows how many
 				// remain. Values above 9 clamp to 0, so 3 used shows "(7/10)" and 12 used shows
 				// "(0/10)".
-				int num = (int)Intent["FriendBattleCnt"];
-				if (num > 9)
+				int battleCount = (int)Intent["FriendBattleCnt"];
+				if (battleCount > 9)
 				{
-					num = 0;
+					battleCount = 0;
 				}
 				else
 				{
-					num = 10 - num;
+					battleCount = 10 - battleCount;
 				}
-				m_FriendlyMatchLeftCount.text = $"({num}/10)";
+				m_FriendlyMatchLeftCount.text = $"({battleCount}/10)";
 				m_PlayerInfo = (Intent["PlayerInfo"] as List<CNetPlayerInfo>);
 				SingletonGO<AppMGR>.Instance.GameMode = GameController.GameMode.Friendly;
 			}
@@ -340,31 +340,31 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		// other, which HandsSetting labels by index.
 		if (m_HandsType == 4)
 		{
-			List<CNetPlayerInfo> list = new List<CNetPlayerInfo>();
-			List<CNetPlayerInfo> list2 = new List<CNetPlayerInfo>();
+			List<CNetPlayerInfo> team2Players = new List<CNetPlayerInfo>();
+			List<CNetPlayerInfo> otherPlayers = new List<CNetPlayerInfo>();
 			for (int j = 0; j < m_PlayerInfo.Count; j++)
 			{
 				if (m_PlayerInfo[j].Team == 2)
 				{
-					list.Add(m_PlayerInfo[j]);
+					team2Players.Add(m_PlayerInfo[j]);
 				}
 				else
 				{
-					list2.Add(m_PlayerInfo[j]);
+					otherPlayers.Add(m_PlayerInfo[j]);
 				}
 			}
 			m_PlayerInfo.Clear();
-			m_PlayerInfo.AddRange(list2);
-			m_PlayerInfo.AddRange(list);
+			m_PlayerInfo.AddRange(otherPlayers);
+			m_PlayerInfo.AddRange(team2Players);
 		}
 		// Counts ready players other than the master. Ready is added as a number, so this assumes
 		// it is 0 or 1.
-		int num = 0;
+		int readyCount = 0;
 		for (int k = 0; k < m_PlayerInfo.Count; k++)
 		{
 			if (m_PlayerInfo[k].Master != 1)
 			{
-				num += m_PlayerInfo[k].Ready;
+				readyCount += m_PlayerInfo[k].Ready;
 			}
 			if (SingletonGO<UserAccount>.Instance.UserInfo.UserId == m_PlayerInfo[k].UserId)
 			{
@@ -391,7 +391,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			m_UserSetting[0].SetActive(true);
 			// Start is enabled only when every non-master seat is filled and ready. In a 3-player
 			// room the count must be 2, and a lone master can never start.
-			if (m_PlayerInfo.Count != 1 && num == m_HandsType - 1)
+			if (m_PlayerInfo.Count != 1 && readyCount == m_HandsType - 1)
 			{
 				m_StartButton.color = Color.white;
 				m_StartCol.enabled = true;
@@ -440,10 +440,10 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			UnityHelper.MonoSingleton<GameClient>.Instance.IsEnterGame = false;
 			ReceiveGameRoomOut(null);
 		}
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("return_FriendlyMatch_menu", true);
-		dictionary.Add("return_character_direct_menu", m_IsCharacterDirect);
-		IntentReturn = dictionary;
+		Dictionary<string, object> intentReturn = new Dictionary<string, object>();
+		intentReturn.Add("return_FriendlyMatch_menu", true);
+		intentReturn.Add("return_character_direct_menu", m_IsCharacterDirect);
+		IntentReturn = intentReturn;
 	}
 
 	public void ReceiveRoomInfo(PacketEvent packetEvent)
@@ -526,11 +526,11 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		{
 			// A non-empty ProfileImg is treated as a Facebook id, and its picture is downloaded to
 			// a temp path derived from that id.
-			string text = $"https://graph.facebook.com/{playerinfo.ProfileImg}/picture?type=normal";
-			string tempFullPath = ComUtils.GetTempFullPath(text, playerinfo.ProfileImg);
+			string url = $"https://graph.facebook.com/{playerinfo.ProfileImg}/picture?type=normal";
+			string tempFullPath = ComUtils.GetTempFullPath(url, playerinfo.ProfileImg);
 			m_UserItemDisplayInfolList[tIndex].SenderIcon.gameObject.SetActive(true);
 			m_UserItemDisplayInfolList[tIndex].gradeSpriteBg.gameObject.SetActive(false);
-			SingletonGO<NetworkMGR>.Instance.DownloadTexture(text, tempFullPath, m_UserItemDisplayInfolList[tIndex].SenderIcon);
+			SingletonGO<NetworkMGR>.Instance.DownloadTexture(url, tempFullPath, m_UserItemDisplayInfolList[tIndex].SenderIcon);
 		}
 		if (playerinfo.Master != 1)
 		{
@@ -871,9 +871,9 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 	{
 		if (response.Success)
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("FriendlyMatch", true);
-			SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_pvp_menu_character_deck_info_popup)", GameCommon.m_UiCenter, dictionary, CheckReturnCallBack, null, false);
+			Dictionary<string, object> intent = new Dictionary<string, object>();
+			intent.Add("FriendlyMatch", true);
+			SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_pvp_menu_character_deck_info_popup)", GameCommon.m_UiCenter, intent, CheckReturnCallBack, null, false);
 		}
 	}
 
@@ -886,8 +886,8 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		{
 			if (dic.ContainsKey("return_character_menu_direct"))
 			{
-				bool flag = (bool)dic["return_character_menu_direct"];
-				if (flag)
+				bool isDirect = (bool)dic["return_character_menu_direct"];
+				if (isDirect)
 				{
 					m_IsCharacterDirect = true;
 					OnClickCloseViewControll();
@@ -895,13 +895,13 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			}
 			else if (dic.ContainsKey("return_character_deck_change"))
 			{
-				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				dictionary.Add("return_character_change", true);
-				dictionary.Add("return_nonview_change", true);
-				IntentReturn = dictionary;
+				Dictionary<string, object> intentReturn = new Dictionary<string, object>();
+				intentReturn.Add("return_character_change", true);
+				intentReturn.Add("return_nonview_change", true);
+				IntentReturn = intentReturn;
 				if (OnIntentResultCallBack != null)
 				{
-					OnIntentResultCallBack(dictionary);
+					OnIntentResultCallBack(intentReturn);
 				}
 			}
 			if (dic.ContainsKey("return_pvp_character_deck"))
@@ -927,9 +927,9 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		if (response.Success)
 		{
 			WebResponseFriendlyMatchInviteList webResponseFriendlyMatchInviteList = WebResponseFriendlyMatchInviteList.Create(response);
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
+			Dictionary<string, object> intent = new Dictionary<string, object>();
 			List<FriendlyMatchFriendList> current = webResponseFriendlyMatchInviteList.Value.current;
-			List<long> list = new List<long>();
+			List<long> roomUserIds = new List<long>();
 			// Players already in the room are removed from the invite candidates. The j-- step
 			// keeps the inner loop from skipping the element that shifts into the removed
 			// position.
@@ -943,14 +943,14 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 						j--;
 					}
 				}
-				list.Add(m_PlayerInfo[i].UserId);
+				roomUserIds.Add(m_PlayerInfo[i].UserId);
 			}
-			dictionary.Add("FriendList", current);
-			dictionary.Add("ServerId", m_ServerId);
-			dictionary.Add("RoomKey", m_RoomKey);
-			dictionary.Add("RoomId", m_RoomIdx);
-			dictionary.Add("RoomFriendList", list);
-			m_MathListViewController = (SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_friendlist_popup)", GameCommon.m_UiCenter, dictionary, RequestCheckReturnCallBack, null, false) as LobbyUI_FriendlyMatchList);
+			intent.Add("FriendList", current);
+			intent.Add("ServerId", m_ServerId);
+			intent.Add("RoomKey", m_RoomKey);
+			intent.Add("RoomId", m_RoomIdx);
+			intent.Add("RoomFriendList", roomUserIds);
+			m_MathListViewController = (SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_friendlist_popup)", GameCommon.m_UiCenter, intent, RequestCheckReturnCallBack, null, false) as LobbyUI_FriendlyMatchList);
 		}
 	}
 
@@ -1061,12 +1061,12 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		int index = m_StageLevel - 1;
 		Texture mainTexture = MapTextureList[index];
 		m_MapTexture.mainTexture = mainTexture;
-		int num = MapNameList[index];
-		string @string = SingletonGO<StrMGR>.Instance.GetString(num);
+		int strIdx = MapNameList[index];
+		string mapName = SingletonGO<StrMGR>.Instance.GetString(strIdx);
 		// The text is wrapped in an NGUI color tag that tints the map name.
-		m_MapLabel.text = $"[FFD52DFF]{@string}[-]";
-		num = MapDescList[index];
-		m_DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(num);
+		m_MapLabel.text = $"[FFD52DFF]{mapName}[-]";
+		strIdx = MapDescList[index];
+		m_DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(strIdx);
 	}
 
 	private void KickedResponse(PacketEvent packetEvent)
