@@ -102,17 +102,17 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 	/// </summary>
 	public override void DestroyContents()
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("hero_skill_popup", true);
+		Dictionary<string, object> intentReturn = new Dictionary<string, object>();
+		intentReturn.Add("hero_skill_popup", true);
 		if (m_IsCheckStarUp)
 		{
-			dictionary.Add("hero_skill", true);
+			intentReturn.Add("hero_skill", true);
 		}
 		if (HeroInfo != null)
 		{
-			dictionary.Add("heroinfo_buildup", HeroInfo);
+			intentReturn.Add("heroinfo_buildup", HeroInfo);
 		}
-		IntentReturn = dictionary;
+		IntentReturn = intentReturn;
 	}
 
 	public override void OnResume()
@@ -238,15 +238,15 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 	/// </summary>
 	public void SetInfo(int heroidx, int heroresidx, int herolv, CCharHeroInfo charHero, string[] skilldescarray)
 	{
-		CCharHeroSkillInfo[] array = new CCharHeroSkillInfo[3];
-		array[0] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.Skill[0]);
-		array[1] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.BasicSkill);
-		array[2] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.DiceSkill);
-		int[] array2 = new int[3];
-		array2[0] = charHero.HeroSkillLv;
-		array2[1] = charHero.BasicSkillLv;
-		array2[2] = charHero.DiceSkillLv;
-		int[] array3 = array2;
+		CCharHeroSkillInfo[] skillInfos = new CCharHeroSkillInfo[3];
+		skillInfos[0] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.Skill[0]);
+		skillInfos[1] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.BasicSkill);
+		skillInfos[2] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.DiceSkill);
+		int[] skillLevelArray = new int[3];
+		skillLevelArray[0] = charHero.HeroSkillLv;
+		skillLevelArray[1] = charHero.BasicSkillLv;
+		skillLevelArray[2] = charHero.DiceSkillLv;
+		int[] skillLevels = skillLevelArray;
 		if (heroidx > -1)
 		{
 			for (int i = 0; i < m_CurrentSkillIconArray.Length; i++)
@@ -256,20 +256,20 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 				// max level and the given level. The other slots use the skill's Aparam instead.
 				if (i == 1)
 				{
-					skillActionStr = $"[FFC600FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(array[i], charHero.MaxLv, herolv))}[-]";
+					skillActionStr = $"[FFC600FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(skillInfos[i], charHero.MaxLv, herolv))}[-]";
 				}
-				else if (array3[i] != -1)
+				else if (skillLevels[i] != -1)
 				{
-					skillActionStr = $"[FFC600FF]{ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), array[i].Aparam)}[-]";
+					skillActionStr = $"[FFC600FF]{ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ActionStrIdx), skillInfos[i].Aparam)}[-]";
 				}
 				// A skill level of -1 replaces the whole description with a fixed string from the
 				// Hero table, and the condition text is dropped.
-				if (array3[i] == -1)
+				if (skillLevels[i] == -1)
 				{
 					skilldescarray[i] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176);
 					continue;
 				}
-				skilldescarray[i] = $"{SingletonGO<StrMGR>.Instance.GetString(array[i].ConditionStrIdx)}\n{skillActionStr}";
+				skilldescarray[i] = $"{SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ConditionStrIdx)}\n{skillActionStr}";
 			}
 			return;
 		}
@@ -277,21 +277,21 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 		// the hero's MInLv instead of herolv.
 		for (int j = 0; j < m_CurrentSkillIconArray.Length; j++)
 		{
-			string skillActionStr2 = string.Empty;
+			string skillActionStr = string.Empty;
 			if (j == 1)
 			{
-				skillActionStr2 = $"[FFC600FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(array[j].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(array[j], charHero.MaxLv, charHero.MInLv))}[-]";
+				skillActionStr = $"[FFC600FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(skillInfos[j].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(skillInfos[j], charHero.MaxLv, charHero.MInLv))}[-]";
 			}
 			else
 			{
-				skillActionStr2 = $"[FFC600FF]{ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(array[j].ActionStrIdx), array[j].Aparam)}[-]";
+				skillActionStr = $"[FFC600FF]{ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(skillInfos[j].ActionStrIdx), skillInfos[j].Aparam)}[-]";
 			}
-			if (array3[j] == -1)
+			if (skillLevels[j] == -1)
 			{
 				skilldescarray[j] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176);
 				continue;
 			}
-			skilldescarray[j] = $"{SingletonGO<StrMGR>.Instance.GetString(array[j].ConditionStrIdx)}\n{skillActionStr2}";
+			skilldescarray[j] = $"{SingletonGO<StrMGR>.Instance.GetString(skillInfos[j].ConditionStrIdx)}\n{skillActionStr}";
 		}
 	}
 
@@ -299,8 +299,8 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 	{
 		m_Material01.SetActive(false);
 		m_Material02.SetActive(false);
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
+		List<int> materialIdxs = new List<int>();
+		List<int> materialCounts = new List<int>();
 		if (m_DataUI_HeroSkill != null)
 		{
 			int heroIdx = m_DataUI_HeroSkill.m_HeroIdx;
@@ -320,23 +320,23 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 					if (upgradeOne_Idx != -1)
 					{
 						m_Material01.SetActive(true);
-						list.Add(upgradeOne_Idx);
-						list2.Add(upgradeOne_cnt);
+						materialIdxs.Add(upgradeOne_Idx);
+						materialCounts.Add(upgradeOne_cnt);
 					}
 					int upgradeTwo_Idx = charHeroNextStarUpInfoByIdx.UpgradeTwo_Idx;
 					int upgradeTwo_cnt = charHeroNextStarUpInfoByIdx.UpgradeTwo_cnt;
 					if (upgradeTwo_Idx != -1)
 					{
 						m_Material02.SetActive(true);
-						list.Add(upgradeTwo_Idx);
-						list2.Add(upgradeTwo_cnt);
+						materialIdxs.Add(upgradeTwo_Idx);
+						materialCounts.Add(upgradeTwo_cnt);
 					}
 				}
 			}
 		}
 		// The grid cell width follows the number of materials. Counts that hit no case keep the
 		// current width.
-		switch (list.Count)
+		switch (materialIdxs.Count)
 		{
 		case 2:
 			m_MaterialGrid.cellWidth = 346f;
@@ -347,49 +347,49 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 		}
 		// Both limits apply, so the loop stops at the smaller of the UI rows and the required
 		// materials.
-		for (int i = 0; i < m_StarUpMaterialList.Count && i < list.Count; i++)
+		for (int i = 0; i < m_StarUpMaterialList.Count && i < materialIdxs.Count; i++)
 		{
-			int num = list[i];
-			int needValue = list2[i];
+			int materialIdx = materialIdxs[i];
+			int needValue = materialCounts[i];
 			UILabel materialName = m_StarUpMaterialList[i].materialName;
 			UITexture materialIcon = m_StarUpMaterialList[i].materialIcon;
 			UILabel materialOwnValue = m_StarUpMaterialList[i].materialOwnValue;
 			UILabel materialNeedValue = m_StarUpMaterialList[i].materialNeedValue;
 			UISprite materialGradeBG = m_StarUpMaterialList[i].materialGradeBG;
 			UISprite materialGradeLine = m_StarUpMaterialList[i].materialGradeLine;
-			CAdventureItemInfo adventureItemInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureItemInfoByIdx(num);
+			CAdventureItemInfo adventureItemInfoByIdx = SingletonGO<TableMGR>.Instance.GetAdventureItemInfoByIdx(materialIdx);
 			if (adventureItemInfoByIdx != null)
 			{
 				materialName.text = SingletonGO<StrMGR>.Instance.GetString(adventureItemInfoByIdx.NameStrIdx);
 			}
-			CResAdventureItemInfo resAdventureItemInfoByResIdx = SingletonGO<TableMGR>.Instance.GetResAdventureItemInfoByResIdx(num);
+			CResAdventureItemInfo resAdventureItemInfoByResIdx = SingletonGO<TableMGR>.Instance.GetResAdventureItemInfoByResIdx(materialIdx);
 			if (resAdventureItemInfoByResIdx != null)
 			{
 				materialIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resAdventureItemInfoByResIdx.IconSpriteName);
 			}
 			OwnAdventureInven ownAdventureInventory = SingletonGO<UserAccount>.Instance.m_OwnAdventureInventory;
-			List<CUserAdventureInventory> list3 = ownAdventureInventory.Slot.ConvertAll<CUserAdventureInventory>((CUserAdventureInventory item) => item);
-			int num2 = 0;
+			List<CUserAdventureInventory> inventorySlots = ownAdventureInventory.Slot.ConvertAll<CUserAdventureInventory>((CUserAdventureInventory item) => item);
+			int ownCount = 0;
 			// Owned count is the ItemCnt of the first inventory slot with a matching ItemIdx. If
 			// no slot matches, the owned count stays 0.
-			for (int j = 0; j < list3.Count; j++)
+			for (int j = 0; j < inventorySlots.Count; j++)
 			{
-				int itemIdx = list3[j].ItemIdx;
-				int itemCnt = list3[j].ItemCnt;
-				if (num == itemIdx)
+				int itemIdx = inventorySlots[j].ItemIdx;
+				int itemCnt = inventorySlots[j].ItemCnt;
+				if (materialIdx == itemIdx)
 				{
-					num2 = itemCnt;
+					ownCount = itemCnt;
 					break;
 				}
 			}
 			materialGradeBG.spriteName = "img_ooparts_back_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
 			materialGradeLine.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(adventureItemInfoByIdx.Grade).ToLower();
 			materialNeedValue.text = $"/ {needValue.ToString()}";
-			materialOwnValue.text = num2.ToString();
+			materialOwnValue.text = ownCount.ToString();
 			// A short material turns both numbers red and clears m_IsCheckMaterial. Nothing in
 			// this loop sets the flag back to true, so a single shortfall blocks the upgrade until
 			// the next reset.
-			if (num2 < needValue)
+			if (ownCount < needValue)
 			{
 				materialNeedValue.color = new Color32(237, 28, 36, 255);
 				materialOwnValue.color = new Color32(237, 28, 36, 255);
@@ -522,8 +522,8 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 		// dictionary or a missing key leaves the popup open.
 		if (dic != null && dic.ContainsKey("return_adventureItem_detail_popup") && dic.ContainsKey("adventure_direct_detail_popup"))
 		{
-			bool flag = (bool)dic["adventure_direct_detail_popup"];
-			if (flag)
+			bool isDirect = (bool)dic["adventure_direct_detail_popup"];
+			if (isDirect)
 			{
 				OnHeroSkillStarUpPopupCloseClick();
 			}
@@ -538,28 +538,28 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Popup : ViewControll
 	{
 		if (idx != 0)
 		{
-			string spriteName = m_CurrentSkillIconArray[0].spriteName;
-			string text = m_CurrentSkillLabelArray[0].text;
+			string currentSkillIcon = m_CurrentSkillIconArray[0].spriteName;
+			string currentSkillLabel = m_CurrentSkillLabelArray[0].text;
 			// Slot 0 values are saved first, because slot 0 is overwritten before slot idx
 			// receives them.
-			string text2 = m_CurrentSkillDescArray[0];
-			string spriteName2 = m_NextSkillIconArray[0].spriteName;
-			string text3 = m_NextSkillLabelArray[0].text;
-			string text4 = m_NextSkillDescArray[0];
+			string currentSkillDesc = m_CurrentSkillDescArray[0];
+			string nextSkillIcon = m_NextSkillIconArray[0].spriteName;
+			string nextSkillLabel = m_NextSkillLabelArray[0].text;
+			string nextSkillDesc = m_NextSkillDescArray[0];
 			m_CurrentSkillIconArray[0].spriteName = m_CurrentSkillIconArray[idx].spriteName;
 			m_CurrentSkillLabelArray[0].text = m_CurrentSkillLabelArray[idx].text;
 			m_NextSkillIconArray[0].spriteName = m_NextSkillIconArray[idx].spriteName;
 			m_NextSkillLabelArray[0].text = m_NextSkillLabelArray[idx].text;
-			m_CurrentSkillIconArray[idx].spriteName = spriteName;
-			m_CurrentSkillLabelArray[idx].text = text;
-			m_NextSkillIconArray[idx].spriteName = spriteName2;
-			m_NextSkillLabelArray[idx].text = text3;
+			m_CurrentSkillIconArray[idx].spriteName = currentSkillIcon;
+			m_CurrentSkillLabelArray[idx].text = currentSkillLabel;
+			m_NextSkillIconArray[idx].spriteName = nextSkillIcon;
+			m_NextSkillLabelArray[idx].text = nextSkillLabel;
 			m_CurrentHeroInfo.text = m_CurrentSkillDescArray[idx];
 			m_NextHeroInfo.text = m_NextSkillDescArray[idx];
 			m_CurrentSkillDescArray[0] = m_CurrentSkillDescArray[idx];
 			m_NextSkillDescArray[0] = m_NextSkillDescArray[idx];
-			m_CurrentSkillDescArray[idx] = text2;
-			m_NextSkillDescArray[idx] = text4;
+			m_CurrentSkillDescArray[idx] = currentSkillDesc;
+			m_NextSkillDescArray[idx] = nextSkillDesc;
 		}
 	}
 
