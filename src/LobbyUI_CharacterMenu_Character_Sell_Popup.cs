@@ -91,9 +91,9 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		{
 			m_Data_CharSellList.Clear();
 			// Tells the caller this popup closed, so it can refresh its own view of the inventory.
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("character_sell_popup", true);
-			IntentReturn = dictionary;
+			Dictionary<string, object> intentReturn = new Dictionary<string, object>();
+			intentReturn.Add("character_sell_popup", true);
+			IntentReturn = intentReturn;
 		}
 	}
 
@@ -151,8 +151,8 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		}
 		for (int i = 0; i < m_CharBatchSelect.gradeLabelList.Count; i++)
 		{
-			UILabel uILabel = m_CharBatchSelect.gradeLabelList[i];
-			uILabel.text = SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 1);
+			UILabel gradeLabel = m_CharBatchSelect.gradeLabelList[i];
+			gradeLabel.text = SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 1);
 		}
 	}
 
@@ -187,18 +187,18 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		UI_CommonPopup.DelOk pOk = delegate
 		{
 			// Only non-null entries are sent, and an empty list sends no request.
-			List<int> list = new List<int>();
+			List<int> userCharIdxs = new List<int>();
 			for (int i = 0; i < m_Data_CharSellList.Count; i++)
 			{
 				Data_Character data_Character = m_Data_CharSellList[i];
 				if (data_Character != null)
 				{
-					list.Add(data_Character.m_UserCharIdx);
+					userCharIdxs.Add(data_Character.m_UserCharIdx);
 				}
 			}
-			if (list.Count > 0)
+			if (userCharIdxs.Count > 0)
 			{
-				WebRequest.UserCharacterSell(list, ResponseUserCharacterSell);
+				WebRequest.UserCharacterSell(userCharIdxs, ResponseUserCharacterSell);
 			}
 		};
 		UI_CommonPopup.DelCancel pCancel = delegate
@@ -285,7 +285,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 			m_UIListScrollSelect.Init(data_charSellList.Count);
 			// Running gold total for everything in the sell list, recomputed from scratch on every
 			// call so it always matches the list as it stands.
-			int num = 0;
+			int totalPrice = 0;
 			for (int i = 0; i < data_charSellList.Count; i++)
 			{
 				Data_Character data_Character = data_charSellList[i];
@@ -301,13 +301,13 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 						// step for every level above 1. Example: SalePrice 100, SaleAllow 20,
 						// level 4 gives 100 + 3 * 20 = 160. A grade with no growup row adds
 						// nothing to the total.
-						int num2 = charGrowupInfoByGrade.SalePrice + (level - 1) * charGrowupInfoByGrade.SaleAllow;
-						num += num2;
+						int salePrice = charGrowupInfoByGrade.SalePrice + (level - 1) * charGrowupInfoByGrade.SaleAllow;
+						totalPrice += salePrice;
 					}
 				}
 			}
 			m_SellCharacterInfoText.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 136), m_Data_CharSellList.Count);
-			m_SellCharacterPrice.text = ComUtils.GetComma(num);
+			m_SellCharacterPrice.text = ComUtils.GetComma(totalPrice);
 			m_SellButton.isEnabled = true;
 		}
 		else
@@ -335,22 +335,22 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 	{
 		// Works on a copy of the inventory slots, so later changes to the account inventory do not
 		// alter this loop while it runs.
-		List<UserCharCard> list = new List<UserCharCard>(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot);
+		List<UserCharCard> userCharCards = new List<UserCharCard>(SingletonGO<UserAccount>.Instance.m_OwnCharacterInventory.Slot);
 		// A fresh list replaces the old one, so Data_Character objects (and their isSelected
 		// flags) from a previous open are never reused.
 		m_Data_CharList = new List<Data_Character>();
-		if (list.Count <= 0)
+		if (userCharCards.Count <= 0)
 		{
 			return;
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < userCharCards.Count; i++)
 		{
-			int userCharIdx = list[i].UserCharIdx;
-			int used = list[i].Used;
-			int level = list[i].Level;
-			int charIdx = list[i].CharIdx;
-			int exp = list[i].Exp;
-			int adventure = list[i].Adventure;
+			int userCharIdx = userCharCards[i].UserCharIdx;
+			int used = userCharCards[i].Used;
+			int level = userCharCards[i].Level;
+			int charIdx = userCharCards[i].CharIdx;
+			int exp = userCharCards[i].Exp;
+			int adventure = userCharCards[i].Adventure;
 			// Only idle characters are offered: any non-zero Adventure value or Used == 1 keeps a
 			// card out of the list entirely. Cards whose CharIdx has no card table row are skipped
 			// as well.
@@ -678,20 +678,20 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 	{
 		for (int i = 0; i < m_CharBatchSelect.gradeBtnList.Count; i++)
 		{
-			UILabel uILabel = m_CharBatchSelect.gradeLabelList[i];
+			UILabel gradeLabel = m_CharBatchSelect.gradeLabelList[i];
 			// Only level-1 characters count toward a grade being fully selected; upgraded ones are
 			// never taken by batch select, so they must not block the check mark.
-			List<Data_Character> list = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == i + 1 && item.m_Level == 1);
-			int count = list.Count;
-			List<Data_Character> list2 = m_Data_CharSellList.FindAll((Data_Character item) => item.m_grade == i + 1 && item.m_Level == 1);
-			int count2 = list2.Count;
+			List<Data_Character> gradeList = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == i + 1 && item.m_Level == 1);
+			int gradeCount = gradeList.Count;
+			List<Data_Character> gradeSellList = m_Data_CharSellList.FindAll((Data_Character item) => item.m_grade == i + 1 && item.m_Level == 1);
+			int gradeSellCount = gradeSellList.Count;
 			// When a grade has no level-1 characters both counts are 0, which marks it checked;
 			// the button is then disabled below, so the flag has no visible effect.
-			if (count2 == count)
+			if (gradeSellCount == gradeCount)
 			{
 				m_CharBatchSelect.isChecked[i] = true;
 			}
-			if (count > 0)
+			if (gradeCount > 0)
 			{
 				m_CharBatchSelect.gradeBtnList[i].isEnabled = true;
 				if (m_CharBatchSelect.isChecked[i])
@@ -700,14 +700,14 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 				}
 				else
 				{
-					uILabel.color = Color.white;
+					gradeLabel.color = Color.white;
 					m_CharBatchSelect.SelectList[i].SetActive(false);
 				}
 			}
 			else
 			{
 				m_CharBatchSelect.gradeBtnList[i].isEnabled = false;
-				uILabel.color = Color.gray;
+				gradeLabel.color = Color.gray;
 				m_CharBatchSelect.SelectList[i].SetActive(false);
 			}
 		}
@@ -716,18 +716,18 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 	private void CheckBatchSelectBtnState(Data_Character data_Character)
 	{
 		int selectedGrade = data_Character.m_grade;
-		List<Data_Character> list = m_Data_CharSellList.FindAll((Data_Character item) => item.m_grade == selectedGrade && item.m_Level == 1);
-		int count = list.Count;
-		List<Data_Character> list2 = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == selectedGrade && item.m_Level == 1);
-		int count2 = list2.Count;
+		List<Data_Character> gradeSellList = m_Data_CharSellList.FindAll((Data_Character item) => item.m_grade == selectedGrade && item.m_Level == 1);
+		int gradeSellCount = gradeSellList.Count;
+		List<Data_Character> gradeList = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == selectedGrade && item.m_Level == 1);
+		int gradeCount = gradeList.Count;
 		// Only clears the flag; a grade becoming fully selected again by hand is picked up the
 		// next time SetBatchSelectList runs.
-		if (count < count2)
+		if (gradeSellCount < gradeCount)
 		{
-			int num = data_Character.m_grade - 1;
-			UILabel uILabel = m_CharBatchSelect.gradeLabelList[num];
-			m_CharBatchSelect.isChecked[num] = false;
-			uILabel.color = Color.white;
+			int gradeIndex = data_Character.m_grade - 1;
+			UILabel gradeLabel = m_CharBatchSelect.gradeLabelList[gradeIndex];
+			m_CharBatchSelect.isChecked[gradeIndex] = false;
+			gradeLabel.color = Color.white;
 		}
 	}
 
@@ -770,54 +770,54 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 
 	private void BatchSelect(int grade)
 	{
-		int num = grade - 1;
-		List<Data_Character> list = new List<Data_Character>();
+		int gradeIndex = grade - 1;
+		List<Data_Character> gradeChars = new List<Data_Character>();
 		// Deselect takes every character of the grade, upgraded ones included, so hand-picked
 		// upgraded cards of that grade are dropped too. Select takes only level-1 cards.
-		if (m_CharBatchSelect.isChecked[num])
+		if (m_CharBatchSelect.isChecked[gradeIndex])
 		{
-			list = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == grade);
+			gradeChars = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == grade);
 		}
 		else
 		{
-			list = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == grade && item.m_Level == 1);
+			gradeChars = m_Data_CharList.FindAll((Data_Character item) => item.m_grade == grade && item.m_Level == 1);
 		}
 		// Nothing to act on leaves the checked flag unchanged, so the next click tries the same
 		// direction again.
-		if (list.Count == 0)
+		if (gradeChars.Count == 0)
 		{
 			UnUse.Debugger.Log("해당 등급에는 강화되어있는 캐릭터 밖에 없음", UnUse.Debugger.DebugLevel.All);
 			return;
 		}
 		m_IsCreatContent = false;
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < gradeChars.Count; i++)
 		{
-			Data_Character data_Character = m_Data_CharSellList.Find((Data_Character item) => item.m_UserCharIdx == list[i].m_UserCharIdx);
-			if (m_CharBatchSelect.isChecked[num])
+			Data_Character data_Character = m_Data_CharSellList.Find((Data_Character item) => item.m_UserCharIdx == gradeChars[i].m_UserCharIdx);
+			if (m_CharBatchSelect.isChecked[gradeIndex])
 			{
 				if (data_Character != null)
 				{
-					list[i].isSelected = false;
-					RemoveFromCharSellList(list[i]);
+					gradeChars[i].isSelected = false;
+					RemoveFromCharSellList(gradeChars[i]);
 				}
 			}
 			else if (data_Character == null)
 			{
 				// Characters of Type 3 are never batch selected; they can still be picked one by
 				// one.
-				if (list[i].m_Type == 3)
+				if (gradeChars[i].m_Type == 3)
 				{
 					continue;
 				}
-				list[i].isSelected = true;
-				CopyToCharSellList(list[i]);
+				gradeChars[i].isSelected = true;
+				CopyToCharSellList(gradeChars[i]);
 			}
 		}
 		SetCharacterSellInfo();
 		SetCharacterSellList(m_Data_CharList);
 		// Flips last, because the loop above reads the old value to decide between adding and
 		// removing.
-		m_CharBatchSelect.isChecked[num] = !m_CharBatchSelect.isChecked[num];
+		m_CharBatchSelect.isChecked[gradeIndex] = !m_CharBatchSelect.isChecked[gradeIndex];
 	}
 
 	private void SetSortUI()
