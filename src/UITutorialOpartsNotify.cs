@@ -36,7 +36,7 @@ public sealed class UITutorialOpartsNotify : MonoBehaviour
 		CCharOopartsInfo oopartsInfoByIdx = SingletonGO<TableMGR>.Instance.GetOopartsInfoByIdx(opartsIndex, true);
 		CCharOopartsResourceInfo oopartsResourceInfoByResIdx = SingletonGO<TableMGR>.Instance.GetOopartsResourceInfoByResIdx(oopartsInfoByIdx.ResIdx);
 		CCharOopartsSkillInfo oopartsSkillInfoByIdx = SingletonGO<TableMGR>.Instance.GetOopartsSkillInfoByIdx(oopartsInfoByIdx.Skill[0]);
-		string text = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfoByIdx.ConditionStrIdx);
+		string conditionText = SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfoByIdx.ConditionStrIdx);
 		string oopartsSkillText = GetOopartsSkillText(oopartsSkillInfoByIdx);
 		// With no icon name the texture is disabled rather than showing a stale image.
 		if (!string.IsNullOrEmpty(oopartsResourceInfoByResIdx.IconSpriteName))
@@ -50,12 +50,12 @@ public sealed class UITutorialOpartsNotify : MonoBehaviour
 		}
 		nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(oopartsInfoByIdx.NameStrIdx);
 		// Condition text, then the skill text on a new line in the color tag FFDE00.
-		detailLabel.text = text + "\n[FFDE00]" + oopartsSkillText;
+		detailLabel.text = conditionText + "\n[FFDE00]" + oopartsSkillText;
 		// The lowercase grade name picks three matching sprites that share the same suffix.
-		string text2 = SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsInfoByIdx.grade).ToLower();
-		gradeSprite.spriteName = "oopart_grade_" + text2;
-		gradeFrameSprite.spriteName = "img_ooparts_frame_grade_" + text2;
-		gradeBackgroundSprite.spriteName = "img_ooparts_back_" + text2;
+		string gradeName = SingletonGO<TableMGR>.Instance.CharacterGradeConverter(oopartsInfoByIdx.grade).ToLower();
+		gradeSprite.spriteName = "oopart_grade_" + gradeName;
+		gradeFrameSprite.spriteName = "img_ooparts_frame_grade_" + gradeName;
+		gradeBackgroundSprite.spriteName = "img_ooparts_back_" + gradeName;
 		StartCoroutine(WaitAnimation());
 	}
 
@@ -77,24 +77,24 @@ public sealed class UITutorialOpartsNotify : MonoBehaviour
 	private string GetOopartsSkillText(CCharOopartsSkillInfo oopartsSkillInfo)
 	{
 		string empty = string.Empty;
-		int num = oopartsSkillInfo.Aparam[0];
-		int num2 = oopartsSkillInfo.Aparam[1];
-		int num3 = oopartsSkillInfo.Aparam[2];
-		if (num == -1)
+		int param0 = oopartsSkillInfo.Aparam[0];
+		int param1 = oopartsSkillInfo.Aparam[1];
+		int param2 = oopartsSkillInfo.Aparam[2];
+		if (param0 == -1)
 		{
 			return SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx);
 		}
-		if (num != -1 && num2 == -1)
+		if (param0 != -1 && param1 == -1)
 		{
-			return string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num);
+			return string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), param0);
 		}
-		if (num2 != -1 && num3 == -1)
+		if (param1 != -1 && param2 == -1)
 		{
-			return string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num, num2);
+			return string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), param0, param1);
 		}
-		if (num3 != -1)
+		if (param2 != -1)
 		{
-			return string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), num, num2, num3);
+			return string.Format(SingletonGO<StrMGR>.Instance.GetString(oopartsSkillInfo.ActionStrIdx), param0, param1, param2);
 		}
 		return empty;
 	}
