@@ -252,8 +252,8 @@ public sealed class TutorialDiceButton : MonoBehaviour
 	/// </summary>
 	private int CalculateDiceValue(float value)
 	{
-		float num = value / 0.697f;
-		value = num * 999f;
+		float ratio = value / 0.697f;
+		value = ratio * 999f;
 		return GetValue((int)value);
 	}
 
@@ -300,7 +300,7 @@ public sealed class TutorialDiceButton : MonoBehaviour
 	/// </summary>
 	public List<int> SplitValue()
 	{
-		List<int> list = new List<int>(2);
+		List<int> dice = new List<int>(2);
 		if (Value == -1)
 		{
 			Value = Random.Range(2, 13);
@@ -309,22 +309,22 @@ public sealed class TutorialDiceButton : MonoBehaviour
 		// gives 6 and 6, and 8 gives a first die of 2–6 and a second of 6–2.
 		if (Value > 6)
 		{
-			int num = Value - 6;
-			int num2 = Mathf.Clamp(Random.Range(1, 7), num, 7);
-			list.Add(num2);
-			int item = Value - num2;
-			list.Add(item);
+			int minFirstDie = Value - 6;
+			int firstDie = Mathf.Clamp(Random.Range(1, 7), minFirstDie, 7);
+			dice.Add(firstDie);
+			int secondDie = Value - firstDie;
+			dice.Add(secondDie);
 		}
 		else
 		{
 			// Random.Range(1, Value) returns 1 to Value-1, so both dice are at least 1. For
 			// example, 2 always gives 1 and 1.
-			int num3 = Mathf.Clamp(Random.Range(1, Value), 1, Value);
-			list.Add(num3);
-			int item2 = Value - num3;
-			list.Add(item2);
+			int firstDie = Mathf.Clamp(Random.Range(1, Value), 1, Value);
+			dice.Add(firstDie);
+			int secondDie = Value - firstDie;
+			dice.Add(secondDie);
 		}
-		return list;
+		return dice;
 	}
 
 	public void Reset()

@@ -472,10 +472,10 @@ public sealed class TutorialStage : MonoBehaviour
 	{
 		dangerDice.SetStartPosition(activeDice.GetStartPosition());
 		activeDice = dangerDice;
-		List<int> list = diceButton.SplitValue();
-		activeDice.Action(0, list[0]);
-		activeDice.Action(1, list[1]);
-		StartCoroutine(DangerProcess(diceButton.Value, list[0] == list[1] ? 1 : 0, delegate
+		List<int> diceValues = diceButton.SplitValue();
+		activeDice.Action(0, diceValues[0]);
+		activeDice.Action(1, diceValues[1]);
+		StartCoroutine(DangerProcess(diceButton.Value, diceValues[0] == diceValues[1] ? 1 : 0, delegate
 		{
 			HideDice();
 			if (activeTutorial.BlockCollider != null)
@@ -576,9 +576,9 @@ public sealed class TutorialStage : MonoBehaviour
 				else
 				{
 					diceFail = true;
-					List<string> list3 = new List<string>();
-					list3.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, "IN_TUTORIAL_43"));
-					dialog.SetScript(list3, delegate
+					List<string> scripts = new List<string>();
+					scripts.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, "IN_TUTORIAL_43"));
+					dialog.SetScript(scripts, delegate
 					{
 						// Gives the retry a 1-second gauge. The critical button is used again.
 						diceButton.GaugeDuration = 1f;
@@ -601,10 +601,10 @@ public sealed class TutorialStage : MonoBehaviour
 			// Fallback for any index not listed: it rolls the value the player charged, split into
 			// two faces.
 			activeDice = ((!SingletonGO<AppMGR>.Instance.UseDiceDangerSystem) ? playerDice : dangerDice);
-			List<int> list2 = diceButton.SplitValue();
-			activeDice.Action(0, list2[0]);
-			activeDice.Action(1, list2[1]);
-			StartCoroutine(PostProcess(diceButton.Value, list2[0] == list2[1] ? 1 : 0));
+			List<int> diceValues = diceButton.SplitValue();
+			activeDice.Action(0, diceValues[0]);
+			activeDice.Action(1, diceValues[1]);
+			StartCoroutine(PostProcess(diceButton.Value, diceValues[0] == diceValues[1] ? 1 : 0));
 			break;
 		}
 		}
