@@ -31,13 +31,13 @@ public class GameUI_SelectPassCard : GameUIPopupWithAuto
 		tweenTgt.SetLocalScale(Vector3.one);
 		CCardBase cardFromDeck = SingletonGO<CardMGR>.Instance.GetCardFromDeck(haveCardId);
 		// For card 10006 the two name colours are swapped.
-		bool flag = cardId == 10006;
-		string text = ((!flag) ? "[15B0D6FF]" : "[E2B52CFF]");
-		string text2 = ((!flag) ? "[E2B52CFF]" : "[15B0D6FF]");
-		string text3 = text + cardInfo.GetName();
-		string text4 = text2 + cardFromDeck.GetName();
+		bool swapColors = cardId == 10006;
+		string popupCardColor = ((!swapColors) ? "[15B0D6FF]" : "[E2B52CFF]");
+		string ownedCardColor = ((!swapColors) ? "[E2B52CFF]" : "[15B0D6FF]");
+		string popupCardName = popupCardColor + cardInfo.GetName();
+		string ownedCardName = ownedCardColor + cardFromDeck.GetName();
 		cardImg.spriteName = cardInfo.GetSpriteIconName();
-		infoTxt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 168), text4, text3);
+		infoTxt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 168), ownedCardName, popupCardName);
 		btnOk.text = SingletonGO<StrMGR>.Instance.GetString(14, 169);
 		btnCancel.text = SingletonGO<StrMGR>.Instance.GetString(14, 170);
 	}

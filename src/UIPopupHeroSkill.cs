@@ -56,12 +56,12 @@ public class UIPopupHeroSkillInfo : ViewController
         var isTH = AppSettings.Instance.ServiceTarget == AppSettings.eServiceTarget.Thailand;
         ThObj.SetActive(isTH);
         KrObj.SetActive(!isTH);
-        CCharHeroSkillInfo[] array = new CCharHeroSkillInfo[3];
-        array[0] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.BasicSkill);
-        array[1] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.DiceSkill);
-        array[2] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.Skill[0]);
+        CCharHeroSkillInfo[] skillInfos = new CCharHeroSkillInfo[3];
+        skillInfos[0] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.BasicSkill);
+        skillInfos[1] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.DiceSkill);
+        skillInfos[2] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(charHero.Skill[0]);
         // The levels follow the same order as the skill array: basic, dice, hero.
-        var array2 = new int[3] { charHero.BasicSkillLv, charHero.DiceSkillLv, charHero.HeroSkillLv };
+        var skillLevels = new int[3] { charHero.BasicSkillLv, charHero.DiceSkillLv, charHero.HeroSkillLv };
         // A HeroIdx of -1 or below draws the unowned layout: all grey, minimum level, dice skills
         // off.
         if (heroInfo.HeroIdx > -1)
@@ -69,28 +69,28 @@ public class UIPopupHeroSkillInfo : ViewController
             for (int i = 0; i < m_SkillInfoList.Count; i++)
             {
                 m_SkillInfoList[i].BG.color = new Color32((Byte)236, 236, 236, 255);
-                m_SkillInfoList[i].SkillLevelIconSprite.spriteName = SingletonGO<TableMGR>.Instance.ResourceCharHeroSkillInfoData.FindFromLevel(array2[i]).SkillLvIcon;
+                m_SkillInfoList[i].SkillLevelIconSprite.spriteName = SingletonGO<TableMGR>.Instance.ResourceCharHeroSkillInfoData.FindFromLevel(skillLevels[i]).SkillLvIcon;
                 // A level of -1 greys the row and shows the hero skill of the EPIC star-up form
                 // instead.
-                if (array2[i] == -1)
+                if (skillLevels[i] == -1)
                 {
                     m_SkillInfoList[i].BG.color = new Color32((Byte)101, 101, 101, 255);
                     CCharHeroInfo temp = SingletonGO<TableMGR>.Instance.GetCharHeroNextStarUpInfoByIdx(heroInfo.ResIdx, (int)E_CharGrade.EPIC, true);
-                    array[i] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(temp.Skill[0]);
+                    skillInfos[i] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(temp.Skill[0]);
                 }
-                string text = string.Empty;
+                string skillActionText = string.Empty;
                 if (i == 0)
                 {
                     // The first row shows a summon cost worked out from the hero's level; the
                     // other rows fill in their action parameters.
-                    text = string.Format(" [FFC600FF]{0}[-]", string.Format(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(array[i], charHero.MaxLv, heroInfo.HeroLv)));
+                    skillActionText = string.Format(" [FFC600FF]{0}[-]", string.Format(SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(skillInfos[i], charHero.MaxLv, heroInfo.HeroLv)));
                 }
                 else
                 {
-                    text= string.Format(" [FFC600FF]{0}[-]", ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), array[i].Aparam));
+                    skillActionText= string.Format(" [FFC600FF]{0}[-]", ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ActionStrIdx), skillInfos[i].Aparam));
                 }
 
-                m_SkillInfoList[i].SkillInfoLabel.text = string.Format("[474747FF]{0}[-]{1}", SingletonGO<StrMGR>.Instance.GetString(array[i].ConditionStrIdx), text);
+                m_SkillInfoList[i].SkillInfoLabel.text = string.Format("[474747FF]{0}[-]{1}", SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ConditionStrIdx), skillActionText);
             }
             String image = string.Empty;
             for (int i = 0; i < m_DiceSkillInfoList.Count; i++)
@@ -109,7 +109,7 @@ public class UIPopupHeroSkillInfo : ViewController
                 }
                 // The dice skill level is the number of icons lit; a level of 2 lights the first
                 // two and dims the third.
-                if (i < array2[1])
+                if (i < skillLevels[1])
                 {
                     image = string.Format("{0}{1}",image,'n');
                     m_DiceSkillInfoList[i].SkillInfoLabel.effectStyle = UILabel.Effect.Outline8;
@@ -132,24 +132,24 @@ public class UIPopupHeroSkillInfo : ViewController
                 m_SkillInfoList[i].BG.color = new Color32((Byte)101, 101, 101, 255);
                 m_SkillInfoList[i].SkillLevelIconSprite.spriteName = SingletonGO<TableMGR>.Instance.ResourceCharHeroSkillInfoData.FindFromLevel(-1).SkillLvIcon;
                 
-                if (array2[i] == -1)
+                if (skillLevels[i] == -1)
                 {
                     CCharHeroInfo temp = SingletonGO<TableMGR>.Instance.GetCharHeroNextStarUpInfoByIdx(heroInfo.ResIdx, (int)E_CharGrade.EPIC, true);
-                    array[i] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(temp.Skill[0]);
+                    skillInfos[i] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(temp.Skill[0]);
                 }
-                string text = string.Empty;
+                string skillActionText = string.Empty;
                 if(i == 0)
                 {
                     // The unowned layout works out the cost from the minimum level, not the hero's
                     // current level.
-                    text = string.Format(" {0}", string.Format(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(array[i], charHero.MaxLv, charHero.MInLv)));
+                    skillActionText = string.Format(" {0}", string.Format(SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ActionStrIdx), ComUtils.GetHeroSkillSummonMoney(skillInfos[i], charHero.MaxLv, charHero.MInLv)));
                 }
                 else
                 {
-                    text = string.Format(" {0}", ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(array[i].ActionStrIdx), array[i].Aparam));
+                    skillActionText = string.Format(" {0}", ComUtils.StringFormat(SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ActionStrIdx), skillInfos[i].Aparam));
                 }
 
-                m_SkillInfoList[i].SkillInfoLabel.text = string.Format("[474747FF]{0}{1}[-]", SingletonGO<StrMGR>.Instance.GetString(array[i].ConditionStrIdx), text);
+                m_SkillInfoList[i].SkillInfoLabel.text = string.Format("[474747FF]{0}{1}[-]", SingletonGO<StrMGR>.Instance.GetString(skillInfos[i].ConditionStrIdx), skillActionText);
             }
             String image = string.Empty;
             for (int i = 0; i < m_DiceSkillInfoList.Count; i++)
