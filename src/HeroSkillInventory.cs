@@ -41,16 +41,16 @@ public class HeroSkillInventory : Inventory<BaseInven, CharHero>
 			return -1;
 		}
 
-		int num = -1;
+		int maxGrade = -1;
 		for (int i = 0; i < Slot.Count; i++)
 		{
 			CharHero hero = Slot[i];
 			CCharHeroInfo charHeroInfoByIdx = SingletonGO<TableMGR>.Instance.GetCharHeroInfoByIdx(hero.HeroIdx, true);
-			if (charHeroInfoByIdx != null && charHeroInfoByIdx.Stars > num)
+			if (charHeroInfoByIdx != null && charHeroInfoByIdx.Stars > maxGrade)
 			{
-				num = charHeroInfoByIdx.Stars;
+				maxGrade = charHeroInfoByIdx.Stars;
 			}
 		}
-		return num;
+		return maxGrade;
 	}
 }

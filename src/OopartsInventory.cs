@@ -30,16 +30,16 @@ public class OopartsInventory : Inventory<BaseInven, Oopart>
 			return -1;
 		}
 
-		int num = -1;
+		int maxGrade = -1;
 		for (int i = 0; i < Slot.Count; i++)
 		{
 			Oopart Oopart = Slot[i];
 			CCharOopartsInfo charCardInfoByIdx = SingletonGO<TableMGR>.Instance.GetOopartsInfoByIdx(Oopart.OpartIdx, true);
-			if (charCardInfoByIdx != null && charCardInfoByIdx.grade > num)
+			if (charCardInfoByIdx != null && charCardInfoByIdx.grade > maxGrade)
 			{
-				num = charCardInfoByIdx.grade;
+				maxGrade = charCardInfoByIdx.grade;
 			}
 		}
-		return num;
+		return maxGrade;
 	}
 }

@@ -30,16 +30,16 @@ public class OwnCharacterInven : Inventory<BaseInven, UserCharCard>
 			return -1;
 		}
 
-		int num = -1;
+		int maxGrade = -1;
 		for (int i = 0; i < Slot.Count; i++)
 		{
 			UserCharCard character = Slot[i];
 			CCharCardInfo charCardInfoByIdx = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(character.CharIdx, true);
-			if (charCardInfoByIdx != null && charCardInfoByIdx.Grade > num)
+			if (charCardInfoByIdx != null && charCardInfoByIdx.Grade > maxGrade)
 			{
-				num = charCardInfoByIdx.Grade;
+				maxGrade = charCardInfoByIdx.Grade;
 			}
 		}
-		return num;
+		return maxGrade;
 	}
 }
