@@ -792,9 +792,9 @@ public sealed class LobbySceneController : ViewController
 
         if (RemoveOopartList.Count > 0)
         {
-            int num = RemoveOopartList.Count - 1;
+            int lastIndex = RemoveOopartList.Count - 1;
             UICamera.ignoreAllEvents = true;
-            WebRequest.UserOpartsUnUse(RemoveOopartList[num].UserOpartIdx, DeckIdxList[num], RemoveOopartList[num].SlotIdx, ResponseUserOpartsUnUse);
+            WebRequest.UserOpartsUnUse(RemoveOopartList[lastIndex].UserOpartIdx, DeckIdxList[lastIndex], RemoveOopartList[lastIndex].SlotIdx, ResponseUserOpartsUnUse);
         }
 
         LoadColorInfoManager();
@@ -1052,9 +1052,9 @@ public sealed class LobbySceneController : ViewController
 
             if (RemoveOopartList.Count > 0)
             {
-                int num = RemoveOopartList.Count - 1;
+                int lastIndex = RemoveOopartList.Count - 1;
                 UICamera.ignoreAllEvents = true;
-                WebRequest.UserOpartsUnUse(RemoveOopartList[num].UserOpartIdx, DeckIdxList[num], RemoveOopartList[num].SlotIdx, ResponseUserOpartsUnUse);
+                WebRequest.UserOpartsUnUse(RemoveOopartList[lastIndex].UserOpartIdx, DeckIdxList[lastIndex], RemoveOopartList[lastIndex].SlotIdx, ResponseUserOpartsUnUse);
             }
             else
             {

@@ -2004,9 +2004,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         }
                         else
                         {
-                            var num = m_UserCharCardList.Count - 1;
-                            userChar = m_UserCharCardList[num];
-                            m_UserCharCardList.Remove(m_UserCharCardList[num]);
+                            var lastIndex = m_UserCharCardList.Count - 1;
+                            userChar = m_UserCharCardList[lastIndex];
+                            m_UserCharCardList.Remove(m_UserCharCardList[lastIndex]);
                         }
                         break;
                     }
