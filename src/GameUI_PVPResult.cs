@@ -32,10 +32,10 @@ public sealed class GameUI_PVPResult : ViewController
 		/// </summary>
 		public void SetRankUI(int winerTeam)
 		{
-			bool flag = winerTeam != 0 && SingletonGO<TeamMGR>.Instance.isTeamPVP;
-			rootSingle.SetActive(!flag);
-			rootTeam.SetActive(flag);
-			if (flag)
+			bool isTeamResult = winerTeam != 0 && SingletonGO<TeamMGR>.Instance.isTeamPVP;
+			rootSingle.SetActive(!isTeamResult);
+			rootTeam.SetActive(isTeamResult);
+			if (isTeamResult)
 			{
 				// Team 1 is blue and any other nonzero team is marble, so the two banners always
 				// show opposite sprites.
@@ -226,7 +226,7 @@ public sealed class GameUI_PVPResult : ViewController
 				MysteryKey.text = $"x{resultInfo.userInfoList[mineidx].GetMysteryKey}";
 				if (isWinStreak)
 				{
-					int num = 0;
+					int mysteryKeyBonus = 0;
 					List<CSuccessiveWinGoldInfo> value = SingletonGO<TableMGR>.Instance.SuccessiveWinGoldInfoData.Value;
 					// The table is scanned in order and stops at the first row whose WinCnt
 					// exceeds WinCount, so rows must be sorted by WinCnt ascending. For example,
@@ -234,9 +234,9 @@ public sealed class GameUI_PVPResult : ViewController
 					// row.
 					for (int i = 0; i < value.Count && value[i].WinCnt <= resultInfo.WinCount; i++)
 					{
-						num = value[i].MysteryKeyBonus;
+						mysteryKeyBonus = value[i].MysteryKeyBonus;
 					}
-					if (num > 0)
+					if (mysteryKeyBonus > 0)
 					{
 						winStreakKeyObj.SetActive(true);
 					}
@@ -554,7 +554,7 @@ public sealed class GameUI_PVPResult : ViewController
 		rankUI.SetRankUI(this.resultInfo.userInfoList[0].Team);
 		winReward.root.SetActive(resultInfo.IsWin);
 		loseReward.root.SetActive(!resultInfo.IsWin);
-		bool flag = resultInfo.DefType == 1;
+		bool isDefUse = resultInfo.DefType == 1;
 		if (resultInfo.IsWin)
 		{
 			if (resultInfo.IsWinningStreak)
@@ -575,12 +575,12 @@ public sealed class GameUI_PVPResult : ViewController
 			// Clears the win panel's arena text so none is left over on a loss.
 			winReward.arenaName.text = string.Empty;
 			loseReward.ShowUI(resultInfo);
-			defIcon.ShowFx(flag, resultInfo.PtDefCnt);
+			defIcon.ShowFx(isDefUse, resultInfo.PtDefCnt);
 			loseReward.grid.Reposition();
 		}
 		// The score change starts even if a reward panel is still waiting. When defence is used it
 		// waits 0.5 s first.
-		battlePtChangeRoutine = MonoSingleton<CoroutineManager>.Instance.StartCoroutine(coShowUsersBattlePtChange(flag));
+		battlePtChangeRoutine = MonoSingleton<CoroutineManager>.Instance.StartCoroutine(coShowUsersBattlePtChange(isDefUse));
 		GameController instance = GameController.Instance;
 		if (instance != null && MonoSingleton<GameClient>.Instance.IsReconnect)
 		{

@@ -49,8 +49,8 @@ public class UI2DSpriteAnimationAssetBundles : MonoBehaviour
             if (!base.enabled && !this.loop)
             {
                 // Negative framerate plays the frames in reverse.
-                int num = (this.framerate <= 0) ? (this.frameIndex - 1) : (this.frameIndex + 1);
-                if ((num < 0) || (num >= this.frames.Length))
+                int nextIndex = (this.framerate <= 0) ? (this.frameIndex - 1) : (this.frameIndex + 1);
+                if ((nextIndex < 0) || (nextIndex >= this.frames.Length))
                 {
                     this.frameIndex = (this.framerate >= 0) ? 0 : (this.frames.Length - 1);
                 }
@@ -101,17 +101,17 @@ public class UI2DSpriteAnimationAssetBundles : MonoBehaviour
             if (this.mUpdate < time)
             {
                 this.mUpdate = time;
-                int num2 = (this.framerate <= 0) ? (this.frameIndex - 1) : (this.frameIndex + 1);
+                int nextIndex = (this.framerate <= 0) ? (this.frameIndex - 1) : (this.frameIndex + 1);
                 if (!this.loop)
                 {
-                    if ((num2 < 0) || (num2 >= this.frames.Length))
+                    if ((nextIndex < 0) || (nextIndex >= this.frames.Length))
                     {
                         base.enabled = false;
                         return;
                     }
                 }
                 // RepeatIndex wraps looping playback, e.g. index 5 of 5 frames becomes 0.
-                this.frameIndex = NGUIMath.RepeatIndex(num2, this.frames.Length);
+                this.frameIndex = NGUIMath.RepeatIndex(nextIndex, this.frames.Length);
                 this.UpdateSprite();
             }
         }

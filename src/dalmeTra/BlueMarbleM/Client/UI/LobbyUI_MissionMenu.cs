@@ -582,7 +582,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			List<CMissionTypeAll> CompleteList = new List<CMissionTypeAll>();
 			List<CMissionTypeAll> RewardList = new List<CMissionTypeAll>();
 			List<CMissionTypeAll> NotSureList = new List<CMissionTypeAll>();
-			int num = 0;
+			int rewardCount = 0;
 
 			for(int i = 0; i < m_CurrentMissionList.Count; i++)
 			{
@@ -596,7 +596,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							// Removing at j moves the next element down into slot j, so j is
 							// stepped back to check that slot again.
 							m_MissionTypeAll.Remove(m_MissionTypeAll[j]);
-							num++;
+							rewardCount++;
 							j--;
 						}
 						else if(m_CurrentMissionList[i].State == 1)
@@ -618,7 +618,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			// If no mission is in State 2 and some missions have no server entry, the "new" badge
 			// for this tab is cleared.
-			if(num == 0 && m_MissionTypeAll.Count != 0)
+			if(rewardCount == 0 && m_MissionTypeAll.Count != 0)
 			{
 				switch(m_MissionType)
 				{
