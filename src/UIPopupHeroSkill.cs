@@ -68,13 +68,13 @@ public class UIPopupHeroSkillInfo : ViewController
         {
             for (int i = 0; i < m_SkillInfoList.Count; i++)
             {
-                m_SkillInfoList[i].BG.color = new Color32((Byte)236, 236, 236, 255);
+                m_SkillInfoList[i].BG.color = new Color32(236, 236, 236, 255);
                 m_SkillInfoList[i].SkillLevelIconSprite.spriteName = SingletonGO<TableMGR>.Instance.ResourceCharHeroSkillInfoData.FindFromLevel(skillLevels[i]).SkillLvIcon;
                 // A level of -1 greys the row and shows the hero skill of the EPIC star-up form
                 // instead.
                 if (skillLevels[i] == -1)
                 {
-                    m_SkillInfoList[i].BG.color = new Color32((Byte)101, 101, 101, 255);
+                    m_SkillInfoList[i].BG.color = new Color32(101, 101, 101, 255);
                     CCharHeroInfo temp = SingletonGO<TableMGR>.Instance.GetCharHeroNextStarUpInfoByIdx(heroInfo.ResIdx, (int)E_CharGrade.EPIC, true);
                     skillInfos[i] = SingletonGO<TableMGR>.Instance.CharHeroSkillInfoData.FindFromSkillIndex(temp.Skill[0]);
                 }
@@ -113,13 +113,13 @@ public class UIPopupHeroSkillInfo : ViewController
                 {
                     image = string.Format("{0}{1}",image,'n');
                     m_DiceSkillInfoList[i].SkillInfoLabel.effectStyle = UILabel.Effect.Outline8;
-                    m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32((byte)146, (byte)242, (byte)255, (byte)255);
+                    m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32(146, 242, 255, 255);
                 }
                 else
                 {
                     image = string.Format("{0}{1}", image, 'f');
                     m_DiceSkillInfoList[i].SkillInfoLabel.effectStyle = UILabel.Effect.None;
-                    m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32((byte)163, (byte)163, (byte)163, (byte)255);
+                    m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32(163, 163, 163, 255);
                 }
                 m_DiceSkillInfoList[i].SkillLevelIconSprite.spriteName = image;
             }
@@ -129,7 +129,7 @@ public class UIPopupHeroSkillInfo : ViewController
 
             for (int i = 0; i < m_SkillInfoList.Count; i++)
             {
-                m_SkillInfoList[i].BG.color = new Color32((Byte)101, 101, 101, 255);
+                m_SkillInfoList[i].BG.color = new Color32(101, 101, 101, 255);
                 m_SkillInfoList[i].SkillLevelIconSprite.spriteName = SingletonGO<TableMGR>.Instance.ResourceCharHeroSkillInfoData.FindFromLevel(-1).SkillLvIcon;
                 
                 if (skillLevels[i] == -1)
@@ -167,7 +167,7 @@ public class UIPopupHeroSkillInfo : ViewController
                         break;
                 }
                 m_DiceSkillInfoList[i].SkillInfoLabel.effectStyle = UILabel.Effect.None;
-                m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32((byte)163, (byte)163, (byte)163, (byte)255);
+                m_DiceSkillInfoList[i].SkillInfoLabel.color = new Color32(163, 163, 163, 255);
                 m_DiceSkillInfoList[i].SkillLevelIconSprite.spriteName = image;
             }
         }
