@@ -495,7 +495,7 @@ public sealed class DiceMGR : SingletonGO<DiceMGR>
                 m_DiceWorldPaticleObj = diceObj;
             }
 
-            int idx = (int)_p.Index;
+            int idx = _p.Index;
 
             cachingDice.Instance.transform.localRotation = Quaternion.identity;
 

@@ -3519,7 +3519,7 @@ public sealed class GameController : ViewController
                     continue;
 
                 // Team values are taken from the server's TeamId key.
-                player.TeamValue = (int)item.Key;
+                player.TeamValue = item.Key;
                 if (player.HudInstance != null)
                 {
                     player.HudInstance.SetTeam(player.TeamValue);

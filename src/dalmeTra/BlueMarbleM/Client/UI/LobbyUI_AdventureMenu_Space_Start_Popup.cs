@@ -376,7 +376,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                     // Shows the hours left over after removing whole days. For example, 90000 s
                     // gives 90000 % 86400 = 3600, then 3600 / 3600 = 1.
-                    m_AdventureTimeName.text = ((int)(m_DataUI_Adventure_Space.m_TravelTime % 86400 / 3600)).ToString();
+                    m_AdventureTimeName.text = (m_DataUI_Adventure_Space.m_TravelTime % 86400 / 3600).ToString();
 
                     if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                     {

@@ -386,9 +386,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			string temp;
 
-			int Days = (int)(LeftTime / 86400);
-			int Hours = (int)(LeftTime % 86400 / 3600);
-			int Mintutes = (int)(LeftTime % 3600 / 60);
+			int Days = LeftTime / 86400;
+			int Hours = LeftTime % 86400 / 3600;
+			int Mintutes = LeftTime % 3600 / 60;
 
 			if(Days > 0)
 			{
