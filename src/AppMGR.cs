@@ -3406,7 +3406,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
                 playerInfo.CharLevel = charLevel;
                 playerInfo.CharType = charType;
 
-                IList oPartArray = (IList)((JArray)userData["Oparts"]);
+                IList oPartArray = (JArray)userData["Oparts"];
                 // An empty Oparts or Heros array gives a zero-length index array.
                 if (oPartArray.Count > 0)
                 {
@@ -3426,7 +3426,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
                     playerInfo.OoPartsIdx = new int[0];
                 }
 
-                IList heroArray = (IList)((JArray)userData["Heros"]);
+                IList heroArray = (JArray)userData["Heros"];
                 if (heroArray.Count > 0)
                 {
                     playerInfo.HeroIdx = new int[heroArray.Count];

@@ -486,7 +486,7 @@ public sealed class GameController : ViewController
 
 				this.buttonRightSide.ShowButtons(this.Mode);
 
-				this.m_AutoButton = (GameObject)this.buttonRightSide.ui_Auto;
+				this.m_AutoButton = this.buttonRightSide.ui_Auto;
 			}
 		}
 	}
@@ -972,7 +972,7 @@ public sealed class GameController : ViewController
 						break;
 
 					case 900040:
-						GameEndRecv((ResponseReplayGameEnd) ResponseGame.Create<ResponseReplayGameEnd>(pe));
+						GameEndRecv(ResponseGame.Create<ResponseReplayGameEnd>(pe));
 						break;
 
 					case 820001:

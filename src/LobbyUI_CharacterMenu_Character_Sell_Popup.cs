@@ -103,7 +103,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Sell_Popup : ViewController
 		// the current selection.
 		if (refresh)
 		{
-			if ((object)Intent != null)
+			if (Intent != null)
 			{
 				Intent = null;
 			}

@@ -320,7 +320,7 @@ public abstract class BaseResourceData<TValue> : IResourceData
             }
             else
             {
-                string path = this.GetGameDatascriptDirectory(AppSettings.Instance.ServiceTarget) as string;
+                string path = this.GetGameDatascriptDirectory(AppSettings.Instance.ServiceTarget);
                 filePath = string.Format("{0}/{1}.json", path, this.Name);
                 TextAsset textAsset = Resources.Load<TextAsset>(Path.ChangeExtension(filePath, null));
                 this.SetData(this.Name, textAsset.text);
