@@ -350,7 +350,7 @@ namespace UnityHelper.AssetBundles
 		{
 			GameObject assetObject = LoadGameObject(assetBundleName, assetName);
 			// No null check here. A missing asset makes Instantiate throw.
-			GameObject instance = (GameObject)GameObject.Instantiate(assetObject);
+			GameObject instance = GameObject.Instantiate(assetObject);
 			instance.name = assetObject.name;
 
 			return instance.GetComponent<T>();
@@ -369,7 +369,7 @@ namespace UnityHelper.AssetBundles
 						return;
 					}
 
-					GameObject instance = (GameObject)GameObject.Instantiate(assetObject);
+					GameObject instance = GameObject.Instantiate(assetObject);
 					if (instance == null)
 					{
 						return;
@@ -461,7 +461,7 @@ namespace UnityHelper.AssetBundles
 
 			if (loadedAssetBundle != null && loadedAssetBundle.AssetBundle != null)
 			{
-				asset = (T)loadedAssetBundle.AssetBundle.LoadAsset<T>(assetName);
+				asset = loadedAssetBundle.AssetBundle.LoadAsset<T>(assetName);
 			}
 
 
@@ -705,7 +705,7 @@ namespace UnityHelper.AssetBundles
 
                 // Transform is reset after parenting so the instance sits at the parent's origin
                 // with unit scale.
-                instantiateObject = (GameObject)GameObject.Instantiate(prefab);
+                instantiateObject = GameObject.Instantiate(prefab);
                 instantiateObject.SetParent( parent);
                 instantiateObject.SetLocalPosition(Vector3.zero);
                 instantiateObject.transform.localRotation = Quaternion.identity;
@@ -730,7 +730,7 @@ namespace UnityHelper.AssetBundles
 					GameObject instance = null;
 					if (asset != null)
 					{
-						instance = (GameObject)GameObject.Instantiate(asset);
+						instance = GameObject.Instantiate(asset);
 						instance.SetParent(parent);
 						instance.SetLocalPosition(Vector3.zero);
 						instance.transform.localRotation = Quaternion.identity;
