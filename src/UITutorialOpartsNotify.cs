@@ -31,7 +31,7 @@ public sealed class UITutorialOpartsNotify : MonoBehaviour
 	public void Set(int opartsIndex)
 	{
 		// Activated before playing so the Animation component can run.
-		base.gameObject.SetActive(value: true);
+		base.gameObject.SetActive(true);
 		animation.Play();
 		CCharOopartsInfo oopartsInfoByIdx = SingletonGO<TableMGR>.Instance.GetOopartsInfoByIdx(opartsIndex, true);
 		CCharOopartsResourceInfo oopartsResourceInfoByResIdx = SingletonGO<TableMGR>.Instance.GetOopartsResourceInfoByResIdx(oopartsInfoByIdx.ResIdx);
