@@ -227,14 +227,14 @@ public sealed class GameUI_PVPResult : ViewController
 				if (isWinStreak)
 				{
 					int mysteryKeyBonus = 0;
-					List<CSuccessiveWinGoldInfo> value = SingletonGO<TableMGR>.Instance.SuccessiveWinGoldInfoData.Value;
+					List<CSuccessiveWinGoldInfo> winGoldInfos = SingletonGO<TableMGR>.Instance.SuccessiveWinGoldInfoData.Value;
 					// The table is scanned in order and stops at the first row whose WinCnt
 					// exceeds WinCount, so rows must be sorted by WinCnt ascending. For example,
 					// with rows at 2, 3 and 5 wins and WinCount 4, the bonus comes from the 3-win
 					// row.
-					for (int i = 0; i < value.Count && value[i].WinCnt <= resultInfo.WinCount; i++)
+					for (int i = 0; i < winGoldInfos.Count && winGoldInfos[i].WinCnt <= resultInfo.WinCount; i++)
 					{
-						mysteryKeyBonus = value[i].MysteryKeyBonus;
+						mysteryKeyBonus = winGoldInfos[i].MysteryKeyBonus;
 					}
 					if (mysteryKeyBonus > 0)
 					{

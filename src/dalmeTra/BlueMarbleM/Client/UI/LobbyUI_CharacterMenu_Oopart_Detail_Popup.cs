@@ -799,16 +799,16 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			CUserAdventureInventory cUserAdventureInventory = new CUserAdventureInventory();
 			cUserAdventureInventory.ItemIdx = Idx;
-			bool value = false;
+			bool getReward = false;
 			if (m_Synth1Idx == Idx)
 			{
-				value = m_Synth1GetPossible;
+				getReward = m_Synth1GetPossible;
 				cUserAdventureInventory.ItemCnt = m_Synth1Count;
 				cUserAdventureInventory.InvenIdx = m_Synth1InvenIdx;
 			}
 			else if (m_Synth2Idx == Idx)
 			{
-				value = m_Synth2GetPossible;
+				getReward = m_Synth2GetPossible;
 				cUserAdventureInventory.ItemCnt = m_Synth2Count;
 				cUserAdventureInventory.InvenIdx = m_Synth2InvenIdx;
 			}
@@ -836,7 +836,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			else
 			{
 				intent.Add("data_adventureItem", cUserAdventureInventory);
-				intent.Add("GetReward", value);
+				intent.Add("GetReward", getReward);
 			}
 			// Highlight effects are turned off before the child popup opens; they are only
 			// restored when the callback refreshes this view.
@@ -1112,7 +1112,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		private bool Setdisplay(int Goods, int FinalItemCnt)
 		{
-			string value = string.Empty;
+			string message = string.Empty;
 			int balance = 0;
 			// This local shadows the Intent property. It only carries the shop category to the
 			// gold shop panel.
@@ -1120,13 +1120,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			if (Goods == 100001)
 			{
 				balance = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
-				value = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+				message = SingletonGO<StrMGR>.Instance.GetString(15, 57);
 				Intent.Add("category", "gem");
 			}
 			else if (Goods == 100002)
 			{
 				balance = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
-				value = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+				message = SingletonGO<StrMGR>.Instance.GetString(15, 56);
 				Intent.Add("category", "gold");
 			}
 			// Only gem and gold are checked against a balance. For any other currency balance stays 0,
@@ -1142,7 +1142,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				UI_CommonPopup.DelCancel cancelCallBack = delegate
 				{
 				};
-				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, value, confirmCallBack, cancelCallBack, null, null, null, string.Empty, string.Empty);
+				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, message, confirmCallBack, cancelCallBack, null, null, null, string.Empty, string.Empty);
 				LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 				return false;
 			}
