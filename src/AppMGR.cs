@@ -1175,13 +1175,13 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             MonoSingleton<GameClient>.Instance.ReplayMode = true;
 
             //플레이어 정보
-            ReceiveGameUserInfo(PacketEvent.Create(PacketEvent.ReplayPacket.GetPacketData(300041)));
+            ReceiveGameUserInfo(PacketEvent.Create(PacketEvent.ReplayPacket.GetPacketData(ResponsePacketDefine.GAME_USER_INFO)));
 
             //게임룸 정보
-            OnGameRoomConfigInfo(PacketEvent.Create(PacketEvent.ReplayPacket.GetPacketData(301031)));
+            OnGameRoomConfigInfo(PacketEvent.Create(PacketEvent.ReplayPacket.GetPacketData(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO)));
 
 			//패킷정보
-			ResponseReadyToGo = ResponseGame.Create<ResponseReadyToGo>(PacketEvent.Create(PacketEvent.ReplayPacket.GetPacketData(300051)));
+			ResponseReadyToGo = ResponseGame.Create<ResponseReadyToGo>(PacketEvent.Create(PacketEvent.ReplayPacket.GetPacketData(ResponsePacketDefine.GAME_READY_TO_GO)));
 
             SettingInfo = ResponseReadyToGo.GetSettingInfo();
             // If the ready packet carries no setting info, the table entry keyed by the board file
@@ -1303,17 +1303,17 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
         // The matching and game listeners are removed before the state branches below, so late
         // packets cannot restart loading after a cancel.
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200041, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
 
         // IngameCanceled makes ReceiveReadyToGo return early if the ready packet is already on its
         // way.
         IngameCanceled = true;
 
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200021, OnReceiveFromLobby);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999999, ReceivePing);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300041, ReceiveGameUserInfo);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300051, ReceiveReadyToGo);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(301031, OnGameRoomConfigInfo);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.PING, ReceivePing);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_USER_INFO, ReceiveGameUserInfo);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, ReceiveReadyToGo);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, OnGameRoomConfigInfo);
 
         // If matching has already failed, there is no room to leave. The code only closes the game
         // connection, or finishes the lobby cancel directly.
@@ -1339,13 +1339,13 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             if (MonoSingleton<LobbyClient>.Instance.IsEnterJoin && MonoSingleton<GameClient>.Instance.IsEnterGame)
             {
                 SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 675));
-                MonoSingleton<GameClient>.Instance.AddPacketEventListener(300031, ReceiveGameRoomOut);
+                MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
                 PacketSend.GameRoomOut(this.GameMode.ToString().ToUpper());
             }
             else if (MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
             {
                 SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 635));
-                MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200031, ReceiveOutLobby);
+                MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.OUT_LOBBY, ReceiveOutLobby);
                 UnityHelper.Network.PacketSend.OutLobby(MonoSingleton<LobbyClient>.Instance.SocketClient, RequestOutLobby.Create());
             }
             else
@@ -1372,7 +1372,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         if (MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
         {
             SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 635));
-            MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200031, ReceiveOutLobby);
+            MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.OUT_LOBBY, ReceiveOutLobby);
             UnityHelper.Network.PacketSend.OutLobby(MonoSingleton<LobbyClient>.Instance.SocketClient, RequestOutLobby.Create());
         }
         else
@@ -1415,7 +1415,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
     void ReceiveGameRoomOut(PacketEvent packetEvent)
     {
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300031, ReceiveGameRoomOut);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
         MonoSingleton<GameClient>.Instance.OnErrorEvent.RemoveAllListeners();
 
         SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 674));
@@ -1425,7 +1425,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
     void ReceiveOutLobby(UnityHelper.Network.PacketEvent packetEvent)
     {
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200031, ReceiveOutLobby);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.OUT_LOBBY, ReceiveOutLobby);
         ResponseOutLobby response = packetEvent.Create<ResponseOutLobby>();
 
         // Result 1 means the server accepted the lobby exit. Any other value keeps the lobby state
@@ -1708,8 +1708,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void RequestJoinLobby()
     {
         SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 692));
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200011, OnReceiveJoinLobby);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.JOIN_LOBBY, OnReceiveJoinLobby);
 
         long sendUserId = 0;
         // In AI mode the join request sends the AI's id in place of a user id. Otherwise 0 is
@@ -1731,9 +1731,9 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         OnReceiveMatchingFail(packetEvent);
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
         
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999010, OnReconnectServerError);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
 
         string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
         string str = ErrorCodeMessage.GetMessage(packet.ErrCode);
@@ -1751,10 +1751,10 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         MatchingCancled = false;
         // The matching-fail listener is removed and then added, so rejoining never leaves two of
         // them registered.
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200041, OnReceiveMatchingFail);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200041, OnReceiveMatchingFail);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200011, OnReceiveJoinLobby);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200021, OnReceiveFromLobby);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.JOIN_LOBBY, OnReceiveJoinLobby);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 
         // Once the lobby join is acknowledged, the cancel button appears. OnReceiveFromLobby hides
@@ -1795,11 +1795,11 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         MonoSingleton<GameClient>.Instance.GameMode = GameMode;
         SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 677));
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(999010, OnReconnectServerError);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(300011, ReceiveJoinGameResult);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(300021, ReceiveJoinGame);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(999999, ReceivePing);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.PING, ReceivePing);
         PacketSend.JoinGame(2, 0, startItem.ToArray(), userCount, boardSize, 0, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx, GameMode.ToString().ToUpper(), ModeInfo != null ? ModeInfo.StageIDX : 0, MonoSingleton<LobbyClient>.Instance.MapIdx, MonoSingleton<GameClient>.Instance.RoomIndex, challengeIdx, "CHAPTER_WORLDHERO", string.Empty, Rematch, AIMode, AIId, challengekindIdx);
     }
 
@@ -1817,8 +1817,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         RematchInfo = rematchinfo;
 
         SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 253));
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31001, ResponseRematchCheck);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(31001, ResponseRematchCheck);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH_CHECK, ResponseRematchCheck);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVP_REMATCH_CHECK, ResponseRematchCheck);
         // Index 1 of the rematch info is used as the opponent.
         RequestPvpGameRematchCheck pPacket = RequestPvpGameRematchCheck.Create(suserid, RematchInfo[1].UserId);
         UnityHelper.Network.PacketSend.IsRematchCheck(MonoSingleton<LobbyClient>.Instance.SocketClient, pPacket);
@@ -1828,7 +1828,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         ResponsePvpGameRematchCheck Response = packetEvent.Create<ResponsePvpGameRematchCheck>();
 
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31001, ResponseRematchCheck);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH_CHECK, ResponseRematchCheck);
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 
         switch (Response.Result)
@@ -1838,8 +1838,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             case ResponsePvpGameRematchCheck.State.WAITING:
                 {
                     SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 254));
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31011, ResponseRematch);
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(31011, ResponseRematch);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH, ResponseRematch);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVP_REMATCH, ResponseRematch);
                     RequestPvpGameRematch pPacket = RequestPvpGameRematch.Create(Response.sUserID, Response.rUserID,
                         SingletonGO<UserAccount>.Instance.UserInfo.NickName,
                         SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx,
@@ -1897,15 +1897,15 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         ResponsePvpGameRematch Response = packetEvent.Create<ResponsePvpGameRematch>();
 
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31011, ResponseRematch);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH, ResponseRematch);
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 
         switch (Response.Result)
         {
             case ResponsePvpGameRematch.State.WAITING:
                 {
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31201, ResponseRematchSelect);
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(31201, ResponseRematchSelect);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH_SELECT, ResponseRematchSelect);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVP_REMATCH_SELECT, ResponseRematchSelect);
 
                     // While waiting for the opponent's choice, the rematch button is hidden and a
                     // wait popup is shown on layer 17.
@@ -1964,8 +1964,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
         SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 688));
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31201, ResponseRematchSelect);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(31201, ResponseRematchSelect);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH_SELECT, ResponseRematchSelect);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVP_REMATCH_SELECT, ResponseRematchSelect);
         RequestPvpGameRematchSelect pPacket = RequestPvpGameRematchSelect.Create(suserid, playerid, result);
         UnityHelper.Network.PacketSend.IsRematchSelect(MonoSingleton<LobbyClient>.Instance.SocketClient, pPacket);
     }
@@ -1974,7 +1974,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         ResponsePvpGameRematchSelect Response = packetEvent.Create<ResponsePvpGameRematchSelect>();
 
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31201, ResponseRematchSelect);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH_SELECT, ResponseRematchSelect);
 
         if (Response.Result == ResponsePvpGameRematchSelect.State.ACCEPT)
         {
@@ -1989,10 +1989,10 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             Rematch = 1;
             MonoSingleton<GameClient>.Instance.Reset();
             MonoSingleton<LobbyClient>.Instance.IsEnterJoin = true;
-            MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200041, OnReceiveMatchingFail);
-            MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200041, OnReceiveMatchingFail);
-            MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200021, OnReceiveFromLobby);
-            MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200021, OnReceiveFromLobby);
+            MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
+            MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
+            MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
+            MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
             // If matching then fails outside the lobby scene, the wait popup is closed and the
             // client leaves the match scene.
             OnMatchingFailedCallback = new UnityAction(() =>
@@ -2052,8 +2052,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         if (response.Success)
         {
-            MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(31301, ResponsePvpTeamInvite);
-            MonoSingleton<LobbyClient>.Instance.AddPacketEventListener(31301, ResponsePvpTeamInvite);
+            MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITE, ResponsePvpTeamInvite);
+            MonoSingleton<LobbyClient>.Instance.AddPacketEventListener(ResponsePacketDefine.PVPTEAMINVITE, ResponsePvpTeamInvite);
             RequestPvpTeamInvite pPacket = RequestPvpTeamInvite.Create(SingletonGO<UserAccount>.Instance.UserInfo.UserId, FriendInfo.uId, SingletonGO<UserAccount>.Instance.UserInfo.NickName
                 , SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.CharIdx, SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.UserChar.Level, FriendInfo.nickname);
             UnityHelper.Network.PacketSend.Send(MonoSingleton<LobbyClient>.Instance.SocketClient, pPacket);
@@ -2071,15 +2071,15 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
     void ResponsePvpTeamInvite(UnityHelper.Network.PacketEvent packetEvent)
     {
-        MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(31301, ResponsePvpTeamInvite);
+        MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITE, ResponsePvpTeamInvite);
         UnityHelper.Network.ResponsePvpTeamInvite Response = packetEvent.Create<UnityHelper.Network.ResponsePvpTeamInvite>();
 
         switch (Response.Result)
         {
             case UnityHelper.Network.ResponsePvpTeamInvite.State.WAITING:
                 {
-                    MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(31321, ResponsePvpTeamInviteSEL);
-                    MonoSingleton<LobbyClient>.Instance.AddPacketEventListener(31321, ResponsePvpTeamInviteSEL);
+                    MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, ResponsePvpTeamInviteSEL);
+                    MonoSingleton<LobbyClient>.Instance.AddPacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, ResponsePvpTeamInviteSEL);
 
                     WaitPop = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(ClientGlobal.AssetBundlePathes.Ui_Prefab_Etc, "Alert_obj(TeamInvite)", LobbySceneController.Instance.LayerDepth10) as dalmeTra.BlueMarbleM.Client.UI.UITeamInviteAlert;
                     WaitPop.Init(FriendInfo);
@@ -2127,8 +2127,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         {
             case RequestPvpTeamInviteSEL.State.REJECT:
                 {
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31321, ResponsePvpTeamInviteSEL);
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(31321, ResponsePvpTeamInviteSEL);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, ResponsePvpTeamInviteSEL);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, ResponsePvpTeamInviteSEL);
                     RequestPvpTeamInviteSEL pPacket = RequestPvpTeamInviteSEL.Create(suserid, playerid, result);
                     UnityHelper.Network.PacketSend.Send(MonoSingleton<LobbyClient>.Instance.SocketClient, pPacket);
                     SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
@@ -2154,15 +2154,15 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             return SingletonGO<ViewControllerMGR>.Instance.GetTopViewController().GetType() == typeof(LobbyUI_PvpMenu);
         });
 
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31321, ResponsePvpTeamInviteSEL);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(31321, ResponsePvpTeamInviteSEL);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, ResponsePvpTeamInviteSEL);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, ResponsePvpTeamInviteSEL);
         RequestPvpTeamInviteSEL pPacket = RequestPvpTeamInviteSEL.Create(suserid, playerid, result);
         UnityHelper.Network.PacketSend.Send(MonoSingleton<LobbyClient>.Instance.SocketClient, pPacket);
     }
 
     public void ResponsePvpTeamInviteSEL(UnityHelper.Network.PacketEvent packetEvent)
     {
-        MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(31321, ResponsePvpTeamInviteSEL);
+        MonoSingleton<LobbyClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITESEL, ResponsePvpTeamInviteSEL);
         UnityHelper.Network.ResponsePvpTeamInviteSEL Response = packetEvent.Create<UnityHelper.Network.ResponsePvpTeamInviteSEL>();
 
         switch (Response.Result)
@@ -2229,12 +2229,12 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             }
 
         }
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200041, OnReceiveMatchingFail);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200041, OnReceiveMatchingFail);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200021, OnReceiveFromLobby);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200021, OnReceiveFromLobby);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31331, OnInviteTeamCancel);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(31331, OnInviteTeamCancel);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITECANCEL, OnInviteTeamCancel);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVPTEAMINVITECANCEL, OnInviteTeamCancel);
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
     }
 
@@ -2279,11 +2279,11 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void RequestJoinGameAsSpector()
     {
         SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 677));
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(999010, OnReconnectServerError);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(300011, ReceiveJoinGameResult);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(300021, ReceiveJoinGame);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(999999, ReceivePing);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.PING, ReceivePing);
         // A challenge index is only sent when spectating a challenge. Every other mode sends -1.
         PacketSend.JoinObserver(SpectorData.Mode, GameMode == GameController.GameMode.Challenge ? challengeIdx : (-1), SpectorData.RoomIdx, SpectorData.RoomKey);
     }
@@ -2291,7 +2291,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void ReceiveJoinGameResult(PacketEvent packetEvent)
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300011, ReceiveJoinGameResult);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
 
         // A failed join shows a popup. Confirming it runs the disconnect path.
         if (!packetEvent.Success)
@@ -2306,7 +2306,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void OnReceiveMatchingFail(UnityHelper.Network.PacketEvent packetEvent)
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300021, ReceiveJoinGame);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
 
         // MatchingCancled makes a late join reply (300021) be ignored, and it changes how
         // OnClickConnectCancel cleans up.
@@ -2318,7 +2318,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         }
         Rematch = 0;
 
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200041, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
 
         if (OnMatchingFailedCallback != null)
         {
@@ -2331,7 +2331,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void ReceiveMatchingFail(PacketEvent packetEvent)
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300021, ReceiveJoinGame);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
 
         MatchingCancled = true;
         if (waitMatchingCoroutine != null)
@@ -2340,7 +2340,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             waitMatchingCoroutine = null;
         }
 
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200041, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
 
         if (OnMatchingFailedCallback != null)
         {
@@ -2353,8 +2353,8 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void ReceiveJoinGame(PacketEvent packetEvent)
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300021, ReceiveJoinGame);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300011, ReceiveJoinGameResult);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
 
         // Room listeners are only registered when matching was not cancelled meanwhile. Otherwise
         // the join reply is dropped.
@@ -2362,9 +2362,9 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         {
             MonoSingleton<GameClient>.Instance.ReceiveJoinGame(packetEvent);
 
-            MonoSingleton<GameClient>.Instance.AddPacketEventListener(300041, ReceiveGameUserInfo);
-            MonoSingleton<GameClient>.Instance.AddPacketEventListener(300051, ReceiveReadyToGo);
-            MonoSingleton<GameClient>.Instance.AddPacketEventListener(301031, OnGameRoomConfigInfo);
+            MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_USER_INFO, ReceiveGameUserInfo);
+            MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, ReceiveReadyToGo);
+            MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, OnGameRoomConfigInfo);
             if (GameMode == GameController.GameMode.Challenge)
             {
                 LobbyUI_ChallengeStart.Instance.AllowBackKey = true;
@@ -2522,7 +2522,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 688));
         // The battle assignment is handled once. The listener is removed before connecting to the
         // battle server.
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200021, OnReceiveFromLobby);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
         MonoSingleton<GameClient>.Instance.Reset();
         MonoSingleton<GameClient>.Instance.OnErrorEvent.AddListener(OnGameServerError);
         MonoSingleton<GameClient>.Instance.OnConnectEvent.AddListener(ReceiveConnectGame);
@@ -2534,7 +2534,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
         if (MonoSingleton<LobbyClient>.Instance.IsPlaying)
         {
-            MonoSingleton<GameClient>.Instance.AddPacketEventListener(300091, ReceiveReconnectComplete);
+            MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.RECONNECT_COMPLETE, ReceiveReconnectComplete);
         }
 
         MonoSingleton<GameClient>.Instance.Connect(MonoSingleton<LobbyClient>.Instance.BattleIp, MonoSingleton<LobbyClient>.Instance.BattlePort);
@@ -2545,11 +2545,11 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         MonoSingleton<GameClient>.Instance.ReceiveReconnectComplete();
         // After a reconnect, the normal join reply no longer applies. The room info listeners are
         // registered directly.
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300021, ReceiveJoinGame);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300091, ReceiveReconnectComplete);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(300041, ReceiveGameUserInfo);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(300051, ReceiveReadyToGo);
-        MonoSingleton<GameClient>.Instance.AddPacketEventListener(301031, OnGameRoomConfigInfo);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.JOIN_GAME, ReceiveJoinGame);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.RECONNECT_COMPLETE, ReceiveReconnectComplete);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_USER_INFO, ReceiveGameUserInfo);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, ReceiveReadyToGo);
+        MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, OnGameRoomConfigInfo);
     }
 
     public void OnGameRoomConfigInfo(PacketEvent packetEvent)
@@ -2604,14 +2604,14 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         // All matching and connection listeners are dropped here, since the match is now fixed and
         // later errors belong to the game itself.
         MonoSingleton<LobbyClient>.Instance.SocketClient.OnErrorCallback.RemoveListener(OnLobbyServerError);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200041, OnReceiveMatchingFail);
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31331, OnInviteTeamCancel);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999999, ReceivePing);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300041, ReceiveGameUserInfo);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300051, ReceiveReadyToGo);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(301031, OnGameRoomConfigInfo);        
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999010, OnReconnectServerError);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.MATCHING_FAIL, OnReceiveMatchingFail);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITECANCEL, OnInviteTeamCancel);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.PING, ReceivePing);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_USER_INFO, ReceiveGameUserInfo);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, ReceiveReadyToGo);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, OnGameRoomConfigInfo);        
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
         MonoSingleton<GameClient>.Instance.OnErrorEvent.RemoveListener(OnGameServerError);
         MonoSingleton<GameClient>.Instance.ReceiveReadyToGo();
 
@@ -2765,7 +2765,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
     void OnInviteTeamCancel(UnityHelper.Network.PacketEvent packetEvent)
     {
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(31331, OnInviteTeamCancel);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVPTEAMINVITECANCEL, OnInviteTeamCancel);
         ReceiveMatchingFail(null);
     }
 
@@ -3355,9 +3355,9 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         // than a parsed response.
         ReceiveMatchingFail(packetEvent);
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999010, OnReconnectServerError);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
 
         int errCode = packetEvent.ErrorCode;
 
@@ -3373,9 +3373,9 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void OnReconnectServerError(PacketEvent packetEvent)
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999030, OnConnectServerError);
-        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999010, OnReconnectServerError);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
+        MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
 
         int errCode = packetEvent.ErrorCode;
 
