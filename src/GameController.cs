@@ -543,8 +543,8 @@ public sealed class GameController : ViewController
         else
         {
             // 긴 TurnPass / TurnResult 패킷 대기.
-            UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(303051, this.PassTurnRecv);
-            UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(303061, this.TurnResultRecv);
+            UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.TC_RES_PASSTURN_S2AC, this.PassTurnRecv);
+            UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.TC_PASS_TURNRESULT_S2AC, this.TurnResultRecv);
         }
 
         // On reconnect the intro sequence is skipped: GAME_START is sent right away and the
@@ -928,110 +928,110 @@ public sealed class GameController : ViewController
 
 				// These commands are dropped from the replay stream before dispatch. Any of them
 				// that reaches the switch would otherwise only fall through to the skip warning.
-				if (it.Cmd == 300021 || it.Cmd == 300041 || it.Cmd == 301031 || it.Cmd == 300051 || it.Cmd == 302041)
+				if (it.Cmd == ResponsePacketDefine.JOIN_GAME || it.Cmd == ResponsePacketDefine.GAME_USER_INFO || it.Cmd == ResponsePacketDefine.GAME_ROOM_CONFIG_INFO || it.Cmd == ResponsePacketDefine.GAME_READY_TO_GO || it.Cmd == H_SERVERPACKET.GI_RES_RESULT_SELECTEDSTARTCARD_S2AC)
 					continue;
 
 				PacketEvent pe = PacketEvent.Create(it);
 
 				switch (it.Cmd)
 				{
-					case 500031:
+					case H_SERVERPACKET.UPDATEGAMESTATE_S2AC:
 						UpdateGameStateRecv(pe);
 						break;
 
-					case 801011:
+					case H_SERVERPACKET.GA_APPEARHERO_S2AC:
 						AppearHeroRecv(pe);
 						break;
 
-					case 303061:
+					case H_SERVERPACKET.TC_PASS_TURNRESULT_S2AC:
 						TurnResultRecv(pe);
 						break;
 
-					case 810001:
+					case H_SERVERPACKET.GA_MESSAGE_S2C:
 						MessageStoC(pe);
 						break;
 
-					case 304031:
+					case H_SERVERPACKET.TSA_DICERESULT_S2AC:
 						DiceResultRecv(pe);
 						break;
 
-					case 500021:
+					case H_SERVERPACKET.GA_PLAYERMOVE_S2AC:
 						PlayerMoveRecv(pe);
 						break;
 
-					case 305011:
+					case H_SERVERPACKET.VA_RES_BUYLAND_S2AC:
 						ResBuyLandRecv(pe);
 						break;
 
-					case 305031:
+					case H_SERVERPACKET.VA_LANDBUY_RESULT_S2AC:
 						LandBuyResultRecv(pe);
 						break;
 
-					case 303051:
+					case H_SERVERPACKET.TC_RES_PASSTURN_S2AC:
 						PassTurnRecv(pe);
 						break;
 
-					case 900040:
+					case ResponsePacketDefine.REPLAY_GAME_END:
 						GameEndRecv(ResponseGame.Create<ResponseReplayGameEnd>(pe));
 						break;
 
-					case 820001:
+					case H_SERVERPACKET.GA_INGAME_MESSAGE_S2AC:
 						InGameMessageStoC(pe);
 						break;
 
-					case 601021:
+					case H_SERVERPACKET.GA_SELECT_TARGETRESULT_S2AC:
 						SelectTargetResultRecv(pe);
 						break;
 
-					case 309011:
+					case H_SERVERPACKET.VA_EVENTACTION_S2AC:
 						EventActionRecv(pe);
 						break;
 
-					case 307031:
+					case H_SERVERPACKET.VA_PAY_TOLLFEERESULT_S2AC:
 						TollFeeResultRecv(pe);
 						break;
 
-					case 306031:
+					case H_SERVERPACKET.VA_TAKEOVER_RESULT_S2AC:
 						TakeOverResultRecv(pe);
 						break;
 
-					case 802111:
+					case H_SERVERPACKET.GA_ADDHERO_S2AC:
 						AddHeroRecv(pe);
 						break;
 
-					case 802011:
+					case H_SERVERPACKET.GA_DISAPPEARHERO_S2AC:
 						DisappearHeroRecv(pe);
 						break;
 
-					case 308031:
+					case H_SERVERPACKET.VA_LANDSELL_RESULT_S2AC:
 						LandSellResultRecv(pe);
 						break;
 
-					case 804011:
+					case H_SERVERPACKET.GA_LANDCHANGE_S2AC:
 						LandChangeRecv(pe);
 						break;
 
-					case 303031:
+					case H_SERVERPACKET.CA_USE_S2AC:
 						UseSkillResultRecv(pe);
 						break;
 					// 사용자의 캐릭터 선택 완료.
-					case 330021:
+					case ResponsePacketDefine.SELECT_CHAR_SKILL_FINISH:
 						SelectCharSkillFinishRecv(pe);
 						break;
 
-					case 331021:
+					case ResponsePacketDefine.SELECT_MUDOCHAR_FINISH:
 						SelectMudoCharFinishRecv(pe);
 						break;
 
-					case 330011:
+					case ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM:
 						RecvSelectCharSkillConfirm(pe);
 						break;
 
-					case 331011:
+					case ResponsePacketDefine.SELECT_MUDOCHAR_CONFIRM:
 						RecvSelectMudoCharConfirm(pe);
 						break;
 
-					case 330001:
+					case ResponsePacketDefine.SELECT_CHAR_SKILL:
 						SelectCharSkillRecv(pe);
 						break;
 
@@ -2309,8 +2309,8 @@ public sealed class GameController : ViewController
 		}
 		else if( IsPlaying == true )
 		{
-			UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(304011, this.ProgressRecv);
-			UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(301031, this.OnGameRoomConfigInfo);
+			UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.TSA_RES_PROGRESS_S2AC, this.ProgressRecv);
+			UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, this.OnGameRoomConfigInfo);
 
 			PacketSend.AutoPlay(0);
 			PacketSend.GameInfo(UnityHelper.MonoSingleton<GameClient>.Instance.RoomIndex);
@@ -3158,7 +3158,7 @@ public sealed class GameController : ViewController
     public void DefaultPacketHandler(PacketEvent packetEvent)
     {
         // Every command except 310011 clears all turn gauges.
-        if ((packetEvent.Command != 310011))
+        if ((packetEvent.Command != H_SERVERPACKET.GA_AUTO_PLAY_S2AC))
         {
             for (int i = 0; i < this.m_Players.Count; i++)
             {
@@ -3805,70 +3805,70 @@ public sealed class GameController : ViewController
         if (this.onlyOncePacketListener)
             return;
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(999000, this.OnCommonServerError);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(999030, this.OnConnectServerError);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(999010, this.OnReconnectServerError);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(801021, this.UpdateHeroesInfoRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_COMMON, this.OnCommonServerError);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, this.OnConnectServerError);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, this.OnReconnectServerError);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_UPDATEHEROESINFO_S2C, this.UpdateHeroesInfoRecv);
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(304011, this.ProgressRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(303051, this.PassTurnRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(303061, this.TurnResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.TSA_RES_PROGRESS_S2AC, this.ProgressRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.TC_RES_PASSTURN_S2AC, this.PassTurnRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.TC_PASS_TURNRESULT_S2AC, this.TurnResultRecv);
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(801011, this.AppearHeroRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(803011, this.CharChangeRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(802011, this.DisappearHeroRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(802111, this.AddHeroRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(303031, this.UseSkillResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(304031, this.DiceResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(500021, this.PlayerMoveRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(500031, this.UpdateGameStateRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(305011, this.ResBuyLandRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(305031, this.LandBuyResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(308011, this.LandSellRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(308031, this.LandSellResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(307011, this.PayTollFeeRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(307031, this.TollFeeResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(306011, this.TakeOverRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(306031, this.TakeOverResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(804011, this.LandChangeRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(601011, this.SelectTargetRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(601021, this.SelectTargetResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(309011, this.EventActionRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(806101, this.AddBlockObjectRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(806111, this.ActBlockObjectRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(806121, this.RemoveBlockObjectRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(310011, this.AutoPlayRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(500061, this.EmoticonRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(401013, this.NotificationStringRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(310031, this.ShowBlockInfo);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_APPEARHERO_S2AC, this.AppearHeroRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_CHARCHANGE_S2AC, this.CharChangeRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_DISAPPEARHERO_S2AC, this.DisappearHeroRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_ADDHERO_S2AC, this.AddHeroRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.CA_USE_S2AC, this.UseSkillResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.TSA_DICERESULT_S2AC, this.DiceResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_PLAYERMOVE_S2AC, this.PlayerMoveRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.UPDATEGAMESTATE_S2AC, this.UpdateGameStateRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_RES_BUYLAND_S2AC, this.ResBuyLandRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_LANDBUY_RESULT_S2AC, this.LandBuyResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_LANDSELL_S2AC, this.LandSellRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_LANDSELL_RESULT_S2AC, this.LandSellResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_RES_PAYTOLLFEE_S2AC, this.PayTollFeeRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_PAY_TOLLFEERESULT_S2AC, this.TollFeeResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_RES_TAKEOVER_S2AC, this.TakeOverRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_TAKEOVER_RESULT_S2AC, this.TakeOverResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_LANDCHANGE_S2AC, this.LandChangeRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_SELECT_TARGET_S2AC, this.SelectTargetRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_SELECT_TARGETRESULT_S2AC, this.SelectTargetResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.VA_EVENTACTION_S2AC, this.EventActionRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_ADDBLOCKOBJECT_S2AC, this.AddBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_ACTBLOCKOBJECT_S2AC, this.ActBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_REMOVEBLOCKOBJECT_S2AC, this.RemoveBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_AUTO_PLAY_S2AC, this.AutoPlayRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_EMOTICON_S2AC, this.EmoticonRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_NOTIFICATIONSTRING_S2AC, this.NotificationStringRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_SELECT_LANDINFO_S2C, this.ShowBlockInfo);
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(820001, this.InGameMessageStoC);
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(810001, this.MessageStoC);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_INGAME_MESSAGE_S2AC, this.InGameMessageStoC);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(H_SERVERPACKET.GA_MESSAGE_S2C, this.MessageStoC);
 
         // 게임내 미션 조건 달성 알림
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(830001, this.MissonAlertRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.INGAME_MISSION, this.MissonAlertRecv);
 
         // 캐릭터 선택
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(330001, this.SelectCharSkillRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL, this.SelectCharSkillRecv);
         // 게임내 재접속한 유저의 패킷
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(330011, this.RecvSelectCharSkillConfirm);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, this.RecvSelectCharSkillConfirm);
         // 캐릭터 선택 완료
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(330021, this.SelectCharSkillFinishRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_FINISH, this.SelectCharSkillFinishRecv);
 
         // 무도의 아이템 캐릭터 선택
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(331001, this.SelectReqMudoCharRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR, this.SelectReqMudoCharRecv);
         // 게임내 재접속한 유저의 패킷
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(331011, this.RecvSelectMudoCharConfirm);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR_CONFIRM, this.RecvSelectMudoCharConfirm);
         // 캐릭터 선택 완료
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(331021, this.SelectMudoCharFinishRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR_FINISH, this.SelectMudoCharFinishRecv);
         
         // 게임내 긴급 공지
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(800021, this.InGameEmergencyMessageRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.INGAME_MESSAGE, this.InGameEmergencyMessageRecv);
 
         // game end
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(300073, this.GameEndRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_END, this.GameEndRecv);
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(301031, this.OnGameRoomConfigInfo);
+        UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, this.OnGameRoomConfigInfo);
 
         this.onlyOncePacketListener = true;
     }
@@ -3881,71 +3881,71 @@ public sealed class GameController : ViewController
             return;
         }
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999000, this.OnCommonServerError);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999030, this.OnConnectServerError);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(999010, this.OnReconnectServerError);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(801021, this.UpdateHeroesInfoRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_COMMON, this.OnCommonServerError);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, this.OnConnectServerError);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, this.OnReconnectServerError);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_UPDATEHEROESINFO_S2C, this.UpdateHeroesInfoRecv);
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(304011, this.ProgressRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(303051, this.PassTurnRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(303061, this.TurnResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.TSA_RES_PROGRESS_S2AC, this.ProgressRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.TC_RES_PASSTURN_S2AC, this.PassTurnRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.TC_PASS_TURNRESULT_S2AC, this.TurnResultRecv);
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(801011, this.AppearHeroRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(803011, this.CharChangeRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(802011, this.DisappearHeroRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(802111, this.AddHeroRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(303031, this.UseSkillResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(304031, this.DiceResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(500021, this.PlayerMoveRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(500031, this.UpdateGameStateRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(305011, this.ResBuyLandRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(305031, this.LandBuyResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(308011, this.LandSellRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(308031, this.LandSellResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(307011, this.PayTollFeeRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(307031, this.TollFeeResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(306011, this.TakeOverRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(306031, this.TakeOverResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(804011, this.LandChangeRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(601011, this.SelectTargetRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(601021, this.SelectTargetResultRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(309011, this.EventActionRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(806101, this.AddBlockObjectRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(806111, this.ActBlockObjectRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(806121, this.RemoveBlockObjectRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(310011, this.AutoPlayRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(500061, this.EmoticonRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(401013, this.NotificationStringRecv);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(310031, this.ShowBlockInfo);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_APPEARHERO_S2AC, this.AppearHeroRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_CHARCHANGE_S2AC, this.CharChangeRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_DISAPPEARHERO_S2AC, this.DisappearHeroRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_ADDHERO_S2AC, this.AddHeroRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.CA_USE_S2AC, this.UseSkillResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.TSA_DICERESULT_S2AC, this.DiceResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_PLAYERMOVE_S2AC, this.PlayerMoveRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.UPDATEGAMESTATE_S2AC, this.UpdateGameStateRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_RES_BUYLAND_S2AC, this.ResBuyLandRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_LANDBUY_RESULT_S2AC, this.LandBuyResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_LANDSELL_S2AC, this.LandSellRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_LANDSELL_RESULT_S2AC, this.LandSellResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_RES_PAYTOLLFEE_S2AC, this.PayTollFeeRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_PAY_TOLLFEERESULT_S2AC, this.TollFeeResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_RES_TAKEOVER_S2AC, this.TakeOverRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_TAKEOVER_RESULT_S2AC, this.TakeOverResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_LANDCHANGE_S2AC, this.LandChangeRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_SELECT_TARGET_S2AC, this.SelectTargetRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_SELECT_TARGETRESULT_S2AC, this.SelectTargetResultRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.VA_EVENTACTION_S2AC, this.EventActionRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_ADDBLOCKOBJECT_S2AC, this.AddBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_ACTBLOCKOBJECT_S2AC, this.ActBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_REMOVEBLOCKOBJECT_S2AC, this.RemoveBlockObjectRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_AUTO_PLAY_S2AC, this.AutoPlayRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_EMOTICON_S2AC, this.EmoticonRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_NOTIFICATIONSTRING_S2AC, this.NotificationStringRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_SELECT_LANDINFO_S2C, this.ShowBlockInfo);
 
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(820001, this.InGameMessageStoC);
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(810001, this.MessageStoC);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_INGAME_MESSAGE_S2AC, this.InGameMessageStoC);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(H_SERVERPACKET.GA_MESSAGE_S2C, this.MessageStoC);
 
         // 게임내 미션 조건 달성 알림
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(830001, this.MissonAlertRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.INGAME_MISSION, this.MissonAlertRecv);
 
         // 캐릭터 선택
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(330001, this.SelectCharSkillRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL, this.SelectCharSkillRecv);
         // 게임내 재접속한 유저의 패킷
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(330011, this.RecvSelectCharSkillConfirm);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, this.RecvSelectCharSkillConfirm);
         // 캐릭터 선택 완료
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(330021, this.SelectCharSkillFinishRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_FINISH, this.SelectCharSkillFinishRecv);
 
         // 무도의 아이템 캐릭터 선택
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(331001, this.SelectReqMudoCharRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR, this.SelectReqMudoCharRecv);
         // 게임내 재접속한 유저의 패킷
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(331011, this.RecvSelectMudoCharConfirm);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR_CONFIRM, this.RecvSelectMudoCharConfirm);
         // 캐릭터 선택 완료
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(331021, this.SelectMudoCharFinishRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_MUDOCHAR_FINISH, this.SelectMudoCharFinishRecv);
 
         // 게임내 긴급 공지
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(800021, this.InGameEmergencyMessageRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.INGAME_MESSAGE, this.InGameEmergencyMessageRecv);
 
         // 게임 종료
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300073, this.GameEndRecv);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_END, this.GameEndRecv);
 
         // 게임 방정보 최신화 패킷.
-        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(301031, this.OnGameRoomConfigInfo);
+        UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, this.OnGameRoomConfigInfo);
     }
 
     public void CloseInfoUI()
