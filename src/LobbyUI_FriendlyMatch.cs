@@ -104,12 +104,12 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		CancelInvoke();
 		if (UnityHelper.MonoSingleton<GameClient>.Instance != null)
 		{
-			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300043, ReceiveRoomInfo);
+			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_INFO, ReceiveRoomInfo);
 		}
 		if (UnityHelper.MonoSingleton<LobbyClient>.Instance != null)
 		{
-			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30011, ResponseBattleInvite);
-			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30201, ResponseBattleInviteResult);
+			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE, ResponseBattleInvite);
+			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, ResponseBattleInviteResult);
 		}
 		Instance = null;
 	}
@@ -206,10 +206,10 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			}
 			Intent = null;
 		}
-		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(300041, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(300051, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(301031, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(300045, KickedResponse);
+		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_USER_INFO, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.FRIEND_KICK_RESPONSE, KickedResponse);
 		SettingRoom();
 		if (m_FriendUserId != 0)
 		{
@@ -227,10 +227,10 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			requestFriendBattleInvite.ServerId = m_ServerId;
 			// Removing before adding keeps a single registration if the screen is built again
 			// while an earlier invite is still waiting for its reply.
-			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30011, ResponseBattleInvite);
-			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(30011, ResponseBattleInvite);
-			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30201, ResponseBattleInviteResult);
-			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(30201, ResponseBattleInviteResult);
+			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE, ResponseBattleInvite);
+			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE, ResponseBattleInvite);
+			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, ResponseBattleInviteResult);
+			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, ResponseBattleInviteResult);
 			UnityHelper.Network.PacketSend.Send(UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient, requestFriendBattleInvite);
 			// The id is cleared once the invite is sent, so a later rebuild of this screen does
 			// not send the same invite again.
@@ -241,15 +241,15 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		LobbySceneController.Instance.SetLobbyModelEnable(false, false);
 		// Removing first keeps ReceiveAreYouReady registered exactly once across repeated
 		// CreateContents calls.
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300046, ReceiveAreYouReady);
-		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(300046, ReceiveAreYouReady);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GL_REQ_AREYOUREADY_S2C, ReceiveAreYouReady);
+		UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GL_REQ_AREYOUREADY_S2C, ReceiveAreYouReady);
 	}
 
 	private void ResponseBattleInviteResult(UnityHelper.Network.PacketEvent packetEvent)
 	{
 		// Each invite listener removes itself on its first reply, so it handles one response per
 		// registration.
-		UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30201, ResponseBattleInviteResult);
+		UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, ResponseBattleInviteResult);
 		UnityHelper.Network.ResponseFriendBattleInviteResult responseFriendBattleInviteResult = packetEvent.Create<UnityHelper.Network.ResponseFriendBattleInviteResult>();
 		if (responseFriendBattleInviteResult.Result == 0)
 		{
@@ -260,7 +260,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 	private void ResponseBattleInvite(UnityHelper.Network.PacketEvent packetEvent)
 	{
 		// Result values other than PLAYING, MATCHING, DISCONNECTED and DENIED show no toast.
-		UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30011, ResponseBattleInvite);
+		UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE, ResponseBattleInvite);
 		UnityHelper.Network.ResponseFriendBattleInvite responseFriendBattleInvite = packetEvent.Create<UnityHelper.Network.ResponseFriendBattleInvite>();
 		switch (responseFriendBattleInvite.Result)
 		{
@@ -715,10 +715,10 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 845), 0, ToastType.toast_default, 2f);
 			return;
 		}
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300041, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300051, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(301031, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300043, ReceiveRoomInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_USER_INFO, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_INFO, ReceiveRoomInfo);
 		// Leaving depends on connection state. Inside a game room with a live connection, the
 		// client asks to leave the room and waits for the reply. With the connection already down,
 		// it closes directly. If only in the lobby, it leaves the lobby. With a connected socket
@@ -729,7 +729,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			if (UnityHelper.MonoSingleton<GameClient>.Instance.State == GameClient.RequestState.Connect)
 			{
 				SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 675));
-				UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(300031, ReceiveGameRoomOut);
+				UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
 				PacketSend.GameRoomOut("FRIENDLY");
 			}
 			else
@@ -740,7 +740,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		else if (UnityHelper.MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
 		{
 			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 635));
-			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(200031, OnReceiveOutLobby);
+			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.OUT_LOBBY, OnReceiveOutLobby);
 			UnityHelper.Network.PacketSend.OutLobby(UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient, UnityHelper.Network.RequestOutLobby.Create());
 		}
 		else if (UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.Connected)
@@ -756,7 +756,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 
 	private void ReceiveGameRoomOut(PacketEvent packetEvent)
 	{
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300031, ReceiveGameRoomOut);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
 		UnityHelper.MonoSingleton<GameClient>.Instance.OnErrorEvent.RemoveAllListeners();
 		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 674));
 		UnityHelper.MonoSingleton<GameClient>.Instance.OnCloseEvent.AddListener(OnGameServerClose);
@@ -793,7 +793,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 	private void OnReceiveOutLobby(UnityHelper.Network.PacketEvent packetEvent)
 	{
 		UnityHelper.Network.ResponseOutLobby responseOutLobby = packetEvent.Create<UnityHelper.Network.ResponseOutLobby>();
-		UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(200031, OnReceiveOutLobby);
+		UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.OUT_LOBBY, OnReceiveOutLobby);
 		SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 		// Result 1 means the lobby was left. On any other result the popup only informs, and the
 		// screen stays open.
@@ -1077,10 +1077,10 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		if (SingletonGO<UserAccount>.Instance.UserInfo.UserId == longValue)
 		{
 			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 842), 0, ToastType.toast_default, 3f);
-			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300041, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
-			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300051, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
-			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(301031, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
-			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300043, ReceiveRoomInfo);
+			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_USER_INFO, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
+			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
+			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
+			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_INFO, ReceiveRoomInfo);
 			SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
 			KickedOut();
 		}
@@ -1106,10 +1106,10 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 
 	private void KickedOut()
 	{
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300041, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300051, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(301031, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
-		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(300043, ReceiveRoomInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_USER_INFO, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);
+		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_INFO, ReceiveRoomInfo);
 		SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(this);
 	}
 }
