@@ -336,7 +336,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
         // Once the result screen is shown, only command 300030 is still sent. Every other send is
         // dropped without a sound.
-        if (IsResult && command != 300030)
+        if (IsResult && command != RequestPacketDefine.GAME_ROOM_OUT)
         {
             // 결과창이 표시되었는데 게임을 들어가기 위한 로비 입장 패킷은 예외
             return;
@@ -453,7 +453,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         try
         {
             // 게임 시작패킷이면 로딩씬 시작 이벤트 (SocketMGR.OnEnterIngame 구독자)
-            if (packetEvent.Command == 300051)
+            if (packetEvent.Command == ResponsePacketDefine.GAME_READY_TO_GO)
                 SocketMGR.OnEnterIngame();
 
             PacketEvent.HandlePacketEvent handlePacketEvent;

@@ -119,18 +119,18 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
 
         SocketClient = new SocketClient();
-        SocketClient.AddPersistentPacketEventListener(800021, OnEmergencyNotice);
-        SocketClient.AddPersistentPacketEventListener(10101, OnOpenContent);
-        SocketClient.AddPersistentPacketEventListener(10201, OnMissionComplete);
-        SocketClient.AddPersistentPacketEventListener(10301, OnAchievementComplete);
-        SocketClient.AddPersistentPacketEventListener(10401, OnBalloonGift);
-        SocketClient.AddPersistentPacketEventListener(10501, OnFriendRequest);
-        SocketClient.AddPersistentPacketEventListener(10601, OnFriendShipBattle);
-        SocketClient.AddPersistentPacketEventListener(30100, OnFriendShipBattleMessage);
-        SocketClient.AddPersistentPacketEventListener(31100, OnRematchMessage);
-        SocketClient.AddPersistentPacketEventListener(31310, OnInviteTeam);
-        SocketClient.AddPersistentPacketEventListener(200101, OnRequestUserInfo);
-        SocketClient.AddPersistentPacketEventListener(999999, OnPing);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.EMERGENCY_NOTICE, OnEmergencyNotice);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.OPEN_CONTENT, OnOpenContent);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.MISSION_COMPLETE, OnMissionComplete);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.ACHIEVEMENT_COMPLETE, OnAchievementComplete);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.BALLOON_GIFT, OnBalloonGift);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.FRIEND_REQUEST, OnFriendRequest);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.Lobby.FRIENDSHIP_BATTLE, OnFriendShipBattle);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_MESSAGE, OnFriendShipBattleMessage);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.PVP_REMATCH_MESSAGE, OnRematchMessage);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.PVPTEAMINVITEMSG, OnInviteTeam);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.LOBBY_GET_USER_S2C, OnRequestUserInfo);
+        SocketClient.AddPersistentPacketEventListener(ResponsePacketDefine.PING, OnPing);
     }
 
     public void AddPacketEventListener(int command, UnityAction<UnityHelper.Network.PacketEvent> callback)
@@ -481,12 +481,12 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
         {
             // Sending the join or leave command moves State before the request goes out, whatever
             // the server later answers.
-            case 200010:
+            case RequestPacketDefine.JOIN_LOBBY:
                 {
                     State = RequestState.JoinLobby;
                     break;
                 }
-            case 200030:
+            case RequestPacketDefine.OUT_LOBBY:
                 {
                     State = RequestState.OutLobby;
                     break;
@@ -777,7 +777,7 @@ public sealed class LobbyClient : MonoSingleton<LobbyClient>
         {
             reConnectDelayTime = 1.0f;
 
-            SocketClient.AddPacketEventListener(200001, (packetEvent) =>
+            SocketClient.AddPacketEventListener(ResponsePacketDefine.INIT_LOBBY_S2C, (packetEvent) =>
             {
 
             });

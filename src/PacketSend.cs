@@ -212,7 +212,7 @@ public class PacketSend
         userData.Add("ServerId", ServerId);
         userData.Add("RoomIdx", RoomIdx);
 
-		LobbyClient.Instance.Send(200010, userData);
+		LobbyClient.Instance.Send(RequestPacketDefine.JOIN_LOBBY, userData);
 	}
 
 	/// <summary>
@@ -222,7 +222,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		LobbyClient.Instance.Send(200030, userData);
+		LobbyClient.Instance.Send(RequestPacketDefine.OUT_LOBBY, userData);
 	}
 
 	/// <summary>
@@ -232,7 +232,7 @@ public class PacketSend
 	{
 		Dictionary<string, object> userData = CreateDefaultUserData();
 
-		GameClient.Instance.Send(999999, userData);
+		GameClient.Instance.Send(RequestPacketDefine.PING, userData);
 	}
 
 	#endregion Lobby Packets

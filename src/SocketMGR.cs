@@ -480,7 +480,7 @@ public class SocketMGR : MonoBehaviour
 
         // The game-start packet closes the lobby connection before the loading event and the
         // normal handlers run.
-        if (packetEvent.Command == 300051 && OnEnterIngame != null)
+        if (packetEvent.Command == ResponsePacketDefine.GAME_READY_TO_GO && OnEnterIngame != null)
         {
             // 로비와 연결된 소켓을 닫는다.
             DisconnectLobby();
@@ -583,9 +583,9 @@ public class SocketMGR : MonoBehaviour
 
         // These three commands go out as plain UTF-8 with compress type 0. All others are
         // AES-encrypted with compress type 1, which the receiver uses to choose decryption.
-        if (command == 300010 ||
-            command == 200010 ||
-            command == 320000)
+        if (command == RequestPacketDefine.JOIN_GAME ||
+            command == RequestPacketDefine.JOIN_LOBBY ||
+            command == RequestPacketDefine.UNSEND)
         {
             if (!string.IsNullOrEmpty(jsonStr))
             {
@@ -635,7 +635,7 @@ public class SocketMGR : MonoBehaviour
 
         // Only the lobby-entry command goes to the lobby socket. Everything else uses the game
         // socket.
-        if (command == 200010)
+        if (command == RequestPacketDefine.JOIN_LOBBY)
         {
             SendData(command, sendBuff, lobbySocket);
         }
