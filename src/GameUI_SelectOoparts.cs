@@ -110,7 +110,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 	/// </summary>
 	private void OnDisable()
 	{
-		MonoSingleton<GameClient>.Instance.RemovePacketEventListener(330011, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
+		MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
 	}
 
 	/// <summary>
@@ -134,7 +134,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 		oopartsGroupList = new List<OopartsGroup>();
 		// Registered before the selection coroutine starts, so a confirm that comes early still
 		// gets handled.
-		MonoSingleton<GameClient>.Instance.AddPacketEventListener(330011, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
+		MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
 		ParseParam(param);
 		Init_UI();
 	}
@@ -422,7 +422,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 	private void RecvSelectCharSkillConfirm(PacketEvent packetEvent)
 	{
 		// Runs at most once per Init.
-		MonoSingleton<GameClient>.Instance.RemovePacketEventListener(330011, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
+		MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
 		whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 132);
 		IDictionary<string, JToken> param = packetEvent.Param;
 		IList users = (IList)param["Users"];

@@ -3871,7 +3871,7 @@ public sealed class LobbySceneController : ViewController
 
     public void ResponseFriendBattleInviteResult(UnityHelper.Network.PacketEvent packetEvent)
     {
-        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30201, ResponseFriendBattleInviteResult);
+        MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, ResponseFriendBattleInviteResult);
         UnityHelper.Network.ResponseFriendBattleInviteResult response = packetEvent.Create<UnityHelper.Network.ResponseFriendBattleInviteResult>();
 
         switch (response.Result)

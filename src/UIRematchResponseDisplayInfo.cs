@@ -62,8 +62,8 @@ public sealed class UIRematchResponseDisplayInfo : UIItemDisplayInfo
 
                     // The listener is removed and then added again so it is registered exactly
                     // once before the reply goes out.
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30201, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
-                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(30201, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
+                    MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
 
                     RequestFriendBattleInviteResult request = new RequestFriendBattleInviteResult();
                     request.sUserID = SingletonGO<UserAccount>.Instance.FriendBattleInviteMessage.sUserID;
@@ -102,8 +102,8 @@ public sealed class UIRematchResponseDisplayInfo : UIItemDisplayInfo
                 SingletonGO<UserAccount>.Instance.InviteRoomIdx = -1;
                 SingletonGO<UserAccount>.Instance.InviteRoomKey = string.Empty;
 
-                MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(30201, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
-                MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(30201, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
+                MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
+                MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, LobbySceneController.Instance.ResponseFriendBattleInviteResult);
 
                 RequestFriendBattleInviteResult request = new RequestFriendBattleInviteResult();
                 request.sUserID = SingletonGO<UserAccount>.Instance.FriendBattleInviteMessage.sUserID;

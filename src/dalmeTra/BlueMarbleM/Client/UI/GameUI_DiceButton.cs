@@ -731,7 +731,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
 
 			// The turn start packet arrives later; RecvProgress removes this listener after the
 			// first message.
-			GameClient.Instance.AddGlobalPacketEventListener(304011, RecvProgress);
+			GameClient.Instance.AddGlobalPacketEventListener(H_SERVERPACKET.TSA_RES_PROGRESS_S2AC, RecvProgress);
 
 		}
 
@@ -936,7 +936,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
 		private void RecvProgress(PacketEvent packetEvent) {
 			// This listener serves one turn start only; Init adds it again for the next turn.
 			Debug.LogWarningFormat("<color=green>GameUI_DiceButton.RecvProgress() : ResponseTurnStartAction</color>");
-			GameClient.Instance.RemoveGlobalPacketEventListener(304011, RecvProgress);
+			GameClient.Instance.RemoveGlobalPacketEventListener(H_SERVERPACKET.TSA_RES_PROGRESS_S2AC, RecvProgress);
 
 			ResponseTurnStartAction response = ResponseGame.Create<ResponseTurnStartAction>(packetEvent);
 
