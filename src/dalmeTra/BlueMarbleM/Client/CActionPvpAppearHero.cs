@@ -15,7 +15,7 @@ namespace dalmeTra.BlueMarbleM.Client
         public CActionPvpAppearHero() : base()
         {
             // 1. AppearNPC 메시지를 받은 뒤
-            Command = 801011;
+            Command = H_SERVERPACKET.GA_APPEARHERO_S2AC;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

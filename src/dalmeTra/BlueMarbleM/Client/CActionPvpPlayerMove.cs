@@ -50,7 +50,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public CActionPvpPlayerMove()
         {
-            Command = 500021;
+            Command = H_SERVERPACKET.GA_PLAYERMOVE_S2AC;
             this.Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

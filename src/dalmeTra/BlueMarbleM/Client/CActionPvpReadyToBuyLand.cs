@@ -30,7 +30,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public CActionPvpReadyToBuyLand()
         {
-            Command = 305011;
+            Command = H_SERVERPACKET.VA_RES_BUYLAND_S2AC;
             this.Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

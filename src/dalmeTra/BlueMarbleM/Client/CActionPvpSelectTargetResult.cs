@@ -9,7 +9,7 @@ namespace dalmeTra.BlueMarbleM.Client
     {
         public CActionPvpSelectTargetResult()
         {
-            Command = 601021;
+            Command = H_SERVERPACKET.GA_SELECT_TARGETRESULT_S2AC;
             this.Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

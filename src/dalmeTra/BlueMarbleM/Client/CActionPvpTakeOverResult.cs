@@ -14,7 +14,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public CActionPvpTakeOverResult()
         {
-            Command = 306031;
+            Command = H_SERVERPACKET.VA_TAKEOVER_RESULT_S2AC;
             this.Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

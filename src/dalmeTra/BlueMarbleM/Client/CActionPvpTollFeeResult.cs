@@ -37,7 +37,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public CActionPvpTollFeeResult()
         {
-            Command = 307031;
+            Command = H_SERVERPACKET.VA_PAY_TOLLFEERESULT_S2AC;
             this.Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 

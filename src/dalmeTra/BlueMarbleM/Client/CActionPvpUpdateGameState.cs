@@ -73,7 +73,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public CActionPvpUpdateGameState()
         {
-            Command = 500031;
+            Command = H_SERVERPACKET.UPDATEGAMESTATE_S2AC;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None);
         }
 

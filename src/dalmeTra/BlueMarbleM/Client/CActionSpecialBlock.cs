@@ -8,7 +8,7 @@ namespace dalmeTra.BlueMarbleM.Client
 			: base()
 		{
 			// Command의 Index를 멤버변수 ActionObject로부터 가져오지 않고 생성자에서 바로 대입함.(디버깅을 위해)
-			this.Command = 804011;
+			this.Command = H_SERVERPACKET.GA_LANDCHANGE_S2AC;
 			Init(ActionQueueType.Immediate, ActorType.PlayerActive, ActorType.None, null);
         }
 

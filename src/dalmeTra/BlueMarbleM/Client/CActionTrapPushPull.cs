@@ -437,7 +437,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public CActionMoveActivePlayerToLand()
         {
-            Command = 500021;
+            Command = H_SERVERPACKET.GA_PLAYERMOVE_S2AC;
             Init(ActionQueueType.ByOrder, ActorType.PlayerActive, ActorType.None, 1);
         }
 
@@ -688,7 +688,7 @@ namespace dalmeTra.BlueMarbleM.Client
     {
         public CActionPvpAddHero()
         {
-            Command = 802111;
+            Command = H_SERVERPACKET.GA_ADDHERO_S2AC;
             Init(ActionQueueType.ByOrder, ActorType.None, ActorType.None, null);
         }
 
