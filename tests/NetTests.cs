@@ -72,16 +72,16 @@ public class NetTests : EngineTest
 			{
 				NetworkStream stream = peer.GetStream();
 				Frame init = Frame.Read(stream);
-				Assert.Equal(200000, init.Command);
+				Assert.Equal(RequestPacketDefine.INIT_LOBBY_C2S, init.Command);
 				Assert.Equal(0, init.Encrypt);
 				JObject initBody = JObject.Parse(Encoding.UTF8.GetString(init.Body));
 				Assert.Equal(901, (long)initBody["UserID"]);
 				Assert.Equal(AppSettings.Instance.ApplicationVersion, (string)initBody["AppVer"]);
 
-				Frame.Write(stream, 999999, 0, Encoding.UTF8.GetBytes("{}"));
+				Frame.Write(stream, ResponsePacketDefine.PING, 0, Encoding.UTF8.GetBytes("{}"));
 				Assert.True(Pump(() => peer.Available >= 24), "the ping was not answered");
 				Frame heartBeat = Frame.Read(stream);
-				Assert.Equal(999999, heartBeat.Command);
+				Assert.Equal(RequestPacketDefine.PING, heartBeat.Command);
 				Assert.Equal(1, heartBeat.Encrypt);
 				Assert.Equal(heartBeat.Body.Length, heartBeat.Length);
 				Assert.Equal(901, (long)JObject.Parse(Decrypt(heartBeat.Body, SecretKey))["UserID"]);
@@ -92,7 +92,7 @@ public class NetTests : EngineTest
 			accept = listener.AcceptTcpClientAsync();
 			Assert.True(Pump(() => accept.IsCompleted), "the lobby socket did not reconnect");
 			using (TcpClient peer = accept.Result)
-				Assert.Equal(200000, Frame.Read(peer.GetStream()).Command);
+				Assert.Equal(RequestPacketDefine.INIT_LOBBY_C2S, Frame.Read(peer.GetStream()).Command);
 		}
 		finally { listener.Stop(); }
 	}

@@ -134,8 +134,8 @@ public class TurnJobTests : EngineTest
 
 		// The picks are the player's (the client keeps the hero as the challenge's), and the turns begin.
 		System.Func<int, bool> sent = command => { lock (GameServer.Account.Gate) return room.Record.Any(p => p.Cmd == command); };
-		Assert.True(HostRun.Until(() => sent(330021), 1500), "the selection never finished\n" + HostRun.Screen());
-		Assert.True(HostRun.Until(() => HostRun.Shows("Btn_Dice/btnDice") || sent(304031), 3000), "the turns never began\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => sent(ResponsePacketDefine.SELECT_CHAR_SKILL_FINISH), 1500), "the selection never finished\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => HostRun.Shows("Btn_Dice/btnDice") || sent(H_SERVERPACKET.TSA_DICERESULT_S2AC), 3000), "the turns never began\n" + HostRun.Screen());
 		GameServer.Seat seat = room.SeatOf(player.UserId);
 		Assert.Equal(hero, (int)seat.State["Heros"][0]["Idx"]);
 		Assert.Equal(oopart, (int)seat.State["Oparts"][0]["Idx"]);
@@ -168,7 +168,7 @@ public class TurnJobTests : EngineTest
 		HostRun.Send("OopartsCard2", "OnClick");
 		GameServer.Room room = Room();
 		System.Func<int, bool> sent = command => { lock (GameServer.Account.Gate) return room.Record.Any(p => p.Cmd == command); };
-		Assert.True(HostRun.Until(() => sent(330021), 1500), "the selection never finished\n" + HostRun.Screen());
+		Assert.True(HostRun.Until(() => sent(ResponsePacketDefine.SELECT_CHAR_SKILL_FINISH), 1500), "the selection never finished\n" + HostRun.Screen());
 		GameServer.Seat seat = room.SeatOf(Assert.Single(GameServer.Account.All).UserId);
 		Assert.Single(seat.State["Oparts"]);
 		Assert.Equal((int)GameServer.Tables.Rows("Ooparts")[0]["Idx"], (int)seat.State["Oparts"][0]["Idx"]);
