@@ -252,7 +252,7 @@ namespace GameServer
 			JArray list = new JArray();
 			foreach (JObject item in given.OfType<JObject>())
 			{
-				JObject ticket = (int?)item["ItemType"] == 117 ? Tables.Row("Item", "Idx", (int?)item["ItemIdx"] ?? 0) : null;
+				JObject ticket = (int?)item["ItemType"] == CostumeType ? Tables.Row("Item", "Idx", (int?)item["ItemIdx"] ?? 0) : null;
 				if (ticket == null) continue;
 				JObject costume = CostumeList().OfType<JObject>().FirstOrDefault(c => (int)c["CostumeIdx"] == (int)ticket["ItemVal"]);
 				if (costume != null) list.Add(costume);

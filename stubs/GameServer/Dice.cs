@@ -50,7 +50,7 @@ namespace GameServer
 			{
 				JObject dice = r.Player.Dices.FirstOrDefault(d => (int)d["UserDiceIdx"] == -1 && (int)d["ResIdx"] == r.Get<int>("DiceResIdx"));
 				if (dice == null) return Fail(1, "no such dice to buy");
-				bool gold = r.Get<int>("BuyItemIdx") == 100002;
+				bool gold = r.Get<int>("BuyItemIdx") == Account.GoldGoods;
 				int price = (int)dice[gold ? "OrgGoldCnt" : "OrgGemCnt"];
 				if ((gold ? r.Player.Gold : r.Player.Seed) < price) return Fail(3, gold ? "not enough gold" : "not enough gems");
 				if (gold) r.Player.Gold -= price; else r.Player.Seed -= price;

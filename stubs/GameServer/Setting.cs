@@ -31,7 +31,7 @@ namespace GameServer
 				{
 					JObject price = Tables.Row("EtcProduct", "ProductIdx", 93000);
 					int cost = price != null ? price.Value<int>("UseItemCnt") : 0;
-					if (price != null && price.Value<int>("UseItemIdx") == 100002)
+					if (price != null && price.Value<int>("UseItemIdx") == Account.GoldGoods)
 					{
 						if (r.Player.Gold < cost) return Fail(142, "not enough gold");
 						r.Player.Gold -= cost;
