@@ -17,7 +17,7 @@ namespace GameServer
 {
 	public static partial class Http
 	{
-		const int ChallengeWeek = 7, ChallengeMaxLose = 3, ChallengeEntryGems = 50, ChallengeRetryGems = 30, GemItemIdx = 100001, GemItemType = 81;
+		const int ChallengeWeek = 7, ChallengeMaxLose = 3, ChallengeEntryGems = 50, ChallengeRetryGems = 30, GemItemType = 81;
 
 		static void RegisterChallenge()
 		{
@@ -164,9 +164,9 @@ namespace GameServer
 				["ChallengeIdx"] = idx, ["ChallengeKindIdx"] = idx, ["ChallengeType"] = kind["ChallengeType"], ["ReChallenge"] = 0,
 				["MaxLoseCount"] = ChallengeMaxLose, ["MaxWinCount"] = stages.Max(s => (int)s["WinCount"]), ["OpenType"] = 0,
 				["OpenDate"] = open.ToString("yyyyMMddHHmmss"), ["CloseDate"] = open.AddDays(ChallengeWeek).ToString("yyyyMMddHHmmss"),
-				["UseItem"] = new JObject { ["ItemType"] = GemItemType, ["ItemIdx"] = GemItemIdx, ["ItemCount"] = ChallengeEntryGems },
+				["UseItem"] = new JObject { ["ItemType"] = GemItemType, ["ItemIdx"] = Account.Gem, ["ItemCount"] = ChallengeEntryGems },
 				["FreeCount"] = 0,
-				["RetryItem"] = new JObject { ["ItemType"] = GemItemType, ["ItemIdx"] = GemItemIdx, ["ItemCount"] = ChallengeRetryGems },
+				["RetryItem"] = new JObject { ["ItemType"] = GemItemType, ["ItemIdx"] = Account.Gem, ["ItemCount"] = ChallengeRetryGems },
 			};
 		}
 	}
