@@ -52,26 +52,26 @@ namespace UnityHelper.Network
     /// 연결 유지 확인
     /// </summary>
     /// ///<remarks>Sends타입</remarks>  
-    [Protocol(999999)]
+    [Protocol(RequestPacketDefine.PING)]
     public class RequestHeartBeat : BasePacket
     {
         /// <summary>
         /// The only request sent with encryption flag 1; the others in this file pass 0.
         /// </summary>
-        public RequestHeartBeat() : base(999999, 1) { }
+        public RequestHeartBeat() : base(RequestPacketDefine.PING, 1) { }
     }
 
     /// <summary>
     /// Lobby 초기화
     /// </summary>
     /// ///<remarks>Sends타입</remarks>  
-    [Protocol(200000)]
+    [Protocol(RequestPacketDefine.INIT_LOBBY_C2S)]
     public class RequestInitLobby : BasePacket
     {
         public string AppVer;
         public string Market;
 
-        public RequestInitLobby() : base(200000, 0)
+        public RequestInitLobby() : base(RequestPacketDefine.INIT_LOBBY_C2S, 0)
         {
             AppVer = AppSettings.Instance.ApplicationVersion;
             Market = AppSettings.Instance.currentBuildSettings.MarketCodeName;
@@ -82,13 +82,13 @@ namespace UnityHelper.Network
     /// 유저 정보 조회
     /// </summary>
     /// ///<remarks>Sends타입</remarks>  
-    [Protocol(200100)]
+    [Protocol(RequestPacketDefine.LOBBY_USER_C2S)]
     public class RequestUserInfo : BasePacket
     {
         public string AppVer;
         public string Market;
 
-        public RequestUserInfo() : base(200100, 0)
+        public RequestUserInfo() : base(RequestPacketDefine.LOBBY_USER_C2S, 0)
         {
             AppVer = AppSettings.Instance.ApplicationVersion;
             Market = AppSettings.Instance.currentBuildSettings.MarketCodeName;
@@ -99,7 +99,7 @@ namespace UnityHelper.Network
     /// 게임 시작하기-random
     /// </summary>
     /// ///<remarks>Sends타입</remarks>
-    [Protocol(200010)]
+    [Protocol(RequestPacketDefine.JOIN_LOBBY)]
     public class RequestJoinLobby : BasePacket
     {
         //방 정보
@@ -117,7 +117,7 @@ namespace UnityHelper.Network
         public string AppVer;
         public string Market;
 
-        public RequestJoinLobby() : base(200010, 0)
+        public RequestJoinLobby() : base(RequestPacketDefine.JOIN_LOBBY, 0)
         {
         }
 
@@ -152,10 +152,10 @@ namespace UnityHelper.Network
     /// 게임 종료하기 => 방에서 나의 게임정보를 삭제함.(서버에서 게임이 가능하면 -> 게임에 들어감. ->정상종료를 통해 나의 게임정보를 삭제)
     /// </summary>
     /// ///<remarks>Sends타입</remarks>
-    [Protocol(200030)]
+    [Protocol(RequestPacketDefine.OUT_LOBBY)]
     public class RequestOutLobby : BasePacket
     {
-        public RequestOutLobby() : base(200030, 0) { }
+        public RequestOutLobby() : base(RequestPacketDefine.OUT_LOBBY, 0) { }
         public static RequestOutLobby Create()
         {
             return new RequestOutLobby();
@@ -166,11 +166,11 @@ namespace UnityHelper.Network
     /// 친구 접속 여부 확인 Req
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(100, "마블친구 접속여부")]
+    [Protocol(RequestPacketDefine.FRIEND_CONNECTED, "마블친구 접속여부")]
     public class RequestFriendConnections : BasePacket
     {
         public System.Collections.Generic.List<long> rUserIDs;
-        public RequestFriendConnections() : base(100, 0) { }
+        public RequestFriendConnections() : base(RequestPacketDefine.FRIEND_CONNECTED, 0) { }
         /// <summary>
         /// The list is referenced, not copied, so later changes to it before sending will be
         /// serialized.
@@ -187,12 +187,12 @@ namespace UnityHelper.Network
     /// 친선전 가능 여부 확인
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(30000, "친선전가능확인")]
+    [Protocol(RequestPacketDefine.FRIEND_BATTLE_POSSIBLE, "친선전가능확인")]
     public class RequestFriendBattlePossible : BasePacket
     {
         public long sUserID;
         public long rUserID;
-        public RequestFriendBattlePossible() : base(30000, 0) { }
+        public RequestFriendBattlePossible() : base(RequestPacketDefine.FRIEND_BATTLE_POSSIBLE, 0) { }
         public static RequestFriendBattlePossible Create(long senderUserID, long targetUserID)
         {
             RequestFriendBattlePossible packet =
@@ -205,7 +205,7 @@ namespace UnityHelper.Network
     /// 친선전 요청 메세지
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(30010, "친선전요청")]
+    [Protocol(RequestPacketDefine.FRIEND_BATTLE_INVITE, "친선전요청")]
     public class RequestFriendBattleInvite : BasePacket
     {
         public long sUserID;
@@ -222,14 +222,14 @@ namespace UnityHelper.Network
         public int sCharIdx;
         public int sCharLevel;
         public int ServerId;
-        public RequestFriendBattleInvite() : base(30010, 0) { }
+        public RequestFriendBattleInvite() : base(RequestPacketDefine.FRIEND_BATTLE_INVITE, 0) { }
     }
 
     /// <summary>
     /// 친선전 요청 메세지
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(30100, "친선전요청메세지")]
+    [Protocol(RequestPacketDefine.FRIEND_BATTLE_INVITE_MESSAGE, "친선전요청메세지")]
     public class RequestFriendBattleInviteMessage : BasePacket
     {
         public long sUserID;
@@ -245,14 +245,14 @@ namespace UnityHelper.Network
         public string sNickname;
         public int sCharIdx;
         public int sCharLevel;
-        public RequestFriendBattleInviteMessage() : base(30100, 0) { }
+        public RequestFriendBattleInviteMessage() : base(RequestPacketDefine.FRIEND_BATTLE_INVITE_MESSAGE, 0) { }
     }
 
     /// <summary>
     /// 친선전 수락여부 요청
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(30200, "친선전 수락여부")]
+    [Protocol(RequestPacketDefine.FRIEND_BATTLE_INVITE_RESULT, "친선전 수락여부")]
     public class RequestFriendBattleInviteResult : BasePacket
     {
         /// <summary>
@@ -263,14 +263,14 @@ namespace UnityHelper.Network
         public long sUserID;
         public long rUserID;
         public State Result;
-        public RequestFriendBattleInviteResult() : base(30200, 0) { }
+        public RequestFriendBattleInviteResult() : base(RequestPacketDefine.FRIEND_BATTLE_INVITE_RESULT, 0) { }
     }
 
     /// <summary>
     /// 멀티 관전 요청
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(32000, "관전 가능여부")]
+    [Protocol(RequestPacketDefine.PVP_GAME_OBSERVER_RESULT, "관전 가능여부")]
     public class RequestPvpGameObserverResult : BasePacket
     {
         /// <summary>
@@ -279,7 +279,7 @@ namespace UnityHelper.Network
         /// </summary>
         public long UserId;
         public long PlayUserId;
-        public RequestPvpGameObserverResult() : base(32000, 0) { }
+        public RequestPvpGameObserverResult() : base(RequestPacketDefine.PVP_GAME_OBSERVER_RESULT, 0) { }
         public static RequestPvpGameObserverResult Create(long userid, long playerid)
         {
             RequestPvpGameObserverResult packet =
@@ -293,12 +293,12 @@ namespace UnityHelper.Network
     /// 멀티 재대결 가능여부 확인
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(31000, "재대결 가능여부")]
+    [Protocol(RequestPacketDefine.PVP_REMATCH_CHECK, "재대결 가능여부")]
     public class RequestPvpGameRematchCheck : BasePacket
     {
         public long sUserID;
         public long rUserID;
-        public RequestPvpGameRematchCheck() : base(31000, 0) { }
+        public RequestPvpGameRematchCheck() : base(RequestPacketDefine.PVP_REMATCH_CHECK, 0) { }
         public static RequestPvpGameRematchCheck Create(long sUserid, long rUserid)
         {
             RequestPvpGameRematchCheck packet =
@@ -311,7 +311,7 @@ namespace UnityHelper.Network
     /// 멀티재대결 요청
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(31010, "재대결 요청")]
+    [Protocol(RequestPacketDefine.PVP_REMATCH, "재대결 요청")]
     public class RequestPvpGameRematch : BasePacket
     {
         public long sUserID;
@@ -320,7 +320,7 @@ namespace UnityHelper.Network
         public int sCharIdx;
         public int sCharLevel;
         public string rNickname;
-        public RequestPvpGameRematch() : base(31010, 0) { }
+        public RequestPvpGameRematch() : base(RequestPacketDefine.PVP_REMATCH, 0) { }
         public static RequestPvpGameRematch Create(long suserid, long ruserid, string snickname, int scharidx, int scharlevel, string rnickname)
         {
             RequestPvpGameRematch packet =
@@ -341,7 +341,7 @@ namespace UnityHelper.Network
     /// 멀티재대결여부 요청
     /// </summary>
     ///<remarks>게임친구 서버</remarks>
-    [Protocol(31200, "재대결 수락여부")]
+    [Protocol(RequestPacketDefine.PVP_REMATCH_SELECT, "재대결 수락여부")]
     public class RequestPvpGameRematchSelect : BasePacket
     {
         /// <summary>
@@ -351,7 +351,7 @@ namespace UnityHelper.Network
         public long sUserID;
         public long rUserID;
         public State Result;
-        public RequestPvpGameRematchSelect() : base(31200, 0) { }
+        public RequestPvpGameRematchSelect() : base(RequestPacketDefine.PVP_REMATCH_SELECT, 0) { }
         public static RequestPvpGameRematchSelect Create(long userid, long playerid, State state)
         {
             RequestPvpGameRematchSelect packet =
@@ -363,7 +363,7 @@ namespace UnityHelper.Network
     /// 팀전을 하자는 요청을 보냄
     /// </summary>
     ///<remarks>게임친구 서버</remarks> 
-    [Protocol(31300, "팀전 초대요청")]
+    [Protocol(RequestPacketDefine.PVPTEAMINVITE, "팀전 초대요청")]
     public class RequestPvpTeamInvite : BasePacket
     {
         public long sUserID;
@@ -373,7 +373,7 @@ namespace UnityHelper.Network
         public int sCharLevel;
         public string rNickname;
 
-        public RequestPvpTeamInvite() : base(31300, 0) { }
+        public RequestPvpTeamInvite() : base(RequestPacketDefine.PVPTEAMINVITE, 0) { }
         public static RequestPvpTeamInvite Create(long userid, long playerid, string usernickname, int userCharIdx,
         int userCharLevel, string playernickname)
         {
@@ -395,7 +395,7 @@ namespace UnityHelper.Network
     /// 팀전 요청 답변
     /// </summary>
     /// <remarks>게임친구 서버</remarks>
-    [Protocol(31320, "팀전 초대 요청 결과")]
+    [Protocol(RequestPacketDefine.PVPTEAMINVITESEL, "팀전 초대 요청 결과")]
     public class RequestPvpTeamInviteSEL : BasePacket
     {
         /// <summary>
@@ -406,7 +406,7 @@ namespace UnityHelper.Network
         public long rUserID;
         public State Result;
 
-        public RequestPvpTeamInviteSEL() : base(31320, 0) { }
+        public RequestPvpTeamInviteSEL() : base(RequestPacketDefine.PVPTEAMINVITESEL, 0) { }
         public static RequestPvpTeamInviteSEL Create(long userid, long playerid, State result)
         {
             RequestPvpTeamInviteSEL packet =
