@@ -8,7 +8,7 @@ namespace UnityHelper.Network
 
 #region Response
 /// <remarks> LobbyConnect 타입</remarks>
-[Protocol(200001)]
+[Protocol(ResponsePacketDefine.INIT_LOBBY_S2C)]
 public class ResponseInitLobby
 {
     /// <summary>
@@ -19,14 +19,14 @@ public class ResponseInitLobby
 }
 
 /// <remarks> LobbyConnect 타입</remarks>
-[Protocol(200011)]
+[Protocol(ResponsePacketDefine.JOIN_LOBBY)]
 public class ResponseJoinLobby
 {
     public int Result;
 }
 
 /// <remarks> LobbyConnect 타입</remarks> 
-[Protocol(200031)]
+[Protocol(ResponsePacketDefine.OUT_LOBBY)]
 public class ResponseOutLobby
 {
     public int Result;
@@ -36,7 +36,7 @@ public class ResponseOutLobby
 // 소켓 접속 또는 재접속 요청시 정상 연결이 이루어지지 않았을때 에러 코드 내려 줌.
 // </summary>
 // <remarks>소켓 에러 응답</remarks>
-[Protocol(999030)]
+[Protocol(ResponsePacketDefine.ERROR_CONNECT)]
 public class ResponseConnectError
 {
     /// <summary>
@@ -49,7 +49,7 @@ public class ResponseConnectError
 /// 게임 매칭이 실패 했을 때, 다시 재시도 하도록..!
 /// </summary>
 /// <remarks>매칭 에러 응답</remarks>
-[Protocol(200041)]
+[Protocol(ResponsePacketDefine.MATCHING_FAIL)]
 public class ResponseMatchingFail
 {
     public long UserId;
@@ -59,7 +59,7 @@ public class ResponseMatchingFail
 /// 매칭 결과
 /// </summary>
 /// <remarks>Response 타입</remarks>
-[Protocol(200021)]
+[Protocol(ResponsePacketDefine.FROM_LOBBY)]
 public class ResponseFromLobby
 {
     //Server Data
@@ -86,7 +86,7 @@ public class ResponseFromLobby
 /// 긴급 공지
 /// </summary>
 /// <remarks>ResponseEmergencyNotice</remarks>
-[Protocol(800021, "긴급 공지")]
+[Protocol(ResponsePacketDefine.Lobby.EMERGENCY_NOTICE, "긴급 공지")]
 public class ResponseEmergencyNotice
 {
     public string DataType;
@@ -103,7 +103,7 @@ public class ResponseEmergencyNotice
 /// 신규 컨텐츠 오픈
 /// </summary>
 /// <remarks>ResponseOpenContent</remarks>
-[Protocol(10101, "신규 컨텐츠 오픈")]
+[Protocol(ResponsePacketDefine.Lobby.OPEN_CONTENT, "신규 컨텐츠 오픈")]
 public class ResponseOpenContent
 {
     public long UserId;
@@ -116,7 +116,7 @@ public class ResponseOpenContent
 /// 미션 완료
 /// </summary>
 /// <remarks>ResponseMissionComplete</remarks>
-[Protocol(10201, "미션 완료")]
+[Protocol(ResponsePacketDefine.Lobby.MISSION_COMPLETE, "미션 완료")]
 public class ResponseMissionComplete
 {
     public long UserId;
@@ -136,7 +136,7 @@ public class ResponseMissionComplete
 /// 업적 완료
 /// </summary>
 /// <remarks>ResponseAchievementComplete</remarks> 
-[Protocol(10301, "업적 완료")]
+[Protocol(ResponsePacketDefine.Lobby.ACHIEVEMENT_COMPLETE, "업적 완료")]
 public class ResponseAchievementComplete
 {
     public long UserId;
@@ -155,7 +155,7 @@ public class ResponseAchievementComplete
 /// 풍선 선물 전달(다른유저)
 /// </summary>
 /// <remarks>ResponseBalloonGift</remarks>
-[Protocol(10401, "풍선 선물 전달")]
+[Protocol(ResponsePacketDefine.Lobby.BALLOON_GIFT, "풍선 선물 전달")]
 public class ResponseBalloonGift
 {
     public long sUserId;
@@ -167,7 +167,7 @@ public class ResponseBalloonGift
 /// 친구 요청
 /// </summary>
 /// <remarks>ResponseFriendRequest</remarks>
-[Protocol(10501, "친구 요청")]
+[Protocol(ResponsePacketDefine.Lobby.FRIEND_REQUEST, "친구 요청")]
 public class ResponseFriendRequest
 {
     public long rUserId;
@@ -179,7 +179,7 @@ public class ResponseFriendRequest
 /// 친선전 요청 
 /// </summary>
 /// <remarks>ResponseFriendShipBattleRequest</remarks>
-[Protocol(10601, "친선전 요청")]
+[Protocol(ResponsePacketDefine.Lobby.FRIENDSHIP_BATTLE, "친선전 요청")]
 public class ResponseFriendShipBattleRequest
 {
     public long rUserId;
@@ -197,7 +197,7 @@ public class ResponseFriendShipBattleRequest
 /// 마블친구 접속여부
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(101, "마블친구 접속여부")]
+[Protocol(ResponsePacketDefine.FRIEND_CONNECTED, "마블친구 접속여부")]
 public class ResponseFriendConnections
 {
     public List<Friend> Result;
@@ -213,7 +213,7 @@ public class ResponseFriendConnections
 /// 친선전 가능 여부 응답
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(30001, "친선전가능확인")]
+[Protocol(ResponsePacketDefine.FRIEND_BATTLE_POSSIBLE, "친선전가능확인")]
 public class ResponseFriendBattlePossible
 {
     /// <summary>
@@ -230,7 +230,7 @@ public class ResponseFriendBattlePossible
 /// 친선전 요청 메세지
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(30011, "친선전요청")]
+[Protocol(ResponsePacketDefine.FRIEND_BATTLE_INVITE, "친선전요청")]
 public class ResponseFriendBattleInvite
 {
     public enum State { POSSIBLE, DISCONNECTED, PLAYING, MATCHING, DENIED, }
@@ -243,7 +243,7 @@ public class ResponseFriendBattleInvite
 /// 친선전 요청 메세지
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(30100, "친선전 요청 메세지")]
+[Protocol(ResponsePacketDefine.FRIEND_BATTLE_INVITE_MESSAGE, "친선전 요청 메세지")]
 public class ResponseFriendBattleInviteMessage
 {
     /// <summary>
@@ -267,7 +267,7 @@ public class ResponseFriendBattleInviteMessage
 /// 친선전 수락여부 요청
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(30201, "친선전 수락여부")]
+[Protocol(ResponsePacketDefine.FRIEND_BATTLE_INVITE_RESULT, "친선전 수락여부")]
 public class ResponseFriendBattleInviteResult
 {
     public enum State { REJECT, ACCEPT, }
@@ -280,7 +280,7 @@ public class ResponseFriendBattleInviteResult
 /// 멀티 관전 요청
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(32001, "관전 가능여부")]
+[Protocol(ResponsePacketDefine.PVP_GAME_OBSERVER_RESULT, "관전 가능여부")]
 public class ResponsePvpGameObserverResult
 {
     /// <summary>
@@ -295,7 +295,7 @@ public class ResponsePvpGameObserverResult
 /// 멀티 재대결 가능여부 확인
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(31001, "재대결 가능여부")]
+[Protocol(ResponsePacketDefine.PVP_REMATCH_CHECK, "재대결 가능여부")]
 public class ResponsePvpGameRematchCheck
 {
     /// <summary>
@@ -312,7 +312,7 @@ public class ResponsePvpGameRematchCheck
 /// 멀티 재대결 요청
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(31011, "재대결 요청")]
+[Protocol(ResponsePacketDefine.PVP_REMATCH, "재대결 요청")]
 public class ResponsePvpGameRematch
 {
     public enum State { WAITING, NOTCONNECT, GAMING, MATCHING, REJECT, LACKBALLOON, }
@@ -325,7 +325,7 @@ public class ResponsePvpGameRematch
 /// 멀티 재대결 수락여부
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(31100, "재대결 메세지")]
+[Protocol(ResponsePacketDefine.PVP_REMATCH_MESSAGE, "재대결 메세지")]
 public class ResponsePvpGameRematchMessage
 {
     public long sUserID;
@@ -340,7 +340,7 @@ public class ResponsePvpGameRematchMessage
 /// 멀티재대결여부 요청
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(31201, "재대결 수락여부")]
+[Protocol(ResponsePacketDefine.PVP_REMATCH_SELECT, "재대결 수락여부")]
 public class ResponsePvpGameRematchSelect
 {
     public enum State { REJECT, ACCEPT, }
@@ -352,7 +352,7 @@ public class ResponsePvpGameRematchSelect
 /// 팀전을 하자는 요청
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(31301, "팀전 초대 응답")]
+[Protocol(ResponsePacketDefine.PVPTEAMINVITE, "팀전 초대 응답")]
 public class ResponsePvpTeamInvite
 {
     public enum State { WAITING, NOTCONNECT, GAMING, MATCHING, REJECT, LACKBALLOON, }
@@ -365,7 +365,7 @@ public class ResponsePvpTeamInvite
 /// 팀전 요청 메세지
 /// </summary>
 ///<remarks>게임친구</remarks>
-[Protocol(31310, "팀전 초대 요청 결과")]
+[Protocol(ResponsePacketDefine.PVPTEAMINVITEMSG, "팀전 초대 요청 결과")]
 public class ResponsePvpTeamInviteMSG
 {
     public long sUserID;
@@ -380,7 +380,7 @@ public class ResponsePvpTeamInviteMSG
 /// 팀전 초대 요청 결과
 /// </summary>
 /// <remarks>게임친구</remarks>
-[Protocol(31321, "팀전 초대 요청 결과 응답")]
+[Protocol(ResponsePacketDefine.PVPTEAMINVITESEL, "팀전 초대 요청 결과 응답")]
 public class ResponsePvpTeamInviteSEL
 {
     public enum State { REJECT, ACCEPT, }
