@@ -1834,7 +1834,7 @@ public sealed class AnalyticsManager : MonoSingleton<AnalyticsManager>
         {
             if (SingletonGO<UserAccount>.Instance.m_AdventureDetailList[i].AdventureIdx == adventureIndex)
             {
-                weekDay = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(SingletonGO<UserAccount>.Instance.m_AdventureDetailList[i].NextOpenTime)) + SingletonGO<StrMGR>.Instance.GetString(15, 229);
+                weekDay = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(SingletonGO<UserAccount>.Instance.m_AdventureDetailList[i].NextOpenTime)) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 229);
                 break;
             }
         }
@@ -1873,7 +1873,7 @@ public sealed class AnalyticsManager : MonoSingleton<AnalyticsManager>
         {
             if (SingletonGO<UserAccount>.Instance.m_AdventureDetailList[i].AdventureIdx == adventureIndex)
             {
-                weekDay = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(SingletonGO<UserAccount>.Instance.m_AdventureDetailList[i].NextOpenTime)) + SingletonGO<StrMGR>.Instance.GetString(15, 229);
+                weekDay = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(SingletonGO<UserAccount>.Instance.m_AdventureDetailList[i].NextOpenTime)) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 229);
                 break;
             }
         }

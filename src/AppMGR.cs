@@ -1150,12 +1150,12 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 		// scene.
 		if (SingletonGO<AppMGR>.Instance && string.IsNullOrEmpty(title))
 		{
-			title = SingletonGO<StrMGR>.Instance.GetString(15, 697);
+			title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 697);
 		}
 
 		if(string.IsNullOrEmpty(txt))
         {
-            txt = SingletonGO<StrMGR>.Instance.GetString(15, 696); 
+            txt = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 696); 
         }
 
         UI_CommonPopup.DelOk ok = () =>
@@ -1323,7 +1323,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
             if (MonoSingleton<GameClient>.Instance.IsEnterGame)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 674));
+                SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 674));
                 MonoSingleton<GameClient>.Instance.OnCloseEvent.AddListener(OnGameServerClose);
                 MonoSingleton<GameClient>.Instance.Close();
             }
@@ -1338,13 +1338,13 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             // first. The game connection is closed when the room-out reply arrives.
             if (MonoSingleton<LobbyClient>.Instance.IsEnterJoin && MonoSingleton<GameClient>.Instance.IsEnterGame)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 675));
+                SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 675));
                 MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
                 PacketSend.GameRoomOut(this.GameMode.ToString().ToUpper());
             }
             else if (MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 635));
+                SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 635));
                 MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.OUT_LOBBY, ReceiveOutLobby);
                 UnityHelper.Network.PacketSend.OutLobby(MonoSingleton<LobbyClient>.Instance.SocketClient, RequestOutLobby.Create());
             }
@@ -1371,7 +1371,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         MonoSingleton<GameClient>.Instance.IsEnterGame = false;
         if (MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
         {
-            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 635));
+            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 635));
             MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.OUT_LOBBY, ReceiveOutLobby);
             UnityHelper.Network.PacketSend.OutLobby(MonoSingleton<LobbyClient>.Instance.SocketClient, RequestOutLobby.Create());
         }
@@ -1418,7 +1418,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
         MonoSingleton<GameClient>.Instance.OnErrorEvent.RemoveAllListeners();
 
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 674));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 674));
         MonoSingleton<GameClient>.Instance.OnCloseEvent.AddListener(OnGameServerClose);
         MonoSingleton<GameClient>.Instance.Close();
     }
@@ -1433,7 +1433,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         if (response.Result != 1)
         {
             SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(15, 695), ok: () => {});
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 695), ok: () => {});
         }
         else
         {
@@ -1548,14 +1548,14 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         Debug.LogWarning(string.Format("<color=red>{0}</color>", exception.Message));
 
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
+        string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
         string str = string.Empty;
 
         // An error while in a game shows a message box that closes itself after 5000. An error
         // before entering shows a popup that needs confirming. Both lead to the disconnect path.
         if (MonoSingleton<GameClient>.Instance.IsEnterGame)
         {
-            str = SingletonGO<StrMGR>.Instance.GetString(15, 680);
+            str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 680);
             SingletonGO<ViewControllerMGR>.Instance.ShowMessageBox(title, str, true, 5000, ok: () =>
             {
                 OnGameServerDissconnectFromLobby();
@@ -1563,7 +1563,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         }
         else
         {
-            str = SingletonGO<StrMGR>.Instance.GetString(15, 691);
+            str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 691);
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(title, str, ok: () =>
             {
                 OnGameServerDissconnectFromLobby();
@@ -1637,7 +1637,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         }
 
         NetworkMGR.ServerInfo serverInfo = SingletonGO<NetworkMGR>.Instance.GetServerbyGroup(serverType);
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 693));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 693));
         MonoSingleton<LobbyClient>.Instance.Reset();
         // The error listener is removed before it is added, so repeated connects register it only
         // once.
@@ -1707,7 +1707,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
     void RequestJoinLobby()
     {
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 692));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 692));
         MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
         MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.JOIN_LOBBY, OnReceiveJoinLobby);
 
@@ -1735,7 +1735,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
         MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
 
-        string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
+        string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
         string str = ErrorCodeMessage.GetMessage(packet.ErrCode);
 
         SingletonGO<ViewControllerMGR>.Instance.ShowMessageBox(title, str, true, 5000, ok: () =>
@@ -1783,7 +1783,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         // IsEnterJoin unchanged.
         if (response.Result != 1)
         {
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(15, 689), ok: () => {});
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 689), ok: () => {});
         }
         else
         {
@@ -1794,7 +1794,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     void RequestJoinGame()
     {
         MonoSingleton<GameClient>.Instance.GameMode = GameMode;
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 677));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 677));
         MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
         MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
         MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
@@ -1816,7 +1816,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         RematchButtonObj = rematchbuttonobj;
         RematchInfo = rematchinfo;
 
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 253));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 253));
         MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH_CHECK, ResponseRematchCheck);
         MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVP_REMATCH_CHECK, ResponseRematchCheck);
         // Index 1 of the rematch info is used as the opponent.
@@ -1837,7 +1837,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             // reply arrives as packet 31011.
             case ResponsePvpGameRematchCheck.State.WAITING:
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 254));
+                    SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 254));
                     MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH, ResponseRematch);
                     MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVP_REMATCH, ResponseRematch);
                     RequestPvpGameRematch pPacket = RequestPvpGameRematch.Create(Response.sUserID, Response.rUserID,
@@ -1852,42 +1852,42 @@ public sealed class AppMGR : SingletonGO<AppMGR>
                 {
                     // Every failure result clears RematchInfo, so a later check starts over.
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 278), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 278), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematchCheck.State.REJECT:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematchCheck.State.GAMING:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 252), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 252), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematchCheck.State.MATCHING:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 285), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 285), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematchCheck.State.LACKBALLOON:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 249), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 249), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             default:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
         }
@@ -1919,42 +1919,42 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             case ResponsePvpGameRematch.State.NOTCONNECT:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 278), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 278), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematch.State.REJECT:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematch.State.GAMING:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 252), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 252), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematch.State.MATCHING:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 285), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 285), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case ResponsePvpGameRematch.State.LACKBALLOON:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 249), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 249), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             default:
                 {
                     RematchInfo = null;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 245), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
         }
@@ -1963,7 +1963,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     public void RequestRematchSelect(long suserid, long playerid, RequestPvpGameRematchSelect.State result)
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 688));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 688));
         MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.PVP_REMATCH_SELECT, ResponseRematchSelect);
         MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.PVP_REMATCH_SELECT, ResponseRematchSelect);
         RequestPvpGameRematchSelect pPacket = RequestPvpGameRematchSelect.Create(suserid, playerid, result);
@@ -2027,7 +2027,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
                     // The refusal popup names the player at index 1. It is moved to z -400 so it
                     // draws in front of the result screen.
-                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 248), RematchInfo[1].Nickname), ok: () =>
+                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 248), RematchInfo[1].Nickname), ok: () =>
                     {
                         ExitGame();
                     }).transform.localPosition = new Vector3(0, 0, -400f);
@@ -2088,31 +2088,31 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
             case UnityHelper.Network.ResponsePvpTeamInvite.State.NOTCONNECT:
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 278), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 278), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case UnityHelper.Network.ResponsePvpTeamInvite.State.GAMING:
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 252), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 252), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case UnityHelper.Network.ResponsePvpTeamInvite.State.MATCHING:
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 285), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 285), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             case UnityHelper.Network.ResponsePvpTeamInvite.State.REJECT:
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 277), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 277), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
 
             default:
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 279), 0, ClientGlobal.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 279), 0, ClientGlobal.ToastType.toast_default, 1f);
                 }
                 break;
         }
@@ -2121,7 +2121,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     public void ResponsePvpTeamInviteSelectResult(long suserid, long playerid, RequestPvpTeamInviteSEL.State result)
     {
         SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 688));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 688));
 
         switch (result)
         {
@@ -2180,7 +2180,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
                         // The wait popup's progress bar is reset to 0 after a refusal.
                         WaitPop.ProgressBar.value = 0;
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 282), FriendInfo.nickname), 0, ClientGlobal.ToastType.toast_default, 1f);
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 282), FriendInfo.nickname), 0, ClientGlobal.ToastType.toast_default, 1f);
                     }
                 }
                 break;
@@ -2278,7 +2278,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
     void RequestJoinGameAsSpector()
     {
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 677));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 677));
         MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_CONNECT, OnConnectServerError);
         MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.ERROR_RECONNECT, OnReconnectServerError);
         MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.JOIN_GAME_RESULT, ReceiveJoinGameResult);
@@ -2296,7 +2296,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         // A failed join shows a popup. Confirming it runs the disconnect path.
         if (!packetEvent.Success)
         {
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(15, 691), ok: () =>
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 691), ok: () =>
             {
                 OnGameServerDissconnectFromLobby();
             });
@@ -2519,7 +2519,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
         }
 
         ResponseFromLobby response = packetEvent.Create<ResponseFromLobby>();
-        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 688));
+        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 688));
         // The battle assignment is handled once. The listener is removed before connecting to the
         // battle server.
         MonoSingleton<LobbyClient>.Instance.SocketClient.RemovePacketEventListener(ResponsePacketDefine.FROM_LOBBY, OnReceiveFromLobby);
@@ -2813,7 +2813,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         if (UISceneLoading.Instance != null)
         {
-            string str = SingletonGO<StrMGR>.Instance.GetString(15, 687);
+            string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 687);
             UISceneLoading.Instance.Play(str);
             UISceneLoading.Instance.Progress = 0;
         }
@@ -2830,7 +2830,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         if (UISceneLoading.Instance != null)
         {
-            string str = SingletonGO<StrMGR>.Instance.GetString(15, 686);
+            string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 686);
             UISceneLoading.Instance.Play(str);
             UISceneLoading.Instance.Progress = 0;
         }
@@ -2906,7 +2906,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
         if (UISceneLoading.Instance != null)
         {
-            string str = SingletonGO<StrMGR>.Instance.GetString(15, 685);
+            string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 685);
             UISceneLoading.Instance.Play(str);
             UISceneLoading.Instance.Progress = 0;
         }
@@ -2981,7 +2981,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
         if (UISceneLoading.Instance != null)
         {
-            string str = SingletonGO<StrMGR>.Instance.GetString(15, 685);
+            string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 685);
             UISceneLoading.Instance.Play(str);
         }
 
@@ -3090,7 +3090,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
     {
         if (UISceneLoading.Instance != null)
         {
-            string str = SingletonGO<StrMGR>.Instance.GetString(15, 685);
+            string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 685);
             UISceneLoading.Instance.Play(str);
             UISceneLoading.Instance.Progress = 0;
         }
@@ -3169,7 +3169,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             {
                 if (UISceneLoadingTodaysMap.Instance != null)
                 {
-                    string str = SingletonGO<StrMGR>.Instance.GetString(15, 684);
+                    string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684);
                     UISceneLoadingTodaysMap.Instance.Play(str);
                     UISceneLoadingTodaysMap.Instance.Progress = 0;
                 }
@@ -3178,7 +3178,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
             {
                 if (UISceneLoading.Instance != null)
                 {
-                    string str = SingletonGO<StrMGR>.Instance.GetString(15, 684);
+                    string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684);
                     UISceneLoading.Instance.Play(str);
                     UISceneLoading.Instance.Progress = 0;
                 }
@@ -3286,7 +3286,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
         yield return StartCoroutine(PreloadResource());
 
-        string str = SingletonGO<StrMGR>.Instance.GetString(15, 684);
+        string str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684);
         UISceneLoading.Instance.Play(str);
         UISceneLoading.Instance.Progress = 1;
 
@@ -3361,7 +3361,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
         int errCode = packetEvent.ErrorCode;
 
-        string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
+        string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
         string str = ErrorCodeMessage.GetMessage(errCode);
 
         SingletonGO<ViewControllerMGR>.Instance.ShowMessageBox(title, str, true, 5000, ok: () =>
@@ -3381,7 +3381,7 @@ public sealed class AppMGR : SingletonGO<AppMGR>
 
         string str = ErrorCodeMessage.GetMessage(errCode);
 
-        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), str, ok: () =>
+        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), str, ok: () =>
         {
             OnGameServerDissconnectFromLobby();
         });

@@ -992,7 +992,7 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
 
         if (zipFile != null)
         {
-            string title = SingletonGO<StrMGR>.Instance.GetString(29, 7);
+            string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 7);
             int currentProgressCount = 0;
             int yieldFrameCount = 10;
             for (int zipEntryIndex = 0; zipEntryIndex < zipFile.Count; ++zipEntryIndex)
@@ -1010,7 +1010,7 @@ public sealed class AssetBundleDownloader : MonoSingleton<AssetBundleDownloader>
                 
                 if (Application.isEditor)
                 {
-                    var titleEditor = SingletonGO<StrMGR>.Instance.GetString(29, 8);
+                    var titleEditor = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 8);
                     UIPatchWindow.instance.Title = string.Format(titleEditor, zipEntry.Name, zipEntryIndex + 1, zipFile.Count);
                 }
                 else

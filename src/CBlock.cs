@@ -1206,19 +1206,19 @@ public class CBlock : CTurnObject
                 switch (_newCityIdx)
                 {
                     case 22:
-                        tagContent = SingletonGO<StrMGR>.Instance.GetString(14, 56);
+                        tagContent = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 56);
                         break;
                     case 23:
-                        tagContent = SingletonGO<StrMGR>.Instance.GetString(14, 28);
+                        tagContent = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 28);
                         break;
                     case 24:
-                        tagContent = SingletonGO<StrMGR>.Instance.GetString(14, 24);
+                        tagContent = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 24);
                         break;
                     case 1141:
-                        tagContent = SingletonGO<StrMGR>.Instance.GetString(14, 24);
+                        tagContent = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 24);
                         break;
                     case 1140:
-                        tagContent = SingletonGO<StrMGR>.Instance.GetString(14, 28);
+                        tagContent = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 28);
                         break;
                 }
                 tagController.Label = tagContent;

@@ -1092,15 +1092,15 @@ public abstract class ComUtils
 
         if (ts.Days > 0)
         {
-            localTime = string.Format(StrMGR.Instance.GetString(15, 39), ts.Days);
+            localTime = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), ts.Days);
         }
         else if (ts.Hours > 0)
         {
-            localTime = string.Format(StrMGR.Instance.GetString(15, 40), ts.Hours);
+            localTime = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), ts.Hours);
         }
         else
         {
-            localTime = string.Format(StrMGR.Instance.GetString(15, 41), ts.Minutes);
+            localTime = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), ts.Minutes);
         }
 
         return localTime;
@@ -1108,17 +1108,17 @@ public abstract class ComUtils
 
     public static string GetWeekDay(DateTime dateTime)
     {
-        string weekDay = StrMGR.Instance.GetString(15, 215);
+        string weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 215);
 
         switch (dateTime.DayOfWeek)
         {
-            case DayOfWeek.Monday: weekDay = StrMGR.Instance.GetString(15, 215); break;
-            case DayOfWeek.Tuesday: weekDay = StrMGR.Instance.GetString(15, 216); break;
-            case DayOfWeek.Wednesday: weekDay = StrMGR.Instance.GetString(15, 217); break;
-            case DayOfWeek.Thursday: weekDay = StrMGR.Instance.GetString(15, 218); break;
-            case DayOfWeek.Friday: weekDay = StrMGR.Instance.GetString(15, 219); break;
-            case DayOfWeek.Saturday: weekDay = StrMGR.Instance.GetString(15, 220); break;
-            case DayOfWeek.Sunday: weekDay = StrMGR.Instance.GetString(15, 221); break;
+            case DayOfWeek.Monday: weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 215); break;
+            case DayOfWeek.Tuesday: weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 216); break;
+            case DayOfWeek.Wednesday: weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 217); break;
+            case DayOfWeek.Thursday: weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 218); break;
+            case DayOfWeek.Friday: weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 219); break;
+            case DayOfWeek.Saturday: weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 220); break;
+            case DayOfWeek.Sunday: weekDay = StrMGR.Instance.GetString(Category.OUTGAMEUI, 221); break;
         }
 
         return weekDay;
@@ -1161,24 +1161,24 @@ public abstract class ComUtils
                 string strDay = string.Format("{0:d2}", day);
                 string strHour = string.Format("{0:d2}", hour);
 
-                return string.Format(StrMGR.Instance.GetString(15, 39), strDay) +
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), strDay) +
                        " " +
-                       string.Format(StrMGR.Instance.GetString(15, 40), strHour);
+                       string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), strHour);
             }
             else if (1 <= hour)
             {
                 string strHour = string.Format("{0:d2}", hour);
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format(StrMGR.Instance.GetString(15, 40), strHour) +
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), strHour) +
                        " " +
-                       string.Format(StrMGR.Instance.GetString(15, 41), strMinute);
+                       string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute);
             }
             else
             {
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format(StrMGR.Instance.GetString(15, 41), strMinute);
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute);
             }
         }
         else
@@ -1188,22 +1188,22 @@ public abstract class ComUtils
                 string strDay = string.Format("{0:d2}", day);
                 string strHour = string.Format("{0:d2}", hour);
 
-                return string.Format(StrMGR.Instance.GetString(15, 39), strDay) +
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), strDay) +
                        " " +
-                       string.Format(StrMGR.Instance.GetString(15, 40), strHour);
+                       string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), strHour);
             }
             else if (1 <= hour)
             {
                 string strHour = string.Format("{0:d2}", hour);
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format("{0}:{1}", strHour, string.Format(StrMGR.Instance.GetString(15, 41), strMinute));
+                return string.Format("{0}:{1}", strHour, string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute));
             }
             else
             {
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format(StrMGR.Instance.GetString(15, 41), strMinute);
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute);
             }
         }
     }
@@ -1223,29 +1223,29 @@ public abstract class ComUtils
                 string strHour = string.Format("{0:d2}", hour);
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format(StrMGR.Instance.GetString(15, 39), strDay) +
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), strDay) +
                        " " +
-                       string.Format(StrMGR.Instance.GetString(15, 40), strHour) +
+                       string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), strHour) +
                        " " +
-                       string.Format(StrMGR.Instance.GetString(15, 41), strMinute);
+                       string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute);
             }
             else if (1 <= hour)
             {
                 string strHour = string.Format("{0:d2}", hour);
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format(StrMGR.Instance.GetString(15, 40), strHour) +
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), strHour) +
                        " " +
-                       string.Format(StrMGR.Instance.GetString(15, 41), strMinute);
+                       string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute);
             }
             else
             {
                 string strMinute = string.Format("{0:d2}", minute);
                 string strSecond = string.Format("{0:d2}", second);
 
-                return string.Format(StrMGR.Instance.GetString(15, 41), strMinute) +
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute) +
                        " " +
-                       strSecond + StrMGR.Instance.GetString(29, 45);
+                       strSecond + StrMGR.Instance.GetString(Category.OUTGAMEUI2, 45);
             }
         }
         else
@@ -1256,18 +1256,18 @@ public abstract class ComUtils
                 string strHour = string.Format("{0:d2}", hour);
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format(StrMGR.Instance.GetString(15, 39), strDay) +
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), strDay) +
                        " " +
                        strHour +
                        ":" +
-                       string.Format(StrMGR.Instance.GetString(15, 41), strMinute);
+                       string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute);
             }
             else if (1 <= hour)
             {
                 string strHour = string.Format("{0:d2}", hour);
                 string strMinute = string.Format("{0:d2}", minute);
 
-                return string.Format("{0}:{1}", strHour, string.Format(StrMGR.Instance.GetString(15, 41), strMinute));
+                return string.Format("{0}:{1}", strHour, string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), strMinute));
             }
             else
             {
@@ -1294,22 +1294,22 @@ public abstract class ComUtils
         {
             if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
             {
-                string strDay = string.Format(StrMGR.Instance.GetString(15, 39), string.Format("{0:d2}", day));
+                string strDay = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), string.Format("{0:d2}", day));
                 if (hour > 0)
                 {
-                    strDay += string.Format(StrMGR.Instance.GetString(15, 40), string.Format(" {0:d2}", hour));
+                    strDay += string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), string.Format(" {0:d2}", hour));
                 }
 
                 if (Minute > 0)
                 {
-                    strDay += string.Format(StrMGR.Instance.GetString(15, 41), string.Format("{0:d2}", Minute));
+                    strDay += string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), string.Format("{0:d2}", Minute));
                 }
 
                 return strDay;
             }
             else
             {
-                string strDay = string.Format(StrMGR.Instance.GetString(15, 39), string.Format("{0:d2}", day));
+                string strDay = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), string.Format("{0:d2}", day));
 
                 if (hour > 0)
                 {
@@ -1332,11 +1332,11 @@ public abstract class ComUtils
         {
             if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
             {
-                string strHour = string.Format(StrMGR.Instance.GetString(15, 40), string.Format("{0:d2}", hour));
+                string strHour = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), string.Format("{0:d2}", hour));
 
                 if (Minute > 0)
                 {
-                    strHour += string.Format(StrMGR.Instance.GetString(15, 41), string.Format(" {0:d2}", Minute));
+                    strHour += string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), string.Format(" {0:d2}", Minute));
                 }
                 return strHour;
             }
@@ -1360,11 +1360,11 @@ public abstract class ComUtils
         {
             if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
             {
-                return string.Format(StrMGR.Instance.GetString(15, 41), string.Format("{0:d2}", Minute));
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), string.Format("{0:d2}", Minute));
             }
             else
             {
-                return string.Format(StrMGR.Instance.GetString(15, 41), string.Format("{0:d2}", Minute));
+                return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), string.Format("{0:d2}", Minute));
             }
         }
     }
@@ -1377,15 +1377,15 @@ public abstract class ComUtils
 
         if (day > 0)
         {
-            return string.Format(StrMGR.Instance.GetString(15, 39), string.Format("{0:d2}", day));
+            return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), string.Format("{0:d2}", day));
         }
         else if (1 <= hour)
         {
-            return string.Format(StrMGR.Instance.GetString(15, 40), string.Format("{0:d2}", hour));
+            return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), string.Format("{0:d2}", hour));
         }
         else
         {
-            return string.Format(StrMGR.Instance.GetString(15, 41), string.Format("{0:d2}", minute));
+            return string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), string.Format("{0:d2}", minute));
         }
     }
 
@@ -1397,7 +1397,7 @@ public abstract class ComUtils
 
         if (day > 0)
         {
-            string strDay = string.Format(StrMGR.Instance.GetString(29, 134), string.Format(StrMGR.Instance.GetString(15, 39), string.Format("{0:d2}", day)));
+            string strDay = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI2, 134), string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 39), string.Format("{0:d2}", day)));
 
             if ( day == 1 )
             {
@@ -1408,11 +1408,11 @@ public abstract class ComUtils
         }
         else if (1 <= hour)
         {
-            return string.Format("[FF0000FF]{0}[-]", string.Format(StrMGR.Instance.GetString(29, 134), string.Format(StrMGR.Instance.GetString(15, 40), string.Format("{0:d2}", hour))));
+            return string.Format("[FF0000FF]{0}[-]", string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI2, 134), string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 40), string.Format("{0:d2}", hour))));
         }
         else
         {
-            return string.Format("[FF0000FF]{0}[-]", string.Format(StrMGR.Instance.GetString(29, 134), string.Format(StrMGR.Instance.GetString(15, 41), string.Format("{0:d2}", minute))));
+            return string.Format("[FF0000FF]{0}[-]", string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI2, 134), string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 41), string.Format("{0:d2}", minute))));
         }
     }
 
@@ -2209,19 +2209,19 @@ public abstract class ComUtils
         {
             case 101:
                 {
-                    adTxt = SingletonGO<StrMGR>.Instance.GetString(15, 120);
+                    adTxt = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 120);
                 }
                 break;
 
             case 201:
                 {
-                    adTxt = SingletonGO<StrMGR>.Instance.GetString(15, 171);
+                    adTxt = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 171);
                 }
                 break;
 
             case 301:
                 {
-                    adTxt = SingletonGO<StrMGR>.Instance.GetString(15, 248) + " " + SingletonGO<StrMGR>.Instance.GetString(15, 262);
+                    adTxt = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 248) + " " + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 262);
                 }
                 break;
         }
@@ -2361,12 +2361,12 @@ public abstract class ComUtils
 
         switch (errCode)
         {
-            case 0: msg = SingletonGO<StrMGR>.Instance.GetString(15, 311); break;
-            case 1: msg = SingletonGO<StrMGR>.Instance.GetString(15, 312); break;
-            case 2: msg = SingletonGO<StrMGR>.Instance.GetString(15, 314); break;
-            case 3: msg = SingletonGO<StrMGR>.Instance.GetString(15, 315); break;
-            case 4: msg = SingletonGO<StrMGR>.Instance.GetString(15, 313); break;
-            case 5: msg = SingletonGO<StrMGR>.Instance.GetString(15, 744); break;
+            case 0: msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 311); break;
+            case 1: msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 312); break;
+            case 2: msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 314); break;
+            case 3: msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 315); break;
+            case 4: msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 313); break;
+            case 5: msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 744); break;
         }
 
         return msg;
@@ -2379,37 +2379,37 @@ public abstract class ComUtils
         switch (msgCode)
         {
             case 901:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 43);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 43);
                 break;
             case 902:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 44);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 44);
                 break;
             case 903:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 58);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 58);
                 break;
             case 904:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 85);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 85);
                 break;
             case 905:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 86);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 86);
                 break;
             case 906:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 87);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 87);
                 break;
             case 907:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 88);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 88);
                 break;
             case 908:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 105);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 105);
                 break;
             case 909:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 104);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 104);
                 break;
             case 910:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 123);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 123);
                 break;
             case 911:
-                reString = SingletonGO<StrMGR>.Instance.GetString(14, 124);
+                reString = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 124);
                 break;
             default:
                 reString = SingletonGO<StrMGR>.Instance.GetString(msgCode);
@@ -2475,11 +2475,11 @@ public abstract class ComUtils
         if (costumeSkillInfo.SProbANum > 0)
         {
             int leftPercent = costumeSkillInfo.Sprob - (levelGab * costumeSkillInfo.SProbANum);
-            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), leftPercent) + "[-]";
+            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), leftPercent) + "[-]";
         }
         else if (costumeSkillInfo.Sprob < 100)
         {
-            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), costumeSkillInfo.Sprob) + "[-]";
+            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), costumeSkillInfo.Sprob) + "[-]";
         }
 
         return skillText;
@@ -2540,11 +2540,11 @@ public abstract class ComUtils
         if (costumeSkillInfo.SProbANum > 0)
         {
             int leftPercent = costumeSkillInfo.Sprob - (levelGab * costumeSkillInfo.SProbANum);
-            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), leftPercent) + "[-]";
+            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), leftPercent) + "[-]";
         }
         else if (costumeSkillInfo.Sprob < 100)
         {
-            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), costumeSkillInfo.Sprob) + "[-]";
+            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), costumeSkillInfo.Sprob) + "[-]";
         }
         return skillText;
     }
@@ -2605,11 +2605,11 @@ public abstract class ComUtils
         if (oopartsSkillInfo.SProbANum > 0)
         {
             int leftPercent = oopartsSkillInfo.Sprob - (levelGab * oopartsSkillInfo.SProbANum);
-            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), leftPercent) + "[-]";
+            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), leftPercent) + "[-]";
         }
         else if (oopartsSkillInfo.Sprob < 100)
         {
-            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), oopartsSkillInfo.Sprob) + "[-]";
+            skillText += "[FF7900FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), oopartsSkillInfo.Sprob) + "[-]";
         }
 
         return skillText;
@@ -3621,9 +3621,9 @@ public abstract class ComUtils
 
         if (IsPossiblePlusInven(ItemType) == true)
         {
-            msg = SingletonGO<StrMGR>.Instance.GetString(15, 1008);
+            msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1008);
 
-            ok_sign = SingletonGO<StrMGR>.Instance.GetString(15, 998);
+            ok_sign = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 998);
 
 
             ok = delegate ()
@@ -3655,11 +3655,11 @@ public abstract class ComUtils
         }
         else
         {
-            msg = SingletonGO<StrMGR>.Instance.GetString(15, 321);
+            msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 321);
 
-            cencel_sign = SingletonGO<StrMGR>.Instance.GetString(15, 998);
+            cencel_sign = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 998);
 
-            ok_sign = SingletonGO<StrMGR>.Instance.GetString(15, 999);
+            ok_sign = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 999);
 
             ok = delegate ()
             {
@@ -3713,9 +3713,9 @@ public abstract class ComUtils
 
         if (IsPossiblePlusInven(ItemType) == true)
         {
-            msg = SingletonGO<StrMGR>.Instance.GetString(15, 1009);
+            msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1009);
 
-            ok_sign = SingletonGO<StrMGR>.Instance.GetString(15, 998);
+            ok_sign = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 998);
 
             ok = delegate ()
             {
@@ -3757,11 +3757,11 @@ public abstract class ComUtils
         }
         else
         {
-            msg = SingletonGO<StrMGR>.Instance.GetString(15, 322);
+            msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 322);
 
-            cencel_sign = SingletonGO<StrMGR>.Instance.GetString(15, 998);
+            cencel_sign = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 998);
 
-            ok_sign = SingletonGO<StrMGR>.Instance.GetString(15, 999);
+            ok_sign = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 999);
 
             ok = delegate ()
             {
@@ -5301,7 +5301,7 @@ public abstract class ComUtils
                         }
                         else
                         {
-                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 808), 0, Global.ToastType.toast_default, 1f);
+                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 808), 0, Global.ToastType.toast_default, 1f);
                         }
                     }
                     break;

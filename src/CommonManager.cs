@@ -25,7 +25,7 @@ public sealed class CommonManager : MonoSingleton<CommonManager>
         {
             // The indicator is shown before sending and stopped right after the yield, so it
             // covers only the request itself.
-            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 102));
+            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 102));
 
             // 타임아웃 5초
             request.timeout = 5;
@@ -89,12 +89,12 @@ public sealed class CommonManager : MonoSingleton<CommonManager>
                 // The caller sees false and the same toast as for a failed download, so it cannot
                 // tell parse errors from network errors.
                 success = false;
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 101), 0);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 101), 0);
             }
         }
         else
         {
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 101), 0);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 101), 0);
         }
 
         // The callback runs at most once per completion and is cleared after it runs, so a stale

@@ -1491,28 +1491,28 @@ public class CPlayer : CTurnObject
             switch (type)
             {
                 case eBaloonType.DICE_PLAYING:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 73);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 73);
                     break;
                 case eBaloonType.CRITICAL_DICE_PLAYING:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 74);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 74);
                     break;
                 case eBaloonType.BUY_CITY:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 75);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 75);
                     break;
                 case eBaloonType.SELL_CITY:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 76);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 76);
                     break;
                 case eBaloonType.TAKE_OVER:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 77);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 77);
                     break;
                 case eBaloonType.SELECT_CITY:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 78);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 78);
                     break;
                 case eBaloonType.SELECT_ESCAPE:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 79);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 79);
                     break;
                 case eBaloonType.SELECT_ATTACK:
-                    equipText = SingletonGO<StrMGR>.Instance.GetString(14, 80);
+                    equipText = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 80);
                     break;
             }
 
