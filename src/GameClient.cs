@@ -1039,7 +1039,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         // OnCloseEvent is raised from Update.
         if (IsEnterGame)
         {
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 683), 0, Global.ToastType.toast_default, 1.0f);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 683), 0, Global.ToastType.toast_default, 1.0f);
         }
         try
         {
@@ -1229,7 +1229,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
     private void ReceiveUnSend(PacketEvent packetEvent)
     {
         ReceiveReconnectComplete();
-        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 682), 0, Global.ToastType.toast_default, 2.0f);
+        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 682), 0, Global.ToastType.toast_default, 2.0f);
         if (GameController.Instance != null)
         {
             GameController.Instance.ReceiveUnSend(packetEvent);
@@ -1286,7 +1286,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
 
     private IEnumerator ShowConnectingMessage(float delay)
     {
-        string message = SingletonGO<StrMGR>.Instance.GetString(15, 681);
+        string message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 681);
         if (noticeNetwork == null)
         {
             SingletonGO<ViewControllerMGR>.Instance.ShowToast(message, 0, Global.ToastType.Emergency, delay);
@@ -1308,8 +1308,8 @@ public sealed class GameClient : MonoSingleton<GameClient>
                 SingletonGO<AppMGR>.Instance.OnGameServerDissconnectFromLobby();
             };
 
-            string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
-            string message = SingletonGO<StrMGR>.Instance.GetString(15, 680);
+            string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
+            string message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 680);
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(title, message, delOk, null,null,null,null);
         }
         else
@@ -1336,8 +1336,8 @@ public sealed class GameClient : MonoSingleton<GameClient>
                     {
                         this.InGameOutError();
                     };
-                    string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
-                    string message = SingletonGO<StrMGR>.Instance.GetString(15, 679);
+                    string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
+                    string message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 679);
                     SingletonGO<ViewControllerMGR>.Instance.ShowMessageBox(title, message, delOk, delCancel);
                 }                    
             }
@@ -1391,7 +1391,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         string message = ErrorCodeMessage.GetMessage(errorCode);
         if (GameController.Instance != null)
         {
-            GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(15, 626), message, () =>
+            GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), message, () =>
             {
                 State = RequestState.GameOut;
                 this.InGameOutError();
@@ -1399,7 +1399,7 @@ public sealed class GameClient : MonoSingleton<GameClient>
         }
         else
         {
-            SingletonGO<ViewControllerMGR>.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(15, 626), message, () =>
+            SingletonGO<ViewControllerMGR>.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), message, () =>
             {
                 State = RequestState.GameOut;
                 this.InGameOutError();
@@ -1481,8 +1481,8 @@ public sealed class GameClient : MonoSingleton<GameClient>
                 {
                     StartCoroutine(TryReConnect(2, true));
                 };
-                string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
-                string message = SingletonGO<StrMGR>.Instance.GetString(15, 679);
+                string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
+                string message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 679);
                 GameController.Instance.ShowMessageBox(title, message, delOk);
             }
         }

@@ -47,13 +47,13 @@ public class GameUI_CornerEventToast : MonoBehaviour
         else if (toastType == ToastType.SpaceTrip)
         {
             //지역을 초광속으로 이동합니다.
-            m_Desc.text = SingletonGO<StrMGR>.Instance.GetString(14, 55);
+            m_Desc.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 55);
             m_Icon.spriteName = "special_space_arrive";
         }
         else if (toastType == ToastType.BalloonTrip)
         {
             //선물을 수령하였습니다.
-            m_Desc.text = SingletonGO<StrMGR>.Instance.GetString(14, 125);
+            m_Desc.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 125);
             m_Icon.spriteName = "balloontrip_image";
         }
 

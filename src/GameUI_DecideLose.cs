@@ -19,9 +19,9 @@ public class GameUI_DecideLose : ViewController
         // 여기서 초기화
         var minusPoint = GameController.Instance.MinusPoint;
         // 확인
-        okBtnTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 95);
+        okBtnTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 95);
         // 취소
-        cancelBtnTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 96);
+        cancelBtnTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 96);
         // 현재 point 설정.
         curPoint.text = AppMGR.Instance.GetNetPlayerInfoById(SingletonGO<UserAccount>.Instance.UserInfo.UserId).BattlePt.ToString();
         // 차감 point 설정.

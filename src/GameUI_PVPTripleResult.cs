@@ -281,7 +281,7 @@ public sealed class GameUI_PVPTripleResult : ViewController
                 m_BoxName.text = SingletonGO<StrMGR>.Instance.GetString(infonew.NameStrIdx);
             }
 
-            m_ArenaName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 107), SingletonGO<AppMGR>.Instance.SettingInfo.StageNum);
+            m_ArenaName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 107), SingletonGO<AppMGR>.Instance.SettingInfo.StageNum);
 
             if (null != info1)
             {

@@ -58,8 +58,8 @@ public sealed class GameUI_SelectCancelPopup : GameUIPopupWithAuto {
             {
                 switch (BlockType)
                 {
-                    case H_BLOCK.TYPE_SPACETRIP:	result = SingletonGO<StrMGR>.Instance.GetString(14, 56);		break;
-                    case H_BLOCK.TYPE_HOTAIRBALLOON:	result = SingletonGO<StrMGR>.Instance.GetString(1, 77);		break;
+                    case H_BLOCK.TYPE_SPACETRIP:	result = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 56);		break;
+                    case H_BLOCK.TYPE_HOTAIRBALLOON:	result = SingletonGO<StrMGR>.Instance.GetString(Category.BLOCK, 77);		break;
                 }
             }
             else if (Type == 1)
@@ -86,11 +86,11 @@ public sealed class GameUI_SelectCancelPopup : GameUIPopupWithAuto {
 
         if (Type == 0)
         {
-            result = SingletonGO<StrMGR>.Instance.GetString(14, 82);
+            result = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 82);
         }
         else if (Type == 1)
         {
-            result = SingletonGO<StrMGR>.Instance.GetString(14, 83);
+            result = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 83);
         }
 
 
@@ -139,7 +139,7 @@ public sealed class GameUI_SelectCancelPopup : GameUIPopupWithAuto {
                 // the detail empty.
                 if( SingletonGO<AppMGR>.Instance.SettingInfo.SpaceTrip_Cost > 0)
                 {
-                    result = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 57),
+                    result = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 57),
                             SingletonGO<AppMGR>.Instance.SettingInfo.SpaceTrip_Cost);
                 }
                 else
@@ -149,7 +149,7 @@ public sealed class GameUI_SelectCancelPopup : GameUIPopupWithAuto {
             }
             else if (Type == 1)
             {
-                result = SingletonGO<StrMGR>.Instance.GetString(14, 82);
+                result = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 82);
             }
 
         }

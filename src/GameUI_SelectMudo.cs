@@ -157,7 +157,7 @@ public sealed class GameUI_SelectMudo : ViewController
         // the local pick is confirmed.
         coTimeCountDown = coShowTimeCountDown();
         CoroutineManager.Instance.StartCoroutine(coTimeCountDown);
-        whatToDoTxt.text = StrMGR.Instance.GetString(14, 189);
+        whatToDoTxt.text = StrMGR.Instance.GetString(Category.INGAMEUI, 189);
         
         bg.SetActive(true);
         rootCommonUI.SetActive(true);
@@ -176,7 +176,7 @@ public sealed class GameUI_SelectMudo : ViewController
             }
 
             CoroutineManager.Instance.StartCoroutine(coChangeWhatToDoTxt(holdTime));
-            ViewControllerMGR.Instance.ShowToast(string.Format(StrMGR.Instance.GetString(14, 188), holdTime));
+            ViewControllerMGR.Instance.ShowToast(string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 188), holdTime));
         }
     }
     #endregion Public Func
@@ -188,9 +188,9 @@ public sealed class GameUI_SelectMudo : ViewController
 
     IEnumerator coChangeWhatToDoTxt(float delay)
     {
-        whatToDoTxt.text = string.Format(StrMGR.Instance.GetString(14, 187), delay);
+        whatToDoTxt.text = string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 187), delay);
         yield return new WaitForSeconds(delay);
-        whatToDoTxt.text = StrMGR.Instance.GetString(14, 189);
+        whatToDoTxt.text = StrMGR.Instance.GetString(Category.INGAMEUI, 189);
 
         yield return null;
     }
@@ -215,7 +215,7 @@ public sealed class GameUI_SelectMudo : ViewController
         // auto-select request goes out right after.
         for (int i = 0; i < 30; ++i)
         {
-            timeCountDown.text = string.Format(StrMGR.Instance.GetString(14, 130), 30 - i);
+            timeCountDown.text = string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 130), 30 - i);
 
             yield return new WaitForSeconds(1f);
         }
@@ -252,7 +252,7 @@ public sealed class GameUI_SelectMudo : ViewController
         // A Result of 0 shows a toast, but the user list is still processed below.
         if (result == 0)
         {
-            ViewControllerMGR.Instance.ShowToast(StrMGR.Instance.GetString(14, 191));
+            ViewControllerMGR.Instance.ShowToast(StrMGR.Instance.GetString(Category.INGAMEUI, 191));
         }
         
         var param = packetEvent.Param;

@@ -181,8 +181,8 @@ public sealed class GameUI_SelectOoparts : ViewController
 	{
 		background.SetActive(true);
 		common.SetActive(true);
-		Title.text = SingletonGO<StrMGR>.Instance.GetString(14, 127);
-		whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 129);
+		Title.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 127);
+		whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 129);
 		rootObj_TimeCountDown.SetActive(false);
 		rootObj_oopartsSelectList.SetActive(false);
 		for (int i = 0; i < oopartsSkillList_Left.Count; i++)
@@ -407,7 +407,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 		// The picks are sent only after the last round, with one index per round in round order.
 		if (groupCnt == oopartsGroupList.Count - 1)
 		{
-			whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 131);
+			whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 131);
 			int[] skillIdx = sendOopartsIdx.ToArray();
 			PacketSend.ReqSelectCharSkill(4, -1, -1, -1, -1, skillIdx);
 			for (int i = 0; i < skillIdx.Length; i++)
@@ -423,7 +423,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 	{
 		// Runs at most once per Init.
 		MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.SELECT_CHAR_SKILL_CONFIRM, new UnityAction<PacketEvent>(RecvSelectCharSkillConfirm));
-		whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 132);
+		whatToDoTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 132);
 		IDictionary<string, JToken> param = packetEvent.Param;
 		IList users = (IList)param["Users"];
 		if (users.Count == 0)
@@ -497,7 +497,7 @@ public sealed class GameUI_SelectOoparts : ViewController
 		}, 0f, 15f).SetEase(Ease.Linear);
 		for (int i = 0; i < 15; i++)
 		{
-			timeCountDown.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 130), 15 - i);
+			timeCountDown.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 130), 15 - i);
 			yield return new WaitForSeconds(1f);
 		}
 		// Above 500 picks the left card, so the right card is chosen slightly more often (501 of

@@ -37,9 +37,9 @@ public class GameUI_SelectPassCard : GameUIPopupWithAuto
 		string popupCardName = popupCardColor + cardInfo.GetName();
 		string ownedCardName = ownedCardColor + cardFromDeck.GetName();
 		cardImg.spriteName = cardInfo.GetSpriteIconName();
-		infoTxt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 168), ownedCardName, popupCardName);
-		btnOk.text = SingletonGO<StrMGR>.Instance.GetString(14, 169);
-		btnCancel.text = SingletonGO<StrMGR>.Instance.GetString(14, 170);
+		infoTxt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 168), ownedCardName, popupCardName);
+		btnOk.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 169);
+		btnCancel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 170);
 	}
 
 	public void OnCompleteOpenTween()

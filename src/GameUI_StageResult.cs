@@ -272,7 +272,7 @@ public sealed class GameUI_StageResult : ViewController
 
                         // The one-star reward condition shows the stage turn limit, while the two-
                         // and three-star conditions show their own turn counts.
-                        stageRewardList[i].getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 371), SingletonGO<AppMGR>.Instance.SettingInfo.LimitOfTurns.ToString());
+                        stageRewardList[i].getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 371), SingletonGO<AppMGR>.Instance.SettingInfo.LimitOfTurns.ToString());
                         stageRewardList[i].iconRewardItem.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItemInfo.IconSpriteName);
                         stageRewardList[i].itemName.text = SingletonGO<StrMGR>.Instance.GetString(itemInfo.NameStrIdx);
                         stageRewardList[i].itemCount.text = "x " + ModeInfo.OneStarItemCnt.ToString();
@@ -283,7 +283,7 @@ public sealed class GameUI_StageResult : ViewController
                         CItemNewInfo itemInfo = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(ModeInfo.TwoStarItemIdx);
                         CResItemInfo resItemInfo = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(itemInfo.Idx);
 
-                        stageRewardList[i].getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 371), ModeInfo.TwoStarTurns.ToString());
+                        stageRewardList[i].getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 371), ModeInfo.TwoStarTurns.ToString());
                         stageRewardList[i].iconRewardItem.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItemInfo.IconSpriteName);
                         stageRewardList[i].itemName.text = SingletonGO<StrMGR>.Instance.GetString(itemInfo.NameStrIdx);
                         stageRewardList[i].itemCount.text = "x " + ModeInfo.TwoStarItemCnt.ToString();
@@ -294,7 +294,7 @@ public sealed class GameUI_StageResult : ViewController
                         CItemNewInfo itemInfo = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(ModeInfo.ThreeStarItemIdx);
                         CResItemInfo resItemInfo = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(itemInfo.Idx);
 
-                        stageRewardList[i].getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 371), ModeInfo.ThreeStarTurns.ToString());
+                        stageRewardList[i].getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 371), ModeInfo.ThreeStarTurns.ToString());
                         stageRewardList[i].iconRewardItem.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItemInfo.IconSpriteName);
                         stageRewardList[i].itemName.text = SingletonGO<StrMGR>.Instance.GetString(itemInfo.NameStrIdx);
                         stageRewardList[i].itemCount.text = "x " + ModeInfo.ThreeStarItemCnt.ToString();
@@ -399,7 +399,7 @@ public sealed class GameUI_StageResult : ViewController
         bool result = true;
         if (SingletonGO<UserAccount>.Instance.UserInfo.Clover < 1)
         {
-            string _str = SingletonGO<StrMGR>.Instance.GetString(14, 171);
+            string _str = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 171);
             SingletonGO<ViewControllerMGR>.Instance.ShowToast(_str);
             result = false;
         }

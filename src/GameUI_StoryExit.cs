@@ -70,7 +70,7 @@ public class GameUI_StoryExit : ViewController
 
         if (SingletonGO<UserAccount>.Instance.UserInfo.Clover < 1)
         {
-            string _str = SingletonGO<StrMGR>.Instance.GetString(14, 171);
+            string _str = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 171);
             SingletonGO<ViewControllerMGR>.Instance.ShowToast(_str);
             _result = false;
         }

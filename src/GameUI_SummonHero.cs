@@ -49,9 +49,9 @@ public sealed class GameUI_SummonHero : ViewController
             descriptionLabel.text = string.Format("{0}{1}", SingletonGO<StrMGR>.Instance.GetString(info.ConditionStrIdx), description);
         }
         else
-            descriptionLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+            descriptionLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
 		info = SingletonGO<TableMGR>.Instance.GetCharHeroSkillInfoBySkillIdx(tableHeroInfo.BasicSkill);
-		tipLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 197), ComUtils.GetHeroSkillSummonMoney(info, tableHeroInfo.MaxLv, heroLevel));
+		tipLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 197), ComUtils.GetHeroSkillSummonMoney(info, tableHeroInfo.MaxLv, heroLevel));
 	}
 	protected override void BackButton()
 	{

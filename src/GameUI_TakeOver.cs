@@ -63,7 +63,7 @@ public sealed class GameUI_TakeOver : GameUIPopupWithAuto
 
 		if (NewOwner.CurrentMoney < m_nPrice - m_nDcPrice)
 		{
-			string _str = SingletonGO<StrMGR>.Instance.GetString(14, 44);
+			string _str = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 44);
 			SingletonGO<ViewControllerMGR>.Instance.ShowToast(_str);
 			return false;
 		}
@@ -141,8 +141,8 @@ public sealed class GameUI_TakeOver : GameUIPopupWithAuto
 
 		Title.text = _land.Name;
 		Flag.spriteName = SingletonGO<TableMGR>.Instance.GetResBlockByIdx(_land.GetBaseInfo().Idx).FlagName;
-		Text.text = SingletonGO<StrMGR>.Instance.GetString(14, 41);
-		PriceTitle.text = SingletonGO<StrMGR>.Instance.GetString(14, 3);
+		Text.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 41);
+		PriceTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 3);
 		Price.text = SingletonGO<GuiMGR>.Instance.numberToStr(m_nPrice);
 
 		// Both the shown take-over price and the money left include the discount; with 600 and a
@@ -159,11 +159,11 @@ public sealed class GameUI_TakeOver : GameUIPopupWithAuto
 			TakeSoldier.gameObject.SetActive(true);
 		}
 
-		LeftMoneyTitle.text = SingletonGO<StrMGR>.Instance.GetString(14, 42);
+		LeftMoneyTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 42);
 		LeftMoney.text = SingletonGO<GuiMGR>.Instance.numberToStr(_newOwner.CurrentMoney - m_nPrice + m_nDcPrice);
 
-		TakeOver.text = SingletonGO<StrMGR>.Instance.GetString(14, 94);
-		NotTakeOver.text = SingletonGO<StrMGR>.Instance.GetString(14, 96);
+		TakeOver.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 94);
+		NotTakeOver.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 96);
 
 		// Auto-close compares money with the discounted price.
 		if (NewOwner.CurrentMoney < m_nPrice - m_nDcPrice)

@@ -80,14 +80,14 @@ public sealed class GameUI_TollLackChoice : GameUIPopupWithAuto
         // own message but does not grey it out here.
         bool loadEnable = _loanInPvpState != -1 && _loanInPvpState != -3;
 
-        BankruptLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 65);
-        AutoSelectLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 66);
-        LoadLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 67);
-        GoldPriceLbl.text = _needGold > 0 ? SingletonGO<GuiMGR>.Instance.NumberToStrComma(_needGold) : SingletonGO<StrMGR>.Instance.GetString(14, 165);
+        BankruptLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 65);
+        AutoSelectLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 66);
+        LoadLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 67);
+        GoldPriceLbl.text = _needGold > 0 ? SingletonGO<GuiMGR>.Instance.NumberToStrComma(_needGold) : SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 165);
         // The gold price text is cached so the loan popup receives exactly what was shown, whether
         // that is the comma-formatted amount or the fallback string.
         m_nGoldPriceStr = GoldPriceLbl.text;
-        SellCompleLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 68);
+        SellCompleLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 68);
 
         sellPrice.text = SingletonGO<GuiMGR>.Instance.numberToStr(m_nSelectPrice, false);
 
@@ -96,11 +96,11 @@ public sealed class GameUI_TollLackChoice : GameUIPopupWithAuto
 
         if(sellEnable == false)
         { 
-            DescLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 69);
+            DescLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 69);
         }
         else
         { 
-            DescLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 64);
+            DescLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 64);
         }
 
         DisableGoldObj.SetActive(!loadEnable);
@@ -166,8 +166,8 @@ public sealed class GameUI_TollLackChoice : GameUIPopupWithAuto
         // the auto timer through OnEnable.
         this.gameObject.SetActive(false);
 
-        string title = SingletonGO<StrMGR>.Instance.GetString(14, 65);
-        string content = SingletonGO<StrMGR>.Instance.GetString(14, 71);
+        string title = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 65);
+        string content = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 71);
         popup = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup2(title, content, delOk, delCancel, null);
     }
 	
@@ -177,7 +177,7 @@ public sealed class GameUI_TollLackChoice : GameUIPopupWithAuto
         {
             case -1:
             case -3:
-                DisableGoldDescLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 255);
+                DisableGoldDescLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 255);
                 DisableSelectObj.SetActive(false);
                 // StopCoroutine with a new enumerator instance does not stop the running one, so
                 // repeated taps can overlap and hide the object early.
@@ -185,7 +185,7 @@ public sealed class GameUI_TollLackChoice : GameUIPopupWithAuto
                 StartCoroutine(WaitObjActive(OverCountObj));
                 break;
             case -2:
-                DisableGoldDescLbl.text = SingletonGO<StrMGR>.Instance.GetString(14, 254);
+                DisableGoldDescLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 254);
                 DisableSelectObj.SetActive(false);
                 StopCoroutine(WaitObjActive(OverCountObj));
                 StartCoroutine(WaitObjActive(OverCountObj));

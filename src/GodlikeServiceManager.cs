@@ -182,7 +182,7 @@ public sealed class GodlikeServiceManager : MonoSingleton<GodlikeServiceManager>
             GameObject obj = new GameObject("WebView");
             webView = obj.AddComponent<UniWebView>();
             webView.ShowToolBar(true);
-            string strDone = SingletonGO<StrMGR>.Instance.GetString(15, 15);
+            string strDone = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 15);
             UniWebView.SetDoneButtonText(strDone);
 
             webView.OnLoadComplete += (view, success, errorMessage) =>
