@@ -61,7 +61,7 @@ public sealed class ItemCommon : MonoBehaviour
                         // Both character and default names format the count as "#,##0", for
                         // example 12345 becomes "12,345". The option case's "n0" can follow
                         // culture.
-                        itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(28, 37), charName, itemCount.ToString("#,##0"));
+                        itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.GUIDE, 37), charName, itemCount.ToString("#,##0"));
                     }
                 }
 
@@ -93,7 +93,7 @@ public sealed class ItemCommon : MonoBehaviour
                     }
 
                     string itemName_Oop = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(opartsInfo.NameStrIdx), SingletonGO<TableMGR>.Instance.OopartsGradeConverter(opartsInfo.grade));
-                    itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(28, 37), itemName_Oop, itemCount.ToString("n0"));
+                    itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.GUIDE, 37), itemName_Oop, itemCount.ToString("n0"));
                 }
                 break;
             // Three adventure item types share one table. Name and icon are looked up separately,
@@ -104,7 +104,7 @@ public sealed class ItemCommon : MonoBehaviour
                 CAdventureItemInfo adventureItemInfo = SingletonGO<TableMGR>.Instance.GetAdventureItemInfoByIdx(itemIndex, true);
                 if (adventureItemInfo != null)
                 {
-                    itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(28, 37), SingletonGO<StrMGR>.Instance.GetString(adventureItemInfo.NameStrIdx), itemCount.ToString("n0"));
+                    itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.GUIDE, 37), SingletonGO<StrMGR>.Instance.GetString(adventureItemInfo.NameStrIdx), itemCount.ToString("n0"));
                 }
 
                 CResAdventureItemInfo adventureResInfo = SingletonGO<TableMGR>.Instance.GetResAdventureItemInfoByResIdx(itemIndex);
@@ -124,7 +124,7 @@ public sealed class ItemCommon : MonoBehaviour
 
                 if (itemNewInfo != null)
                 {
-                    itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(28, 37), SingletonGO<StrMGR>.Instance.GetString(itemNewInfo.NameStrIdx), itemCount.ToString("#,##0"));
+                    itemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.GUIDE, 37), SingletonGO<StrMGR>.Instance.GetString(itemNewInfo.NameStrIdx), itemCount.ToString("#,##0"));
                 }
                 break;
         }

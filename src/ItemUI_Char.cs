@@ -29,7 +29,7 @@ public class ItemUI_Char : MonoBehaviour
                 // show until then.
                 icon_Char.mainTexture = null;
                 this.data = data;
-                level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), data.m_Level);
+                level.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), data.m_Level);
                 CCharCardInfo charCardInfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(data.m_CharIdx, true);
                 if (charCardInfo != null)
                 {

@@ -172,12 +172,12 @@ public class ItemUI_CharStat : MonoBehaviour
     {
         List<string> listStatName = new List<string>();
 
-        string name01 = SingletonGO<StrMGR>.Instance.GetString(15, 5);
-        string name02 = SingletonGO<StrMGR>.Instance.GetString(15, 6);
-        string name03 = SingletonGO<StrMGR>.Instance.GetString(15, 1);
-        string name04 = SingletonGO<StrMGR>.Instance.GetString(15, 2);
-        string name05 = SingletonGO<StrMGR>.Instance.GetString(15, 3);
-        string name06 = SingletonGO<StrMGR>.Instance.GetString(15, 4);
+        string name01 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+        string name02 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+        string name03 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+        string name04 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+        string name05 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+        string name06 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
 
         listStatName.Add(name01);
         listStatName.Add(name02);

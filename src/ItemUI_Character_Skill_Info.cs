@@ -48,7 +48,7 @@ public class ItemUI_Character_Skill_Info : MonoBehaviour {
                 else
                 {
                     // An unknown skill index shows a red fallback string instead of a description.
-                    infoLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+                    infoLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
                 }
             }
         }
@@ -85,11 +85,11 @@ public class ItemUI_Character_Skill_Info : MonoBehaviour {
                         // With SProbANum zero or less, the table's Sprob is printed as is.
                         if (charOopartSkillInfo.SProbANum > 0)
                         {
-                            descriptionString += string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), sprob);
+                            descriptionString += string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), sprob);
                         }
                         else
                         {
-                            descriptionString += string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), charOopartSkillInfo.Sprob);
+                            descriptionString += string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), charOopartSkillInfo.Sprob);
                         }
 
                         infoLabel.color = Color.gray;
@@ -104,11 +104,11 @@ public class ItemUI_Character_Skill_Info : MonoBehaviour {
 
                         if (charOopartSkillInfo.SProbANum > 0)
                         {
-                            descriptionString = descriptionString + "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), sprob) + "[-]";
+                            descriptionString = descriptionString + "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), sprob) + "[-]";
                         }
                         else
                         {
-                            descriptionString = descriptionString + "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), charOopartSkillInfo.Sprob) + "[-]";
+                            descriptionString = descriptionString + "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), charOopartSkillInfo.Sprob) + "[-]";
                         }
                     }
                     infoLabel.text = descriptionString;

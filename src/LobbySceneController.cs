@@ -575,10 +575,10 @@ public sealed class LobbySceneController : ViewController
 
         string changeString;
 
-        changeString= string.Format(SingletonGO<StrMGR>.Instance.GetString(23, 130));
+        changeString= string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 130));
         FriendOpenLabel.text = changeString;
 
-        changeString = string.Format(SingletonGO<StrMGR>.Instance.GetString(23, 131));
+        changeString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 131));
         AdventureOpenLabel.text = changeString;
 
         if (AppSettings.Instance.CurrentLanguage != AppSettings.eSupportLanguage.kr)
@@ -2104,7 +2104,7 @@ public sealed class LobbySceneController : ViewController
 
         if (cleard != 1)
         {
-            string strStory = string.Format(SingletonGO<StrMGR>.Instance.GetString(23, 128), SingletonGO<TableMGR>.Instance.SystemInfoData.GetStoryOpenCondition.val, SingletonGO<UserAccount>.Instance.UserPvpInfo[0].pvpCnt);
+            string strStory = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 128), SingletonGO<TableMGR>.Instance.SystemInfoData.GetStoryOpenCondition.val, SingletonGO<UserAccount>.Instance.UserPvpInfo[0].pvpCnt);
             StoryOpenLabel.text = strStory;
             StartCoroutine(m_LobbyUITopMenu.DisableOnOff(m_StoryDisable));
         }

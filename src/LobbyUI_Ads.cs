@@ -188,7 +188,7 @@ public sealed class LobbyUI_Ads : MonoBehaviour
         {
             var tdata = WebResponseAdsStart.Create(response);
             AdsKey = tdata.AdKey;
-            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 129));
+            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 129));
             StartCoroutine(Wait());
         }
         else
@@ -220,7 +220,7 @@ public sealed class LobbyUI_Ads : MonoBehaviour
             else
             {
                 SingletonGO<ViewControllerMGR>.Instance.StopRequestIndicator();
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 130));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 130));
             }
         }
     }
@@ -306,12 +306,12 @@ public sealed class LobbyUI_Ads : MonoBehaviour
             var tItemNewInfo = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(tdata.rewards[0].ItemIdx);
             if (tdata.rewards.Count > 1)
             {
-                string tstr = SingletonGO<StrMGR>.Instance.GetString(15, 359);
+                string tstr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 359);
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(tstr);
             }
             else
             {
-                string tstr = SingletonGO<StrMGR>.Instance.GetString(15, 580);
+                string tstr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 580);
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(tstr);
             }
         }

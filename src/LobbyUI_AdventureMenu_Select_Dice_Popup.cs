@@ -115,7 +115,7 @@ public class LobbyUI_AdventureMenu_Select_Dice_Popup : ViewController
                 for (int i = 0; i < m_ListCount; ++i)
                 {
                     m_AdventureTimeList[i] = m_AdventureTimeList[i] - 1;
-                    m_AdventureTimeTxtList[i].text = string.Format("{0}{1}{2}", SingletonGO<StrMGR>.Instance.GetString(15, 362), "\n", ComUtils.GetFormatTime(m_AdventureTimeList[i]));
+                    m_AdventureTimeTxtList[i].text = string.Format("{0}{1}{2}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 362), "\n", ComUtils.GetFormatTime(m_AdventureTimeList[i]));
                     if (m_AdventureTimeList[i] <= 0)
                     {
                         m_AdventureTimeTxtList[i].gameObject.SetActive(false);
@@ -228,7 +228,7 @@ public class LobbyUI_AdventureMenu_Select_Dice_Popup : ViewController
             componentDice.Init(diceInfo, tDice[seq].Level, diceInfo.ResIdx, tDice[seq].Type);
             if (tAdvantureTime > 0)
             {
-                componentDice.ExpLabel.text = string.Format("{0}{1}{2}", SingletonGO<StrMGR>.Instance.GetString(15, 362), "\n", ComUtils.GetFormatTime(tAdvantureTime));
+                componentDice.ExpLabel.text = string.Format("{0}{1}{2}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 362), "\n", ComUtils.GetFormatTime(tAdvantureTime));
                 componentDice.ExpLabel.gameObject.SetActive(true);
                 // The recycle list reuses item objects, so a label is registered once to avoid
                 // double countdowns.
@@ -338,7 +338,7 @@ public class LobbyUI_AdventureMenu_Select_Dice_Popup : ViewController
             if (tAdvantureTime > 0)
             {
                 go.LimitLabel.gameObject.SetActive(true);
-                go.LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 137) + ComUtils.GetFormatTime(tAdvantureTime);
+                go.LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 137) + ComUtils.GetFormatTime(tAdvantureTime);
                 if (!m_AdventureTimeTxtList.Contains(go.LimitLabel))
                 {
                     m_AdventureTimeTxtList.Add(go.LimitLabel);
