@@ -550,8 +550,8 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 
 	void Start()
 	{
-		m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
-		m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+		m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
+		m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
 
 		m_ToggleDeck1Label.text = "1";
 		m_ToggleDeck2Label.text = "2";
@@ -594,7 +594,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 			
 			MainUI_Reward_Item rewardPopup = (MainUI_Reward_Item)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(main_ui_reward_item)", null, null, GuideRewardReturnCallBack);
 			
-			var str = SingletonGO<StrMGR>.Instance.GetString(15, 399);
+			var str = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
 			rewardPopup.InitItemReward(rweardList, 1, str);
 		}
 	}
@@ -951,7 +951,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 			}	
 		}
 
-		m_DeckInfoLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), level);
+		m_DeckInfoLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level);
 
 		// This setting hides the fourth ooparts slot and the third hero slot.
 		if(AppSettings.Instance.HideSlotSS)
@@ -1019,7 +1019,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 						enchantLabel.depth		= 10;
 						unUnsedSprite.depth		= 11;
 						unUnsedLabel.depth		= 13;
-						enterLabel.text 		= SingletonGO<StrMGR>.Instance.GetString(15, 341);
+						enterLabel.text 		= SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 341);
 
 						int seq = i + 1;
 						UIUserData uiUserData = m_DeckOopartsList[i].GetComponent<UIUserData>();
@@ -1045,8 +1045,8 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 						// slot index 2 shows grade (4) and level 10.
 						if(string.IsNullOrEmpty(unUnsedLabel.text))
 						{
-							var gradeStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 2));
-							var levelStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), i == 0 ? 1 : i * 5);
+							var gradeStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 2));
+							var levelStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), i == 0 ? 1 : i * 5);
 							unUnsedLabel.text = string.Format("{0}\n{1}", gradeStr, levelStr);
 						}
 
@@ -1100,12 +1100,12 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 										limitLabel.gameObject.SetActive( true );
 										if(usageLimitTime > 0)
 										{
-											limitLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 191);
+											limitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
 											limitPeriodEffect.SetActive(false);
 										}
 										else // 만료됨
 										{
-											limitLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 195);
+											limitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 195);
 											limitPeriodEffect.SetActive(true);
 										}
 									}
@@ -1310,7 +1310,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 								// repeated taps do not stack toasts.
 								if(!LobbySceneController.Instance.m_IsToast)
 								{
-									SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1006), 
+									SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1006), 
 																									SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i),
 																									level));
 								}
@@ -1371,7 +1371,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 						UILabel enterLabel = m_DeckHeroSkillList[i].LabelList[0];
 						UILabel enchantLabel = m_DeckHeroSkillList[i].LabelList[2];
 
-						enterLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 158);
+						enterLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 158);
 						
 
 						backSprite.depth		= 6;
@@ -1400,7 +1400,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 							// The hero slot hint uses grade slot index + 3 and fixed levels 1, 15
 							// and 25 for slots 0 to 2. Like the ooparts hint, it is filled only
 							// once while the label is empty.
-							var gradeStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 3));
+							var gradeStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 3));
 							var levelValue = 0;
 							switch (i)
 							{
@@ -1414,7 +1414,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 									levelValue = 25;
 									break;
 							}
-							var levelStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), levelValue);
+							var levelStr = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), levelValue);
 							unUnsedLabel.text = string.Format("{0}\n{1}", gradeStr, levelStr);
 						}
 
@@ -1589,7 +1589,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 
 								if(!LobbySceneController.Instance.m_IsToast)
 								{
-									SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1006), 
+									SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1006), 
 																									SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i),
 																									level));
 								}
@@ -1822,31 +1822,31 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 		if(type == LobbySceneController.CharacterSortType.GradeUp)
 		{
 			m_CharacterListUpGradeUp.gradientBottom	= ComUtils.SelectedSortType_LabelColor();
-			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
 			m_CharacterCrnSort.transform.localPosition = new Vector2(m_CharacterCrnSort.transform.localPosition.x, m_CharacterListUpGradeUp.transform.localPosition.y);
 		}
 		else if(type == LobbySceneController.CharacterSortType.GradeDown)
 		{
 			m_CharacterListUpGradeDown.gradientBottom	= ComUtils.SelectedSortType_LabelColor();
-			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 61);
+			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);
 			m_CharacterCrnSort.transform.localPosition = new Vector2(m_CharacterCrnSort.transform.localPosition.x, m_CharacterListUpGradeDown.transform.localPosition.y);
 		}
 		else if(type == LobbySceneController.CharacterSortType.LevelUp)
 		{
 			m_CharacterListUpLevelUp.gradientBottom	= ComUtils.SelectedSortType_LabelColor();
-			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 64);
+			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 64);
 			m_CharacterCrnSort.transform.localPosition = new Vector2(m_CharacterCrnSort.transform.localPosition.x, m_CharacterListUpLevelUp.transform.localPosition.y);
 		}
 		else if(type == LobbySceneController.CharacterSortType.LevelDown)
 		{
 			m_CharacterListUpLevelDown.gradientBottom	= ComUtils.SelectedSortType_LabelColor();
-			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 65);
+			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 65);
 			m_CharacterCrnSort.transform.localPosition = new Vector2(m_CharacterCrnSort.transform.localPosition.x, m_CharacterListUpLevelDown.transform.localPosition.y);
 		}
 		else // 기본 초기화
 		{
 			m_CharacterListUpGradeUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+			m_CharacterCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
 			m_CharacterCrnSort.transform.localPosition = new Vector2(m_CharacterCrnSort.transform.localPosition.x, m_CharacterListUpGradeUp.transform.localPosition.y);
 		}
 	}
@@ -1897,7 +1897,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 			if(adventure != 0)
 			{
 				uiCharacterDisplayInfo.Adventure.gameObject.SetActive(true);
-				uiCharacterDisplayInfo.AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(15,213);
+				uiCharacterDisplayInfo.AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,213);
 			}
 
 			//장착가능시
@@ -1905,7 +1905,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 			{
 				uiCharacterDisplayInfo.wearLabel.gradientTop = ComUtils.WearLabel_GradientColor_Top();
 				uiCharacterDisplayInfo.wearLabel.gradientBottom = ComUtils.WearLabel_GradientColor_Bottom();
-				uiCharacterDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 96);
+				uiCharacterDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 96);
 				uiCharacterDisplayInfo.wearSprite.gameObject.SetActive(true);
 			}
 			else
@@ -1934,7 +1934,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 
 				if(isDeckUse)
 				{
-					uiCharacterDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 97), deckIdx.ToString());
+					uiCharacterDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 97), deckIdx.ToString());
 					uiCharacterDisplayInfo.wearLabel.gradientTop = ComUtils.WearDeckLabel_GradientColor_Top();
 					uiCharacterDisplayInfo.wearLabel.gradientBottom = ComUtils.WearDeckLabel_GradientColor_Bottom();
 					uiCharacterDisplayInfo.wearSprite.gameObject.SetActive(true);
@@ -2368,31 +2368,31 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 		if(type == LobbySceneController.OopartsSortType.GradeUp)
 		{
 			m_OopartsListUpGradeUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
 			m_OopartcrnSort.transform.localPosition = new Vector2(m_OopartcrnSort.transform.localPosition.x, m_OopartsListUpGradeUp.transform.localPosition.y);
 		}
 		else if(type == LobbySceneController.OopartsSortType.GradeDown)
 		{
 			m_OopartsListUpGradeDown.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 61);
+			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);
 			m_OopartcrnSort.transform.localPosition = new Vector2(m_OopartcrnSort.transform.localPosition.x, m_OopartsListUpGradeDown.transform.localPosition.y);
 		}
 		else if(type == LobbySceneController.OopartsSortType.LevelUp)
 		{
 			m_OopartsListUpLevelUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 64);
+			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 64);
 			m_OopartcrnSort.transform.localPosition = new Vector2(m_OopartcrnSort.transform.localPosition.x, m_OopartsListUpLevelUp.transform.localPosition.y);
 		}
 		else if(type == LobbySceneController.OopartsSortType.LevelDown)
 		{
 			m_OopartsListUpLevelDown.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 65);
+			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 65);
 			m_OopartcrnSort.transform.localPosition = new Vector2(m_OopartcrnSort.transform.localPosition.x, m_OopartsListUpLevelDown.transform.localPosition.y);
 		}
 		else // 기본 초기화
 		{
 			m_OopartsListUpGradeUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+			m_OopartsCrn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
 			m_OopartcrnSort.transform.localPosition = new Vector2(m_OopartcrnSort.transform.localPosition.x, m_OopartsListUpGradeUp.transform.localPosition.y);
 		}
 	}
@@ -2466,7 +2466,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 				// 장착가능시
 				if(isCheckOoparts)
 				{
-					uiOopartsDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 96);
+					uiOopartsDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 96);
 					uiOopartsDisplayInfo.wearLabel.gradientTop = new Color32(248, 209, 28, 255);
 					uiOopartsDisplayInfo.wearLabel.gradientBottom = new Color32(255, 245, 32, 255);		
 					uiOopartsDisplayInfo.wearLabel.applyGradient = true;
@@ -2491,7 +2491,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 							{
 								uiOopartsDisplayInfo.wearLabel.gradientTop = new Color32(14, 210, 19, 255);
 								uiOopartsDisplayInfo.wearLabel.gradientBottom = new Color32(12, 182, 17, 255);
-								uiOopartsDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 97), (i+1).ToString());
+								uiOopartsDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 97), (i+1).ToString());
 								isDeckUse = true;
 								break;
 							}
@@ -2550,18 +2550,18 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 						}
 						else
 						{
-							uiOopartsDisplayInfo.nameLabel.text = string.Format("[969696FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 133));
+							uiOopartsDisplayInfo.nameLabel.text = string.Format("[969696FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 133));
 						}
 						break;
 					case 5:
 						uiOopartsDisplayInfo.RentalLabel.gameObject.SetActive(true);
 						if(m_UserOopartsList[seq].UsageLimitTime > 0)
 						{
-							uiOopartsDisplayInfo.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 191);
+							uiOopartsDisplayInfo.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
 						}
 						else
 						{
-							uiOopartsDisplayInfo.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 195);
+							uiOopartsDisplayInfo.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 195);
 							uiOopartsDisplayInfo.OverObj.SetActive(true);
 						}
 						break;
@@ -3010,7 +3010,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 				// 장착가능시
 				if(isCheckHeroSkill)
 				{
-					uiHeroDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 96);
+					uiHeroDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 96);
 					uiHeroDisplayInfo.wearLabel.gradientTop = ComUtils.WearLabel_GradientColor_Top();
 					uiHeroDisplayInfo.wearLabel.gradientBottom = ComUtils.WearLabel_GradientColor_Bottom();
 					uiHeroDisplayInfo.wearSprite.gameObject.SetActive(true);
@@ -3049,7 +3049,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 					{
 						uiHeroDisplayInfo.wearLabel.gradientTop = new Color(14, 210, 19);
 						uiHeroDisplayInfo.wearLabel.gradientBottom = new Color(12, 182, 17);
-						uiHeroDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 97), deckIdx.ToString());
+						uiHeroDisplayInfo.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 97), deckIdx.ToString());
 					}
 					else
 					{
@@ -3067,9 +3067,9 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 				uiHeroDisplayInfo.unUseButton.gameObject.SetActive(false);
 				uiHeroDisplayInfo.useTrigger.gameObject.SetActive(true);
 			}
-			uiHeroDisplayInfo.unuseLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 20);
-			uiHeroDisplayInfo.useLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 19);
-			uiHeroDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 96);
+			uiHeroDisplayInfo.unuseLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 20);
+			uiHeroDisplayInfo.useLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 19);
+			uiHeroDisplayInfo.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 96);
 
 			// CharHeroSkill
 			CCharHeroInfo charHeroInfo = SingletonGO<TableMGR>.Instance.GetCharHeroInfoByIdx(heroIdx);
@@ -3107,7 +3107,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 				{
 					CCharHeroSkillInfo skillInfo = null;
 					int currentSkillIdx = charHeroInfo.Skill[0];
-					uiHeroDisplayInfo.currentGradeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 249), charHeroInfo.Stars.ToString());
+					uiHeroDisplayInfo.currentGradeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), charHeroInfo.Stars.ToString());
 
 					
 					if(charHeroInfo.Stars >= SingletonGO<TableMGR>.Instance.SystemInfoData.GetHeroGradeLimit.val)
@@ -3121,7 +3121,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 						}
 						else
 						{
-							uiHeroDisplayInfo.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+							uiHeroDisplayInfo.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
 						}
 						
 					}
@@ -3136,7 +3136,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 						}
 						else
 						{
-							uiHeroDisplayInfo.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+							uiHeroDisplayInfo.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
 						}
 					}
 
@@ -3272,8 +3272,8 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 		if(m_DataUI_HeroSkill != null && uiUserData != null)
 		{
 			// 영웅 스킬 해제
-			string title = SingletonGO<StrMGR>.Instance.GetString(15, 395);
-			string Ok = SingletonGO<StrMGR>.Instance.GetString(15, 20); // 예
+			string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 395);
+			string Ok = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 20); // 예
 			uiHeroDisplayInfo.SetDisplayDetailInfo(m_DataUI_HeroSkill.m_HeroIdx, title, Ok, "btn_basic_orang" );
 
 			int deckIdx = SingletonGO<UserAccount>.Instance.UserInfo.CurDeck.DeckIdx;
@@ -3372,7 +3372,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 			{
 			};
 
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut( SingletonGO<StrMGR>.Instance.GetString(15, 395), SingletonGO<StrMGR>.Instance.GetString(15, 332), delOk, delCancel );
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut( SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 395), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 332), delOk, delCancel );
 			
 			// Lowers the top menu by 2 below this panel so the common popup is not covered.
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -3429,7 +3429,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 		
 		if(emptySlotCount <= 0)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15,309));
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,309));
 		}
 		else
 		{
@@ -3749,7 +3749,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 
 	public void OnClickCharacterEnchantListUp()
 	{
-		SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 328));
+		SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 328));
 	}
 
 	public void OnClickBook()
@@ -3891,7 +3891,7 @@ public sealed class LobbyUI_CharacterMenu : ViewController
 		{
 		};
 		
-		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut( SingletonGO<StrMGR>.Instance.GetString(15, 903), SingletonGO<StrMGR>.Instance.GetString(15, 328), delOk, null );
+		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut( SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 903), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 328), delOk, null );
 
 		LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 	}

@@ -77,18 +77,18 @@ public sealed class LobbyUI_CharacterMenu_Ability_Detail_Info : ViewController
         List<int> abilityValue = new List<int>();
 
         //stat
-        string statName0 = SingletonGO<StrMGR>.Instance.GetString(15, 6);
-        string statName1 = SingletonGO<StrMGR>.Instance.GetString(15, 5);
-        string statName2 = SingletonGO<StrMGR>.Instance.GetString(15, 1);
-        string statName3 = SingletonGO<StrMGR>.Instance.GetString(15, 2);
-        string statName4 = SingletonGO<StrMGR>.Instance.GetString(15, 3);
-        string statName5 = SingletonGO<StrMGR>.Instance.GetString(15, 4);
-        string statName6 = SingletonGO<StrMGR>.Instance.GetString(15, 326);
-        string statName7 = SingletonGO<StrMGR>.Instance.GetString(15, 9);
-        string statName8 = SingletonGO<StrMGR>.Instance.GetString(15, 10);
-        string statName9 = SingletonGO<StrMGR>.Instance.GetString(15, 8);
-        string statName10 = SingletonGO<StrMGR>.Instance.GetString(15, 11);
-        string statName11 = SingletonGO<StrMGR>.Instance.GetString(15, 7);
+        string statName0 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+        string statName1 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+        string statName2 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+        string statName3 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+        string statName4 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+        string statName5 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
+        string statName6 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 326);
+        string statName7 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 9);
+        string statName8 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 10);
+        string statName9 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 8);
+        string statName10 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 11);
+        string statName11 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 7);
         abilityName.Add(statName0);
         abilityName.Add(statName1);
         abilityName.Add(statName2);
@@ -159,7 +159,7 @@ public sealed class LobbyUI_CharacterMenu_Ability_Detail_Info : ViewController
                 m_CharacterName.text = SingletonGO<StrMGR>.Instance.GetString(charInfo.CharNameStrIdx);
             }
 
-            m_CharacterLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), curCharLv);
+            m_CharacterLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), curCharLv);
 
             int minStatDiceControlUP = charCardInfo.StatDiceControlUP_Min;
             int minStatDiceLucky = charCardInfo.StatDiceLucky_Min;
@@ -322,12 +322,12 @@ public sealed class LobbyUI_CharacterMenu_Ability_Detail_Info : ViewController
         extraAbility[5] = (costumeData == null || costumeData.AddStatTakeOverDC_Min == -1) ? 0 : costumeData.AddStatTakeOverDC_Min;
 
         string[] extraAbilityName = new string[6];
-        extraAbilityName[0] = SingletonGO<StrMGR>.Instance.GetString(15, 6);
-        extraAbilityName[1] = SingletonGO<StrMGR>.Instance.GetString(15, 5);
-        extraAbilityName[2] = SingletonGO<StrMGR>.Instance.GetString(15, 1);
-        extraAbilityName[3] = SingletonGO<StrMGR>.Instance.GetString(15, 2);
-        extraAbilityName[4] = SingletonGO<StrMGR>.Instance.GetString(15, 3);
-        extraAbilityName[5] = SingletonGO<StrMGR>.Instance.GetString(15, 4);
+        extraAbilityName[0] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+        extraAbilityName[1] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+        extraAbilityName[2] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+        extraAbilityName[3] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+        extraAbilityName[4] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+        extraAbilityName[5] = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
 
         int[] extraAbilityMax = new int[6];
         extraAbilityMax[0] = (costumeData != null) ? costumeData.AddStatDiceControlUP_Max : 0;

@@ -223,11 +223,11 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         // 강화가이드
         if (m_Data_Char_EnchantTgt.m_Type == 5)
         {
-            m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 989);
+            m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 989);
         }
         else
         {
-            m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 109);
+            m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 109);
         }
 
         if (m_CharBatchSelect.gradeBtnList.Count > 0)
@@ -309,7 +309,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             };
 
             string content = string.Empty;
-            content = SingletonGO<StrMGR>.Instance.GetString(15, 56);   // 골드가 부족해서 캐릭터를 강화할 수 없습니다 \n 상점으로 이동해 골드를 구매하시겠습니까?
+            content = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);   // 골드가 부족해서 캐릭터를 강화할 수 없습니다 \n 상점으로 이동해 골드를 구매하시겠습니까?
 
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(
                 string.Empty, content, ok, cancel);
@@ -414,11 +414,11 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
 
             if (m_Data_Char_EnchantTgt.m_Type == 5)
             {
-                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 989);
+                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 989);
             }
             else
             {
-                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 109);
+                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 109);
             }
 
             //캐릭터 강화하여 레벨업 정보  Team에 전송 - 아시아만 해당
@@ -478,12 +478,12 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         int characterExp = m_Data_Char_EnchantTgt.m_Exp;
 
         List<string> statNameList = new List<string>();
-        string control = SingletonGO<StrMGR>.Instance.GetString(15, 6);
-        string lucky = SingletonGO<StrMGR>.Instance.GetString(15, 5);
-        string endow = SingletonGO<StrMGR>.Instance.GetString(15, 1);
-        string build = SingletonGO<StrMGR>.Instance.GetString(15, 2);
-        string toll = SingletonGO<StrMGR>.Instance.GetString(15, 3);
-        string takeover = SingletonGO<StrMGR>.Instance.GetString(15, 4);
+        string control = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+        string lucky = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+        string endow = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+        string build = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+        string toll = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+        string takeover = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
         statNameList.Add(control);
         statNameList.Add(lucky);
         statNameList.Add(endow);
@@ -533,8 +533,8 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             }
 
             m_PrevChar.charGrade.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
-            m_PrevChar.charLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), characterLevel.ToString());
-            m_PrevChar.currentLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), characterLevel.ToString());
+            m_PrevChar.charLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), characterLevel.ToString());
+            m_PrevChar.currentLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), characterLevel.ToString());
             m_PrevChar.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
             m_PrevChar.gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
 
@@ -722,12 +722,12 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         int curCharExp = m_Data_Char_EnchantTgt.m_Exp;
 
         List<string> statNameList = new List<string>();
-        string control = SingletonGO<StrMGR>.Instance.GetString(15, 6);
-        string lucky = SingletonGO<StrMGR>.Instance.GetString(15, 5);
-        string endow = SingletonGO<StrMGR>.Instance.GetString(15, 1);
-        string build = SingletonGO<StrMGR>.Instance.GetString(15, 2);
-        string toll = SingletonGO<StrMGR>.Instance.GetString(15, 3);
-        string takeover = SingletonGO<StrMGR>.Instance.GetString(15, 4);
+        string control = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+        string lucky = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+        string endow = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+        string build = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+        string toll = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+        string takeover = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
         statNameList.Add(control);
         statNameList.Add(lucky);
         statNameList.Add(endow);
@@ -935,8 +935,8 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
                     {
                         nextCharExp = curCharLvUpExpInfo.Lv[nextCharLevel - 1];
                         nextCharLevel = curMaxLevel;
-                        m_NextChar.charLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), curMaxLevel.ToString());
-                        m_NextChar.enchantLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), curMaxLevel.ToString());
+                        m_NextChar.charLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), curMaxLevel.ToString());
+                        m_NextChar.enchantLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), curMaxLevel.ToString());
                     }
                     else
                     {
@@ -954,8 +954,8 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
                         }
 
                         nextCharLevel = nextCharLevel;
-                        m_NextChar.charLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), nextCharLevel.ToString());
-                        m_NextChar.enchantLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), nextCharLevel.ToString());
+                        m_NextChar.charLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), nextCharLevel.ToString());
+                        m_NextChar.enchantLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), nextCharLevel.ToString());
                     }
 
                     // 최대 경험치일 경우 '0'으로 만들어줌.
@@ -1326,7 +1326,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
                     {
                         go.gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
                         go.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
-                        go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), enchatCharLevel.ToString());
+                        go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), enchatCharLevel.ToString());
                         go.gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
 
                         // Set CharName String.
@@ -1452,11 +1452,11 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
 
             if (m_Data_Char_EnchantTgt.m_Type == 5)
             {
-                m_CharacterListEmptyLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 303);     // "더 이상 같은 캐릭터를 강화할 수 없습니다"
+                m_CharacterListEmptyLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 303);     // "더 이상 같은 캐릭터를 강화할 수 없습니다"
             }
             else
             {
-                m_CharacterListEmptyLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 111);     // "강화 가능한 캐릭터가 없습니다."
+                m_CharacterListEmptyLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 111);     // "강화 가능한 캐릭터가 없습니다."
             }
 
             m_CharacterListEmptyLabel.gameObject.SetActive(true);
@@ -1510,7 +1510,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             {
                 go.gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
                 go.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
-                go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), enchatCharLevel.ToString());
+                go.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), enchatCharLevel.ToString());
                 go.gradeSpriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
 
                 // Set CharName String.
@@ -1596,7 +1596,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
 
         if (_data.m_Adventure != 0)
         {
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 114));
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 114));
             return;
         }
 
@@ -1608,7 +1608,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         {
             if (isResultOverMaxLevel == true)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 113));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 113));
                 return;
             }
 
@@ -1630,17 +1630,17 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
 
         if (m_Data_CharEnchantList.Count > 0)
         {
-            m_EnchantBottomInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 112), m_Data_CharEnchantList.Count);     // '{0}'장의 캐릭터가 선택되었습니다.
+            m_EnchantBottomInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 112), m_Data_CharEnchantList.Count);     // '{0}'장의 캐릭터가 선택되었습니다.
         }
         else
         {
             if (m_Data_Char_EnchantTgt.m_Type == 5)
             {
-                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 989);
+                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 989);
             }
             else
             {
-                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 109);
+                m_EnchantBottomInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 109);
             }
         }
 
@@ -1671,7 +1671,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             RemoveFromEnchantList(_data);
         }
 
-        m_EnchantBottomInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 112), m_Data_CharEnchantList.Count);     // '{0}'장의 캐릭터가 선택되었습니다.
+        m_EnchantBottomInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 112), m_Data_CharEnchantList.Count);     // '{0}'장의 캐릭터가 선택되었습니다.
 
         NextCharacterEnchantInfo();
         // The material list is rebuilt one frame later, after the click on its own item has
@@ -1833,8 +1833,8 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             };
 
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(
-                SingletonGO<StrMGR>.Instance.GetString(15, 107),     // 확인  
-                SingletonGO<StrMGR>.Instance.GetString(15, 105),     // 캐릭터를 강화 재료로 선택시 포함된 카드의 강화보상을 받을 수 없습니다. 강화 재료로 사용하시겠습니까?
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 107),     // 확인  
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 105),     // 캐릭터를 강화 재료로 선택시 포함된 카드의 강화보상을 받을 수 없습니다. 강화 재료로 사용하시겠습니까?
                 ok, cancel);
 
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -1860,8 +1860,8 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             };
 
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(
-                SingletonGO<StrMGR>.Instance.GetString(15, 107),     // 확인  
-                SingletonGO<StrMGR>.Instance.GetString(15, 106),     // 캐릭터를 강화 재료로 선택시 캐릭터 강화 단계도 강화 재료에 포합됩니다. 강화 재료로 사용하시겠습니까?
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 107),     // 확인  
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 106),     // 캐릭터를 강화 재료로 선택시 캐릭터 강화 단계도 강화 재료에 포합됩니다. 강화 재료로 사용하시겠습니까?
                 ok, cancel);
 
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -1961,7 +1961,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         SetCharacterSortList(LobbySceneController.CharacterSortType.GradeUp);
         m_CharListUp.rootObj.SetActive(false);
 
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.gradeUp.transform.localPosition.y);
     }
 
@@ -1970,7 +1970,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         SetCharacterSortList(LobbySceneController.CharacterSortType.GradeDown);
         m_CharListUp.rootObj.SetActive(false);
 
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 61);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.gradeDown.transform.localPosition.y);
     }
 
@@ -1979,7 +1979,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         SetCharacterSortList(LobbySceneController.CharacterSortType.LevelUp);
         m_CharListUp.rootObj.SetActive(false);
 
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 64);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 64);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.levelUp.transform.localPosition.y);
     }
 
@@ -1989,7 +1989,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
         SetCharacterSortList(LobbySceneController.CharacterSortType.LevelDown);
         m_CharListUp.rootObj.SetActive(false);
 
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 65);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 65);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_CharListUp.levelDown.transform.localPosition.y);
     }
     #endregion
@@ -2102,8 +2102,8 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             };
 
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(
-                SingletonGO<StrMGR>.Instance.GetString(15, 107),     // 확인  
-                SingletonGO<StrMGR>.Instance.GetString(15, 105),     // 캐릭터를 강화 재료로 선택시 포함된 카드의 강화보상을 받을 수 없습니다. 강화 재료로 사용하시겠습니까?
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 107),     // 확인  
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 105),     // 캐릭터를 강화 재료로 선택시 포함된 카드의 강화보상을 받을 수 없습니다. 강화 재료로 사용하시겠습니까?
                 ok, cancel);
 
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -2155,7 +2155,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
                         // The toast shows only when the very first card is refused, meaning
                         // nothing was added. The grade then stays unchecked instead of toggling.
                         if(i == 0) {
-                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 113));
+                            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 113));
                             isMaxLvCheck = true;
                         }
 
@@ -2165,7 +2165,7 @@ public sealed class LobbyUI_CharacterMenu_Character_Enchant_Popup : ViewControll
             }
         }
 
-        m_EnchantBottomInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 112), m_Data_CharEnchantList.Count);
+        m_EnchantBottomInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 112), m_Data_CharEnchantList.Count);
         NextCharacterEnchantInfo();
         SetCharacterEnchantInfo();
         SetCharacterEnchantList(m_Data_CharList);

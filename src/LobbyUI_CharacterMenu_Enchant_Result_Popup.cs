@@ -224,12 +224,12 @@ public sealed class LobbyUI_CharacterMenu_Enchant_Result_Popup : ViewController 
         // The title order must match int_maxStatList and the stat order on the card: control,
         // luck, start money, build cost, toll cost, take-over. Row i of m_CharStatList displays
         // entry i.
-        string str_stat_title1 = SingletonGO<StrMGR>.Instance.GetString(15, 6);
-        string str_stat_title2 = SingletonGO<StrMGR>.Instance.GetString(15, 5);
-        string str_stat_title3 = SingletonGO<StrMGR>.Instance.GetString(15, 1);
-        string str_stat_title4 = SingletonGO<StrMGR>.Instance.GetString(15, 2);
-        string str_stat_title5 = SingletonGO<StrMGR>.Instance.GetString(15, 3);
-        string str_stat_title6 = SingletonGO<StrMGR>.Instance.GetString(15, 4);
+        string str_stat_title1 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+        string str_stat_title2 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+        string str_stat_title3 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+        string str_stat_title4 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+        string str_stat_title5 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+        string str_stat_title6 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
 
         str_statList.Add(str_stat_title1);
         str_statList.Add(str_stat_title2);

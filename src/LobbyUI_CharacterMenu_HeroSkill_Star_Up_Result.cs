@@ -137,7 +137,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result : ViewControl
                 m_DataUI_HeroSkill.m_PieceCnt           = dataUI_HeroSkill.m_PieceCnt;
             }
 
-            m_conditionLbl.text = string.Format("{0}{1}", SingletonGO<StrMGR>.Instance.GetString(29, 165), SingletonGO<StrMGR>.Instance.GetString(15, 16));
+            m_conditionLbl.text = string.Format("{0}{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 165), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 16));
 
             LevelInfo((int)Intent["prevLevel"], (int)Intent["curLevel"]);
         }
@@ -234,7 +234,7 @@ public sealed class LobbyUI_CharacterMenu_HeroSkill_Star_Up_Result : ViewControl
         // The upgrade clip is picked by star count, so the animation needs a clip named for every
         // reachable grade.
         m_Animation.Play("hero_upgrade_ani" + hero.Stars.ToString());
-        m_starLbl.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 249), hero.Stars.ToString());
+        m_starLbl.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), hero.Stars.ToString());
         m_conditionLbl.text = SingletonGO<StrMGR>.Instance.GetString(hskill.ConditionStrIdx);
         m_actionLbl.text    = string.Format(SingletonGO<StrMGR>.Instance.GetString(hskill.ActionStrIdx), hskill.Aparam[0], hskill.Aparam[1], hskill.Aparam[2]);
         m_HeroName.text = SingletonGO<StrMGR>.Instance.GetString(cinfo.CharNameStrIdx);

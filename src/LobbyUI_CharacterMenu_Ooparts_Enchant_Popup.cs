@@ -177,7 +177,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                 {
                     var colorHexStr = ColorUtility.ToHtmlStringRGBA(ComUtils.OopartsGradeColorConverter(opartsInfo.grade));
                     var strGrade = "[" + colorHexStr + "]" + SingletonGO<TableMGR>.Instance.OopartsGradeConverter(opartsInfo.grade) + "[-]";
-                    m_EnchantLimitInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 318), strGrade, growupInfo.MaxEnhance.ToString());
+                    m_EnchantLimitInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 318), strGrade, growupInfo.MaxEnhance.ToString());
                 }
             }
         }
@@ -284,7 +284,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                 {
                     var colorHexStr = ColorUtility.ToHtmlStringRGBA(ComUtils.OopartsGradeColorConverter(opartsInfo.grade));
                     var strGrade = "[" + colorHexStr + "]" + SingletonGO<TableMGR>.Instance.OopartsGradeConverter(opartsInfo.grade) + "[-]";
-                    m_EnchantLimitInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 318), strGrade, growupInfo2.MaxEnhance.ToString());
+                    m_EnchantLimitInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 318), strGrade, growupInfo2.MaxEnhance.ToString());
 
                     var infoData = SingletonGO<TableMGR>.Instance.GetOopartsSkillInfoByIdx(opartsInfo.Skill[0]);
                     if (infoData != null)
@@ -297,11 +297,11 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                             // level still missing up to the max. With Sprob 50, a step of 3, a max
                             // of 10 and level 4, that is 50 - 6 * 3 = 32.
                             int enhanceProb = infoData.Sprob - ((growupInfo2.MaxEnhance - opartsLevel) * infoData.SProbANum);
-                            m_SelectOopartsSkillInfo.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), enhanceProb) + "[-]";
+                            m_SelectOopartsSkillInfo.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), enhanceProb) + "[-]";
                         }
                         else if (infoData.Sprob < 100)
                         {
-                            m_SelectOopartsSkillInfo.text += "\n[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), infoData.Sprob) + "[-]";
+                            m_SelectOopartsSkillInfo.text += "\n[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), infoData.Sprob) + "[-]";
                         }
 
                         m_SelectNextOopartsSkillInfo.text = SingletonGO<StrMGR>.Instance.GetString(infoData.ConditionStrIdx) + " " + "[9BC1FFFF]" + SetOopartsSkillText(infoData, growupInfo2.MaxEnhance - opartsLevel - 1) + "[-]";
@@ -310,11 +310,11 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                             // Same rule for the next level, which is one step closer to the max.
                             // With the numbers above this gives 50 - 5 * 3 = 35.
                             int enhanceProb = infoData.Sprob - ((growupInfo2.MaxEnhance - opartsLevel - 1) * infoData.SProbANum);
-                            m_SelectNextOopartsSkillInfo.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), enhanceProb) + "[-]";
+                            m_SelectNextOopartsSkillInfo.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), enhanceProb) + "[-]";
                         }
                         else if (infoData.Sprob < 100)
                         {
-                            m_SelectNextOopartsSkillInfo.text += "\n[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), infoData.Sprob) + "[-]";
+                            m_SelectNextOopartsSkillInfo.text += "\n[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), infoData.Sprob) + "[-]";
                         }
                     }
                 }
@@ -485,8 +485,8 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                         m_EnchantFailBonusPercentValue = m_DataUI_Ooparts.m_MinLevelupRate;
                         // The chance is truncated toward zero, not rounded, when it is shown, so
                         // 40.5 displays as 40.
-                        m_EnchantProbValue.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 138), ((int)totalEbchtPoint).ToString());
-                        m_EnchantBonusValue.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 138), m_EnchantFailBonusPercentValue.ToString());
+                        m_EnchantProbValue.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 138), ((int)totalEbchtPoint).ToString());
+                        m_EnchantBonusValue.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 138), m_EnchantFailBonusPercentValue.ToString());
 
                         m_EnchantProbText.gameObject.SetActive(true);
                         m_EnchantProbValue.gameObject.SetActive(true);
@@ -516,7 +516,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                 UI_CommonPopup.DelCancel delCancel = () =>
                 {
                 };
-                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 56), delOk, delCancel);
+                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56), delOk, delCancel);
                 LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
             }
             else
@@ -636,7 +636,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                 m_DataUI_Ooparts.m_MinLevelupRate = updatedOopart.MinLevelupRate;
 
                 m_EnchantFailBonusPercentValue = m_DataUI_Ooparts.m_MinLevelupRate;	//기존 스트링에 정확한 값을 대입시켜준다.
-                skillText = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 319), m_EnchantFailBonusPercentValue.ToString());
+                skillText = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 319), m_EnchantFailBonusPercentValue.ToString());
 
                 popupIntent.Add("faillinfo", skillText);
                 popupIntent.Add("resultinfo", m_DataUI_Ooparts);
@@ -836,7 +836,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
 
                         if (isWear)
                         {
-                            go.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 96);
+                            go.wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 96);
                             go.wearLabel.gradientTop = new Color32(248, 209, 28, 255);
                             go.wearLabel.gradientBottom = new Color32(255, 245, 32, 255);
                             go.wearSprite.gameObject.SetActive(true);
@@ -858,7 +858,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                                         // The wear label shows the other deck's 1-based number.
                                         // The outer loop is not left early, so a later deck that
                                         // holds the same item sets the label again.
-                                        go.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 97), (i + 1).ToString());
+                                        go.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 97), (i + 1).ToString());
                                         isVector = true;
                                         break;
                                     }
@@ -916,7 +916,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                         }
                         else
                         {
-                            go.nameLabel.text = string.Format("[969696FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 133));
+                            go.nameLabel.text = string.Format("[969696FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 133));
                         }
                     }
                     else
@@ -1041,7 +1041,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                                 UI_CommonPopup.DelCancel delCancel = () =>
                                 {
                                 };
-                                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 167), delOk, delCancel);
+                                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 167), delOk, delCancel);
                                 LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
                             }
                             else if (dataUI_Ooparts_obj.m_Level > 0) // 강화 비용 획득 체크
@@ -1053,7 +1053,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                                 UI_CommonPopup.DelCancel delCancel = () =>
                                 {
                                 };
-                                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 168), delOk, delCancel);
+                                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 168), delOk, delCancel);
                                 LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
                             }
                             else
@@ -1086,7 +1086,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                             UI_CommonPopup.DelCancel delCancel = () =>
                             {
                             };
-                            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 167), delOk, delCancel);
+                            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 167), delOk, delCancel);
                             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
                         }
                         else if (m_DataUI_Ooparts_Select.m_Level > 0)
@@ -1098,7 +1098,7 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
                             UI_CommonPopup.DelCancel delCancel = () =>
                             {
                             };
-                            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 168), delOk, delCancel);
+                            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 168), delOk, delCancel);
                             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
                         }
                         else
@@ -1158,28 +1158,28 @@ public class LobbyUI_CharacterMenu_Ooparts_Enchant_Popup : ViewController
         // positions change.
         ResetOopartsEnchant();
         SetOopartsEnchantSortList(LobbySceneController.OopartsSortType.GradeUp);
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUpGradeUp.transform.localPosition.y);
     }
     public void OnClickOopartsListUpGradeDown()
     {
         ResetOopartsEnchant();
         SetOopartsEnchantSortList(LobbySceneController.OopartsSortType.GradeDown);
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 61);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUpGradeDown.transform.localPosition.y);
     }
     public void OnClickOopartsListUpLevelUp()
     {
         ResetOopartsEnchant();
         SetOopartsEnchantSortList(LobbySceneController.OopartsSortType.LevelUp);
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 64);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 64);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUpLevelUp.transform.localPosition.y);
     }
     public void OnClickOopartsListUpLevelDown()
     {
         ResetOopartsEnchant();
         SetOopartsEnchantSortList(LobbySceneController.OopartsSortType.LevelDown);
-        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 65);
+        m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 65);
         m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUpLevelDown.transform.localPosition.y);
     }
 

@@ -148,12 +148,12 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
 
     private void SetUI_Text_OnStart()
     {
-        m_SellOopartsInfoText.text = SingletonGO<StrMGR>.Instance.GetString(15, 299);  // 장비를 선택하세요.
+        m_SellOopartsInfoText.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 299);  // 장비를 선택하세요.
 
         //--------------------------------------------------------------
         // Refine : Sell_Ooparts Text 초기화
         //--------------------------------------------------------------
-        m_SellTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 178) + SingletonGO<StrMGR>.Instance.GetString(15, 26);  // 장비 판매 
+        m_SellTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 178) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 26);  // 장비 판매 
 
         //--------------------------------------------------------------
         // 장비 등급 텍스트
@@ -176,7 +176,7 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
         m_CashIcon.gameObject.SetActive(false);     // Cash 아이콘
 
         m_SellButton.isEnabled = false;      // 판매버튼 비활성화
-        m_SellOopartsInfoText.text = SingletonGO<StrMGR>.Instance.GetString(15, 299);  // 장비를 선택하세요.
+        m_SellOopartsInfoText.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 299);  // 장비를 선택하세요.
         m_SellOopartsPrice.text = ComUtils.GetComma(0); // 판매금액 0G
 
         InitDataOopartsList();
@@ -189,7 +189,7 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
         m_SellOopartsEmptyLabel.gameObject.SetActive(true);      // "판매정보 표시하기 위한 장비가 없습니다."     
         m_GoldIcon.gameObject.SetActive(true);      // Gold 아이콘 
         m_CashIcon.gameObject.SetActive(false);     // Cash 아이콘
-        m_SellOopartsInfoText.text = SingletonGO<StrMGR>.Instance.GetString(15, 299);  // 장비를 선택하세요.
+        m_SellOopartsInfoText.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 299);  // 장비를 선택하세요.
         m_SellOopartsPrice.text = ComUtils.GetComma(0); // 판매금액 0G
     }
 
@@ -221,8 +221,8 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
             {
             };
 
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(15, 178) + SingletonGO<StrMGR>.Instance.GetString(15, 26),
-            string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 305), m_Data_OopartsSellList.Count.ToString()), Ok, Cancel, null, null, null, string.Empty, string.Empty);
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 178) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 26),
+            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 305), m_Data_OopartsSellList.Count.ToString()), Ok, Cancel, null, null, null, string.Empty, string.Empty);
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
         }
     }
@@ -237,7 +237,7 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
             refresh = true;
             m_IsSold = true;
             m_Data_OopartsSellList.Clear();
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 134), 0, ToastType.toast_default, 1f);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 134), 0, ToastType.toast_default, 1f);
             LobbySceneController.Instance.performanceAddGold(m_SellCoin.transform);
             CreateContents();
         }
@@ -364,7 +364,7 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
                     }
                 }
             }
-            m_SellOopartsInfoText.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 305), m_Data_OopartsSellList.Count.ToString());    // {0}개의 장비 획득 가능
+            m_SellOopartsInfoText.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 305), m_Data_OopartsSellList.Count.ToString());    // {0}개의 장비 획득 가능
             m_SellOopartsPrice.text = ComUtils.GetComma(sellPrice);
             m_SellButton.isEnabled = true;
         }
@@ -469,11 +469,11 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
                     info.RentalLabel.gameObject.SetActive(true);
                     if (userOopartsList[seq].m_UsageLimitTime > 0)
                     {
-                        info.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 191);
+                        info.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
                     }
                     else
                     {
-                        info.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 195);
+                        info.RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 195);
                         info.OverObj.SetActive(true);
                     }
                 }
@@ -544,7 +544,7 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
                     }
                     else
                     {
-                        go.nameLabel.text = string.Format("[969696FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 133));
+                        go.nameLabel.text = string.Format("[969696FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 133));
                     }
 
                 }
@@ -681,8 +681,8 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
             };
 
             string grade = SingletonGO<TableMGR>.Instance.OopartsGradeConverter(dataUI_Ooparts_obj.m_Grade);
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(15, 129), // 판매
-            string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 173), grade), Ok, Cancel, null, null, null, //{0} 등급 장비는 진행하시겠습니까?     
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 129), // 판매
+            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 173), grade), Ok, Cancel, null, null, null, //{0} 등급 장비는 진행하시겠습니까?     
             string.Empty, string.Empty);
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 
@@ -707,8 +707,8 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
             };
 
 
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(15, 129), // 판매
-            SingletonGO<StrMGR>.Instance.GetString(15, 175), Ok, Cancel, null, null, null, string.Empty, string.Empty);
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 129), // 판매
+            SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 175), Ok, Cancel, null, null, null, string.Empty, string.Empty);
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 
             return true;
@@ -773,31 +773,31 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
         if (oopartsSortType == LobbySceneController.OopartsSortType.GradeUp)
         {
             m_OopartsListUp.gradeUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
             m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUp.gradeUp.transform.localPosition.y);
         }
         else if (oopartsSortType == LobbySceneController.OopartsSortType.GradeDown)
         {
             m_OopartsListUp.gradeDown.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 61);
+            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 61);
             m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUp.gradeDown.transform.localPosition.y);
         }
         else if (oopartsSortType == LobbySceneController.OopartsSortType.LevelUp)
         {
             m_OopartsListUp.levelUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 64);
+            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 64);
             m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUp.levelUp.transform.localPosition.y);
         }
         else if (oopartsSortType == LobbySceneController.OopartsSortType.LevelDown)
         {
             m_OopartsListUp.levelDown.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 65);
+            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 65);
             m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUp.levelDown.transform.localPosition.y);
         }
         else
         {
             m_OopartsListUp.gradeUp.gradientBottom = ComUtils.SelectedSortType_LabelColor();
-            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 60);
+            m_SortLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 60);
             m_SortObj.transform.localPosition = new Vector2(m_SortObj.transform.localPosition.x, m_OopartsListUp.gradeUp.transform.localPosition.y);
         }
     }
@@ -971,8 +971,8 @@ public sealed class LobbyUI_CharacterMenu_Ooparts_Sell_Popup : ViewController
 
 
             string gradeString = SingletonGO<TableMGR>.Instance.OopartsGradeConverter(grade);
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(15, 129), // 판매
-            string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 173), gradeString), Ok, Cancel, null, null, null, //{0} 등급 장비는 진행하시겠습니까?     
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 129), // 판매
+            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 173), gradeString), Ok, Cancel, null, null, null, //{0} 등급 장비는 진행하시겠습니까?     
             string.Empty, string.Empty);
             LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 
