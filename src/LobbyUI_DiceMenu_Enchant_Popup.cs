@@ -439,7 +439,7 @@ public class LobbyUI_DiceMenu_Enchant_Popup : ViewController
 
             if (LobbySceneController.Instance.m_IsToast == false)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 245), SingletonGO<StrMGR>.Instance.GetString(t_DiceInfo.DiceNameStrIdx)), 0, ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 245), SingletonGO<StrMGR>.Instance.GetString(t_DiceInfo.DiceNameStrIdx)), 0, ToastType.toast_default, 1f);
             }
 
             // Bars reset here so the refresh after the dice list response animates from zero to
@@ -508,14 +508,14 @@ public class LobbyUI_DiceMenu_Enchant_Popup : ViewController
         if (currencyType == CurrencyType.gold)
         {
             t_MyMoney = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
-            t_ItemName = SingletonGO<StrMGR>.Instance.GetString(15, 56);
-            t_ItemShopString = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+            t_ItemName = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
+            t_ItemShopString = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
             t_Dic.Add("category", "gold");
         }
         else if (currencyType == CurrencyType.cash)
         {
             t_MyMoney = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
-            t_ItemName = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+            t_ItemName = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
         }
 
         if (t_MyMoney < price)

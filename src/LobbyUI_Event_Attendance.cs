@@ -117,7 +117,7 @@ public class LobbyUI_Event_Attendance : ViewController
 
     void SetUI()
     {
-        EventDate.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 924), StartDate, EndDate);
+        EventDate.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 924), StartDate, EndDate);
     }
 
     /// <summary>

@@ -65,7 +65,7 @@ public class LobbyUI_Friend_FacebookInviteList : ViewController
             m_inviteUsersList = res.InviteUsersList.current;
 
             // The "/20" is a fixed cap shown next to the server's count.
-            m_CurrentInviteCount.text = string.Format("{0} {1}/{2}", SingletonGO<StrMGR>.Instance.GetString(15, 939), res.InviteCount, 20);
+            m_CurrentInviteCount.text = string.Format("{0} {1}/{2}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 939), res.InviteCount, 20);
             for (int i = 0; i < UnityHelper.MonoSingleton<FacebookManager>.Instance.UserFriends.Count; i++)
             {
                 FaceBookData Data = new FaceBookData();

@@ -166,8 +166,8 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		m_UserItemDisplayInfolList[0].nameLabel.text = SingletonGO<UserAccount>.Instance.UserInfo.NickName;
 		for (int i = 0; i < m_UserItemDisplayInfolList.Count; i++)
 		{
-			m_UserItemDisplayInfolList[i].wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 337);
-			m_UserItemDisplayInfolList[i].MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(15, 29);
+			m_UserItemDisplayInfolList[i].wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 337);
+			m_UserItemDisplayInfolList[i].MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 29);
 		}
 		if (Intent != null)
 		{
@@ -253,7 +253,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		UnityHelper.Network.ResponseFriendBattleInviteResult responseFriendBattleInviteResult = packetEvent.Create<UnityHelper.Network.ResponseFriendBattleInviteResult>();
 		if (responseFriendBattleInviteResult.Result == 0)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1014), friendUserNickname), 0, ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1014), friendUserNickname), 0, ToastType.toast_default, 2f);
 		}
 	}
 
@@ -266,13 +266,13 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		{
 		case UnityHelper.Network.ResponseFriendBattleInvite.State.PLAYING:
 		case UnityHelper.Network.ResponseFriendBattleInvite.State.MATCHING:
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 482), friendUserNickname), 0, ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 482), friendUserNickname), 0, ToastType.toast_default, 2f);
 			break;
 		case UnityHelper.Network.ResponseFriendBattleInvite.State.DISCONNECTED:
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1013), friendUserNickname), 0, ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1013), friendUserNickname), 0, ToastType.toast_default, 2f);
 			break;
 		case UnityHelper.Network.ResponseFriendBattleInvite.State.DENIED:
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 481), friendUserNickname), 0, ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 481), friendUserNickname), 0, ToastType.toast_default, 2f);
 			break;
 		}
 	}
@@ -284,7 +284,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		UnityHelper.MonoSingleton<GameClient>.Instance.OnErrorEvent.RemoveAllListeners();
 		if (UnityHelper.MonoSingleton<GameClient>.Instance.IsEnterGame)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(15, 680), delegate
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 680), delegate
 			{
 				UnityHelper.MonoSingleton<GameClient>.Instance.IsEnterGame = false;
 				ErrorCallBack();
@@ -292,7 +292,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		}
 		else
 		{
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), exception.Message, delegate
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), exception.Message, delegate
 			{
 				UnityHelper.MonoSingleton<GameClient>.Instance.IsEnterGame = false;
 				ErrorCallBack();
@@ -541,14 +541,14 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 				{
 					m_UserItemDisplayInfolList[tIndex].Adventure.spriteName = m_ReadySprite;
 					m_UserItemDisplayInfolList[tIndex].AdventureLabel.color = new Color32(254, 20, 97, byte.MaxValue);
-					m_UserItemDisplayInfolList[tIndex].AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 902);
+					m_UserItemDisplayInfolList[tIndex].AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 902);
 				}
 			}
 			else
 			{
 				m_UserItemDisplayInfolList[tIndex].Adventure.spriteName = m_WaitSprite;
 				m_UserItemDisplayInfolList[tIndex].AdventureLabel.color = new Color32(254, 20, 97, byte.MaxValue);
-				m_UserItemDisplayInfolList[tIndex].AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 903);
+				m_UserItemDisplayInfolList[tIndex].AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 903);
 			}
 		}
 		m_UserItemDisplayInfolList[tIndex].nameLabel.text = playerinfo.Nickname.ToString();
@@ -560,7 +560,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		int stageLV = pvpStageInfoByChapterId.StageLV;
 		if (stageLV > 0)
 		{
-			m_UserItemDisplayInfolList[tIndex].ArenaNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 144) + pvpStageInfoByChapterId.StageLV;
+			m_UserItemDisplayInfolList[tIndex].ArenaNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144) + pvpStageInfoByChapterId.StageLV;
 		}
 		else
 		{
@@ -660,15 +660,15 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			{
 				if (i < 2)
 				{
-					m_UserItemDisplayInfolList[i].LeftTime.text = SingletonGO<StrMGR>.Instance.GetString(15, 603);
+					m_UserItemDisplayInfolList[i].LeftTime.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 603);
 				}
 				else
 				{
-					m_UserItemDisplayInfolList[i].LeftTime.text = SingletonGO<StrMGR>.Instance.GetString(15, 604);
+					m_UserItemDisplayInfolList[i].LeftTime.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 604);
 					if (m_IsMaster)
 					{
 						m_IsTeamChange = true;
-						m_UserItemDisplayInfolList[i].MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(15, 338);
+						m_UserItemDisplayInfolList[i].MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 338);
 						if (i < m_PlayerInfo.Count)
 						{
 							m_UserSetting[i + 2].SetActive(true);
@@ -712,7 +712,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		// A ready non-master cannot leave and gets a toast instead; they must unready first.
 		if (myPlayerInfo != null && !m_IsMaster && myPlayerInfo.Ready == 1)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 845), 0, ToastType.toast_default, 2f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 845), 0, ToastType.toast_default, 2f);
 			return;
 		}
 		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_USER_INFO, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
@@ -728,7 +728,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		{
 			if (UnityHelper.MonoSingleton<GameClient>.Instance.State == GameClient.RequestState.Connect)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 675));
+				SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 675));
 				UnityHelper.MonoSingleton<GameClient>.Instance.AddPacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
 				PacketSend.GameRoomOut("FRIENDLY");
 			}
@@ -739,7 +739,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		}
 		else if (UnityHelper.MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 635));
+			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 635));
 			UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient.AddPacketEventListener(ResponsePacketDefine.OUT_LOBBY, OnReceiveOutLobby);
 			UnityHelper.Network.PacketSend.OutLobby(UnityHelper.MonoSingleton<LobbyClient>.Instance.SocketClient, UnityHelper.Network.RequestOutLobby.Create());
 		}
@@ -758,7 +758,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 	{
 		UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_OUT, ReceiveGameRoomOut);
 		UnityHelper.MonoSingleton<GameClient>.Instance.OnErrorEvent.RemoveAllListeners();
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 674));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 674));
 		UnityHelper.MonoSingleton<GameClient>.Instance.OnCloseEvent.AddListener(OnGameServerClose);
 		// Close ends in OnGameServerClose, which is registered just before so the close event is
 		// not missed.
@@ -770,7 +770,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		UnityHelper.MonoSingleton<GameClient>.Instance.OnCloseEvent.RemoveListener(OnGameServerClose);
 		if (UnityHelper.MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 633));
+			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 633));
 			OnLobbyServerClose();
 		}
 		else
@@ -799,7 +799,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		// screen stays open.
 		if (responseOutLobby.Result != 1)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(15, 634), delegate
+			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 634), delegate
 			{
 			});
 		}
@@ -807,7 +807,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		{
 			// The indicator stays up and the screen is not removed here, so some other close
 			// handling is expected to remove it.
-			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 633));
+			SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 633));
 		}
 		else
 		{
@@ -914,7 +914,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 
 	private void ChangeTeam(int tIndex)
 	{
-		m_UserItemDisplayInfolList[tIndex].LeftTime.text = SingletonGO<StrMGR>.Instance.GetString(15, 603);
+		m_UserItemDisplayInfolList[tIndex].LeftTime.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 603);
 	}
 
 	public void OnClickInvite()
@@ -972,7 +972,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 			UI_CommonPopup.DelCancel cancel = delegate
 			{
 			};
-			string message = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 809), nickname);
+			string message = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 809), nickname);
 			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, message, ok, cancel, null, null, null, string.Empty, string.Empty);
 			// Lowers the top menu below this panel, which appears to let the confirmation popup
 			// sit above it.
@@ -987,7 +987,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 
 	public void OnClickPlay()
 	{
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 677));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 677));
 		// If the server does not answer within 5 seconds, the indicator is stopped so the UI is
 		// not left blocked.
 		Invoke("InvokeAreYouReady", 5f);
@@ -1049,7 +1049,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 	private void SelectMap(int stageLevel)
 	{
 		m_StageLevel = stageLevel;
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 686));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 686));
 		m_MapIdx = SingletonGO<TableMGR>.Instance.SocialMapInfoData.FindFromSocialMapIdx(m_StageLevel).MapIdx;
 		SetStageInfoSetting();
 		SendInfo(100, -1L, "CHAPTER_WORLDHERO", m_MapIdx, m_StageLevel, m_MapSizeType, m_HandsType);
@@ -1076,7 +1076,7 @@ public sealed class LobbyUI_FriendlyMatch : ViewController {
 		long longValue = packetEvent.GetLongValue("UserId");
 		if (SingletonGO<UserAccount>.Instance.UserInfo.UserId == longValue)
 		{
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 842), 0, ToastType.toast_default, 3f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 842), 0, ToastType.toast_default, 3f);
 			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_USER_INFO, SingletonGO<AppMGR>.Instance.ReceiveGameUserInfo);
 			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_READY_TO_GO, SingletonGO<AppMGR>.Instance.ReceiveReadyToGo);
 			UnityHelper.MonoSingleton<GameClient>.Instance.RemovePacketEventListener(ResponsePacketDefine.GAME_ROOM_CONFIG_INFO, SingletonGO<AppMGR>.Instance.OnGameRoomConfigInfo);

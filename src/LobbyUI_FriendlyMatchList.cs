@@ -54,8 +54,8 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
     {
         AllowBackKey = true;
 
-        m_Title.text = SingletonGO<StrMGR>.Instance.GetString(29, 139);
-        m_Refresh.text = SingletonGO<StrMGR>.Instance.GetString(15, 494);
+        m_Title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 139);
+        m_Refresh.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 494);
 
         // When FriendList is present, the keys RoomFriendList, ServerId, RoomKey and RoomId must
         // also be there. The int casts and ToString throw if any of them is missing or null.
@@ -288,7 +288,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                     if (m_List[i].UserId == response.rUserID)
                     {
                         SingletonGO<ViewControllerMGR>.Instance.ShowToast(
-                            string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1014), m_List[i].NickName)
+                            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1014), m_List[i].NickName)
                             , 0, Global.ToastType.toast_default, 2f);
                         break;
                     }
@@ -316,7 +316,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                         // refresh or reopen, which drops it.
                         m_List[i].InviteState = 10;
                         SingletonGO<ViewControllerMGR>.Instance.ShowToast(
-                            string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 482), m_List[i].NickName)
+                            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 482), m_List[i].NickName)
                             , 0, Global.ToastType.toast_default, 2f);
                         break;
                     }
@@ -332,7 +332,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                         m_List[i].Connected = 0;
                         m_List[i].LoginDate = 0;
                         SingletonGO<ViewControllerMGR>.Instance.ShowToast(
-                            string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1013), m_List[i].NickName)
+                            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1013), m_List[i].NickName)
                             , 0, Global.ToastType.toast_default, 2f);
                         break;
                     }
@@ -346,7 +346,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                     {
                         m_List[i].InviteState = 99;
                         SingletonGO<ViewControllerMGR>.Instance.ShowToast(
-                            string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 481), m_List[i].NickName)
+                            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 481), m_List[i].NickName)
                             , 0, Global.ToastType.toast_default, 2f);
                         break;
                     }
@@ -406,7 +406,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                         displayInfo.gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower();
                         displayInfo.frontGradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(charCardInfo.Grade).ToLower() + "2";
 
-                        displayInfo.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), tList[seq].CharLevel.ToString());
+                        displayInfo.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), tList[seq].CharLevel.ToString());
 
                         CostumeDataInfo costumedata = SingletonGO<TableMGR>.Instance.CostumeData.FindFromCostumeIdx(charCardInfo.CostumeIdx);
                         if (costumedata != null)
@@ -443,7 +443,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                 // in the player's current PvP chapter.
                 CPvpStageInfo temp2 = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(pvpChapterInfo.ChapterID, tList[seq].BattlePt);
                 int level = temp2.StageLV;
-                   displayInfo.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 144) + level.ToString();
+                   displayInfo.ExpLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144) + level.ToString();
                 displayInfo.nameLabel.text = tList[seq].NickName;
 
 
@@ -495,13 +495,13 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                             // in ArenaNameLabel, and the unused label is hidden.
                             if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                             {
-                                displayInfo.SenderName.text = SingletonGO<StrMGR>.Instance.GetString(15, 899);
+                                displayInfo.SenderName.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
                                 displayInfo.SenderName.gameObject.SetActive(true);
                                 displayInfo.ArenaNameLabel.gameObject.SetActive(false);
                             }
                             else
                             {
-                                displayInfo.ArenaNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 899);
+                                displayInfo.ArenaNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 899);
                                 displayInfo.SenderName.gameObject.SetActive(false);
                                 displayInfo.ArenaNameLabel.gameObject.SetActive(true);
                             }
@@ -513,13 +513,13 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                             displayInfo.MailInfo.gameObject.SetActive(false);
                             if (AppSettings.Instance.CurrentLanguage == AppSettings.eSupportLanguage.kr)
                             {
-                                displayInfo.SenderName.text = SingletonGO<StrMGR>.Instance.GetString(15, 896);
+                                displayInfo.SenderName.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 896);
                                 displayInfo.SenderName.gameObject.SetActive(true);
                                 displayInfo.ArenaNameLabel.gameObject.SetActive(false);
                             }
                             else
                             {
-                                displayInfo.ArenaNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 896);
+                                displayInfo.ArenaNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 896);
                                 displayInfo.SenderName.gameObject.SetActive(false);
                                 displayInfo.ArenaNameLabel.gameObject.SetActive(true);
 
@@ -531,7 +531,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                             displayInfo.SenderName.gameObject.SetActive(false);
                             displayInfo.ArenaNameLabel.gameObject.SetActive(false);
                             displayInfo.MailInfo.gameObject.SetActive(true);
-                            displayInfo.MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(29, 82);
+                            displayInfo.MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 82);
 
                             displayInfo.spriteSelect.gameObject.SetActive(false);
                             collider.enabled = true;
@@ -550,7 +550,7 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                     displayInfo.wearSprite.color = Color.white;
                     displayInfo.wearLabel.color = new Color32(21, 253, 228, 255);
                     displayInfo.wearLabel.text = "on";
-                    displayInfo.LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 465);
+                    displayInfo.LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 465);
                 }
                 else
                 {
@@ -563,14 +563,14 @@ public sealed class LobbyUI_FriendlyMatchList : ViewController
                     displayInfo.LeftTime.gameObject.SetActive(false);
                     displayInfo.Gauge.gameObject.SetActive(false);
                     displayInfo.spriteNew.spriteName = "img_friend_contact_off";
-                    displayInfo.MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(15, 600);
+                    displayInfo.MailInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 600);
                     displayInfo.MailInfo.color = new Color32(19, 8, 45, 255);
                     displayInfo.MailInfo.effectStyle = UILabel.Effect.None;
 
                     displayInfo.wearSprite.color = new Color32(116, 131, 144, 255);
                     displayInfo.wearLabel.color = new Color32(112, 112, 112, 255);
                     displayInfo.wearLabel.text = "off";
-                    displayInfo.LimitLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 601), ComUtils.GetFormatTimeFriend(tList[seq].LoginDate));
+                    displayInfo.LimitLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 601), ComUtils.GetFormatTimeFriend(tList[seq].LoginDate));
 
                 }
                 // NGUI binds this by method name. The two parameters must match

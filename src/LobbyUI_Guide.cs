@@ -74,7 +74,7 @@ public sealed class LobbyUI_Guide : ViewController
             yield return null;
         UISceneLoadingTodaysMap.Instance.Progress = 0;
         UISceneLoadingTodaysMap.Instance.Open();
-        UISceneLoadingTodaysMap.Instance.Play(StrMGR.Instance.GetString(15, 684));
+        UISceneLoadingTodaysMap.Instance.Play(StrMGR.Instance.GetString(Category.OUTGAMEUI, 684));
         UISceneLoadingTodaysMap.Instance.Progress = 0;
         while (!operation.isDone)
         {
@@ -97,7 +97,7 @@ public sealed class LobbyUI_Guide : ViewController
             yield return null;
         UISceneLoading.Instance.Progress = 0;
         UISceneLoading.Instance.Open();
-        UISceneLoading.Instance.Play(StrMGR.Instance.GetString(15, 684));
+        UISceneLoading.Instance.Play(StrMGR.Instance.GetString(Category.OUTGAMEUI, 684));
         UISceneLoading.Instance.Progress = 0;
         while (!operation.isDone)
         {
@@ -140,8 +140,8 @@ public sealed class LobbyUI_Guide : ViewController
                 {
                 };
                 
-                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(15, 626),
-                                                                             SingletonGO<StrMGR>.Instance.GetString(15, 627),
+                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626),
+                                                                             SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 627),
                                                                              ch,
                                                                              cha);
 

@@ -83,7 +83,7 @@ public sealed class LobbyUI_MailBoxReceiveAll : ViewController
         // Sorting must happen before the row callback is built and the list is initialized,
         // because each row is looked up by its position in the sorted list.
         SortMailList(tMailList);
-        BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 13);
+        BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);
 
         // The recycle list calls this for each row as it becomes visible, and rows are reused
         // while scrolling, so every row must be fully set up again each time.

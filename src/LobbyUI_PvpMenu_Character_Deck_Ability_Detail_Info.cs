@@ -80,20 +80,20 @@ public sealed class LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info : ViewCon
 		List< int > statMaxNumList = new List< int >();
 
 		// 캐릭터 스탯 라벨
-		string diceControlUpLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 6 );	// 주사위 조절 증가
-		string diceLuckChanceLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 5 );	// 주사위 운명 확률
-		string initialCashUpLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 1 );	// 초기 자금 증가
-		string buildingDiscountLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 2 );	// 건물 건축 할인 증가
-		string usageFeeDiscountLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 3 );	// 통행료 스킬 할인 증가
-		string buildbuy_cotrolLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 4 );	// 건물 매수증가
-		string bankruptProbLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 326 );	// 파산확률 감소
+		string diceControlUpLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 6 );	// 주사위 조절 증가
+		string diceLuckChanceLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 5 );	// 주사위 운명 확률
+		string initialCashUpLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 1 );	// 초기 자금 증가
+		string buildingDiscountLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 2 );	// 건물 건축 할인 증가
+		string usageFeeDiscountLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 3 );	// 통행료 스킬 할인 증가
+		string buildbuy_cotrolLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 4 );	// 건물 매수증가
+		string bankruptProbLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 326 );	// 파산확률 감소
 
 		// 주사위 스탯 라벨
-		string islandTurnUpLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 9 );		// 무인도 시간 증가
-		string earnNenUpLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 10 );		// 네잎클로버 획득 증가
-		string hasNenUpLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 8 );			// 봉급 증가
-		string bonusIncomeUpLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 11 );	// 보너스 수입 증가
-		string loanBonusUpLabel = SingletonGO<StrMGR>.Instance.GetString( 15, 7 );		// 채굴량 증가
+		string islandTurnUpLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 9 );		// 무인도 시간 증가
+		string earnNenUpLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 10 );		// 네잎클로버 획득 증가
+		string hasNenUpLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 8 );			// 봉급 증가
+		string bonusIncomeUpLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 11 );	// 보너스 수입 증가
+		string loanBonusUpLabel = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 7 );		// 채굴량 증가
 
 		// 스탯 라벨
 		statLabelList.Add( diceControlUpLabel );
@@ -146,7 +146,7 @@ public sealed class LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info : ViewCon
 				m_CharacterName.text = SingletonGO<StrMGR>.Instance.GetString( charResInfo.CharNameStrIdx );
 			}
 
-			m_CharacterLevel.text = string.Format( SingletonGO<StrMGR>.Instance.GetString( 15, 50 ), userLevel );
+			m_CharacterLevel.text = string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 50 ), userLevel );
 
 			int statDiceControlUPMin = charCardInfo.StatDiceControlUP_Min;
 			int statDiceLuckyMin = charCardInfo.StatDiceLucky_Min;
@@ -431,7 +431,7 @@ public sealed class LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info : ViewCon
 						}
 						else
 						{
-							heroInfoLabel.text = string.Format( "[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString( 29, 176 ) );
+							heroInfoLabel.text = string.Format( "[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI2, 176 ) );
 						}
 					}
 				}
@@ -478,11 +478,11 @@ public sealed class LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info : ViewCon
 
 								if ( oopartsSkillInfo.SProbANum > 0 )
 								{
-									skillText += string.Format( SingletonGO<StrMGR>.Instance.GetString( 15, 747 ), skillProb );
+									skillText += string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 747 ), skillProb );
 								}
 								else
 								{
-									skillText += string.Format( SingletonGO<StrMGR>.Instance.GetString( 15, 747 ), oopartsSkillInfo.Sprob );
+									skillText += string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 747 ), oopartsSkillInfo.Sprob );
 								}
 
 								oopartsInfoLabel.color = Color.gray;
@@ -495,11 +495,11 @@ public sealed class LobbyUI_PvpMenu_Character_Deck_Ability_Detail_Info : ViewCon
 
 								if ( oopartsSkillInfo.SProbANum > 0 )
 								{
-									skillText += "[FF5565FF]" + string.Format( SingletonGO<StrMGR>.Instance.GetString( 15, 747 ), skillProb ) + "[-]";
+									skillText += "[FF5565FF]" + string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 747 ), skillProb ) + "[-]";
 								}
 								else
 								{
-									skillText += "[FF5565FF]" + string.Format( SingletonGO<StrMGR>.Instance.GetString( 15, 747 ), oopartsSkillInfo.Sprob ) + "[-]";
+									skillText += "[FF5565FF]" + string.Format( SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 747 ), oopartsSkillInfo.Sprob ) + "[-]";
 								}
 							}
 

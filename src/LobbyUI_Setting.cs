@@ -838,8 +838,8 @@ public class LobbyUI_Setting : ViewController
 		{
 		};
 
-		string title = SingletonGO<StrMGR>.Instance.GetString(15, 641);
-		string msg = SingletonGO<StrMGR>.Instance.GetString(15, 642);
+		string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 641);
+		string msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 642);
 
 		SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(title, msg, ok, cancel );
 
@@ -848,7 +848,7 @@ public class LobbyUI_Setting : ViewController
 
 	public void OnClickFBLogOut()
 	{
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15,724));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,724));
 		// Back is blocked so the settings cannot be sent and the popup closed while logout is in
 		// progress.
 		AllowBackKey = false;
@@ -884,7 +884,7 @@ public class LobbyUI_Setting : ViewController
 		{
 			if(LobbySceneController.Instance.m_IsToast == false)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15,835), 0, ToastType.toast_default);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,835), 0, ToastType.toast_default);
 			}
 		}
 		else
@@ -898,8 +898,8 @@ public class LobbyUI_Setting : ViewController
 			{	
 			};
 
-			string title = SingletonGO<StrMGR>.Instance.GetString(15, 641);
-			string msg = SingletonGO<StrMGR>.Instance.GetString(15, 640);
+			string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 641);
+			string msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 640);
 
 			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(title, msg, ok, cancel );
 
@@ -988,7 +988,7 @@ public class LobbyUI_Setting : ViewController
 		AndroidJavaObject clipboard = currentActivityObj.Call<AndroidJavaObject>("getSystemService", "clipboard");
 
 		clipboard.Call ("setText", LVersion.text);
-		SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15,639), 0, ToastType.toast_default);
+		SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,639), 0, ToastType.toast_default);
 	}
 
 	public void OnClickBtnUserIDCopy()
@@ -998,13 +998,13 @@ public class LobbyUI_Setting : ViewController
 		AndroidJavaObject clipboard = currentActivityObj.Call<AndroidJavaObject>("getSystemService", "clipboard");
 
 		clipboard.Call ("setText", LUserID.text);
-		SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15,639), 0, ToastType.toast_default);
+		SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,639), 0, ToastType.toast_default);
 	}
 
 	public void OnClickGoTutorial()
 	{
-		var title = SingletonGO<StrMGR>.Instance.GetString(15,626);
-		var content = SingletonGO<StrMGR>.Instance.GetString(15,627);
+		var title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,626);
+		var content = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,627);
 
 		// 튜토리얼 시작.
 		UI_CommonPopup.DelOk ok = delegate ()
@@ -1063,7 +1063,7 @@ public class LobbyUI_Setting : ViewController
 
 		// Scene Loading UI 호출
 		UISceneLoadingTodaysMap.Instance.Open();
-		UISceneLoadingTodaysMap.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(15,684));
+		UISceneLoadingTodaysMap.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,684));
 		UISceneLoadingTodaysMap.Instance.Progress = 0f;
 
 		while(operation.isDone == false)
@@ -1096,7 +1096,7 @@ public class LobbyUI_Setting : ViewController
 
 		// Scene Loading UI 호출
 		UISceneLoading.Instance.Open();
-		UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(15,684));
+		UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,684));
 		UISceneLoading.Instance.Progress = 0f;
 
 		while(operation.isDone == false)
@@ -1133,7 +1133,7 @@ public class LobbyUI_Setting : ViewController
 		{
 		};
         
-        var title = SingletonGO<StrMGR>.Instance.GetString(29, 121);
+        var title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 121);
         var account = WhichLoginType((NetworkCommon.AccountType)index);
 
         // String 121 is a format string, and the target provider's name fills its slot.
@@ -1244,7 +1244,7 @@ public class LobbyUI_Setting : ViewController
 				{
 					return;
 				};
-                string textFormat = SingletonGO<StrMGR>.Instance.GetString(29, 119);
+                string textFormat = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 119);
                 string type = WhichLoginType(ChangeAccountType);
 
                 string myAccount = WhichLoginType(SingletonGO<UserAccount>.Instance.UserLogin.LoginType);

@@ -67,7 +67,7 @@ public sealed class LobbyUI_ShopMenu : ViewController
 		if (response.Success)
 		{
 			SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.CreateContents();
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast((SingletonGO<StrMGR>.Instance.GetString(15, 579)), 0, ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast((SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 579)), 0, ToastType.toast_default, 1f);
 		}
 	}
 
