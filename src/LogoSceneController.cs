@@ -191,7 +191,7 @@ public sealed class LogoSceneController : MonoBehaviour
 
         if ( Application.internetReachability == NetworkReachability.NotReachable )
         {
-            string text = SingletonGO<StrMGR>.Instance.GetString( Category.UNKNOWN , SingletonGO<StrMGR>.Instance.GetString( 15 , 665 ) );
+            string text = SingletonGO<StrMGR>.Instance.GetString( Category.UNKNOWN , SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI , 665 ) );
 
             // The popup retries this same check, so it reappears until a network is reachable, and
             // it cannot be closed with the back key.

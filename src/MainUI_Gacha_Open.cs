@@ -24,8 +24,8 @@ public sealed class MainUI_Gacha_Open : ViewController
 	public override void CreateContents()
 	{
         SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.gameObject.SetActive(false);
-        m_lbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 364);
-        m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 253);
+        m_lbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 364);
+        m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 253);
         m_Bg.SetActive(false);
 
         LobbySceneController.Instance.m_LobbyUITopMenu.m_AlertPopUpMission.gameObject.SetActive(false);

@@ -48,7 +48,7 @@ public class MainUI_SnsFriendJoin : ViewController
 	{
 		if (m_Step < m_SnsList.Count) 
         {
-            m_SnsNameInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 879), m_SnsList[m_Step].nickname);
+            m_SnsNameInfoLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 879), m_SnsList[m_Step].nickname);
             SetProfileImage(m_SnsList[m_Step].snsId);
             m_Step++;
 		} 

@@ -98,7 +98,7 @@ public sealed class MainUI_Story : ViewController
         animationStart = false;
         SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.UpdateToggleTopMenu(on: true);
         m_DisableWhileAniPlaying.gameObject.SetActive(true);
-        m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 71);
+        m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 71);
         // Builds the list only when no book is open; reopening with a book open just shows the
         // saved book again.
         if (IsEnterFromLobby && !IsBookOpen)
@@ -352,7 +352,7 @@ public sealed class MainUI_Story : ViewController
                         book.spriteSelect.spriteName = storyResourceInfoByResIdx.HeroImageOff;
                         book.SetMaterial(storyResourceInfoByResIdx.BookBgOff + "_img");
                         book.wearSprite.gameObject.SetActive(true);
-                        book.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(chapterInfo.OpenMissionIDX), chapterInfo.Aparam.ToString()) + "\n" + string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 2), m_StoryActive[activeIdx].MissionCount);
+                        book.wearLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(chapterInfo.OpenMissionIDX), chapterInfo.Aparam.ToString()) + "\n" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 2), m_StoryActive[activeIdx].MissionCount);
                     }
 
                     if (book.nameLabel != null)
@@ -401,7 +401,7 @@ public sealed class MainUI_Story : ViewController
     {
         AllowBackKey = false;
         UICamera.ignoreAllEvents = true;
-        m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 72);
+        m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 72);
         StartCoroutine("coBookOpen", m_ActiveObj[0]);
     }
 
@@ -425,7 +425,7 @@ public sealed class MainUI_Story : ViewController
 
             AllowBackKey = false;
             UICamera.ignoreAllEvents = true;
-            m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 72);
+            m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 72);
             StartCoroutine("coBookOpen", m_ActiveObj[i]);
             UnityHelper.MonoSingleton<AnalyticsManager>.Instance.StoryBook();
             break;
@@ -645,22 +645,22 @@ public sealed class MainUI_Story : ViewController
                 string stageFileName = SelectModeInfo.StageFileName;
                 CItemNewInfo itemNewInfoByIdx = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(SelectModeInfo.OneStarItemIdx);
                 CResItemInfo resItemInfoByResIdx = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(itemNewInfoByIdx.Idx);
-                limitLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 154);
+                limitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 154);
                 winCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(SelectModeInfo.WinTx), SelectModeInfo.OneStarTurns);
                 tip.text = SingletonGO<StrMGR>.Instance.GetString(SelectModeInfo.TipTx);
-                getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 371), SelectModeInfo.OneStarTurns);
+                getCondition.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 371), SelectModeInfo.OneStarTurns);
                 rewardIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItemInfoByResIdx.IconSpriteName);
                 rewardName.text = SingletonGO<StrMGR>.Instance.GetString(itemNewInfoByIdx.NameStrIdx);
                 rewardCount.text = "x " + SelectModeInfo.OneStarItemCnt;
                 CItemNewInfo itemNewInfoByIdx2 = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(SelectModeInfo.TwoStarItemIdx);
                 CResItemInfo resItemInfoByResIdx2 = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(itemNewInfoByIdx2.Idx);
-                getCondition2.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 371), SelectModeInfo.TwoStarTurns);
+                getCondition2.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 371), SelectModeInfo.TwoStarTurns);
                 rewardIcon2.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItemInfoByResIdx2.IconSpriteName);
                 rewardName2.text = SingletonGO<StrMGR>.Instance.GetString(itemNewInfoByIdx2.NameStrIdx);
                 rewardCount2.text = "x " + SelectModeInfo.TwoStarItemCnt;
                 CItemNewInfo itemNewInfoByIdx3 = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(SelectModeInfo.ThreeStarItemIdx);
                 CResItemInfo resItemInfoByResIdx3 = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(itemNewInfoByIdx3.Idx);
-                getCondition3.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 371), SelectModeInfo.ThreeStarTurns);
+                getCondition3.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 371), SelectModeInfo.ThreeStarTurns);
                 rewardIcon3.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItemInfoByResIdx3.IconSpriteName);
                 rewardName3.text = SingletonGO<StrMGR>.Instance.GetString(itemNewInfoByIdx3.NameStrIdx);
                 rewardCount3.text = "x " + SelectModeInfo.ThreeStarItemCnt;
@@ -772,7 +772,7 @@ public sealed class MainUI_Story : ViewController
                     WarningStart.SetActive(true);
                     m_warningLabel.color = Color.white;
                     m_warningLabel.effectStyle = UILabel.Effect.None;
-                    m_warningLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 372);
+                    m_warningLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 372);
                 }
 
                 // Toggling the book off and on makes the widgets under it refresh after the label
@@ -821,7 +821,7 @@ public sealed class MainUI_Story : ViewController
         GO_ChapterBookPopUP.SetActive(false);
         closeButton.SetActive(true);
         WarningStart.SetActive(false);
-        m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 71);
+        m_TitleLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 71);
         StartCoroutine("coBookClose");
     }
 

@@ -150,7 +150,7 @@ public sealed class MainUI_Toast : ViewController
 				else
 				{
 					_toastString = string.Empty;
-					_toastStringDetail = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+					_toastStringDetail = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
 				}
 			}
 		}

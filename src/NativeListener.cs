@@ -119,17 +119,17 @@ public class NativeListener : MonoBehaviour
                     Debug.Log("MJOnLoginResult_Android-Failed");
 
                     // Failure, cancel and unknown results all show the same message.
-                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(15, 814);
+                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 814);
                     break;
                 case "Cancel":
                     Debug.Log("MJOnLoginResult_Android-Cancel");
 
-                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(15, 814);
+                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 814);
                     break;
                 default:
                     Debug.LogError("Unknown MJOnLoginResult_Android result:" + result);
 
-                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(15, 814);
+                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 814);
                     break;
             }
 
@@ -178,15 +178,15 @@ public class NativeListener : MonoBehaviour
                     break;
                 case "Failed":
                     Debug.Log("MJOnLoginResult_IOS-Failed");
-                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(15, 814);
+                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 814);
                     break;
                 case "Cancel":
                     Debug.Log("MJOnLoginResult_IOS-Cancel");
-                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(15, 814);
+                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 814);
                     break;
                 default:
                     Debug.LogError("Unknown MJOnLoginResult_IOS result:" + result);
-                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(15, 814);
+                    errorMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 814);
                     break;
             }
 
@@ -239,11 +239,11 @@ public class NativeListener : MonoBehaviour
                 break;
             case "Failed":
                 Debug.Log("MJonPayResult_Android-Failed");
-                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(15, 847);
+                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 847);
                 break;
             case "Cancel":
                 Debug.Log("MJonPayResult_Android-Cancel");
-                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(15, 846);
+                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 846);
                 break;
             default:
                 Debug.LogError("Unknown MJonPayResult_Android result:" + result);
@@ -282,11 +282,11 @@ public class NativeListener : MonoBehaviour
                 break;
             case "Failed":
                 Debug.Log("MJonPayResult_IOS-Failed");
-                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(15, 847);
+                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 847);
                 break;
             case "Cancel":
                 Debug.Log("MJonPayResult_IOS-Cancel");
-                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(15, 846);
+                MJPurchasedResult.Error = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 846);
                 break;
             default:
                 Debug.LogError("Unknown MJonPayResult_IOS result:" + result);

@@ -344,7 +344,7 @@ public class SocketMGR : MonoBehaviour
         if (lastSocketErrorFlag)
         {
             lastSocketErrorFlag = false;
-            GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(29, 259), lastSocketError, () =>
+            GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 259), lastSocketError, () =>
             {
                 lastSocketError = null;
                 // Confirming the socket error box always starts a reconnect to the stored Address
@@ -356,7 +356,7 @@ public class SocketMGR : MonoBehaviour
         if (lastNormalErrorFlag)
         {
             lastNormalErrorFlag = false;
-            GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(29, 259), lastNormalError, () =>
+            GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 259), lastNormalError, () =>
             {
                 lastNormalError = null;
             });
@@ -423,7 +423,7 @@ public class SocketMGR : MonoBehaviour
             SingletonGO<AppMGR>.Instance.ExitGame();
         };
 
-        GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(15, 679), dOk, dCancel);
+        GameController.Instance.ShowMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 679), dOk, dCancel);
     }
 
     public void AddEventListener(int serverPacket, Action<PacketEvent> listener)
@@ -1122,8 +1122,8 @@ public class SocketMGR : MonoBehaviour
         };
 
         SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(
-                SingletonGO<StrMGR>.Instance.GetString(14, 99),
-                SingletonGO<StrMGR>.Instance.GetString(14, 100),
+                SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 99),
+                SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 100),
                 dOk, null, null, null, null);
     }
 

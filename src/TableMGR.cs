@@ -778,25 +778,25 @@ public sealed class TableMGR : SingletonGO<TableMGR>
         switch (grade)
         {
             case (int)eCharacterGrade.Grade1:
-                returnValue = SingletonGO<StrMGR>.Instance.GetString(15, 42);
+                returnValue = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 42);
                 break;
             case (int)eCharacterGrade.Grade2:
-                returnValue = SingletonGO<StrMGR>.Instance.GetString(15, 43);
+                returnValue = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 43);
                 break;
             case (int)eCharacterGrade.Grade3:
-                returnValue = SingletonGO<StrMGR>.Instance.GetString(15, 44);
+                returnValue = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 44);
                 break;
             case (int)eCharacterGrade.Grade4:
-                returnValue = SingletonGO<StrMGR>.Instance.GetString(15, 45);
+                returnValue = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 45);
                 break;
 			case (int)eCharacterGrade.Grade5:
-                returnValue = SingletonGO<StrMGR>.Instance.GetString(15, 46);
+                returnValue = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 46);
                 break;
 			case (int)eCharacterGrade.Grade6:
-                returnValue = SingletonGO<StrMGR>.Instance.GetString(15, 47);
+                returnValue = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 47);
                 break;
 			case (int)eCharacterGrade.Grade7:
-                returnValue = SingletonGO<StrMGR>.Instance.GetString(15, 48);
+                returnValue = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 48);
                 break;
         }
         return returnValue;
@@ -843,19 +843,19 @@ public sealed class TableMGR : SingletonGO<TableMGR>
         switch (grade)
         {
             case (int)eHeroGrade.Grade1:
-                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 249), (int)eHeroGrade.Grade1);
+                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), (int)eHeroGrade.Grade1);
                 break;
             case (int)eHeroGrade.Grade2:
-                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 249), (int)eHeroGrade.Grade2);
+                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), (int)eHeroGrade.Grade2);
                 break;
             case (int)eHeroGrade.Grade3:
-                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 249), (int)eHeroGrade.Grade3);
+                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), (int)eHeroGrade.Grade3);
                 break;
 			case (int)eHeroGrade.Grade4:
-                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 249), (int)eHeroGrade.Grade4);
+                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), (int)eHeroGrade.Grade4);
                 break;
 			case (int)eHeroGrade.Grade5:
-                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 249), (int)eHeroGrade.Grade5);
+                returnValue = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 249), (int)eHeroGrade.Grade5);
                 break; 
         }
         return returnValue;

@@ -1974,7 +1974,7 @@ public sealed class TutorialStage : MonoBehaviour
 	{
 		MonoSingleton<TutorialBlockManager>.Instance.EnableCollider = false;
 		WebRequest.UserInfo(ResponseUserInfo);
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 668)));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 668)));
 	}
 
 	private void ResponseUserInfo(WebResponse.ResponseData response)
