@@ -245,7 +245,7 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 				}
 				else	// 아보카르트같은 영웅 스킬이 없는 캐릭터를 위해 만든거임
 				{
-					BlessBlock.m_BlessHeroInfo.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+					BlessBlock.m_BlessHeroInfo.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
 				}
 			}
 			break;
@@ -292,9 +292,9 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 		NormalBlock.m_NormalName.text = SingletonGO<StrMGR>.Instance.GetString(m_RecData.NameStr);
 		NormalBlock.m_NormalFlag.spriteName = m_FlagName;
 		NormalBlock.m_NormalLandMarkIcon.MakePixelPerfect(); //등록된 사진의 사이즈로 조정
-		NormalBlock.m_NormalTakeOverTitle.text = SingletonGO<StrMGR>.Instance.GetString(14, 3);
-		NormalBlock.m_NormalChangeBless.text = SingletonGO<StrMGR>.Instance.GetString(14, 8);
-		NormalBlock.m_NormalChangeTitle.text = SingletonGO<StrMGR>.Instance.GetString(14, 5);
+		NormalBlock.m_NormalTakeOverTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 3);
+		NormalBlock.m_NormalChangeBless.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 8);
+		NormalBlock.m_NormalChangeTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 5);
 
 		//건물 변경 뿐일때는 안보여준다.
 		if (m_RecData.EventId > 0)
@@ -328,13 +328,13 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 			switch (i)
 			{
 			case 0:
-				levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 0);
+				levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 0);
 				break;
 			case 1:
-				levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 1);
+				levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 1);
 				break;
 			case 2:
-				levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 2);
+				levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 2);
 				break;
 			default:
 				break;
@@ -349,7 +349,7 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 	private void ShowTransport()
 	{
 		m_RootObjList[4].SetActive(true);
-		TransportBlock.m_TransportTitle.text = SingletonGO<StrMGR>.Instance.GetString(14, 14);
+		TransportBlock.m_TransportTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 14);
 		TransportBlock.m_TransportBuyTitle.text = SingletonGO<StrMGR>.Instance.GetString(m_RecData.DescStr);
 
 		for (int i = 0; i < TransportBlock.m_TransportList.Count; i++)
@@ -430,12 +430,12 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 
 				if (NameStrIndex != -1)
 				{
-					NameLabel.text = SingletonGO<StrMGR>.Instance.GetString(1, NameStrIndex);
+					NameLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.BLOCK, NameStrIndex);
 				}
 
 				if (InfoStrIndex != -1)
 				{
-					InfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, InfoStrIndex);
+					InfoLabel.text = SingletonGO<StrMGR>.Instance.GetString((int)Category.INGAMEUI, InfoStrIndex);
 				}
 			}
 		}
@@ -448,7 +448,7 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 	private void ShowTour()
 	{
 		m_RootObjList[5].SetActive(true);
-		TourBlock.m_TourName.text = SingletonGO<StrMGR>.Instance.GetString(14, 113);
+		TourBlock.m_TourName.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 113);
 		TourBlock.m_TourFlag.gameObject.SetActive(false);
 		TourBlock.m_TourTypetitle.gameObject.SetActive(false);
 		int BuffProbability = 1;
@@ -484,12 +484,12 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 			}
 
 			// Titles are 1-based: entry 0 shows level 1.
-			LevelTitleLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 11), (i + 1));
+			LevelTitleLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 11), (i + 1));
 			switch (i)
 			{
-			case 0: BuffValueLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 245); break;
-			case 1: BuffValueLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 246); break;
-			case 2: BuffValueLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 247); break;
+			case 0: BuffValueLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 245); break;
+			case 1: BuffValueLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 246); break;
+			case 2: BuffValueLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 247); break;
 			}
 		}
 		TourBlock.m_TourDesc.text = SingletonGO<StrMGR>.Instance.GetString(m_RecData.DescStr);
@@ -499,7 +499,7 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 	{
 		m_RootObjList[2].SetActive(true);
 
-		GoldKeyBlock.m_GoldKeyName.text = SingletonGO<StrMGR>.Instance.GetString(14, 19);
+		GoldKeyBlock.m_GoldKeyName.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 19);
 		GoldKeyBlock.m_GoldKeyInfo.text = SingletonGO<StrMGR>.Instance.GetString(m_RecData.DescStr);
 	}
 
@@ -558,7 +558,7 @@ public sealed class UIBlockDisplayInfo : UIItemDisplayInfo
 		}
 
 		StartBlock.m_StartName.text = SingletonGO<StrMGR>.Instance.GetString(m_RecData.NameStr);
-		StartBlock.m_StartChangeTitle.text = SingletonGO<StrMGR>.Instance.GetString(14, 21);
+		StartBlock.m_StartChangeTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 21);
 
 		if (m_RecData.EventId > 0)
 			StartBlock.m_StartChange.SetActive(true);

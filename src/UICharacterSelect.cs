@@ -74,7 +74,7 @@ public sealed class UICharacterSelect : MonoBehaviour
 		// is built.
 		yield return new WaitForEndOfFrame();
 
-        characterNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 910);
+        characterNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 910);
 
         //set stat max number
         statInnerList.Add(SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatDiceControlUPValue().MaxPT);
@@ -85,12 +85,12 @@ public sealed class UICharacterSelect : MonoBehaviour
         statInnerList.Add(SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatTakeOverDCValue().MaxPT);
 
         // grab character stat name string
-        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(15, 6));
-        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(15, 5));
-        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(15, 1));
-        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(15, 2));
-        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(15, 3));
-        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(15, 4));
+        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6));
+        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5));
+        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1));
+        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2));
+        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3));
+        selectstatNameList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4));
 
         UIPreviewCharacter first = null;
 
@@ -136,9 +136,9 @@ public sealed class UICharacterSelect : MonoBehaviour
 		int charIdx = selected.CharIdx;
 		CCharCardInfo SelectCharCardInfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(charIdx, true);
 		string charGrade = SingletonGO<TableMGR>.Instance.CharacterGradeConverter(SelectCharCardInfo.Grade);
-		string popupTitle = SingletonGO<StrMGR>.Instance.GetString(15, 626);
+		string popupTitle = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
 		// The literal "1" fills the second format slot of the confirmation string.
-		string popupMessage = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 906), charGrade, "1", SingletonGO<StrMGR>.Instance.GetCharacterName(charIdx));
+		string popupMessage = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 906), charGrade, "1", SingletonGO<StrMGR>.Instance.GetCharacterName(charIdx));
 		CreateMessageBox(popupTitle, popupMessage, ok, cancel);
 	}
 	
@@ -279,7 +279,7 @@ public sealed class UICharacterSelect : MonoBehaviour
 			if (panel != null)
 				panel.depth = 2000;
 			
-			popup.Init(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 626)), text);
+			popup.Init(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626)), text);
 			popup.InitDelegate(callback, null, null);
 			popup.Intent = null;
 			popup.OnIntentResultCallBack = null;
@@ -428,7 +428,7 @@ public sealed class UICharacterSelect : MonoBehaviour
 	private void RequestUserInfo()
 	{
 		WebRequest.UserInfo(ResponseUserInfo);
-		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 668)));
+		SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 668)));
 	}
 	
 	private void ResponseUserInfo(ResponseData response)
@@ -525,7 +525,7 @@ public sealed class UICharacterSelect : MonoBehaviour
 
 		ButtonDisable.SetActive(false);
 
-        characterNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 911);
+        characterNameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 911);
 
         ResetInfo();
 	}

@@ -41,7 +41,7 @@ public class UICollaboShopDisplayInfo : UIItemDisplayInfo
     private void Start()
     {
         ///S 타입 몇 개 주는지 출력해주기 위해서 하드코딩 ㅜㅜ 하지만 PackageTable에 명시되어있는 부분임
-        levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 935), "S");
+        levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 935), "S");
     }
 
     /// <summary>
@@ -75,13 +75,13 @@ public class UICollaboShopDisplayInfo : UIItemDisplayInfo
                     switch (shopitem.CollaboIdx)
                     {
                         case 1:
-                            m_CollaboLabel_GachaName.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(15, 560), SingletonGO<StrMGR>.Instance.GetString(15, 557));
+                            m_CollaboLabel_GachaName.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 560), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 557));
                             break;
                         case 2:
-                            m_CollaboLabel_GachaName.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(15, 561), SingletonGO<StrMGR>.Instance.GetString(15, 557));
+                            m_CollaboLabel_GachaName.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 561), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 557));
                             break;
                         case 3:
-                            m_CollaboLabel_GachaName.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(29, 256), SingletonGO<StrMGR>.Instance.GetString(15, 557));
+                            m_CollaboLabel_GachaName.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 256), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 557));
                             break;
                     }
 
@@ -116,7 +116,7 @@ public class UICollaboShopDisplayInfo : UIItemDisplayInfo
                     for (int j = 0; j < gachapackagedata.Count; ++j) count += gachapackagedata[j].ItemCnt;
                 }
 
-                ButtonDisplayList[i].ItemNameLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 409), count);
+                ButtonDisplayList[i].ItemNameLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 409), count);
             }
             else
             {

@@ -61,14 +61,14 @@ public sealed class UIDiceDisplayInfo : UIItemDisplayInfo
 
         if (DiceInfo.MaxEnhancing <= level)
         {
-            levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 27);
+            levelLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 27);
         }
         else
         {
             if (level <= 0)
                 level = 1;
 
-            levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), level);
+            levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level);
         }
 
         CResDIceInfo resinfo = SingletonGO<TableMGR>.Instance.GetResDiceInfoByIndex(resIdx);

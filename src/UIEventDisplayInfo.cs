@@ -52,11 +52,11 @@ public sealed class UIEventDisplayInfo : UIItemDisplayInfo
 
             TimeSpan leftTime = endevent.Subtract(currentDate);
             int remainTimeDay = leftTime.Days;
-            string dayStr = SingletonGO<StrMGR>.Instance.GetString(15, 39);
+            string dayStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 39);
             LimitLabel.text = string.Format("{0} : {1}{2}~{3}{4}",
-                                            SingletonGO<StrMGR>.Instance.GetString(29, 132),
-                                            string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 131), startevent.Month), string.Format(dayStr, startevent.Day),
-                                            string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 131), endevent.Month), string.Format(dayStr, endevent.Day));
+                                            SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 132),
+                                            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 131), startevent.Month), string.Format(dayStr, startevent.Day),
+                                            string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 131), endevent.Month), string.Format(dayStr, endevent.Day));
 
             // The countdown shows only in the last two days: under one whole day it shows hours,
             // e.g. 30 hours left gives Days 1 and a day count, while 20 hours gives Days 0 and 20
@@ -66,11 +66,11 @@ public sealed class UIEventDisplayInfo : UIItemDisplayInfo
                 CloseLeftTimeLabel.gameObject.SetActive(true);
                 if (remainTimeDay < 1)
                 {
-                    CloseLeftTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 408), string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 40), leftTime.Hours));
+                    CloseLeftTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 408), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 40), leftTime.Hours));
                 }
                 else
                 {
-                    CloseLeftTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 408), string.Format(dayStr, remainTimeDay));
+                    CloseLeftTimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 408), string.Format(dayStr, remainTimeDay));
                 }
             }
 
@@ -104,8 +104,8 @@ public sealed class UIEventDisplayInfo : UIItemDisplayInfo
             LimitLabel.gameObject.SetActive(true);
             CheckIn.gameObject.SetActive(true);
 
-            string checkInStr = SingletonGO<StrMGR>.Instance.GetString(29, 146);
-            LimitLabel.text = string.Format("{0} : {1}", SingletonGO<StrMGR>.Instance.GetString(29, 132), checkInStr);
+            string checkInStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 146);
+            LimitLabel.text = string.Format("{0} : {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 132), checkInStr);
         }
         else
         {

@@ -58,7 +58,7 @@ public sealed class UIFriendDisplayInfo : UIItemDisplayInfo
         CPvpStageInfo stageInfo = TableMGR.Instance.GetPvpStageInfoByChapterId(chapterInfo.ChapterID, friend.battlePoint);
         // Throws if either table lookup returns null, because chapterInfo and stageInfo are
         // dereferenced without a check.
-        this.ArenaGradeLabel.text = StrMGR.Instance.GetString(15, 144) + stageInfo.StageLV;
+        this.ArenaGradeLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI, 144) + stageInfo.StageLV;
 
         this.wearSprite.gameObject.SetActive(false);
         this.SendBalloonLeftTimeLabel.gameObject.SetActive(false);
@@ -132,13 +132,13 @@ public sealed class UIFriendDisplayInfo : UIItemDisplayInfo
         // the same string.
         if (dalmeTra.BlueMarbleM.Client.AppSettings.Instance.CurrentLanguage == dalmeTra.BlueMarbleM.Client.AppSettings.eSupportLanguage.kr)
         {
-            RequestFriendMatchLabel.text = StrMGR.Instance.GetString(29, 139);
+            RequestFriendMatchLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 139);
             RequestFriendMatchLabel.gameObject.SetActive(true);
             ExpLabel.gameObject.SetActive(false);
         }
         else
         {
-            ExpLabel.text = StrMGR.Instance.GetString(29, 139);
+            ExpLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 139);
             RequestFriendMatchLabel.gameObject.SetActive(false);
             ExpLabel.gameObject.SetActive(true);
         }

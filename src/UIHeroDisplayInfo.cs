@@ -41,13 +41,13 @@ public sealed class UIHeroDisplayInfo : UIItemDisplayInfo
     void Start()
     {
         if (BasicLabel != null)
-            BasicLabel.text = StrMGR.Instance.GetString(29, 181);
+            BasicLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 181);
 
         if (DiceLabel != null)
-            DiceLabel.text = StrMGR.Instance.GetString(15, 80);
+            DiceLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI, 80);
 
         if (HeroLabel != null)
-            HeroLabel.text = StrMGR.Instance.GetString(15, 248);
+            HeroLabel.text = StrMGR.Instance.GetString(Category.OUTGAMEUI, 248);
     }
 
     #region LobbyUI
@@ -72,7 +72,7 @@ public sealed class UIHeroDisplayInfo : UIItemDisplayInfo
                 unuseLabel.effectColor = new Color32(13, 91, 179, 255);
                 spriteNew.color = Color.white;
 
-                SetDisplayDetailInfo(HeroIdx, StrMGR.Instance.GetString(14, 186), StrMGR.Instance.GetString(15, 13), "btn_basic_blue");
+                SetDisplayDetailInfo(HeroIdx, StrMGR.Instance.GetString(Category.INGAMEUI, 186), StrMGR.Instance.GetString(Category.OUTGAMEUI, 13), "btn_basic_blue");
                 SetButtonConfirm();
             }
         }
@@ -115,7 +115,7 @@ public sealed class UIHeroDisplayInfo : UIItemDisplayInfo
                 {
                     // A skill index missing from the table is shown as a red warning string
                     // instead of failing.
-                    this.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", StrMGR.Instance.GetString(29, 176));
+                    this.infoCurrentLabel.text = string.Format("[FF0000FF]{0}[-]", StrMGR.Instance.GetString(Category.OUTGAMEUI2, 176));
                 }
             }
 
@@ -192,11 +192,11 @@ public sealed class UIHeroDisplayInfo : UIItemDisplayInfo
 
                 if(isUsed == 1)
                 {
-                    wearLabel.text = string.Format(StrMGR.Instance.GetString(15, 97), heroInfo.Decks[0]);
+                    wearLabel.text = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 97), heroInfo.Decks[0]);
                 }
                 else
                 {
-                    wearLabel.text = string.Format(StrMGR.Instance.GetString(15, 96));
+                    wearLabel.text = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 96));
                     wearLabel.gradientTop = ComUtils.WearLabel_GradientColor_Top();
                     wearLabel.gradientBottom = ComUtils.WearLabel_GradientColor_Bottom();
                 }

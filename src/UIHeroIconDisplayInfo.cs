@@ -50,7 +50,7 @@ public sealed class UIHeroIconDisplayInfo : UIItemDisplayInfo
             {
                 // The grade shown is slotidx + 3, so slot 0 maps to grade 3, slot 1 to grade 4,
                 // and slot 2 to grade 5.
-                string gradeText = string.Format(StrMGR.Instance.GetString(15, 137), TableMGR.Instance.CharacterGradeConverter(slotidx + 3));
+                string gradeText = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 137), TableMGR.Instance.CharacterGradeConverter(slotidx + 3));
 
                 int level = 0;
                 // The unlock levels are fixed per slot: 1, 15 and 25. Any other slot index shows
@@ -69,7 +69,7 @@ public sealed class UIHeroIconDisplayInfo : UIItemDisplayInfo
                     default:
                         break;
                 }
-                string levelText = string.Format(StrMGR.Instance.GetString(15, 50), level);
+                string levelText = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 50), level);
 
                 LimitLabel.text = string.Format("{0}\n{1}", gradeText, levelText);
             }

@@ -22,9 +22,9 @@ public class UIHeroLevelDisplayInfo : UIItemDisplayInfo
     {
         // Index 1 is the star-up row, whose three skill entries are basic, dice and hero; the list
         // must hold at least two rows, each with three skills.
-        LevelDataList[1].SkillDataList[0].SkillTitle.text = StrMGR.Instance.GetString(29, 181);
-        LevelDataList[1].SkillDataList[1].SkillTitle.text = StrMGR.Instance.GetString(15, 80);
-        LevelDataList[1].SkillDataList[2].SkillTitle.text = StrMGR.Instance.GetString(15, 248);
+        LevelDataList[1].SkillDataList[0].SkillTitle.text = StrMGR.Instance.GetString(Category.OUTGAMEUI2, 181);
+        LevelDataList[1].SkillDataList[1].SkillTitle.text = StrMGR.Instance.GetString(Category.OUTGAMEUI, 80);
+        LevelDataList[1].SkillDataList[2].SkillTitle.text = StrMGR.Instance.GetString(Category.OUTGAMEUI, 248);
     }
 
     public void SetDisplay(int heroCurGradeNum, int gradeNum, int level, int curLevel, int resIdx, bool isExpanding, OnMethod<int, int, Transform> onMethod)
@@ -93,7 +93,7 @@ public class UIHeroLevelDisplayInfo : UIItemDisplayInfo
             }
 
             gradeSprite.spriteName = string.Format("img_heroskill_star_{0}", gradeNum);
-            LDClass.LevelLabel.text = string.Format(StrMGR.Instance.GetString(15, 249), gradeNum);
+            LDClass.LevelLabel.text = string.Format(StrMGR.Instance.GetString(Category.OUTGAMEUI, 249), gradeNum);
         }
         else
         {
@@ -138,7 +138,7 @@ public class UIHeroLevelDisplayInfo : UIItemDisplayInfo
             int basicAPNum = TableMGR.Instance.CharHeroSkillInfoData.FindFromSkillIndex(nextGradeInfo.BasicSkill).aNumP[0];
 
             LDClass.SkillDataList[0].SkillTitle.text = string.Format("{0}  \n(+{1}{2})",
-                StrMGR.Instance.GetString(29, 165), basicAPNum, StrMGR.Instance.GetString(14, 91));
+                StrMGR.Instance.GetString(Category.OUTGAMEUI2, 165), basicAPNum, StrMGR.Instance.GetString(Category.INGAMEUI, 91));
 
             LDClass.LevelLabel.text = string.Format("Lv.{0}", level);
         }

@@ -37,10 +37,10 @@ public sealed class UIOopartsDisplayInfo : UIItemDisplayInfo
             {
                 // The grade in the requirement is two steps above the slot index, so slot 0 maps
                 // to grade 2.
-                var grade = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(slotidx + 2));
+                var grade = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(slotidx + 2));
                 // Slot 0 asks for level 1, other slots for five times their index, so slot 2 gives
                 // 10 and slot 3 gives 15.
-                var level = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), slotidx == 0 ? 1 : slotidx * 5);
+                var level = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), slotidx == 0 ? 1 : slotidx * 5);
                 LimitLabel.text = string.Format("{0}\n{1}", grade, level);
             }
 
@@ -97,7 +97,7 @@ public sealed class UIOopartsDisplayInfo : UIItemDisplayInfo
             // other value shows a second label and turns on OverObj.
             if (usageLimitTime > 0)
             {
-                RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 191);
+                RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
             }
             else if (usageLimitTime == -99)
             {
@@ -105,7 +105,7 @@ public sealed class UIOopartsDisplayInfo : UIItemDisplayInfo
             }
             else
             {
-                RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 195);
+                RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 195);
                 OverObj.SetActive(true);
             }
         }
@@ -154,8 +154,8 @@ public sealed class UIOopartsDisplayInfo : UIItemDisplayInfo
         {
             if (string.IsNullOrEmpty(LimitLabel.text))
             {
-                var grade = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(slotidx + 2));
-                var level = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), slotidx == 0 ? 1 : slotidx * 5);
+                var grade = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(slotidx + 2));
+                var level = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), slotidx == 0 ? 1 : slotidx * 5);
                 LimitLabel.text = string.Format("{0}\n{1}", grade, level);
             }
 
