@@ -453,7 +453,7 @@ public sealed class UIPatchWindow : ViewController
     private IEnumerator DataDownloadFinished()
     {
         // 데이타 다운로드 중...
-        Title = SingletonGO<StrMGR>.Instance.GetString(15, 662);
+        Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 662);
 
         if (this.loadResourceData == null || this.dirty)
         {
@@ -469,7 +469,7 @@ public sealed class UIPatchWindow : ViewController
     private IEnumerator ResourceDownloadFinished()
     {
         // 리소스 다운로드 완료
-        Title = SingletonGO<StrMGR>.Instance.GetString(15, 652);
+        Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 652);
         Content = string.Empty;
         TotalProgress = 1;
         Percent = 100;
@@ -518,7 +518,7 @@ public sealed class UIPatchWindow : ViewController
         retryDownloadResourceInfoList = new List<ResourceInfo>();
 
         // 데이터 설정 중...
-        Title = SingletonGO<StrMGR>.Instance.GetString(15, 659);
+        Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 659);
         Content = string.Empty;
         TotalProgress = 0;
 
@@ -537,7 +537,7 @@ public sealed class UIPatchWindow : ViewController
             var data = SingletonGO<TableMGR>.Instance.Container[i];
 
             // 데이터 설정 중...({0}/{1})
-            string format = SingletonGO<StrMGR>.Instance.GetString(15, 658);
+            string format = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 658);
             Title = string.Format(format, i + 1, SingletonGO<TableMGR>.Instance.Container.Count);
 
             if (Application.isEditor)
@@ -568,8 +568,8 @@ public sealed class UIPatchWindow : ViewController
             this.dirty = false;
             this.loadResourceData = ComUtils.LoadPlayerPrefs<ResourceJsonData>("ResourceData", false);
 
-            string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 626));
-            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 661));
+            string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626));
+            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 661));
             var popup = MainUI_Title.Instance.CreateCommonPopupOut(title, message, ()=> 
             { 
                  StartCoroutine(RetryDownload()); 
@@ -581,7 +581,7 @@ public sealed class UIPatchWindow : ViewController
         else
         {
             // 데이터 설정 완료
-            Title = SingletonGO<StrMGR>.Instance.GetString(15, 660);
+            Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 660);
             Content = string.Empty;
             TotalProgress = 1;
 
@@ -699,10 +699,10 @@ public sealed class UIPatchWindow : ViewController
         this.isOpened = true;
 
         // 업데이트 시도중...
-        Title = SingletonGO<StrMGR>.Instance.GetString(15, 657);
+        Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 657);
 
         // 최신 데이터를 확인중입니다.
-        Content = SingletonGO<StrMGR>.Instance.GetString(15, 656);
+        Content = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 656);
 
         TotalProgress = 0;
 
@@ -869,7 +869,7 @@ public sealed class UIPatchWindow : ViewController
 			ResourceInfo info = this.resourceJsonData.List[i];
 
 			// 업데이트 시도중...({0}/{1})
-			string format = SingletonGO<StrMGR>.Instance.GetString(15, 657);
+			string format = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 657);
 			Title = string.Format(format + "({0}/{1})", i + 1, this.resourceJsonData.List.Length);
 			if (Application.isEditor)
             {
@@ -935,7 +935,7 @@ public sealed class UIPatchWindow : ViewController
 		for (int i = 0; i < this.downloadResourceInfoList.Count; ++i)
 		{
 			// 리소스 다운로드 중...({0}/{1})
-			string format = SingletonGO<StrMGR>.Instance.GetString(15, 650);
+			string format = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 650);
 			Title = string.Format(format + "({0}/{1})", i + 1, this.downloadResourceInfoList.Count);
 
 			if (Application.isEditor)
@@ -950,8 +950,8 @@ public sealed class UIPatchWindow : ViewController
 
 		if (this.retryDownloadResourceInfoList.Count > 0)
 		{
-			string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 626)); 
-            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 651));
+			string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626)); 
+            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 651));
 
 			var popup = MainUI_Title.Instance.CreateCommonPopupOut(title, message, () =>
 			{
@@ -970,7 +970,7 @@ public sealed class UIPatchWindow : ViewController
 	IEnumerator RetryDownload()
 	{
 		// 리소스 다운로드 중...
-		Title = SingletonGO<StrMGR>.Instance.GetString(15, 650);
+		Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 650);
 		Content = string.Empty;
 		TotalProgress = 0;
 
@@ -993,8 +993,8 @@ public sealed class UIPatchWindow : ViewController
 
 		if (this.retryDownloadResourceInfoList.Count > 0)
 		{
-			string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 626));
-			string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 651));
+			string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626));
+			string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 651));
 
 			var popup = MainUI_Title.Instance.CreateCommonPopupOut(title, message, () =>
 			{
@@ -1118,8 +1118,8 @@ public sealed class UIPatchWindow : ViewController
         }
         else
         {
-            string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 626));
-            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 653));
+            string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626));
+            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 653));
 
             var popup = MainUI_Title.Instance.CreateCommonPopupOut(title, message, () =>
             {
@@ -1136,7 +1136,7 @@ public sealed class UIPatchWindow : ViewController
     {
         AnalyticsManager.Instance.PatchDownloadStart();
 
-        Title = SingletonGO<StrMGR>.Instance.GetString(15, 650);
+        Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 650);
         Content = string.Empty;
         TotalProgress = 0;
         CurrentProgress = 0;
@@ -1161,7 +1161,7 @@ public sealed class UIPatchWindow : ViewController
                 Content = download.BundleName;
             }
 
-            string textFormat = SingletonGO<StrMGR>.Instance.GetString(15, 650);
+            string textFormat = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 650);
             Title = string.Format(textFormat + "({0}/{1})", i + 1, downloadCount);
 
             yield return StartCoroutine(AssetBundleDownloader.Instance.Request(download));
@@ -1177,8 +1177,8 @@ public sealed class UIPatchWindow : ViewController
         {
             AssetBundleDownloader.Instance.SwapAssetBundleDownload();
 
-            string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 626));
-            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(15, 651));
+            string title = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626));
+            string message = SingletonGO<StrMGR>.Instance.GetString(Category.UNKNOWN, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 651));
 
             var popup = MainUI_Title.Instance.CreateCommonPopupOut(title, message, () =>
             {

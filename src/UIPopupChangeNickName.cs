@@ -67,7 +67,7 @@ public sealed class UIPopupChangeNickName : UIItemDisplayInfo
                     //NoAction
                 }
             );
-            var strMessage = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+            var strMessage = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
 
             var popup = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, strMessage, Ok, Cancel, null, null, null, string.Empty, string.Empty);
             popup.m_RootPanel.useSortingOrder = true;
@@ -87,7 +87,7 @@ public sealed class UIPopupChangeNickName : UIItemDisplayInfo
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(31, 39), 0, ToastType.toast_default, 1.0f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 39), 0, ToastType.toast_default, 1.0f);
             }
         }
     }
@@ -105,7 +105,7 @@ public sealed class UIPopupChangeNickName : UIItemDisplayInfo
             LobbySceneController.Instance.m_LobbyUITopMenu.m_ChangeNickName.gameObject.SetActive(false);
             LobbySceneController.Instance.m_LobbyUITopMenu.m_NickName.color = Color.white;
 
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 984), obj.afternick), 0, ToastType.toast_default, 1.0f);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 984), obj.afternick), 0, ToastType.toast_default, 1.0f);
 
             // The parent is flagged before it is removed, so it does not rebuild its contents on
             // the way out.

@@ -23,9 +23,9 @@ public class UIPopupHeroCombo : ViewController
         UICamera.ignoreAllEvents = false;
         base.OnCreate(assetName);
 
-        ComboDataArray[0].DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 255);
-        ComboDataArray[1].DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 322);
-        ComboDataArray[2].DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 323);
+        ComboDataArray[0].DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 255);
+        ComboDataArray[1].DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 322);
+        ComboDataArray[2].DescLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 323);
     }
 
     public void Init(CCharHeroInfo cCharHeroInfo, string imageprefab)
@@ -45,7 +45,7 @@ public class UIPopupHeroCombo : ViewController
             ComboDataArray[2].PossibleObj.SetActive(false);
             ComboDataArray[2].NotPossibleObj.SetActive(true);
 
-            BottomLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 324);
+            BottomLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 324);
         }
         else
         {

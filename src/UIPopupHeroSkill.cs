@@ -31,13 +31,13 @@ public class UIPopupHeroSkillInfo : ViewController
 	// Use this for initialization
 	void Start ()
     {
-        m_SkillInfoList[0].Title.text = SingletonGO<StrMGR>.Instance.GetString(29, 206);
-        m_SkillInfoList[1].Title.text = SingletonGO<StrMGR>.Instance.GetString(29, 207);
-        m_SkillInfoList[2].Title.text = SingletonGO<StrMGR>.Instance.GetString(29, 208);
+        m_SkillInfoList[0].Title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 206);
+        m_SkillInfoList[1].Title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 207);
+        m_SkillInfoList[2].Title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 208);
 
-        m_DiceSkillInfoList[0].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 196);
-        m_DiceSkillInfoList[1].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 174);
-        m_DiceSkillInfoList[2].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 175);
+        m_DiceSkillInfoList[0].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 196);
+        m_DiceSkillInfoList[1].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 174);
+        m_DiceSkillInfoList[2].SkillInfoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 175);
 	}
 
     public void Init(string name, CharHero heroInfo, CCharHeroInfo charHeroInfo)

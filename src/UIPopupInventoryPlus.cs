@@ -68,7 +68,7 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
             // A result without "return_cancel" is what the opener reads as the bag grown.
             IntentReturn = new Dictionary<string, object>();
             // The format gets the slot counts before and after, e.g. 40 and 45.
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1003), CurSlot, NextSlot), 0, Global.ToastType.toast_default, 1);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1003), CurSlot, NextSlot), 0, Global.ToastType.toast_default, 1);
         }
         else
         {
@@ -91,12 +91,12 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
         // Cleared first so a reused popup never charges the cost of a previous toggle.
         m_UseItemCount = 0;
 
-        nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 595);
+        nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 595);
         m_ToggleType = ToggleType;
         switch (m_ToggleType)
         {
             case 1:
-                LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(15, 447);
+                LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 447);
                 List<InventoryInfo> NeedCharCard = SingletonGO<TableMGR>.Instance.CharCardInventoryInfoData.GetInfoList();
 
                 CurStep = SingletonGO<UserAccount>.Instance.UserInfo.CharInvenLv;
@@ -130,7 +130,7 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
 
                 break;
             case 2:
-                LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(15, 448);
+                LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 448);
                 List<InventoryInfo> NeedOopart = SingletonGO<TableMGR>.Instance.OopartsInventoryInfoData.GetInfoList();
 
                 CurStep = SingletonGO<UserAccount>.Instance.UserInfo.OpartInvenLv;
@@ -163,10 +163,10 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
         // counts and the price for step 4 are shown.
         if (CurStep < NextStep)
         {
-            LabelList[1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 449), CurStep, NextStep);
-            LabelList[2].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 450), CurSlot.ToString());
-            LabelList[3].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 450), NextSlot.ToString());
-            LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(15, 451);
+            LabelList[1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 449), CurStep, NextStep);
+            LabelList[2].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 450), CurSlot.ToString());
+            LabelList[3].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 450), NextSlot.ToString());
+            LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 451);
             LabelList[5].text = m_UseItemCount.ToString();
         }
         else
@@ -181,7 +181,7 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
             Adventure.gameObject.SetActive(false);
             FXHaveObj.SetActive(true);
             LabelList[0].transform.localPosition = UnityEngine.Vector3.zero;
-            LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(29, 147);
+            LabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 147);
         }
     }
 
@@ -199,7 +199,7 @@ public sealed class UIPopupInventoryPlus : UIItemDisplayInfo
             {
             };
 
-            string subStr = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+            string subStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
             UI_CommonPopup PopupWindow = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, subStr, Okcallback, Cancelcallback);
 
             SingletonGO<ViewControllerMGR>.Instance.LobbyUITopMenu.SetLobbyTopMenuDepth(PopupWindow.GetComponent<UIPanel>().depth - 2);

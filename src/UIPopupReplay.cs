@@ -84,7 +84,7 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
         TargetId = targetId;
         ReplayInfo = replayInfo;
 
-        ReplayLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 95);
+        ReplayLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 95);
 
         string wintype = string.Empty;
         // WinType values 30 to 33 each have their own victory and defeat text. Any other value
@@ -95,16 +95,16 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
             switch (ReplayInfo.WinType)
             {
                 case 30:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 223);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 223);
                     break;
                 case 31:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 224);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 224);
                     break;
                 case 32:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 225);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 225);
                     break;
                 case 33:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 226);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 226);
                     break;
             }
             MatchResultSprite.spriteName = "icon_Victory";
@@ -119,16 +119,16 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
             switch (ReplayInfo.WinType)
             {
                 case 30:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 227);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 227);
                     break;
                 case 31:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 228);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 228);
                     break;
                 case 32:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 229);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 229);
                     break;
                 case 33:
-                    wintype = SingletonGO<StrMGR>.Instance.GetString(29, 230);
+                    wintype = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 230);
                     break;
             }
             MatchResultSprite.spriteName = "icon_defeated";
@@ -141,17 +141,17 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
         switch (ReplayInfo.UserCnt)
         {
             case 2:
-                type = SingletonGO<StrMGR>.Instance.GetString(15, 147);
+                type = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 147);
                 break;
             case 3:
-                type = SingletonGO<StrMGR>.Instance.GetString(15, 148);
+                type = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 148);
                 break;
             case 4:
-                type = SingletonGO<StrMGR>.Instance.GetString(15, 149);
+                type = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 149);
                 break;
         }
 
-        string turn = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 371), ReplayInfo.LastTurn);
+        string turn = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 371), ReplayInfo.LastTurn);
         MatchInfoLabel.text = string.Format("{0}-{1}", type, turn);
         CPvpStageInfo pvpStageInfo = SingletonGO<TableMGR>.Instance.PvpStageInfoData.Value.Find(item => item.StageIDX == ReplayInfo.StageIdx);
 
@@ -461,7 +461,7 @@ public sealed class UIPopupReplay : UIItemDisplayInfo
 
                 };
 
-                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(29, 95), SingletonGO<StrMGR>.Instance.GetString(29, 96), yes, no, null, null, null, string.Empty, string.Empty);
+                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 95), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 96), yes, no, null, null, null, string.Empty, string.Empty);
             }
         }
 

@@ -209,7 +209,7 @@ public sealed class UITutorialPlayerBar : MonoBehaviour
                     }
                     else
                     {
-                        info.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+                        info.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
                     }
                 }
 

@@ -872,7 +872,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
             var panel = viewController.GetComponent<UIPanel>();
             if (panel != null)
                 panel.depth = 2000;
-            viewController.Init(StrMGR.Instance.GetString(Category.UNKNOWN, StrMGR.Instance.GetString(15, 626)), text);
+            viewController.Init(StrMGR.Instance.GetString(Category.UNKNOWN, StrMGR.Instance.GetString(Category.OUTGAMEUI, 626)), text);
             viewController.InitDelegate(callback, null, null, string.Empty, string.Empty, string.Empty);
             viewController.Intent = null;
             viewController.OnIntentResultCallBack = null;
@@ -940,7 +940,7 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
         if(viewController != null)
         {
             viewController.Init(Title, infotext);
-            var okLabelValue = StrMGR.Instance.GetString(15, 13);
+            var okLabelValue = StrMGR.Instance.GetString(Category.OUTGAMEUI, 13);
             viewController.InitDelegate(delOk, null, null, okLabelValue, string.Empty, string.Empty);
             TopViewController = viewController;
         }
@@ -1341,10 +1341,10 @@ public sealed class ViewControllerMGR : SingletonGO<ViewControllerMGR>
 
     public UI_CommonPopup ShowMessageBoxQuit(UI_CommonPopup.DelOk callbackOk, UI_CommonPopup.DelCancel callbackCancel)
     {
-        string _quitTitle = StrMGR.Instance.GetString(15, 672);
+        string _quitTitle = StrMGR.Instance.GetString(Category.OUTGAMEUI, 672);
         string _quitTitleStr = StrMGR.Instance.GetString(Category.UNKNOWN, _quitTitle);
 
-        string _quitText = StrMGR.Instance.GetString(15, 673);
+        string _quitText = StrMGR.Instance.GetString(Category.OUTGAMEUI, 673);
         string quitTextStr = StrMGR.Instance.GetString(Category.UNKNOWN, _quitText);
 
         // Quit confirmation goes through the stacked out-popup. The top menu is then placed 2

@@ -335,7 +335,7 @@ public class WebResponseUserInfo
                         Id = 100003,
                         Delay = TimeSpan.FromMinutes(time),
                         Title = string.Empty,
-                        Message = SingletonGO<StrMGR>.Instance.GetString(15, 745),
+                        Message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 745),
                         Sound = true,
                         Vibrate = false,
                         LargeIcon = "app_icon",
@@ -348,7 +348,7 @@ public class WebResponseUserInfo
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
                     UnityHelper.NotificationManager.iOS.CancelLocalNotification(100003L);
-                    string text = SingletonGO<StrMGR>.Instance.GetString(15, 745);
+                    string text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 745);
                     UnityHelper.NotificationManager.iOS.ScheduleLocalNotification(100003L, text, TimeSpan.FromMinutes(time));
                 }
             }
