@@ -16,7 +16,7 @@ public class UI_BaseOccupation : MonoBehaviour
     {
         if(Description != null)
         {
-            string strDesc = SingletonGO<StrMGR>.Instance.GetString(14, 252);
+            string strDesc = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 252);
             if(!string.IsNullOrEmpty(strDesc))
             {
                 // Uses the fetched string as a format pattern with m_nRate as argument 0, so Init

@@ -37,8 +37,8 @@ public sealed class UI_ChallegeRetryPopup : ViewController
         RetryData = retrydata;
         CurWinCount = curwincount;
 
-        DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 287), curwincount);
-        DescRewardLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 288), maxwincount);
+        DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 287), curwincount);
+        DescRewardLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 288), maxwincount);
 
         // Reward entries come in groups of three: reward id at i*3, count at i*3+2; item i reads
         // entry i*3.
@@ -106,7 +106,7 @@ public sealed class UI_ChallegeRetryPopup : ViewController
 
             };
 
-            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 57), OkMethod, CancelMethod);
+            SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57), OkMethod, CancelMethod);
         }
         else
         {
@@ -138,7 +138,7 @@ public sealed class UI_ChallegeRetryPopup : ViewController
             LobbySceneController.Instance.m_LobbyUITopMenu.PerformanceGold();
             LobbySceneController.Instance.m_LobbyUITopMenu.PerformanceSeed();
 
-            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 291), CurWinCount), 0, ToastType.toast_default, 1.0f);
+            SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 291), CurWinCount), 0, ToastType.toast_default, 1.0f);
 
             // AllowBackKey was just set true, so this always closes the popup.
             BackButton();

@@ -29,18 +29,18 @@ public class UI_ChatTextModifyPopup : ViewController
     {
         AllowBackKey = true;
 
-        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(14, 136));
-        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(14, 137));
-        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(14, 138));
-        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(14, 139));
-        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(14, 140));
+        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 136));
+        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 137));
+        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 138));
+        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 139));
+        DefaultChatMessageList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 140));
 
         // Assumes ChatTextInfoList has at least as many entries as the account's chat list.
         for (int i = 0; i < SingletonGO<UserAccount>.Instance.ChatTextList.Count; i++)
         {
             ChatTextInfoList[i].SlotNumber = i;
 
-            ChatTextInfoList[i].TitleLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 41), i.ToString());
+            ChatTextInfoList[i].TitleLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 41), i.ToString());
 
             ChatTextInfoList[i].NickNameInput.value = SingletonGO<UserAccount>.Instance.ChatTextList[i];
         }
@@ -59,7 +59,7 @@ public class UI_ChatTextModifyPopup : ViewController
         {
             if (response.Success == true)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(31, 42), 0, ToastType.toast_default, 1.0f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 42), 0, ToastType.toast_default, 1.0f);
                 // UI and cached list change only after the server accepts the new text; on failure
                 // only the input lock is lifted.
                 CurChatTextInfo.NickNameInput.value = DefaultChatMessageList[idx];
@@ -80,7 +80,7 @@ public class UI_ChatTextModifyPopup : ViewController
     IEnumerator ModifyTextCor()
     {
         UnityEngine.TouchScreenKeyboard keyboard;
-        keyboard = UnityEngine.TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.Default, true, false, false, false, SingletonGO<StrMGR>.Instance.GetString(31, 44));
+        keyboard = UnityEngine.TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.Default, true, false, false, false, SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 44));
 
         yield return new WaitUntil(() => keyboard.done);
 
@@ -99,7 +99,7 @@ public class UI_ChatTextModifyPopup : ViewController
                 {
                     if (response.Success == true)
                     {
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(31, 42), 0, ToastType.toast_default, 1.0f);
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 42), 0, ToastType.toast_default, 1.0f);
                         CurChatTextInfo.NickNameInput.value = keyboard.text;
                         SingletonGO<UserAccount>.Instance.ChatTextList[CurChatTextInfo.SlotNumber] = CurChatTextInfo.NickNameInput.value;
                     }
@@ -110,7 +110,7 @@ public class UI_ChatTextModifyPopup : ViewController
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(31, 39), 0, ToastType.toast_default, 1.0f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 39), 0, ToastType.toast_default, 1.0f);
             }
         }
         else

@@ -118,8 +118,8 @@ public sealed class UI_CommonPopup : ViewController
 		// given, or the indexing below throws.
 		if (_listLabels.Count > 0)
 		{
-			var _okLabel = (string.IsNullOrEmpty(okLabel)) ? SingletonGO<StrMGR>.Instance.GetString(15, 13) : okLabel;
-			var _cancelLabel = (string.IsNullOrEmpty(cancelLabel)) ? SingletonGO<StrMGR>.Instance.GetString(15, 14) : cancelLabel;
+			var _okLabel = (string.IsNullOrEmpty(okLabel)) ? SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13) : okLabel;
+			var _cancelLabel = (string.IsNullOrEmpty(cancelLabel)) ? SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 14) : cancelLabel;
 
 			_listLabels[0].text = _okLabel;
 			_listLabels[1].text = _cancelLabel;

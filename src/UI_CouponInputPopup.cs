@@ -59,13 +59,13 @@ public class UI_CouponInputPopup : ViewController
 
 				LobbySceneController.Instance.m_LobbyUITopMenu.OnClickMail();
 			};
-			var t1 = SingletonGO<StrMGR>.Instance.GetString(15, 641);
-			var t2 = SingletonGO<StrMGR>.Instance.GetString(15, 638);
+			var t1 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 641);
+			var t2 = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 638);
 			var popup = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(t1, t2, delOk, delCancel);
 			// Puts the lobby top menu two depth steps below this popup so the result dialog draws
 			// above it.
 			LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
-			popup.SetButtons(SingletonGO<StrMGR>.Instance.GetString(15, 13), SingletonGO<StrMGR>.Instance.GetString(15, 637));
+			popup.SetButtons(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 637));
 			popup.m_CancelSprite.spriteName = "btn_common_11";
 			popup.m_CancelLabel.effectColor = new Color32(161, 38, 81, 255);
 		}

@@ -18,7 +18,7 @@ public class UI_EmergencyPopUp : MonoBehaviour
     {
         // Sets a local rotation of (0, 0, -90). InitSecond applies the same rotation.
         transform.localEulerAngles = Vector3.back * 90f;
-        TimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 663), TimeMinutes * 60);
+        TimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 663), TimeMinutes * 60);
         StartCoroutine(HidePopUp());
     }
 
@@ -49,7 +49,7 @@ public class UI_EmergencyPopUp : MonoBehaviour
                 TicToc -= 1f;
                 Second -= 1;
             }
-            TimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 663), Second);
+            TimeLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 663), Second);
             TicToc += Time.deltaTime;
         }
     }

@@ -326,7 +326,7 @@ public sealed class UI_Emoticon : MonoBehaviour
         TouchScreenKeyboard keyboard = TouchScreenKeyboard.Open(string.Empty
             , TouchScreenKeyboardType.Default
             , true, false, false, false
-            , SingletonGO<StrMGR>.Instance.GetString(31, 44));
+            , SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 44));
 
 		// Waits until the keyboard reports done, whether it was finished or cancelled.
 		yield return new WaitUntil(() => keyboard.done);
@@ -351,7 +351,7 @@ public sealed class UI_Emoticon : MonoBehaviour
 				// limit.
 				if (keyboard.text.Length > 24)
 				{
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 2), 24),
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 2), 24),
 						type: ToastType.toast_default);
 				}
 				else
@@ -361,7 +361,7 @@ public sealed class UI_Emoticon : MonoBehaviour
 			}
 			else
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(31, 39),
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 39),
 					type: ToastType.toast_default);
 			}
 		}

@@ -28,8 +28,8 @@ public sealed class UI_ExitButton : MonoBehaviour
 			};
 
 			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup2(
-				SingletonGO<StrMGR>.Instance.GetString(15, 626),
-				SingletonGO<StrMGR>.Instance.GetString(14, 243),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626),
+				SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 243),
 				delYes,
 				delCancel,
 				null);
@@ -67,8 +67,8 @@ public sealed class UI_ExitButton : MonoBehaviour
 			UI_CommonPopup.DelCancel delCancel = () => { };
 
 			exitUI = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(
-				SingletonGO<StrMGR>.Instance.GetString(14, 114),
-				SingletonGO<StrMGR>.Instance.GetString(15, 673),
+				SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 114),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 673),
 				delYes,
 				delCancel).gameObject;
 		}

@@ -84,7 +84,7 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
         if (userPvpInfo != null)
         {
             CPvpStageInfo cPvpStageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(cPvpChaperInfo.ChapterID, userPvpInfo.ptBattle);
-            ArenaLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 459), cPvpStageInfo.StageLV.ToString());
+            ArenaLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 459), cPvpStageInfo.StageLV.ToString());
             ScoreLabel.text = userPvpInfo.ptBattle.ToString();
         }
         else
@@ -179,10 +179,10 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
             FriendInviteBG.spriteName = "btn_friend_rejection";
             FriendInviteLabel.effectColor = new Color32(122, 28, 34, 255);
             FriendInviteLabel.transform.localPosition = new Vector3(0, -20, 0);
-            FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 898);
+            FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
             FriendInviteIcon.spriteName = "img_x";
             FriendInviteIcon.gameObject.SetActive(true);
-            ViewControllerMGR.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 498), NickNameLabel.text));
+            ViewControllerMGR.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 498), NickNameLabel.text));
         }
         else
         {
@@ -207,7 +207,7 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
             FriendInviteBG.spriteName = "btn_friend_ask";
             FriendInviteLabel.effectColor = new Color32(156, 66, 17, 255);
             FriendInviteLabel.transform.localPosition = Vector3.zero;
-            FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 495);
+            FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
             FriendInviteIcon.gameObject.SetActive(false);
         }
 
@@ -248,7 +248,7 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
                 FriendInviteBG.spriteName = "btn_friend_ask";
                 FriendInviteLabel.effectColor = new Color32(156, 66, 17, 255);
                 FriendInviteLabel.transform.localPosition = Vector3.zero;
-                FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 495);
+                FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
                 FriendInviteLabel.fontSize = 24;
             }
             else
@@ -257,7 +257,7 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
                 FriendInviteBG.spriteName = "btn_friend_rejection";
                 FriendInviteLabel.effectColor = new Color32(122, 28, 34, 255);
                 FriendInviteLabel.transform.localPosition = new Vector3(0, -20, 0);
-                FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 898);
+                FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
                 FriendInviteLabel.fontSize = 24;
                 FriendInviteIcon.transform.localPosition = new Vector3(0, 14, 0);
                 FriendInviteIcon.spriteName = "img_x";
@@ -273,7 +273,7 @@ public sealed class UI_FriendSimpleInfoPopup : ViewController
             FriendInviteBG.height = 88;
             FriendInviteLabel.effectColor = new Color32(163, 10, 58, 255);
             FriendInviteLabel.transform.localPosition = Vector3.zero;
-            FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 897);
+            FriendInviteLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 897);
         }
     }
 

@@ -6,7 +6,7 @@ public class UI_GameExit : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		m_ExitLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 114);
+		m_ExitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 114);
 	}
 
 	public void onClickExit ()

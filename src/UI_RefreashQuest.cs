@@ -17,10 +17,10 @@ public class UI_RefreashQuest : ViewController
 		base.OnCreate(assetName);
 
 		// 컨텐츠 교체 이후 추가된 STRING_DB
-		FixedLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(15, 626);	// 확인
-		FixedLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(29, 221);    // 모험 퀘스트 갱신 쿨타임
-		FixedLabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(15, 14);    // 취소
-		FixedLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(15, 13);    // 확인
+		FixedLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);	// 확인
+		FixedLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 221);    // 모험 퀘스트 갱신 쿨타임
+		FixedLabelList[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 14);    // 취소
+		FixedLabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);    // 확인
 
 
 

@@ -27,7 +27,7 @@ public sealed class UI_Rematch : ViewController
         base.OnCreate(assetName);
 
         // 컨텐츠 교체 이후 추가된 STRING_DB
-        FixedLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(15, 626);	// 확인
+        FixedLabelList[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);	// 확인
 
         UICamera.ignoreAllEvents = true;
         AllowBackKey = false;
@@ -51,7 +51,7 @@ public sealed class UI_Rematch : ViewController
     {
         MyNicknameLabel.text = rematchinfo[0].Nickname;
         OpponentNicknameLabel.text = rematchinfo[1].Nickname;
-        VersusNicknameLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 246), rematchinfo[1].Nickname);
+        VersusNicknameLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 246), rematchinfo[1].Nickname);
 
         LeftTimeBar.value = 1;
         WaitCor = StartCoroutine(waitReponse());

@@ -34,9 +34,9 @@ public class UI_SelectSkillRevival : GameUIPopupWithAuto
 			return;
 		}
 
-		this.m_Title.text = SingletonGO<StrMGR>.Instance.GetString(2, 75);      // 부활 스킬 선택
-		this.m_Text.text = SingletonGO<StrMGR>.Instance.GetString(14, 84);      // 부활할 캐릭터를 선택하세요!
-		this.m_Detail.text = SingletonGO<StrMGR>.Instance.GetString(2, 76);     // "원하는 캐릭터를 선택하면\n해당 캐릭터로 부활합니다."
+		this.m_Title.text = SingletonGO<StrMGR>.Instance.GetString(Category.EVENTS, 75);      // 부활 스킬 선택
+		this.m_Text.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 84);      // 부활할 캐릭터를 선택하세요!
+		this.m_Detail.text = SingletonGO<StrMGR>.Instance.GetString(Category.EVENTS, 76);     // "원하는 캐릭터를 선택하면\n해당 캐릭터로 부활합니다."
 
 		int len = heroIdxList.Length;
 

@@ -25,8 +25,8 @@ public class UI_SkipButton : MonoBehaviour
 			this.commonPopup = null;
 		};
 
-        string strTitle = SingletonGO<StrMGR>.Instance.GetString(15, 626);      // 확인
-        string strMsg   = SingletonGO<StrMGR>.Instance.GetString(15, 949);      // "건너뛰기를 진행하면 "즉시" 게임이 종료됩니다. 이 때, 경험치, 보상 등의 정보는 지급되지 않습니다. \n\n * 차후 [포인트 지급] 또는 [보상 일괄 지급]으로 지급 됩니다."
+        string strTitle = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);      // 확인
+        string strMsg   = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 949);      // "건너뛰기를 진행하면 "즉시" 게임이 종료됩니다. 이 때, 경험치, 보상 등의 정보는 지급되지 않습니다. \n\n * 차후 [포인트 지급] 또는 [보상 일괄 지급]으로 지급 됩니다."
         commonPopup = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup2(strTitle, strMsg, delOk, delCancel);
 
 		// An unanswered popup cancels itself after 5 seconds.

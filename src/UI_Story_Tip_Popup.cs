@@ -35,7 +35,7 @@ public sealed class UI_Story_Tip_Popup : ViewController
         CStoryModeInfo sInfo = SingletonGO<TableMGR>.Instance.GetStoryModeInfoByStageId(SingletonGO<AppMGR>.Instance.ModeInfo.StageIDX);
 
         m_ChapterTitle.text  = sInfo.StageOrder.ToString() + "." + SingletonGO<StrMGR>.Instance.GetString(sInfo.StageNameStrIdx);
-        m_Condition.text     = string.Format(SingletonGO<StrMGR>.Instance.GetString(14,215), stageSettingInfo.LimitOfTurns);
+        m_Condition.text     = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI,215), stageSettingInfo.LimitOfTurns);
         m_WinCondition.text  = string.Format(SingletonGO<StrMGR>.Instance.GetString(sInfo.WinTx), stageSettingInfo.LimitOfTurns);
         m_LoseCondition.text = SingletonGO<StrMGR>.Instance.GetString(sInfo.TipTx);
 
