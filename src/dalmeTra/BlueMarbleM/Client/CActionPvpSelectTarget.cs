@@ -112,7 +112,7 @@ namespace dalmeTra.BlueMarbleM.Client
                         }
                         else
                         {
-                            string message = SingletonGO<StrMGR>.Instance.GetString(14, 88); //부활시킬 지나간 영웅이 없습니다.
+                            string message = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 88); //부활시킬 지나간 영웅이 없습니다.
                             SingletonGO<ViewControllerMGR>.Instance.ShowToast(message, 0);
                         }
                     }

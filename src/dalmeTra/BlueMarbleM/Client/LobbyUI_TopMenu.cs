@@ -530,7 +530,7 @@ namespace dalmeTra.BlueMarbleM.Client
             }
             else
             {
-                m_NickName.text = SingletonGO<StrMGR>.Instance.GetString(15, 981);
+                m_NickName.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 981);
             }
 
             m_IsCallBackChangeNickName = !m_IsCallBackChangeNickName;
@@ -687,11 +687,11 @@ namespace dalmeTra.BlueMarbleM.Client
                     {
                         DateTime startDate = Convert.ToDateTime(dataEvent[0].StartDate);
                         DateTime endDate = Convert.ToDateTime(dataEvent[0].EndDate);
-                        string monthText = SingletonGO<StrMGR>.Instance.GetString(15, 222);
-                        string dayText = SingletonGO<StrMGR>.Instance.GetString(15, 39);
+                        string monthText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
+                        string dayText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 39);
                         string day = string.Format(dayText, startDate.Day);
                         m_Startdate = string.Format("{0}{1} {2}", startDate.Month, monthText, day);
-                        string edayText = SingletonGO<StrMGR>.Instance.GetString(15, 39);
+                        string edayText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 39);
                         string eday = string.Format(edayText, endDate.Day);
                         m_Enddate = string.Format("{0}{1} {2}", endDate.Month, monthText, eday);
 
@@ -835,11 +835,11 @@ namespace dalmeTra.BlueMarbleM.Client
                     {
                         DateTime startDate = Convert.ToDateTime(dataEvent[0].StartDate);
                         DateTime endDate = Convert.ToDateTime(dataEvent[0].EndDate);
-                        string monthText = SingletonGO<StrMGR>.Instance.GetString(15, 222);
-                        string dayText = SingletonGO<StrMGR>.Instance.GetString(15, 39);
+                        string monthText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
+                        string dayText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 39);
                         string day = string.Format(dayText, startDate.Day);
                         m_Startdate = string.Format("{0}{1} {2}", startDate.Month, monthText, day);
-                        string edayText = SingletonGO<StrMGR>.Instance.GetString(15, 39);
+                        string edayText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 39);
                         string eday = string.Format(edayText, endDate.Day);
                         m_Enddate = string.Format("{0}{1} {2}", endDate.Month, monthText, eday);
 
@@ -1442,8 +1442,8 @@ namespace dalmeTra.BlueMarbleM.Client
                         }
                         else
                         {
-                            TutorialDetailLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 250);
-                            TutorialTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 251);
+                            TutorialDetailLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 250);
+                            TutorialTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 251);
                         }
                     }
                     else
@@ -1541,7 +1541,7 @@ namespace dalmeTra.BlueMarbleM.Client
                     {
                         m_NewAdventure.gameObject.SetActive(true);
                         m_NewAdventure.color = new Color32(255, 232, 235, 255);
-                        m_AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 1016);
+                        m_AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1016);
                         m_AdventureLabel.color = new Color32(240, 24, 45, 255);
                         m_AdventureCompleteIcon.gameObject.SetActive(true);
                     }
@@ -1554,7 +1554,7 @@ namespace dalmeTra.BlueMarbleM.Client
                             m_NewAdventure.gameObject.SetActive(true);
 
                             m_NewAdventure.color = new Color32(222, 252, 254, 255);
-                            m_AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 25);
+                            m_AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 25);
                             m_AdventureLabel.color = new Color32(18, 133, 87, 255);
                         }
                         else
@@ -1621,7 +1621,7 @@ namespace dalmeTra.BlueMarbleM.Client
                         {
                             return;
                         };
-                        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 341), costumeNameStr), delok, null);
+                        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 341), costumeNameStr), delok, null);
                     }
 
 
@@ -1815,7 +1815,7 @@ namespace dalmeTra.BlueMarbleM.Client
             int fivecheck = 0;
             while (Challenge.Count > 0)
             {
-                m_ChallengeRemainLabel.text = ComUtils.GetFormatTimeLeftSecond(Challenge[idx].RemainTime) + SingletonGO<StrMGR>.Instance.GetString(15, 566);
+                m_ChallengeRemainLabel.text = ComUtils.GetFormatTimeLeftSecond(Challenge[idx].RemainTime) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 566);
                 m_ChallengeIconTexture.mainTexture = TextureList[idx];
                 yield return new WaitForSeconds(1f);
                 ++fivecheck;
@@ -1902,7 +1902,7 @@ namespace dalmeTra.BlueMarbleM.Client
         IEnumerator ShopGuideLeftTimeSetting(UILabel TimeLabel)
         {
             m_Lefttime = m_Growdata.difftime;
-            TimeLabel.text = ComUtils.GetFormatTimeLeftSecond(m_Lefttime) + SingletonGO<StrMGR>.Instance.GetString(15, 566);
+            TimeLabel.text = ComUtils.GetFormatTimeLeftSecond(m_Lefttime) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 566);
 
             while (m_Growdata != null)
             {
@@ -1911,7 +1911,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
                 if (TimeLabel != null)
                 {
-                    TimeLabel.text = ComUtils.GetFormatTimeLeftSecond(m_Lefttime) + SingletonGO<StrMGR>.Instance.GetString(15, 566);
+                    TimeLabel.text = ComUtils.GetFormatTimeLeftSecond(m_Lefttime) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 566);
                 }
                 m_Time -= 1;
                 m_Growdata.difftime--;
@@ -1975,7 +1975,7 @@ namespace dalmeTra.BlueMarbleM.Client
         void AlertTopUI(DailyQuestData MnA)
         {
             m_IsClickAlert = false;
-            SetMissionDisplay(MnA, SingletonGO<StrMGR>.Instance.GetString(29, 189), "img_alert_missionevent_finish_bg", "img_alert_missionevent_ing_bg", "img_alert_missionevent_check_bg", new Color32(141, 94, 48, 255));
+            SetMissionDisplay(MnA, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 189), "img_alert_missionevent_finish_bg", "img_alert_missionevent_ing_bg", "img_alert_missionevent_check_bg", new Color32(141, 94, 48, 255));
             m_AlertTweenPositionMission.DORestart();
         }
 
@@ -2130,7 +2130,7 @@ namespace dalmeTra.BlueMarbleM.Client
             // string is used.
             if (0 < nStageLV)
             {
-                string StageRank = SingletonGO<StrMGR>.Instance.GetString(15, 144);
+                string StageRank = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144);
                 m_ArenaName.text = StageRank + StageInfo.StageLV.ToString();
             }
             else
@@ -2758,8 +2758,8 @@ namespace dalmeTra.BlueMarbleM.Client
             {
                 case AppSettings.eServiceTarget.China_Licensed:
                 case AppSettings.eServiceTarget.China_NoLicensed:
-                    string title = SingletonGO<StrMGR>.Instance.GetString(15, 626);
-                    string content = SingletonGO<StrMGR>.Instance.GetString(15, 627);
+                    string title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626);
+                    string content = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 627);
                     UI_CommonPopup.DelOk delok = () =>
                     {
                         string SceneName = "InGameTutorial_origin";
@@ -2822,7 +2822,7 @@ namespace dalmeTra.BlueMarbleM.Client
             }
             UISceneLoading.Instance.Progress = 0f;
             UISceneLoading.Instance.Open();
-            UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(15, 684));
+            UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684));
             UISceneLoading.Instance.Progress = 0f;
 
             while (!operation.isDone)
@@ -2853,7 +2853,7 @@ namespace dalmeTra.BlueMarbleM.Client
             }
             UISceneLoading.Instance.Progress = 0f;
             UISceneLoading.Instance.Open();
-            UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(15, 684));
+            UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684));
             UISceneLoading.Instance.Progress = 0f;
 
             while (!operation.isDone)
@@ -3037,7 +3037,7 @@ namespace dalmeTra.BlueMarbleM.Client
             UICamera.ignoreAllEvents = false;
             if (response.Success)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 580));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 580));
                 if (m_Day > 0)
                 {
                     m_MonthlyIconObj.SetActive(false);
@@ -3083,15 +3083,15 @@ namespace dalmeTra.BlueMarbleM.Client
                         {
                             case 999:
                                 m_PurchasableDailyPackageList[2].SetActive(false);
-                                m_LeftDayLabelList[2].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 527), webResponse.UserProductList[i].giveDay);
+                                m_LeftDayLabelList[2].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 527), webResponse.UserProductList[i].giveDay);
                                 break;
                             case 1000:
                                 m_PurchasableDailyPackageList[1].SetActive(false);
-                                m_LeftDayLabelList[1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 527), webResponse.UserProductList[i].giveDay);
+                                m_LeftDayLabelList[1].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 527), webResponse.UserProductList[i].giveDay);
                                 break;
                             case 1001:
                                 m_PurchasableDailyPackageList[0].SetActive(false);
-                                m_LeftDayLabelList[0].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 527), webResponse.UserProductList[i].giveDay);
+                                m_LeftDayLabelList[0].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 527), webResponse.UserProductList[i].giveDay);
                                 break;
                         }
                     }
@@ -3280,7 +3280,7 @@ namespace dalmeTra.BlueMarbleM.Client
 
         public void SetLabel()
         {
-            m_ChatInput.defaultText = SingletonGO<StrMGR>.Instance.GetString(29, 71);
+            m_ChatInput.defaultText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 71);
             m_EventChat.SetLabel(m_ChatInput, m_PreviewChatLine, m_ChatContentPanel, m_ChatScrollview);
 
             ChatHistoryList = m_EventChat.OpenChatHistoryList;
@@ -3295,7 +3295,7 @@ namespace dalmeTra.BlueMarbleM.Client
         public void SetCurChannelNum(int CurChannelNum, string ChannelName)
         {
             var channelnum = CurChannelNum + 1;
-            m_ChatChangeChannelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 85), channelnum);
+            m_ChatChangeChannelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 85), channelnum);
             m_ChatNowLabel.text = ChannelName.ToString();
         }
 
@@ -3372,10 +3372,10 @@ namespace dalmeTra.BlueMarbleM.Client
                         }
                         else
                         {
-                            popupChatLine.Name = string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 30), name);
+                            popupChatLine.Name = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 30), name);
                         }
 
-                        popupChatLine.Message = string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 31), message);
+                        popupChatLine.Message = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 31), message);
                     }
                     else
                     {
@@ -3392,10 +3392,10 @@ namespace dalmeTra.BlueMarbleM.Client
                             else
                             {
                                 popupChatLine.Nation = ChatHistoryList[seq].Nation;
-                                popupChatLine.Name = string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 28), name);
+                                popupChatLine.Name = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 28), name);
                             }
 
-                            popupChatLine.Message = string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 29), message);
+                            popupChatLine.Message = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 29), message);
                             popupChatLine.gradeSprite.color = new Color32(255, 162, 30, 255);
                         }
                         else
@@ -3408,10 +3408,10 @@ namespace dalmeTra.BlueMarbleM.Client
                             else
                             {
                                 popupChatLine.Nation = ChatHistoryList[seq].Nation;
-                                popupChatLine.Name = string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 26), name);
+                                popupChatLine.Name = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 26), name);
                             }
 
-                            popupChatLine.Message = string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 27), message);
+                            popupChatLine.Message = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 27), message);
                             popupChatLine.gradeSprite.color = new Color32(255, 255, 255, 102);
                         }
 
@@ -3455,7 +3455,7 @@ namespace dalmeTra.BlueMarbleM.Client
         {
             if (m_ChatInput.value.Length >= m_ChatInput.characterLimit)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 2), m_ChatInput.characterLimit), 0, Global.ToastType.toast_default, 1.0f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 2), m_ChatInput.characterLimit), 0, Global.ToastType.toast_default, 1.0f);
             }
         }
 
@@ -3532,13 +3532,13 @@ namespace dalmeTra.BlueMarbleM.Client
                         BlockCor = UnityHelper.MonoSingleton<UnityHelper.CoroutineManager>.Instance.StartCoroutine(checktime(BlockChat));
                     }
 
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(31, 1), string.Format("{0:F0}", MessageDelayTime)), 0, Global.ToastType.toast_default, 1.0f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 1), string.Format("{0:F0}", MessageDelayTime)), 0, Global.ToastType.toast_default, 1.0f);
                     m_ChatInput.value = string.Empty;
                 }
             }
             else if (!isCatch)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(31, 39), 0, Global.ToastType.toast_default, 1.0f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.CHAT, 39), 0, Global.ToastType.toast_default, 1.0f);
             }
 
             m_ChatInput.value = string.Empty;
@@ -3736,7 +3736,7 @@ namespace dalmeTra.BlueMarbleM.Client
                         {
                             return;
                         };
-                        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 342), SingletonGO<StrMGR>.Instance.GetString(costumedata.NameStrIdx)), delok, delcancel);
+                        SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 342), SingletonGO<StrMGR>.Instance.GetString(costumedata.NameStrIdx)), delok, delcancel);
 
                         flag = true;
                         break;
