@@ -276,8 +276,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             };
 
             // 섬 통행료
-            string header = SingletonGO<StrMGR>.Instance.GetString( 14, 154 );
-            string price = SingletonGO<StrMGR>.Instance.GetString( 14, 54 );
+            string header = SingletonGO<StrMGR>.Instance.GetString( Category.INGAMEUI, 154 );
+            string price = SingletonGO<StrMGR>.Instance.GetString( Category.INGAMEUI, 54 );
             string moneyStr = SingletonGO<GuiMGR>.Instance.numberToStr( m_moneyPay );
             string desc = string.Format( price, moneyStr );
             commonPopUp = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(header, desc, delOk, delCancel);
@@ -298,7 +298,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                     // With no pass, a toast is shown and a plain dice roll is requested without
                     // the dice state arguments.
-                    string descTxt = SingletonGO<StrMGR>.Instance.GetString(14, 251);
+                    string descTxt = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 251);
                     SingletonGO<ViewControllerMGR>.Instance.ShowToast(descTxt);
 
                     int curTurnCount = GameController.Instance.TurnCurCount;

@@ -242,7 +242,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI {
             // The stage level is formatted into the arena title; a stage index missing from the
             // table leaves eventInfoData null.
             var eventInfoData = SingletonGO<TableMGR>.Instance.PvpStageInfoData.FindFromMatchStageIDX(stageIdx);
-            m_ArenaName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 107), eventInfoData.StageLV);
+            m_ArenaName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 107), eventInfoData.StageLV);
             
         }
 

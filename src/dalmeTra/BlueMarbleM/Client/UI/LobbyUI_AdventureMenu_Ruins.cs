@@ -229,7 +229,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 							// Open time is server time plus NextOpenTime seconds, shown as a
 							// weekday; e.g. 90000 seconds from a Monday evening lands on Tuesday.
-							tOpenTime.text = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(NextOpenTime)) + SingletonGO<StrMGR>.Instance.GetString(15, 229);
+							tOpenTime.text = ComUtils.GetWeekDay(SingletonGO<UserAccount>.Instance.m_ServerTime.AddSeconds(NextOpenTime)) + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 229);
 							tMovePerTime.text = ComUtils.GetCreateDate(TravelTime);
 
 							// 비행선 상태체크

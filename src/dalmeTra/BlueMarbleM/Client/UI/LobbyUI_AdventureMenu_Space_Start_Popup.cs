@@ -100,14 +100,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         private void Start()
         {
-            m_SynthBonusTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 887);
-            m_DiceEmptyText.text = SingletonGO<StrMGR>.Instance.GetString(15, 198);
+            m_SynthBonusTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 887);
+            m_DiceEmptyText.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 198);
 
             m_ToastPopUp.gameObject.SetActive(false);
 
             SetBonusIcon();
 
-			m_AdventureTimeName2.text = SingletonGO<StrMGR>.Instance.GetString(15, 904);
+			m_AdventureTimeName2.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 904);
 		}
 
 		public void OnAdventureMenuSpaceStartPopupClick()
@@ -169,7 +169,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (m_UserCharCardList.Count == 0)
             {
                 m_CharacterBonusLabel.gameObject.SetActive(false);
-                m_MaterialInfo.text = SingletonGO<StrMGR>.Instance.GetString(15 , 905);
+                m_MaterialInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI , 905);
                 m_MaterialInfo.fontSize = 20;
             }
 
@@ -199,7 +199,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     float Converter = adventureInfo.BonusDropProb/10;
 
                     string ColorChanger = string.Format("{0}{1}", "[ff9600]", Converter.ToString());
-                    m_BonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15,585), ColorChanger);
+                    m_BonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,585), ColorChanger);
 
                     // Reset runs before SetBaseInfo so the owned-material list and slots start
                     // empty.
@@ -219,36 +219,36 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         switch (adventureInfo.OpenDay[0])
                         {
                             case (int)Global.Day.Monday:
-                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(15, 222);
+                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 222);
                                 break;
 
                             case (int)Global.Day.Tuesday:
-                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(15, 223);
+                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 223);
                                 break;
 
                             case (int)Global.Day.Wednesday:
-                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(15, 224);
+                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 224);
                                 break;
 
                             case (int)Global.Day.Thursday:
-                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(15, 225);
+                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 225);
                                 break;
 
                             case (int)Global.Day.Friday:
-                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(15, 226);
+                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 226);
                                 break;
 
                             case (int)Global.Day.Saturday:
-                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(15, 227);
+                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 227);
                                 break;
 
                             case (int)Global.Day.Sunday:
-                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(15, 228);
+                                OpenDay = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 228);
                                 break;
                         }
 
-                        m_Lock1.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 583), OpenDay);
-                        m_Lock2.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 583), OpenDay);
+                        m_Lock1.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 583), OpenDay);
+                        m_Lock2.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 583), OpenDay);
                     }
                 }
                 // Cleared so the same intent is not applied again.
@@ -313,7 +313,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                 m_HaveObjList.Add(cardInfo.SynthItemTwo_Idx);
                         }
 
-                        type = SingletonGO<StrMGR>.Instance.GetString(18, 0);
+                        type = SingletonGO<StrMGR>.Instance.GetString(Category.ADVENTURE, 0);
                         RewardList = SingletonGO<TableMGR>.Instance.AdventureSpaceRewardInfoData.FindAllRewardItem(m_AdventureIdx);
                         break;
 
@@ -331,7 +331,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                 m_HaveObjList.Add(oopartsInfo.SynthItemTwo_Idx);
 
                         }
-                        type = SingletonGO<StrMGR>.Instance.GetString(18, 2);
+                        type = SingletonGO<StrMGR>.Instance.GetString(Category.ADVENTURE, 2);
                         RewardList = SingletonGO<TableMGR>.Instance.AdventureHistoricRewardInfoData.FindAllRewardItem(m_AdventureIdx);
                         break;
 
@@ -358,7 +358,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             }
                         }
 
-                        type = SingletonGO<StrMGR>.Instance.GetString(18, 4);
+                        type = SingletonGO<StrMGR>.Instance.GetString(Category.ADVENTURE, 4);
                         RewardList = SingletonGO<TableMGR>.Instance.AdventureTimeRewardInfoData.FindAllRewardItem(m_AdventureIdx);
                         break;
                 }
@@ -399,10 +399,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             if (m_AdventureType == 3)
             {
-                m_SynthBonusInfoTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 889);
+                m_SynthBonusInfoTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 889);
             }
             else
-                m_SynthBonusInfoTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 888);
+                m_SynthBonusInfoTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 888);
 
 
             // Only the first bonus entry is shown, so the filtered list must hold at least one
@@ -679,7 +679,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             switch (RewardInfo.RewardOneType)
             {
                 case (int)Global.ItemType.CHARACTER_CARD:
-                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 586);
+                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 586);
                     SynthInfoList = SingletonGO<TableMGR>.Instance.CharCardInfoData.FindFromSynthItemIdx(RewardInfo.RewardOneIdx);
 
                     if (SynthInfoList != null)
@@ -691,7 +691,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
                     break;
                 case (int)Global.ItemType.OOPARTS_CARD:
-                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 587);
+                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 587);
                     SynthInfoList = SingletonGO<TableMGR>.Instance.CharOopartsInfoData.FindFromSynthItemIdx(RewardInfo.RewardOneIdx);
 
                     if (SynthInfoList != null)
@@ -701,7 +701,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
                     break;
                 case (int)Global.ItemType.HERO:
-                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 588);
+                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 588);
                     SynthInfoList = SingletonGO<TableMGR>.Instance.CharHeroInfoData.FindFromSynthItemIdx(RewardInfo.RewardOneIdx);
 
                     if (SynthInfoList != null)
@@ -1194,17 +1194,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
                         case (int)Global.AdventureType.AdultMaterial:
                             ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade), "[-]");
-                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                             break;
                         case (int)Global.AdventureType.OopartMaterial:
                             ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.OopartsGradeConverter(avgGrade), "[-]");
-                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                             break;
                         case (int)Global.AdventureType.HeroMaterial:
                             // The hero grade converter is given the average grade minus one,
                             // unlike the character and oopart converters.
                             ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.HeroGradeConverter(avgGrade - 1), "[-]");
-                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                             break;
                     }
 
@@ -1213,8 +1213,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_CharacterBonusLabel.gameObject.SetActive(true);
                         m_MaterialInfo.fontSize = 24;
                     }
-                    m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade)) + " - " +
-                        string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), avgLevel);
+                    m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade)) + " - " +
+                        string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), avgLevel);
 
                     // Shows the empty marker for every slot past the number of picks and turns on
                     // minus buttons only for the filled ones.
@@ -1349,15 +1349,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             {
                                 case (int)Global.AdventureType.AdultMaterial:
                                     ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade), "[-]");
-                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                                     break;
                                 case (int)Global.AdventureType.OopartMaterial:
                                     ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.OopartsGradeConverter(avgGrade), "[-]");
-                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                                     break;
                                 case (int)Global.AdventureType.HeroMaterial:
                                     ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.HeroGradeConverter(avgGrade - 1), "[-]");
-                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                                     break;
                             }
 
@@ -1366,8 +1366,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                 m_CharacterBonusLabel.gameObject.SetActive(true);
                                 m_MaterialInfo.fontSize = 24;
                             }
-                            m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade)) + " - " +
-                                string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), avgLevel);
+                            m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade)) + " - " +
+                                string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), avgLevel);
                         }
                         else if (EnableChar.Count == 3)
                         {
@@ -1392,15 +1392,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             {
                                 case (int)Global.AdventureType.AdultMaterial:
                                     ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade), "[-]");
-                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                                     break;
                                 case (int)Global.AdventureType.OopartMaterial:
                                     ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.OopartsGradeConverter(avgGrade), "[-]");
-                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                                     break;
                                 case (int)Global.AdventureType.HeroMaterial:
                                     ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.HeroGradeConverter(avgGrade - 1), "[-]");
-                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                                    m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                                     break;
                             }
                             if (!m_CharacterBonusLabel.gameObject.activeSelf)
@@ -1408,8 +1408,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                 m_CharacterBonusLabel.gameObject.SetActive(true);
                                 m_MaterialInfo.fontSize = 24;
                             }
-                            m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade)) + " - " +
-                                string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), avgLevel);
+                            m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(avgGrade)) + " - " +
+                                string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), avgLevel);
                         }
                     }
                     else
@@ -1437,7 +1437,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     if (SetLieDice && SetLieChar)
                     {
                         ChangeButton();
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 234),
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 234),
                             0, Global.ToastType.toast_default, 1f);
                     }
                     else
@@ -1447,16 +1447,16 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_UserDiceIdx = -1;
                         m_UserCharCardIdxList.Clear();
                         m_UserCharCardList.Clear();
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 331), 0, Global.ToastType.toast_default, 1f);
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 331), 0, Global.ToastType.toast_default, 1f);
                         isCheckAutoButton = false;
                     }
                 }
                 else
                 {
                     if (EnableChar.Count < 3)
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 232), 0, Global.ToastType.toast_default, 1f);
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 232), 0, Global.ToastType.toast_default, 1f);
                     else if (EnableDice.Count < 1)
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 233), 0, Global.ToastType.toast_default, 1f);
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 233), 0, Global.ToastType.toast_default, 1f);
 
                     isCheckAutoButton = false;
                 }
@@ -1471,7 +1471,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 int TravelTime = m_DataUI_Adventure_Space.m_TravelTime;
 
-                m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 201);
+                m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 201);
 
                 // Clears every minus button after the first entry, the same way ChangeButton turns
                 // them all on.
@@ -1512,7 +1512,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 if (m_CharacterBonusLabel.gameObject.activeSelf)
                 {
                     m_CharacterBonusLabel.gameObject.SetActive(false);
-                    m_MaterialInfo.text = SingletonGO<StrMGR>.Instance.GetString(15 , 905);
+                    m_MaterialInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI , 905);
                     m_MaterialInfo.fontSize = 20;
                 }
             }
@@ -1610,7 +1610,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // active. The auto button then becomes "clear" and the flag is set.
             if (m_DiceRoot.gameObject.activeSelf && !m_CharacterL[m_CharacterL.Count - 1].activeSelf && !m_CharacterC[m_CharacterC.Count - 1].activeSelf && !m_CharacterR[m_CharacterR.Count - 1].activeSelf)
             {
-                m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 202);
+                m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 202);
                 for (int i = 1; i < m_SettingUI.Count; i++)
                 {
                     m_SettingUI[i].SetActive(true);
@@ -1619,7 +1619,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else
             {
-                m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 201);
+                m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 201);
 
                 // Note the cross mapping used here: the L slot pairs with RCharacter and the R
                 // slot with LCharacter.
@@ -1703,7 +1703,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 gradeSprite.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(CharGrade).ToLower();
 
-                levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), level.ToString());
+                levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level.ToString());
 
                 CCharInfo charInfo = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(cardInfo.ResIdx);
                 if (charInfo != null)
@@ -1749,7 +1749,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 if (cDiceInfo != null)
                 {
                     nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(cDiceInfo.DiceNameStrIdx);
-                    levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), level.ToString());
+                    levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level.ToString());
 
                     CResDIceInfo resDiceInfo = SingletonGO<TableMGR>.Instance.GetResDiceInfoByIndex(cDiceInfo.ResIdx);
                     if (resDiceInfo != null)
@@ -1792,7 +1792,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_AdventureAreaTime.text = ComUtils.GetFormatTime(m_DataUI_Adventure_Space.m_TravelTime);
                     }
 
-                    m_DiceBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 46), ComUtils.GetFormatTimeLeft(Bonustime));
+                    m_DiceBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 46), ComUtils.GetFormatTimeLeft(Bonustime));
                 }
             }
         }
@@ -1842,7 +1842,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_SpaceAdventureStartButton.enabled = true;
                     };
 
-                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 58), ok, cancel);
+                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 58), ok, cancel);
                     // Raises the lobby top menu to this popup's depth so it stays usable above the
                     // popup.
                     LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth);
@@ -1858,7 +1858,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
             }
             else
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 331), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 331), 0, Global.ToastType.toast_default, 1f);
         }
 
         private void ResponseAdventureStart(WebResponse.ResponseData response)
@@ -1881,18 +1881,18 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     switch (m_DataUI_Adventure_Space.m_AdventureType)
                     {
                         case 1:
-                            TitleMsg = SingletonGO<StrMGR>.Instance.GetString(15, 836);
-                            Msg = SingletonGO<StrMGR>.Instance.GetString(15, 837);
+                            TitleMsg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 836);
+                            Msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 837);
                             break;
 
                         case 2:
-                            TitleMsg = SingletonGO<StrMGR>.Instance.GetString(15, 838);
-                            Msg = SingletonGO<StrMGR>.Instance.GetString(15, 839);
+                            TitleMsg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 838);
+                            Msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 839);
                             break;
 
                         case 3:
-                            TitleMsg = SingletonGO<StrMGR>.Instance.GetString(15, 840);
-                            Msg = SingletonGO<StrMGR>.Instance.GetString(15, 841);
+                            TitleMsg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 840);
+                            Msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 841);
                             break;
                     }
 
@@ -1972,7 +1972,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// </summary>
         public void OnClickMinusBtn(GameObject Mine, GameObject MineMinus)
         {
-            m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 201);
+            m_AutoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 201);
             isCheckAutoButton = false;
 
             if (m_DiceRoot.gameObject == Mine)
@@ -2089,15 +2089,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
                         case (int)Global.AdventureType.AdultMaterial:
                             ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.CharacterGradeConverter(grade), "[-]");
-                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                             break;
                         case (int)Global.AdventureType.OopartMaterial:
                             ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.OopartsGradeConverter(grade), "[-]");
-                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                             break;
                         case (int)Global.AdventureType.HeroMaterial:
                             ColorChanger = string.Format("{0}{1}{2}", "[ff9600]", SingletonGO<TableMGR>.Instance.HeroGradeConverter(grade - 1), "[-]");
-                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 890), ColorChanger);
+                            m_MaterialInfo.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 890), ColorChanger);
                             break;
                     }
 
@@ -2107,13 +2107,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         m_MaterialInfo.fontSize = 24;
                     }
 
-                    m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(grade)) + " - " +
-                        string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), level);
+                    m_CharacterBonusLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 210), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(grade)) + " - " +
+                        string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level);
                 }
                 else
                 {
                     m_CharacterBonusLabel.gameObject.SetActive(false);
-                    m_MaterialInfo.text = SingletonGO<StrMGR>.Instance.GetString(15 , 905);
+                    m_MaterialInfo.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI , 905);
                     m_MaterialInfo.fontSize = 20;
                 }
             }

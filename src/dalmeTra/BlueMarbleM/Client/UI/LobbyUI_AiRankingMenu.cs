@@ -147,7 +147,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				if (i % 2 == 0)
 					Cnt = (i / 2 + 1);
 
-				MatchAIToggleLabelList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 459), Cnt);
+				MatchAIToggleLabelList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 459), Cnt);
 			}
 
 			bool OnOff = false;
@@ -196,7 +196,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		private void Start()
 		{
-			m_AIDescLabel.text  = SingletonGO<StrMGR>.Instance.GetString(29, 159);
+			m_AIDescLabel.text  = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 159);
 		}
 
 		private void OnDestroy()
@@ -312,11 +312,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					// 클라이언트쪽에서 등수는 -1을 순위 미등록으로 인식한다.
 					if(nPVPRank == -1)
 					{
-						fromStr = SingletonGO<StrMGR>.Instance.GetString(29, 28);
+						fromStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 28);
 					}
 					else
 					{
-						fromStr = $"{nPVPRank}{SingletonGO<StrMGR>.Instance.GetString(14, 112)}";
+						fromStr = $"{nPVPRank}{SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 112)}";
 					}		
 
 					// A rank of -1 means unranked. The number label is hidden and the "unranked"
@@ -324,12 +324,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					if (nTotalRank == -1)
                     {
 						m_TotalRankInfo.gameObject.SetActive(false);
-						m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 28);
+						m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 28);
 					}
                     else
 					{
 						m_TotalRankInfo.gameObject.SetActive(true);
-						m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(14, 112);
+						m_TotalRankLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 112);
 					}
 
 					m_TotalRankInfo.text = nTotalRank.ToString();
@@ -400,13 +400,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			UserPvpInfo info = SingletonGO<UserAccount>.Instance.UserPvpInfo[0];
 
-			m_TotalWinCount.text = $"[43BDE4FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 125), kPvpWinCnt.ToString())}[-]" + "    " + $"[B71520FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 126), m_PvPInfo[0].failCnt.ToString())}[-]";
+			m_TotalWinCount.text = $"[43BDE4FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 125), kPvpWinCnt.ToString())}[-]" + "    " + $"[B71520FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 126), m_PvPInfo[0].failCnt.ToString())}[-]";
 
-			m_BankruptcyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 115), info.ruptcy.ToString());
-			m_MonopolyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 115), info.monopoly.ToString());
-			m_ByDecisionCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 115), info.decision.ToString());
+			m_BankruptcyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), info.ruptcy.ToString());
+			m_MonopolyCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), info.monopoly.ToString());
+			m_ByDecisionCountString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), info.decision.ToString());
 
-			string infoTotalString = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 649), info.pvpCnt, info.winCnt);
+			string infoTotalString = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 649), info.pvpCnt, info.winCnt);
 			// Same rate from the integer fields: 3 wins out of 8 games gives 37.5, and after
 			// rounding to one decimal it is shown as "(37.5%)".
 			float previousRate = ((float)info.winCnt / (float)info.pvpCnt) * 100;
@@ -424,7 +424,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// 승률
 			m_WinRateCount.text = $"{Math.Round(kPvpWinRate, 1)}%";
 			// 연승
-			m_WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 42), m_PvPInfo[0].arcStreak.ToString());
+			m_WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 42), m_PvPInfo[0].arcStreak.ToString());
 
 		}
 		
@@ -487,7 +487,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 				});
 
-				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 58), fnOK, fncancel);
+				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 58), fnOK, fncancel);
 				// Lowers the top menu below this panel so it does not cover the popup.
 				LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
 				return;
@@ -496,7 +496,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// A match against one's own user id is refused with a toast.
 			if (SingletonGO<UserAccount>.Instance.UserInfo.UserId == this.SelectedID)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 962), 0, Global.ToastType.toast_default, 1.0f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 962), 0, Global.ToastType.toast_default, 1.0f);
 				return;
 			}
 
@@ -558,7 +558,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					IsPossiblePlay = false;
 
-					string messageString = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+					string messageString = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
 					UI_CommonPopup.DelOk fnOK = new UI_CommonPopup.DelOk(delegate ()
 					{
 						ComUtils.ShortCut.MoveShortCut(9);
@@ -575,7 +575,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					IsPossiblePlay = false;
 
-					string messageString = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+					string messageString = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
 					UI_CommonPopup.DelOk fnOK = new UI_CommonPopup.DelOk(delegate ()
 					{
 						ComUtils.ShortCut.MoveShortCut(10);
@@ -624,7 +624,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			if (LobbySceneController.Instance.m_IsToast == false)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 813), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 813), 0, Global.ToastType.toast_default, 1f);
 			}
 		}
 
@@ -765,8 +765,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// again.
 				if (UserAIList.Count == 0)
 				{
-					string Level = string.Format("{0}{1}", SingletonGO<StrMGR>.Instance.GetString(15, 144), m_Tag);
-					m_EmptyLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 16), Level);
+					string Level = string.Format("{0}{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144), m_Tag);
+					m_EmptyLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 16), Level);
 				}
 				else
 				{
@@ -805,7 +805,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				CPvpChaperInfo PvPChapterData = SingletonGO<TableMGR>.Instance.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
 				var data = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(PvPChapterData.ChapterID, Score);
-				item.LabelList[2].text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(15, 144), data.StageLV);
+				item.LabelList[2].text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144), data.StageLV);
 
 				item.levelLabel.text = UserAIList[seq].CharLevel.ToString();
 				CCharCardInfo charinfo = SingletonGO<TableMGR>.Instance.GetCharCardInfoByIdx(UserAIList[seq].CharIdx, true);
@@ -879,14 +879,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							item.SpriteList[1].spriteName = "btn_friend_ask";
 							item.LabelList[3].effectColor = new Color32(156, 66, 17, 255);
 							item.LabelList[3].transform.localPosition = Vector3.zero;
-							item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(15, 495);
+							item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 495);
 						}
 						else
 						{
 							item.SpriteList[1].spriteName = "btn_friend_rejection";
 							item.LabelList[3].effectColor = new Color32(122, 28, 34, 255);
 							item.LabelList[3].transform.localPosition = Vector3.down * 12;
-							item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(15, 898);
+							item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 898);
 							item.SpriteList[2].gameObject.SetActive(true);
 						}
 						EventDelegate del = new EventDelegate(this, "OnClickInviteFriend");
@@ -914,7 +914,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						item.SpriteList[1].spriteName = "icon_request_reject";
 						item.LabelList[3].effectColor = new Color32(163, 10, 58, 255);
 						item.LabelList[3].transform.localPosition = Vector3.zero;
-						item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(15, 897);
+						item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 897);
 					}
 				}
 
@@ -926,7 +926,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					item.SpriteList[1].height = 62;
 					item.LabelList[3].effectColor = new Color32(0, 120, 219, 255);
 					item.LabelList[3].transform.localPosition = Vector3.down * 37;
-					item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(15, 596);
+					item.LabelList[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 596);
 				}
 
                 #region ClickEvent Callbacks
@@ -1000,7 +1000,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			}
 			else
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 496), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 496), 0, Global.ToastType.toast_default, 1f);
 			}
 		}
 
@@ -1025,7 +1025,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					}
 				}
 				SetRankingList(this.UserAIList[m_Tag]);
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 498), m_TargetNickName), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 498), m_TargetNickName), 0, Global.ToastType.toast_default, 1f);
 			}
 			else
 			{
@@ -1075,7 +1075,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 
 				});
-				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 968), Count), fnOK, fncancel);
+				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 968), Count), fnOK, fncancel);
 
 			}
 			else
@@ -1192,7 +1192,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			{
 				m_RefreshCol.enabled = true;
 				m_RefreshSprite.color = Color.white;
-				m_RefreshLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 494);
+				m_RefreshLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 494);
 			}
 
 		}
@@ -1275,7 +1275,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			m_MatchingFailed = true;
 
-			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 676), 0, Global.ToastType.toast_default, 1f);
+			SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 676), 0, Global.ToastType.toast_default, 1f);
 
 			OnClickWaitPopupCancel();
 
@@ -1338,7 +1338,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			var path = PlayerPrefs.GetString("ReplayDirectory", Application.dataPath);
 
-			var title = SingletonGO<StrMGR>.Instance.GetString(29, 261);
+			var title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 261);
 
 			// Filter set
 			Crosstales.FB.ExtensionFilter[] filters = new[] { new Crosstales.FB.ExtensionFilter("Replay files", "enc", "replay"), };
@@ -1389,8 +1389,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 					});
 
-					var strReplayConfirm = SingletonGO<StrMGR>.Instance.GetString(29, 95);
-					var strClientDataProcessPopup = SingletonGO<StrMGR>.Instance.GetString(29, 96);
+					var strReplayConfirm = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 95);
+					var strClientDataProcessPopup = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 96);
 
 					SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(strReplayConfirm, strClientDataProcessPopup, fnOK, fnCancel);
 				}

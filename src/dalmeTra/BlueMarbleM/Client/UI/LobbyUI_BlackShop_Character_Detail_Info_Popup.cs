@@ -220,8 +220,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_SelectUI.PurchaseButton.gameObject.SetActive(true);
                 m_SelectUI.ConfirmLabel.gameObject.SetActive(false);
 
-                var _t1 = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 135), BlackProduct.ItemCnt);
-                PurchaseLabel.text = string.Format("{0} {1}", _t1, SingletonGO<StrMGR>.Instance.GetString(15, 24));
+                var _t1 = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 135), BlackProduct.ItemCnt);
+                PurchaseLabel.text = string.Format("{0} {1}", _t1, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 24));
 
                 // The currency icon is chosen from UseItemIdx: 100002 shows gold and 100001 shows
                 // gems. Any other value leaves the sprite unchanged.
@@ -283,7 +283,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     var temp3 = SingletonGO<TableMGR>.Instance.GetCharGrowupInfoByGrade(charitem.Grade);
                     if (null != temp3)
                     {
-                        m_SelectChar.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), charlevel) + " / " + temp3.MaxLevel;
+                        m_SelectChar.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), charlevel) + " / " + temp3.MaxLevel;
                     }
                     if (-1 != charitem.SynthItemOne_Idx &&
                         3 != m_Data_Character.m_Type &&
@@ -362,7 +362,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                         m_SelectChar.ComposeSynth1.gameObject.SetActive(true);
                         m_SelectChar.ComposeSynth2.gameObject.SetActive(true);
-                        m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 592);
+                        m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 592);
                         m_SelectChar.ComposeSynthTitle.transform.localPosition = Vector3.up * 55f;
                         if (m_IsReplay)
                         {
@@ -405,13 +405,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             switch (m_Data_Character.m_CollaboIdx)
                             {
                                 case 1:
-                                    m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 560);
+                                    m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 560);
                                     break;
                                 case 2:
-                                    m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 561);
+                                    m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 561);
                                     break;
                                 case 3:
-                                    m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(29, 256);
+                                    m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 256);
                                     break;
                             }
                             m_SelectChar.ComposeSynthTitle.fontSize = 33;
@@ -424,11 +424,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                             if (m_Data_Character.m_grade == 1)
                             {
-                                m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 594);
+                                m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 594);
                             }
                             else
                             {
-                                m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 593);
+                                m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 593);
                             }
                             m_SelectChar.ComposeSynthTitle.transform.localPosition = Vector3.zero;
                         }
@@ -519,12 +519,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             var MinStatList = new List<int>();
             var MaxStatList = new List<int>();
 
-            var temp_DiceHandycapUp = SingletonGO<StrMGR>.Instance.GetString(15, 6);
-            var temp_DiceLuckyUp = SingletonGO<StrMGR>.Instance.GetString(15, 5);
-            var temp_StartMoneyUp = SingletonGO<StrMGR>.Instance.GetString(15, 1);
-            var temp_ConstCutEnableLandPurchase = SingletonGO<StrMGR>.Instance.GetString(15, 2);
-            var temp_ConstCutEnableHotelGuest = SingletonGO<StrMGR>.Instance.GetString(15, 3);
-            var temp_ConstCutEnableLaborCost = SingletonGO<StrMGR>.Instance.GetString(15, 4);
+            var temp_DiceHandycapUp = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);
+            var temp_DiceLuckyUp = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);
+            var temp_StartMoneyUp = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);
+            var temp_ConstCutEnableLandPurchase = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);
+            var temp_ConstCutEnableHotelGuest = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);
+            var temp_ConstCutEnableLaborCost = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);
 
             StatTitleList.Add(temp_DiceHandycapUp);
             StatTitleList.Add(temp_DiceLuckyUp);
@@ -884,7 +884,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     // numbers the player already sees.
                     if (growitem.MaxLevel <= m_Data_Character.m_Level)
                     {
-                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 100), 0, Global.ToastType.toast_default, 1f);
+                        SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 100), 0, Global.ToastType.toast_default, 1f);
                         return;
                     }
                     // Any running bar animations are stopped first, so they cannot overwrite the
@@ -919,13 +919,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (Goods == 100001)
             {
                 tempHs = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
-                tempString = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+                tempString = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
                 Intent.Add("category", "gem");
             }
             else if (Goods == 100002)
             {
                 tempHs = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
-                tempString = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+                tempString = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
                 Intent.Add("category", "gold");
             }
             var tempPrice = BlackProduct.FinalItemCnt;

@@ -152,7 +152,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 UI_CommonPopup.DelCancel cancel = delegate {
                 };
                 string message = string.Empty;
-                message = SingletonGO<StrMGR>.Instance.GetString(15, 0x39);
+                message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x39);
                 ViewController controller = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, message, ok, cancel, null, null, null, string.Empty, string.Empty);
                 // The top menu is pushed two depth steps below this popup's panel while the prompt
                 // is up. With a panel depth of 10 the menu goes to 8.
@@ -228,7 +228,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             CChallengeKindInfo kindInfo = SingletonGO<TableMGR>.Instance.ChallengeKindInfoData.FindFromChallengeKindIndex(this.m_recInfo.ChallengeKindIdx);
             this.m_AlwaysTitle.text = SingletonGO<StrMGR>.Instance.GetString(kindInfo.ChallengeNameStr);
             this.m_AlwaysDesc.text = SingletonGO<StrMGR>.Instance.GetString(kindInfo.ChallengeDescStr);
-            this.m_AlwaysEnter.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x11b);
+            this.m_AlwaysEnter.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x11b);
             // While OpenTime is positive the enter collider is switched off and a disabled button
             // and label are shown in its place. The price icon is hidden, but the price text and
             // icon sprite are still set below.
@@ -236,7 +236,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 this.m_AlwaysEnterButtonColl.enabled = false;
                 this.m_AlwaysDisableButton.SetActive(true);
-                this.m_AlwaysDisableLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x24f);
+                this.m_AlwaysDisableLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x24f);
                 this.m_AlwaysDisableLabel.gameObject.SetActive(true);
                 this.m_AlwaysPriceIcon.gameObject.SetActive(false);
                 this.m_AlwaysEnter.gameObject.SetActive(false);
@@ -255,7 +255,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
                 else
                 {
-                    this.m_AlwaysPrice.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x24e);
+                    this.m_AlwaysPrice.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x24e);
                 }
             }
             string name = string.Empty;
@@ -334,13 +334,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             CChallengeKindInfo kindInfo = SingletonGO<TableMGR>.Instance.ChallengeKindInfoData.FindFromChallengeKindIndex(this.m_recInfo.ChallengeKindIdx);
             this.m_Title.text = SingletonGO<StrMGR>.Instance.GetString(kindInfo.ChallengeNameStr);
             this.m_Desc.text = SingletonGO<StrMGR>.Instance.GetString(kindInfo.ChallengeDescStr);
-            this.m_Enter.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x11b);
+            this.m_Enter.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x11b);
             CResItemInfo resItemInfoByResIdx = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(this.m_recInfo.UseItem.ItemIdx);
             if (this.m_OpenTime > 0)
             {
                 this.m_EnterButtonColl.enabled = false;
                 this.m_DisableButton.SetActive(true);
-                this.m_DisableLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x24f);
+                this.m_DisableLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x24f);
                 this.m_DisableLabel.gameObject.SetActive(true);
                 this.m_PriceIcon.gameObject.SetActive(false);
                 this.m_Enter.gameObject.SetActive(false);
@@ -358,7 +358,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
                 else
                 {
-                    this.m_Price.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x24e);
+                    this.m_Price.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x24e);
                 }
             }
             string name = string.Empty;

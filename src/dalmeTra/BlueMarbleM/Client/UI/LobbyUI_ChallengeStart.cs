@@ -151,7 +151,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
          LobbySceneController.Instance.m_CameraTransform.position = new Vector3(0, 0, 5);
 
          m_ChallengeBG.SetActive(true);
-         m_BackTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 74);
+         m_BackTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 74);
 
          m_AlwaysObj.SetActive(false);
          m_HeroObj.SetActive(false);
@@ -162,7 +162,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
          if (SingletonGO<UserAccount>.Instance.ThisResultGame.ThisChallengType == ResultGame.ChallengeType.Hero)
          {
             m_HeroTitle.text = SingletonGO<StrMGR>.Instance.GetString(challengeData.ChallengeNameStr);
-            m_HeroWinCnt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 115), m_recInfo.CurWinCount.ToString());
+            m_HeroWinCnt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_recInfo.CurWinCount.ToString());
             curReward = m_CurReward;
             nextReward = m_NextReward;
 
@@ -186,7 +186,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             m_CollaboTitle.MakePixelPerfect();
 
-            m_CollaboWinCnt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 115), m_recInfo.CurWinCount.ToString());
+            m_CollaboWinCnt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_recInfo.CurWinCount.ToString());
             curReward = m_CollaboCurReward;
             nextReward = m_CollaboNextReward;
 
@@ -196,7 +196,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
          else
          {
             m_AlwaysTitle.text = SingletonGO<StrMGR>.Instance.GetString(challengeData.ChallengeNameStr);
-            m_AlwaysMainWinCnt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 115), m_recInfo.CurWinCount.ToString());
+            m_AlwaysMainWinCnt.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_recInfo.CurWinCount.ToString());
             curReward = m_AlwaysCurReward;
             nextReward = m_AlwaysNextReward;
 
@@ -255,7 +255,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             m_GetItemBtn.SetActive(false);
          }
 
-         m_ChallengeCountTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 340);
+         m_ChallengeCountTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 340);
          m_ChallengeCount.text = m_recInfo.CurWinCount + "/" + m_recInfo.MaxWinCount;
 
          // Stage rows are looked up by win count, so the current row is for CurWinCount and the
@@ -693,7 +693,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
               "panel(main_ui_reward_item)",
               GameCommon.m_UiCenter);
 
-            var titleText = SingletonGO<StrMGR>.Instance.GetString(15, 399);
+            var titleText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
             result.InitChallengeReward(lisRewards, Type: 2, Title: titleText);
             // Reset to a value that is neither -1 nor a list index, so a stale index is never
             // reused.
@@ -728,7 +728,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
               "panel(main_ui_reward_item)",
               GameCommon.m_UiCenter);
 
-            var titleText = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 397), SingletonGO<StrMGR>.Instance.GetString(challengeData.ChallengeNameStr));
+            var titleText = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 397), SingletonGO<StrMGR>.Instance.GetString(challengeData.ChallengeNameStr));
             result.SetDel(delButton);
             result.InitChallengeReward(lisRewards, Type: 2, Title: titleText);
          }
@@ -981,8 +981,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
          if (UnityHelper.MonoSingleton<GameClient>.Instance.IsEnterGame || UnityHelper.MonoSingleton<LobbyClient>.Instance.IsEnterJoin)
          {
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopup(
-                SingletonGO<StrMGR>.Instance.GetString(15, 626),
-                SingletonGO<StrMGR>.Instance.GetString(15, 678),
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626),
+                SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 678),
                 delegate ()
                 {
 
@@ -1099,7 +1099,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
       private void OnMatchingFailedCallback()
       {
          m_ResultInfo.IsEnterFromGame = false;
-         SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 676), 0, Global.ToastType.toast_default);
+         SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 676), 0, Global.ToastType.toast_default);
          OnClickCancel();
          UnityHelper.MonoSingleton<AnalyticsManager>.Instance.EnterChallengeTryFailed();
       }
