@@ -309,7 +309,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         // m_DropArea feeds the adventure lookup below and the shortcut.
                         m_DropArea = SingletonGO<TableMGR>.Instance.AdventureSpaceRewardInfoData.FindDropAreaFromIndex(itemIdx);
                         title.effectColor = new Color32(0, 57, 71, 255);
-                        title.text = SingletonGO<StrMGR>.Instance.GetString(15, 351);
+                        title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 351);
                         charactergrade.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(infoItem.Grade).ToLower();
                         spriteBg.spriteName = "img_character_bg_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(infoItem.Grade).ToLower();
                         spriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(infoItem.Grade).ToLower();
@@ -318,7 +318,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         oopartsgrade.gameObject.SetActive(true);
                         m_DropArea = SingletonGO<TableMGR>.Instance.AdventureHistoricRewardInfoData.FindDropAreaFromIndex(itemIdx);
                         title.effectColor = new Color32(226, 137, 00, 255);
-                        title.text = SingletonGO<StrMGR>.Instance.GetString(15, 352);
+                        title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 352);
                         oopartsgrade.spriteName = "oopart_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(infoItem.Grade).ToLower();
                         spriteBg.spriteName = "img_ooparts_back_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(infoItem.Grade).ToLower();
                         spriteLine.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(infoItem.Grade).ToLower();
@@ -327,7 +327,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         herograde.gameObject.SetActive(true);
                         m_DropArea = SingletonGO<TableMGR>.Instance.AdventureTimeRewardInfoData.FindDropAreaFromIndex(itemIdx);
                         title.effectColor = new Color32(46, 24, 74, 255);
-                        title.text = SingletonGO<StrMGR>.Instance.GetString(15, 353);
+                        title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 353);
                         spriteBg.spriteName = "img_item_bg";
                         spriteLine.spriteName = "img_item_frame";    
                         herograde.spriteName = "img_hero_star_" + infoItem.Grade.ToString();    
@@ -483,7 +483,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     // the title from SetHeroItemIconUI.
                     if ((Global.ItemTypeIdx)ProductInfo.ItemType != Global.ItemTypeIdx.ITEM_TYPE_IDX_OPARTS_HISTORY)
                     {
-                        title.text = SingletonGO<StrMGR>.Instance.GetString(15, 36);
+                        title.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 36);
                     }
                     break;
                 case Global.ItemTypeIdx.ITEM_TYPE_IDX_ADVENTURE_CHARACTER_SOLO:
@@ -520,13 +520,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 || ProductInfo.ItemType == (int)Global.ItemTypeIdx.ITEM_TYPE_IDX_LOPO
                 || ProductInfo.ItemType == (int)Global.ItemTypeIdx.ITEM_TYPE_IDX_PET)
             {
-                area.text = SingletonGO<StrMGR>.Instance.GetString(15, 1010);
+                area.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1010);
                 Count.gameObject.SetActive(false);
             }
             // String index 135 formatted with the product quantity, followed by string index 24,
             // becomes the purchase caption.
             string prefix = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 135), itemCnt);
-            PurChaseLabel.text = string.Format("{0} {1}", prefix, SingletonGO<StrMGR>.Instance.GetString(15, 24));
+            PurChaseLabel.text = string.Format("{0} {1}", prefix, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 24));
             if(ProductInfo.UseItemIdx == 100002) //골드
             {
                 UseItemSprite.spriteName = "icon_gold";
@@ -555,13 +555,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (Goods == 100001)
             {
                 haveitem = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
-                Tip = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+                Tip = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
                 Intent.Add("category", "gem");
             }
             else if (Goods == 100002)
             {
                 haveitem = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
-                Tip = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+                Tip = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
                 Intent.Add("category", "gold");
             }
 
@@ -649,7 +649,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         break;
                 }
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(
-                     string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 583), SunDay),
+                     string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 583), SunDay),
                     0,
                     Global.ToastType.toast_default,
                     1.0f);
@@ -682,7 +682,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 if (isOpen)
                 {
                     SingletonGO<ViewControllerMGR>.Instance.ShowToast(
-                     string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 584), SingletonGO<StrMGR>.Instance.GetString(adInfo.AdventureTypeStrIdx)),
+                     string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 584), SingletonGO<StrMGR>.Instance.GetString(adInfo.AdventureTypeStrIdx)),
                      0,
                      Global.ToastType.toast_default,
                      1.0f);
@@ -754,7 +754,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             switch ((Global.ItemTypeIdx)ItemType)
             {
                 case Global.ItemTypeIdx.ITEM_TYPE_IDX_ADVENTURE_CHARACTER_SOLO:
-                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 586);
+                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 586);
                     SynthInfoList = SingletonGO<TableMGR>.Instance.CharCardInfoData.FindFromSynthItemIdx(ItemIdx);
                     if (SynthInfoList != null)
                     {
@@ -763,7 +763,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
                     break;
                 case Global.ItemTypeIdx.ITEM_TYPE_IDX_ADVENTURE_OOPARTS:
-                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 587);
+                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 587);
                     SynthInfoList = SingletonGO<TableMGR>.Instance.CharOopartsInfoData.FindFromSynthItemIdx(ItemIdx);
                     if (SynthInfoList != null)
                     {
@@ -772,7 +772,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
                     break;
                 case Global.ItemTypeIdx.ITEM_TYPE_IDX_ADVENTURE_OTHER_HERO:
-                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 588);
+                    m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 588);
                     SynthInfoList = SingletonGO<TableMGR>.Instance.CharHeroInfoData.FindFromSynthItemIdx(ItemIdx);
                     if (SynthInfoList != null)
                     {

@@ -536,7 +536,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					CharName_Label.text = SingletonGO<StrMGR>.Instance.GetString(data_CharInfo_Cur.CharNameStrIdx);
 				}
 			}
-			CharLevel_Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), CharLevel);
+			CharLevel_Label.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), CharLevel);
 		}
 
 		public void OnClickToggleDeck(UIUserData uIUserData)
@@ -664,11 +664,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 					if(CharType == 5)
                     {
-						m_SelectUI.composeLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 22);
+						m_SelectUI.composeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 22);
 					}
 					else
                     {
-						m_SelectUI.composeLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 21);
+						m_SelectUI.composeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 21);
 					}
 					m_SelectUI.composeButton.gameObject.SetActive(true);
 					m_SelectUI.enchantButton.gameObject.SetActive(true);
@@ -724,7 +724,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 					if (data_CharGrowUpInfo != null)
 					{
-						m_SelectChar.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), CharLevel) + " / " + data_CharGrowUpInfo.MaxLevel.ToString();
+						m_SelectChar.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), CharLevel) + " / " + data_CharGrowUpInfo.MaxLevel.ToString();
 
 						CCharLvUpExp data_CharLvExp = SingletonGO<TableMGR>.Instance.GetCharLvExpInfoByGrade(data_CharCardInfo.Grade);
 
@@ -869,7 +869,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_SelectChar.ComposeSynth1.gameObject.SetActive(true);
 						m_SelectChar.ComposeSynth2.gameObject.SetActive(true);
 
-						m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 592);
+						m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 592);
 						m_SelectChar.ComposeSynthTitle.transform.localPosition = Vector3.up * 55.0f;
 
 						string s1 = m_Synth1Count.ToString();
@@ -914,13 +914,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						switch (m_Data_Character.m_CollaboIdx)
 						{
 							case 1:
-								m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 560);
+								m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 560);
 								break;
 							case 2:
-								m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 561);
+								m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 561);
 								break;
 							case 3:
-								m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(29, 256);
+								m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 256);
 								break;
 						}
 						m_SelectChar.ComposeSynthTitle.fontSize = 33;
@@ -933,11 +933,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 						if (m_Data_Character.m_grade == 1)
                         {
-							m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 594);
+							m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 594);
 						}
                         else
                         {
-							m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 593);
+							m_SelectChar.ComposeSynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 593);
 						}
 
 						m_SelectChar.ComposeSynthTitle.transform.localPosition = Vector3.zero;
@@ -1037,12 +1037,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			List<int> targetStat_MinData = new List<int>();
 			List<int> targetStat_MaxData = new List<int>();
 
-			string statName_Dice = SingletonGO<StrMGR>.Instance.GetString(15, 6);        // 주사위 주작
-			string statName_Lunky = SingletonGO<StrMGR>.Instance.GetString(15, 5);       // 더 높은 숫자
-			string statName_Cash = SingletonGO<StrMGR>.Instance.GetString(15, 1);        // 시작하는 현금
-			string statName_BuildDisCount = SingletonGO<StrMGR>.Instance.GetString(15, 2);   // 건설비 할인
-			string statName_TollDisCount = SingletonGO<StrMGR>.Instance.GetString(15, 3);    // 통행료 할인
-			string statName_TokeOverDisCount = SingletonGO<StrMGR>.Instance.GetString(15, 4);  // 인수 할인
+			string statName_Dice = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6);        // 주사위 주작
+			string statName_Lunky = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5);       // 더 높은 숫자
+			string statName_Cash = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1);        // 시작하는 현금
+			string statName_BuildDisCount = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2);   // 건설비 할인
+			string statName_TollDisCount = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3);    // 통행료 할인
+			string statName_TokeOverDisCount = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4);  // 인수 할인
 
 			StatsName.Add(statName_Dice);
 			StatsName.Add(statName_Lunky);
@@ -1076,7 +1076,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			if (data_CharCardInfo_Cur != null)
 			{
 				m_CurrentChar.grade.spriteName = "grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(data_CharCardInfo_Cur.Grade).ToLower();
-				m_CurrentChar.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), CharLevel);
+				m_CurrentChar.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), CharLevel);
 
 				CCharInfo data_CharInfo_Cur = SingletonGO<TableMGR>.Instance.GetCharInfoByResIdx(data_CharCardInfo_Cur.ResIdx);
 				if (data_CharInfo_Cur != null)
@@ -1920,7 +1920,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					// shown instead.
 					if (data_CharGrowUpInfo.MaxLevel <= m_Data_Character.m_Level)
 					{
-						string msg = SingletonGO<StrMGR>.Instance.GetString(15, 100);
+						string msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 100);
 						SingletonGO<ViewControllerMGR>.Instance.ShowToast(msg, 0, Global.ToastType.toast_default, 1.0f);
                     }
 					else
@@ -1958,7 +1958,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					if (data_CharGrowUpInfo.MaxLevel <= CharLevel)
 					{
-						string msg = SingletonGO<StrMGR>.Instance.GetString(15, 100);
+						string msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 100);
 						SingletonGO<ViewControllerMGR>.Instance.ShowToast(msg, 0, Global.ToastType.toast_default, 1.0f);
 					}
 					else
@@ -1982,8 +1982,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			});
 
-			string titleStr = SingletonGO<StrMGR>.Instance.GetString(15, 90);
-			string infoStr = SingletonGO<StrMGR>.Instance.GetString(15, 141);
+			string titleStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 90);
+			string infoStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 141);
 
 			SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(titleStr, infoStr, delOk, delCancel, null, null, null, string.Empty, string.Empty);
 		}
@@ -2078,14 +2078,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // card's grade.
             if (m_Data_Character.m_grade >= data_CharCardInfo.Grade)
             {
-                msg = SingletonGO<StrMGR>.Instance.GetString(15, 141);
+                msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 141);
             }
             else
             {
-                msg = SingletonGO<StrMGR>.Instance.GetString(15, 1001);
+                msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1001);
             }
             SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(
-				SingletonGO<StrMGR>.Instance.GetString(15, 90),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 90),
                 msg,
 				delOk, delCancel, null, null, null, string.Empty, string.Empty);
 
@@ -2140,8 +2140,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 					});
 
-					string titleStr = SingletonGO<StrMGR>.Instance.GetString(15, 90);
-					string infoStr = SingletonGO<StrMGR>.Instance.GetString(15, 1002);
+					string titleStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 90);
+					string infoStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1002);
 
 					SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(titleStr, infoStr, delOk, null, null, null, null, string.Empty, string.Empty);
 				}
@@ -2170,14 +2170,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						{
 							if (SingletonGO<TableMGR>.Instance.SystemInfoData.GetCharGradeLimit.val <= data_CharCardInfo_Cur.Grade)
 							{
-								string msg = SingletonGO<StrMGR>.Instance.GetString(15, 293);
+								string msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 293);
 								SingletonGO<ViewControllerMGR>.Instance.ShowToast(msg, 0, Global.ToastType.toast_default, 1.0f);
 								return;
 							}
 						}
 						else
 						{
-							string msg = SingletonGO<StrMGR>.Instance.GetString(15, 290);
+							string msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 290);
 							SingletonGO<ViewControllerMGR>.Instance.ShowToast(msg, 0, Global.ToastType.toast_default, 1.0f);
 							return;
 						}
@@ -2209,7 +2209,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				if (CurDeck != 0)
 				{
-					string msg = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 121), CurDeck);
+					string msg = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 121), CurDeck);
 					SingletonGO<ViewControllerMGR>.Instance.ShowToast(msg, 0, Global.ToastType.toast_default, 1.0f);
 					return;
 				}
@@ -2218,7 +2218,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					// A character whose adventure state is nonzero cannot be composed either.
 					if(m_CharAdventureState != 0)
                     {
-						string msg = SingletonGO<StrMGR>.Instance.GetString(15, 125);
+						string msg = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 125);
 						SingletonGO<ViewControllerMGR>.Instance.ShowToast(msg, 0, Global.ToastType.toast_default, 1.0f);
 						return;
 					}
@@ -2417,12 +2417,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			string[] statName_List = new string[6]
 			{
-				SingletonGO<StrMGR>.Instance.GetString(15, 6),
-				SingletonGO<StrMGR>.Instance.GetString(15, 5),
-				SingletonGO<StrMGR>.Instance.GetString(15, 1),
-				SingletonGO<StrMGR>.Instance.GetString(15, 2),
-				SingletonGO<StrMGR>.Instance.GetString(15, 3),
-				SingletonGO<StrMGR>.Instance.GetString(15, 4)
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3),
+				SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4)
 			};
 
 			int[] statMaxValue_List = new int[6]

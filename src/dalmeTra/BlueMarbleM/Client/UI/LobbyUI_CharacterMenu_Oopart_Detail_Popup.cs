@@ -167,20 +167,20 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					m_TypeWearRequirement.color = new Color32(byte.MaxValue, 98, 98, byte.MaxValue);
 				}
-				SetTypeDisplay(typeActive: true, new Color32(byte.MaxValue, 0, 102, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(15, 992), new Color32(189, 0, 76, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 996), SingletonGO<TableMGR>.Instance.OopartsGradeString(oopartsInfoByIdx.EquipGrade), SingletonGO<StrMGR>.Instance.GetString(charInfoByResIdx.CharNameStrIdx)));
+				SetTypeDisplay(typeActive: true, new Color32(byte.MaxValue, 0, 102, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 992), new Color32(189, 0, 76, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 996), SingletonGO<TableMGR>.Instance.OopartsGradeString(oopartsInfoByIdx.EquipGrade), SingletonGO<StrMGR>.Instance.GetString(charInfoByResIdx.CharNameStrIdx)));
 				break;
 			}
 			case 1:
-				SetTypeDisplay(typeActive: false, new Color32(170, 170, 170, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(15, 993), new Color32(149, 149, 149, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 990), SingletonGO<StrMGR>.Instance.GetString(15, 995)));
+				SetTypeDisplay(typeActive: false, new Color32(170, 170, 170, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 993), new Color32(149, 149, 149, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 990), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 995)));
 				break;
 			case 3:
-				SetTypeDisplay(typeActive: false, new Color32(12, 147, 232, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(15, 994), new Color32(11, 129, 204, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 991)));
+				SetTypeDisplay(typeActive: false, new Color32(12, 147, 232, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 994), new Color32(11, 129, 204, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 991)));
 				break;
 			case 4:
-				SetTypeDisplay(typeActive: false, new Color32(byte.MaxValue, 206, 0, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(15, 273), new Color32(163, 64, 0, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 991)));
+				SetTypeDisplay(typeActive: false, new Color32(byte.MaxValue, 206, 0, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 273), new Color32(163, 64, 0, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 991)));
 				break;
 			case 5:
-				SetTypeDisplay(typeActive: false, new Color32(byte.MaxValue, 192, 0, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(29, 191), new Color32(236, 133, 76, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 990), SingletonGO<StrMGR>.Instance.GetString(15, 995)));
+				SetTypeDisplay(typeActive: false, new Color32(byte.MaxValue, 192, 0, byte.MaxValue), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191), new Color32(236, 133, 76, byte.MaxValue), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 990), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 995)));
 				break;
 			}
 		}
@@ -263,7 +263,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			if (Intent != null)
 			{
-				m_SelectConfirmLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 20);
+				m_SelectConfirmLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 20);
 				if (Intent.ContainsKey("data_ui_ooparts"))
 				{
 					DataUI_Ooparts dataUI_Ooparts = (DataUI_Ooparts)Intent["data_ui_ooparts"];
@@ -361,7 +361,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			m_SelectMaxButton.gameObject.SetActive(false);
 			m_SelectChangeButton.gameObject.SetActive(false);
 			m_SelectConfirmButton.gameObject.SetActive(false);
-			m_SelectEnchantLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 16);
+			m_SelectEnchantLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 16);
 		}
 
 		private void SetOopartButton()
@@ -372,7 +372,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			m_SelectChangeButton.gameObject.SetActive(false);
 			m_SelectConfirmButton.gameObject.SetActive(false);
 			m_SelectEnchantButton.gameObject.SetActive(true);
-			m_SelectEnchantLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 440);
+			m_SelectEnchantLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 440);
 			EventDelegate eventDelegate = new EventDelegate(this, "OnClickGoShop");
 			m_SelectEnchantButton.onClick.Clear();
 			m_SelectEnchantButton.onClick.Add(eventDelegate);
@@ -386,8 +386,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			m_SelectChangeButton.gameObject.SetActive(false);
 			m_SelectConfirmButton.gameObject.SetActive(false);
 			m_SelectPurchaseButton.gameObject.SetActive(true);
-			string arg = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 135), BlackProduct.ItemCnt);
-			m_PurChaseLabel.text = $"{arg} {SingletonGO<StrMGR>.Instance.GetString(15, 24)}";
+			string arg = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 135), BlackProduct.ItemCnt);
+			m_PurChaseLabel.text = $"{arg} {SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 24)}";
 			if (BlackProduct.UseItemIdx == 100002)
 			{
 				m_UseItemSprite.spriteName = "icon_gold";
@@ -408,7 +408,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			m_SelectConfirmButton.gameObject.SetActive(true);
 			m_SelectEnchantButton.gameObject.SetActive(false);
 			m_SelectConfirmButton.transform.localPosition = new Vector3(0f, m_SelectConfirmButton.transform.localPosition.y, 0f);
-			m_SelectConfirmLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 13);
+			m_SelectConfirmLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);
 			EventDelegate eventDelegate = new EventDelegate(this, "BackButton");
 			m_SelectConfirmButton.onClick.Clear();
 			m_SelectConfirmButton.onClick.Add(eventDelegate);
@@ -431,15 +431,15 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			m_PeriodUseItemIdx = OopartInfo.UseItemIdx1;
 			m_PeriodUseItemCnt = OopartInfo.UseItemCnt1;
 			m_PeriodItemType = OopartInfo.RentalDay1;
-			m_RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 191);
+			m_RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
 			PeriodArray[0].UserData.m_Tag = OopartInfo.RentalDay1;
-			PeriodArray[0].DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 194), OopartInfo.RentalDay1);
+			PeriodArray[0].DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 194), OopartInfo.RentalDay1);
 			PeriodArray[0].PriceLabel.text = ComUtils.GetComma(OopartInfo.UseItemCnt1);
 			PeriodArray[1].UserData.m_Tag = OopartInfo.RentalDay2;
-			PeriodArray[1].DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 194), OopartInfo.RentalDay2);
+			PeriodArray[1].DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 194), OopartInfo.RentalDay2);
 			PeriodArray[1].PriceLabel.text = ComUtils.GetComma(OopartInfo.UseItemCnt2);
 			PeriodArray[2].UserData.m_Tag = OopartInfo.RentalDay3;
-			PeriodArray[2].DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 194), OopartInfo.RentalDay3);
+			PeriodArray[2].DescLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 194), OopartInfo.RentalDay3);
 			PeriodArray[2].PriceLabel.text = ComUtils.GetComma(OopartInfo.UseItemCnt3);
 			// Every price icon uses the first option's currency. The per-option UseItemIdx2 and
 			// UseItemIdx3 only take effect once they are picked in OnClickPeriodType.
@@ -454,7 +454,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					PeriodArray[i].PriceIconSprite.spriteName = "icon_gem";
 				}
 			}
-			m_PurChaseLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 25);
+			m_PurChaseLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 25);
 			if (OopartInfo.UseItemIdx1 == 100002)
 			{
 				m_UseItemSprite.spriteName = "icon_gold";
@@ -525,7 +525,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					m_SelectComposeButton.gameObject.SetActive(false);
 					m_SelectConfirmButton.gameObject.SetActive(true);
 					m_SelectConfirmButton.transform.localPosition = new Vector3(0f, m_SelectConfirmButton.transform.localPosition.y, 0f);
-					m_SelectConfirmLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 13);
+					m_SelectConfirmLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);
 					EventDelegate eventDelegate = new EventDelegate(this, "OnOopartsDetailInfoPopupCloseClick");
 					m_SelectConfirmButton.onClick.Clear();
 					m_SelectConfirmButton.onClick.Add(eventDelegate);
@@ -567,17 +567,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							string usageLimitText = string.Empty;
 							if (days > 0)
 							{
-								usageLimitText = $"[B0E926FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
+								usageLimitText = $"[B0E926FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
 							}
 							else
 							{
-								usageLimitText = $"[EB2937FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
+								usageLimitText = $"[EB2937FF]{string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 205), ComUtils.GetFormatTimeEventLimit(m_DataUI_Ooparts.m_UsageLimitTime))}[-]";
 							}
-							m_SelectRentalLabel.text = $"{SingletonGO<StrMGR>.Instance.GetString(29, 190)} {usageLimitText}";
+							m_SelectRentalLabel.text = $"{SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 190)} {usageLimitText}";
 						}
 						else
 						{
-							m_SelectRentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 133);
+							m_SelectRentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 133);
 						}
 					}
 				}
@@ -615,7 +615,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						}
 						else
 						{
-							m_EventPeriodLabel.text = $"[969696FF]{SingletonGO<StrMGR>.Instance.GetString(29, 133)}[-]";
+							m_EventPeriodLabel.text = $"[969696FF]{SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 133)}[-]";
 						}
 					}
 					else if (m_DataUI_Ooparts.m_Type == 5)
@@ -623,11 +623,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_RentalLabel.gameObject.SetActive(true);
 						if (m_DataUI_Ooparts.m_UsageLimitTime > 0)
 						{
-							m_RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 191);
+							m_RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
 						}
 						else
 						{
-							m_RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 195);
+							m_RentalLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 195);
 							m_OverPeriodObj.SetActive(true);
 						}
 					}
@@ -736,7 +736,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						m_SynthItem2.FXCollaboObj.SetActive(false);
 						break;
 					}
-					m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 592);
+					m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 592);
 					// The title is moved up to make room for the two material slots. The other
 					// branch centres it when there are no slots.
 					m_SynthTitle.transform.localPosition = Vector3.up * 55f;
@@ -767,11 +767,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					if (cCharOopartsInfo.grade == 1)
 					{
-						m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 594);
+						m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 594);
 					}
 					else
 					{
-						m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 593);
+						m_SynthTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 593);
 					}
 					m_SynthTitle.transform.localPosition = Vector3.zero;
 					m_SynthItem1.gameObject.SetActive(false);
@@ -900,7 +900,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			if (m_IsMaxLevel)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 159), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 159), 0, Global.ToastType.toast_default, 1f);
 			}
 			else if (m_DataUI_Ooparts != null)
 			{
@@ -922,13 +922,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// names that deck's index.
 				if (oopartsInfoByIdx != null && SingletonGO<TableMGR>.Instance.SystemInfoData.GetOopartsGradeLimit.val <= oopartsInfoByIdx.grade)
 				{
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 289), 0, Global.ToastType.toast_default, 1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 289), 0, Global.ToastType.toast_default, 1f);
 					return;
 				}
 				CCharOopartsGrowupInfo charOopartsGrowupInfoByGrade = SingletonGO<TableMGR>.Instance.GetCharOopartsGrowupInfoByGrade(oopartsInfoByIdx.grade);
 				if (level < charOopartsGrowupInfoByGrade.MaxEnhance)
 				{
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 297), 0, Global.ToastType.toast_default, 1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 297), 0, Global.ToastType.toast_default, 1f);
 					return;
 				}
 				DeckInventory deckInventory = SingletonGO<UserAccount>.Instance.m_DeckInventory;
@@ -954,7 +954,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				}
 				if (!notWorn)
 				{
-					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 298), wornDeckIdx), 0, Global.ToastType.toast_default, 1f);
+					SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 298), wornDeckIdx), 0, Global.ToastType.toast_default, 1f);
 					return;
 				}
 				m_IsCheckOopartsCompose = true;
@@ -984,7 +984,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				};
 				m_SynthItem1.gameObject.SetActive(false);
 				m_SynthItem2.gameObject.SetActive(false);
-				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(15, 91), SingletonGO<StrMGR>.Instance.GetString(15, 394), confirmCallBack, cancelCallBack, null, null, null, string.Empty, string.Empty);
+				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 91), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 394), confirmCallBack, cancelCallBack, null, null, null, string.Empty, string.Empty);
 				// The top menu is lowered to two below this panel so that it does not cover the
 				// common popup.
 				LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
@@ -1024,7 +1024,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						}
 						else
 						{
-							SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1000), SingletonGO<TableMGR>.Instance.OopartsGradeString(oopartsInfoByIdx.EquipGrade), SingletonGO<StrMGR>.Instance.GetString(charInfoByResIdx.CharNameStrIdx)), 0, Global.ToastType.toast_default, 1f);
+							SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1000), SingletonGO<TableMGR>.Instance.OopartsGradeString(oopartsInfoByIdx.EquipGrade), SingletonGO<StrMGR>.Instance.GetString(charInfoByResIdx.CharNameStrIdx)), 0, Global.ToastType.toast_default, 1f);
 						}
 					}
 					else
@@ -1052,7 +1052,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			}
 			if (openSlotCount <= 0)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 309), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 309), 0, Global.ToastType.toast_default, 1f);
 				return;
 			}
 			m_IsCheckOopartsChange = true;
@@ -1080,7 +1080,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					{
 						if (response.Success)
 						{
-							SingletonGO<ViewControllerMGR>.Instance.ShowToast(isfull ? SingletonGO<StrMGR>.Instance.GetString(15, 580) : SingletonGO<StrMGR>.Instance.GetString(15, 579), 0, Global.ToastType.toast_default, 1f);
+							SingletonGO<ViewControllerMGR>.Instance.ShowToast(isfull ? SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 580) : SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 579), 0, Global.ToastType.toast_default, 1f);
 							LobbySceneController.Instance.m_LobbyUITopMenu.PerformanceSeed();
 							BackButton();
 						}
@@ -1120,13 +1120,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			if (Goods == 100001)
 			{
 				balance = SingletonGO<UserAccount>.Instance.UserInfo.Seed;
-				message = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+				message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
 				Intent.Add("category", "gem");
 			}
 			else if (Goods == 100002)
 			{
 				balance = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
-				message = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+				message = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
 				Intent.Add("category", "gold");
 			}
 			// Only gem and gold are checked against a balance. For any other currency balance stays 0,

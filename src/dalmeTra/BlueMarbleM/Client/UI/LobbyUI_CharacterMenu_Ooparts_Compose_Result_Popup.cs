@@ -136,7 +136,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			m_ResultItemName.text = "[659FFFFF]" + SingletonGO<StrMGR>.Instance.GetString(oopartsInfoByIdx.NameStrIdx) + "[-]";
 			m_ResultItemInfo.text = skillText;
 			m_Title.spriteName = "img_combine_result";
-			m_OkBtn.text = SingletonGO<StrMGR>.Instance.GetString(15, 13);
+			m_OkBtn.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);
 		}
 
 		private void TargetOpart(UIItemDisplayListInfo Target, DataUI_Ooparts Ooparts)

@@ -177,11 +177,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_CollaboPieceList = new List<CUserAdventureInventory>(SingletonGO<UserAccount>.Instance.m_OwnCollaboInventory.Slot);
 
                 // 버튼 텍스트
-                m_ToggleName[2].text = SingletonGO<StrMGR>.Instance.GetString(15, 560);
-                m_ToggleName[3].text = SingletonGO<StrMGR>.Instance.GetString(15, 560);
+                m_ToggleName[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 560);
+                m_ToggleName[3].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 560);
 
-                m_ToggleName[4].text = SingletonGO<StrMGR>.Instance.GetString(15, 561);
-                m_ToggleName[5].text = SingletonGO<StrMGR>.Instance.GetString(15, 561);
+                m_ToggleName[4].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 561);
+                m_ToggleName[5].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 561);
 
                 List<CCharCardInfo> CharCardList = null;
 
@@ -586,7 +586,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
 
             CCharInfo charInfo = TableMGR.Instance.GetCharInfoByResIdx(cardInfo.ResIdx);
-            string CharName = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 420),
+            string CharName = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420),
             SingletonGO<TableMGR>.Instance.CharacterGradeConverter(cardInfo.Grade)) + " " + SingletonGO<StrMGR>.Instance.GetString(charInfo.CharNameStrIdx);
 
             // A full inventory gets a popup with a single OK button. The OK button is centered and
@@ -596,7 +596,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 UI_CommonPopup.DelOk deleOK = delegate () { };
 
                 UI_CommonPopup ui = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("",
-                string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 740), CharName), deleOK);
+                string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 740), CharName), deleOK);
 
                 // The top menu is placed two depth levels below this panel so the popup is not
                 // covered by it.
@@ -626,7 +626,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 UI_CommonPopup.DelCancel deleteCancel = delegate () { };
 
                 SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut("",
-                string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 739), CharName), deleOK, deleteCancel);
+                string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 739), CharName), deleOK, deleteCancel);
                 LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(RootView.GetComponent<UIPanel>().depth - 2);
             }
         }

@@ -116,7 +116,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // arguments.
                 if (costumeDataInfo.EquipType == 1)
                 {
-                    var gradeFormat = SingletonGO<StrMGR>.Instance.GetString(15, 420);
+                    var gradeFormat = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 420);
                     string gradeRequire = string.Format(gradeFormat, strNumber);
                     string forAll = string.Format(format, gradeRequire);
                     this.LimitEquipLabel.text = string.Format("{0} {1}", forAll, characterName);
