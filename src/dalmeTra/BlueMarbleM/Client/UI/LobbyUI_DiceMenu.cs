@@ -139,7 +139,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				}
 
 				var create_prepab = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(AssetBundlePathes.Ui_Prefab_Lobby, "panel(main_ui_reward_item)", null, null, GuideRewardReturnCallBack) as MainUI_Reward_Item;
-				string t_title = SingletonGO<StrMGR>.Instance.GetString(15, 399);
+				string t_title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
 				create_prepab.InitItemReward(t_itemList, 1, t_title);
 			}
 		}
@@ -462,7 +462,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 						t_objret.Init(t_diceinfo, t_level, t_resdiceIdx,t_diceType);
 
-						wearLbl.text = SingletonGO<StrMGR>.Instance.GetString(15, 96);
+						wearLbl.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 96);
 						if (t_using == 1)
 						{
 							int t_walDiceIdx = SingletonGO<UserAccount>.Instance.UserInfo.CurDice.UserDiceIdx;
@@ -730,7 +730,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					enchantValue = 1;
 
 				// 강화값 + / + 최대강화값
-				m_DiceModelLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), enchantValue) + " / " + (info.MaxEnhancing).ToString();
+				m_DiceModelLevel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), enchantValue) + " / " + (info.MaxEnhancing).ToString();
 
 				// 황금 열쇠 행운
 				UsedDiceStatList.Add(
@@ -1073,7 +1073,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 					// "최대 강화 수치를 이미 보고 있는 상태입니다"
 					if (LobbySceneController.Instance.m_IsToast == false)
-						SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 140), 0, Global.ToastType.toast_default);
+						SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 140), 0, Global.ToastType.toast_default);
 				}
 				else
 				{

@@ -75,13 +75,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		private void Start()
 		{
-			this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x1b9);
-			this.m_GradeUpHeroButtonTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x16);
+			this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x1b9);
+			this.m_GradeUpHeroButtonTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x16);
 		}
 
 		public void SettingHeroDetailInfo(CharHero heroInfo, CResCharHeroInfo resHero, CCharInfo charInfo, CCharHeroInfo charHero, CCharHeroHomeTownInfo homeInfo, int depth)
 		{
-			m_ExpandingLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 213);
+			m_ExpandingLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 213);
 			this.m_RootPanel.depth = depth + 1;
 			this.m_HeroModelBGPanel.depth = depth + 2;
 			this.m_HeroModelFramePanel.depth = depth + 3;
@@ -321,7 +321,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				m_ComposeSynth1.gameObject.SetActive(false);
 				m_ComposeSynth2.gameObject.SetActive(false);
 				m_ComposeSynth3.gameObject.SetActive(false);
-				m_MaxDescLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 201);
+				m_MaxDescLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 201);
 			}
 
 			CResCharHeroInfo resCharHero = SingletonGO<TableMGR>.Instance.GetResCharHeroByIdx(charHero.charResIdx);
@@ -536,11 +536,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			if (m_heroInfo.HeroIdx > -1)
 			{
-				SynthInfo.LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(15, 335);
+				SynthInfo.LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 335);
 			}
 			else
 			{
-				SynthInfo.LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(29, 202);
+				SynthInfo.LabelList[4].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 202);
 			}
 		}
 
@@ -709,7 +709,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// Already at the top star, so the toast is shown and no request is sent.
 			if (baseCharHero.Stars == SingletonGO<TableMGR>.Instance.SystemInfoData.GetHeroGradeLimit.val)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 252), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 252), 0, Global.ToastType.toast_default, 1f);
 			}
 			else if (m_heroInfo.HeroIdx > -1)
 			{
@@ -743,7 +743,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			}
 			else
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 260), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 260), 0, Global.ToastType.toast_default, 1f);
 			}
 		}
 
@@ -752,7 +752,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// Red was set in SettingHeroDetailInfo when pieces are below the need.
 			if (m_ComposeSynth1.LabelList[1].color == Color.red)
 			{
-				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 182), 0, Global.ToastType.toast_default, 1f);
+				SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 182), 0, Global.ToastType.toast_default, 1f);
 				return;
 			}
 			else if (m_heroInfo.HeroIdx <= -1)
@@ -779,7 +779,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				};
 
 				string strDesc = string.Empty;
-				strDesc = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+				strDesc = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
 
 				SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, strDesc, cgg, cgh, null, null, null, string.Empty, string.Empty);
 			}
@@ -872,11 +872,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 		{
 			if (heromanage.m_RenderTextureObj.activeSelf)
 			{
-				this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 197);
+				this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 197);
 			}
 			else
 			{
-				this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 441);
+				this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 441);
 			}
 			heromanage.m_RenderTextureObj.SetActive(!heromanage.m_RenderTextureObj.activeSelf);
 			this.HeroillustrateTexture.gameObject.SetActive(!this.HeroillustrateTexture.gameObject.activeSelf);
@@ -888,12 +888,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			if (m_IsExpanding)
 			{
 				this.m_RecycleListScroll.Init(m_Listcount, true);
-				m_ExpandingLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 213);
+				m_ExpandingLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 213);
 			}
 			else
 			{
 				this.m_RecycleListScroll.Init(SingletonGO<TableMGR>.Instance.SystemInfoData.GetHeroGradeLimit.val, true);
-				m_ExpandingLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 214);
+				m_ExpandingLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 214);
 			}
 
 			var list = this.m_RecycleListScroll.GetObjectList();
@@ -909,7 +909,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			Resources.UnloadAsset(this.HeroillustrateTexture.mainTexture);
 			// Reset to the default label because the render texture view is turned back on at the
 			// next open.
-			this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 0x1b9);
+			this.m_HeroModelChangeLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 0x1b9);
 			this.gameObject.SetActive(false);
 		}
 

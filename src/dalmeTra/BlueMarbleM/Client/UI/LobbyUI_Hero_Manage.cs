@@ -92,7 +92,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             UnityHelper.MonoSingleton<IGAWorksManager>.Instance.ShowPopUp(IGAWorksManager.LiveOperation.LinkHeroManage);
             IsCard = true;
 			m_DirectType = 0;
-            m_HeroPieceLabel.text = SingletonGO<StrMGR>.Instance.GetString(29, 173);
+            m_HeroPieceLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 173);
             m_MainHeroScroll.m_ScrollView.ResetPosition();
         }
 
@@ -339,7 +339,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			// Shows owned count against the listed count; with the owned-only filter both numbers
 			// match.
-			m_HeroHaveCnt.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(15, 250), (SingletonGO<UserAccount>.Instance.HeroSkillInven.GetHaveHeroCount().ToString() + " / " + HeroInven.Count.ToString()));
+			m_HeroHaveCnt.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 250), (SingletonGO<UserAccount>.Instance.HeroSkillInven.GetHaveHeroCount().ToString() + " / " + HeroInven.Count.ToString()));
 
             m_MainHeroScroll.Init(HeroInven.Count, false);
 		}
@@ -391,7 +391,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// Switches the cards between hero view and piece view; the label names the view one
 			// click away.
 			IsCard = !IsCard;
-			m_HeroPieceLabel.text = IsCard ? SingletonGO<StrMGR>.Instance.GetString(29, 173) : SingletonGO<StrMGR>.Instance.GetString(29, 171);
+			m_HeroPieceLabel.text = IsCard ? SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 173) : SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 171);
 			SetHeroList();
 		}
 
@@ -543,7 +543,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 m_DetailName.text = SingletonGO<StrMGR>.Instance.GetString(charInfo.CharNameStrIdx);
 
 				m_HeroFlag.spriteName = resInfo.Flag;
-				m_HeroActivity.text = SingletonGO<StrMGR>.Instance.GetString(15, 279) + SingletonGO<StrMGR>.Instance.GetString(heroHomeTownInfo.HeroCountry) + "\n" + SingletonGO<StrMGR>.Instance.GetString(15, 280) + SingletonGO<StrMGR>.Instance.GetString(heroHomeTownInfo.HeroActivity);
+				m_HeroActivity.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 279) + SingletonGO<StrMGR>.Instance.GetString(heroHomeTownInfo.HeroCountry) + "\n" + SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 280) + SingletonGO<StrMGR>.Instance.GetString(heroHomeTownInfo.HeroActivity);
 
                 LobbySceneController.Instance.CharModelCamera.targetTexture = renderTexture;
                 LobbySceneController.Instance.m_DetailModelCameraRoot.SetActive(true);

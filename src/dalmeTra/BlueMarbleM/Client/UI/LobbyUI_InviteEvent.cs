@@ -125,7 +125,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 if(this.m_FBSuccess)
                 {
                     this.m_FBSuccess = false;
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 521), 0, Global.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 521), 0, Global.ToastType.toast_default, 1f);
                 }
 
                 WebResponseFriendInviteEvent inviteEvent = WebResponseFriendInviteEvent.Create(response);
@@ -219,14 +219,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         private void SetRequestUI()
         {
             m_Title.spriteName = "img_social_event_invite";
-            m_SubTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 867);
+            m_SubTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 867);
             List<FBIviteEventRewardInfo> _FBIviteEventRewardInfoList = SingletonGO<TableMGR>.Instance.FBIviteEventRewardInfoData.Value;
             m_RequestUI.RequestCount.gameObject.SetActive(true);
             if (FacebookManager.Instance.IsLoggedIn)
             {
                 m_RequestUI.RequestCount.gameObject.SetActive(true);
                 m_RequestUI.RequestCount.text = m_InviteCount.ToString();
-                m_RequestUI.FacebookLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 515);
+                m_RequestUI.FacebookLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 515);
                 // The row count comes from CheckObjList, and the reward table and every other
                 // per-row list are indexed by the same i, so each must have at least that many
                 // entries.
@@ -240,9 +240,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         string.Format("x{0}", _FBIviteEventRewardInfoList[i].RewardOneCnt);
 
                     m_RequestUI.GetButtonUserdata[i].m_Tag = _FBIviteEventRewardInfoList[i].Idx;
-                    m_RequestUI.TitleList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 518), _FBIviteEventRewardInfoList[i].InviteCnt);
+                    m_RequestUI.TitleList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 518), _FBIviteEventRewardInfoList[i].InviteCnt);
                     if (i < m_RequestUI.GetTitleList.Count)
-                        m_RequestUI.GetTitleList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 518), _FBIviteEventRewardInfoList[i].InviteCnt);
+                        m_RequestUI.GetTitleList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 518), _FBIviteEventRewardInfoList[i].InviteCnt);
                     m_RequestUI.BGList[i].gameObject.SetActive(false);
                    
                     m_RequestUI.GetButtonSprite[i].spriteName = "btn_reward_yet";
@@ -253,14 +253,14 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
                         m_RequestUI.CheckObjList[i].SetActive(true);
                         m_RequestUI.GetButtonDisableSpriteList[i].SetActive(true);
-                        m_RequestUI.GetButtonLabelList[i].text = SingletonGO<StrMGR>.Instance.GetString(15, 870);
+                        m_RequestUI.GetButtonLabelList[i].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 870);
                         m_RequestUI.GetButtonCol[i].enabled = false;
                     }
                     else
                     {
                         m_RequestUI.GetButtonDisableSpriteList[i].SetActive(false);
                         m_RequestUI.CheckObjList[i].SetActive(false);
-                        m_RequestUI.GetButtonLabelList[i].text = SingletonGO<StrMGR>.Instance.GetString(15, 274);
+                        m_RequestUI.GetButtonLabelList[i].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 274);
                         // Only the first unclaimed milestone (index equal to the claimed count)
                         // can be enabled, and only once m_InviteCount reaches its InviteCnt.
                         // Example: 2 claimed, 5 invites, table InviteCnt 3 at index 2 makes button
@@ -280,7 +280,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             else
             {
                 m_RequestUI.RequestCount.gameObject.SetActive(false);
-                m_RequestUI.FacebookLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 466);
+                m_RequestUI.FacebookLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 466);
                 for (int i = 0; i < m_RequestUI.CheckObjList.Count; i++)
                 {
                     CItemNewInfo _item = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(_FBIviteEventRewardInfoList[i].RewardOneIdx);
@@ -293,8 +293,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     m_RequestUI.GetButtonUserdata[i].m_Tag = _FBIviteEventRewardInfoList[i].Idx;
                     m_RequestUI.GetButtonDisableSpriteList[i].SetActive(false);
                     m_RequestUI.GetButtonSprite[i].spriteName = "btn_reward_yet";
-                    m_RequestUI.GetButtonLabelList[i].text = SingletonGO<StrMGR>.Instance.GetString(15, 274);
-                    m_RequestUI.TitleList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 518), _FBIviteEventRewardInfoList[i].InviteCnt);
+                    m_RequestUI.GetButtonLabelList[i].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 274);
+                    m_RequestUI.TitleList[i].text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 518), _FBIviteEventRewardInfoList[i].InviteCnt);
                     m_RequestUI.GetButtonCol[i].enabled = false;
                     m_RequestUI.CheckObjList[i].SetActive(false);
                     m_RequestUI.BGList[i].gameObject.SetActive(false);
@@ -308,7 +308,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         private void SetInviteUI()
         {
             m_Title.spriteName = "img_social_event_facebook";
-            m_SubTitle.text = SingletonGO<StrMGR>.Instance.GetString(15, 513);
+            m_SubTitle.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 513);
             UIRecycleListScroll.OnInitializeItem _Initialize = (go, seq) =>
             {
                 UIFriendDisplayInfo _info = go as UIFriendDisplayInfo;
@@ -495,7 +495,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 List<Item> _ItemList = new List<Item>();
                 _ItemList.Add(_itemValue);
                 MainUI_Reward_Item _Panel = (MainUI_Reward_Item)(SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(main_ui_reward_item)"));
-                string _Title = SingletonGO<StrMGR>.Instance.GetString(15, 399);
+                string _Title = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
                 _Panel.SetDel(mainui_reward_item_delegate);
                 _Panel.InitItemReward(_ItemList, 2, _Title);
             }
@@ -518,7 +518,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // or more shows the limit toast instead of opening the dialog.
                 if(m_FriendTodayCount > 19)
                 {
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 262), 0, Global.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 262), 0, Global.ToastType.toast_default, 1f);
                     return;
                 }
                 else
@@ -526,7 +526,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     // The callback is assigned, not added, so only this screen receives the next
                     // app request result.
                     FacebookManager.Instance.OnAppRequestCallback = this.AppRequestCallBack;
-                    FacebookManager.Instance.AppInvite(SingletonGO<StrMGR>.Instance.GetString(29, 263));
+                    FacebookManager.Instance.AppInvite(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 263));
                 }
                 
             }
@@ -542,7 +542,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 UI_CommonPopup.DelCancel _cancel = () =>
                 {
                 };
-                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 467), _ok, _cancel, null, null, null, string.Empty, string.Empty);
+                SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 467), _ok, _cancel, null, null, null, string.Empty, string.Empty);
                 // The popup opens while the top menu sits below this panel; the depth is set two
                 // under this panel's depth.
                 LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(this.RootView.GetComponent<UIPanel>().depth - 2);
@@ -595,7 +595,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 522), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 522), 0, Global.ToastType.toast_default, 1f);
 
             }
         }
@@ -635,7 +635,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     FacebookManager.Instance.RefreashToken();
                 }
                 else
-                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 468), 0, Global.ToastType.toast_default, 1f);
+                    SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 468), 0, Global.ToastType.toast_default, 1f);
             }
         }
         /// <summary>
@@ -655,7 +655,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     this.FBLogOut();
                 }
 
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 258), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 258), 0, Global.ToastType.toast_default, 1f);
 
             }
         }
@@ -679,7 +679,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 523), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 523), 0, Global.ToastType.toast_default, 1f);
             }
         }
         /// <summary>
@@ -705,7 +705,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 524), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 524), 0, Global.ToastType.toast_default, 1f);
             }
         }
         /// <summary>
@@ -731,7 +731,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else // 실패한경우 
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 520), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 520), 0, Global.ToastType.toast_default, 1f);
             }
         }
         /// <summary>
@@ -744,7 +744,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             this.AllowBackKey = true;
             if (response.Success)
             {
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 519), 0, Global.ToastType.toast_default, 1f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 519), 0, Global.ToastType.toast_default, 1f);
                 UICamera.ignoreAllEvents = true;
                 this.AllowBackKey = false;
                 // Re-fetches the friend list and today's count so the daily limit check uses the
@@ -760,7 +760,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // Input stays blocked by the request indicator until the coroutine sees the logout
             // finish.
             this.AllowBackKey = false;
-            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(15, 724));
+            SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 724));
             FacebookManager.Instance.LogOut();
             StartCoroutine(this.FaceBookLogOut());
         }

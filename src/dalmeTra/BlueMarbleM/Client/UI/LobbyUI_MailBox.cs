@@ -494,7 +494,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                     {
                                         //오파츠 풀
                                         CItemNewInfo tItemNewInfo = SingletonGO<TableMGR>.Instance.GetItemNewInfoByIdx(info.ItemIdx);
-                                        s1 = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 323), SingletonGO<StrMGR>.Instance.GetString(tItemNewInfo.NameStrIdx));
+                                        s1 = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 323), SingletonGO<StrMGR>.Instance.GetString(tItemNewInfo.NameStrIdx));
                                         SingletonGO<ViewControllerMGR>.Instance.ShowToast(s1, 0, Global.ToastType.toast_default, 1.0f);
                                         break;
                                     }
@@ -596,7 +596,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         return;
                     };
 
-                    string s = SingletonGO<StrMGR>.Instance.GetString(15, 393);
+                    string s = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 393);
 
                     SingletonGO<ViewControllerMGR>.Instance.NotifyMessageBox(s, del);
                 }
@@ -607,7 +607,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         return;
                     };
 
-                    string s = SingletonGO<StrMGR>.Instance.GetString(15, 13);
+                    string s = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);
 
                     if (m_IsCollaboPiece)
                     {
@@ -665,7 +665,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                                 string s_temp = string.Empty;
 
-                                s_temp = SingletonGO<StrMGR>.Instance.GetString(15, 399);
+                                s_temp = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 399);
 
                                 rewarditem.InitMail(Response, 1, s_temp, isGoldPocket);
                             }
@@ -692,7 +692,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                             popUp.SettingDepth(m_RootPanel.depth + 10);
 
-                            popUp.BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 13);
+                            popUp.BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);
 
                             // The lobby mail counter drops by the number of items received, not by
                             // the number of mails.

@@ -322,7 +322,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				}
 			}
 
-			m_LevelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), level);
+			m_LevelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), level);
 
 			// These slots are only hidden. SetDeckOoparts and SetDeckHero still fill them below,
 			// so their contents stay up to date.
@@ -407,7 +407,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							iconSpriteNew.depth = 11;
 							iconLabelLimit.depth = 13;
 
-							AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 341);
+							AdventureLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 341);
 
 							// UserOparts 데이터에서 SlotIdx는 1부터 시작하기 때문에. 화면 0부터 4까지 연결시켜주기 위함.
 							int curSlotIdx = i + 1;
@@ -432,8 +432,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							// 5).
 							if (string.IsNullOrEmpty(iconLabelLimit.text))
 							{
-								string textGrade = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 2));
-								string textLevel = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), (i == 0) ? 1 : i * 5);
+								string textGrade = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 2));
+								string textLevel = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), (i == 0) ? 1 : i * 5);
 								iconLabelLimit.text = string.Format("{0}\n{1}", textGrade, textLevel);
 							}
 
@@ -493,11 +493,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 										// switches on the collabo effect.
 										if (charOopartList[j].UsageLimitTime > 0 )
 										{
-											iconCollaboLimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(29 , 191);
+											iconCollaboLimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2 , 191);
 										}
 										else
 										{
-											iconCollaboLimitLabel.text = SingletonGO<StrMGR>.Instance.GetString( 29 , 195 );
+											iconCollaboLimitLabel.text = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI2 , 195 );
 											FXCollaboObj.SetActive( true );
 										}
 									}
@@ -638,7 +638,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 										lv = 1;
 									}
 
-									var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(idx), lv));
+									var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(idx), lv));
 									toast.transform.localPosition = Vector3.back * 50.0f;									
 								}
 								break;
@@ -683,7 +683,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							UISprite iconSpritePlus = m_DeckHeroSkillList[i].SpriteList[2];
 							UILabel iconLabelPlus = m_DeckHeroSkillList[i].LabelList[1];
 							UILabel iconLabelEmpty = m_DeckHeroSkillList[i].LabelList[0];
-							iconLabelEmpty.text = SingletonGO<StrMGR>.Instance.GetString(15, 158);
+							iconLabelEmpty.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 158);
 							iconSpriteGradeBg.depth = 6;
 							iconTexture.depth = 7;
 							iconSpriteStar.depth = 8;
@@ -708,7 +708,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 							// 0.
 							if (string.IsNullOrEmpty(iconLabelPlus.text))
 							{
-								string strTextGrade = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 3));
+								string strTextGrade = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 137), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(i + 3));
 								int textLevel = 0;
 								switch (i)
 								{
@@ -722,7 +722,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 										textLevel = 25;
 										break;
 								}
-								string strTextLevel = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), textLevel);
+								string strTextLevel = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), textLevel);
 								iconLabelPlus.text = string.Format("{0}\n{1}", strTextGrade, strTextLevel);
 							}
 
@@ -861,7 +861,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 											break;
 									}
 
-									var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(idx), lv));
+									var toast = SingletonGO<ViewControllerMGR>.Instance.ShowToast(string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1006), SingletonGO<TableMGR>.Instance.CharacterGradeConverter(idx), lv));
 									toast.transform.localPosition = Vector3.back * 50.0f;
 								}
 								break;
@@ -968,11 +968,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 						if (usageLimitTime > 0)
 						{
-							iconlabelColabLimit.text = SingletonGO<StrMGR>.Instance.GetString(29, 191);
+							iconlabelColabLimit.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191);
 						}
 						else
 						{
-							iconlabelColabLimit.text = SingletonGO<StrMGR>.Instance.GetString(29, 195);
+							iconlabelColabLimit.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 195);
 							iconFXCollabo.SetActive(true);
 						}
 					}
@@ -1005,11 +1005,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 								// example, Sprob 50, SProbANum 5 and a gap of 2 give 50 - 2 * 5 =
 								// 40.
 								int value = oopartsSkillInfo.Sprob - ((checkOopartsGrowupInfo.MaxEnhance - level) * oopartsSkillInfo.SProbANum);
-								iconLabelDesc.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), value) + "[-]";
+								iconLabelDesc.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), value) + "[-]";
 							}
 							else if (oopartsSkillInfo.Sprob < 100)
 							{
-								iconLabelDesc.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 747), oopartsSkillInfo.Sprob) + "[-]";
+								iconLabelDesc.text += "[FF5565FF]" + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 747), oopartsSkillInfo.Sprob) + "[-]";
 							}
 						}
 					}
@@ -1127,7 +1127,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 						}
 						else
 						{
-							iconLabelDesc.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(29, 176));
+							iconLabelDesc.text = string.Format("[FF0000FF]{0}[-]", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176));
 						}
 					}
 

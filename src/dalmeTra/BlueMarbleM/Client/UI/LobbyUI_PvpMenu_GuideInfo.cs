@@ -150,9 +150,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		public override void CreateContents()
 		{
-			m_StartPointUIItemDisplayInfo.nameLabel.text		= SingletonGO<StrMGR>.Instance.GetString(15, 380);
-			m_HistoricSiteUIItemDisplayInfo.nameLabel.text		= SingletonGO<StrMGR>.Instance.GetString(15, 381);
-			m_HeroEventUIItemDisplayInfo.nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 382);
+			m_StartPointUIItemDisplayInfo.nameLabel.text		= SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 380);
+			m_HistoricSiteUIItemDisplayInfo.nameLabel.text		= SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 381);
+			m_HeroEventUIItemDisplayInfo.nameLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 382);
 
 			// The tooltip's starting world position is recorded before any scrolling moves it.
 			m_TooltipStartPosition = m_Tooltip.transform.position;
@@ -177,12 +177,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 			// rotation whenever the today's-map system is on.
 			if ( nIntentIdx == 1 )
 			{
-				titleString = SingletonGO<StrMGR>.Instance.GetString(29, 348);
+				titleString = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 348);
 				bUseArenaKind = true;
 			}
 			else
 			{
-				titleString = SingletonGO<StrMGR>.Instance.GetString(29, 103);
+				titleString = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 103);
 
 				if (bUseTodayMap)
 				{
@@ -330,8 +330,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 					
 				uiItem.ExpLabel.text		= nStageLevel.ToString();
 
-				uiItem.levelLabel.text		= SingletonGO<StrMGR>.Instance.GetString(15, 144);//레벨
-				string	wearLabel			= SingletonGO<StrMGR>.Instance.GetString(15, 379);//"{0}트로피"
+				uiItem.levelLabel.text		= SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144);//레벨
+				string	wearLabel			= SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 379);//"{0}트로피"
 				string	trophyMinLabel		= pvpStageInfo.GetTrophyMin(AppSettings.Instance.ServiceTarget).ToString();
 				uiItem.wearLabel.text		= string.Format(wearLabel, trophyMinLabel);//해당 트로피
 			}
@@ -666,7 +666,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				CPvpChaperInfo pvpChapter	= SingletonGO<TableMGR>.Instance.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
 				CPvpStageInfo pvpStageInfo			= SingletonGO<TableMGR>.Instance.PvpStageInfoData.FindFromMatchStageLevel( pvpChapter.ChapterID, pvpStageMapInfo.StageLV );
 
-				string			levelStr					= SingletonGO<StrMGR>.Instance.GetString(15, 144);//레벨
+				string			levelStr					= SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 144);//레벨
 				string			arenaname					= SingletonGO<StrMGR>.Instance.GetString(pvpStageInfo.NameStrIdx);
 				
 				// The text becomes the level word, the stage level in gold, and the arena name in
