@@ -253,7 +253,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             GameObject.Destroy(this.gameObject);
             LobbySceneController.Instance.m_LobbyUITopMenu.gameObject.SetActive(false);
             MainUI_Gacha_Result rewardItem = (MainUI_Gacha_Result)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_gacha)");
-            rewardItem.InitShop(data, SingletonGO<StrMGR>.Instance.GetString(15, 93), m_Goods);
+            rewardItem.InitShop(data, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 93), m_Goods);
 
             if (!LobbySceneController.Instance.IsUseEarth3D())
             {
@@ -322,7 +322,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				SingletonGO<ViewControllerMGR>.Instance.RemoveViewController(m_GachaOpen);
 				MainUI_Gacha_Result rewardItem = (MainUI_Gacha_Result)SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_gacha)");
-				rewardItem.InitShop(data, SingletonGO<StrMGR>.Instance.GetString(15, 93), m_Goods);
+				rewardItem.InitShop(data, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 93), m_Goods);
 				// Destroying the object stops this coroutine at the yield, so the Open button
 				// below is not shown again after the final reveal.
 				GameObject.Destroy(gameObject);

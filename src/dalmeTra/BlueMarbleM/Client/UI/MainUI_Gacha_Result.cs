@@ -187,9 +187,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 var gachastoreidx = (int)Intent["Gacha_piece_popup"];
                 if (gachastoreidx == 1041)
-                    m_GachaTitle = SingletonGO<StrMGR>.Instance.GetString(15, 807);
+                    m_GachaTitle = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 807);
                 else if (gachastoreidx == 1031)
-                    m_GachaTitle = SingletonGO<StrMGR>.Instance.GetString(15, 947);
+                    m_GachaTitle = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 947);
 
                 m_ItemList = (List<Item>)Intent["itemlist"];
                 string collaboMainTextureName = (string)Intent["collabomaintexture"];
@@ -248,7 +248,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             CPvpStageInfo commonStageInfo = SingletonGO<TableMGR>.Instance.PvpStageInfoData.FindFromMatchStageIDX(stageIdx);
             // FindFromMatchStageIDX must return a stage here. A null result would throw before
             // SetItems runs.
-            m_Title.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(14, 107), commonStageInfo.StageLV); //개인전 No.{0}
+            m_Title.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 107), commonStageInfo.StageLV); //개인전 No.{0}
 
             SetItems();
         }

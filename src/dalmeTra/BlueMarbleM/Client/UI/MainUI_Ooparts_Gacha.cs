@@ -127,8 +127,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				SetActiveLabel( false );
 				m_SkipBtn.gameObject.SetActive( true );
 
-				m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString( 15, 268 );
-				m_OpenAllLabel.text = SingletonGO<StrMGR>.Instance.GetString( 15, 253 );
+				m_OpenLabel.text = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 268 );
+				m_OpenAllLabel.text = SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 253 );
 
 				// Plays the first capsule sound at 1.4 seconds into the intro clip through an
 				// animation event calling FXGachaSoundOn.
@@ -227,11 +227,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 			if( shopData != null )
 			{
-				rewardItem.InitShop( shopData, SingletonGO<StrMGR>.Instance.GetString( 15, 94 ), m_Goods );
+				rewardItem.InitShop( shopData, SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 94 ), m_Goods );
 			}
 			else if( mailData != null )
 			{
-				rewardItem.InitMail( mailData, SingletonGO<StrMGR>.Instance.GetString( 15, 94 ) );
+				rewardItem.InitMail( mailData, SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 94 ) );
 			}
 
 			// This view is removed after the result panel is created so the panel takes over the
@@ -286,11 +286,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				if( shopData != null )
 				{
-					rewardItem.InitShop( shopData, SingletonGO<StrMGR>.Instance.GetString( 15, 94 ), m_Goods );
+					rewardItem.InitShop( shopData, SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 94 ), m_Goods );
 				}
 				else if( mailData != null )
 				{
-					rewardItem.InitMail( mailData, SingletonGO<StrMGR>.Instance.GetString( 15, 94 ) );
+					rewardItem.InitMail( mailData, SingletonGO<StrMGR>.Instance.GetString( Category.OUTGAMEUI, 94 ) );
 				}
 
 				

@@ -208,7 +208,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             m_RewardBonusEndParticle.gameObject.SetActive(true);
 
             m_Inventoryfull.gameObject.SetActive(true);
-            m_Inventoryfull.text = SingletonGO<StrMGR>.Instance.GetString(15, 734);
+            m_Inventoryfull.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 734);
 
             m_RewardBonusRoot.SetActive(true);
             UnityHelper.MonoSingleton<SoundManager>.Instance.PlaySound("GET_REWARD", SoundInfoData.SoundType.FX);
@@ -670,7 +670,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (RewardType == 1)
             {
                 m_Inventoryfull.gameObject.SetActive(false);
-                m_Inventoryfull.text = SingletonGO<StrMGR>.Instance.GetString(15, 398);
+                m_Inventoryfull.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 398);
             }
             else if (RewardType == 10)
             {
@@ -678,7 +678,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             else
             {
-                m_Inventoryfull.text = SingletonGO<StrMGR>.Instance.GetString(15, 400);
+                m_Inventoryfull.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 400);
                 if (!m_IsAdv)
                     m_Inventoryfull.gameObject.SetActive(true);
                 else
@@ -878,12 +878,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                     // paired with the value at the same index.
                                     string[] statestring =
                                     {
-                                        SingletonGO<StrMGR>.Instance.GetString(15, 6),
-                                        SingletonGO<StrMGR>.Instance.GetString(15, 5),
-                                        SingletonGO<StrMGR>.Instance.GetString(15, 1),
-                                        SingletonGO<StrMGR>.Instance.GetString(15, 2),
-                                        SingletonGO<StrMGR>.Instance.GetString(15, 3),
-                                        SingletonGO<StrMGR>.Instance.GetString(15, 4)
+                                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 6),
+                                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 5),
+                                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 1),
+                                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 2),
+                                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 3),
+                                        SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 4)
                                     };
 
                                     int[] statvals =

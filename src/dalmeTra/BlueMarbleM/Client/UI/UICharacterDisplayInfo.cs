@@ -72,7 +72,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
 
             this.levelLabel.gameObject.SetActive(charlevel != -1);
-            this.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(15, 50), charlevel);
+            this.levelLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 50), charlevel);
 
             if (CostumeAlertObj != null)
                 CostumeAlertObj.SetActive(false);

@@ -123,7 +123,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             if (costumeListData.UseLimitTime > 0)
             {
                 AdventureLabel.gameObject.SetActive(true);
-                AdventureLabel.text = string.Format("{0}:{1}", SingletonGO<StrMGR>.Instance.GetString(29, 191), string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 205), ComUtils.GetFormatTimeLeft(costumeListData.UseLimitTime)));
+                AdventureLabel.text = string.Format("{0}:{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 191), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 205), ComUtils.GetFormatTimeLeft(costumeListData.UseLimitTime)));
             }
             else
             {
@@ -134,7 +134,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 PRActiveObj.SetActive(true);
                 PRGridRootObj.SetActive(true);
-                PRPeriodLabel.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(29, 137), ComUtils.GetFormatTimeLeft(costumeListData.ActLimitTime));
+                PRPeriodLabel.text = string.Format("{0} {1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 137), ComUtils.GetFormatTimeLeft(costumeListData.ActLimitTime));
             }
             else
             {
@@ -232,12 +232,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 if (usercharidx != -1)
                 {
                     State = 0;
-                    wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 96);
+                    wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 96);
                 }
                 else
                 {
                     State = 2;
-                    wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 991);
+                    wearLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 991);
                     NotHaveObj.SetActive(true);
                 }
             }
@@ -248,7 +248,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     State = 1;
                     PurchaseBGSprite.color = Color.white;
                     PurchaseBGSprite.spriteName = "btn_basic_green";
-                    LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 259);
+                    LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 259);
                 }
                 else
                 {
@@ -257,7 +257,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     // character owns it.
                     PurchaseBGSprite.color = new Color32(67, 67, 67, 255);
                     PurchaseBGSprite.spriteName = "btn_basic_yellow";
-                    LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 417);
+                    LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 417);
                     NotHaveObj.SetActive(true);
                 }
 
@@ -306,7 +306,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             State = 2;
             if (LimitLabel != null)
             {
-                LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 25);
+                LimitLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 25);
             }
 
             CResShopInfo resinfo = SingletonGO<TableMGR>.Instance.ResourceShopInfoData.FindFromResourceIndex(product.ProductIdx);

@@ -122,7 +122,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
             }
 
-            LackTitle.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 13), TotalNeedCnt);
+            LackTitle.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 13), TotalNeedCnt);
             UseItemTotalCnt = TotalUseCnt;
             UseItemCntLabel.text = ComUtils.GetComma(TotalUseCnt);
         }
@@ -138,12 +138,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 if (UseItemIdx == 100001)
                 {
-                    subStr = SingletonGO<StrMGR>.Instance.GetString(15, 57);
+                    subStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 57);
                     ShortCutInt = 9;
                 }
                 else if (UseItemIdx == 100002)
                 {
-                    subStr = SingletonGO<StrMGR>.Instance.GetString(15, 56);
+                    subStr = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 56);
                     ShortCutInt = 10;
                 }
 
@@ -187,7 +187,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     LobbySceneController.Instance.performanceSubtractGold(LobbySceneController.Instance.m_GoldIconTransForm, 1.5f, true);
                 }
 
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(15, 579), 0, Global.ToastType.toast_default, 1.0f);
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 579), 0, Global.ToastType.toast_default, 1.0f);
                 BackButton();
                 return;
             }

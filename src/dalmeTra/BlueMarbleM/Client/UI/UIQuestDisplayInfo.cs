@@ -106,7 +106,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             ShortCutIdx = DailyQuestInfo.ShortCut;
             QuestState = dailyQuestData.State;
 
-            nameLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 183), dailyQuestData.SlotIdx);
+            nameLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 183), dailyQuestData.SlotIdx);
             QuestScriptLabel.text = SingletonGO<StrMGR>.Instance.GetString(DailyQuestInfo.QuestScript);
             QuestDetailLabel.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(DailyQuestInfo.QuestDetail), DailyQuestInfo.QuestCnt);
 
@@ -148,7 +148,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     ButtonLabel.effectColor = new Color32(14, 100, 150, 255);
                     // The shared settings are written first; the branches below then override the
                     // complete mark, effect and type objects for each state.
-                    ButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 30);
+                    ButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 30);
                     ButtonSprite.spriteName = "btn_basic_green";
                     CompleteSprite.gameObject.SetActive(false);
                     TypeObject.SetActive(false);
@@ -180,7 +180,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     ForeSprite.spriteName = "box_bar_mint";
                     SliderLabel.color = new Color32(252, 224, 0, 255);
                     ButtonLabel.effectColor = new Color32(100, 42, 50, 255);
-                    ButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 274);
+                    ButtonLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 274);
                     ButtonSprite.spriteName = "btn_basic_yellow";
                     TitleBG.spriteName = "btn_basic_blue";
                     DescPoint[0].color = Color.white;
@@ -244,7 +244,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // stays allowed only while ChangeCnt is below the refresh limit.
                 SetDisplay(quest.questdaily.updated[0], quest.quest.ChangeCnt < SingletonGO<TableMGR>.Instance.SystemInfoData.GetQuestRefreashLimit.val, OnTTMethod, OnVoidMethod);
 
-                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(29, 222));
+                SingletonGO<ViewControllerMGR>.Instance.ShowToast(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 222));
             }
 
             UICamera.ignoreAllEvents = false;
@@ -307,7 +307,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				// The reward panel is titled with the name of the first reward item, so a success
 				// response needs at least one reward.
 				Item item = trQuest.rewards [0];
-                _result.InitTutorialQuestReward(trQuest.rewards, ComUtils.GetItemName(item.ItemType, item.ItemIdx), SingletonGO<StrMGR>.Instance.GetString(15, 363));
+                _result.InitTutorialQuestReward(trQuest.rewards, ComUtils.GetItemName(item.ItemType, item.ItemIdx), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 363));
 
                 // A single updated entry redraws only this row; more entries are handed to the
                 // parent to rebuild the list.
@@ -348,7 +348,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 // The quest point icon is taken from the texture of the second reward slot.
                 _result.InitQuestReward(new Item { ItemIdx = DailyQuestInfo.RewardIdx, ItemType = DailyQuestInfo.RewardType, ItemCount = DailyQuestInfo.RewardCnt }, RewardItem[1].iconTexture.mainTexture,
-                    DailyQuestInfo.RewardQP, SingletonGO<StrMGR>.Instance.GetString(29, 212), SingletonGO<StrMGR>.Instance.GetString(15, 363));
+                    DailyQuestInfo.RewardQP, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 212), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 363));
             }
 
             UICamera.ignoreAllEvents = false;

@@ -34,11 +34,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             BLabelList.Clear();
             AStep = 0;
             BStep = 0;
-            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 0));
-            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 1));
+            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 0));
+            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 1));
 
-            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 47));
-            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 48));
+            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 47));
+            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 48));
 
             // The length of the type list decides when ClickCancel finishes instead of showing
             // content.
@@ -78,7 +78,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
 
                     TypeBTextLabel.text = BLabelList[BStep];
-                    TypeBTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(8, 6);
+                    TypeBTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.CHAR, 6);
 
                     BStep++;
                     break;
@@ -103,13 +103,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     {
                         if (TypeDObj[0].activeSelf)
                         {
-                            TypeDTextLabel.text = SingletonGO<StrMGR>.Instance.GetString(23, 52);
+                            TypeDTextLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 52);
                             TypeDObj[0].SetActive(false);
                             TypeDObj[1].SetActive(true);
                         }
                         else
                         {
-                            TypeDTextLabel.text = SingletonGO<StrMGR>.Instance.GetString(23, 2);
+                            TypeDTextLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 2);
                             TypeDObj[1].SetActive(false);
                             TypeDObj[0].SetActive(true);
                         }
@@ -143,7 +143,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     ViewControllerMGR.TutorialViewController = this;
                 };
 
-                CommonPopup = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(15, 786), Ok, Cancle);
+                CommonPopup = SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 786), Ok, Cancle);
                 ViewControllerMGR.TutorialViewController = CommonPopup;
                 // The top menu is placed two depth levels below the popup so the popup draws above
                 // it.
@@ -234,7 +234,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             UISceneLoadingTodaysMap.Instance.Open();
             UISceneLoadingTodaysMap.Instance.Progress = 0f;
-            UISceneLoadingTodaysMap.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(15, 684));
+            UISceneLoadingTodaysMap.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684));
             // Unity holds an async load at 0.9 until allowSceneActivation is set, so the loop
             // stops there instead of waiting for isDone.
             while (!operation.isDone)
@@ -262,7 +262,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             UISceneLoading.Instance.Open();
             UISceneLoading.Instance.Progress = 0f;
-            UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(15, 684));
+            UISceneLoading.Instance.Play(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 684));
             while (!operation.isDone)
             {
                 UISceneLoading.Instance.Progress = operation.progress;
@@ -368,12 +368,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
 
                 TypeESpriteLabel.spriteName = "img_tutorial_open_story";
-                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 788);
-                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 789);
+                TypeETextLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 788);
+                TypeEGoLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 789);
 
                 IconLabelList[1].gameObject.SetActive(true);
                 IconSpriteList[1].gameObject.SetActive(true);
-                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(15, 152);
+                IconLabelList[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 152);
                 IconSpriteList[1].spriteName = "img_tutorial_out_story";
                 MonoSingleton<TutorialManager>.Instance.ButtonEvent = null;
                 MonoSingleton<TutorialManager>.Instance.ButtonEvent = GoStory;

@@ -26,9 +26,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             BLabelList.Clear();
             AStep = 0;
             BStep = 0;
-            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 43));
-            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 47));
-            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 48));
+            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 43));
+            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 47));
+            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 48));
             base.SetType(CurrentTutorialType , Step);
         }       
 
@@ -59,7 +59,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
 
                     TypeBTextLabel.text = BLabelList[BStep];
-                    TypeBTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(8, 6);
+                    TypeBTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.CHAR, 6);
                     ++BStep;
                     break;
                 case TutorialTypeEnum.TypeC:

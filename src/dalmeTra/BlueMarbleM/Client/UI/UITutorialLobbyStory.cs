@@ -23,9 +23,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             BLabelList.Clear();
             AStep = 0;
             BStep = 0;
-            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 40));
-            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 41));
-            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(23, 42));
+            ALabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 40));
+            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 41));
+            BLabelList.Add(SingletonGO<StrMGR>.Instance.GetString(Category.TUTORIAL, 42));
             base.SetType(CurrentTutorialType , Step);
         }       
 
@@ -55,7 +55,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
 
                     TypeBTextLabel.text = BLabelList[BStep];
-                    TypeBTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(8, 6);
+                    TypeBTitleLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.CHAR, 6);
                     ++BStep;
                     break;
                 case TutorialTypeEnum.TypeC:

@@ -741,19 +741,19 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             {
                 case 0:
                     m_Rank.spriteName = "1st_" + keyTag;
-                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 109);
+                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 109);
                     break;
                 case 1:
                     m_Rank.spriteName = "2nd_" + keyTag;
-                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 110);
+                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 110);
                     break;
                 case 2:
                     m_Rank.spriteName = "3rd_" + keyTag;
-                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 111);
+                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 111);
                     break;
                 case 3:
                     m_Rank.spriteName = "4th_" + keyTag;
-                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(14, 112);
+                    m_RankTxt.text = SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 112);
                     break;
             }
 
@@ -1344,7 +1344,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
                     else
                     {
-                        string txt = SingletonGO<StrMGR>.Instance.GetString(29, 176);
+                        string txt = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 176);
                         m_HeroSkillInfoLabel.text = string.Format("[FF0000FF]{0}[-]", txt);
                     }
                 }
