@@ -375,7 +375,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             ShowUI(BLOCK_UI_KIND.BLESS);
 
-            m_BlessChangeTitle.text = StrMGR.Instance.GetString(14, 6);
+            m_BlessChangeTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 6);
             m_BlessName.text = m_Block.Name;
             m_BlessFlag.spriteName = m_FlagName;
 
@@ -431,7 +431,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                             }
                             else
                             {
-                                m_BlessHeroInfo.text = string.Format("[FF0000FF]{0}[-]", StrMGR.Instance.GetString(29, 176));
+                                m_BlessHeroInfo.text = string.Format("[FF0000FF]{0}[-]", StrMGR.Instance.GetString(Category.OUTGAMEUI2, 176));
                             }
                         }
                         break;
@@ -496,12 +496,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 case 5:
                     m_StartIcon.spriteName = "icon_start";
                     m_StartIcon.MakePixelPerfect();
-                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(14, 25), AppMGR.Instance.SettingInfo.StartPoint_GetMoney.ToString());
+                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 25), AppMGR.Instance.SettingInfo.StartPoint_GetMoney.ToString());
                     break;
                 case 6:
                     m_StartIcon.spriteName = "icon_welfarefundreceive";
                     m_StartIcon.MakePixelPerfect();
-                    m_StartInfo.text = StrMGR.Instance.GetString(14, 29);
+                    m_StartInfo.text = StrMGR.Instance.GetString(Category.INGAMEUI, 29);
 
                     if (NameLabel != null)
                     {
@@ -511,12 +511,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 case 7:
                     m_StartIcon.spriteName = "icon_island";
                     m_StartIcon.MakePixelPerfect();
-                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(14, 27), AppMGR.Instance.SettingInfo.Island_Turns.ToString());
+                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 27), AppMGR.Instance.SettingInfo.Island_Turns.ToString());
                     break;
                 case 8:
                     m_StartIcon.spriteName = "icon_spacetravel";
                     m_StartIcon.MakePixelPerfect();
-                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(14, 30), AppMGR.Instance.SettingInfo.SpaceTrip_Cost.ToString());
+                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 30), AppMGR.Instance.SettingInfo.SpaceTrip_Cost.ToString());
                     if (NameLabel != null)
                     {
                         NameLabel.text = m_Block.Name;
@@ -525,11 +525,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 case 28:
                     m_StartIcon.spriteName = "icon_worldtravel";
                     m_StartIcon.MakePixelPerfect();
-                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(14, 30), AppMGR.Instance.SettingInfo.SpaceTrip_Cost.ToString());
+                    m_StartInfo.text = string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 30), AppMGR.Instance.SettingInfo.SpaceTrip_Cost.ToString());
                     break;
             }
             m_StartName.text = m_Block.Name;
-            m_StartChangeTitle.text = StrMGR.Instance.GetString(14, 21);
+            m_StartChangeTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 21);
 
             if (m_RecData.EventId > 0)
             {
@@ -549,8 +549,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         void ShowGoldKey()
         {
             ShowUI(BLOCK_UI_KIND.GOLDENKEY);
-            m_GoldKeyName.text = StrMGR.Instance.GetString(14, 19);
-            m_GoldKeyInfo.text = StrMGR.Instance.GetString(14, 20);
+            m_GoldKeyName.text = StrMGR.Instance.GetString(Category.INGAMEUI, 19);
+            m_GoldKeyInfo.text = StrMGR.Instance.GetString(Category.INGAMEUI, 20);
         }
 
         void ShowNormal()
@@ -570,7 +570,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
              
             m_NormalLandMarkIcon.MakePixelPerfect();
-            m_NormalTakeOverTitle.text = StrMGR.Instance.GetString(14, 3);
+            m_NormalTakeOverTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 3);
             if (m_Block.Owner != null)
             {
                 if (AppMGR.Instance.SettingInfo.TakeoverType > -1)
@@ -598,11 +598,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             m_NormalTakeOverPrice.text = GuiMGR.Instance.numberToStr(m_RecData.TakeoverPrice, false);
 
-            m_NormalTollTitle.text = StrMGR.Instance.GetString(14, 4) + " [ff0000]x" + m_RecData.TollLevel[0] +"[-]";
+            m_NormalTollTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 4) + " [ff0000]x" + m_RecData.TollLevel[0] +"[-]";
             m_NormalTollPrice.text = GuiMGR.Instance.numberToStr(m_RecData.TollValue[0], false);
 
-            m_NormalChangeBless.text = StrMGR.Instance.GetString(14, 8);
-            m_NormalChangeTitle.text = StrMGR.Instance.GetString(14, 5);
+            m_NormalChangeBless.text = StrMGR.Instance.GetString(Category.INGAMEUI, 8);
+            m_NormalChangeTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 5);
 
             #region // 통행세 부스트 표시
             if (m_RecData.TollPercent != 0)
@@ -653,13 +653,13 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 switch (i)
                 {
                     case 0:
-                        name.text = StrMGR.Instance.GetString(14, 0);
+                        name.text = StrMGR.Instance.GetString(Category.INGAMEUI, 0);
                         break;
                     case 1:
-                        name.text = StrMGR.Instance.GetString(14, 1);
+                        name.text = StrMGR.Instance.GetString(Category.INGAMEUI, 1);
                         break;
                     case 2:
-                        name.text = StrMGR.Instance.GetString(14, 2);
+                        name.text = StrMGR.Instance.GetString(Category.INGAMEUI, 2);
                         break;
                 }
             }
@@ -674,8 +674,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         {
             ShowUI(BLOCK_UI_KIND.TRANSPORT);
 
-            m_TransportTitle.text = StrMGR.Instance.GetString(14, 14);
-            m_TransportBuyTitle.text = StrMGR.Instance.GetString(14, 18);
+            m_TransportTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 14);
+            m_TransportBuyTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 18);
             for (int i = 0; i < m_TransportList.Count; i++)
             {
                 if (i >= m_RecData.TransportOrder.Length)
@@ -742,8 +742,8 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
 
                     if (string.IsNullOrEmpty(flagName) == false) flag.spriteName = flagName;
-                    if (titleIdx != -1) title.text = StrMGR.Instance.GetString(1, titleIdx);
-                    if (infoIdx != -1) info.text = StrMGR.Instance.GetString(14, infoIdx);
+                    if (titleIdx != -1) title.text = StrMGR.Instance.GetString((int)Category.BLOCK, titleIdx);
+                    if (infoIdx != -1) info.text = StrMGR.Instance.GetString((int)Category.INGAMEUI, infoIdx);
 
 
                     if (m_RecData.TransportCurrent == m_RecData.TransportOrder[i])
@@ -761,7 +761,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             m_TourName.text = m_Block.Name;
             m_TourFlag.spriteName = m_FlagName;
-            m_TourTypetitle.text = StrMGR.Instance.GetString(14, 113);
+            m_TourTypetitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 113);
 
             int tollPercent = 1;
             for (int i = 0; i < m_TourLevel.Count; i++)
@@ -799,7 +799,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                     }
                 }
 
-                title.text = string.Format(StrMGR.Instance.GetString(14, 11), (i + 1));
+                title.text = string.Format(StrMGR.Instance.GetString(Category.INGAMEUI, 11), (i + 1));
 
                 CResBuildInfo resOwner = TableMGR.Instance.GetResBuild(AppMGR.Instance.SettingInfo.BuildingStyle, m_Block.GetBaseInfo().Type, i + 1);
                 if (resOwner != null)
@@ -814,10 +814,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
             }
 
-            m_TourBuyTitle.text = StrMGR.Instance.GetString(14, 12);
+            m_TourBuyTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 12);
             m_TourBuyPrice.text = GuiMGR.Instance.numberToStr(m_RecData.CostValue[0], false);
 
-            m_TourTakeOverTitle.text = StrMGR.Instance.GetString(14, 3);
+            m_TourTakeOverTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 3);
             if (m_Block.Owner != null)
             {
                 if (AppMGR.Instance.SettingInfo.TakeoverType > -1)
@@ -845,7 +845,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
             m_TourTakeOverPrice.text = GuiMGR.Instance.numberToStr(m_RecData.TakeoverPrice, false);
 
-            m_TourTollTitle.text = StrMGR.Instance.GetString(14, 13);
+            m_TourTollTitle.text = StrMGR.Instance.GetString(Category.INGAMEUI, 13);
             m_TourTollPrice.text = GuiMGR.Instance.numberToStr(m_RecData.TollValue[0], false);
         }
 

@@ -362,7 +362,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             // earlier speed.
             Time.timeScale = 0f;
 
-            ShowPopUp(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(14, 243), (confirm) =>
+            ShowPopUp(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 243), (confirm) =>
             {
                 if(confirm == true)
                 {
@@ -399,7 +399,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             Time.timeScale = 0f;
 
-            ShowPopUp(SingletonGO<StrMGR>.Instance.GetString(15, 626), SingletonGO<StrMGR>.Instance.GetString(29, 260), (confirm) =>
+            ShowPopUp(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 626), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 260), (confirm) =>
             {
                 if(confirm == true)
                 {

@@ -35,9 +35,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 		void Start()
 		{ 
-			m_MenuLabel[0].text = SingletonGO<StrMGR>.Instance.GetString(15,573);
-			m_MenuLabel[1].text = SingletonGO<StrMGR>.Instance.GetString(15, 25);
-			m_MenuLabel[2].text = SingletonGO<StrMGR>.Instance.GetString(15, 15);
+			m_MenuLabel[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI,573);
+			m_MenuLabel[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 25);
+			m_MenuLabel[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 15);
 		}
 
 		/// <summary>
@@ -172,7 +172,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 						AllowBackKey = false;
 						UICamera.ignoreAllEvents = true;
-						SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 79));
+						SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 79));
 
 						//차이나
 						if(!Application.isEditor && AppSettings.Instance.MarketKind == AppSettings.eMarketKind.ChinaMarket_MJ)
@@ -190,7 +190,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 									{
 										ResponseBuyPackage(null);
 									};
-									SingletonGO<ViewControllerMGR>.Instance.NotifyMessageBox(SingletonGO<StrMGR>.Instance.GetString(15, 186), DelPopUpOk);
+									SingletonGO<ViewControllerMGR>.Instance.NotifyMessageBox(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 186), DelPopUpOk);
 									LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(DepthNum);
 								}
 								else
@@ -269,7 +269,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 				{
 				};
 
-				string _completeText = SingletonGO<StrMGR>.Instance.GetString(15, 580);
+				string _completeText = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 580);
 
 				//다량의 아이템을 Notice에 출력하기에는 공간 부족으로 MailBox에 출력
 				GameObject _getMailPopObj = SingletonGO<ViewControllerMGR>.Instance.CreateGetMailPopUp(Global.AssetBundlePathes.Ui_Prefab_Popup, "panel(lobby_ui_mailbox_receiveAll_popup)", GameCommon.m_UiCenter, _completeText, null, delOk);
@@ -305,7 +305,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
 				LobbyUI_MailBoxReceiveAll _LobbyUI_MailBoxReceiveAll = _getMailPopObj.GetComponent<LobbyUI_MailBoxReceiveAll>();
 				_LobbyUI_MailBoxReceiveAll.MailDivision(_mailList, false);
-				_LobbyUI_MailBoxReceiveAll.BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 13);
+				_LobbyUI_MailBoxReceiveAll.BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13);
 
 				// User info is refreshed after the result popup is built; its reply closes this
 				// popup through BackButton.

@@ -59,9 +59,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         private void Start()
         {
-            m_MenuLabel[0].text = SingletonGO<StrMGR>.Instance.GetString(15, 573); //"상품"
-            m_MenuLabel[1].text = SingletonGO<StrMGR>.Instance.GetString(15, 25);  //"상세 정보"
-            m_MenuLabel[2].text = SingletonGO<StrMGR>.Instance.GetString(15, 15);
+            m_MenuLabel[0].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 573); //"상품"
+            m_MenuLabel[1].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 25);  //"상세 정보"
+            m_MenuLabel[2].text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 15);
         }
 
         
@@ -93,12 +93,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 {
                     // Sale type 4 fills the format string with 1 and 1 and uses a cyan colour;
                     // every other sale type uses a fixed string in orange.
-                    m_info.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(29, 44), 1, 1); // 선착순 이벤트, 많이 남았어요!
+                    m_info.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 44), 1, 1); // 선착순 이벤트, 많이 남았어요!
                     m_info.color = new Color32(0, 213, 255, 255);
                 }
                 else
                 {
-                    m_info.text = SingletonGO<StrMGR>.Instance.GetString(29, 43);
+                    m_info.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 43);
                     m_info.color = new Color32(255, 185, 0, 255);
                 };
 
@@ -298,7 +298,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                         // callback, so the app cannot leave before the items are granted.
                         AllowBackKey = false;
                         UICamera.ignoreAllEvents = true;
-                        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(29, 79));        // 잠시만 기다려 주세요...
+                        SingletonGO<ViewControllerMGR>.Instance.ShowRequestIndicator(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI2, 79));        // 잠시만 기다려 주세요...
                                                                                                                                               // 결제/아이템 지급 시 일단 UI를 막아놓는다 => 아이템 지급 후 UI오픈 전까지 홈 버튼을 눌렀을 시 아이템 지급이 완료되지 않는 버그/크래쉬 예방
                         if (Application.isEditor == false && AppSettings.Instance.MarketKind == AppSettings.eMarketKind.ChinaMarket_MJ)
                         {
@@ -316,7 +316,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                         ResponseBuyPackage(null);
                                     };
 
-                                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(15, 186), okFunc, null, null, null, null, string.Empty, string.Empty);
+                                    SingletonGO<ViewControllerMGR>.Instance.CreateCommonPopupOut(string.Empty, SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 186), okFunc, null, null, null, null, string.Empty, string.Empty);
                                     LobbySceneController.Instance.m_LobbyUITopMenu.SetLobbyTopMenuDepth(DepthNum);
                                 }
                                 else
@@ -407,7 +407,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 List<CostumeListData> costumeRewardList = Data.costumes.created;
 
                 // Notice
-                string tmpBuf = SingletonGO<StrMGR>.Instance.GetString(15, 580); // 상품 구매 우편 도착 했습니다.
+                string tmpBuf = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 580); // 상품 구매 우편 도착 했습니다.
                 SingletonGO<ViewControllerMGR>.Instance.ShowToast(tmpBuf, 0, Global.ToastType.toast_default);
 
                 GameObject pop = SingletonGO<ViewControllerMGR>.Instance.CreateGetMailPopUp(Global.AssetBundlePathes.Ui_Prefab_Popup, "panel(lobby_ui_mailbox_receiveAll_popup)", GameCommon.m_UiCenter, tmpBuf, null, okFunc);
@@ -441,7 +441,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                 LobbyUI_MailBoxReceiveAll obj = pop.GetComponent<LobbyUI_MailBoxReceiveAll>();
                 obj.MailDivision(rewardData, false);
-                obj.BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(15, 13); // 확인
+                obj.BtnLabel.text = SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 13); // 확인
 
                 // Refreshes user info so the new balance shows, then closes the popup from
                 // ResponseUserInfo.

@@ -95,7 +95,7 @@ namespace dalmeTra.MellaTia.Client.UI
                 var popup = SingletonGO<ViewControllerMGR>.Instance.LoadAndInstantiate(Global.AssetBundlePathes.Ui_Prefab_Lobby, "panel(lobby_ui_shop_gacha)", null, null, TutorialRewardCallBack) as MainUI_Gacha_Result;
                 // The reward popup is titled after the first reward, so the response must hold at
                 // least one reward.
-                popup.InitTutorialQuestReward(p.rewards, ComUtils.GetItemName(p.rewards[0].ItemType, p.rewards[0].ItemIdx), SingletonGO<StrMGR>.Instance.GetString(15, 363));
+                popup.InitTutorialQuestReward(p.rewards, ComUtils.GetItemName(p.rewards[0].ItemType, p.rewards[0].ItemIdx), SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 363));
             }
 
             UICamera.ignoreAllEvents = false;
