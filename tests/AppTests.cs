@@ -112,7 +112,7 @@ public class AppTests : EngineTest
 			Assert.False(result.Success);
 			Assert.Equal("bm.gem.1", result.ProductId);
 			// the local text of a failed payment (OUTGAMEUI 847; no string table is shipped, so empty) in place of the store's reason
-			Assert.Equal(SingletonGO<StrMGR>.Instance.GetString(15, 847), result.Error);
+			Assert.Equal(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 847), result.Error);
 			Assert.Equal(PurchaseFailureReason.PaymentDeclined, result.PurchaseFailureReason);
 			Assert.True(string.IsNullOrEmpty(result.Receipt));
 			Assert.Equal(GemPack, iap.CurrentShopItem.ProductIdx);
