@@ -122,55 +122,30 @@ public class TurnJobTests : EngineTest
 		HostRun.Send("ChallengeStartButton", "OnClick");
 
 		// The round of two heroes (the CharHero table's first two; the screen first shows the challenge's basic hero),
-		// the second picked; then the ooparts' round.
+		// the second picked, the first tapped in the same moment: the mark stays on the second; then the ooparts' round,
+		// the first picked and the second tapped at once.
 		Assert.True(HostRun.Until(() => Round<GameUI_SelectHero>() && HostRun.Shows("HeroCard2"), 6000), "no hero to pick\n" + HostRun.Screen());
 		GameServer.Room room = Room();
 		Assert.Equal("CHALL_HERO", room.ChallengeType);
 		int hero = (int)GameServer.Tables.Rows("CharHero")[1]["HeroIdx"];
 		HostRun.Send("HeroCard2", "OnClick");
+		HostRun.Send("HeroCard1", "OnClick");
+		GameUI_SelectHero heroes = Object.FindObjectOfType<GameUI_SelectHero>();
+		Assert.True(heroes.heroSelectList[1].spriteSelect.gameObject.activeSelf, "the picked hero is not marked");
+		Assert.False(heroes.heroSelectList[0].spriteSelect.gameObject.activeSelf, "the other hero is marked");
 		Assert.True(HostRun.Until(() => Round<GameUI_SelectOoparts>() && HostRun.Shows("OopartsCard1"), 1500), "no oopart to pick\n" + HostRun.Screen());
 		int oopart = (int)GameServer.Tables.Rows("Ooparts")[0]["Idx"];
 		HostRun.Send("OopartsCard1", "OnClick");
+		HostRun.Send("OopartsCard2", "OnClick");
 
-		// The picks are the player's (the client keeps the hero as the challenge's), and the turns begin.
+		// The picks are the player's, one each (the client keeps the hero as the challenge's), and the turns begin.
 		System.Func<int, bool> sent = command => { lock (GameServer.Account.Gate) return room.Record.Any(p => p.Cmd == command); };
 		Assert.True(HostRun.Until(() => sent(ResponsePacketDefine.SELECT_CHAR_SKILL_FINISH), 1500), "the selection never finished\n" + HostRun.Screen());
 		Assert.True(HostRun.Until(() => HostRun.Shows("Btn_Dice/btnDice") || sent(H_SERVERPACKET.TSA_DICERESULT_S2AC), 3000), "the turns never began\n" + HostRun.Screen());
 		GameServer.Seat seat = room.SeatOf(player.UserId);
 		Assert.Equal(hero, (int)seat.State["Heros"][0]["Idx"]);
-		Assert.Equal(oopart, (int)seat.State["Oparts"][0]["Idx"]);
+		Assert.Equal(oopart, (int)Assert.Single(seat.State["Oparts"])["Idx"]);
 		Assert.Equal(hero, SingletonGO<UserAccount>.Instance.CurrentChallengeInfo.SelectHeroIndex);
 	}
 
-	[Fact]
-	public void TheHeroChallengesCards_TappedTwiceInARound_MarkAndSendTheFirstPickOnly()
-	{
-		HostRun.ToLobby();
-		HostRun.Send("LobbySceneController", "OnClickChallenge");
-		Assert.True(HostRun.Until(() => HostRun.Shows("HeroChallenge(Clone)"), 1500), "no challenge\n" + HostRun.Screen());
-		HostRun.Send("HeroChallenge(Clone)", "OnClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeEnterButton"), 1500), "no entry\n" + HostRun.Screen());
-		HostRun.Send("ChallengeEnterButton", "OnClick");
-		Assert.True(HostRun.Until(() => HostRun.Shows("ChallengeStartButton"), 1500), "no start\n" + HostRun.Screen());
-		HostRun.Send("ChallengeStartButton", "OnClick");
-
-		// The second card, then the first in the same moment: the mark is on the second only.
-		Assert.True(HostRun.Until(() => Round<GameUI_SelectHero>() && HostRun.Shows("HeroCard2"), 6000), "no hero to pick\n" + HostRun.Screen());
-		HostRun.Send("HeroCard2", "OnClick");
-		HostRun.Send("HeroCard1", "OnClick");
-		GameUI_SelectHero heroes = Object.FindObjectOfType<GameUI_SelectHero>();
-		Assert.True(heroes.heroSelectList[1].spriteSelect.gameObject.activeSelf, "the picked hero is not marked");
-		Assert.False(heroes.heroSelectList[0].spriteSelect.gameObject.activeSelf, "the other hero is marked");
-
-		// The first oopart, then the second: one pick is sent.
-		Assert.True(HostRun.Until(() => Round<GameUI_SelectOoparts>() && HostRun.Shows("OopartsCard1"), 1500), "no oopart to pick\n" + HostRun.Screen());
-		HostRun.Send("OopartsCard1", "OnClick");
-		HostRun.Send("OopartsCard2", "OnClick");
-		GameServer.Room room = Room();
-		System.Func<int, bool> sent = command => { lock (GameServer.Account.Gate) return room.Record.Any(p => p.Cmd == command); };
-		Assert.True(HostRun.Until(() => sent(ResponsePacketDefine.SELECT_CHAR_SKILL_FINISH), 1500), "the selection never finished\n" + HostRun.Screen());
-		GameServer.Seat seat = room.SeatOf(Assert.Single(GameServer.Account.All).UserId);
-		Assert.Single(seat.State["Oparts"]);
-		Assert.Equal((int)GameServer.Tables.Rows("Ooparts")[0]["Idx"], (int)seat.State["Oparts"][0]["Idx"]);
-	}
 }
