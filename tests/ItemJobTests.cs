@@ -28,7 +28,8 @@ public class ItemJobTests : EngineTest
 			.First(r => Program.FindTarget(r) != null && Program.FindTarget(r).GetComponent<UIDiceDisplayInfo>().DiceIcon.spriteName == icon);
 	}
 
-	static int DiceRows() { return HostRun.Screen().Split('\n').Count(l => l.Trim() == "DiceCell(Clone)"); }
+	// The rows of a list on the screen, by the name of its cells.
+	static int Rows(string cell) { return HostRun.Screen().Split('\n').Count(l => l.Trim() == cell); }
 
 	[Fact]
 	public void Dice_TheSecondDieIsPutInUse_ThenEnchanted_AndAGemPurchaseBeyondTheGemsIsStopped()
@@ -37,11 +38,11 @@ public class ItemJobTests : EngineTest
 		Do("menuDice", "OnClickButton");
 		Assert.True(HostRun.Until(() => HostRun.Shows("DiceCell(Clone)")), "the dice menu never opened\n" + HostRun.Screen());
 		// The list's filter: the owned dice only, then all again.
-		int listed = DiceRows();
+		int listed = Rows("DiceCell(Clone)");
 		Do("panel(lobby_ui_dice_menu)(Clone)", "OnListUpOwnClick");
-		Assert.Equal(player.Dices.Count(d => (int)d["UserDiceIdx"] > 0), DiceRows());
+		Assert.Equal(player.Dices.Count(d => (int)d["UserDiceIdx"] > 0), Rows("DiceCell(Clone)"));
 		Do("panel(lobby_ui_dice_menu)(Clone)", "OnListUpAllClick");
-		Assert.Equal(listed, DiceRows());
+		Assert.Equal(listed, Rows("DiceCell(Clone)"));
 		JObject second = player.Dices.Where(d => (int)d["UserDiceIdx"] > 0).Last();
 		string icon = (string)GameServer.Tables.Row("RES_Dice", "ResIdx", (int)second["ResIdx"])["DiceImageFile"];
 
@@ -114,7 +115,7 @@ public class ItemJobTests : EngineTest
 		GameServer.Account player = OopartsTab();
 		Do("OopartsSellButton", "OnClick");
 		Assert.True(HostRun.Until(() => HostRun.Shows("SellCell(Clone)")), "the sell popup never listed\n" + HostRun.Screen());
-		int count = player.Oparts.Count, gold = player.Gold, listed = SellRows();
+		int count = player.Oparts.Count, gold = player.Gold, listed = Rows("SellCell(Clone)");
 
 		Do("m_SellButton", "OnClick"); // nothing chosen: the button takes no click
 		Assert.False(HostRun.Shows("OkButton"));
@@ -134,10 +135,8 @@ public class ItemJobTests : EngineTest
 		Assert.DoesNotContain(player.Oparts, o => sold.Contains((int)o["UserOpartIdx"]));
 		Assert.Equal(gold + price, player.Gold);
 		Assert.Equal(gold + price, SingletonGO<UserAccount>.Instance.UserInfo.Gold);
-		Assert.Equal(listed - 2, SellRows());
+		Assert.Equal(listed - 2, Rows("SellCell(Clone)"));
 	}
-
-	static int SellRows() { return HostRun.Screen().Split('\n').Count(l => l.Trim() == "SellCell(Clone)"); }
 
 	[Fact]
 	public void Ooparts_TheDetailsEnchantUsesTheChosenMaterial_SucceedingByTheTablesChance_AndEnchantingWithNoneChosenAsksNothing()
@@ -405,7 +404,7 @@ public class ItemJobTests : EngineTest
 		Answered();
 		Assert.True(HostRun.Until(() => HostRun.Shows("InventoryCell(Clone)")), "the inventory never listed\n" + HostRun.Screen());
 		JObject[] items = player.Items.Where(i => (int)i["ItemType"] != 41).ToArray();
-		Assert.Equal(items.Length, HostRun.Screen().Split('\n').Count(l => l.Trim() == "InventoryCell(Clone)"));
+		Assert.Equal(items.Length, Rows("InventoryCell(Clone)"));
 		int[] counts = items.Select(i => (int)i["ItemCnt"]).ToArray();
 		int gold = player.Gold;
 
