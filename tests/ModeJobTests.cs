@@ -133,7 +133,8 @@ public class ModeJobTests : EngineTest
 	{
 		for (int i = 0; i < frames && !done(); i += 20)
 		{
-			if (HostRun.Shows("Btn_Dice/btnDice"))
+			// The dice button takes a press once its collider is on (it scales in first, and is off while it goes).
+			if (HostRun.Shows("Btn_Dice/btnDice") && Object.FindObjectOfType<GameUI_DiceButton>().btnDice.enabled)
 			{
 				HostRun.Send("Btn_Dice/btnDice", "OnPress", "true");
 				HostRun.Frames(10);
