@@ -25,6 +25,8 @@ namespace UnityHelper.Network
 
         private byte[] buffer;
 
+        private int received;
+
         private float lastSendTime;
 
         private float lastPingTime;
@@ -353,6 +355,7 @@ namespace UnityHelper.Network
             try
             {
                 StateObject stateObject = new StateObject();
+                this.received = 0;
                 this.client.Client.BeginReceive(stateObject.Header, 0, 24, SocketFlags.None, new AsyncCallback(this.RecieveHeaderCallback), stateObject);
             }
             catch (SocketException ex)
@@ -379,6 +382,13 @@ namespace UnityHelper.Network
                 {
                     lock (this.lockObject)
                     {
+                        // TCP may deliver the header in pieces: read on until all 24 bytes have come.
+                        this.received += bytesRead;
+                        if (this.received < 24)
+                        {
+                            this.client.Client.BeginReceive(stateObject.Header, this.received, 24 - this.received, SocketFlags.None, new AsyncCallback(this.RecieveHeaderCallback), stateObject);
+                            return;
+                        }
                         this.header = PacketHeader.Decoded(stateObject.Header);
                         this.RecieveData();
                     }
