@@ -186,15 +186,14 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
         {
             m_StatBar[1].StatProgressBar.gameObject.SetActive(false);
 
-            // The lucky stat is absent, so only row 0 is filled; it is scaled by the lucky MaxPT
-            // while row 1 below uses the control MaxPT.
+            // The lucky stat is absent, so only row 0 is filled, scaled by the control MaxPT.
             SettingStat(
                 0,
                 6,
                 CharInfo.StatDiceControlUP_Max,
                 CharInfo.StatDiceControlUP_Min,
                 Level,
-                SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatDiceLuckyUPValue().MaxPT
+                SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatDiceControlUPValue().MaxPT
                 );
         }
         else
