@@ -204,7 +204,7 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
                 CharInfo.StatDiceControlUP_Max,
                 CharInfo.StatDiceControlUP_Min,
                 Level,
-                SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatDiceLuckyUPValue().MaxPT
+                SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatDiceControlUPValue().MaxPT
                 );
 
             SettingStat(
@@ -213,7 +213,7 @@ public sealed class LobbyUI_Illustrated_Book_Popup : ViewController
                  CharInfo.StatDiceLucky_Max,
                 CharInfo.StatDiceLucky_Min,
                 Level,
-                SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatDiceControlUPValue().MaxPT
+                SingletonGO<TableMGR>.Instance.CharStatPtData.GetStatDiceLuckyUPValue().MaxPT
                 );
         }
 
