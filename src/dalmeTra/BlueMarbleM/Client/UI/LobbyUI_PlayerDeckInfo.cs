@@ -578,8 +578,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             CPvpChaperInfo currentPvp = SingletonGO<TableMGR>.Instance.GetPvPChapterNameByID(SingletonGO<AppMGR>.Instance.PvpInfo.chapterId);
 
-            CPvpStageInfo StageInfo = SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(currentPvp.ChapterID, m_UserPvpInfo.ptBattle);
-            int StageLV = StageInfo.StageLV;
+            // The PvP info is optional in the intent: without it no stage level and no score show.
+            CPvpStageInfo StageInfo = m_UserPvpInfo != null ? SingletonGO<TableMGR>.Instance.GetPvpStageInfoByChapterId(currentPvp.ChapterID, m_UserPvpInfo.ptBattle) : null;
+            int StageLV = m_UserPvpInfo != null ? StageInfo.StageLV : 0;
 
             // The stage level appears only when it is positive.
             if (StageLV > 0)
@@ -593,7 +594,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             }
 
             
-            m_ArenaInfo.ArenaScore.text = m_UserPvpInfo.ptBattle.ToString();
+            m_ArenaInfo.ArenaScore.text = m_UserPvpInfo != null ? m_UserPvpInfo.ptBattle.ToString() : string.Empty;
 
             // A rank of -1 means no season rank. The number is hidden and the caption is moved to
             // x = 0, keeping its y. After the children change, the table is repositioned.
@@ -687,10 +688,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
             
 
-            // These counts read m_UserPvpInfo directly, outside the null guard above.
-            m_MyMatchInfo.BankruptcyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 476), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.ruptcy.ToString()));
-            m_MyMatchInfo.MonopolyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 477), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.monopoly.ToString()));
-            m_MyMatchInfo.ByDecisionCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 478), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.decision.ToString()));
+            // Without PvP info these counts show 0, as the record above does.
+            m_MyMatchInfo.BankruptcyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 476), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.ruptcy : 0).ToString()));
+            m_MyMatchInfo.MonopolyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 477), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.monopoly : 0).ToString()));
+            m_MyMatchInfo.ByDecisionCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 478), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.decision : 0).ToString()));
 
         }
 
@@ -723,11 +724,11 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 Streak = m_UserPvpInfo.streak;
             }
 
-            m_FriendMatchInfo.MatchRecordCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 474), WinCnt) + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 475), m_UserPvpInfo.failCnt);
+            m_FriendMatchInfo.MatchRecordCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 474), WinCnt) + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 475), m_UserPvpInfo != null ? m_UserPvpInfo.failCnt : 0);
 
-            m_FriendMatchInfo.BankruptcyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.ruptcy.ToString());
-            m_FriendMatchInfo.MonopolyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.monopoly.ToString());
-            m_FriendMatchInfo.ByDecisionCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), m_UserPvpInfo.decision.ToString());
+            m_FriendMatchInfo.BankruptcyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.ruptcy : 0).ToString());
+            m_FriendMatchInfo.MonopolyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.monopoly : 0).ToString());
+            m_FriendMatchInfo.ByDecisionCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.decision : 0).ToString());
             m_FriendMatchInfo.WinRateCount.text = string.Format("{0}%", System.Math.Round(WinRate, 1));
             m_FriendMatchInfo.WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Streak.ToString());
         }
