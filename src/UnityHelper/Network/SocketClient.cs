@@ -424,6 +424,7 @@ namespace UnityHelper.Network
                 }
                 StateObject stateObject = new StateObject();
                 stateObject.Content = new byte[this.header.ContentSize];
+                this.received = 0;
                 this.client.Client.BeginReceive(stateObject.Content, 0, this.header.ContentSize, SocketFlags.None, new AsyncCallback(this.RecieveDataCallback), stateObject);
             }
             catch (SocketException ex)
@@ -450,6 +451,13 @@ namespace UnityHelper.Network
                 {
                     lock (this.lockObject)
                     {
+                        // A body longer than one segment comes in several reads: read on until all of it has come.
+                        this.received += bytesRead;
+                        if (this.received < this.header.ContentSize)
+                        {
+                            this.client.Client.BeginReceive(stateObject.Content, this.received, this.header.ContentSize - this.received, SocketFlags.None, new AsyncCallback(this.RecieveDataCallback), stateObject);
+                            return;
+                        }
                         string resultBase64 = System.Convert.ToBase64String(stateObject.Content);
 
                         // 解密 or DECODE
