@@ -492,6 +492,8 @@ namespace UnityHelper.Network
                 this.LastSocketErrorCode = ex.SocketErrorCode;
                 this.LastSocketErrorMessage = ex.Message;
                 Debug.LogWarningFormat("EndReceive Error ==> <color=red>Message: {0}, Code: {1}</color>", this.LastSocketErrorMessage, this.LastSocketErrorCode);
+                this.Connected = false;
+                this.error = true;
             }
         }
 
