@@ -695,12 +695,12 @@ namespace dalmeTra.BlueMarbleM.Client.UI
         /// <summary> 바로가기 이동 처리  </summary>
         public void ShortCut(int ShortCut)
         {
-            // 패킷 수신 전 화면 이벤트 막기
-            UICamera.ignoreAllEvents = true;
-
             // Only the first shortcut click moves away and closes the screen.
             if (m_BlockClick == false)
             {
+                // 패킷 수신 전 화면 이벤트 막기
+                UICamera.ignoreAllEvents = true;
+
                 ComUtils.ShortCut.MoveShortCut(ShortCut);
 
                 m_BlockClick = true;
