@@ -20,6 +20,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
         bool IsCallBack = false;
 
+        [SerializeField]
         private DataUI_Adventure_Space tutorialAdventureData = null;
 
         public override void OnCreate(string assetName)
