@@ -84,7 +84,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
 
                         switch (itemType)
                         {
-                            case (int)Global.ITEMTYPE.ADV_SUMMON_HERO:
+                            case (int)Global.ITEMTYPE.ADV_SUMMON_CHAR:
                                 {
                                     SpriteList[0].gameObject.SetActive(true);
                                     // AdventureItem is used here without the null check made above
@@ -94,7 +94,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                     gradeSpriteLine.spriteName = "img_character_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(AdventureItem.Grade).ToLower();
                                 }
                                 break;
-                            case (int)Global.ITEMTYPE.ADV_SUMMON_CHAR:
+                            case (int)Global.ITEMTYPE.ADV_SUMMON_OOPARTS:
                                 {
                                     gradeSprite.gameObject.SetActive(true);
                                     gradeSprite.spriteName = "oopart_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(AdventureItem.Grade).ToLower();
@@ -102,7 +102,7 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                                     gradeSpriteLine.spriteName = "img_ooparts_frame_grade_" + SingletonGO<TableMGR>.Instance.CharacterGradeConverter(AdventureItem.Grade).ToLower();
                                 }
                                 break;
-                            case (int)Global.ITEMTYPE.ADV_SUMMON_OOPARTS:
+                            case (int)Global.ITEMTYPE.ADV_SUMMON_HERO:
                                 {
                                     SpriteList[1].gameObject.SetActive(true);
                                     // This type shows a star sprite numbered by the raw grade
