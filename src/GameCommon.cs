@@ -696,11 +696,10 @@ public static class GameCommon {
     public const int KTYPE_LOSE = 2;
 
     /// <summary>
-    /// Both constants are 1, so a comparison against either one cannot tell a cleared mission from
-    /// an uncleared one.
+    /// A mission's clear state as the stage end sends it: 1 cleared, 0 not.
     /// </summary>
     public const int KTYPE_MISSION_CLEAR            = 1;
-    public const int KTYPE_MISSION_NO_CLEAR         = 1;
+    public const int KTYPE_MISSION_NO_CLEAR         = 0;
 
     /// <summary>
     /// Starting value for a shared counter, kept as static mutable state that lives for the whole
