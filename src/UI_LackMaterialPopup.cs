@@ -28,7 +28,8 @@ public class UI_LackMaterialPopup : ViewController
         CResItemInfo resItem = SingletonGO<TableMGR>.Instance.GetResItemInfoByResIdx(strongMaterialId);       // 아이템 정보 가져오기
 
         // 타이틀 설정
-        tItemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 59), strongMaterialId, strongMaterialId);
+        string itemName = SingletonGO<StrMGR>.Instance.GetString(resItem.NameStrIdx);
+        tItemName.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 59), itemName, itemName);
 
         // 텍스쳐 입히기
         tItemIcon.mainTexture = ComUtils.AssetBundles.GetItemIcon<Texture>(resItem.IconSpriteName);
