@@ -133,6 +133,42 @@ public class NetTests : EngineTest
 	}
 
 	[Fact]
+	public void SocketClient_BeginConnect_ReadsAHeaderAndABodyThatComeInPieces_UntilDisconnected()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		try
+		{
+			var client = new UnityHelper.Network.SocketClient();
+			var got = new List<string>();
+			client.AddPacketEventListener(200101, e => got.Add("a:" + e.RawPacket.Length));
+			client.AddPacketEventListener(200102, e => got.Add("b:" + e.RawPacket));
+			Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+			client.BeginConnect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+			using (TcpClient peer = accept.Result)
+			{
+				NetworkStream stream = peer.GetStream();
+				// the header cut after 6 bytes, the 3008-byte body after 1000, then a whole frame
+				byte[] first = Frame.Bytes(200101, 0, Encoding.UTF8.GetBytes("{\"t\":\"" + new string('x', 3000) + "\"}"));
+				byte[] second = Frame.Bytes(200102, 0, Encoding.UTF8.GetBytes("{\"n\":2}"));
+				stream.Write(first, 0, 6);
+				Thread.Sleep(50);
+				stream.Write(first, 6, 1018);
+				Thread.Sleep(50);
+				stream.Write(first.Skip(1024).Concat(second).ToArray(), 0, first.Length - 1024 + second.Length);
+
+				Assert.True(Pump(() => { client.Update(); client.Dispatch(); return got.Count == 2; }), "got: " + string.Join(" ", got));
+				Assert.Equal(new[] { "a:3008", "b:{\"n\":2}" }, got);
+				// the next header's read is pending when the client disconnects
+				client.Disconnect();
+				Player.RunFrames(30);
+				Assert.False(client.Connected);
+			}
+		}
+		finally { listener.Stop(); }
+	}
+
+	[Fact]
 	public void GameSocket_SendsJoinPlainAndOtherCommandsEncrypted_AndDispatchesTheServersReply()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

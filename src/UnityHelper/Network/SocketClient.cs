@@ -376,7 +376,12 @@ namespace UnityHelper.Network
             try
             {
                 StateObject stateObject = result.AsyncState as StateObject;
-                int bytesRead = this.client.Client.EndReceive(result);
+                TcpClient tcp = this.client;
+                Socket socket = tcp != null ? tcp.Client : null;
+                // Disconnect closed the socket while this receive was pending: nothing more comes.
+                if (socket == null)
+                    return;
+                int bytesRead = socket.EndReceive(result);
                 Debug.LogWarningFormat("Read {0} bytes to server", bytesRead);
                 if (bytesRead > 0)
                 {
@@ -386,7 +391,7 @@ namespace UnityHelper.Network
                         this.received += bytesRead;
                         if (this.received < 24)
                         {
-                            this.client.Client.BeginReceive(stateObject.Header, this.received, 24 - this.received, SocketFlags.None, new AsyncCallback(this.RecieveHeaderCallback), stateObject);
+                            socket.BeginReceive(stateObject.Header, this.received, 24 - this.received, SocketFlags.None, new AsyncCallback(this.RecieveHeaderCallback), stateObject);
                             return;
                         }
                         this.header = PacketHeader.Decoded(stateObject.Header);
@@ -407,6 +412,10 @@ namespace UnityHelper.Network
                 Debug.LogWarningFormat("EndReceive Error ==> <color=red>Message: {0}, Code: {1}</color>", this.LastSocketErrorMessage, this.LastSocketErrorCode);
                 this.Connected = false;
                 this.error = true;
+            }
+            catch (ObjectDisposedException)
+            {
+                // Disconnect closed the socket while this receive was pending: nothing more comes.
             }
         }
 
@@ -445,7 +454,12 @@ namespace UnityHelper.Network
             try
             {
                 StateObject stateObject = result.AsyncState as StateObject;
-                int bytesRead = this.client.Client.EndReceive(result);
+                TcpClient tcp = this.client;
+                Socket socket = tcp != null ? tcp.Client : null;
+                // Disconnect closed the socket while this receive was pending: nothing more comes.
+                if (socket == null)
+                    return;
+                int bytesRead = socket.EndReceive(result);
                 Debug.LogWarningFormat("Read {0} bytes to server", bytesRead);
                 if (bytesRead > 0)
                 {
@@ -455,7 +469,7 @@ namespace UnityHelper.Network
                         this.received += bytesRead;
                         if (this.received < this.header.ContentSize)
                         {
-                            this.client.Client.BeginReceive(stateObject.Content, this.received, this.header.ContentSize - this.received, SocketFlags.None, new AsyncCallback(this.RecieveDataCallback), stateObject);
+                            socket.BeginReceive(stateObject.Content, this.received, this.header.ContentSize - this.received, SocketFlags.None, new AsyncCallback(this.RecieveDataCallback), stateObject);
                             return;
                         }
                         string resultBase64 = System.Convert.ToBase64String(stateObject.Content);
@@ -494,6 +508,10 @@ namespace UnityHelper.Network
                 Debug.LogWarningFormat("EndReceive Error ==> <color=red>Message: {0}, Code: {1}</color>", this.LastSocketErrorMessage, this.LastSocketErrorCode);
                 this.Connected = false;
                 this.error = true;
+            }
+            catch (ObjectDisposedException)
+            {
+                // Disconnect closed the socket while this receive was pending: nothing more comes.
             }
         }
 
