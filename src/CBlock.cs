@@ -1468,6 +1468,7 @@ public class CBlock : CTurnObject
 
     public void ShowBalloon(int id, string text, int type = -1, bool isShortDetail = false)
     {
+        m_CurrentID = id;
         if (m_Balloon != null)
         {
             m_Balloon.Init(gameObject, id, type);
@@ -1488,6 +1489,7 @@ public class CBlock : CTurnObject
 
     public void ShowBalloon(int id, int type = -1)
     {
+        m_CurrentID = id;
         // The running cycle is stopped first, so only one name/detail rotation ever drives the
         // balloon.
         if (coShowBalloonRoutine != null)
