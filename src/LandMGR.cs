@@ -1385,8 +1385,8 @@ public sealed class LandMGR : SingletonGO<LandMGR>
         int cnt = 0;
         for (int i = 0; i < Lands.Count; i++)
         {
-            // This counts ownable lands that do have an owner.
-            if (Lands[i].IsOwnable && Lands[i].Owner != null)
+            // This counts ownable lands that have no owner.
+            if (Lands[i].IsOwnable && Lands[i].Owner == null)
             {
                 cnt++;
             }
