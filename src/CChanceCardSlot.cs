@@ -17,8 +17,7 @@ public class CChanceCardSlot : CMixableSlot
     }
 
     /// <summary>
-    /// Asks the previous owner to unequip this card; OwnerCharacter is not set to the new owner
-    /// here.
+    /// Asks the previous owner to unequip this card, then records the new owner.
     /// </summary>
     public void EquippedByCharacter(CCharacterSlot _charSlot)
     {
@@ -26,6 +25,7 @@ public class CChanceCardSlot : CMixableSlot
         {
             OwnerCharacter.UnequipChanceCard(this);
         }
+        OwnerCharacter = _charSlot;
     }
 
     public void Unequip()

@@ -53,6 +53,8 @@ public class CCharacterSlot : CMixableSlot
 		{
 			return;
 		}
+		ChanceCardsEquipped.Remove(_slotChanceCard);
+		_slotChanceCard.Unequip();
 	}
 
 	/// <summary>
