@@ -349,8 +349,7 @@ public class InGamePoolManager : MonoBehaviour
 
 	/// <summary>
 	/// Registers the first serialized pool whose name matches, filling an empty name from the
-	/// prefab's name. Dictionary.Add throws if a different pool with the same prefab is already
-	/// registered.
+	/// prefab's name. A prefab already pooled under another name keeps its first pool.
 	/// </summary>
 	private void CreateOnce(string name)
 	{
@@ -370,7 +369,8 @@ public class InGamePoolManager : MonoBehaviour
 
 			if (name.Equals(pool.name))
 			{
-				pooledObjectMaps.Add(pool.prefab, pool);
+				if (pooledObjectMaps.ContainsKey(pool.prefab) == false)
+					pooledObjectMaps.Add(pool.prefab, pool);
 				pooledNameMaps.Add(pool.name, pool);
 
 				pool.Initialize();
