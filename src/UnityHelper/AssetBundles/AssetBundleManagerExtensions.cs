@@ -523,7 +523,8 @@ namespace UnityHelper.AssetBundles
 
 				string error = string.Empty;
 				LoadedAssetBundle loadedAssetBundle = MonoSingleton<AssetBundleManager>.Instance.GetLoadedAssetBundle(dependency, out error);
-				if (loadedAssetBundle == null)
+				// A dependency already released to zero in this pass is not released again.
+				if (loadedAssetBundle == null || removeKeys.Contains(dependency))
 					continue;
 
 				int result = UnloadAssetBundle(loadedAssetBundle, unloadAllLoadedObjects);
@@ -548,7 +549,8 @@ namespace UnityHelper.AssetBundles
 			foreach (var item in MonoSingleton<AssetBundleManager>.Instance.loadedAssetBundles)
 			{
 				var loadedAssetBundle = item.Value;
-				if (loadedAssetBundle != null)
+				// A bundle already released to zero as another bundle's dependency is not released again.
+				if (loadedAssetBundle != null && cachedRemoveKeys.Contains(item.Key) == false)
 				{
 					// Releases only one reference per bundle. Bundles loaded several times survive
 					// this pass and are reported below.
