@@ -29,6 +29,9 @@ public static partial class Scenes
 		Player.RegisterPrefab("panel(lobby_ui_adventureItem_detail_info_popup)", AdventureItemDetail, typeof(LobbyUI_CharacterMenu_AdventureItem_Detail_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("UI_AdventureItem_Sell_Popup", AdventureItemSell, typeof(LobbyUI_AdventureItem_Sell), typeof(UIPanel));
 		Player.RegisterPrefab("Panel(lobby_ui_illustrated_book)", IllustratedBook, typeof(LobbyUI_Illustrated_Book), typeof(UIPanel));
+		// A character card's detail: the six stat rows its code fills (each a name, a number and a bar).
+		Player.RegisterPrefab("panel(lobby_ui_illustrated_book_popup)",
+			go => Views(go.GetComponent<LobbyUI_Illustrated_Book_Popup>(), "m_StatBar", 6), typeof(LobbyUI_Illustrated_Book_Popup), typeof(UIPanel));
 		Player.RegisterPrefab("UI_Illustrated_book_plus_popup", BagPlus, typeof(UIPopupInventoryPlus), typeof(UIPanel));
 
 		Player.RegisterPrefab("panel(lobby_ui_collabo_exchange)", CollaboExchange, typeof(LobbyUI_Collabo_Exchange), typeof(UIPanel));

@@ -244,6 +244,25 @@ public class ItemJobTests : EngineTest
 	}
 
 	[Fact]
+	public void Book_ACharacterCardShowsItsStatRows_TheControlBarFilledAgainstItsMaxPT()
+	{
+		OopartsTab();
+		Do("BookButton", "OnClick");
+		Answered();
+		Do("BookTabCharacters", "OnClick");
+		Answered();
+		// The first row's card (the argument its click passes).
+		CCharCardInfo card = (CCharCardInfo)Program.FindTarget("BookCell(Clone)#1").GetComponent<UIEventTrigger>().onClick[0].parameters[0].value;
+		Do("BookCell(Clone)#1", "OnClick");
+		LobbyUI_Illustrated_Book_Popup popup = UnityEngine.Object.FindObjectOfType<LobbyUI_Illustrated_Book_Popup>();
+		// The rows in the code's order: control, lucky, start money, build, toll, takeover; each its stat's Max.
+		int[] stats = { card.StatDiceControlUP_Max, card.StatDiceLucky_Max, card.StatStartMoneyUP_Max, card.StatBuildCostDC_Max, card.StatTollCostDC_Max, card.StatTakeOverDC_Max };
+		Assert.Equal(stats.Select(n => n.ToString()), popup.m_StatBar.Select(b => b.StatNumLabel.text));
+		float control = (float)card.StatDiceControlUP_Max / (int)GameServer.Tables.Row("CharStatPt", "StatID", "StatDiceControlUP")["MaxPT"];
+		Assert.True(HostRun.Until(() => popup.m_StatBar[0].StatProgressBar.value == control, 90), "the control bar never filled\n" + HostRun.Screen());
+	}
+
+	[Fact]
 	public void Bag_TheOopartsBagGrowsToItsNextStepForItsGems_AndTheNextStepBeyondTheGemsIsStopped()
 	{
 		GameServer.Account player = OopartsTab();
