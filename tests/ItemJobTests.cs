@@ -212,7 +212,7 @@ public class ItemJobTests : EngineTest
 	}
 
 	[Fact]
-	public void Book_ListsTheTablesOopartsWithThoseHeld_OrOnlyThoseHeld_ThenTheCharacters_AndTheOpenTabAgainAsksNothing()
+	public void Book_ListsTheTablesOopartsWithThoseHeld_OrOnlyThoseHeld_ThenTheCharacters_AndTheOpenTabAgainAsksNothing_ACardShowsItsStats()
 	{
 		GameServer.Account player = OopartsTab();
 		Do("BookButton", "OnClick");
@@ -241,21 +241,12 @@ public class ItemJobTests : EngineTest
 		int cards = SingletonGO<TableMGR>.Instance.CharCardInfoData.GetValueAsInfoBase().Count(c => c.Type != 3);
 		Assert.Contains("m_CountLabel  \"", HostRun.Screen());
 		Assert.Contains("/" + cards + "\"", HostRun.Screen());
-	}
 
-	[Fact]
-	public void Book_ACharacterCardShowsItsStatRows_TheControlBarFilledAgainstItsMaxPT()
-	{
-		OopartsTab();
-		Do("BookButton", "OnClick");
-		Answered();
-		Do("BookTabCharacters", "OnClick");
-		Answered();
-		// The first row's card (the argument its click passes).
+		// A card tapped: its detail's six stat rows, in the code's order (control, lucky, start money, build, toll,
+		// takeover), each its stat's Max; the control bar filled against the control stat's MaxPT.
 		CCharCardInfo card = (CCharCardInfo)Program.FindTarget("BookCell(Clone)#1").GetComponent<UIEventTrigger>().onClick[0].parameters[0].value;
 		Do("BookCell(Clone)#1", "OnClick");
 		LobbyUI_Illustrated_Book_Popup popup = UnityEngine.Object.FindObjectOfType<LobbyUI_Illustrated_Book_Popup>();
-		// The rows in the code's order: control, lucky, start money, build, toll, takeover; each its stat's Max.
 		int[] stats = { card.StatDiceControlUP_Max, card.StatDiceLucky_Max, card.StatStartMoneyUP_Max, card.StatBuildCostDC_Max, card.StatTollCostDC_Max, card.StatTakeOverDC_Max };
 		Assert.Equal(stats.Select(n => n.ToString()), popup.m_StatBar.Select(b => b.StatNumLabel.text));
 		float control = (float)card.StatDiceControlUP_Max / (int)GameServer.Tables.Row("CharStatPt", "StatID", "StatDiceControlUP")["MaxPT"];
