@@ -657,6 +657,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             float WinRate = 0.0f;
            
             int Streak = 0;
+            int Ruptcy = 0;
+            int Monopoly = 0;
+            int Decision = 0;
 
             if (m_UserPvpInfo != null)
             {
@@ -675,6 +678,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 // The own-stats view shows arcStreak, while SetFriendInfo shows streak.
                 Streak = m_UserPvpInfo.arcStreak; 
 
+                Ruptcy = m_UserPvpInfo.ruptcy;
+                Monopoly = m_UserPvpInfo.monopoly;
+                Decision = m_UserPvpInfo.decision;
             }
 
             // Losses are derived as pvpCnt minus winCnt, so 12 wins in 20 games shows 8 losses.
@@ -689,9 +695,9 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             
 
             // Without PvP info these counts show 0, as the record above does.
-            m_MyMatchInfo.BankruptcyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 476), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.ruptcy : 0).ToString()));
-            m_MyMatchInfo.MonopolyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 477), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.monopoly : 0).ToString()));
-            m_MyMatchInfo.ByDecisionCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 478), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.decision : 0).ToString()));
+            m_MyMatchInfo.BankruptcyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 476), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Ruptcy.ToString()));
+            m_MyMatchInfo.MonopolyCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 477), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Monopoly.ToString()));
+            m_MyMatchInfo.ByDecisionCount.text = string.Format("{0} :\n{1}", SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 478), string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Decision.ToString()));
 
         }
 
@@ -708,6 +714,10 @@ namespace dalmeTra.BlueMarbleM.Client.UI
             int WinCnt = 0;
             float WinRate = 0.0f;
             int Streak = 0;
+            int FailCnt = 0;
+            int Ruptcy = 0;
+            int Monopoly = 0;
+            int Decision = 0;
 
             if (m_UserPvpInfo != null)
             {
@@ -722,13 +732,17 @@ namespace dalmeTra.BlueMarbleM.Client.UI
                 }
 
                 Streak = m_UserPvpInfo.streak;
+                FailCnt = m_UserPvpInfo.failCnt;
+                Ruptcy = m_UserPvpInfo.ruptcy;
+                Monopoly = m_UserPvpInfo.monopoly;
+                Decision = m_UserPvpInfo.decision;
             }
 
-            m_FriendMatchInfo.MatchRecordCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 474), WinCnt) + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 475), m_UserPvpInfo != null ? m_UserPvpInfo.failCnt : 0);
+            m_FriendMatchInfo.MatchRecordCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 474), WinCnt) + string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.OUTGAMEUI, 475), FailCnt);
 
-            m_FriendMatchInfo.BankruptcyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.ruptcy : 0).ToString());
-            m_FriendMatchInfo.MonopolyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.monopoly : 0).ToString());
-            m_FriendMatchInfo.ByDecisionCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), (m_UserPvpInfo != null ? m_UserPvpInfo.decision : 0).ToString());
+            m_FriendMatchInfo.BankruptcyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Ruptcy.ToString());
+            m_FriendMatchInfo.MonopolyCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Monopoly.ToString());
+            m_FriendMatchInfo.ByDecisionCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Decision.ToString());
             m_FriendMatchInfo.WinRateCount.text = string.Format("{0}%", System.Math.Round(WinRate, 1));
             m_FriendMatchInfo.WinStreakCount.text = string.Format(SingletonGO<StrMGR>.Instance.GetString(Category.INGAMEUI, 115), Streak.ToString());
         }
