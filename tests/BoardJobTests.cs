@@ -1,5 +1,6 @@
 // The board job from the lobby, as a player runs it through the host: a new player (HostRun.ToLobby: the
-// stand-in in this process, the host's scenes, the shipped tables), a start item ticked and the PvP menu's start
+// stand-in in this process, the host's scenes, the shipped tables), two gold start items the gold cannot pay together
+// refused by the start (its message box, the balloon given back), a start item ticked and the PvP menu's start
 // asking the lobby socket for a match (once cancelled while the stand-in waits for another player), the match
 // against the stand-in's computer player on the game socket, the dice button pressed on the player's first turn and
 // then the game's auto button playing on to the map's turn limit (30 rounds, as the table gives it), the result
@@ -29,6 +30,20 @@ public class BoardJobTests : EngineTest
 		string balloons = Text("m_Balloon");
 		GameServer.Account player = GameServer.Account.All.Single();
 		int gold = player.Gold, clover = player.Clover;
+		// Two gold items, each payable as ticked but not together (the gold spent elsewhere): the start's shortage box
+		// unticks them and gives the balloon back (its label's count runs a second).
+		int ownGold = SingletonGO<UserAccount>.Instance.UserInfo.Gold;
+		SingletonGO<UserAccount>.Instance.UserInfo.Gold = 1200;
+		HostRun.Do("StartItem1");
+		HostRun.Do("StartItem2");
+		HostRun.Send("m_GameStartButton", "OnClick");
+		HostRun.Shown("ui_commonpopup_out(Clone)", 30);
+		HostRun.Frames(40);
+		Assert.Equal(balloons, Text("m_Balloon"));
+		Assert.Empty(SingletonGO<UserAccount>.Instance.StartItemList);
+		Assert.False(UICamera.ignoreAllEvents);
+		HostRun.Do("ui_commonpopup_out(Clone)/CancelButton");
+		SingletonGO<UserAccount>.Instance.UserInfo.Gold = ownGold;
 		// A start item ticked (StartItem 100001, 500 gold).
 		HostRun.Do("StartItem1");
 
